@@ -1,0 +1,7 @@
+namespace Calsavex.Compilers.PLCopen.Pous;
+
+public interface IFunctionType : IPouType, Types.Common.ICallable, Types.IType
+{
+    /// <inheritdoc />
+    PouType IPouType.Type => PouType.Function;
+}

@@ -1,0 +1,6 @@
+namespace Calsavex.Remote;
+
+public enum RemoteControlExecutionResultType
+{
+    Text,
+}

@@ -1,0 +1,8 @@
+namespace Calsavex.Remote;
+
+public enum RemoteControlExecutionStatus
+{
+    Success,
+    Cancelled,
+    Error
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Calsavex.Shared.Id;
+
+/// <summary>
+/// Identity based on a single GUID.
+/// </summary>
+public interface IGuidBasedId
+{
+    Guid Guid { get; }
+}

@@ -1,0 +1,9 @@
+namespace Bridelor.CodeGeneration.CodeGeneration
+{
+    /// <summary>
+    /// Declares no members.
+    /// </summary>
+    internal class CodeGenerationEvent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Bridelor.DataRecord.Data.BridelorData.Processing;
+
+/// <summary>
+/// Timestamp of one interlock event inside the report range.
+/// </summary>
+public class ReportInfoInterlock
+{
+    public DateTimeOffset Timestamp { get; set; }
+}

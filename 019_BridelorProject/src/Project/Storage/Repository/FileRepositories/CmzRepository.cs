@@ -1,0 +1,78 @@
+using Calsavex.Aspects.Metalama.Synchronize;
+using Calsavex.Logging;
+using Calsavex.Shared.Ids;
+using Calsavex.Shared.Storage;
+using Bridelor.Project.Model;
+using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Storage.File;
+using Bridelor.Project.Model.StorageMapper;
+using Bridelor.Project.Model.WellKnownIds;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
+
+namespace Bridelor.Project.Project.Storage.Repository.FileRepositories;
+
+/// <summary>
+/// Repository for <see cref="CmzCollectionEntity"/> items.
+/// </summary>
+[Synchronize]
+internal class CmzRepository : BridelorProjectFileRepository<CmzCollectionEntity, CmzCollectionDto>
+{
+    /// <summary>
+    /// Created lazily on the first Map call, not in the constructor.
+    /// </summary>
+    private SynchronizeAsyncController? _controller;
+
+    private readonly ILog _log = Log.Create<CmzRepository>();
+
+    /// <inheritdoc/>
+    public override string FileExtension { get; } = "seocmz";
+
+    /// <inheritdoc/>
+    public override ItemStorageSubTypeId SupportedItemStorageSubType { get; } = WellKnownProjectItemStorageSubTypes.CmzCollection;
+
+    /// <summary>
+    /// Constructs and initializes the repository.
+    /// </summary>
+    internal CmzRepository()
+    {
+        _log.Info("Initialized Repo CmzRepository");
+    }
+
+    /// <inheritdoc/>
+    protected override CmzCollectionEntity Map(CmzCollectionDto dto)
+    {
+        // The controller must exist before locking; without it the null-conditional calls would
+        // skip the lock entirely.
+        InitializeFirst();
+        _controller?.EnterLock();
+
+        // If the mapper throws, ExitLock is not reached and the lock stays held.
+        var result = CmzMapper.Map(dto);
+
+        _controller?.ExitLock();
+
+        return result;
+    }
+
+    /// <inheritdoc/>
+    protected override CmzCollectionDto Map(CmzCollectionEntity entity)
+    {
+        InitializeFirst();
+        _controller?.EnterLock();
+
+        var result = CmzMapper.Map(entity);
+
+        _controller?.ExitLock();
+
+        return result;
+    }
+
+    /// <summary>
+    /// Lazy creation with ??= is not atomic, so two first calls on different threads may each build
+    /// a controller.
+    /// </summary>
+    private void InitializeFirst()
+    {
+        _controller ??= new SynchronizeAsyncController(this);
+    }
+}

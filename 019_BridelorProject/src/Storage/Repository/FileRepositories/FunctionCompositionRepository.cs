@@ -1,0 +1,75 @@
+using Calsavex.Aspects.Metalama.Synchronize;
+using Calsavex.Logging;
+using Calsavex.Shared.Storage;
+
+using Bridelor.Project.Model;
+using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Storage.File;
+using Bridelor.Project.Model.StorageMapper;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
+
+namespace Bridelor.Project.Storage.Repository.FileRepositories;
+
+/// <summary>
+/// This repository maps function compositions under its own lock controller, in the same way as the
+/// other locked repositories.
+/// </summary>
+[Synchronize]
+internal class FunctionCompositionRepository
+    : BridelorProjectFileRepository<FunctionCompositionCollectionEntity, FunctionCompositionCollectionDto>
+{
+    /// <summary>
+    /// Created lazily on the first Map call, in InitializeFirst.
+    /// </summary>
+    private SynchronizeAsyncController _controller;
+    private readonly ILog _log = Log.Create<FunctionCompositionRepository>();
+
+    /// <summary>
+    /// The extension is what separates composition files from instance files, which use
+    /// "seofunctcompinst".
+    /// </summary>
+    public override string FileExtension { get; } = "seofunctcomp";
+
+    public override ItemStorageSubTypeId SupportedItemStorageSubType { get; } =
+        WellKnownIds.WellKnownProjectItemStorageSubTypes.FunctionComposition;
+
+    internal FunctionCompositionRepository()
+    {
+        _log.Info("Initialized Repo FunctionCompositionRepository");
+    }
+
+    protected override FunctionCompositionCollectionEntity Map(FunctionCompositionCollectionDto dto)
+    {
+        InitializeFirst();
+        // The controller is created first, so the null check here only guards against a call that
+        // skipped InitializeFirst.
+        _controller?.EnterLock();
+
+        // If the mapper throws, ExitLock below is skipped and the lock stays held.
+        var dtoEntity = FunctionCompositionMapper.Map(dto);
+
+        _controller?.ExitLock();
+        return dtoEntity;
+    }
+
+    protected override FunctionCompositionCollectionDto Map(FunctionCompositionCollectionEntity entity)
+    {
+        InitializeFirst();
+        _controller?.EnterLock();
+
+        var dto = FunctionCompositionMapper.Map(entity);
+
+        _controller?.ExitLock();
+        return dto;
+    }
+
+    /// <summary>
+    /// Initializes if required.
+    /// </summary>
+    private void InitializeFirst()
+    {
+        // The null check and the assignment are not atomic, so concurrent first calls may each
+        // build a controller.
+        _controller ??= new SynchronizeAsyncController(this);
+    }
+}

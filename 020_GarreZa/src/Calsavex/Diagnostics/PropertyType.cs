@@ -1,0 +1,9 @@
+namespace Calsavex.Diagnostics
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class PropertyType
+    {
+    }
+}

@@ -1,0 +1,31 @@
+using System.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+using Bridelor.Project.Model.Ids;
+
+namespace GarreZa.Driver.DriverEditor.Model;
+
+/// <summary>
+/// One row of the import table; Import marks whether the row is chosen.
+/// </summary>
+internal class FunctionImportTableEntry
+{
+	#region Properties
+
+	public bool Import {get; set;}
+
+	/// <summary>
+	/// Kept off generated columns and property grids; it only identifies the template.
+	/// </summary>
+	[Browsable( false )]
+	public FunctionTemplateId Id {get; set;}
+	/// <summary>
+	/// Header and tooltip both use the Name resource.
+	/// </summary>
+	[Display(ResourceType = typeof(FunctionResource), Name = nameof(FunctionResource.FunctionImportTableEntry_Name), Description = nameof(FunctionResource.FunctionImportTableEntry_Name))]
+	public string Name {get; set;}
+
+	[Display(ResourceType = typeof( FunctionResource ), Name = nameof(FunctionResource.FunctionImportTableEntry_Version), Description = nameof(FunctionResource.FunctionImportTableEntry_Version))]
+	public string Version {get; set;}
+
+	#endregion
+}

@@ -1,0 +1,57 @@
+using System;
+using Calsavex.Logging;
+using Calsavex.Wpf.View;
+using Bridelor.Project.Model.Service;
+using Telerik.Windows.Documents.FormatProviders.Rtf;
+using Telerik.Windows.Documents.Model;
+
+namespace GarreZa.Features.Notes.View;
+
+public partial class NotesRichTextFormatView : UserControlBase, INoteView
+{
+    private readonly INotesService _notesService;
+
+    private readonly ILog _log = Log.Create<NotesRichTextFormatView>();
+
+    public NotesRichTextFormatView(string content)
+    {
+        InitializeComponent();
+        _notesService = ServiceAdapter.GetSharedService<INotesService>();
+
+        InitView(content);
+    }
+
+    private async void InitView(string content)
+    {
+        try
+        {
+            var documentToLoad = new RadDocument();
+            // Null or empty content keeps an empty RadDocument, so the editor opens blank instead
+            // of importing nothing.
+            if (!string.IsNullOrEmpty(content))
+            {
+                var provider = new RtfFormatProvider();
+                documentToLoad = provider.Import(content);
+            }
+
+            RadRichTextBoxMain.Document = documentToLoad;
+        }
+        catch (Exception ex)
+        {
+            // If the RTF import throws, the document is never assigned and the box keeps its
+            // default document.
+            _log.Error("Error occured in InitView", ex);
+        }
+    }
+
+    /// <summary>
+    /// Exports the whole document as RTF, the same format InitView imports, so saved notes reopen
+    /// unchanged.
+    /// </summary>
+    public string GetContent()
+    {
+        var provider = new RtfFormatProvider();
+        var exportedContent = provider.Export(RadRichTextBoxMain.Document);
+        return exportedContent;
+    }
+}

@@ -1,0 +1,52 @@
+using GarreZa.Features.LogicDiagram.View.PropertyViews;
+using GarreZa.Property.Model;
+using Bridelor.Project.Model.Dto;
+
+namespace GarreZa.Features.SystemLayer.View.Property;
+
+/// <summary>
+/// Panel for a memory reset zone. Beyond the common fields, it only writes VirtualInputInverted.
+/// </summary>
+internal class ZoneMemResetPropertyView(PropertyIdSet propertyIdSet, Bridelor.Project.Model.Types.ZoneType zoneType)
+    : ZonePropertyBaseView(propertyIdSet, zoneType)
+{
+    internal override ZoneDto GetData()
+    {
+        ZoneDto dto = DtoData;
+        ZoneSpecificInfoDto baseInfo = DtoData.SpecificInfo;
+
+        // VirtualInputInverted is always written as true, whatever the stored value was.
+        ZoneSpecificInfoDto specificInfo = new(baseInfo.ZoneId, baseInfo.ZoneType, baseInfo)
+        {
+            VirtualInputInverted = true,
+        };
+
+        ZoneDto data = dto with
+        {
+            Name = ZoneInfo.ZoneName,
+            Group = Group.SelectedItem != null ? Group.SelectedItem.Value : new Bridelor.Project.Model.Ids.GroupInfoId(System.Guid.Empty),
+            HmiDisplayText = DisplayText,
+            HmiDisplayTextInverted = DisplayTextInverted,
+            HmiButton = HmiButton,
+            HmiButtonText = HmiButtonText,
+            PairCheck = PairCheck,
+            PairCheckGroup = PairCheckGroup,
+            Lamp = Lamp,
+            LampPair = LampPair,
+            IsSystemZone = IsSystemZone,
+            SpecificInfo = specificInfo
+        };
+        return data;
+    }
+
+    internal override void Initialize(ZoneDto dto)
+    {
+        InitializeCommon(dto);
+    }
+
+
+    public override async Task RefreshContent()
+    {
+        await RefreshCommon();
+    }
+}

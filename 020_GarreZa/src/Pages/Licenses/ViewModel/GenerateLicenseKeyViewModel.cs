@@ -1,0 +1,21 @@
+namespace GarreZa.Pages.Licenses.ViewModel;
+using Calsavex.Wpf.ViewModel;
+
+/// <summary>
+/// Empty view model; it has no state to set up or release.
+/// </summary>
+public class GenerateLicenseKeyViewModel : ViewModelBase
+{
+    public override void Dispose()
+    {
+    }
+
+    public override void Initialize()
+    {
+    }
+
+    public override Task InitializeAsync()
+    {
+        return Task.CompletedTask;
+    }
+}

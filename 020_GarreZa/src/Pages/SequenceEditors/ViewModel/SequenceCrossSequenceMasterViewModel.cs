@@ -1,0 +1,28 @@
+using Calsavex.FileManagement;
+using Calsavex.FileManagement.Local;
+using Calsavex.FileManagement.Local.Dialogs;
+using Calsavex.Win32.Enums;
+using Calsavex.Wpf.ViewModel;
+using System.Threading.Tasks;
+
+namespace GarreZa.Pages.SequenceEditors.ViewModel;
+
+/// <summary>
+/// Placeholder view model: nothing to load or release, so callers awaiting InitializeAsync continue
+/// immediately.
+/// </summary>
+public class SequenceCrossSequenceMasterViewModel : ViewModelBase
+{
+    public override void Dispose()
+    {
+    }
+
+    public override void Initialize()
+    {
+    }
+
+    public override Task InitializeAsync()
+    {
+        return Task.CompletedTask;
+    }
+}

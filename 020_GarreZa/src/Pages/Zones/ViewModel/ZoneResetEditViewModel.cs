@@ -1,0 +1,31 @@
+using Calsavex.Wpf.ViewModel;
+using System.Threading.Tasks;
+
+namespace GarreZa.Pages.Zones.ViewModel
+{
+    /// <summary>
+    /// Empty view model; the view binds to the zone itself.
+    /// </summary>
+    class ZoneResetEditViewModel : ViewModelBase
+    {
+        public override void Dispose()
+        {
+            
+        }
+
+        public override void Initialize()
+        {
+            
+        }
+
+        public override Task InitializeAsync()
+        {
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// Holds no data the zone dialogs read.
+        /// </summary>
+        public int MyProperty { get; set; }
+    }
+}

@@ -1,0 +1,77 @@
+using System.Text;
+using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Ids;
+using Calsavex.Remote;
+using GarreZa.Project.Model.ProjectItems;
+using GarreZa.Project.Service;
+using GarreZa.Shell.View.Service;
+using Calsavex.Shared.Types.Maybe;
+using Bridelor.Project.Model.Types;
+
+namespace GarreZa.RemoteControl.Commands;
+
+internal class RenameProjectItemCommand : IRemoteControlCommand
+{
+    private readonly ISolutionService _solutionService;
+    private readonly IShellUiService _shellUiService;
+
+    public RenameProjectItemCommand(ISolutionService solutionService, IShellUiService shellUiService)
+    {
+        _solutionService = solutionService;
+        _shellUiService = shellUiService;
+    }
+
+    public string CommandString { get => "renameprojectitem"; }
+
+    public IReadOnlyList<string> CommandStringAliases => new List<string>();
+
+    public string GetHelp()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine($"Type \"{CommandString} {"ProjectItemId"} 'newname' {"renames an item in an opened project in the solution explorer"}");
+        sb.AppendLine("*****arguments*******:");
+        sb.AppendLine("ProjectItemId as Guid");
+        sb.AppendLine("string new name ");
+        sb.AppendLine("");
+        sb.AppendLine($"Usage = \"{CommandString} \"8189b7ca-f422-4975-9b05-6c8c79f0de7d\" renamedText");
+
+        return sb.ToString();
+    }
+    public async Task<RemoteControlExecutionResult> Execute(string[] args, CancellationToken cancellationToken, IProgress<string> progress)
+    {
+        try
+        {
+            var projectInfo = _solutionService.GetFirstProject(ProjectType.PlcOpenProject);
+            var itemArguments = ParseArguments(args);
+
+            if (projectInfo.HasNoValue)
+                return RemoteControlExecutionResult.Error("Error. No Project loaded", 110);
+
+            var nodeResult = ProjectItemNodeHelper.FindNode(projectInfo.Value.ProjectConfiguration, itemArguments.ProjectItemInstanceId);
+
+            if (nodeResult.HasValue)
+            {
+                var node = nodeResult.Value;
+                var itemInfo = node.ItemInfo with { Name = itemArguments.newName };
+
+                await _shellUiService.GetShellView().UpdateInSolutionExplorer(itemInfo);
+
+                return RemoteControlExecutionResult.Success($"Renamed Item id={itemArguments.ProjectItemInstanceId} with new name {itemArguments.newName}.");
+            }
+        }
+        catch (Exception ex)
+        {
+            return RemoteControlExecutionResult.Error("Exception = " + ex.StackTrace.ToString() + "", 130);
+        }
+
+        return RemoteControlExecutionResult.Error("Unknown error", 666);
+    }
+
+    private (ProjectItemInstanceId ProjectItemInstanceId, string newName) ParseArguments(string[] args)
+    {
+        var id = new ProjectItemInstanceId(Guid.Parse(args[0].Trim()));
+        string newName = args[1];
+
+        return (id, newName);
+    }
+}

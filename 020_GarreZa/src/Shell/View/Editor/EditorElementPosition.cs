@@ -1,0 +1,11 @@
+namespace GarreZa.Shell.View.Editor
+{
+    internal enum EditorElementPosition
+    {
+        Center,
+        Top,
+        Bottom,
+        Left,
+        Right
+    }
+}

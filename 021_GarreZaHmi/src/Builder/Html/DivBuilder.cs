@@ -1,0 +1,8 @@
+namespace GarreZa.Hmi.Builder.Html;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+internal class DivBuilder
+{
+}
