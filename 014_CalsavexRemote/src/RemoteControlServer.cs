@@ -1,7 +1,6 @@
 using System.Collections.Concurrent;
 using Calsavex.AppFactory;
 using Calsavex.Logging;
-using Calsavex.Shared.Reflection;
 using System.Text.Json;
 using NetMQ.Sockets;
 using NetMQ;

@@ -1,5 +1,4 @@
 using Calsavex.AppFactory;
-using Calsavex.Shared.Reflection;
 
 namespace Calsavex.Remote;
 

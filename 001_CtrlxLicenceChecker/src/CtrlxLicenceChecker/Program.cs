@@ -337,10 +337,11 @@ namespace CtrlxLicenceChecker
         }
 
         /// <summary>
-        /// This is intentionally a no-op, so every Log call has no effect.
+        /// Prints each step of the search to the console.
         /// </summary>
         private static void Log(string message)
         {
+            Console.WriteLine(message);
         }
 
         private static int ExitApp(int exitNumber)

@@ -1,5 +1,3 @@
-using Calsavex.Shared.Reflection;
-using Calsavex.Shared.Types.Collections;
 using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Maybe;
 

@@ -9,7 +9,7 @@ namespace Calsavex.Shared.Storage
     /// </summary>
     public class _Registrations: IRegistation
     {
-        public IEnumerable<ServiceRegistration> GetServiceRegistrations()
+        public IEnumerable<ServiceRegistration> GetServiceRegistrations(ServiceRegistrationArgs args)
         {
             // The JSON file storage handler is the only service registered here.
             return new List<ServiceRegistration>()

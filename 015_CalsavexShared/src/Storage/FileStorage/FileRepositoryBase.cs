@@ -277,6 +277,15 @@ namespace Calsavex.Shared.Storage.FileStorage
 
         public abstract Task< IReadOnlyCollection< TDto > > GetAll( IGuidBasedId id );
 
+        /// <summary>
+        /// The repository interface addresses items by id; these hand on to the members above.
+        /// </summary>
+        Task< bool > IRepository< TDto >.Exists( IGuidBasedId id ) => Task.FromResult( StorageItems.ContainsKey( id ) );
+
+        Task IRepository< TDto >.Delete( IGuidBasedId id ) => Delete( StorageItems[ id ].Dto );
+
+        Task< IReadOnlyCollection< TDto > > IRepository< TDto >.GetAll() => GetAll( UnKnownId );
+
         public void Dispose()
         {
             Dispose( true );

@@ -8,13 +8,13 @@ namespace Calsavex.Shared.Storage.FileStorage
     /// is static in JsonStorageHandler.
     /// </summary>
     [TransientRegistration( typeof( IJsonFileStorageHandler ) )]
-    internal class JsonFileStorageHandler : IJsonFileStorageHandler
+    public partial class JsonFileStorageHandler : IJsonFileStorageHandler
     {
         /// <summary>
         /// Every failure ends as StorageException with the original as inner exception, so callers
         /// need to catch only that type.
         /// </summary>
-        public async Task StoreAsync<T>( T jsonObject, string filepath )
+        async Task IJsonFileStorageHandler.StoreAsync<T>( T jsonObject, string filepath )
         {
             try
             {
@@ -52,7 +52,7 @@ namespace Calsavex.Shared.Storage.FileStorage
             }
         }
 
-        public async Task<T> LoadAsync<T>( string filepath )
+        async Task<T> IJsonFileStorageHandler.LoadAsync<T>( string filepath )
         {
             try
             {
@@ -90,7 +90,7 @@ namespace Calsavex.Shared.Storage.FileStorage
         /// <summary>
         /// Same error mapping as StoreAsync; both must be changed together to stay consistent.
         /// </summary>
-        public void Store<T>( T jsonObject, string filepath)
+        void IJsonFileStorageHandler.Store<T>( T jsonObject, string filepath)
         {
             try
             {
@@ -132,7 +132,7 @@ namespace Calsavex.Shared.Storage.FileStorage
         /// Same error mapping as LoadAsync. A missing file gives FileNotFoundException, mapped to
         /// its own message.
         /// </summary>
-        public T Load<T>( string filepath )
+        T IJsonFileStorageHandler.Load<T>( string filepath )
         {
             try
             {

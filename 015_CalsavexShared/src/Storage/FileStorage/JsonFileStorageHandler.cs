@@ -8,7 +8,7 @@ namespace Calsavex.Shared.Storage.FileStorage;
 /// One lock per handler instance serializes Load and Store calls. Separate handler instances do not
 /// share the lock.
 /// </summary>
-public class JsonFileStorageHandler
+public partial class JsonFileStorageHandler
 {
     readonly ILog _log = Log.Create(typeof(JsonFileStorageHandler));
     private readonly object LockObject = new();
