@@ -11,7 +11,7 @@ namespace Calsavex.DataStorage.Model.Sql;
 /// Generic typed repository with automatic table creation.
 /// </summary>
 /// <typeparam name="T">Entity type implementing <see cref="EntityBase"/></typeparam>
-internal class SqlRepository<T> : IDisposable where T : EntityBase, new()
+internal class SqlRepository<T> : IDataHandler<T> where T : EntityBase, new()
 {
     private readonly IDataStoringInfo _storageInfo;
     private string _columns = null!;
@@ -134,11 +134,11 @@ internal class SqlRepository<T> : IDisposable where T : EntityBase, new()
         return Nullable.GetUnderlyingType(prop.PropertyType) != null;
     }
 
-    public async Task CleanupPuffer()
+    public async Task CleanupPufferAsync()
     {
         // The tables to drop are chosen by the helper from the retention settings. Each one is
         // dropped with its own statement.
-        var toBeDeletedTables = StorageHelper.GetExistingStorageItemsOutsidePuffer<T>(_storageInfo, _queryHandler);
+        var toBeDeletedTables = StorageHelper.GetExistingStorageItemsOutsidePuffer<T>(_storageInfo, CreateQueryHandler());
         foreach (var item in toBeDeletedTables)
         {
             var command = $"DROP TABLE IF EXISTS {item};";
@@ -166,6 +166,7 @@ internal class SqlRepository<T> : IDisposable where T : EntityBase, new()
         if (entity.CreatedAt == default)
             entity.CreatedAt = DateTimeOffset.Now;
 
+        await InitializeStoreAsync(currentTable);
         var op = new TableStructure { Name = currentTable, Columns = _columns, Parameters = _parameters };
         var result = await InsertItem(op, entity);
         return result;
