@@ -1,14 +1,12 @@
 using Calsavex.Connectivity.Common;
 using Calsavex.Connectivity.Plc;
 using Calsavex.Connectivity.Plc.Ads;
-using Calsavex.Connectivity.Plc.Common;
 using Calsavex.Connectivity.Plc.Opc;
 using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Result;
 using System.Collections.Immutable;
 using System.Diagnostics;
 using System.Text;
-using ValueType = Calsavex.Connectivity.Common.ValueType;
 
 namespace Calsavex.Connectivity.Service
 {

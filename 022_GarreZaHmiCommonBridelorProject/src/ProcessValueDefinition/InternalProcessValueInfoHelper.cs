@@ -56,27 +56,27 @@ internal static class InternalProcessValueInfoHelper
     }
 
     /// <summary>
-    /// Only S7, CalsavexHmi and Simulation are accepted; any other type throws ArgumentException. Only
-    /// S7 carries a base path.
+    /// Only OpcUa, Ads and SimulatedFromFile are accepted; any other type throws ArgumentException.
+    /// Only OpcUa carries a base path.
     /// </summary>
     private static (string Path, ConnectionType ConnectionType) GetConnectionInfo(HmiSettings targetSystemInfo)
     {
-        if (targetSystemInfo.ConnectionType.Equals(ConnectionType.S7))
+        if (targetSystemInfo.ConnectionType.Equals(ConnectionType.OpcUa))
         {
             return (targetSystemInfo.BasePath,
-                ConnectionType.S7);
+                ConnectionType.OpcUa);
         }
 
-        if (targetSystemInfo.ConnectionType.Equals(ConnectionType.CalsavexHmi))
+        if (targetSystemInfo.ConnectionType.Equals(ConnectionType.Ads))
         {
-            return (string.Empty, // Since the HMI connection has no 'path'
-                ConnectionType.CalsavexHmi);
+            return (string.Empty, // Since the ADS connection has no 'path'
+                ConnectionType.Ads);
         }
 
-        if (targetSystemInfo.ConnectionType.Equals(ConnectionType.Simulation))
+        if (targetSystemInfo.ConnectionType.Equals(ConnectionType.SimulatedFromFile))
         {
             return (string.Empty,
-                ConnectionType.Simulation);
+                ConnectionType.SimulatedFromFile);
         }
 
         throw new ArgumentException($"{nameof(targetSystemInfo.ConnectionType)} '{targetSystemInfo.ConnectionType}' is not allowed.");

@@ -1,5 +1,4 @@
 using Calsavex.Shared.Types.Json;
-using Calsavex.Shared.Types.System;
 using GarreZa.Hmi.Common.BridelorProject.Ids;
 
 namespace GarreZa.Hmi.Common.BridelorProject.ProcessValueDefinition;

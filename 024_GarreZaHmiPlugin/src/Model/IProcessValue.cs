@@ -1,3 +1,5 @@
+using Calsavex.Connectivity.Common;
+
 namespace GarreZa.Hmi.Plugin.Model;
 
 public interface IProcessValue

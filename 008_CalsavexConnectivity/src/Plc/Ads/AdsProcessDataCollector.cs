@@ -1,5 +1,4 @@
 using Calsavex.Connectivity.Common;
-using Calsavex.Connectivity.Plc.Enums;
 using TwinCAT.Ads;
 using TwinCAT.TypeSystem;using Calsavex.Logging;
 

@@ -166,7 +166,7 @@ internal abstract class OpcSubscriptionHandler
 	}
 
 	private static Subscription RegisterNewSubscription(
-		Opc.Ua.Client.ISession session,
+		global::Opc.Ua.Client.ISession session,
 		OpcUaSettings  settings
 	)
 	{

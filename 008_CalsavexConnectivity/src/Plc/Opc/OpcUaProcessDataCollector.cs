@@ -4,7 +4,6 @@ using Opc.Ua;
 using Opc.Ua.Client;
 using Calsavex.Logging;
 using ApplicationConfiguration = Opc.Ua.ApplicationConfiguration;
-using DataReader = Opc.Ua.DataReader;
 using ReferenceDescriptionCollection = Opc.Ua.ReferenceDescriptionCollection;
 
 using WriteValue = Opc.Ua.WriteValue;

@@ -1,7 +1,6 @@
 using Calsavex.Connectivity.Common;
 using Calsavex.Connectivity.Common.Internal;
 using System.Diagnostics;
-using Calsavex.Connectivity.Plc.Enums;
 
 namespace Calsavex.Connectivity.Plc.Opc;
 

@@ -1,0 +1,76 @@
+using Calsavex.Connectivity.Common;
+using Calsavex.Connectivity.Service;
+
+namespace Calsavex.Connectivity.Tests;
+
+/// <summary>
+/// Every simulated service shares one file, so all tests that create one live in this class and
+/// run one after the other.
+/// </summary>
+public class SimulatedConnectionTests
+{
+    private readonly IRegisteredValueConnectionService _service = ConnectionServiceFactory.CreateRegistered(new SimulatedSettings());
+
+    private static IProcessValueInfo Value(string symbol, Type type) =>
+        ProcessValueBuilder.Simulated(symbol).SetName(symbol).SetDataType(type).ToInfo();
+
+    [Fact]
+    public async Task RegisteredValuesAreWrittenReadBackAndUnregistered()
+    {
+        var counter = Value("Plant.Counter", typeof(int));
+        var lamp = Value("Plant.Lamp", typeof(bool));
+        var registration = ValuesConnectionRegistration.Create(counter, lamp);
+
+        _service.RegisterValues(registration);
+        var initial = (await _service.GetValues(registration.Id)).Value.ProcessValues;
+        await _service.WriteValue(ProcessValue.Create(counter, 42));
+        await _service.WriteValues([ProcessValue.Create(lamp, true)]);
+        var written = (await _service.GetValues(registration.Id)).Value.ProcessValues;
+        _service.UnRegisterValues(registration.Id);
+
+        Assert.True(_service.IsReady());
+        Assert.Equal(0, initial[counter.Id].Value);
+        Assert.Equal(false, initial[lamp.Id].Value);
+        Assert.Equal(42, written[counter.Id].Value);
+        Assert.Equal(true, written[lamp.Id].Value);
+        Assert.Equal(2, _service.RegistrationInfo.Count);
+    }
+
+    [Fact]
+    public async Task ReadingBeforeAnyRegistrationOrForAnUnknownOneThrows()
+    {
+        await Assert.ThrowsAsync<ArgumentException>(() => _service.GetAllValues());
+
+        _service.RegisterValues(ValuesConnectionRegistration.Create(Value("A", typeof(int))));
+
+        await Assert.ThrowsAsync<ArgumentException>(() => _service.GetValues(new ValuesConnectionRegistrationId(Guid.NewGuid())));
+    }
+
+    [Fact]
+    public async Task ALaterRegistrationKeepsWrittenValuesAndSharedValuesAppearOnce()
+    {
+        var shared = Value("Shared", typeof(double));
+        var text = Value("Text", typeof(string));
+        var first = ValuesConnectionRegistration.Create(shared);
+        _service.RegisterValues(first);
+        await _service.WriteValue(ProcessValue.Create(shared, 2.5));
+
+        var second = ValuesConnectionRegistration.Create(shared, text);
+        _service.RegisterValues(second);
+        _service.RegisterValues(first);
+        var values = (await _service.GetValues(second.Id)).Value.ProcessValues;
+        var all = (await _service.GetAllValues()).Value.ProcessValues;
+
+        Assert.Equal(2.5, values[shared.Id].Value);
+        Assert.Equal(string.Empty, values[text.Id].Value);
+        Assert.Equal(2, all.Count);
+        Assert.Equal(2, _service.CountRegistrations);
+    }
+
+    [Fact]
+    public void FactoryRefusesMissingAndUnknownSettings()
+    {
+        Assert.Throws<ArgumentNullException>(() => ConnectionServiceFactory.CreateRegistered(null!));
+        Assert.Throws<ArgumentException>(() => ConnectionServiceFactory.CreateRegistered(new SimulatedSettings((ConnectionType)1)));
+    }
+}
