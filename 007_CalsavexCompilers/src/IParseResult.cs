@@ -12,3 +12,20 @@ public interface IParseResult<out T> : IParseResult
     object? IParseResult.Value 
         => Value;
 }
+
+/// <summary>
+/// The outcome of one parse: the value, when one could be built, and every diagnostic sorted by
+/// severity, together with the symbols of all tokens read.
+/// </summary>
+public interface IParseResult
+{
+    public object? Value { get; }
+
+    public IEnumerable<IParseError> Errors { get; }
+
+    public IEnumerable<IParseError> Warnings { get; }
+
+    public IEnumerable<IParseError> Messages { get; }
+
+    public IEnumerable<ISymbol> Symbols { get; }
+}

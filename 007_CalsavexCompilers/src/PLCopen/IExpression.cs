@@ -11,3 +11,17 @@ public interface IExpression<out T> : IExpression
     object? IExpression.Value 
         => Value;
 }
+
+/// <summary>
+/// A typed expression; Value holds the folded value when it is known at compile time.
+/// </summary>
+public interface IExpression
+{
+    public bool IsConstant { get; }
+
+    public Types.IType Type { get; }
+
+    public object? Value { get; }
+
+    public bool IsExplicitlyTyped { get; }
+}

@@ -11,3 +11,13 @@ public interface IInitialization<out T> : IInitialization
     IExpression IInitialization.Expression
         => Expression;
 }
+
+/// <summary>
+/// An initial value together with the text it was written as.
+/// </summary>
+public interface IInitialization
+{
+    public IExpression Expression { get; }
+
+    public string AsPlainText { get; }
+}

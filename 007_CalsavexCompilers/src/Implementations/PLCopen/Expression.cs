@@ -6,13 +6,13 @@ namespace Calsavex.Compilers.Implementations.PLCopen
 {
     internal class Expression : IExpression
     {
-        public Expression(bool isConstant, IType type, object value = null, bool isExplicitelyTyped = false)
+        public Expression(bool isConstant, IType type, object value = null, bool isExplicitlyTyped = false)
         {
             IsConstant = isConstant;
             Type = type;
             Value = value;
 
-            IsExplicitlyTyped = isExplicitelyTyped;
+            IsExplicitlyTyped = isExplicitlyTyped;
         }
 
         public bool IsConstant { get; }

@@ -21,7 +21,7 @@ namespace Calsavex.Compilers.PLCopen.Builders
         private IType _baseType;
         private string _initialValue;
 
-        private readonly List<IEnumMember<BigInteger>> _members = new List<IEnumMember<BigInteger>>();
+        private readonly List<EnumMember<BigInteger>> _members = new List<EnumMember<BigInteger>>();
 
         private EnumBuilder(string name)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calsavex.Compilers.Implementations.PLCopen.Pous.Definitions;
 using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.Implementations.PLCopen.Types.Common;
 using Calsavex.Compilers.Implementations.PLCopen.Util;

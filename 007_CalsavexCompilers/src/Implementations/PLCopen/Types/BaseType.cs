@@ -21,6 +21,6 @@ internal class BaseType : IType
 
 	public override int GetHashCode() => Name.GetHashCode();
 
-	public virtual int ByteSize(AluArchitectureType osType, AlignmentStrategy strategy) => 0;
+	public virtual int ByteSize(AluArchitectureType osType = AluArchitectureType.Int64, AlignmentStrategy strategy = AlignmentStrategy.UnformattedCompilerDefault) => 0;
 	public virtual int PackSize(AluArchitectureType osType, AlignmentStrategy strategy) => 0;
 }

@@ -157,7 +157,7 @@ internal sealed class FunctionBlockType : BaseType, IFunctionBlockType
 			other.DefinedProperties.SequenceEqual(DefinedProperties!) &&
 			(other.Super is null && Super is null || other.Super?.Equals(Super) == true);
 
-	public (int Offset, int BitOffset) MemberOffset(
+	public (int offsetInBytes, int sizeInBits) MemberOffset(
 		string name,
 		AluArchitectureType osType,
 		AlignmentStrategy strategy)

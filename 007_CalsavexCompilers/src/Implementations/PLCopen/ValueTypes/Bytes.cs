@@ -6,7 +6,6 @@ using Calsavex.Compilers.PLCopen.Pous;
 using Calsavex.Compilers.PLCopen.Pous.OOP;
 using Calsavex.Compilers.PLCopen.Types;
 using Calsavex.Compilers.PLCopen.ValueTypes;
-using Endianness = System.Buffers.Binary.Endianness;
 using BinaryPrimitives = System.Buffers.Binary.BinaryPrimitives;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.ValueTypes;
@@ -275,7 +274,7 @@ internal static class Bytes
         // Elements are laid out contiguously with a stride of the element size, in flattened
         // order. For example, with 4-byte elements, index 3 starts at byteOffset + 12. A missing
         // element zeroes its slot.
-        for (int i = 0; i < arrayValue.Type.Capacity; i++)
+        for (int i = 0; i < (long)arrayValue.Type.Capacity; i++)
         {
             WriteType(destination, arrayValue.Type.ElementType,
                 arrayValue.ElementAtFlattened(i, architectureType, strategy)?.Value, architectureType, strategy,
@@ -342,7 +341,7 @@ internal static class Bytes
     private static IEnumerable<object?> ReadArrayValues(byte[] source, IArrayType arrT, AluArchitectureType architectureType, AlignmentStrategy strategy, int byteOffset = 0)
     {
         var offset = arrT.ElementType.ByteSize(architectureType, strategy);
-        for ( int i = 0; i < arrT.Capacity; i++) 
+        for ( int i = 0; i < (long)arrT.Capacity; i++) 
             yield return ReadType(source, arrT.ElementType, architectureType, strategy, byteOffset + i * offset);
     }
     

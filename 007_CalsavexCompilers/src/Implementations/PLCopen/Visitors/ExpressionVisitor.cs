@@ -11,7 +11,6 @@ using Calsavex.Compilers.Implementations.PLCopen.Visitors.Helpers;
 using Calsavex.Compilers.Implementations.PLCopen.Visitors.Results;
 using Calsavex.Compilers.PLCopen;
 using Calsavex.Compilers.PLCopen.Types;
-using Calsavex.Shared.Util;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Visitors;
 

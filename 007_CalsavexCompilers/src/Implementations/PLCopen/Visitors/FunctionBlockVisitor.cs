@@ -30,6 +30,9 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Visitors
             _manager = manager;
         }
 
+        public override VisitResult<IFunctionBlockType> VisitFunctionBlockOnly(FunctionBlockOnlyContext context)
+            => context.functionBlock() != null ? VisitFunctionBlock(context.functionBlock()) : default;
+
         public override VisitResult<IFunctionBlockType> VisitFunctionBlock(FunctionBlockContext context)
         {
             VisitResult<IFunctionBlockType> result = new VisitResult<IFunctionBlockType>();

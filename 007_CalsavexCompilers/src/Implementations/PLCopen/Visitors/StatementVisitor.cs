@@ -38,11 +38,18 @@ internal class StatementVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<No
     }
 
     /// <inheritdoc />
-    public override VisitResult<Nothing>? VisitStatementListOnly(
+    public override VisitResult<Nothing> VisitStatementListOnly(
         PlcOpenStructureTextParser.StatementListOnlyContext context)
     {
-        // A null result here means there was no statement list and so no messages to report.
-        return context.statementList() != null ? VisitStatementList(context.statementList()) : null;
+        // An empty result here means there was no statement list and so no messages to report.
+        return context.statementList() != null ? VisitStatementList(context.statementList()) : default;
+    }
+
+    /// <inheritdoc />
+    public override VisitResult<Nothing> VisitStatementOnly(
+        PlcOpenStructureTextParser.StatementOnlyContext context)
+    {
+        return context.statement() != null ? VisitStatement(context.statement()) : default;
     }
 
     /// <inheritdoc />
@@ -59,13 +66,13 @@ internal class StatementVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<No
     }
 
     /// <inheritdoc />
-    public override VisitResult<Nothing>? VisitWhileStatement(PlcOpenStructureTextParser.WhileStatementContext context)
+    public override VisitResult<Nothing> VisitWhileStatement(PlcOpenStructureTextParser.WhileStatementContext context)
     {
         return HandleConditionalStatements(context.expression(), context.statementList());
     }
 
     /// <inheritdoc />
-    public override VisitResult<Nothing>? VisitRepeatStatement(PlcOpenStructureTextParser.RepeatStatementContext context)
+    public override VisitResult<Nothing> VisitRepeatStatement(PlcOpenStructureTextParser.RepeatStatementContext context)
     {
         return HandleConditionalStatements(context.expression(), context.statementList());
     }
@@ -321,7 +328,7 @@ internal class StatementVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<No
     }
 
     /// <inheritdoc />
-    public override VisitResult<Nothing>? VisitForStatement(PlcOpenStructureTextParser.ForStatementContext context)
+    public override VisitResult<Nothing> VisitForStatement(PlcOpenStructureTextParser.ForStatementContext context)
     {
         var errors = new VisitResult<Nothing>();
         if (context.value() != null)
@@ -413,14 +420,14 @@ internal class StatementVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<No
     }
 
     /// <inheritdoc />
-    public override VisitResult<Nothing>? VisitAssignStatement(
+    public override VisitResult<Nothing> VisitAssignStatement(
         PlcOpenStructureTextParser.AssignStatementContext context)
     {
         PlcOpenStructureTextParser.ValueContext[] valueContexts = context.value();
         // Incomplete assignments, typically from parse errors, are skipped without messages.
         if (!valueContexts.Any() || context.expression() == null)
         {
-            return null;
+            return default;
         }
 
         var errors = new VisitResult<Nothing>();
@@ -501,7 +508,7 @@ internal class StatementVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<No
     }
 
     /// <inheritdoc />
-    public override VisitResult<Nothing>? VisitStatement(PlcOpenStructureTextParser.StatementContext context)
+    public override VisitResult<Nothing> VisitStatement(PlcOpenStructureTextParser.StatementContext context)
     {
         // IF variant
         if (context.ifStatement() != null)
@@ -563,7 +570,7 @@ internal class StatementVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<No
             return errors;
         }
 
-        return null;
+        return default;
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using Calsavex.Compilers.Implementations.PLCopen.Pous;
 using Calsavex.Compilers.Implementations.PLCopen.Pous.OOP;
 using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.Implementations.PLCopen.Types.Common;
-using Calsavex.Compilers.Implementations.PLCopen.Types.Elementary.Strings;
 using Calsavex.Compilers.PLCopen.Builders.Common.TypeOperationHelpers;
 using Calsavex.Compilers.PLCopen.Exceptions;
 using Calsavex.Compilers.PLCopen.Pous;
@@ -133,7 +132,7 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common
     /// Looks through nested arrays, references and pointers, so ARRAY[..] OF REF_TO a dynamic array
     /// also counts as dynamic.
     /// </summary>
-    public static bool IsDynamicArray(IType type)
+    public static bool IsDynamicArray(this IType type)
     {
       if (type is IArrayType arrayType)
         return arrayType.IsDynamic || IsDynamicArray(arrayType.ElementType);

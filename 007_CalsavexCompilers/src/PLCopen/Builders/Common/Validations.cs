@@ -13,12 +13,12 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common
 {
   internal static class Validations
   {
-    public static void ValidatePlcOpenCompliantName(string name)
+    public static void ValidatePlcOpenCompliantName(this string name)
     {
       if (!IsPlcOpenCompliant(name))
         throw new ArgumentException($"PLCopen compliant name expected instead of '{name}'.");
     }
-    public static bool IsPlcOpenCompliant(string name)
+    public static bool IsPlcOpenCompliant(this string name)
       => !string.IsNullOrEmpty(name)
          && CharIsLetter(name[0]) //start with alphabetic character
          && !name.Contains("__") //no double underscore

@@ -1,6 +1,5 @@
 using Calsavex.Compilers.Implementations.PLCopen.Operations.Operators;
 using Calsavex.Compilers.PLCopen;
-using Calsavex.Compilers.PLCopen.Operations.Results;
 using Calsavex.Compilers.PLCopen.Types;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Results;

@@ -1,5 +1,4 @@
 using Calsavex.Compilers.PLCopen;
-using Calsavex.Compilers.PLCopen.Operations.Results;
 using Calsavex.Compilers.PLCopen.Types;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Results;

@@ -500,7 +500,7 @@ internal static class ValueHelper
             // A failed conversion from the supplied value to the parameter type becomes an error
             // located at the argument expression.
             IOperationResult opResult = TypeConverter.Convert(parameterization, argUsage.Argument.Type);
-            if(opResult.ReturnCode != OperationResult.Success)
+            if(opResult.ReturnCode != OperationReturnCode.Success)
             {
                 result.Add(ErrorHelper.ErrorFromOperation(context.expression(), opResult));
             }

@@ -3,7 +3,6 @@ using Antlr4.Runtime.Tree;
 using Calsavex.Compilers.Implementations.PLCopen.Errors;
 using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.PLCopen;
-using Calsavex.Compilers.PLCopen.Errors;
 using Calsavex.Compilers.PLCopen.Types;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Visitors.Results;
@@ -39,4 +38,18 @@ internal static class VisitError
 
     public static IParseError ReferenceAsElementTypeNotAllowed(ParserRuleContext context, string fromWhat)
           => new SemanticError(context, $"{fromWhat} types are not allowed to have references as element type");
+}
+
+/// <summary>
+/// A visit result read without knowing its value type.
+/// </summary>
+internal interface IVisitResult
+{
+    object? Value { get; }
+
+    IEnumerable<IParseError> Errors { get; }
+
+    IEnumerable<IParseError> Warnings { get; }
+
+    IEnumerable<IParseError> Messages { get; }
 }

@@ -1,6 +1,5 @@
 using Calsavex.Compilers.Implementations.PLCopen.Errors;
 using Calsavex.Compilers.PLCopen;
-using Calsavex.Compilers.PLCopen.Errors;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Visitors.Results;
 

@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Calsavex.Compilers.Implementations.IEC61131_3.TypeSystem;
 using Calsavex.Compilers.Implementations.PLCopen.Definitions;
 using Calsavex.Compilers.Implementations.PLCopen.Pous;
 using Calsavex.Compilers.Implementations.PLCopen.Pous.OOP;
+using Calsavex.Compilers.Implementations.PLCopen.Util;
 using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.Implementations.PLCopen.Types.Common;
-using Calsavex.Compilers.PLCopen.Enums;
 using Calsavex.Compilers.PLCopen.Pous;
 using Calsavex.Compilers.PLCopen.Pous.OOP;
 using Calsavex.Compilers.PLCopen.Types;

@@ -23,7 +23,7 @@ internal static class IntConverter
         // checked as a one-byte value rather than by its declared width.
         var minimized = CheckedMinimize(expr, expected);
 
-        if (minimized.ReturnCode != ReturnCode.Success)
+        if (minimized.ReturnCode != OperationReturnCode.Success)
         {
             return minimized;
         }
@@ -46,7 +46,7 @@ internal static class IntConverter
 
         var minimized = CheckedMinimize(expr, expected);
 
-        if (minimized.ReturnCode != ReturnCode.Success)
+        if (minimized.ReturnCode != OperationReturnCode.Success)
         {
             return minimized;
         }
@@ -151,7 +151,7 @@ internal static class IntConverter
     private static IOperationResult ConvertUnsignedToUnsigned(IExpression expr, INumericType<ulong> expected, IType originalType)
     {
         var signedIntResult = ConvertEqualSignedInts(expr, expected, originalType);
-        if (signedIntResult.ReturnCode != ReturnCode.Success)
+        if (signedIntResult.ReturnCode != OperationReturnCode.Success)
         {
             return signedIntResult;
         }
@@ -171,7 +171,7 @@ internal static class IntConverter
     private static IOperationResult ConvertSignedToSigned(IExpression expr, INumericType<long> expected, IType originalType)
     {
         var signedInt = ConvertEqualSignedInts(expr, expected, originalType);
-        if (signedInt.ReturnCode != ReturnCode.Success)
+        if (signedInt.ReturnCode != OperationReturnCode.Success)
         {
             return signedInt;
         }

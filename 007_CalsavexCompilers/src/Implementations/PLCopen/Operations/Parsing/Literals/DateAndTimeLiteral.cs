@@ -36,13 +36,13 @@ internal static class DateAndTimeLiteral
 
         // dateOnly is false, so the trailing time part does not make the date parse fail.
         var dateResult = DateLiteral.ParseWithoutPrefix(literal, type, false);
-        if (dateResult.ReturnCode != SuccessCode.Ok)
+        if (dateResult.ReturnCode != OperationReturnCode.Ok)
             return dateResult;
         // The date uses dashes only and the time has none, so the last '-' separates them:
         // "2020-1-2-3:04" gives "3:04".
         literal = literal[(literal.LastIndexOf('-') + 1)..];
         var timeOfDayResult = TimeOfDayLiteral.ParseWithoutPrefix(literal, type);
-        if (timeOfDayResult.ReturnCode != SuccessCode.Ok)
+        if (timeOfDayResult.ReturnCode != OperationReturnCode.Ok)
             return timeOfDayResult;
 
 

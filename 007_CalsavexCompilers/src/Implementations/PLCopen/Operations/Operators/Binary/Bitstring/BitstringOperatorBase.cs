@@ -65,8 +65,8 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Binary
             // Only two unsigned operands give an unsigned result; one signed side makes the whole
             // result signed.
             var t = BothFullfill(lhs, rhs, TypeInfo.IsUnsignedInteger)
-                ? TypeConverters.IntConverter.UnsignedIntFromByteSize(resultingSize)
-                : TypeConverters.IntConverter.SignedIntFromByteSize(resultingSize);
+                ? (IType)Conversions.TypeConverters.IntConverter.UnsignedIntFromByteSize(resultingSize)
+                : Conversions.TypeConverters.IntConverter.SignedIntFromByteSize(resultingSize);
 
             var value = GetIntegerResult(lhs, rhs);
 

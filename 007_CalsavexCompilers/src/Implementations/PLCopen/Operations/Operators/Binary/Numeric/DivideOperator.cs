@@ -55,7 +55,7 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Binary
         /// Time divided by an integer keeps the time type; a null pair means no time overload
         /// applies to these types.
         /// </summary>
-        protected override (IType type, ApplyFunction function) OverloadInfoOf(IType lhs, IType rhs)
+        protected override (IType, ApplyFunction) OverloadInfoOf(IType lhs, IType rhs)
         {
             if (IsTimeAndAnyInt(lhs, rhs))
                 return (PLCopenTypeSystem.Time, ApplyOnTimeAndInt);

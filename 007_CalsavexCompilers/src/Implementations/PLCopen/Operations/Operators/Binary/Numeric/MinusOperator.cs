@@ -5,11 +5,12 @@ using Calsavex.Compilers.Implementations.PLCopen.Types;
 using PLCopenTypeSystem = Calsavex.Compilers.PLCopen.PLCopenTypeSystem;
 using Calsavex.Compilers.PLCopen;
 using TypeInfo = Calsavex.Compilers.Implementations.PLCopen.Types.Common.TypeInfo;
-using ValueTypes = Calsavex.Compilers.PLCopen.ValueTypes;
 using static Calsavex.Compilers.Implementations.PLCopen.Operations.Results.BinaryOperationResult;
 using BinaryOperationResult = Calsavex.Compilers.Implementations.PLCopen.Operations.Results.BinaryOperationResult;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Binary.Numeric;
+
+using ValueTypes = Calsavex.Compilers.PLCopen.ValueTypes;
 
 /// <summary>
 /// Constant folding of "-" for numeric operands and for the time, date, time-of-day and
@@ -42,7 +43,7 @@ internal class MinusOperator : NumericOperatorBase
     
     public override string Symbol => "-";
 
-    protected override (IType resultType, ApplyFunction applyFunction) OverloadInfoOf(IType lhs, IType rhs)
+    protected override (IType, ApplyFunction) OverloadInfoOf(IType lhs, IType rhs)
     {
         // Aliases are resolved first so an alias of Time hits the same entry as Time itself; the
         // table holds only resolved types.

@@ -2,7 +2,7 @@ using IType = Calsavex.Compilers.PLCopen.Types.IType;
 using Calsavex.Compilers.Implementations.PLCopen.Types;
 using PLCopenTypeSystem = Calsavex.Compilers.PLCopen.PLCopenTypeSystem;
 using IExpression = Calsavex.Compilers.PLCopen.IExpression;
-using TypeConverter = Calsavex.Compilers.Implementations.PLCopen.Operations.Conversions.TypeConverters.TypeConverter;
+using TypeConverter = Calsavex.Compilers.Implementations.PLCopen.Operations.Conversions.TypeConverter;
 using IntConverter = Calsavex.Compilers.Implementations.PLCopen.Operations.Conversions.TypeConverters.IntConverter;
 using TypeInfo = Calsavex.Compilers.Implementations.PLCopen.Types.Common.TypeInfo;
 using static Calsavex.Compilers.Implementations.PLCopen.Operations.Results.BinaryOperationResult;
@@ -99,7 +99,7 @@ internal class ModuloOperator : BinaryOperatorBase
         // Signed left with unsigned right marks both sides; unsigned left with signed right marks
         // only the left.
         BinaryMessagePosition position = TypeInfo.IsSignedInteger(lhs.Type) 
-            ? BinaryMessagePosition.Both 
+            ? BinaryMessagePosition.All 
             : BinaryMessagePosition.LeftHandSide;
         IType changedType = TypeInfo.IsSignedInteger(lhs.Type) ? rhs.Type : lhs.Type;
 

@@ -3,11 +3,12 @@ using Calsavex.Compilers.PLCopen.Types;
 using IType = Calsavex.Compilers.PLCopen.Types.IType;
 using PLCopenTypeSystem = Calsavex.Compilers.PLCopen.PLCopenTypeSystem;
 using TypeInfo = Calsavex.Compilers.Implementations.PLCopen.Types.Common.TypeInfo;
-using ValueTypes = Calsavex.Compilers.PLCopen.ValueTypes;
 using static Calsavex.Compilers.Implementations.PLCopen.Operations.Results.BinaryOperationResult;
 using BinaryOperationResult = Calsavex.Compilers.Implementations.PLCopen.Operations.Results.BinaryOperationResult;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Binary.Numeric;
+
+using ValueTypes = Calsavex.Compilers.PLCopen.ValueTypes;
 
 /// <summary>
 /// Constant folding of "*" for numerics and for a duration scaled by an integer, in either operand
@@ -38,7 +39,7 @@ internal class MultiplyOperator : PointOperatorBase
     }
 
 
-    protected override (IType resultType, ApplyFunction applyFunction) OverloadInfoOf(IType lhs, IType rhs)
+    protected override (IType, ApplyFunction) OverloadInfoOf(IType lhs, IType rhs)
     {
         // Both orders are accepted; OrganizeOperantSides later puts the duration on the left,
         // which the apply functions rely on.
@@ -82,7 +83,7 @@ internal class MultiplyOperator : PointOperatorBase
     /// Swaps the operands when the right one is a time type so the apply functions can always cast
     /// lhs to the duration.
     /// </summary>
-    protected override (IExpression lhs, IExpression rhs) OrganizeOperantSides(IExpression lhs, IExpression rhs)
+    protected override (IExpression, IExpression) OrganizeOperantSides(IExpression lhs, IExpression rhs)
     {
         return TypeInfo.IsTime(rhs.Type) ? (rhs, lhs) : (lhs, rhs);
     }

@@ -1,0 +1,8 @@
+namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing;
+
+internal enum SignValue
+{
+    Plus,
+    Minus,
+    Negative = Minus
+}

@@ -1,0 +1,13 @@
+namespace Calsavex.Compilers.PLCopen;
+
+/// <summary>
+/// The kind of a variable section.
+/// </summary>
+public enum DefinitionType
+{
+    Input,
+    Output,
+    InOut,
+    External,
+    Local
+}

@@ -1,0 +1,8 @@
+namespace Calsavex.Compilers.PLCopen.Pous.OOP;
+
+public enum Accessability
+{
+    Public,
+    Private,
+    Protected
+}

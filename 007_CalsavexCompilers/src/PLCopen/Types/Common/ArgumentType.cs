@@ -1,0 +1,8 @@
+namespace Calsavex.Compilers.PLCopen.Types.Common;
+
+public enum ArgumentType
+{
+    Input,
+    Output,
+    InOut
+}

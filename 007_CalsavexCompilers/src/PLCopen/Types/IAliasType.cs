@@ -1,0 +1,6 @@
+namespace Calsavex.Compilers.PLCopen.Types;
+
+public interface IAliasType : IType
+{
+    IType TargetType { get; }
+}

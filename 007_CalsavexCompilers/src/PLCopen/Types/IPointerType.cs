@@ -1,0 +1,6 @@
+namespace Calsavex.Compilers.PLCopen.Types;
+
+public interface IPointerType : IType
+{
+    IType ElementType { get; }
+}

@@ -1,0 +1,6 @@
+namespace Calsavex.Compilers.PLCopen.Types;
+
+public interface IReferenceType : IType
+{
+    IType ElementType { get; }
+}

@@ -1,0 +1,9 @@
+namespace Calsavex.Compilers.PLCopen.Types;
+
+public interface IStringType : IArrayType
+{
+    /// <summary>
+    /// The number of characters.
+    /// </summary>
+    int Size { get; }
+}

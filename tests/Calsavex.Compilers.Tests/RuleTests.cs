@@ -1,0 +1,96 @@
+using Calsavex.Compilers;
+using Calsavex.Compilers.PLCopen;
+
+namespace Calsavex.Compilers.Tests;
+
+/// <summary>
+/// Rules the jobs rest on: the grammar's entry rules and tokens, the type rules of the parser and
+/// the value types behind TIME and date literals.
+/// </summary>
+public class RuleTests
+{
+    private static IStructureTextParser ParserWith(string fbInterface)
+    {
+        var parser = CompilerFactory.GetStructureTextParser();
+        var definition = parser.ParseFunctionBlockInterface(fbInterface);
+        Assert.Empty(definition.Errors);
+        foreach (var variable in definition.Value.VariableDefinitions.SelectMany(b => b.Definitions))
+            parser.Add(variable);
+        return parser;
+    }
+
+    [Fact]
+    public void SingleStatementEntryRuleReturnsTheStatementsDiagnostics()
+    {
+        var parser = ParserWith("FUNCTION_BLOCK FB_T VAR i : INT; END_VAR");
+
+        var outsideLoop = parser.ParseStatement("EXIT;");
+        var insideLoop = parser.ParseStatement("FOR i := 0 TO 3 DO EXIT; END_FOR;");
+
+        Assert.Contains("EXIT", Assert.Single(outsideLoop.Errors).Message);
+        Assert.Empty(insideLoop.Errors);
+    }
+
+    [Fact]
+    public void KeywordsIgnoreCaseAndCommentsAreSkipped()
+    {
+        var parser = ParserWith("function_block FB_T var_input b : bool; end_var var n : int; end_var");
+
+        var result = parser.ParseStatementList("""
+            (* block comment *)
+            if b then n := 1; // line comment
+            elsif NOT b then n := 2;
+            end_if;
+            """);
+
+        Assert.Empty(result.Errors);
+    }
+
+    [Fact]
+    public void DigitsAfterADotAreABitAccessButAfterTwoDotsARangeBound()
+    {
+        var parser = ParserWith("FUNCTION_BLOCK FB_T VAR w : WORD; a : ARRAY[0..15] OF BOOL; END_VAR");
+
+        Assert.Empty(parser.ParseStatement("a[3] := w.3;").Errors);
+        Assert.Contains("can only access 16 bits", Assert.Single(parser.ParseExpression("w.16").Errors).Message);
+        Assert.Equal(16UL, ((Calsavex.Compilers.PLCopen.Types.IArrayType)parser.ParseType("ARRAY[0..15] OF BOOL").Value).Capacity);
+    }
+
+    [Fact]
+    public void ElementaryTypesCannotBeAddedButEnumsCanAndResolveToTheirValue()
+    {
+        var parser = CompilerFactory.GetStructureTextParser();
+
+        Assert.Throws<ArgumentException>(() => parser.Add(PLCopenTypeSystem.Int));
+        parser.Add(PLCopenTypeSystem.CreateEnum("E_Color").AddMember("Red").AddMember("Green", 5).Build());
+
+        var green = parser.ParseExpression("E_Color.Green");
+        Assert.Equal(5L, green.Value.Value);
+        Assert.Equal(PLCopenTypeSystem.Int, green.Value.Type);
+    }
+
+    [Fact]
+    public void StructSizeIncludesAlignmentPadding()
+    {
+        var parser = CompilerFactory.GetStructureTextParser();
+        parser.Add(PLCopenTypeSystem.CreateStruct("ST_A").AddMember("a", PLCopenTypeSystem.Byte).AddMember("b", PLCopenTypeSystem.Dint).Build());
+        parser.Add(PLCopenTypeSystem.CreateUnion("U_A").AddMember("a", PLCopenTypeSystem.Byte).AddMember("b", PLCopenTypeSystem.Dint).Build());
+
+        Assert.Equal(8L, parser.ParseExpression("SIZEOF(ST_A)").Value.Value);
+        Assert.Equal(4L, parser.ParseExpression("SIZEOF(U_A)").Value.Value);
+    }
+
+    [Theory]
+    [InlineData("TOD#23:00:00 + T#2h", "1:00:00")]
+    [InlineData("TOD#01:00:00 - T#2h", "23:00:00")]
+    [InlineData("T#1s500ms * 3", "4s500ms")]
+    [InlineData("DT#2020-01-02-06:00 - DT#2020-01-01-00:00", "1d6h")]
+    [InlineData("LDT#2020-01-01-23:00 + LTIME#2h", "2020-1-2-1:00:00")]
+    public void TimeArithmeticFoldsAndWrapsAtMidnight(string expression, string value)
+    {
+        var result = CompilerFactory.GetStructureTextParser().ParseExpression(expression);
+
+        Assert.Empty(result.Errors);
+        Assert.Equal(value, result.Value.Value!.ToString());
+    }
+}
