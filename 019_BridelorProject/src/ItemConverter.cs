@@ -16,7 +16,7 @@ public static class ItemConverter
 	}
 
 	public static Dictionary<ParameterId, ParameterDto> ToLookup(
-		IEnumerable<ParameterCollectionDto> parameterCollectionsList, params ParameterCollectionDto[] parameterCollections)
+		this IEnumerable<ParameterCollectionDto> parameterCollectionsList, params ParameterCollectionDto[] parameterCollections)
 	{
 		// Listed collections come first, then the extra ones, so a duplicate id fails while adding
 		// the later one.
@@ -31,7 +31,7 @@ public static class ItemConverter
 	}
 
 	public static Dictionary<ParameterId, ParameterDto> ToLookup(
-		Dictionary<ParameterId, ParameterDto> parameterLookup,
+		this Dictionary<ParameterId, ParameterDto> parameterLookup,
 		params ParameterCollectionDto[] parameterCollections)
 	{
 		// Copies the given lookup so the caller's dictionary stays unchanged.
@@ -47,7 +47,7 @@ public static class ItemConverter
 		return lookup;
 	}
 
-	public static Dictionary<ParameterId, ParameterDto> ToLookup(IEnumerable<ParameterCollectionDto> parameterCollections)
+	public static Dictionary<ParameterId, ParameterDto> ToLookup(this IEnumerable<ParameterCollectionDto> parameterCollections)
 	{
 		var lookup = new Dictionary<ParameterId, ParameterDto>();
 

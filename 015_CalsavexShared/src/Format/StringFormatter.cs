@@ -9,7 +9,7 @@ namespace Calsavex.Shared.Format;
 /// </summary>
 public static class StringFormatter
 {
-    public static string InsertAtCenter(string insertTarget, string textToInsert, int offset = 0)
+    public static string InsertAtCenter(this string insertTarget, string textToInsert, int offset = 0)
     {
         ExThrowHelper.ThrowIfNegative(offset);
 

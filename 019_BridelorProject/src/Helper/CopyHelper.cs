@@ -30,12 +30,9 @@ internal static class CopyHelper
     {
         StepId newStepId = new StepId(Guid.NewGuid());
 
-        // The empty "with" makes a separate record so the Id and Name set below leave the template
-        // step unchanged.
-        StepDto newStep = stepTemplate.step with { };
-        newStep.Id = newStepId;
-        // The postfix is always appended, even when empty: "Fill" with "" becomes "Fill_".
-        newStep.Name = $"{stepTemplate.step.Name}_{namePostfix}";
+        // The "with" makes a separate record, so the new Id and Name leave the template step
+        // unchanged. The postfix is always appended, even when empty: "Fill" with "" becomes "Fill_".
+        StepDto newStep = stepTemplate.step with { Id = newStepId, Name = $"{stepTemplate.step.Name}_{namePostfix}" };
 
         // The relation is pointed at both new ids so the copied step and its diagram step stay
         // linked to each other rather than to the originals.

@@ -88,10 +88,10 @@ public static class FunctionConnectionPointDefinitionFactory
 
         // The zone type is the reverse of the connection direction: an In point maps to an Out
         // zone.
-        result.Set(ZoneType, FunctionConnectionTypes.FunctionConnectionZoneType.Out);
+        result.Set(Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys.ZoneType, FunctionConnectionTypes.FunctionConnectionZoneType.Out);
         result.Set(Description, string.Empty);
         result.Set(AnalogParameter, string.Empty);
-        result.Set(AnalogFunction, FunctionConnectionTypes.DriverConnectionAnalogFunction.None);
+        result.Set(Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys.AnalogFunction, FunctionConnectionTypes.DriverConnectionAnalogFunction.None);
         result.Set(AnalogValue, string.Empty);
         result.Set(InputMode, FunctionConnectionTypes.DriverConnectionInputMode.Digital);
         result.Set(InputDelay, 0);
@@ -124,10 +124,10 @@ public static class FunctionConnectionPointDefinitionFactory
         };
 
         // An Out point maps to an In zone, mirroring the In case.
-        result.Set(ZoneType, FunctionConnectionTypes.FunctionConnectionZoneType.In);
+        result.Set(Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys.ZoneType, FunctionConnectionTypes.FunctionConnectionZoneType.In);
         result.Set(Description, string.Empty);
         result.Set(AnalogParameter, string.Empty);
-        result.Set(AnalogFunction, FunctionConnectionTypes.DriverConnectionAnalogFunction.None);
+        result.Set(Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys.AnalogFunction, FunctionConnectionTypes.DriverConnectionAnalogFunction.None);
         result.Set(AnalogValue, string.Empty);
         result.Set(CloneToInverted, false);
         result.Set(HardwareInput, string.Empty);
@@ -161,10 +161,10 @@ public static class FunctionConnectionPointDefinitionFactory
 
         // InOut combines the input settings of an In point with the output settings of an Out
         // point, and its zone type is InOut.
-        result.Set(ZoneType, FunctionConnectionTypes.FunctionConnectionZoneType.InOut);
+        result.Set(Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys.ZoneType, FunctionConnectionTypes.FunctionConnectionZoneType.InOut);
         result.Set(Description, string.Empty);
         result.Set(AnalogParameter, string.Empty);
-        result.Set(AnalogFunction, FunctionConnectionTypes.DriverConnectionAnalogFunction.None);
+        result.Set(Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys.AnalogFunction, FunctionConnectionTypes.DriverConnectionAnalogFunction.None);
         result.Set(AnalogValue, string.Empty);
         result.Set(CloneToInverted, false);
         result.Set(InputMode, FunctionConnectionTypes.DriverConnectionInputMode.Digital);

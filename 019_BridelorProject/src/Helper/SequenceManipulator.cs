@@ -207,7 +207,7 @@ namespace Bridelor.Project.Helper
                 {
                     DissolveItems currentIterationDissolveItems = new DissolveItems();
                     int iterationNo = iterationIdx + 1;
-                    var hasCancelOperand = repeaterInfo.RepeaterCancelOperand != null;
+                    var hasCancelOperand = repeaterInfo.RepeaterCancelOperand.HasValue;
                     // Passing newDiagramStepId makes the copy's first diagram step take exactly
                     // that id, so the previous iteration's outgoing connection lands on it.
                     DissolveItems createdItems = Dissolve(newDiagramStepId, iterationIdx, repeaterInfo);
@@ -291,7 +291,7 @@ namespace Bridelor.Project.Helper
 
             // Handle Cancel
             // Do not include original connection to repeater
-            if (repeaterInfo.RepeaterCancelOperand != null)
+            if (repeaterInfo.RepeaterCancelOperand.HasValue)
             {
                 // The original repeater connection is not copied here. The abort step takes its
                 // place as the link out of the first iteration.
@@ -434,7 +434,7 @@ namespace Bridelor.Project.Helper
         /// Builds one jump step that targets the repeater step, together with its diagram step,
         /// relation, incoming and outgoing standard connections, a jump connection to the repeater,
         /// and a jump operand in the repeater's cancel zone. Callers must ensure
-        /// RepeaterCancelOperand is not null; .Value throws otherwise.
+        /// RepeaterCancelOperand has a value; .Value throws otherwise.
         /// </summary>
         private static DissolveItems CreateItemsForAbortJumpStep(int iterationIdx, RepeaterInfo repeaterInfo, LogicDiagramStepId previousDiagramStepId, LogicDiagramStepId diagramStepId, LogicDiagramStepId nextDiagramStepId,string nameLastStep)
         {

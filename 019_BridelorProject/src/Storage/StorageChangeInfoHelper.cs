@@ -14,16 +14,16 @@ internal class StorageChangeInfoHelper
     private readonly string _fileExtension;
 
     /// <summary>
-    /// Renamed is reported as Changed, so consumers never see a separate rename event. A
+    /// Renamed is reported as ItemUpdated, so consumers never see a separate rename event. A
     /// FileChangeType missing from this map makes CreateAppExternalChangeInfo throw
     /// KeyNotFoundException.
     /// </summary>
     private readonly Dictionary<FileChangeType, StorageChangedEventType> _eventTypes = new Dictionary<FileChangeType, StorageChangedEventType>
     {
-        { FileChangeType.Created, StorageChangedEventType.Created },
-        { FileChangeType.Deleted, StorageChangedEventType.Deleted },
-        { FileChangeType.Changed, StorageChangedEventType.Changed },
-        { FileChangeType.Renamed, StorageChangedEventType.Changed },
+        { FileChangeType.Created, StorageChangedEventType.ItemAdded },
+        { FileChangeType.Deleted, StorageChangedEventType.ItemDeleted },
+        { FileChangeType.Modified, StorageChangedEventType.ItemUpdated },
+        { FileChangeType.Renamed, StorageChangedEventType.ItemUpdated },
     };
 
     public StorageChangeInfoHelper(string fileExtension)
@@ -82,7 +82,7 @@ internal class StorageChangeInfoHelper
         // If several items share this destination, the first in enumeration order wins.
         var storageItem = storageWatcher.StorageItems.First(item => item.Value.Destination.Equals(fileChangedInformation.FullPath, StringComparison.InvariantCulture));
 
-        return StorageChangedInformation.Create(_eventTypes[fileChangedInformation.ChangedType], storageItem.Value, ItemStorageChangedSource.AppExternal);
+        return StorageChangedInformation.Create(_eventTypes[fileChangedInformation.ChangedType], storageItem.Value, ItemStorageChangedSource.ApplicationExtern);
     }
 }
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Calsavex.PlcOpen.Types;
 using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Maybe;
+using Calsavex.Shared.Types.Extensions;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;

@@ -6,8 +6,9 @@ using Bridelor.Project.Model.Ids;
 namespace Bridelor.Project.Validation;
 
 /// <summary>
-/// Has no members, so it reports nothing.
+/// Parameter lists have no rule of their own (no issue id names one), so it reports nothing.
 /// </summary>
 internal class ParameterListValidator
 {
+    internal static IEnumerable<ProjectValidationIssue> Validate(ParameterListCollectionDto collection) => [];
 }

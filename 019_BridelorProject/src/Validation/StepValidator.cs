@@ -4,12 +4,10 @@ using System.Linq;
 using System.Text;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
-using Calsavex.PlcOpen.Exceptions;
 using Newtonsoft.Json;
 using Bridelor.Project.Model.Ids;
 using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Maybe;
-using Bridelor.Project.Model.Helpers;
 using Calsavex.Shared.Types.Extensions;
 using Calsavex.PlcOpen.Types;
 
@@ -274,7 +272,7 @@ namespace Bridelor.Project.Validation
                     }
 
 
-                    if (scopedParameter[step.SpecificInfo.TimerParameter].PlcOpenType != PlcOpenSimpleDataTypes.ETime)
+                    if (scopedParameter[step.SpecificInfo.TimerParameter].PlcOpenType != PlcOpenSimpleDataTypes.TIME)
                     {
                         return Issue.Error(WellKnownProjectIssueIds.IssueWrongParameterMappedToTimer, $"Timer Step has a parameter mapped with a not allowed datatype. [Relating step = {step.Name}]");
                     }

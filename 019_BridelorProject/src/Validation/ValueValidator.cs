@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using Calsavex.PlcOpen.Types;
 using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.Shared.Types.Primitives;
 
 namespace Bridelor.Project.Validation
 {
@@ -100,12 +99,12 @@ namespace Bridelor.Project.Validation
         /// <returns></returns>
         public static bool IsNumericType(PlcOpenSimpleDataTypes plcType)
         {
-            // Only the four listed types are non-numeric; any other value, including TIME and
-            // DATETIME, counts as numeric.
+            // Only the four listed types are non-numeric; any other value, including DATETIME,
+            // counts as numeric.
             return plcType switch
             {
-                PlcOpenSimpleDataTypes.STRING_PlcType => false,
-                PlcOpenSimpleDataTypes.ETime => false,
+                PlcOpenSimpleDataTypes.STRING => false,
+                PlcOpenSimpleDataTypes.TIME => false,
                 PlcOpenSimpleDataTypes.BOOL => false,
                 PlcOpenSimpleDataTypes.WSTRING => false,
                 _ => true,
@@ -117,14 +116,14 @@ namespace Bridelor.Project.Validation
             var typeAsString = plcType.ToString();
 
             //Check even Value is conform to PLC type
-            if (plcType == PlcOpenSimpleDataTypes.STRING_PlcType)
+            if (plcType == PlcOpenSimpleDataTypes.STRING)
             {
                 // In this case no check is required here....
                 return Maybe.Nothing<Issue>();
             }
 
-            // Types missing from DatatypeLimits, such as ETime, BOOL or WSTRING, throw
-            // KeyNotFoundException here; only STRING_PlcType is let through above. Limits are
+            // Types missing from DatatypeLimits, such as BOOL or WSTRING, throw
+            // KeyNotFoundException here; only STRING is let through above. Limits are
             // doubles, so LINT and ULINT bounds are rounded: Int64.MaxValue becomes 2^63 =
             // 9223372036854775808, one above the real maximum.
             var min = DatatypeLimits[plcType].Item1;

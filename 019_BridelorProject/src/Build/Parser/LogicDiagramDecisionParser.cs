@@ -1,8 +1,5 @@
 using Calsavex.AppFactory.Services;
-using Calsavex.Logging.Abstractions.Extensions;
-using Calsavex.Logging.Loggers;
 using Calsavex.PlcOpen;
-using Bridelor.Project.Build.Dissolver;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Validation;

@@ -2,7 +2,6 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Validation;
-using Calsavex.Shared.Types.Collections;
 using Calsavex.Shared.Types.Result;
 using Calsavex.Shared.Types.Maybe;
 

@@ -13,7 +13,7 @@ namespace Bridelor.Project.Model.Dto
         #region Fields
 
         /// <inheritdoc cref="IDto.Id"/>
-        public FunctionLibraryInstanceId Id { get; init; } = null!;
+        public FunctionLibraryInstanceId Id { get; init; }
 
         /// <inheritdoc cref="IDto.Id"/>
         IGuidBasedId IDto.Id => Id;
@@ -21,7 +21,7 @@ namespace Bridelor.Project.Model.Dto
         /// <summary>
         /// The parent template unique identifier.
         /// </summary>
-        public FunctionLibraryId TemplateId { get; init; } = null!;
+        public FunctionLibraryId TemplateId { get; init; }
 
         /// <summary>
         /// The instance name.

@@ -12,7 +12,7 @@ namespace Bridelor.Project.Model.Dto
         #region Fields
 
         /// <inheritdoc cref="IDto.Id"/>
-        public FunctionStructCollectionId Id { get; init; } = null!;
+        public FunctionStructCollectionId Id { get; init; }
 
         /// <inheritdoc cref="IDto.Id"/>
         IGuidBasedId IDto.Id => Id;

@@ -13,7 +13,7 @@ namespace Bridelor.Project.Model.Dto
         #region Fields
 
         /// <inheritdoc cref="IDto.Id"/>
-        public FunctionStructId Id { get; init; } = null!;
+        public FunctionStructId Id { get; init; }
 
         /// <inheritdoc cref="IDto.Id"/>
         IGuidBasedId IDto.Id => Id;

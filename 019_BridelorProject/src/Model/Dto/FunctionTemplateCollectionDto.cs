@@ -15,7 +15,7 @@ namespace Bridelor.Project.Model.Dto
         #region Fields
 
         /// <inheritdoc cref="IDto.Id"/>
-        public FunctionTemplateCollectionId Id { get; init; } = null!;
+        public FunctionTemplateCollectionId Id { get; init; }
 
         /// <inheritdoc cref="IDto.Id"/>
         IGuidBasedId IDto.Id => Id;

@@ -30,12 +30,3 @@ public sealed record HmiContentDto : IStorageDto, IEquatable<HmiContentDto>
 
 	public IReadOnlyList<HmiElementDto> Elements { get; init; }
 }
-
-[DataTransferObject("HmiElement")]
-public sealed record HmiElementDto(double X, double Y, double Width, double Height, Int32 ZIndex)
-{
-	/// <summary>
-	/// Required, so every element must be given its Svg markup when created.
-	/// </summary>
-	public required string Svg { get; init; }
-}

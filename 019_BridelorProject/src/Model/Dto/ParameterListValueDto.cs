@@ -15,6 +15,7 @@ public sealed record ParameterListValueDto : IStorageDto
     }
 
     public ParameterListValueId Id { get; init; }
+    Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
     public string Name { get; init; }
     public float Value { get; init; }
     public bool IgnoreCodeGeneration { get; init; }

@@ -22,6 +22,7 @@ public sealed record PlantInfoDto : IStorageDto
     }
 
     public PlantId Id { get; init; }
+    Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
     public string Name { get; init; }
     public string Description { get; init; }
     public IReadOnlyList<HardwareZoneId> HwZoneIds { get; init; }

@@ -16,6 +16,7 @@ public sealed record ProcessValueConnectionCollectionDto : IStorageDto
     }
 
     public ProcessValueConnectionCollectionId Id { get; init; }
+    Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
     public string Name { get; init; }
     public string Description { get; init; }
     public IReadOnlyList<ProcessValueConnectionDto> Connections { get; init; }

@@ -16,6 +16,7 @@ public sealed record ProcessValueConnectionDto : IStorageDto
     }
 
     public ProcessValueConnectionId Id { get; init; }
+    Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
     public string Name { get; init; }
     public string Description { get; init; }
     public ProcessValueConnectionType ConnectionType { get; init; }

@@ -1,8 +1,6 @@
 using System;
-using Calsavex.AppFactory.StorageContext.Interfaces;
 using Calsavex.Shared.Dto;
 using Calsavex.Shared.Id;
-using Calsavex.Shared.StorageContext;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 

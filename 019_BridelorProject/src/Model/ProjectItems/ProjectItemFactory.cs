@@ -54,13 +54,13 @@ namespace Bridelor.Project.Model.ProjectItems
             // exist that the info does not list.
             var libraryInfo = new FunctionLibraryInfoDto(name)
             {
-                Notes = new(new[] { notes.Id }),
-                Groups = new(new[] { groupInfo.Id }),
-                FunctionCompositions = new(new[] { functionCompositionCollection.Id }),
-                FunctionStructs = new(new[] { functionStructCollection.Id }),
-                FunctionInterfaces = new(new[] { functionInterfaceCollection.Id }),
-                Functions = new(new[] { functionTemplateCollection.Id }),
-                FunctionsLite = new(new[] { functionTemplateLiteCollection.Id })
+                Notes = [notes.Id],
+                Groups = [groupInfo.Id],
+                FunctionCompositions = [functionCompositionCollection.Id],
+                FunctionStructs = [functionStructCollection.Id],
+                FunctionInterfaces = [functionInterfaceCollection.Id],
+                Functions = [functionTemplateCollection.Id],
+                FunctionsLite = [functionTemplateLiteCollection.Id]
             };
 
             var collection = new ProjectItemCollectionLibrary
@@ -145,11 +145,11 @@ namespace Bridelor.Project.Model.ProjectItems
             // not through the wrapping collection.
             var plantInfo = new PlantInfoDto(name)
             {
-                HwZoneIds = new(new[] { hwInfo.HardwareZoneInfo.Id }),
+                HwZoneIds = [hwInfo.HardwareZoneInfo.Id],
                 CmzCollectionIds = cmzSet.Select(cmz => cmz.Id).ToList(),
-                ParameterCollectionIds = new(new[] { parameter.Id }),
-                GroupInfoCollectionIds = new(new[] { groupInfo.Id }),
-                ProcessValueConnectionCollectionIds = new(new[] { processValueConnection.Id })
+                ParameterCollectionIds = [parameter.Id],
+                GroupInfoCollectionIds = [groupInfo.Id],
+                ProcessValueConnectionCollectionIds = [processValueConnection.Id]
             };
             var plant = new ProjectItemCollectionPlant
             {
@@ -201,9 +201,9 @@ namespace Bridelor.Project.Model.ProjectItems
 
             var hwInfoDto = new HardwareZoneInfoDto(name)
             {
-                SequenceIds = new(new[] { sequence.SequenceInfo.Id }),
+                SequenceIds = [sequence.SequenceInfo.Id],
                 CmzCollectionIds = cmzSet.Select(cmz => cmz.Id).ToList(),
-                ParameterCollectionIds = new(new[] { parameter.Id }),
+                ParameterCollectionIds = [parameter.Id],
             };
 
             hwInfo.HardwareZoneInfo = hwInfoDto;
@@ -248,7 +248,7 @@ namespace Bridelor.Project.Model.ProjectItems
             // or the info keeps pointing at the placeholder.
             var sequenceInfoDto = CreateEmptySequenceInfo(name) with
             {
-                Notes = new(),
+                Notes = [],
                 CmzCollectionId = sequenceItemCol.CmzCollection.Id,
                 ParameterCollectionId = sequenceItemCol.ParameterCollection.Id,
                 ParameterListCollectionId = sequenceItemCol.ParameterListCollection.Id,
@@ -463,7 +463,7 @@ namespace Bridelor.Project.Model.ProjectItems
             {
                 Description = "LogicLayer",
                 ComponentSpecificLayout = string.Empty,
-                Steps = new(new[] { startStep })
+                Steps = [startStep]
             };
 
 
@@ -565,7 +565,7 @@ namespace Bridelor.Project.Model.ProjectItems
             var info = new SequenceInfoDto(name)
             {
                 Description = "Bridelor Sequence",
-                Notes = new(),
+                Notes = [],
                 CmzCollectionId = new CmzCollectionId(),
                 ParameterCollectionId = new ParameterCollectionId(),
                 ParameterListCollectionId = new ParameterListCollectionId(),

@@ -278,7 +278,7 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     private readonly EventSource<CmzCollectionDto>                           _collectionUpdated = new();
     
     private ILog? _log = Log.Create<SynchronizeAttribute>();
-    public Event<(CmzCollectionId collectionId, CmzId id)> EntryDeleted => _entryDeleted.Event;
+    public Event<(CmzCollectionId, CmzId)> EntryDeleted => _entryDeleted.Event;
     
     /// <summary>
     /// Raises the event outside the lock. LeaveLock comes before the invocation and ReturnToLock
@@ -294,7 +294,7 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
         _controller?.ReturnToLock();
     }
     
-    public Event<(CmzCollectionId collectionId, CmzDto dto)> EntryAdded => _entryAdded.Event;
+    public Event<(CmzCollectionId, CmzDto)> EntryAdded => _entryAdded.Event;
 
     [ExitLockSynchronization]
     private void RaiseEventEntryAdded(CmzCollectionId collectionId, CmzDto dto)
@@ -305,7 +305,7 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
         _controller?.ReturnToLock();
     }
     
-    public Event<(CmzCollectionId collectionId, CmzDto dto)> EntryUpdated => _entryUpdated.Event;
+    public Event<(CmzCollectionId, CmzDto)> EntryUpdated => _entryUpdated.Event;
 
     [ExitLockSynchronization]
     private void RaiseEventEntryUpdated(CmzCollectionId collectionId, CmzDto dto)

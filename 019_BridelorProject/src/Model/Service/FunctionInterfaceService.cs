@@ -202,4 +202,50 @@ public sealed class FunctionInterfaceService : DtoServiceBase<FunctionInterfaceC
     }
 
     #endregion
+
+    #region Members the Synchronize aspect adds (written by hand, nothing is woven)
+
+    public async Task<bool> Exists(FunctionInterfaceCollectionId collectionId, FunctionInterfaceId id)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Exists_Source(collectionId, id); _controller.ExitLock(); return res;
+    }
+
+    public async Task<FunctionInterfaceDto> Get(FunctionInterfaceCollectionId collectionId, FunctionInterfaceId id)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Get_Source(collectionId, id); _controller.ExitLock(); return res;
+    }
+
+    public async Task<IReadOnlyCollection<FunctionInterfaceDto>> GetAll(FunctionInterfaceCollectionId collectionId)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await GetAll_Source(collectionId); _controller.ExitLock(); return res;
+    }
+
+    public async Task Add(FunctionInterfaceCollectionId collectionId, FunctionInterfaceDto dto)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); await Add_Source(collectionId, dto); _controller.ExitLock();
+    }
+
+    public async Task Delete(FunctionInterfaceCollectionId collectionId, FunctionInterfaceId id)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); await Delete_Source(collectionId, id); _controller.ExitLock();
+    }
+
+    public async Task DeleteAll(FunctionInterfaceCollectionId collectionId)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); await DeleteAll_Source(collectionId); _controller.ExitLock();
+    }
+
+    public async Task<bool> Update(FunctionInterfaceCollectionId collectionId, FunctionInterfaceDto dto)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Update_Source(collectionId, dto); _controller.ExitLock(); return res;
+    }
+
+    private SynchronizeAsyncController? _controller;
+
+    private void InitializeFirst()
+    {
+        _controller ??= new SynchronizeAsyncController(this);
+    }
+
+    #endregion
 }

@@ -193,4 +193,50 @@ internal sealed class FunctionStructService : DtoServiceBase<FunctionStructColle
     }
 
     #endregion
+
+    #region Members the Synchronize aspect adds (written by hand, nothing is woven)
+
+    public async Task<bool> Exists(FunctionStructCollectionId collectionId, FunctionStructId id)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Exists_Source(collectionId, id); _controller.ExitLock(); return res;
+    }
+
+    public async Task<FunctionStructDto> Get(FunctionStructCollectionId collectionId, FunctionStructId id)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Get_Source(collectionId, id); _controller.ExitLock(); return res;
+    }
+
+    public async Task<IReadOnlyCollection<FunctionStructDto>> GetAll(FunctionStructCollectionId collectionId)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await GetAll_Source(collectionId); _controller.ExitLock(); return res;
+    }
+
+    public async Task Add(FunctionStructCollectionId collectionId, FunctionStructDto dto)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); await Add_Source(collectionId, dto); _controller.ExitLock();
+    }
+
+    public async Task Delete(FunctionStructCollectionId collectionId, FunctionStructId id)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); await Delete_Source(collectionId, id); _controller.ExitLock();
+    }
+
+    public async Task DeleteAll(FunctionStructCollectionId collectionId)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); await DeleteAll_Source(collectionId); _controller.ExitLock();
+    }
+
+    public async Task<bool> Update(FunctionStructCollectionId collectionId, FunctionStructDto dto)
+    {
+        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Update_Source(collectionId, dto); _controller.ExitLock(); return res;
+    }
+
+    private SynchronizeAsyncController? _controller;
+
+    private void InitializeFirst()
+    {
+        _controller ??= new SynchronizeAsyncController(this);
+    }
+
+    #endregion
 }

@@ -3,10 +3,8 @@ using System.Threading.Tasks;
 using Calsavex.AppFactory;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.InternalConfiguration;
 using Bridelor.Project.Model.Service;
 using System.Collections.Generic;
-using EventHandler = Bridelor.Project.Model.EventHandler;
 
 namespace Bridelor.Project.Model.Service {
     /// <summary>

@@ -5,7 +5,6 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using System.Collections.Generic;
-using EventHandler = Bridelor.Project.Model.EventHandler;
 
 namespace Bridelor.Project.Model.Service {
     /// <summary>

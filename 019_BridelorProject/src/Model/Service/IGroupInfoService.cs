@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using Calsavex.AppFactory;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
-using EventHandler = Bridelor.Project.Model.EventHandler;
-using Bridelor.Project.Model.ValueObjects;
 
 namespace Bridelor.Project.Model.Service
 {

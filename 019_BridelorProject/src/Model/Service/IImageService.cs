@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Calsavex.AppFactory;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
-using EventHandler = Bridelor.Project.Model.EventHandler;
 
 namespace Bridelor.Project.Model.Service
 {

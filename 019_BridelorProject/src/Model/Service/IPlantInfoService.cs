@@ -4,10 +4,7 @@ using System.Threading.Tasks;
 using Calsavex.AppFactory;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.InternalConfiguration;
 using Bridelor.Project.Model.Service;
-using EventHandler = Bridelor.Project.Model.EventHandler;
-using Bridelor.Project.Model.ValueObjects;
 
 namespace Bridelor.Project.Model.Service
 {

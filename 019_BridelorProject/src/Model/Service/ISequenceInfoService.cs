@@ -3,7 +3,6 @@ using Calsavex.AppFactory;
 using Calsavex.Shared.Types.Maybe;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.ValueObjects;
 
 namespace Bridelor.Project.Model.Service
 {

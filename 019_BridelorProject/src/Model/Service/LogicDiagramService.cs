@@ -11,11 +11,9 @@ using Calsavex.Logging;
 using Calsavex.Shared.Id;
 
 using Bridelor.Project.Storage;
-using Bridelor.Project.Storage.Defaults;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
-using Bridelor.Project.Model.Exceptions;
 
 
 namespace Bridelor.Project.Model.Service;

@@ -71,7 +71,7 @@ public sealed class ParameterService : IParameterService
     /// <summary>
     /// Raised after entries with the given id were removed from a set, even when none existed.
     /// </summary>
-    public Event<(ParameterCollectionId collectionId, ParameterId id)> EntryDeleted => _entryDeleted.Event;
+    public Event<(ParameterCollectionId, ParameterId)> EntryDeleted => _entryDeleted.Event;
 
 
     [ExitLockSynchronization]
@@ -88,7 +88,7 @@ public sealed class ParameterService : IParameterService
     /// <summary>
     /// Raised after a single entry was appended to a set.
     /// </summary>
-    public Event<(ParameterCollectionId collectionId, ParameterDto dto)> EntryAdded => _entryAdded.Event;
+    public Event<(ParameterCollectionId, ParameterDto)> EntryAdded => _entryAdded.Event;
 
     [ExitLockSynchronization]
     private void RaiseEventEntryAdded(ParameterCollectionId collectionId, ParameterDto dto)
@@ -104,7 +104,7 @@ public sealed class ParameterService : IParameterService
     /// <summary>
     /// Raised after a single entry was replaced or appended in a set.
     /// </summary>
-    public Event<(ParameterCollectionId collectionId, ParameterDto dto)> EntryUpdated => _entryUpdated.Event;
+    public Event<(ParameterCollectionId, ParameterDto)> EntryUpdated => _entryUpdated.Event;
 
     [ExitLockSynchronization]
     private void RaiseEventEntryUpdated(ParameterCollectionId collectionId, ParameterDto dto)

@@ -104,7 +104,6 @@ public sealed class PlantInfoService : IPlantInfoService
     /// </summary>
     /// <param name="id"> The unique identifier of the item. </param>
     /// <returns> Returns <see langword="true" /> if an item with the given <paramref name="id" /> exists. </returns>
-    [Synchronize]
     public async Task<bool> Exists(PlantId id)
     {
         return await _projectRepositoryService.PlantInfoRepository.Exists(id);
@@ -115,7 +114,6 @@ public sealed class PlantInfoService : IPlantInfoService
     /// </summary>
     /// <param name="id"> The unique identifier of the item. </param>
     /// <returns> Returns the item with the given identifier if it exists; Otherwise an exception will be thrown. </returns>
-    [Synchronize]
     public async Task<PlantInfoDto> Get(PlantId id)
     {
         return await _projectRepositoryService.PlantInfoRepository.Get(id);
@@ -127,7 +125,6 @@ public sealed class PlantInfoService : IPlantInfoService
     /// <returns>
     ///     Returns all items if any has been added; otherwise an empty <see cref="IReadOnlyCollection{T}" /> instance is returned.
     /// </returns>
-    [Synchronize]
     public async Task<IReadOnlyCollection<PlantInfoDto>> GetAll()
     {
         return await _projectRepositoryService.PlantInfoRepository.GetAll();
@@ -138,7 +135,6 @@ public sealed class PlantInfoService : IPlantInfoService
     /// </summary>
     /// <param name="dto"> The data transfer object that contains the informations of the stuff to save. </param>
     /// <param name="filePath">The path passed on to the repository together with the item.</param>
-    [Synchronize]
     public async Task Add(PlantInfoDto dto, string filePath)
     {
         // The event is raised only if this await completes; an exception from the repository
@@ -151,7 +147,6 @@ public sealed class PlantInfoService : IPlantInfoService
     ///     Deletes the plant information with the given <paramref name="id" />.
     /// </summary>
     /// <param name="id"> The unique identifier of the item. </param>
-    [Synchronize]
     public async Task Delete(PlantId id)
     {
         await _projectRepositoryService.PlantInfoRepository.Delete(id);
@@ -165,7 +160,6 @@ public sealed class PlantInfoService : IPlantInfoService
     /// </summary>
     /// <param name="dto"> The item to update. The unique identifier must match. </param>
     /// <returns> Returns <see langword="true" /> if the update was successful; otherwise <see langword="false" />. </returns>
-    [Synchronize]
     public async Task<bool> Update(PlantInfoDto dto)
     {
         await _projectRepositoryService.PlantInfoRepository.Update(dto);
@@ -175,4 +169,15 @@ public sealed class PlantInfoService : IPlantInfoService
         // exception, never as false.
         return true;
     }
+
+    #region Members the Synchronize aspect adds (written by hand, nothing is woven)
+
+    private SynchronizeAsyncController? _controller;
+
+    private void InitializeFirst()
+    {
+        _controller ??= new SynchronizeAsyncController(this);
+    }
+
+    #endregion
 }

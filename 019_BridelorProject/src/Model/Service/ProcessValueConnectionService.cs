@@ -104,7 +104,6 @@ public class ProcessValueConnectionService : IProcessValueConnectionService
     /// </summary>
     /// <param name="id"> The unique identifier of the item. </param>
     /// <returns> Returns <see langword="true" /> if an item with the given <paramref name="id" /> exists. </returns>
-    [Synchronize]
     public async Task<bool> Exists(ProcessValueConnectionCollectionId id)
     {
         return await _projectRepositoryService.ProcessValueConnectionRepository.Exists(id);
@@ -119,7 +118,6 @@ public class ProcessValueConnectionService : IProcessValueConnectionService
     ///     Returns the <see cref="ProcessValueConnectionCollectionDto" /> with the given identifier if it exists; Otherwise an
     ///     exception will be thrown.
     /// </returns>
-    [Synchronize]
     public async Task<ProcessValueConnectionCollectionDto> Get(ProcessValueConnectionCollectionId id)
     {
         return await _projectRepositoryService.ProcessValueConnectionRepository.Get(id);
@@ -129,7 +127,6 @@ public class ProcessValueConnectionService : IProcessValueConnectionService
     ///     Gets all process value connection collections.
     /// </summary>
     /// <returns> Returns all items if any has been added; otherwise an empty <see cref="IReadOnlyCollection{T}" /> instance is returned. </returns>
-    [Synchronize]
     public async Task<IReadOnlyCollection<ProcessValueConnectionCollectionDto>> GetAll()
     {
         return await _projectRepositoryService.ProcessValueConnectionRepository.GetAll();
@@ -140,7 +137,6 @@ public class ProcessValueConnectionService : IProcessValueConnectionService
     /// </summary>
     /// <param name="dto"> The data transfer object that contains the informations of the stuff to save. </param>
     /// <param name="filePath">The path passed on to the repository together with the item.</param>
-    [Synchronize]
     public async Task Add(ProcessValueConnectionCollectionDto dto, string filePath)
     {
         // The event is raised only if this await completes; an exception from the repository
@@ -153,7 +149,6 @@ public class ProcessValueConnectionService : IProcessValueConnectionService
     ///     Deletes the item with the given <paramref name="id" />.
     /// </summary>
     /// <param name="id"> The unique identifier of the item. </param>
-    [Synchronize]
     public async Task Delete(ProcessValueConnectionCollectionId id)
     {
         await _projectRepositoryService.ProcessValueConnectionRepository.Delete(id);
@@ -167,7 +162,6 @@ public class ProcessValueConnectionService : IProcessValueConnectionService
     /// </summary>
     /// <param name="dto"> The item to update. The unique identifier must match. </param>
     /// <returns> Returns <see langword="true" /> if the update was successful; otherwise <see langword="false" />. </returns>
-    [Synchronize]
     public async Task<bool> Update(ProcessValueConnectionCollectionDto dto)
     {
         await _projectRepositoryService.ProcessValueConnectionRepository.Update(dto);
@@ -177,4 +171,15 @@ public class ProcessValueConnectionService : IProcessValueConnectionService
         // exception, never as false.
         return true;
     }
+
+    #region Members the Synchronize aspect adds (written by hand, nothing is woven)
+
+    private SynchronizeAsyncController? _controller;
+
+    private void InitializeFirst()
+    {
+        _controller ??= new SynchronizeAsyncController(this);
+    }
+
+    #endregion
 }

@@ -96,7 +96,6 @@ public sealed class ReferenceService : IReferenceService
     /// </summary>
     /// <param name="id"> The unique identifier of the item. </param>
     /// <returns> Returns <see langword="true" /> if an item with the given <paramref name="id" /> exists. </returns>
-    [Synchronize]
     public async Task<bool> Exists(ReferenceDescriptionCollectionId id)
     {
         return await _projectRepositoryService.ReferenceDescriptionRepository.Exists(id);
@@ -111,7 +110,6 @@ public sealed class ReferenceService : IReferenceService
     ///     Returns the <see cref="ReferenceDescriptionCollectionDto" /> with the given identifier if it exists; Otherwise an
     ///     exception will be thrown.
     /// </returns>
-    [Synchronize]
     public async Task<ReferenceDescriptionCollectionDto> Get(ReferenceDescriptionCollectionId id)
     {
         return await _projectRepositoryService.ReferenceDescriptionRepository.Get(id);
@@ -121,7 +119,6 @@ public sealed class ReferenceService : IReferenceService
     ///     Gets all reference collections.
     /// </summary>
     /// <returns> Returns all items if any has been added; otherwise an empty <see cref="IReadOnlyCollection{T}" /> instance is returned. </returns>
-    [Synchronize]
     public async Task<IReadOnlyCollection<ReferenceDescriptionCollectionDto>> GetAll()
     {
         return await _projectRepositoryService.ReferenceDescriptionRepository.GetAll();
@@ -132,7 +129,6 @@ public sealed class ReferenceService : IReferenceService
     /// </summary>
     /// <param name="dto"> The data transfer object that contains the informations of the stuff to save. </param>
     /// <param name="filePath">The path from which to load the reference description collection.</param>
-    [Synchronize]
     public async Task Add(ReferenceDescriptionCollectionDto dto, string filePath)
     {
         // The event is raised only if this await completes; an exception from the repository
@@ -145,7 +141,6 @@ public sealed class ReferenceService : IReferenceService
     ///     Deletes the item with the given <paramref name="id" />.
     /// </summary>
     /// <param name="id"> The unique identifier of the item. </param>
-    [Synchronize]
     public async Task Delete(ReferenceDescriptionCollectionId id)
     {
         await _projectRepositoryService.ReferenceDescriptionRepository.Delete(id);
@@ -157,7 +152,6 @@ public sealed class ReferenceService : IReferenceService
     /// </summary>
     /// <param name="dto"> The item to update. The unique identifier must match. </param>
     /// <returns> Returns <see langword="true" /> if the update was successful; otherwise <see langword="false" />. </returns>
-    [Synchronize]
     public async Task<bool> Update(ReferenceDescriptionCollectionDto dto)
     {
         await _projectRepositoryService.ReferenceDescriptionRepository.Update(dto);
@@ -175,7 +169,6 @@ public sealed class ReferenceService : IReferenceService
     /// <param name="id">The unique identifier of the reference entry to retrieve.</param>
     /// <returns>The <see cref="ReferenceDescriptionDto"/> corresponding to the specified <paramref name="id"/>.</returns>
     /// <exception cref="ArgumentException">Thrown if the reference entry with the specified ID does not exist in the collection.</exception>
-    [Synchronize]
     public async Task<ReferenceDescriptionDto> Get(ReferenceDescriptionCollectionId collectionId, ReferenceDescriptionId id)
     {
         var refs = await _projectRepositoryService.ReferenceDescriptionRepository.Get(collectionId);
@@ -198,7 +191,6 @@ public sealed class ReferenceService : IReferenceService
     ///     A read-only list of <see cref="ReferenceDescriptionDto"/> objects representing all reference entries in the collection.
     ///     If no entries are found, an empty list is returned.
     /// </returns>
-    [Synchronize]
     public async Task<IReadOnlyList<ReferenceDescriptionDto>> GetAllEntries(ReferenceDescriptionCollectionId collectionId)
     {
         // Returns the collection's own list as stored, not a copy; an empty collection yields an
@@ -214,7 +206,6 @@ public sealed class ReferenceService : IReferenceService
     /// <returns>
     ///     <see langword="true"/> if a reference entry with the same ID as <paramref name="dto"/> exists in the collection; otherwise, <see langword="false"/>.
     /// </returns>
-    [Synchronize]
     public async Task<bool> Exists(ReferenceDescriptionCollectionId collectionId, ReferenceDescriptionDto dto)
     {
         // Compares ids only, so an entry with the same id but different content still counts as
@@ -232,7 +223,6 @@ public sealed class ReferenceService : IReferenceService
     ///     The data transfer object representing the reference entry to add. It must have a unique ID within the collection.
     /// </param>
     /// <returns>A task representing the asynchronous operation of adding the reference entry.</returns>
-    [Synchronize]
     public async Task Add(ReferenceDescriptionCollectionId collectionId, ReferenceDescriptionDto dto)
     {
         // The entry methods below all read the whole collection, edit a copy and write it back.
@@ -260,7 +250,6 @@ public sealed class ReferenceService : IReferenceService
     ///     The data transfer object representing the reference entry to delete. The entry with the matching ID will be removed.
     /// </param>
     /// <returns>A task representing the asynchronous operation of deleting the reference entry.</returns>
-    [Synchronize]
     public async Task Delete(ReferenceDescriptionCollectionId collectionId, ReferenceDescriptionDto dto)
     {
         var colRefs = await _projectRepositoryService.ReferenceDescriptionRepository.Get(collectionId);
@@ -278,7 +267,6 @@ public sealed class ReferenceService : IReferenceService
     /// </summary>
     /// <param name="collectionId">The unique identifier of the reference collection to clear.</param>
     /// <returns>A task representing the asynchronous operation of clearing the reference collection.</returns>
-    [Synchronize]
     public async Task DeleteAll(ReferenceDescriptionCollectionId collectionId)
     {
         var colRefs = await _projectRepositoryService.ReferenceDescriptionRepository.Get(collectionId);
@@ -296,7 +284,6 @@ public sealed class ReferenceService : IReferenceService
     /// <param name="collectionId">The unique identifier of the reference collection to search.</param>
     /// <param name="dto">The data transfer object representing the reference entry to update. The entry with the matching ID will be replaced with this object.</param>
     /// <returns>A task representing the asynchronous operation of updating the reference entry.</returns>
-    [Synchronize]
     public async Task<bool> Update(ReferenceDescriptionCollectionId collectionId, ReferenceDescriptionDto dto)
     {
         var colRefs = await _projectRepositoryService.ReferenceDescriptionRepository.Get(collectionId);
@@ -313,4 +300,15 @@ public sealed class ReferenceService : IReferenceService
         // exception, never as false.
         return true;
     }
+
+    #region Members the Synchronize aspect adds (written by hand, nothing is woven)
+
+    private SynchronizeAsyncController? _controller;
+
+    private void InitializeFirst()
+    {
+        _controller ??= new SynchronizeAsyncController(this);
+    }
+
+    #endregion
 }

@@ -97,6 +97,7 @@ namespace Bridelor.Project.Model.StorageMapper
         {
             return new CmzDto(from.Name)
             {
+                Name = from.Name,
                 Id = from.Id,
                 Description = from.Description,
                 CmzType = from.CmzType,

@@ -127,8 +127,10 @@ namespace Bridelor.Project.Model.StorageMapper
         {
             // Every mapping Dto gets the same fixed display name. That name is not stored in the
             // entity, so on load it is always this text, whatever name it had before saving.
-            return new FunctionCompositionConnectionPointMappingDto("Connection Point Mapping")
+            const string name = "Connection Point Mapping";
+            return new FunctionCompositionConnectionPointMappingDto(name)
             {
+                Name = name,
                 ConnectionPointId = from.ConnectionPointId,
                 MappingItemType = from.MappingItemType,
                 MappingItemId = from.MappingItemId,

@@ -1,6 +1,5 @@
 namespace Bridelor.Project.Model.StorageMapper;
 
-using global::Bridelor.Project.Functions.Extension;
 using global::Bridelor.Project.Model.Dto;
 using global::Bridelor.Project.Model.StorageMapper;
 using global::Bridelor.Project.Model.Storage.File;

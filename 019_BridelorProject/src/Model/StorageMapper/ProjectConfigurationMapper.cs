@@ -95,11 +95,13 @@ internal static class ProjectConfigurationMapper
             TypeId = from.TypeId,
             InstanceId = from.InstanceId,
             Description = from.Description,
-        });
-        // DestinationPath and Children are set after construction, since the constructor takes
-        // only the item info.
-        ret.DestinationPath = from.DestinationPath;
-        ret.Children = Map(from.Children);
+        })
+        {
+            // DestinationPath and Children are set in the initializer, since the constructor takes
+            // only the item info.
+            DestinationPath = from.DestinationPath,
+            Children = Map(from.Children)
+        };
         return ret;
     }
 }

@@ -13,4 +13,6 @@ public enum ParameterMode
     LessEquals = 500,
     Window = 600,
     NotEquals = 700,
+    /// <summary>The value is an expression; only BOOL CMZ may use it.</summary>
+    Expression = 800,
 }

@@ -18,5 +18,7 @@ public enum SystemZoneType
     RepeaterSet = 10,
     RepeaterReset = 11,
     None = 12,
+    /// <summary>No system type, the same as None.</summary>
+    Undefined = None,
     Function = 100,
 }

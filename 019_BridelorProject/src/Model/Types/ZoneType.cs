@@ -10,5 +10,7 @@ public enum ZoneType
     Out = 2,
     MemorySet = 3,
     MemoryReset = 4,
-    InputInverted = 101
+    InputInverted = 101,
+    /// <summary>No kind chosen; the zone checks treat it like InOut.</summary>
+    Undefined = -1
 }

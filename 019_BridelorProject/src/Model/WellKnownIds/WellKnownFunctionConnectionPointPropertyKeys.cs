@@ -2,7 +2,7 @@ using Calsavex.Shared.Property;
 
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 
 namespace Bridelor.Project.Model.WellKnownIds;
 

@@ -18,7 +18,7 @@ public class ProjectConfigurationEntity : PropertyBasedEntity
     /// </summary>
     private static readonly PropertyKey ProjectTypeKey = PropertyKey.Create<ProjectType>(
         id: new PropertyId(Guid.Parse("15076aa2-b13d-439b-bcb1-6946e3657365")),
-        defaultValue: ProjectType.BridelorStandard);
+        fallbackValue: ProjectType.BridelorStandard);
 
     /// <summary>
     /// Initializes a new instance of the <see cref="ProjectConfigurationEntity" /> class.

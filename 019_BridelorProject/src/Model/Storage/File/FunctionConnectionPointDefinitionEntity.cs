@@ -3,7 +3,6 @@ using Calsavex.Shared.Id;
 using System.Diagnostics.CodeAnalysis;
 using Calsavex.Shared.Property;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Storage.File.Common;
 using Bridelor.Project.Model.Types;
 using System;
 

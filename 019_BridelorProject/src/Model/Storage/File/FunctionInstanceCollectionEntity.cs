@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Calsavex.Shared.Property;
 
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Storage.File.Common;
 using System.Collections.Generic;
 using System;
 

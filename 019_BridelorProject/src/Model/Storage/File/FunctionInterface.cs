@@ -3,7 +3,6 @@ using Calsavex.Shared.Id;
 using Calsavex.Shared.Property;
 using Bridelor.Project.Model.Ids;
 
-using Bridelor.Project.Model.Storage.File.Common;
 
 namespace Bridelor.Project.Model.Storage.File;
 

@@ -6,7 +6,6 @@ using Calsavex.Shared.Property;
 using System;
 
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Storage.File.Common;
 
 namespace Bridelor.Project.Model.Storage.File;
 

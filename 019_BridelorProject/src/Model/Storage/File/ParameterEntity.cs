@@ -80,23 +80,23 @@ public class ParameterEntity : PropertyBasedEntity
     /// Each keyed property carries a Guid that identifies its stored value and a default as the
     /// second argument. [JsonIgnore] keeps these out of the plain JSON fields.
     /// </summary>
-    private static PropertyKey UnitKey = PropertyKey.Create<string>(Id: new PropertyId(Guid.Parse("624e01c4-b600-4527-b59b-e6d0c38d17de")), string.Empty);
+    private static PropertyKey UnitKey = PropertyKey.Create<string>(new PropertyId(Guid.Parse("624e01c4-b600-4527-b59b-e6d0c38d17de")), string.Empty);
     [JsonIgnore]
     public string Unit { get => Get<string>(UnitKey); set => Set(UnitKey, value); }
 
-    private static PropertyKey SectionKey = PropertyKey.Create<string>(Id: new PropertyId(Guid.Parse("98c2b5ef-823f-4d42-b7c9-c4d3918d9be4")), string.Empty);
+    private static PropertyKey SectionKey = PropertyKey.Create<string>(new PropertyId(Guid.Parse("98c2b5ef-823f-4d42-b7c9-c4d3918d9be4")), string.Empty);
     [JsonIgnore]
     public string Section { get => Get<string>(SectionKey); set => Set(SectionKey, value); }
 
-    private static PropertyKey ButtonModeKey = PropertyKey.Create<ButtonMode>(Id: new PropertyId(Guid.Parse("b77488eb-70fe-4592-91e7-95194d8f2560")), ButtonMode.PushButton);
+    private static PropertyKey ButtonModeKey = PropertyKey.Create<ButtonMode>(new PropertyId(Guid.Parse("b77488eb-70fe-4592-91e7-95194d8f2560")), ButtonMode.PushButton);
     [JsonIgnore]
     public ButtonMode ButtonMode { get => Get<ButtonMode>(ButtonModeKey); set => Set(ButtonModeKey, value); }
 
-    private static PropertyKey DisableKey = PropertyKey.Create<bool>(Id: new PropertyId(Guid.Parse("c38178ce-16a6-4022-818f-eb0043c19706")), false);
+    private static PropertyKey DisableKey = PropertyKey.Create<bool>(new PropertyId(Guid.Parse("c38178ce-16a6-4022-818f-eb0043c19706")), false);
     [JsonIgnore]
     public bool Disable { get => Get<bool>(DisableKey); set => Set(DisableKey, value); }
 
-    private static PropertyKey HideInHmiKey = PropertyKey.Create<bool>(Id: new PropertyId(Guid.Parse("781bc310-29c4-4d1f-bb7e-27880870bba9")), false);
+    private static PropertyKey HideInHmiKey = PropertyKey.Create<bool>(new PropertyId(Guid.Parse("781bc310-29c4-4d1f-bb7e-27880870bba9")), false);
     [JsonIgnore]
     public bool HideInHmi { get => Get<bool>(HideInHmiKey); set => Set(HideInHmiKey, value); }
 
@@ -104,15 +104,15 @@ public class ParameterEntity : PropertyBasedEntity
     /// The defaults are Input here, None for SpecialParameterType, PushButton for ButtonMode, and
     /// false for Disable and HideInHmi.
     /// </summary>
-    private static PropertyKey ParameterTypeKey = PropertyKey.Create<ParameterType>(Id: new PropertyId(Guid.Parse("74390528-14a5-445d-8a39-4a615ac17c78")), ParameterType.Input);
+    private static PropertyKey ParameterTypeKey = PropertyKey.Create<ParameterType>(new PropertyId(Guid.Parse("74390528-14a5-445d-8a39-4a615ac17c78")), ParameterType.Input);
     [JsonIgnore]
     public ParameterType ParameterType { get => Get<ParameterType>(ParameterTypeKey); set => Set(ParameterTypeKey, value); }
 
-    private static PropertyKey SpecialParameterTypeKey = PropertyKey.Create<SpecialParameterType>(Id: new PropertyId(Guid.Parse("a31e51c9-3474-48f9-bf8b-53c9142898c2")), SpecialParameterType.None);
+    private static PropertyKey SpecialParameterTypeKey = PropertyKey.Create<SpecialParameterType>(new PropertyId(Guid.Parse("a31e51c9-3474-48f9-bf8b-53c9142898c2")), SpecialParameterType.None);
     [JsonIgnore]
     public SpecialParameterType SpecialParameterType { get => Get<SpecialParameterType>(SpecialParameterTypeKey); set => Set(SpecialParameterTypeKey, value); }
 
-    private static PropertyKey GroupKey = PropertyKey.Create<GroupInfoId>(Id: new PropertyId(Guid.Parse("099888db-cef4-4b29-a726-b4e91dad7063")), new GroupInfoId(Guid.Empty));
+    private static PropertyKey GroupKey = PropertyKey.Create<GroupInfoId>(new PropertyId(Guid.Parse("099888db-cef4-4b29-a726-b4e91dad7063")), new GroupInfoId(Guid.Empty));
     [JsonIgnore]
     public GroupInfoId Group { get => Get<GroupInfoId>(GroupKey); set => Set(GroupKey, value); }
 

@@ -56,7 +56,7 @@ public class ParameterListValueEntity : PropertyBasedEntity
 
     #region Properties
 
-    private static PropertyKey IgnoreCodeGenerationKey = PropertyKey.Create<bool>(Id: new PropertyId(Guid.Parse("bf55a825-6957-4554-a911-a9c6903484e1")), false);
+    private static PropertyKey IgnoreCodeGenerationKey = PropertyKey.Create<bool>(new PropertyId(Guid.Parse("bf55a825-6957-4554-a911-a9c6903484e1")), false);
     [JsonIgnore]
     public bool IgnoreCodeGeneration { get => Get<bool>(IgnoreCodeGenerationKey); set => Set(IgnoreCodeGenerationKey, value); }
 

@@ -33,11 +33,11 @@ internal class ProcessValueConnectionCollectionEntity : PropertyBasedEntity
     /// <summary>
     /// Unlike the other entities, Name and Description are ignored as plain JSON fields here.
     /// </summary>
-    private static PropertyKey NameKey = PropertyKey.Create<string>(Id: new PropertyId(Guid.Parse("f4550a26-e527-4ff0-89ee-d6a16c2a76fb")), string.Empty);
+    private static PropertyKey NameKey = PropertyKey.Create<string>(new PropertyId(Guid.Parse("f4550a26-e527-4ff0-89ee-d6a16c2a76fb")), string.Empty);
     [JsonIgnore]
     public string Name { get => Get<string>(NameKey); set => Set(NameKey, value); }
 
-    private static PropertyKey DescriptionKey = PropertyKey.Create<string>(Id: new PropertyId(Guid.Parse("fd2ae8e0-d95b-477a-86ea-c1c5a868fae0")), string.Empty);
+    private static PropertyKey DescriptionKey = PropertyKey.Create<string>(new PropertyId(Guid.Parse("fd2ae8e0-d95b-477a-86ea-c1c5a868fae0")), string.Empty);
     [JsonIgnore]
     public string Description { get => Get<string>(DescriptionKey); set => Set(DescriptionKey, value); }
 
@@ -45,7 +45,7 @@ internal class ProcessValueConnectionCollectionEntity : PropertyBasedEntity
     /// The connections are held whole in the keyed store, not as a [JsonProperty] list. The default
     /// list is created once, with the key.
     /// </summary>
-    private static PropertyKey ConnectionsKey = PropertyKey.Create<List<ProcessValueConnectionEntity>>(Id: new PropertyId(Guid.Parse("d3df7bb4-fc37-41c5-8a1a-fcc04a9ad2b1")), new List<ProcessValueConnectionEntity>());
+    private static PropertyKey ConnectionsKey = PropertyKey.Create<List<ProcessValueConnectionEntity>>(new PropertyId(Guid.Parse("d3df7bb4-fc37-41c5-8a1a-fcc04a9ad2b1")), new List<ProcessValueConnectionEntity>());
     [JsonIgnore]
     public List<ProcessValueConnectionEntity> Connections { get => Get<List<ProcessValueConnectionEntity>>(ConnectionsKey); set => Set(ConnectionsKey, value); }
 

@@ -99,7 +99,7 @@ public class TargetSystemInfoEntity : PropertyBasedEntity
   /// Null until assigned; deserialization fills it from the file.
   /// </summary>
   [JsonProperty]
-  public TargetSystemInfoId Id { get; set; } = null!;
+  public TargetSystemInfoId Id { get; set; }
   /// <summary>
   /// Gives the base class the storage identity. A null Id casts to null without throwing.
   /// </summary>

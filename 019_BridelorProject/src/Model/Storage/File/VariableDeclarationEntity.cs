@@ -33,7 +33,7 @@ public class VariableDeclarationEntity : PropertyBasedEntity
 
   #region JSON Serialization
   [JsonProperty]
-  public VariableDeclarationId Id { get; set; } = null!;
+  public VariableDeclarationId Id { get; set; }
   [JsonIgnore]
   public override IGuidBasedId InternalStorageId => (IGuidBasedId) this.Id;
   [JsonProperty]

@@ -22,7 +22,7 @@ public class ZoneCollectionEntity : PropertyBasedEntity
 
   #region JSON Serialization
   [JsonProperty]
-  public ZoneCollectionId Id { get; set; } = null!;
+  public ZoneCollectionId Id { get; set; }
   [JsonIgnore]
   public override IGuidBasedId InternalStorageId => (IGuidBasedId)this.Id;
   [JsonProperty]

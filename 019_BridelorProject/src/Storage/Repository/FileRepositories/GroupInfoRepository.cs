@@ -3,6 +3,7 @@ using Calsavex.Logging;
 using Calsavex.Shared.Storage;
 
 using Bridelor.Project.Model;
+using WellKnownIds = Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Storage.File;
 using Bridelor.Project.Model.StorageMapper;

@@ -2,7 +2,6 @@ using Calsavex.Aspects.Metalama.Synchronize;
 using Calsavex.Logging;
 using Calsavex.Shared.Storage;
 using Bridelor.Project.Model.Dto;
-using Bridelor.Project.Model.ProjectItem;
 using Bridelor.Project.Model.StorageMapper;
 using Bridelor.Project.Model.Storage.File;
 using Bridelor.Project.Model.WellKnownIds;

@@ -8,7 +8,7 @@ namespace Bridelor.Project.Storage.Repository.RepositoryCommon;
 /// Each sync method pairs with an async one; T is the type the file content is deserialised into or
 /// serialised from.
 /// </summary>
-internal interface IJsonFileStorageHandler
+internal interface IJsonFileStorageHandler : Calsavex.AppFactory.ISharedService
 {
     /// <summary>
     /// Stores a json object at the specified filepath

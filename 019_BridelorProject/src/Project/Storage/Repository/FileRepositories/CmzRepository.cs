@@ -1,6 +1,5 @@
 using Calsavex.Aspects.Metalama.Synchronize;
 using Calsavex.Logging;
-using Calsavex.Shared.Ids;
 using Calsavex.Shared.Storage;
 using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;

@@ -1,0 +1,48 @@
+using Calsavex.Shared.Id;
+using System.Diagnostics;
+using System.Globalization;
+
+namespace Bridelor.Project.Model.Ids;
+
+[DebuggerDisplay("{DebuggerDisplay,nq}")]
+public struct HmiUserId : IEquatable<HmiUserId>, IGuidBasedId
+{
+    public Guid Guid { get; }
+    private readonly int _cachedHashCode;
+
+    public HmiUserId(Guid guid)
+    {
+        Guid = guid;
+        _cachedHashCode = Guid.GetHashCode();
+    }
+
+    public override string ToString() => Guid.ToString("B", CultureInfo.InvariantCulture).ToUpperInvariant();
+    public override int GetHashCode() => _cachedHashCode;
+
+    public override bool Equals(object? obj)
+    {
+        return obj is HmiUserId value && Equals(value);
+    }
+
+    public bool Equals(HmiUserId other)
+    {
+        if (_cachedHashCode != other._cachedHashCode)
+        {
+            return false;
+        }
+
+        return Guid.Equals(other.Guid);
+    }
+
+    public static bool operator ==(HmiUserId a, HmiUserId b)
+    {
+        return a.Equals(b);
+    }
+
+    public static bool operator !=(HmiUserId a,  HmiUserId b)
+    {
+        return !a.Equals(b);
+    }
+
+    internal string DebuggerDisplay => ToString();
+}

@@ -1,0 +1,84 @@
+using Bridelor.Project.Build;
+using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.ProjectItems;
+using Bridelor.Project.Model.Types;
+using Bridelor.Project.Storage.Repository;
+using Bridelor.Project.Validation;
+using Calsavex.PlcOpen.Types;
+using Calsavex.Shared.Types.IssueHandling;
+
+namespace Bridelor.Project.Tests;
+
+/// <summary>
+/// The rules that validation and build rest on: parameter values against their PLC type, the shape
+/// of a logic diagram, repeaters without a cancel zone or with a misplaced loop target, and the
+/// repository guard before a project is loaded.
+/// </summary>
+public class ProjectRuleTests
+{
+    [Theory]
+    [InlineData(-200.0, "0", "LimitMin of a paramter must be in range of its datatype")]
+    [InlineData(null, "many", "Value must be numeric")]
+    public void ParameterValues_OutsideTheirPlcType_AreReportedWithTheResourceText(double? limitMin, string initialValue, string expected)
+    {
+        var project = ProjectItemFactory.CreateDefaultProject("Demo", []);
+        project.TargetSystemInfo = project.TargetSystemInfo with { TargetSystemModel = TargetSystemModel.Simulated };
+        var sequence = project.Plants[0].HardwareZones[0].Sequences[0];
+        var parameter = new ParameterDto("Speed") { PlcOpenType = PlcOpenSimpleDataTypes.SINT, LimitMin = limitMin, InitialValue = initialValue };
+        sequence.ParameterCollection = sequence.ParameterCollection! with { Parameters = [parameter] };
+
+        var issue = Assert.Single(ProjectValidator.Validate(project).ValidationIssues);
+
+        Assert.Contains(expected, issue.Issue.Message);
+    }
+
+    public static TheoryData<string, Func<LogicDiagramDto, LogicDiagramDto>> BrokenDiagrams => new()
+    {
+        { "IssueLogicDiagramStepNameAlreadyExists", diagram => diagram with { Steps = [.. diagram.Steps, new LogicDiagramStepDto("start") { StepType = StepType.Step }] } },
+        { "IssueJumpStepHasNoTarget", diagram => diagram with { Steps = [diagram.Steps[0] with { StepType = StepType.Jump }] } },
+        { "IssueLogicDiagramConnectionMustBeConnectedToStep", diagram => diagram with { Connections = [new LogicDiagramConnectionDto("Loose") { Source = diagram.Steps[0].Id, Type = DiagramConnectionType.Standard }] } },
+    };
+
+    [Theory]
+    [MemberData(nameof(BrokenDiagrams))]
+    public void LogicDiagram_WithAFault_IsReportedByTheDiagramCheck(string expectedIssue, Func<LogicDiagramDto, LogicDiagramDto> breakDiagram)
+    {
+        var diagram = ProjectItemFactory.CreateDefaultProject("Demo", []).Plants[0].HardwareZones[0].Sequences[0].LogicDiagram!;
+        Assert.False(LogicDiagramValidator.Validate(diagram).HasErrors);
+
+        var result = LogicDiagramValidator.Validate(breakDiagram(diagram));
+
+        var expectedId = (IssueId)typeof(WellKnownProjectIssueIds).GetProperty(expectedIssue)!.GetValue(null)!;
+        Assert.Contains(result.ValidationIssues, issue => issue.Issue.Id.Equals(expectedId));
+    }
+
+    [Fact]
+    public void Repeater_WithoutACancelOperand_IsReportedAndDissolvesWithoutAbortSteps()
+    {
+        var project = ProjectBuildTests.CreateProjectWithRepeater(3, withCancel: false);
+
+        Assert.Contains(ProjectValidator.Validate(project).ValidationIssues, issue => issue.Issue.Id.Equals(WellKnownProjectIssueIds.IssueOnlyACancelOperandIsAllowed));
+        var dissolved = BridelorProjectCompiler.Build(project).Data.Plants[0].HardwareZones[0].Sequences[0];
+        Assert.Equal(7 + 2 * 4, dissolved.LogicDiagram!.Steps.Count);
+        Assert.DoesNotContain(dissolved.StepCollection!.Steps, step => step.StepType == StepType.Jump);
+    }
+
+    [Fact]
+    public void Repeater_LoopingIntoABranch_IsNotBuilt()
+    {
+        var project = ProjectBuildTests.CreateProjectWithRepeater(3, loopTarget: "B2");
+
+        var result = BridelorProjectCompiler.Build(project);
+
+        Assert.True(result.HasErrors);
+        Assert.Contains(result.ValidationIssues, issue => issue.Issue.Id.Equals(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition));
+    }
+
+    [Fact]
+    public void Repositories_BeforeAProjectIsLoaded_RefuseAccess()
+    {
+        var repositories = new ProjectRepositoryService();
+
+        Assert.Throws<InvalidOperationException>(() => repositories.StepRepository);
+    }
+}

@@ -1,0 +1,31 @@
+using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Ids;
+using Bridelor.Project.Model.ProjectItems;
+using Bridelor.Project.Model.Types;
+using Bridelor.Project.Validation;
+
+namespace Bridelor.Project.Tests;
+
+/// <summary>
+/// The code generation validates the project before it builds it; a fault in a sequence comes back
+/// as an issue naming the rule.
+/// </summary>
+public class ProjectValidationTests
+{
+    [Fact]
+    public void Project_WithAnUnconnectedStep_ReportsASecondStartStep()
+    {
+        var project = ProjectItemFactory.CreateDefaultProject("Demo", []);
+        project.TargetSystemInfo = project.TargetSystemInfo with { TargetSystemModel = TargetSystemModel.Simulated };
+        Assert.Empty(ProjectValidator.Validate(project).ValidationIssues);
+
+        var sequence = project.Plants[0].HardwareZones[0].Sequences[0];
+        var loose = new LogicDiagramStepDto("Loose") { StepId = new StepId(Guid.NewGuid()), StepType = StepType.Step };
+        sequence.LogicDiagram = sequence.LogicDiagram! with { Steps = [.. sequence.LogicDiagram.Steps, loose] };
+
+        var result = ProjectValidator.Validate(project);
+
+        Assert.True(result.HasErrors);
+        Assert.Contains(result.ValidationIssues, issue => issue.Issue.Id.Equals(WellKnownProjectIssueIds.IssueLogicDiagramOnlyOneStartStepIsAllowed));
+    }
+}
