@@ -1,4 +1,4 @@
-namespace CtrlxLicenceChecker
+namespace Bridelor.Core
 {
     /// <summary>
     /// The values are spaced by 10 and ordered by tier. NoLicense is 0, which is also the default.

@@ -1,3 +1,4 @@
+using Bridelor.Core;
 using Newtonsoft.Json;
 using Rexroth.ctrlxworks.Licensing;
 using GarreZa.Licensing.Activators;

@@ -1,4 +1,4 @@
-using CtrlxLicenceChecker;
+using Bridelor.Core;
 using System;
 using System.Collections.Generic;
 
