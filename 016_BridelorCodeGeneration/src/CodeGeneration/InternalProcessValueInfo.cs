@@ -80,8 +80,8 @@ namespace Bridelor.CodeGeneration.CodeGeneration
             if (targetSystemInfo.CommunicationType == TargetSystemCommunicationType.OpcUa)
                 return (targetSystemInfo.OpcUaBasePath, Calsavex.Connectivity.Common.ConnectionType.OpcUa);
 
-            if (targetSystemInfo.CommunicationType == TargetSystemCommunicationType.T8)
-                return (string.Empty, Calsavex.Connectivity.Common.ConnectionType.Undefined);
+            if (targetSystemInfo.CommunicationType == TargetSystemCommunicationType.ADS)
+                return (string.Empty, Calsavex.Connectivity.Common.ConnectionType.Ads);
 
             throw new ArgumentException($"{nameof(TargetSystemCommunicationType)} '{targetSystemInfo.CommunicationType}' is not allowed.");
         }
@@ -102,7 +102,7 @@ namespace Bridelor.CodeGeneration.CodeGeneration
 
         public Calsavex.Connectivity.Common.ConnectionType ConnectionType { get; set; }
 
-        public DeviceId? DeviceId { get; set; }
+        public DeviceId DeviceId { get; set; }
 
         public string BasePath { get; set; }
 

@@ -87,7 +87,7 @@ public static class PlcCodeGenerator
         {
             _log.Error("Unknown Error during code generation.", ex);
 
-            return PlcCodeGenerationResult<CodeGenerationObjectsGlobal>.Error(new(), [ProjectValidator.CreateUnknownIssue()]);
+            return PlcCodeGenerationResult<CodeGenerationObjectsGlobal>.Error(new(), ProjectValidator.CreateUnknownIssue());
         }
     }
 
@@ -427,6 +427,7 @@ public static class PlcCodeGenerator
         var settingsBuilder = CodeGenSettingsBuilder.New();
 
         settingsBuilder.SetGenerateMappingSimulation(gendto.GenerateMappingSimulation);
+        settingsBuilder.SetGenerationOptions(gendto);
         settingsBuilder.SetVersionGarreZa(versionGarreZa);
         settingsBuilder.SetTargetSystemModel(tsdto.TargetSystemModel);
         settingsBuilder.SetTargetLicenseKey(tsdto.TargetLicenseKey);

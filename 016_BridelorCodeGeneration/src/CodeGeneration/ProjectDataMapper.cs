@@ -1,5 +1,4 @@
 using Calsavex.PlcOpen.Types;
-using Calsavex.Shared.Helpers;
 using Calsavex.Shared.Types.Extensions;
 using Calsavex.Shared.Types.Maybe;
 using Bridelor.CodeGeneration.Common;
@@ -10,7 +9,6 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Types.Helper;
 
 namespace Bridelor.CodeGeneration.CodeGeneration;
 
@@ -76,7 +74,7 @@ internal static class ProjectDataMapper
 			{
 				foreach (StepDto senderSetterStep in seq.StepCollection.Steps)
 				{
-					if (senderSetterStep.StepType == StepType.CrossSequenceFunctionSetter)
+					if (senderSetterStep.StepType == StepType.CrossSequenceSenderSetter)
 					{
 						// Every lookup below requires the referenced steps to exist in the
 						// plant-wide table. A dangling link throws KeyNotFoundException and aborts
@@ -191,9 +189,9 @@ internal static class ProjectDataMapper
 		Dictionary<ParameterId, CodeGenInfoParameter> allPlantParameter, CodeGenHierarchyInfo parentInfo)
 	{
 		var cmzInfos = new Dictionary<CmzType, List<CodeGenInfoCmz>>();
-		cmzInfos.Add(CmzType.Setter, new());
-		cmzInfos.Add(CmzType.Resetter, new());
-		cmzInfos.Add(CmzType.Commander, new());
+		cmzInfos.Add(CmzType.FatalFault, new());
+		cmzInfos.Add(CmzType.GateFortressFault, new());
+		cmzInfos.Add(CmzType.WarningFault, new());
 
 		var info = new CodeGenInfoSetCmz
 		{
@@ -203,14 +201,14 @@ internal static class ProjectDataMapper
 
 		foreach (CmzCollectionDto collection in collections)
 		{
-			// Only Setter, Resetter and Commander buckets exist. A collection with any other
-			// CmzType throws KeyNotFoundException.
+			// Only the fatal, gate fortress and warning fault buckets exist. A collection with any
+			// other CmzType throws KeyNotFoundException.
 			cmzInfos[collection.CmzType].AddRange(Map(collection, allPlantParameter, parentInfo));
 		}
 
-		info.CmzInfos.Add(CmzType.Setter, cmzInfos[CmzType.Setter].ToArray());
-		info.CmzInfos.Add(CmzType.Resetter, cmzInfos[CmzType.Resetter].ToArray());
-		info.CmzInfos.Add(CmzType.Commander, cmzInfos[CmzType.Commander].ToArray());
+		info.CmzInfos.Add(CmzType.FatalFault, cmzInfos[CmzType.FatalFault].ToArray());
+		info.CmzInfos.Add(CmzType.GateFortressFault, cmzInfos[CmzType.GateFortressFault].ToArray());
+		info.CmzInfos.Add(CmzType.WarningFault, cmzInfos[CmzType.WarningFault].ToArray());
 
 		return info;
 	}
@@ -568,7 +566,7 @@ internal static class ProjectDataMapper
 				CodeGenInfoFunctionMappingInfo mapping = value;
 				// Only zone mappings that point to a zone of this sequence are recorded. The first
 				// function instance to claim a zone wins, and later claims are ignored.
-				if (value.MappingItemType == FunctionConnectionPointMappingItemType.Zone)
+				if (value.MappingItemType == FunctionConnectionPointMappingItemType.SignalInOut)
 				{
 					var zoneId = new ZoneId(mapping.MappingItemId.Guid);
 					if (!functionIoZones.ContainsKey(zoneId) && zoneCombis.ContainsKey(zoneId))
@@ -617,9 +615,9 @@ internal static class ProjectDataMapper
 		foreach (KeyValuePair<StepId, CodeGenInfoStep> kvp in steps)
 		{
 			CodeGenInfoStep step = kvp.Value;
-			// Only StartTimer steps that have a timer zone are grouped. Several steps may share
+			// Only Timer steps that have a timer zone are grouped. Several steps may share
 			// one zone.
-			if (step.SpecificInfo.StepType.Equals(StepType.StartTimer))
+			if (step.SpecificInfo.StepType.Equals(StepType.Timer))
 			{
 				if (step.SpecificInfo.ZoneTimer.HasValue)
 				{
@@ -833,12 +831,12 @@ internal static class ProjectDataMapper
 		Dictionary<ZoneId, CodeGenInfoZoneCombi> zoneCombis, Dictionary<CmzId, CodeGenInfoCmz> cmzLookup, List<FunctionConnectionLinkDto> connectionPointLinks)
 	{
 
-		if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.Output))
+		if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.SignalOut))
 		{
 			var zoneId = new ZoneId(mapping.MappingItemId.Guid);
 			return zoneCombis[zoneId].ZoneInfo.SpecificInfo.VirtualOutputFullyQualified;
 		}
-		else if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.Input))
+		else if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.SignalIn))
 		{
 			var zoneId = new ZoneId(mapping.MappingItemId.Guid);
 			return zoneCombis[zoneId].ZoneInfo.SpecificInfo.VirtualInputFullyQualified;
@@ -879,12 +877,12 @@ internal static class ProjectDataMapper
 	private static string CreateMappingVariableName(ProjectItemCollectionSequence seq, FunctionCompositionConnectionPointMappingDto mapping, PlantOverviewInfo plantOverviewInfo,
 		Dictionary<ZoneId, CodeGenInfoZoneCombi> zoneCombis, Dictionary<CmzId, CodeGenInfoCmz> cmzLookup)
 	{
-		if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.Output))
+		if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.SignalOut))
 		{
 			var zoneId = new ZoneId(mapping.MappingItemId.Guid);
 			return zoneCombis[zoneId].ZoneInfo.SpecificInfo.VirtualOutputFullyQualified;
 		}
-		else if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.Input))
+		else if (mapping.MappingItemType.Equals(FunctionConnectionPointMappingItemType.SignalIn))
 		{
 			var zoneId = new ZoneId(mapping.MappingItemId.Guid);
 			return zoneCombis[zoneId].ZoneInfo.SpecificInfo.VirtualInputFullyQualified;
@@ -965,11 +963,11 @@ internal static class ProjectDataMapper
 		foreach (ZoneDto zone in zones)
 		{
 			ZoneType type = zone.ZoneType;
-			if (type == ZoneType.Input)
+			if (type == ZoneType.In)
 				++countSeqInputs;
-			else if (type == ZoneType.Output)
+			else if (type == ZoneType.Out)
 				++countSeqOutputs;
-			else if (type == ZoneType.InputOutput)
+			else if (type == ZoneType.InOut)
 			{
 				++countSeqInputs;
 				++countSeqOutputs;
@@ -1039,6 +1037,7 @@ internal static class ProjectDataMapper
 					ZoneId = operand.ZoneId,
 					StepId = operand.StepId,
 					VariableName = variableName,
+					ParentInfo = parentInfo,
 					ZoneNumber = zoneNumbers[operand.ZoneId],
 					StepNumber = stepNumbers[operand.StepId]
 				};
@@ -1157,6 +1156,7 @@ internal static class ProjectDataMapper
 			Id = from.Id,
 			No = no,
 			Name = from.Name,
+			VariableName = parentInfo.GvlName + from.Name,
 			PlcStepTimeoutMs = Convert.ToInt32(from.PlcStepTimeoutMs),
 			PlcStepTimeoutAdditionalMs = Convert.ToInt32(from.PlcStepTimeoutAdditionalMs),
 			PlcStepTimeoutDisable = from.PlcStepTimeoutDisable,
@@ -1217,7 +1217,7 @@ internal static class ProjectDataMapper
 
 		// In ParameterValue mode the input name comes from InputParameter, but the data type still
 		// comes from the analog setpoint parameter.
-		if (specific.InputMode == PortInputMode.ParameterValue)
+		if (specific.InputMode == ZoneSignalMode.Parameter)
 		{
 			inputGvlName =
 				HelperNames.ToGvlParameterVariableName(specific.InputParameter, plantOverviewInfo.AllPlantParameter);
@@ -1229,7 +1229,7 @@ internal static class ProjectDataMapper
 		Maybe<PlcOpenSimpleDataTypes> outputDataType =
 			HelperParameter.ToGvlParameterVariableType(specific.OutputAnalogSetpointParameter,
 				plantOverviewInfo.AllPlantParameter);
-		if (specific.OutputMode == PortOutputMode.Parameter)
+		if (specific.OutputMode == ZoneSignalMode.Parameter)
 		{
 			outputGvlName =
 				HelperNames.ToGvlParameterVariableName(specific.OutputParameter, plantOverviewInfo.AllPlantParameter);
@@ -1274,6 +1274,9 @@ internal static class ProjectDataMapper
 			VirtualOutput = dictS,
 			VirtualOutputFullyQualified = parentInfo.GvlLastNamePart + "_IOs." + dictS,
 			OutputDescription = specific.OutputDescription,
+			OutputGroup = string.IsNullOrEmpty(specific.OutputGroup) ? Maybe.Nothing<string>() : specific.OutputGroup,
+			OutputDistribution = specific.OutputDistribution,
+			OutputDistributionStored = specific.OutputDistributionStored,
 
 			ZoneMapped = specific.ZoneMapped,
 			ZoneOutExtension = specific.ZoneExtends,
@@ -1312,8 +1315,8 @@ internal static class ProjectDataMapper
 		HashSet<string> sequenceNames = [];
 		// Only cross-sequence getter and setter system zones collect sender sequence names. For
 		// all other zones the set stays empty.
-		if (sysZoneType == SystemZoneType.CrossSequenceGetter ||
-			sysZoneType == SystemZoneType.CrossSequenceSetter)
+		if (sysZoneType == SystemZoneType.CrossSequenceReceiverGetter ||
+			sysZoneType == SystemZoneType.CrossSequenceReceiverSetter)
 		{
 			foreach (CodeGenCrossSequence info in crossSequenceConnectionInfos)
 			{
@@ -1336,9 +1339,8 @@ internal static class ProjectDataMapper
 		CodeGenHierarchyInfo parentInfo, Maybe<(ZoneDto, int)> mapped)
 	{
 		// The variable name is inverted relative to its meaning: it is true only for zones that do
-		// have a system type other than FatalFaultRestoreOn, and it feeds IsSystemZone.
-		var isNotSystemZone = item.SystemZoneType != SystemZoneType.Undefined &&
-							  item.SystemZoneType != SystemZoneType.FatalFaultRestoreOn;
+		// have a system type, and it feeds IsSystemZone.
+		var isNotSystemZone = item.SystemZoneType != SystemZoneType.Undefined;
 		var isDecision = false;
 		var isDecisionPath = false;
 		var isDriverConnected = false;
@@ -1394,9 +1396,9 @@ internal static class ProjectDataMapper
 
 		switch (zone.ZoneType)
 		{
-			case ZoneType.Input:
-			case ZoneType.Output:
-			case ZoneType.InputOutput:
+			case ZoneType.In:
+			case ZoneType.Out:
+			case ZoneType.InOut:
 				break;
 			case ZoneType.MemorySet:
 				zoneTypeName = "_MemSet";
@@ -1404,14 +1406,14 @@ internal static class ProjectDataMapper
 			case ZoneType.MemoryReset:
 				zoneTypeName = "_MemReset";
 				break;
-			case ZoneType.ManualController:
+			case ZoneType.InputInverted:
 				break;
 		}
 
 		// A manual controller mapped to another zone reuses the mapped zone's name with an "_Inv"
 		// suffix instead of its own name. Without a mapping it falls through to the plain form
 		// with no type suffix.
-		if (mapped.HasValue && zone.ZoneType == ZoneType.ManualController)
+		if (mapped.HasValue && zone.ZoneType == ZoneType.InputInverted)
 		{
 			return $"xManBtn_{mapped.Value.Item1.Name}_Inv";
 		}

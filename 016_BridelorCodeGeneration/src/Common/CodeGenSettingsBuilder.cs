@@ -2,6 +2,7 @@ using System.Security.Cryptography;
 using Nito.HashAlgorithms;
 using Bridelor.CodeGeneration.CodeGeneration;
 using Bridelor.CodeGeneration.Plc.Helper;
+using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Types;
 
@@ -16,9 +17,10 @@ internal class CodeGenSettingsBuilder
     /// <summary>
     /// Default target model when SetTargetSystemModel is not called.
     /// </summary>
-    private TargetSystemModel _targetSystemModel = TargetSystemModel.Calsavex;
+    private TargetSystemModel _targetSystemModel = TargetSystemModel.Empty;
     private bool _generateMappingSimulation = false;
     private string? _targetLicenseKey;
+    private GenerationSettingsDto? _generationOptions;
     private ProjectItemCollectionPlant? _plant;
 
     private CodeGenSettingsBuilder()
@@ -40,6 +42,15 @@ internal class CodeGenSettingsBuilder
     internal CodeGenSettingsBuilder SetTargetSystemModel(TargetSystemModel targetSystemModel)
     {
         _targetSystemModel = targetSystemModel;
+        return this;
+    }
+
+    /// <summary>
+    /// Takes the generation options of the project that the generated code depends on.
+    /// </summary>
+    internal CodeGenSettingsBuilder SetGenerationOptions(GenerationSettingsDto generationSettings)
+    {
+        _generationOptions = generationSettings;
         return this;
     }
 
@@ -89,6 +100,10 @@ internal class CodeGenSettingsBuilder
             VersionGarreZa = _versionGarreZa,
             TargetLicenseKey = _targetLicenseKey,
             GenerateSimulationMapping = _generateMappingSimulation,
+            AddAutomaticReleaseJumps = _generationOptions?.AddAutomaticReleaseJumps ?? false,
+            OperandsInitalizationOnce = _generationOptions?.OperandsInitializationOnce ?? false,
+            RemoveHardwareAdressDeclarations = _generationOptions?.RemoveHardwareAddressDeclarations ?? false,
+            GenerateCodeForThirdPartyHmi = _generationOptions?.GenerateCodeForThirdPartyHMI ?? false,
         };
     }
 

@@ -24,7 +24,7 @@ public static class CrossSequencePlantCodeInfoHelper
             {
                 foreach (StepDto step in sequence.StepCollection.Steps)
                 {
-                    if (step.StepType == StepTypes.InEvent)
+                    if (step.StepType == StepType.CrossSequenceReceiverSetter)
                     {
                         // The first sequence containing an InEvent step id wins; later occurrences
                         // of the same id keep the first name and variable.
@@ -46,7 +46,7 @@ public static class CrossSequencePlantCodeInfoHelper
                         {
                             DisplayText = sequenceName + "." + step.Name,
                             VariableName = variableNameOfInEvent,
-                            Source = VariableSource.SENDER_OUTEVENT,
+                            Source = VariableSource.CrossSequenceReceiverSetter,
                             SourceId = step.Id.Guid
                         };
                         receiverSequenceVariables[step.Id] = projektVariableDescr;

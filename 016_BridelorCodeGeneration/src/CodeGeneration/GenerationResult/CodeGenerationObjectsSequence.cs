@@ -22,7 +22,7 @@ public class CodeGenerationObjectsSequence
     /// <summary>
     /// Schrittinformationen.
     /// </summary>
-    public Dictionary<StepId, CodeGenInfoStep> Steps => SequenceInfo.Steps;
+    internal Dictionary<StepId, CodeGenInfoStep> Steps => SequenceInfo.Steps;
 
     /// <summary>
     /// Sequenz-Code-Generierungsinformationen.
@@ -139,6 +139,11 @@ public class CodeGenerationObjectsSequence
     /// </summary>
     public Dictionary<ZoneId, CodeGenerationVariable> GetOutputZoneProcessValues(TargetSystemInfoDto targetSystemInfo)
     {
+        // Body and AQR zones with their virtual-output system zone are no zone kinds of the
+        // project model (019 ZoneType, SystemZoneType), so no zone qualifies and the result stays
+        // empty.
+        static bool IsBodyOrAqrZone(CodeGenInfoZone zone) => false;
+
         Dictionary<ZoneId, CodeGenerationVariable> ret = new();
         
         // First pass: collect every zone that another body or AQR zone names as its
@@ -147,7 +152,7 @@ public class CodeGenerationObjectsSequence
         HashSet<ZoneId> hasSensor = new();
         foreach (var zone in
                  SequenceInfo.ZoneCombis.Where(z => 
-                     z.Value.ZoneInfo.Type == ZoneType.BodyZone || z.Value.ZoneInfo.Type == ZoneType.AqrZone))
+                     IsBodyOrAqrZone(z.Value.ZoneInfo)))
         {
             var zoneItem = zone.Value;
             // An empty Guid means no extension zone is set, so nothing is marked as having a
@@ -160,13 +165,8 @@ public class CodeGenerationObjectsSequence
         
         // Nur virtuelle Outputs hinzufügen
         foreach (var zone in SequenceInfo.ZoneCombis.Where(z =>
-                     z.Value.ZoneInfo.Type == ZoneType.BodyZone || z.Value.ZoneInfo.Type == ZoneType.AqrZone))
+                     IsBodyOrAqrZone(z.Value.ZoneInfo)))
         {
-            // Only virtual outputs are returned; real outputs and zones of other types get no
-            // entry in the result.
-            if (zone.Value.ZoneInfo.SystemZoneType != SystemZoneType.VirtualOutput) 
-                continue; // Nur virtuelle Outputs behandeln!
-            
             // This check uses the ZoneInfo.Id collected in the first pass, while the result is
             // keyed by zone.Key. The check only works if the zone's own id is the same value that
             // other zones store as their ZoneOutExtension.

@@ -9,7 +9,6 @@ namespace Microsoft.CodeAnalysis
     /// this assembly.
     /// </summary>
     [Embedded]
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct, AllowMultiple = false, Inherited = false)]
     internal sealed class EmbeddedAttribute : Attribute
     {
     }

@@ -5,7 +5,7 @@ using Calsavex.Shared.Property;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 using Bridelor.Project.Model.WellKnownIds;
 
 namespace Bridelor.CodeGeneration.Plc.Function;
@@ -20,14 +20,14 @@ public static class FunctionAnnotationHelper
 {
     #region Create FunctionConnectionPoint Annotations
 
-    internal static List<string> ToAnnotationsForZoneOut(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForZoneOut(this FunctionConnectionPointDefinitionDto cp)
     {
         // The list order is the order in which the annotations are emitted. The ZoneType
         // annotation is a constant written first, and is not read from the point's properties.
         // Every other entry reads one property from cp, with that key's fallback applied.
         return new List<string>
         {
-            CreateAnnotation(SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.ZoneOut),
+            CreateAnnotation(SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.Out),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.Description, SupportedFunctionAnnotations.Description, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.AnalogParameter, SupportedFunctionAnnotations.AnalogParameter, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.AnalogFunction, SupportedFunctionAnnotations.AnalogFunction, cp),
@@ -50,13 +50,13 @@ public static class FunctionAnnotationHelper
         };
     }
 
-    internal static List<string> ToAnnotationsForVarZoneIn(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForVarZoneIn(this FunctionConnectionPointDefinitionDto cp)
     {
         // The zone type is fixed to ZoneIn. This list carries HardwareOutput and input-side keys
         // in place of the HardwareInput and output-side keys used for ZoneOut.
         return new List<string>
         {
-            CreateAnnotation(SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.ZoneIn),
+            CreateAnnotation(SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.In),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.Description, SupportedFunctionAnnotations.Description, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.AnalogParameter, SupportedFunctionAnnotations.AnalogParameter, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.AnalogValue, SupportedFunctionAnnotations.AnalogValue, cp),
@@ -78,13 +78,13 @@ public static class FunctionAnnotationHelper
         };
     }
 
-    internal static List<string> ToAnnotationsForZoneInOut(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForZoneInOut(this FunctionConnectionPointDefinitionDto cp)
     {
         // The zone type is fixed to ZoneInOut. This list is the union of the input and output key
         // sets plus KeepAlive, but it has no RelatedParameter, ZoneGroupName or AnalogValue entry.
         return new List<string>
         {
-            CreateAnnotation(SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.ZoneInOut),
+            CreateAnnotation(SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.InOut),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.Description, SupportedFunctionAnnotations.Description, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.AnalogParameter, SupportedFunctionAnnotations.AnalogParameter, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.AnalogFunction, SupportedFunctionAnnotations.AnalogFunction, cp),
@@ -111,7 +111,7 @@ public static class FunctionAnnotationHelper
         };
     }
 
-    internal static List<string> ToAnnotationsForVarCmz(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForVarCmz(this FunctionConnectionPointDefinitionDto cp)
     {
         // No ZoneType or Parameter annotation is written. A Cmz point is recognised only by the
         // Cmz annotation, which comes first.
@@ -129,7 +129,7 @@ public static class FunctionAnnotationHelper
         };
     }
 
-    internal static List<string> ToAnnotationsForVarParameterIn(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForVarParameterIn(this FunctionConnectionPointDefinitionDto cp)
     {
         // The Parameter flag is emitted as true together with the ParameterType, so the parsed
         // annotations satisfy both conditions that the property-bag checks require. The property
@@ -138,7 +138,7 @@ public static class FunctionAnnotationHelper
         return new List<string>
         {
             CreateAnnotation(SupportedFunctionAnnotations.Parameter, true),
-            CreateAnnotation(SupportedFunctionAnnotations.ParameterType, ParameterType.In),
+            CreateAnnotation(SupportedFunctionAnnotations.ParameterType, ParameterType.Input),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.Description, SupportedFunctionAnnotations.Description, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.ButtonMode, SupportedFunctionAnnotations.ButtonMode, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.DecimalDigits, SupportedFunctionAnnotations.DecimalDigits, cp),
@@ -154,14 +154,14 @@ public static class FunctionAnnotationHelper
         };
     }
 
-    internal static List<string> ToAnnotationsForVarParameterOut(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForVarParameterOut(this FunctionConnectionPointDefinitionDto cp)
     {
         // This mirrors the input parameter list with ParameterType Out, but it emits no Group
         // annotation.
         return new List<string>
         {
             CreateAnnotation(SupportedFunctionAnnotations.Parameter, true),
-            CreateAnnotation(SupportedFunctionAnnotations.ParameterType, ParameterType.Out),
+            CreateAnnotation(SupportedFunctionAnnotations.ParameterType, ParameterType.Output),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.Description, SupportedFunctionAnnotations.Description, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.ButtonMode, SupportedFunctionAnnotations.ButtonMode, cp),
             CreateAnnotation(WellKnownFunctionConnectionPointPropertyKeys.DecimalDigits, SupportedFunctionAnnotations.DecimalDigits, cp),
@@ -176,7 +176,7 @@ public static class FunctionAnnotationHelper
         };
     }
 
-    internal static List<string> ToAnnotationsForVarExternalIo(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForVarExternalIo(this FunctionConnectionPointDefinitionDto cp)
     {
         // External I/O points carry no zone or parameter type annotation, so all the Is checks
         // above return false for them.
@@ -189,7 +189,7 @@ public static class FunctionAnnotationHelper
         };
     }
 
-    internal static List<string> ToAnnotationsForVarLocal(FunctionConnectionPointDefinitionDto cp)
+    internal static List<string> ToAnnotationsForVarLocal(this FunctionConnectionPointDefinitionDto cp)
     {
         // Local variables get only Description and Persistent.
         return new List<string>
@@ -238,7 +238,7 @@ public static class FunctionAnnotationHelper
     #endregion
 
     #region Is Functions
-    public static bool IsCmz(PropertyBagBase propertyBag)
+    public static bool IsCmz(this PropertyBagBase propertyBag)
     {
         // A Cmz property that is not set reads as the default for bool.
         return propertyBag.Get<bool>(WellKnownFunctionConnectionPointPropertyKeys.Cmz);
@@ -250,66 +250,66 @@ public static class FunctionAnnotationHelper
         return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.Cmz, false);
     }
 
-    public static bool IsZoneIn(PropertyBagBase propertyBag)
+    public static bool IsZoneIn(this PropertyBagBase propertyBag)
     {
         // The ZoneType property is compared directly. What an unset value reads as depends on the
         // property bag's defaults.
-        return propertyBag.Get<FunctionConnectionZoneType>(WellKnownFunctionConnectionPointPropertyKeys.ZoneType) == FunctionConnectionZoneType.ZoneIn;
+        return propertyBag.Get<FunctionConnectionZoneType>(WellKnownFunctionConnectionPointPropertyKeys.ZoneType) == FunctionConnectionZoneType.In;
     }
 
     public static bool IsZoneIn(Dictionary<string, string> attributes)
     {
         // The fallback is ZoneOut, so a missing or unparsable ZoneType annotation never reads as
         // ZoneIn.
-        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.ZoneOut) == FunctionConnectionZoneType.ZoneIn;
+        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.Out) == FunctionConnectionZoneType.In;
     }
 
-    public static bool IsZoneOut(PropertyBagBase propertyBag)
+    public static bool IsZoneOut(this PropertyBagBase propertyBag)
     {
-        return propertyBag.Get<FunctionConnectionZoneType>(WellKnownFunctionConnectionPointPropertyKeys.ZoneType) == FunctionConnectionZoneType.ZoneOut;
+        return propertyBag.Get<FunctionConnectionZoneType>(WellKnownFunctionConnectionPointPropertyKeys.ZoneType) == FunctionConnectionZoneType.Out;
     }
 
     public static bool IsZoneOut(Dictionary<string, string> attributes)
     {
         // The fallback is ZoneIn, so a missing ZoneType annotation never reads as ZoneOut.
         // Changing this fallback would make every unannotated point look like a zone output.
-        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.ZoneIn) == FunctionConnectionZoneType.ZoneOut;
+        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.In) == FunctionConnectionZoneType.Out;
     }
 
-    public static bool IsZoneInOut(PropertyBagBase propertyBag)
+    public static bool IsZoneInOut(this PropertyBagBase propertyBag)
     {
-        return propertyBag.Get<FunctionConnectionZoneType>(WellKnownFunctionConnectionPointPropertyKeys.ZoneType) == FunctionConnectionZoneType.ZoneInOut;
+        return propertyBag.Get<FunctionConnectionZoneType>(WellKnownFunctionConnectionPointPropertyKeys.ZoneType) == FunctionConnectionZoneType.InOut;
     }
 
     public static bool IsZoneInOut(Dictionary<string, string> attributes)
     {
         // The fallback is ZoneOut, so a missing ZoneType annotation never reads as ZoneInOut.
-        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.ZoneOut) == FunctionConnectionZoneType.ZoneInOut;
+        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ZoneType, FunctionConnectionZoneType.Out) == FunctionConnectionZoneType.InOut;
     }
 
-    public static bool IsParameterOut(PropertyBagBase propertyBag)
+    public static bool IsParameterOut(this PropertyBagBase propertyBag)
     {
         var parameterType = propertyBag.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType);
 
         // Both the Parameter flag and the ParameterType must match. A stored type of Out on a
         // point that is not flagged as a parameter returns false.
-        return IsParameter(propertyBag) && parameterType == ParameterType.Out;
+        return IsParameter(propertyBag) && parameterType == ParameterType.Output;
     }
 
     public static bool IsParameterOut(Dictionary<string, string> attributes)
     {
         // Only the ParameterType annotation is checked here. Unlike the property-bag overload, the
         // Parameter flag is not required. A missing annotation falls back to In and gives false.
-        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ParameterType, ParameterType.In) == ParameterType.Out;
+        return FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ParameterType, ParameterType.Input) == ParameterType.Output;
     }
 
-    public static bool IsParameterIn(PropertyBagBase propertyBag)
+    public static bool IsParameterIn(this PropertyBagBase propertyBag)
     {
         var parameterType = propertyBag.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType);
 
         // As with IsParameterOut, ParameterType In alone is not enough; the Parameter flag must
         // also be set.
-        return IsParameter(propertyBag) && parameterType == ParameterType.In;
+        return IsParameter(propertyBag) && parameterType == ParameterType.Input;
     }
 
     public static bool IsParameter(PropertyBagBase propertyBag)
@@ -325,9 +325,9 @@ public static class FunctionAnnotationHelper
     /// </summary>
     public static bool IsParameterIn(Calsavex.PlcOpen.Definition.varListPlainVariable variable, Dictionary<string, string> attributes)
     {
-        var parameterType = FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ParameterType, ParameterType.Out);
+        var parameterType = FunctionAnnotationParser.ParseValue(attributes, SupportedFunctionAnnotations.ParameterType, ParameterType.Output);
 
-        if (parameterType != ParameterType.In)
+        if (parameterType != ParameterType.Input)
         {
             return false;
         }

@@ -15,7 +15,7 @@ namespace Bridelor.CodeGeneration.Plc.Function
         /// A missing key or a value that is not a valid Guid yields defaultValue; parse failures
         /// are swallowed, never thrown.
         /// </summary>
-        public static GroupInfoId ParseValue(Dictionary<string, string> listOfAttributes, AnnotationKey<Guid> key, GroupInfoId defaultValue = default)
+        public static GroupInfoId ParseValue(this Dictionary<string, string> listOfAttributes, AnnotationKey<Guid> key, GroupInfoId defaultValue = default)
         {
             try
             {
@@ -36,7 +36,7 @@ namespace Bridelor.CodeGeneration.Plc.Function
         /// Lookup uses key.Key as given, while ParseAttributeStrings stores keys upper-cased, so a
         /// lower-case key.Key never matches parsed attributes.
         /// </summary>
-        public static T ParseValue<T>(Dictionary<string, string> listOfAttributes, AnnotationKey<T> key, T defaultValue = default)
+        public static T ParseValue<T>(this Dictionary<string, string> listOfAttributes, AnnotationKey<T> key, T defaultValue = default)
         {
             try
             {

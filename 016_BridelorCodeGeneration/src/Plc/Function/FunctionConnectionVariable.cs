@@ -39,7 +39,7 @@ namespace Bridelor.CodeGeneration.Plc.Function
         /// <summary>
         /// Stays Unknown unless set at initialisation.
         /// </summary>
-        public FunctionConnectionDataTypes DataType { get; init; } = FunctionConnectionDataTypes.Unknown;
+        public FunctionConnectionDataTypes DataType { get; init; } = FunctionConnectionDataTypes.NONE;
 
         /// <summary>
         /// Empty unless the variable uses a derived type.

@@ -1,7 +1,7 @@
 #nullable enable
 using System;
 using System.Collections.Generic;
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 
 namespace Bridelor.CodeGeneration.Plc.Function;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Bridelor.CodeGeneration.CodeGenerationLogicAndData;
 using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;

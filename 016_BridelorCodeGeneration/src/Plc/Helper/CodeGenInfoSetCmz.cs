@@ -10,6 +10,6 @@ namespace Bridelor.CodeGeneration.Plc.Helper;
 /// </summary>
 internal class CodeGenInfoSetCmz
 {
-    internal required CodeGenHierarchyInfo ParentInfo { get; init; }
-    internal required Dictionary<CmzType, CodeGenInfoCmz[]> CmzInfos { get; init; }
+    internal CodeGenHierarchyInfo ParentInfo { get; init; } = null!;
+    internal Dictionary<CmzType, CodeGenInfoCmz[]> CmzInfos { get; init; } = [];
 }

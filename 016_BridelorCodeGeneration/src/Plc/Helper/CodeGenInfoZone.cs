@@ -1,13 +1,7 @@
 using System.Text;
 
-using Bridelor.CodeGeneration.Exceptions;
-using Bridelor.CodeGeneration.Helper.Names;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Interfaces.ManuallyMaintainedElement;
-using Bridelor.Project.Model.Interfaces.ProjectSetting.Hmi;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Zone;
-using Bridelor.Project.Service;
 
 
 namespace Bridelor.CodeGeneration.Plc.Helper;

@@ -1,6 +1,5 @@
 using Bridelor.CodeGeneration.Common;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Zones;
 
 namespace Bridelor.CodeGeneration.Plc.Helper;
 

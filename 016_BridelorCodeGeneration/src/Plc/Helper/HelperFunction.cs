@@ -20,7 +20,7 @@ public static class HelperFunction
 {
 	#region Functions
 
-	internal static (PouBuilder, List<IPlcVariableCollection>) GenerateSeqFunctionPouBuilder(PlantOverviewInfo overview,
+	internal static (PouBuilder pou, List<IPlcVariableCollection> pouVars) GenerateSeqFunctionPouBuilder(PlantOverviewInfo overview,
 		CodeGenInfoSequence sequenceInfo, CodeGenSettings settings)
 	{
 		// create POU
@@ -408,7 +408,7 @@ public static class HelperFunction
 		{
 			// Only parameters marked In are assigned here. The header comment is still written
 			// when the list holds only Out parameters.
-			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.In))
+			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.Input))
 			{
 				var structVariableMember = instance.PlcName + "." + connection.Name;
 				var functionConnMappings = instance.MappingInfo[connection.Id];
@@ -437,7 +437,7 @@ public static class HelperFunction
 
 		foreach (var connection in connections)
 		{
-			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.In))
+			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.Input))
 			{
 				var structVariableMember = instance.PlcName + "." + connection.Name;
 				var functionConnMappings = instance.MappingInfo[connection.Id];
@@ -558,7 +558,7 @@ public static class HelperFunction
 		result.Append("// ").Append(headerText).AppendLine(" assignments.");
 		foreach (var connection in connections)
 		{
-			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.Out))
+			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.Output))
 			{
 				var structVariableMember = instance.PlcName + "." + connection.Name;
 				var functionConnMappings = instance.MappingInfo[connection.Id];
@@ -586,7 +586,7 @@ public static class HelperFunction
 		result.Append("// ").Append(headerText).AppendLine(" assignments.");
 		foreach (var connection in connections)
 		{
-			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.Out))
+			if (connection.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType).Equals(ParameterType.Output))
 			{
 				var structVariableMember = instance.PlcName + "." + connection.Name;
 				var functionConnMappings = instance.MappingInfo[connection.Id];
@@ -665,12 +665,12 @@ public static class HelperFunction
 
 				// make a reference of an existing variable
 				// REFERENCE TO
-				if (connectionType == ItemChoiceType1.Derived)
+				if (connectionType == ItemChoiceType1.derived)
 				{
 					functionNameWithType = connection.DataTypeNameDerived;
 				}
 
-				var varInfo = VarInfo.New(ItemChoiceType1.Derived)
+				var varInfo = VarInfo.New(ItemChoiceType1.derived)
 					.SetName(plcVarName);
 				// Every composition receiver variable is declared as a reference. The target is
 				// the derived type name for derived types, otherwise the elementary type name,
@@ -705,7 +705,7 @@ public static class HelperFunction
 
 				var varInfo = VarInfo.New(connectionType)
 					.SetName(plcVarName);
-				if (connectionType == ItemChoiceType1.Derived)
+				if (connectionType == ItemChoiceType1.derived)
 				{
 					varInfo.SetNameDerivedType(connection.DataTypeNameDerived);
 				}
@@ -727,7 +727,7 @@ public static class HelperFunction
 				// type name set, or the declaration has no concrete type.
 				var varInfo = VarInfo.New(connectionType)
 					.SetName(plcVarName);
-				if (connectionType == ItemChoiceType1.Derived)
+				if (connectionType == ItemChoiceType1.derived)
 				{
 					varInfo.SetNameDerivedType(connection.DataTypeNameDerived);
 				}

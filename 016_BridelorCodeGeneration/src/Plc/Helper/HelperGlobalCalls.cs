@@ -1,4 +1,3 @@
-using Calsavex.PlcOpen.Data;
 using Bridelor.CodeGeneration.Common;
 using Bridelor.CodeGeneration.Plc.PlcOpenProject;
 using Bridelor.CodeGeneration.Plc.PlcOpenShema;

@@ -10,7 +10,7 @@ internal static class HelperGlobalIoMapping
     /// Always produces the real mapping list. The simulated list is added only when simulation
     /// mapping is enabled. Both lists share one folder and are also returned separately.
     /// </summary>
-    internal static (FolderBuilder FolderBuilder, List<VariableListBuilder> GlobalIoLists) CreateProjectItems(CodeGenGeneralInfo generalInfo)
+    internal static (FolderBuilder FolderGenStatus, List<VariableListBuilder> VarListsTcib) CreateProjectItems(CodeGenGeneralInfo generalInfo)
     {
         var varLists = new List<VariableListBuilder>();
         var folderBuilder = FolderBuilder.New("GVL_IOs");

@@ -1,7 +1,6 @@
 using Bridelor.CodeGeneration.Common;
 using Bridelor.CodeGeneration.Plc.PlcOpenProject;
 using Bridelor.CodeGeneration.Plc.PlcOpenShema;
-using Bridelor.CodeGeneration.Plc.Project;
 
 using static Bridelor.CodeGeneration.Plc.Helper.PlcCodeHelper;
 using static Bridelor.CodeGeneration.Plc.Helper.PlcConstants;
@@ -18,7 +17,7 @@ internal static class HelperHwZone
     /// same builder instances go into the folder and into the returned lists, so callers can reach
     /// them without walking the folder.
     /// </summary>
-    internal static (FolderBuilder folder, List<PouBuilder> pous, List<IPlcVariableCollection> globalVariableLists)
+    internal static (FolderBuilder folder, List<PouBuilder> pous, List<IPlcVariableCollection> plcVariableLists)
         GenerateHwZonePous(CodeGenInfoHwZone hwZoneInfo, CodeGenSettings settings)
     {
         FolderBuilder folder = FolderBuilder.New(hwZoneInfo.PlcName);
@@ -235,7 +234,7 @@ internal static class HelperHwZone
         }
 
         innerIndentContent.AppendLine();
-        var arrayUpIndex = GetUpperIndexArray(hwZonePlcNames.Count);
+        var arrayUpIndex = GetUpperIndexArray(countSpecificEntries + countZones);
         var globalSetCoils = "GVL_Global.stGlobalIf.xFaultReset";
         string[] forLoopLines = ForLoopSetVarTrueIfAnyArrayItemIsTrue("aResetMatrix", globalSetCoils, arrayUpIndex, innerIndentContent.IndentStep);
         innerIndentContent.AppendLines(forLoopLines, 1);

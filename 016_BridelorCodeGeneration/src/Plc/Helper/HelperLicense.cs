@@ -5,7 +5,6 @@ using Bridelor.CodeGeneration.Common;
 using Bridelor.CodeGeneration.Plc.PlcOpenProject;
 using Bridelor.CodeGeneration.Plc.PlcOpenShema;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Util;
 
 namespace Bridelor.CodeGeneration.Plc.Helper {
 
@@ -119,9 +118,10 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 		/// output.
 		/// </summary>
 		public static CodeBuilder ConnectGlobalLicenseCalls(TargetSystemModel targetSystem, string checkSumPlant, CodeBuilder parent) {
-			// Only the two demo editions count as demo; every other target system gets the full
-			// call with license key, request ID and checksum result.
-			var isDemo = targetSystem == TargetSystemModel.BridelorEditionDemo || targetSystem == TargetSystemModel.CtrlXBridelorEditionDemo;
+			// Only the demo editions counted as demo. The target system models (019) hold no demo
+			// edition, so every target gets the full call with license key, request ID and checksum
+			// result.
+			var isDemo = false;
 			var cb = CodeBuilder.New();
 			if (parent != null) { parent.AddSubCodePart(cb); }
 			cb.AppendLine(PlcCodeHelper.CreateHeaderLevel1("LICENSING"));

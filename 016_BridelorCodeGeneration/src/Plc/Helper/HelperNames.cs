@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Calsavex.PlcOpen.Types;
 using Calsavex.Shared.Types.Maybe;
 using Bridelor.CodeGeneration.Common;
-using Bridelor.Project.Model.Blocks;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 
@@ -10,6 +9,9 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 	public static class HelperNames {
 		internal const string PrefixParameters = "_Parameters";
 		internal const string PrefixGlobal = "_Global";
+		internal const string XOutputTempZVariable = "xOutputTempZ";
+		internal const string AHmiInputZoneActiveVariable = "aHmiInputZoneActive";
+		internal const string AHmiOutputZoneActiveVariable = "aHmiOutputZoneActive";
 
 		#region Parameters
 
@@ -72,7 +74,7 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 		/// names. Other zones ignore mapped.
 		/// </summary>
 		public static (Maybe<string>, Maybe<string>) GetVirtualConnections(ZoneDto zone, Maybe<(ZoneDto, int)> mapped) {
-			if (zone.SpecificInfo.ZoneType == Bridelor.Project.Model.Types.ZoneType.OperatorControl) {
+			if (zone.SpecificInfo.ZoneType == Bridelor.Project.Model.Types.ZoneType.InputInverted) {
 				return GetVirtualInfo(mapped.Value.Item1, true);
 			}
 
@@ -100,8 +102,8 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 			// Drive, OperatorOutput and OperatorControlOutput zones get both an input and an
 			// output; Sensor gets only an input and Switch only an output. Any other type returns
 			// Nothing for both.
-			var hasInput = info.ZoneType == Bridelor.Project.Model.Types.ZoneType.Sensor || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.Drive || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.OperatorOutput || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.OperatorControlOutput;
-			var hasOutput = info.ZoneType == Bridelor.Project.Model.Types.ZoneType.Switch || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.Drive || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.OperatorOutput || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.OperatorControlOutput;
+			var hasInput = info.ZoneType == Bridelor.Project.Model.Types.ZoneType.In || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.InOut;
+			var hasOutput = info.ZoneType == Bridelor.Project.Model.Types.ZoneType.Out || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.InOut;
 
 			if (hasInput) {
 				if (!string.IsNullOrEmpty(info.VirtualInput)) {

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Calsavex.PlcOpen.Definition;
 using Calsavex.PlcOpen.Types;
-using Calsavex.Shared.Helper;
 using Calsavex.Shared.Types.Maybe;
 using Bridelor.CodeGeneration.Plc.PlcOpenProject;
 using Bridelor.CodeGeneration.Plc.PlcOpenShema;
-using Bridelor.Project.Model.Blocks;
 using Bridelor.Project.Model.Ids;
 
 namespace Bridelor.CodeGeneration.Plc.Helper {
@@ -57,7 +55,7 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 			var codedVal = parameter.Dto.Unit;
 			if (string.IsNullOrWhiteSpace(initVal)) {
 				val = null;
-			} else if (parameter.Dto.PlcOpenType == PlcOpenSimpleDataTypes.Time) {
+			} else if (parameter.Dto.PlcOpenType == PlcOpenSimpleDataTypes.TIME) {
 				if (parameter.Dto.InitialValue.ToLower().Contains("t#")) {
 					val = initVal;
 				} else {
@@ -83,7 +81,7 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 						val = "T#" + initVal + "s";
 					}
 				}
-			} else if (parameter.Dto.PlcOpenType == PlcOpenSimpleDataTypes.String) {
+			} else if (parameter.Dto.PlcOpenType == PlcOpenSimpleDataTypes.STRING) {
 				var dataTypeString = new dataTypeString();
 				dataTypeString.length = parameter.Dto.PlcStringLength.ToString();
 				var.type.Item = dataTypeString;

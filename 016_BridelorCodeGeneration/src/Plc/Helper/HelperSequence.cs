@@ -29,9 +29,9 @@ internal static partial class HelperSequence
     /// <param name="sequence"></param>
     /// <returns></returns>
     internal static (
-        FolderBuilder seqFolder,
+        FolderBuilder folder,
         List<PouBuilder> pous,
-        List<IPlcVariableCollection> sequenceGvls)
+        List<IPlcVariableCollection> vars)
         GenerateSequenceProjectItems(
             PlantOverviewInfo overview,
             CodeGenGeneralInfo generalInfo,
@@ -412,7 +412,7 @@ internal static partial class HelperSequence
         for (int i = 0; i < zoneCombis.Count; i++)
         {
             if (zoneCombis[i].ZoneInfo.Type.HasInput()
-                || zoneCombis[i].ZoneInfo.SpecificInfo.InputMode == ZoneSignalMode.ProfileBased_400)
+                || zoneCombis[i].ZoneInfo.SpecificInfo.InputMode == ZoneSignalMode.ParameterList)
                 anyUsage = true;
         }
 
@@ -510,32 +510,32 @@ internal static partial class HelperSequence
 
             // The three criteria are exclusive; if none matches, the path value stays empty and
             // the emitted assignment ends in ":= ;".
-            if (zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.BasedOnPosition)
+            if (zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.Zone)
             {
                 pathValue1 = CreatePathAssignValue(sequenceInfo, zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionPathZone, zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionPathZoneInverted);
             }
 
-            if (zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.BasedOnParameter)
+            if (zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.Parameter)
             {
                 pathValue1 = CreatePathAssignValue(generalInfo, zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionPathParameter, zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionPathZoneInverted);
             }
 
-            if (zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.BasedOnVariable)
+            if (zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.Variable)
             {
                 pathValue1 = CreatePathAssignValue(generalInfo, zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionVariableId, zoneCombiPath1.ZoneInfo.SpecificInfo.DecisionPathZoneInverted);
             }
 
-            if (zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.BasedOnPosition)
+            if (zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.Zone)
             {
                 pathValue2 = CreatePathAssignValue(sequenceInfo, zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionPathZone, zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionPathZoneInverted);
             }
 
-            if (zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.BasedOnParameter)
+            if (zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.Parameter)
             {
                 pathValue2 = CreatePathAssignValue(generalInfo, zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionPathParameter, zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionPathZoneInverted);
             }
 
-            if (zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.BasedOnVariable)
+            if (zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionCriteria == DecisionCriteria.Variable)
             {
                 pathValue2 = CreatePathAssignValue(generalInfo, zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionVariableId, zoneCombiPath2.ZoneInfo.SpecificInfo.DecisionPathZoneInverted);
             }
@@ -686,26 +686,10 @@ internal static partial class HelperSequence
                     sbJumpConditionalCode.Append("NOT");
                 }
 
-                // An inline output zone has no feedback of its own, so the feedback of the zone it
-                // maps to stands in.
-                if (zoneCombi.ZoneInfo.Type == ZoneType.InlineOutputZone)
-                {
-                    var mappedZoneCombi = sequenceInfo.ZoneCombis[zoneCombi.ZoneInfo.SpecificInfo.ZoneMapped];
-                    sbJumpConditionalCode.Append(" ");
-                    sbJumpConditionalCode.Append(HelperZone.GenerateFeedbackInputCode(sequenceInfo, mappedZoneCombi));
-                }
-                else
-                {
-                    sbJumpConditionalCode.Append(" ");
-                    if (zoneCombi.ZoneInfo.Type == ZoneType.InlineInputZone)
-                    {
-                        sbJumpConditionalCode.Append(HelperZone.GenerateOutputValue(sequenceInfo, zoneCombi.ZoneInfo));
-                    }
-                    else
-                    {
-                        sbJumpConditionalCode.Append(HelperZone.GenerateFeedbackInputCode(sequenceInfo, zoneCombi));
-                    }
-                }
+                // The inline input and output zones, which took their condition from another
+                // signal, are no zone kinds of the project model (019 ZoneType).
+                sbJumpConditionalCode.Append(" ");
+                sbJumpConditionalCode.Append(HelperZone.GenerateFeedbackInputCode(sequenceInfo, zoneCombi));
 
                 sbJumpConditionalCode.Append(" AND");
             }
@@ -732,9 +716,10 @@ internal static partial class HelperSequence
 
     private static CodeListBuilder GenerateAbsoluteJumpCode(CodeGenInfoSequence sequenceInfo)
     {
-        // Absolute jumps with no destination, or with an empty destination id, are skipped rather
-        // than emitted.
-        var jumpSteps = sequenceInfo.Steps.Values.Where(step => step.SpecificInfo.StepType == StepType.AbsoluteJump && step.SpecificInfo.JumpDestination.HasValue && !step.SpecificInfo.JumpDestination.Value.Guid.IsEmpty());
+        // An absolute jump is a step of any type but Jump (the conditional jump) that carries a
+        // jump destination. Absolute jumps with no destination, or with an empty destination id,
+        // are skipped rather than emitted.
+        var jumpSteps = sequenceInfo.Steps.Values.Where(step => step.SpecificInfo.StepType != StepType.Jump && step.SpecificInfo.JumpDestination.HasValue && !step.SpecificInfo.JumpDestination.Value.Guid.IsEmpty());
         if (!jumpSteps.Any())
         {
             return CodeListBuilder.New();
@@ -970,7 +955,7 @@ internal static partial class HelperSequence
 
         // Hole die Zone-Identifikation und den Zonentypen
         var systemZoneTypeStr = string.Empty;
-        if (zoneInfo.SystemZoneType != SystemZoneType.NoSystemZone)
+        if (zoneInfo.SystemZoneType != SystemZoneType.None)
         {
             systemZoneTypeStr = $" [System Zone ({zoneInfo.SystemZoneType})]";
         }
@@ -1022,7 +1007,7 @@ internal static partial class HelperSequence
 
         // Written only for output zones whose distribution parameter is known; the parameter list
         // name receives the virtual output.
-        if (zoneInfo.Type == ZoneType.Output
+        if (zoneInfo.Type == ZoneType.Out
             && info.AllPlantParameters.ContainsKey(specificInfo.OutputDistribution))
         {
             var code = CodeListBuilder.New("Output Distribution", CodeHeaderType.H2);
@@ -1036,7 +1021,7 @@ internal static partial class HelperSequence
                 // In the without-signal mode, the temporary output variable takes the place of the
                 // virtual output as the store condition.
                 var variable =
-                    specificInfo.OutputMode != ZoneSignalMode.WithoutSignalDoNotUseForMinimumImplementation_100
+                    specificInfo.OutputMode != ZoneSignalMode.None
                         ? specificInfo.VirtualOutputFullyQualified
                         : specificInfo.TempOutputVariable.Value ?? "";
 
@@ -1146,16 +1131,8 @@ internal static partial class HelperSequence
 
     internal static bool NeedInterlockAssignment(CodeGenInfoZone zone)
     {
-        var type = zone.Type;
-
-        if (type == ZoneType.InlineInputZone
-            || type == ZoneType.InlineDecisionZone
-            || type == ZoneType.MonostableOutput
-            || type == ZoneType.TmpWithoutPositionFeedback)
-        {
-            return true;
-        }
-
+        // The inline, monostable and no-position-feedback zones that needed it are no zone kinds
+        // of the project model (019 ZoneType).
         return false;
     }
 
@@ -1163,11 +1140,8 @@ internal static partial class HelperSequence
     {
         var type = zone.Type;
 
-        if (type == ZoneType.InlineInputZone
-                || type == ZoneType.Output
-                || type == ZoneType.InlineDecisionZone
-                || type == ZoneType.MonostableOutput
-                || type == ZoneType.TmpWithoutPositionFeedback)
+        // Of the zone kinds that need it only Out is one of the project model (019 ZoneType).
+        if (type == ZoneType.Out)
         {
             return true;
         }
@@ -1214,11 +1188,11 @@ internal static partial class HelperSequence
 
         codeCmz.AppendLine();
 
-        codeCmz.AppendLine(PlcCodeHelper.CreateHeaderLevel2(HelperCmz.GetDisplayValue(CmzType.CMZ)));
+        codeCmz.AppendLine(PlcCodeHelper.CreateHeaderLevel2(HelperCmz.GetDisplayValue(CmzType.Standard)));
         codeCmz.AppendLine();
 
         var cmzCode = HelperCmz.CreateCmzCall(
-            CmzType.CMZ,
+            CmzType.Standard,
             [.. sequenceInfo.Cmzs],
             sequenceInfo.HierachyInfo,
             CmzArrayOffset);
@@ -1276,7 +1250,7 @@ internal static partial class HelperSequence
         // which equals the last index only because BOOL elements take one byte each, so for 8 bits
         // the indices run 0 to 7.
         string[] bitStoreCode = CodePartFor
-            .For("nHmiStoredLoopCounter", start: 0, "    ")
+            .For("nHmiStoredLoopCounter", startIndex: 0, "    ")
             .To($"(UINT_TO_INT(SIZEOF({seqGvlNamePart}_HMI.aHmi)) - 1)")
             .AddContent(CodePartIf
                 .If($"{seqGvlNamePart}_HMI.aHmi[nHmiStoredLoopCounter]", "    ")
@@ -1297,7 +1271,7 @@ internal static partial class HelperSequence
                 $"OR GVL_Global.stGlobalIf.xFaultReset " +
                 $"OR {seqGvlNamePart}_HMI.stHmiIf.xHmiPbFaultReset", "    ")// Step Counter has changed or Fault Reset has been performed
             .ContentIfPart(CodePartFor
-                .For("nHmiStoredLoopCounter", start: 0, "    ")
+                .For("nHmiStoredLoopCounter", startIndex: 0, "    ")
                 .To($"(UINT_TO_INT(SIZEOF({seqGvlNamePart}_HMI.aHmi)) - 1)")
                     .AddContent($"{seqGvlNamePart}_HMI.aHmiStored[nHmiStoredLoopCounter] := FALSE;")
                     .Build())
@@ -1353,7 +1327,7 @@ internal static partial class HelperSequence
         string initSeqIf = $"(iNumberOfInputs := {sequenceInfo.CountInputs}, iNumberOfOutputs := {sequenceInfo.CountOutputs})";
 
         standardVariables.AddVariable(
-            VarInfo.Derived("stSequenceInterface", attribute: plcOpenAttribute)
+            VarInfo.Derived("stSequenceInterface", variableAttribute: plcOpenAttribute)
                 .SetName("stSeqIf")
                 .SetInitValue(initSeqIf)
                 .SetComment("Sequence interface"));
@@ -1419,7 +1393,7 @@ internal static partial class HelperSequence
         var stepMonitoringArray = stepMonitoring.ToString().TrimEnd().TrimEnd(',') + " ]";
 
         return VarInfo
-            .ArrayDerived("stStepMonitoringMatrix", 1, stepsInOrder.Count(), attribute: plcAttribute)
+            .ArrayDerived("stStepMonitoringMatrix", 1, stepsInOrder.Count(), variableAttribute: plcAttribute)
             .SetName("aStepMonitoringMatrix")
             .SetInitValue(stepMonitoringArray)
             .SetComment("Step time monitoring");
@@ -1437,8 +1411,8 @@ internal static partial class HelperSequence
 
     private static VariableListBuilder GenerateSequenceCMZ(CodeGenInfoSequence sequenceInfo, CodeGenSettings settings)
     {
-        var gvlName = sequenceInfo.GvlPlcName + "_" + HelperCmz.GetPlcOpenGVLName(CmzType.CMZ);
-        var cmzVariables = HelperCmz.GenerateTcmzVariableList([.. sequenceInfo.Cmzs], CmzType.CMZ, settings);
+        var gvlName = sequenceInfo.GvlPlcName + "_" + HelperCmz.GetPlcOpenGVLName(CmzType.Standard);
+        var cmzVariables = HelperCmz.GenerateTcmzVariableList([.. sequenceInfo.Cmzs], CmzType.Standard, settings);
 
         cmzVariables.SetName(gvlName);
 
@@ -1451,14 +1425,14 @@ internal static partial class HelperSequence
         var plcOpenAttribute = settings.PlcAccessAttribute;
 
         hmiVariables.AddVariable(
-            VarInfo.Derived("stHmiSequence", attribute: plcOpenAttribute)
+            VarInfo.Derived("stHmiSequence", variableAttribute: plcOpenAttribute)
                 .SetName("stHmiIf")
                 .SetComment("Hmi interface structure"));
 
         if (settings.GenerateCodeForThirdPartyHmi)
         {
             hmiVariables.AddVariable(
-            VarInfo.Derived("stHmiThirdPartySequence", attribute: plcOpenAttribute)
+            VarInfo.Derived("stHmiThirdPartySequence", variableAttribute: plcOpenAttribute)
                 .SetName("stHmiThirdPartyIf")
                 .SetComment("Hmi Third Party interface structure"));
         }

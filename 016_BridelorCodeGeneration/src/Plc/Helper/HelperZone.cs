@@ -2,6 +2,7 @@ using System.Text;
 using Calsavex.PlcOpen.Definition;
 using Calsavex.PlcOpen.Types;
 using Calsavex.Shared.Types.Extensions;
+using Bridelor.CodeGeneration.Extensions;
 using Bridelor.CodeGeneration.Common;
 using Bridelor.CodeGeneration.CodeGeneration;
 using Bridelor.CodeGeneration.Plc.Code;
@@ -220,9 +221,9 @@ internal static partial class HelperZone
     /// </summary>
     private static bool IsSystemTypeForVariableCreation(SystemZoneType bridelorSystemZoneType) =>
         bridelorSystemZoneType != SystemZoneType.DecisionXOR &&
-        bridelorSystemZoneType != SystemZoneType.CrossSequenceSender &&
+        bridelorSystemZoneType != SystemZoneType.CrossSequenceSenderSetter &&
         bridelorSystemZoneType != SystemZoneType.CrossSequenceSenderGetter &&
-        bridelorSystemZoneType != SystemZoneType.CrossSequenceReceiver &&
+        bridelorSystemZoneType != SystemZoneType.CrossSequenceReceiverSetter &&
         bridelorSystemZoneType != SystemZoneType.CrossSequenceReceiverGetter;
 
     internal static string? GetVariableNameOfGroupOutput(string outputGroup)
@@ -246,14 +247,13 @@ internal static partial class HelperZone
     private static Dictionary<ZoneSignalMode, ItemChoiceType1> DatatypeForSignal = new()
     {
         { ZoneSignalMode.Digital, ItemChoiceType1.BOOL },
-        { ZoneSignalMode.AnalogNormed, ItemChoiceType1.REAL },
-        { ZoneSignalMode.AnalogParameter, ItemChoiceType1.REAL },
-        { ZoneSignalMode.AnalogFunction, ItemChoiceType1.REAL }
+        { ZoneSignalMode.AnalogValue, ItemChoiceType1.REAL },
+        { ZoneSignalMode.AnalogParameter, ItemChoiceType1.REAL }
     };
 
     internal static ItemChoiceType1 GetDataType(ZoneSignalMode signalMode)
     {
-        // Signal modes missing from the table, such as AnalogISetpoint and AnalogFunction, yield
+        // Signal modes missing from the table, such as Parameter and ParameterList, yield
         // NONE, so no data type is declared for them.
         return DatatypeForSignal.ContainsKey(signalMode) == false
             ? ItemChoiceType1.NONE
@@ -266,7 +266,7 @@ internal static partial class HelperZone
         // For InputOutput zones the output block runs second, so the output mode decides the type
         // unless the input's parameter lookup has already returned. A parameter mode whose
         // parameter is missing from the plant list falls back to the table, which gives REAL.
-        if (zone.Type == ZoneType.Input || zone.Type == ZoneType.InputOutput)
+        if (zone.Type == ZoneType.In || zone.Type == ZoneType.InOut)
         {
             selectedSignalMode = zone.SpecificInfo.InputMode;
             if (selectedSignalMode == ZoneSignalMode.AnalogParameter)
@@ -278,7 +278,7 @@ internal static partial class HelperZone
             }
         }
 
-        if (zone.Type == ZoneType.Output || zone.Type == ZoneType.InputOutput)
+        if (zone.Type == ZoneType.Out || zone.Type == ZoneType.InOut)
         {
             selectedSignalMode = zone.SpecificInfo.OutputMode;
             if (selectedSignalMode == ZoneSignalMode.AnalogParameter)
@@ -295,9 +295,9 @@ internal static partial class HelperZone
             : GetDataType(selectedSignalMode);
     }
 
-    internal static bool HasInput(ZoneType zoneType)
+    internal static bool HasInput(this ZoneType zoneType)
     {
-        return zoneType == ZoneType.Input || zoneType == ZoneType.InputOutput;
+        return zoneType == ZoneType.In || zoneType == ZoneType.InOut;
     }
     #endregion
 
@@ -319,7 +319,7 @@ internal static partial class HelperZone
             return inVarName;
         }
 
-        if (zone.SpecificInfo.InputMode == ZoneSignalMode.AnalogNormed)
+        if (zone.SpecificInfo.InputMode == ZoneSignalMode.AnalogValue)
         {
             if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.None)
             {
@@ -327,7 +327,7 @@ internal static partial class HelperZone
             }
 
             string inVar = inVarName;
-            if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.Between)
+            if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.Window)
             {
                 string parameterMax = zone.SpecificInfo.ParameterGvlNamePositive.Value;
                 string parameterMin = zone.SpecificInfo.ParameterGvlNameNegative.Value;
@@ -337,7 +337,7 @@ internal static partial class HelperZone
             return PlcCodeHelper.CreateSimpleFunctionExpression(inVar, analogSetpointBasicValue, zone.SpecificInfo.InputAnalogFunction);
         }
 
-        if (zone.SpecificInfo.InputMode == ZoneSignalMode.AnalogISetpoint)
+        if (zone.SpecificInfo.InputMode == ZoneSignalMode.Parameter)
         {
             if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.None)
             {
@@ -346,7 +346,7 @@ internal static partial class HelperZone
 
             string inVar = inVarName;
             string parameter = zone.SpecificInfo.ParameterInputGvlName.Value;
-            if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.Between)
+            if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.Window)
             {
                 string parameterMax = zone.SpecificInfo.ParameterGvlNamePositive.Value;
                 string parameterMin = zone.SpecificInfo.ParameterGvlNameNegative.Value;
@@ -368,7 +368,7 @@ internal static partial class HelperZone
 
             string inVar = inVarName;
             string parameter = zone.SpecificInfo.ParameterInputGvlName.Value;
-            if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.Between)
+            if (zone.SpecificInfo.InputAnalogFunction == AnalogFunction.Window)
             {
                 string parameterMax = zone.SpecificInfo.ParameterGvlNamePositive.Value;
                 string parameterMin = zone.SpecificInfo.ParameterGvlNameNegative.Value;
@@ -422,7 +422,7 @@ internal static partial class HelperZone
         // zone with an extension id all write to a temp variable. The shared group or extension
         // variable is then driven elsewhere. Only ungrouped digital outputs write straight to the
         // IO variable.
-        if (zone.Type.Equals(ZoneType.InputOutput) && info.OutputExtensionConnected.ContainsKey(zone.Id))
+        if (zone.Type.Equals(ZoneType.InOut) && info.OutputExtensionConnected.ContainsKey(zone.Id))
         {
             return zone.SpecificInfo.TempOutputVariable.Value;
         }
@@ -499,7 +499,7 @@ internal static partial class HelperZone
         string paircheckZoneCode = GenerateOutputOppositeCode(info, paircheckZones);
 
         // Override the assignments of Function FB
-        if (zoneCombi.ZoneInfo.Type != ZoneType.Output)
+        if (zoneCombi.ZoneInfo.Type != ZoneType.Out)
         {
             CodeListBuilder paircheckAssignmentCode = GeneratePaircheckAssignmentsCode(info, paircheckZones, zoneNo);
             codeBuilder.Append(paircheckAssignmentCode);
@@ -510,7 +510,7 @@ internal static partial class HelperZone
         if (taragetZoneCombi.ZoneInfo.SystemZoneType != SystemZoneType.None &&
             taragetZoneCombi.ZoneInfo.SystemZoneType != SystemZoneType.Undefined)
         {
-            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.CrossSequenceSender)
+            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.CrossSequenceSenderSetter)
             {
                 function.Append(GenerateSystemZoneCallCrossSequenceSenderSetter(taragetZoneCombi, zoneNo));
             }
@@ -525,12 +525,12 @@ internal static partial class HelperZone
                 function.Append(GenerateSystemZoneCallCrossSequenceReceiverGetter(taragetZoneCombi, zoneNo));
             }
 
-            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.CrossSequenceReceiver)
+            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.CrossSequenceReceiverSetter)
             {
                 function.Append(GenerateSystemZoneCallCrossSequenceReceiverSetter(taragetZoneCombi, zoneNo));
             }
 
-            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.Repeater)
+            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.RepeaterSet)
             {
                 function.Append(GenerateSystemZoneCallRepeaterSet(taragetZoneCombi, zoneNo));
             }
@@ -554,7 +554,7 @@ internal static partial class HelperZone
                 function.Append(GenerateSystemZoneCallDecisionPath1(info, zoneCombi, zoneNo));
             }
 
-            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.DecisionPath1Invert)
+            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.DecisionPath1Inv)
             {
                 // decision 1 Input 1 -> use as inverted Input
                 CodeGenLogicDiagramDecisionInfo? relatedDecisionInfo = GetRelatedDecision(taragetZoneCombi.ZoneInfo, info.DecisionInfos);
@@ -568,7 +568,7 @@ internal static partial class HelperZone
                 function.Append(GenerateSystemZoneCallDecisionPath2(info, zoneCombi, zoneNo));
             }
 
-            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.DecisionPath2Invert)
+            if (taragetZoneCombi.ZoneInfo.SystemZoneType == SystemZoneType.DecisionPath2Inv)
             {
                 // decision 1 Input 2 -> use as inverted Input
                 CodeGenLogicDiagramDecisionInfo? relatedDecisionInfo = GetRelatedDecision(taragetZoneCombi.ZoneInfo, info.DecisionInfos);
@@ -591,36 +591,36 @@ internal static partial class HelperZone
 
         // An inverted input reuses the feedback of the zone it maps to. Only Input and InputOutput
         // originals produce code, so any other mapped type leaves the call empty.
-        if (zoneCombi.ZoneInfo.Type == ZoneType.InputInvert)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.InputInverted)
         {
             CodeGenInfoZoneCombi zoneCombiOriginal = info.ZoneCombis[zoneCombi.ZoneInfo.SpecificInfo.ZoneMapped];
-            if (zoneCombiOriginal.ZoneInfo.Type == ZoneType.Input)
+            if (zoneCombiOriginal.ZoneInfo.Type == ZoneType.In)
             {
                 function.Append(GenerateStandardZoneCallInInverted(info, zoneCombi, zoneCombiOriginal, zoneNo));
             }
 
-            if (zoneCombiOriginal.ZoneInfo.Type == ZoneType.InputOutput)
+            if (zoneCombiOriginal.ZoneInfo.Type == ZoneType.InOut)
             {
                 function.Append(GenerateStandardZoneCallInOutInverted(info, zoneCombi, zoneCombiOriginal, zoneNo));
             }
         }
 
-        if (zoneCombi.ZoneInfo.Type == ZoneType.Input)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.In)
         {
             function.Append(GenerateStandardZoneCallIn(info, zoneCombi, zoneNo));
         }
 
-        if (zoneCombi.ZoneInfo.Type == ZoneType.InputOutput)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.InOut)
         {
             function.Append(GenerateStandardZoneCallInOut(info, zoneCombi, zoneNo));
         }
 
-        if (zoneCombi.ZoneInfo.Type == ZoneType.Output)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.Out)
         {
             function.Append(GenerateStandardZoneCallOut(info, zoneCombi, zoneNo, paircheckZoneCode));
         }
 
-        if (zoneCombi.ZoneInfo.Type == ZoneType.Memory)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.MemorySet)
         {
             CodeGenInfoZoneCombi mapped = info.ZoneCombis[zoneCombi.ZoneInfo.SpecificInfo.ZoneMapped];
             function.Append(GenerateStandardZoneCallMemorySet(zoneCombi, mapped, zoneNo, paircheckZoneCode));
@@ -649,14 +649,14 @@ internal static partial class HelperZone
 
         CodeListBuilder codeBuilder = CodeListBuilder.New("HMI Zone Active Feedback", CodeHeaderType.H2);
 
-        if (zoneCombi.ZoneInfo.Type.IsOneOf(ZoneType.InputOutput, ZoneType.Output))
+        if (zoneCombi.ZoneInfo.Type.IsOneOf(ZoneType.InOut, ZoneType.Out))
         {
             string? variableOut = GenerateOutputValue(info, zoneCombi.ZoneInfo);
             codeBuilder.Append(zoneCombi.ZoneInfo.HmiOutputFeedBackVariableFullyQualified).Append(" := ").Append(variableOut).Append(";")
                 .AppendLine();
         }
 
-        if (zoneCombi.ZoneInfo.Type.IsOneOf(ZoneType.InputOutput, ZoneType.Input))
+        if (zoneCombi.ZoneInfo.Type.IsOneOf(ZoneType.InOut, ZoneType.In))
         {
             // The input feedback refers to xFeedbackStateZone<n>, a variable declared for zone
             // number n outside this method.
@@ -852,7 +852,7 @@ internal static partial class HelperZone
         zoneCallsBuilder.P_xFeedbackInput(timerSetInput ?? "");
         zoneCallsBuilder.P_xIsSystemZone("TRUE");
 
-        if (zoneCombi.ZoneInfo.Type == ZoneType.InputOutput)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.InOut)
         {
             var manualPb = !zoneCombi.ZoneInfo.HmiButton ? "FALSE" : zoneCombi.ZoneInfo.HmiButtonVariableFullyQualified;
             zoneCallsBuilder.P_xManualPB(manualPb);
@@ -869,7 +869,7 @@ internal static partial class HelperZone
             return codeBuilder;
         }
 
-        if (zoneCombi.ZoneInfo.Type == ZoneType.Input)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.In)
         {
             zoneCallsBuilder.CallM_Input();
         }
@@ -884,7 +884,7 @@ internal static partial class HelperZone
 
     internal static CodeListBuilder GenerateSystemZoneCallDecisionPath1Inv(CodeGenInfoSequence seqInfo, CodeGenInfoZoneCombi zoneCombi, CodeGenInfoZoneCombi zonePath1, int zoneNumber)
     {
-        if (zoneCombi.ZoneInfo.Type == ZoneType.Input)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.In)
         {
             return GenerateStandardZoneCallInInverted(seqInfo, zoneCombi, zonePath1, zoneNumber);
         }
@@ -899,7 +899,7 @@ internal static partial class HelperZone
 
     internal static CodeListBuilder GenerateSystemZoneCallDecisionPath2Inv(CodeGenInfoSequence seqInfo, CodeGenInfoZoneCombi zoneCombi, CodeGenInfoZoneCombi zonePath2, int zoneNumber)
     {
-        if (zoneCombi.ZoneInfo.Type == ZoneType.Input)
+        if (zoneCombi.ZoneInfo.Type == ZoneType.In)
         {
             return GenerateStandardZoneCallInInverted(seqInfo, zoneCombi, zonePath2, zoneNumber);
         }
@@ -1312,7 +1312,7 @@ internal static partial class HelperZone
         {
             // Only the operands that set this zone are counted. Steps that only check or reset the
             // zone are not included.
-            if (operand.ZoneId == zoneId && operand.OperandValue == (int)ZoneOperandType.Set)
+            if (operand.ZoneId == zoneId && operand.OperandValue == (int)OperandType.Set)
             {
                 timerList.Add(operand.StepId);
             }

@@ -2,7 +2,8 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Serialization;
-using Calsavex.PlcOpen.Shema;
+using Calsavex.PlcOpen.Definition;
+using PlcOpenModelExtension = Calsavex.PlcOpen.Definition.PlcOpenModelExtension;
 using Bridelor.Project.Model.Types;
 using System;
 using Calsavex.Logging;
@@ -116,7 +117,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
                 // STRING maps to the lower-case @string member, which GetDataTypeItem recognises
                 // to attach the length of 80.
                 case Calsavex.PlcOpen.Types.PlcOpenSimpleDataTypes.STRING:
-                    return ItemChoiceType1.@string;
+                    return ItemChoiceType1.STRING;
                 case Calsavex.PlcOpen.Types.PlcOpenSimpleDataTypes.BOOL:
                     return ItemChoiceType1.BOOL;
                 case Calsavex.PlcOpen.Types.PlcOpenSimpleDataTypes.WORD:
@@ -134,7 +135,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = dataType;
             itemType.Item = GetDataTypeItem(dataType);
             varListPlainVariable.type = itemType;
@@ -145,7 +146,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = dataType;
             itemType.Item = GetDataTypeItem(dataType);
             varListPlainVariable.type = itemType;
@@ -158,7 +159,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             // STRING variables get an explicit length of 80. Every other type gets an empty object
             // as Item, because the element name alone carries the type, and an element such as
             // BOOL is written empty.
-            if (dataType == ItemChoiceType1.@string)
+            if (dataType == ItemChoiceType1.STRING)
             {
                 return new dataTypeString()
                 {
@@ -173,7 +174,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
             varListPlainVariable.address = Address;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = dataType;
             itemType.Item = GetDataTypeItem(dataType);
             varListPlainVariable.type = itemType;
@@ -188,7 +189,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             if (withAddress)
                 varListPlainVariable.address = "%I*";
 
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = dataType;
             itemType.Item = GetDataTypeItem(dataType);
             varListPlainVariable.type = itemType;
@@ -228,7 +229,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             if (WithAddress)
                 varListPlainVariable.address = "%Q*";
 
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = dataType;
             itemType.Item = GetDataTypeItem(dataType);
             varListPlainVariable.type = itemType;
@@ -253,7 +254,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = dataType;
             itemType.Item = GetDataTypeItem(dataType);
             varListPlainVariable.type = itemType;
@@ -269,7 +270,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = dataType;
             itemType.Item = GetDataTypeItem(dataType);
             varListPlainVariable.type = itemType;
@@ -375,7 +376,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
             dataTypeArray dataType1 = new dataTypeArray();
             // Only this array builder consults BasicItemTypes. The other ItemChoiceType1 array
@@ -385,11 +386,11 @@ namespace Bridelor.CodeGeneration.Plc.Old
                 // A type outside BasicItemTypes (such as @string, derived or array) becomes a
                 // derived base type named after the enum member's text, so the serialized array
                 // refers to a user type with that name rather than a built-in element.
-                dataType1.baseType = new Calsavex.PlcOpen.Shema.dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = dataType.ToString() } };
+                dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = dataType.ToString() } };
             }
             else
             {
-                dataType1.baseType = new Calsavex.PlcOpen.Shema.dataType() { ItemElementName = dataType, Item = new object() };
+                dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
             }
 
             // Arrays are always one-dimensional. The bounds are written as given, with no check
@@ -418,10 +419,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
             dataTypeArray dataType1 = new dataTypeArray();
-            dataType1.baseType = new Calsavex.PlcOpen.Shema.dataType() { ItemElementName = dataType, Item = new object() };
+            dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
             dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
             itemType.Item = dataType1;
             varListPlainVariable.type = itemType;
@@ -456,10 +457,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             varListPlainVariable varListPlainVariable = new varListPlainVariable();
             varListPlainVariable.name = Name;
-            Calsavex.PlcOpen.Shema.dataType itemType = new Calsavex.PlcOpen.Shema.dataType();
+            Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
             dataTypeArray dataType1 = new dataTypeArray();
-            dataType1.baseType = new Calsavex.PlcOpen.Shema.dataType() { ItemElementName = dataType, Item = new object() };
+            dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
             dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
             itemType.Item = dataType1;
             varListPlainVariable.type = itemType;
@@ -504,7 +505,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             // For OPC UA targets the access level is not expressed. Read and readwrite both become
             // the same OPC.UA.DA flag.
-            if (targetSystem == TargetSystemModel.OPCUA)
+            if (targetSystem == TargetSystemModel.BeckhoffTwinCAT3OpcUa)
                 return CreateAttribute("OPC.UA.DA", "1");
 
             return CreateAttribute("symbol", "readwrite");
@@ -514,7 +515,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
         {
             // This gives the same result as CreateAttributeSymbol for OPC UA. Only other targets
             // get read-only access here.
-            if (targetSystem == TargetSystemModel.OPCUA)
+            if (targetSystem == TargetSystemModel.BeckhoffTwinCAT3OpcUa)
                 return CreateAttribute("OPC.UA.DA", "1");
 
             return CreateAttribute("symbol", "read");

@@ -157,7 +157,7 @@ namespace Bridelor.CodeGeneration.Plc.PlcOpenProject
 
         public XmlElement ToXmlElement()
         {
-            return this.ToVariableList().SerializeToXmlElement();
+            return ShemaElementHelper.SerializeToXmlElement(this.ToVariableList());
         }
 
         varList IPlcVariableCollection.ToVarList(CodeGenSettings settings)
@@ -182,7 +182,7 @@ namespace Bridelor.CodeGeneration.Plc.PlcOpenProject
                 addData = new addDataData[2]
             };
             varList.addData[0] = ShemaElementHelper.CreateAddDataImplementation(attributes);
-            varList.addData[1] = ShemaElementHelper.CreateAddDataObjectId(Id);
+            varList.addData[1] = ShemaElementHelper.CreateAddDataObjectId(new ObjectId() { Text = Id.ToString() });
 
             var documentation = ShemaElementHelper.GetVersionHeaderElement(version);
             varList.documentation = documentation;
@@ -201,7 +201,7 @@ namespace Bridelor.CodeGeneration.Plc.PlcOpenProject
                 addData = new addDataData[2]
             };
             varList.addData[0] = ShemaElementHelper.CreateAddDataImplementation(attributes);
-            varList.addData[1] = ShemaElementHelper.CreateAddDataObjectId(Id);
+            varList.addData[1] = ShemaElementHelper.CreateAddDataObjectId(new ObjectId() { Text = Id.ToString() });
 
             var documentation = ShemaElementHelper.GetVersionHeaderElement(versionGarreZa);
             varList.documentation = documentation;

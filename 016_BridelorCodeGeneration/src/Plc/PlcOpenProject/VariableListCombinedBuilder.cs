@@ -104,7 +104,7 @@ namespace Bridelor.CodeGeneration.Plc.PlcOpenProject
             varList.addData = new addDataData[3];
             varList.addData[0] = ShemaElementHelper.CreateAddDataImplementation(attributes);
             varList.addData[1] = ShemaElementHelper.CreateAddDataMixedAttributeVars(globalVars);
-            varList.addData[2] = ShemaElementHelper.CreateAddDataObjectId(Id);
+            varList.addData[2] = ShemaElementHelper.CreateAddDataObjectId(new ObjectId() { Text = Id.ToString() });
             return varList;
         }
 

@@ -1,22 +1,10 @@
 using Calsavex.PlcOpen.Definition;
 using Calsavex.PlcOpen.Definition.PlcOpenModelExtension;
-using Bridelor.Core.Shared.Helper;
 using Bridelor.Project.Model.Ids;
 using System.Collections.Generic;
 using Bridelor.CodeGeneration.Common;
 using Bridelor.CodeGeneration.Plc.Helper;
-using Bridelor.CodeGeneration.Plc.Model;
-using Bridelor.Ladder;
-using Bridelor.Ladder.Model;
-using Bridelor.CodeGeneration.Plc.Model.SequenceContoller;
-using Bridelor.CodeGeneration.Plc.Model.LadderEditor;
-using Bridelor.CodeGeneration.Plc.Model.FuncBlocks;
-using Bridelor.CodeGeneration.Plc.Model.FuncBlocks.Dtos;
-using Bridelor.CodeGeneration.Plc.Model.FuncBlocks.Blocks.SwitchStatements;
-using Bridelor.Project.ZoneIO;
-using Bridelor.Project.Sequences.CodeExtensions;
 using Bridelor.CodeGeneration.Plc.PlcOpenProject;
-using PlcOpenFolderObject = Calsavex.PlcOpen.Definition.PlcOpenModelExtension.Object;
 
 namespace Bridelor.CodeGeneration.Plc.PlcOpenShema;
 
@@ -245,7 +233,7 @@ public class ProjectBuilder
 
         // Project Folder structure
         var folderStructure =
-            ShemaElementHelper.CreateAddDataProjectStructure(_projectFolderStructure);
+            ShemaElementHelper.CreateAddDataProjectStructure(new projectData { ProjectStructure = _projectFolderStructure });
 
         // The folder structure entry always comes last, after all global variable entries.
         addData.Add(folderStructure);

@@ -2,22 +2,14 @@ using Calsavex.PlcOpen.Definition;
 using Calsavex.PlcOpen.Definition.PlcOpenModelExtension;
 using Bridelor.CodeGeneration.Common;
 using Bridelor.Project.Model.Ids;
-using Shared.DataStructures.Internal.Plc;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
-using Bridelor.Project.ZoneIO.ModelEntities;
-using Bridelor.Project.Model.Entities;
 using Bridelor.CodeGeneration.Plc.PlcOpenProject;
 using Bridelor.CodeGeneration.Plc.Helper;
-using Bridelor.CodeGeneration.Plc.Model;
-using Bridelor.Project.ZoneIO.ZoneIOIds;
-using Bridelor.Project.ZoneIO;
-using Bridelor.Project.Model.Model.HwZoneEntities;
 using System.Text;
-using Bridelor.CodeGeneration.Plc.Model.FuncBlocks;
 
 namespace Bridelor.CodeGeneration.Plc.PlcOpenShema;
 

@@ -340,6 +340,14 @@ public class VarInfo
         return Array(ItemChoiceType1.BOOL, count, 0, upperLimit, variableAttribute);
     }
 
+    /// <summary>
+    /// An array of BOOL with maxIndex elements, 0..maxIndex-1; below 1 it still gets 0..0.
+    /// </summary>
+    public static VarInfo Array(int maxIndex, PlcAccessAttribute variableAttribute = PlcAccessAttribute.None)
+    {
+        return Array(ItemChoiceType1.BOOL, maxIndex, variableAttribute);
+    }
+
     internal static VarInfo Array(ItemChoiceType1 dataType, int count, PlcAccessAttribute variableAttribute = PlcAccessAttribute.None, params ArrayLevel[] otherLevel)
     {
         // Zero-based bounds, e.g. count 10 gives 0..9; a count below 1 still gives 0..0.
@@ -407,7 +415,7 @@ public class VarInfo
     /// </summary>
     public static VarInfo ArrayBoolPointer(string nameDerivedType, PlcAccessAttribute variableAttribute = PlcAccessAttribute.None)
     {
-        return new VarInfo(ItemChoiceType1.ARRAY, variableAttribute)
+        return new VarInfo(ItemChoiceType1.array, variableAttribute)
         {
             IsArrayPointer = true
         };

@@ -138,51 +138,51 @@ internal static class VarInfoFactory
     {
         switch (type)
         {
-            case FunctionConnectionDataTypes.Byte:
+            case FunctionConnectionDataTypes.BYTE:
                 return ItemChoiceType1.BYTE;
 
-            case FunctionConnectionDataTypes.Int:
+            case FunctionConnectionDataTypes.INT:
                 return ItemChoiceType1.INT;
 
-            case FunctionConnectionDataTypes.DInt:
+            case FunctionConnectionDataTypes.DINT:
                 return ItemChoiceType1.DINT;
 
-            case FunctionConnectionDataTypes.Word:
+            case FunctionConnectionDataTypes.WORD:
                 return ItemChoiceType1.WORD;
 
             case FunctionConnectionDataTypes.REAL:
                 return ItemChoiceType1.REAL;
 
-            case FunctionConnectionDataTypes.String:
+            case FunctionConnectionDataTypes.STRING:
                 return ItemChoiceType1.STRING;
 
-            case FunctionConnectionDataTypes.DWord:
+            case FunctionConnectionDataTypes.DWORD:
                 return ItemChoiceType1.DWORD;
 
-            case FunctionConnectionDataTypes.UDInt:
+            case FunctionConnectionDataTypes.UDINT:
                 return ItemChoiceType1.UDINT;
 
-            case FunctionConnectionDataTypes.UInt:
+            case FunctionConnectionDataTypes.UINT:
                 return ItemChoiceType1.UINT;
 
-            case FunctionConnectionDataTypes.SInt:
+            case FunctionConnectionDataTypes.SINT:
                 return ItemChoiceType1.SINT;
 
-            case FunctionConnectionDataTypes.LReal:
+            case FunctionConnectionDataTypes.LREAL:
                 return ItemChoiceType1.LREAL;
 
-            case FunctionConnectionDataTypes.USInt:
+            case FunctionConnectionDataTypes.USINT:
                 return ItemChoiceType1.USINT;
 
-            case FunctionConnectionDataTypes.Time:
+            case FunctionConnectionDataTypes.TIME:
                 return ItemChoiceType1.TIME;
-            case FunctionConnectionDataTypes.LInt:
+            case FunctionConnectionDataTypes.LINT:
                 return ItemChoiceType1.LINT;
-            case FunctionConnectionDataTypes.Bool:
+            case FunctionConnectionDataTypes.BOOL:
                 return ItemChoiceType1.BOOL;
-            case FunctionConnectionDataTypes.COMPLEXDATATYPE:
+            case FunctionConnectionDataTypes.derived:
                 return ItemChoiceType1.derived;
-            case FunctionConnectionDataTypes.ULInt:
+            case FunctionConnectionDataTypes.ULINT:
                 return ItemChoiceType1.ULINT;
             // An unmapped data type falls back to the enum's default member rather than throwing.
             default:
