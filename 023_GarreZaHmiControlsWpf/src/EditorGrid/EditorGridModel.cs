@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Calsavex.Aspects.IO.Serialization;
 using Calsavex.Wpf.ViewModel;
 using GarreZa.Hmi.Controls.Wpf.Entities;
 using GarreZa.Hmi.Controls.Wpf.Global;

@@ -1,9 +1,6 @@
 using System;
 
-using Calsavex.FuncEx;
-using Calsavex.StateMgmt;
 
-using GarreZa.Hmi.Controls.Wpf.Editor.ControlBase;
 
 namespace GarreZa.Hmi.Controls.Wpf.EditorGrid
 {

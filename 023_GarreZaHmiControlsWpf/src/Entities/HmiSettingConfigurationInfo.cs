@@ -1,4 +1,3 @@
-using GarreZa.Hmi.Controls.Wpf.ControlToolbox.Mediator;
 
 namespace GarreZa.Hmi.Controls.Wpf.Entities;
 /// <summary>

@@ -6,7 +6,7 @@ using System.Windows.Media;
 using BenchmarkDotNet.Reports;
 using BenchmarkDotNet.Running;
 using Calsavex.Controls;
-using Calsavex.Control.Performance.Wpf;
+using Calsavex.Wpf.ViewModel;
 using Calsavex.Diagnostics.Benchmark.Model;
 using Calsavex.Shared.Format;
 using  System.Text;
@@ -105,7 +105,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
         set
         {
             _outputConsole = value;
-            NotifyPropertyChanged(nameof(OutputConsole));
+            OnPropertyChanged(nameof(OutputConsole));
         }
     }
 
@@ -115,7 +115,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
         set
         {
             _benchmarkTests = value;
-            NotifyPropertyChanged(nameof(BenchmarkTests));
+            OnPropertyChanged(nameof(BenchmarkTests));
         }
     }
 
@@ -125,7 +125,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
         set
         {
             _selectedBenchmarkTest = value;
-            NotifyPropertyChanged(nameof(SelectedBenchmarkTest));
+            OnPropertyChanged(nameof(SelectedBenchmarkTest));
         }
     }
 

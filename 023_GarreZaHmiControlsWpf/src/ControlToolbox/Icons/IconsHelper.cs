@@ -10,5 +10,5 @@ internal static class IconsHelper
     /// null when the entry is not a FrameworkElement.
     /// </summary>
     public static FrameworkElement GetIcon(string iconResourceKey)
-        => new ResourceDictionary { Source = new Uri("pack://application:,,,/GarreZa.Hmi.Controls;component/Wpf/ControlToolbox/Icons/ControlToolboxIcons.xaml",UriKind.RelativeOrAbsolute) }[iconResourceKey] as FrameworkElement;
+        => new ResourceDictionary { Source = new Uri("pack://application:,,,/GarreZa.Hmi.Controls.Wpf;component/src/ControlToolbox/Icons/ControlToolboxIcons.xaml",UriKind.RelativeOrAbsolute) }[iconResourceKey] as FrameworkElement;
 }

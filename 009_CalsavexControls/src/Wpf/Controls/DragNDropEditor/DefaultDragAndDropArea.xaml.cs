@@ -209,6 +209,14 @@ public partial class DefaultDragAndDropArea
     }
 
     /// <summary>
+    /// Lays the draw area out again at once, so items added so far show before later work ends.
+    /// </summary>
+    public void Refresh()
+    {
+        CanvasDrawArea.UpdateLayout();
+    }
+
+    /// <summary>
     /// Returns all items from the draw area.
     /// </summary>
     /// <returns>A list with the items.</returns>
