@@ -22,8 +22,8 @@ public class HistoryConfigServiceSettings
     /// Defaults to 1000; the unit is not defined here.
     /// </summary>
     public int UpdateRate { get; set; } = 1000;
-    public ConnectionType ConnectionType { get; set; } = ConnectionType.None;
-    public TargetSystemModel TargetSystem { get; set; } = TargetSystemModel.None;
+    public ConnectionType ConnectionType { get; set; }
+    public TargetSystemModel TargetSystem { get; set; } = TargetSystemModel.Empty;
     public StorageType StorageType { get; set; } = StorageType.None;
     public StorageInterval StorageInterval { get; set; } = StorageInterval.None;
     public int StorageRingPufferSize { get; set; } = 12;

@@ -28,7 +28,7 @@ internal static class ReportHelper
     /// The colon is removed from the offset so the name is a valid Windows file name, e.g.
     /// "Report_2024_03_05_14_00_000+0100.json".
     /// </summary>
-    public static string ToReportFileName(DateTimeOffset dateTimeOffset)
+    public static string ToReportFileName(this DateTimeOffset dateTimeOffset)
     {
         return dateTimeOffset.ToString(CustomReportFileFormat, CultureInfo.InvariantCulture).Replace(":", "");
     }
@@ -394,7 +394,7 @@ internal static class ReportHelper
     /// A report counts as valid only with sequence info, at least two collected events, second
     /// totals from 0 to 999,999,999 and percentages from 0 to 100.
     /// </summary>
-    internal static bool IsValid(SequenceReport seqReport)
+    internal static bool IsValid(this SequenceReport seqReport)
     {
         if (seqReport.SequenceInfo == null)
         {
@@ -450,7 +450,7 @@ internal static class ReportHelper
     /// <summary>
     /// Gives the same checks as IsValid as readable messages, except the SequenceInfo null check.
     /// </summary>
-    internal static List<string> GetErrors(SequenceReport seqReport)
+    internal static List<string> GetErrors(this SequenceReport seqReport)
     {
         var result = new List<string>();
         if (seqReport.CountCollectedEvents <= 1)

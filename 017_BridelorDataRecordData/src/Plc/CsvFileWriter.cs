@@ -19,92 +19,92 @@ namespace Bridelor.DataRecord.Data.Plc
 		{
 			PouBuilder builder = PouBuilder.FunctionBlock("FB_SequenceCsvWriter");
 
-			var IecSymAccess = PlcOpenAttributeHelper.GetAttributesSymbolAccess(PlcAccessAttribute.PlcIecSymAccessRighs);
+			var IecSymAccess = PlcOpenAttributeHelper.GetAttributesSymbolAccess(PlcAccessAttribute.NoAttribute);
 
 			builder.AddInterfaceAttributes(IecSymAccess);
 
-			VariableListBuilder VariableListInputVar = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.InputVars);
+			VariableListBuilder VariableListInputVar = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Input);
 
-			VariableListInputVar.AddVariable(VarInfo.Bool(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("xEnable"));
+			VariableListInputVar.AddVariable(VarInfo.Bool(PlcAccessAttribute.NoAttribute).SetName("xEnable"));
 
 			// aId is 16 bytes. It is used in both the file name and each CSV line.
-			VariableListInputVar.AddVariable(VarInfo.ArrayOfByte(16, PlcAccessAttribute.PlcIecSymAccessRighs).SetName("aId"));
+			VariableListInputVar.AddVariable(VarInfo.ArrayOfByte(16, PlcAccessAttribute.NoAttribute).SetName("aId"));
 
-			VariableListInputVar.AddVariable(VarInfo.String(255, PlcAccessAttribute.PlcIecSymAccessRighs, "").SetName("sTargetFolderPath"));
+			VariableListInputVar.AddVariable(VarInfo.String(255, PlcAccessAttribute.NoAttribute, "").SetName("sTargetFolderPath"));
 
-			VariableListInputVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("diUpperWriteIndex"));
+			VariableListInputVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.NoAttribute).SetName("diUpperWriteIndex"));
 
-			VariableListInputVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("iFileNo"));
+			VariableListInputVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.NoAttribute).SetName("iFileNo"));
 
-			VariableListBuilder VariableListInputConfig = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.InputConfig);
+			VariableListBuilder VariableListInputConfig = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.InOutput);
 
-			VariableListInputConfig.AddVariable(VarInfo.ArrayDerivedPointer("ST_SeqEvent", PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListInputConfig.AddVariable(VarInfo.ArrayDerivedPointer("ST_SeqEvent", PlcAccessAttribute.NoAttribute)
 				.SetName("aEventBuffer"));
 
 			VariableListBuilder VariableListOutput = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Output);
 
-			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("xBusy"));
-			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("xFileOpen"));
+			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.NoAttribute).SetName("xBusy"));
+			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.NoAttribute).SetName("xFileOpen"));
 
-			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("xError"));
-			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("xFinished"));
+			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.NoAttribute).SetName("xError"));
+			VariableListOutput.AddVariable(VarInfo.Bool(PlcAccessAttribute.NoAttribute).SetName("xFinished"));
 
-			VariableListOutput.AddVariable(VarInfo.Dint(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("diFilesWritten"));
-			VariableListOutput.AddVariable(VarInfo.Udint(PlcAccessAttribute.PlcIecSymAccessRighs).SetName("xErrorId"));
+			VariableListOutput.AddVariable(VarInfo.Dint(PlcAccessAttribute.NoAttribute).SetName("diFilesWritten"));
+			VariableListOutput.AddVariable(VarInfo.Udint(PlcAccessAttribute.NoAttribute).SetName("xErrorId"));
 
-			VariableListBuilder VariableListLocalConstant = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.LocalConstants);
+			VariableListBuilder VariableListLocalConstant = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.LocalConstant);
 			// CSV buffer length
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("CSV_BUFFER_LENGTH").SetInitValue(16383));
 
 			// Steps:
 			// 1. Idle/init
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_IDLE").SetInitValue(1));
 			// 2. FileOpen
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_FILE_OPEN").SetInitValue(2));
 			// 3. Csv header
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_BUILD_CSV_HEADER").SetInitValue(3));
 			// 4. Csv lines
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_BUILD_CSV_LINES").SetInitValue(4));
 			// 5. FileWrite
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_FILE_WRITE").SetInitValue(5));
 			// 6. FileClose
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_FILE_CLOSE").SetInitValue(6));
 			// 7. Finished
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_FINISHED").SetInitValue(7));
 			// 8. Error
-			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalConstant.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetIsConstant(true).SetName("STEP_ERROR").SetInitValue(8));
 
-			VariableListBuilder VariableListLocalVar = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.LocalVars);
+			VariableListBuilder VariableListLocalVar = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Local);
 
-			VariableListLocalVar.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalVar.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetName("iStep").SetInitValue("STEP_IDLE"));
 
 			// File name as string
-			VariableListLocalVar.AddVariable(VarInfo.String(80, PlcAccessAttribute.PlcIecSymAccessRighs, "")
+			VariableListLocalVar.AddVariable(VarInfo.String(80, PlcAccessAttribute.NoAttribute, "")
 				.SetName("sFileName"));
 
-			// Both target systems named here use the FB_File* blocks with a UINT handle. Every
+			// TwinCAT targets use the FB_File* blocks with a UINT handle. Every
 			// other runtime uses the FILE library with a CAA.HANDLE, and each CodePart method must
 			// branch the same way.
-			if (targetSystem == TargetSystemModel.PC_WINDOWS || targetSystem == TargetSystemModel.TC3)
+			if (PlcHelper.IsTwinCat(targetSystem))
 			{
 				// File operations (standard function blocks)
-				VariableListLocalVar.AddVariable(VarInfo.Derived("FB_FileOpen", PlcAccessAttribute.PlcIecSymAccessRighs, "")
+				VariableListLocalVar.AddVariable(VarInfo.Derived("FB_FileOpen", PlcAccessAttribute.NoAttribute, "")
 				.SetName("fbFileOpen"));
-				VariableListLocalVar.AddVariable(VarInfo.Derived("FB_FileWrite", PlcAccessAttribute.PlcIecSymAccessRighs, "")
+				VariableListLocalVar.AddVariable(VarInfo.Derived("FB_FileWrite", PlcAccessAttribute.NoAttribute, "")
 					.SetName("fbFileWrite"));
-				VariableListLocalVar.AddVariable(VarInfo.Derived("FB_FileClose", PlcAccessAttribute.PlcIecSymAccessRighs, "")
+				VariableListLocalVar.AddVariable(VarInfo.Derived("FB_FileClose", PlcAccessAttribute.NoAttribute, "")
 					.SetName("fbFileClose"));
-				VariableListLocalVar.AddVariable(VarInfo.Uint(PlcAccessAttribute.PlcIecSymAccessRighs)
+				VariableListLocalVar.AddVariable(VarInfo.Uint(PlcAccessAttribute.NoAttribute)
 				.SetName("hFile"));
 
 
@@ -112,18 +112,18 @@ namespace Bridelor.DataRecord.Data.Plc
 			else
 			{
 				// File Open File
-				VariableListLocalVar.AddVariable(VarInfo.Derived("FILE.Open", PlcAccessAttribute.PlcIecSymAccessRighs, "")
+				VariableListLocalVar.AddVariable(VarInfo.Derived("FILE.Open", PlcAccessAttribute.NoAttribute, "")
 			.SetName("fbFileOpen"));
 
 				// File write
-				VariableListLocalVar.AddVariable(VarInfo.Derived("FILE.Write", PlcAccessAttribute.PlcIecSymAccessRighs, "")
+				VariableListLocalVar.AddVariable(VarInfo.Derived("FILE.Write", PlcAccessAttribute.NoAttribute, "")
 					.SetName("fbFileWrite"));
 				// File close
-				VariableListLocalVar.AddVariable(VarInfo.Derived("FILE.Close", PlcAccessAttribute.PlcIecSymAccessRighs, "")
+				VariableListLocalVar.AddVariable(VarInfo.Derived("FILE.Close", PlcAccessAttribute.NoAttribute, "")
 					.SetName("fbFileClose"));
 
 				// Handle
-				VariableListLocalVar.AddVariable(VarInfo.Derived("CAA.HANDLE", PlcAccessAttribute.PlcIecSymAccessRighs, "")
+				VariableListLocalVar.AddVariable(VarInfo.Derived("CAA.HANDLE", PlcAccessAttribute.NoAttribute, "")
 					.SetName("hFile"));
 
 
@@ -132,40 +132,40 @@ namespace Bridelor.DataRecord.Data.Plc
 
 
 			// Full file path as string
-			VariableListLocalVar.AddVariable(VarInfo.String(255, PlcAccessAttribute.PlcIecSymAccessRighs, "")
+			VariableListLocalVar.AddVariable(VarInfo.String(255, PlcAccessAttribute.NoAttribute, "")
 				.SetName("sFullFilePath"));
 
 			// Fixed-size CSV buffer (16 KiB)
-			VariableListLocalVar.AddVariable(VarInfo.ArrayOfByte(16384, PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalVar.AddVariable(VarInfo.ArrayOfByte(16384, PlcAccessAttribute.NoAttribute)
 				.SetName("aCsvBuffer"));
 
 			// Current CSV length
-			VariableListLocalVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.NoAttribute)
 				.SetName("diCsvLen"));
 
 
 			// GUID as string
-			VariableListLocalVar.AddVariable(VarInfo.String(32, PlcAccessAttribute.PlcIecSymAccessRighs, "")
+			VariableListLocalVar.AddVariable(VarInfo.String(32, PlcAccessAttribute.NoAttribute, "")
 				.SetName("sGuidAsString"));
 
 			// Temporary line string buffer
-			VariableListLocalVar.AddVariable(VarInfo.String(255, PlcAccessAttribute.PlcIecSymAccessRighs, "")
+			VariableListLocalVar.AddVariable(VarInfo.String(255, PlcAccessAttribute.NoAttribute, "")
 				.SetName("sLine"));
 
 			// Current line length
-			VariableListLocalVar.AddVariable(VarInfo.Int(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalVar.AddVariable(VarInfo.Int(PlcAccessAttribute.NoAttribute)
 				.SetName("iLineLen"));
 
 			// Formatted timestamp
-			VariableListLocalVar.AddVariable(VarInfo.String(30, PlcAccessAttribute.PlcIecSymAccessRighs, "")
+			VariableListLocalVar.AddVariable(VarInfo.String(30, PlcAccessAttribute.NoAttribute, "")
 				.SetName("sTimestamp"));
 
 			// Loop index
-			VariableListLocalVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.NoAttribute)
 				.SetName("diIndex"));
 
 			// Last maintained entry
-			VariableListLocalVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.PlcIecSymAccessRighs)
+			VariableListLocalVar.AddVariable(VarInfo.Dint(PlcAccessAttribute.NoAttribute)
 				.SetName("lastIndex"));
 
 			// The variable lists are added in this order: the constants first, so the init value
@@ -221,7 +221,7 @@ namespace Bridelor.DataRecord.Data.Plc
 			builderCode.AppendLine("	iLineLen := LEN(sLine);");
 			// Copies the header bytes only, not the string terminator, so the buffer holds plain
 			// CSV text with no terminating byte.
-			if (targetSystem == TargetSystemModel.PC_WINDOWS || targetSystem == TargetSystemModel.TC3)
+			if (PlcHelper.IsTwinCat(targetSystem))
 			{
 				// diCsvLen is 0 here, so the header is copied to the start of the buffer.
 				builderCode.AppendLine("	MEMCPY(ADR(aCsvBuffer[diCsvLen]), ADR(sLine), INT_TO_UDINT(iLineLen));");
@@ -321,7 +321,7 @@ namespace Bridelor.DataRecord.Data.Plc
 			// and a line of 84 bytes, the sum is 16384 and the line waits for the next chunk.
 			builderCode.AppendLine("		IF diCsvLen + iLineLen <= CSV_BUFFER_LENGTH THEN");
 			// MEMCPY(dest, src, len)
-			if (targetSystem == TargetSystemModel.PC_WINDOWS || targetSystem == TargetSystemModel.TC3)
+			if (PlcHelper.IsTwinCat(targetSystem))
 			{
 				builderCode.AppendLine("			MEMCPY(ADR(aCsvBuffer[diCsvLen]), ADR(sLine), INT_TO_UDINT(iLineLen));");
 			}
@@ -349,7 +349,7 @@ namespace Bridelor.DataRecord.Data.Plc
 		private static CodeBuilder CodePartFileOpen(TargetSystemModel targetSystem)
 		{
 			CodeBuilder builderCode = CodeBuilder.New();
-			if (targetSystem == TargetSystemModel.PC_WINDOWS || targetSystem == TargetSystemModel.TC3)
+			if (PlcHelper.IsTwinCat(targetSystem))
 			{
 				builderCode.AppendLine("	fbFileOpen(");
 				builderCode.AppendLine("		sNetId := '',");
@@ -406,7 +406,7 @@ namespace Bridelor.DataRecord.Data.Plc
 		private static CodeBuilder CodePartFileWrite(TargetSystemModel targetSystem)
 		{
 			CodeBuilder builderCode = CodeBuilder.New();
-			if (targetSystem == TargetSystemModel.PC_WINDOWS || targetSystem == TargetSystemModel.TC3)
+			if (PlcHelper.IsTwinCat(targetSystem))
 			{
 				builderCode.AppendLine("	fbFileWrite(");
 				builderCode.AppendLine("		sNetId := '',");
@@ -456,7 +456,7 @@ namespace Bridelor.DataRecord.Data.Plc
 		private static CodeBuilder CodePartFileClose(TargetSystemModel targetSystem)
 		{
 			CodeBuilder builderCode = CodeBuilder.New();
-			if (targetSystem == TargetSystemModel.PC_WINDOWS || targetSystem == TargetSystemModel.TC3)
+			if (PlcHelper.IsTwinCat(targetSystem))
 			{
 				builderCode.AppendLine("	fbFileClose(");
 				builderCode.AppendLine("		sNetId := '',");

@@ -19,9 +19,9 @@ namespace Bridelor.DataRecord.Data.Plc
     {
         public static CodeGenerationResult<project> Generate(PlcSettings settings)
         {
-            // A single version object is shared by every generated element so that they all carry
-            // the same version information.
-            var version = new Version();
+            // A single version object, the studio version the caller sets, is shared by every
+            // generated element so that they all carry the same version information.
+            var version = settings.SequenceData.Version;
             var builder = ProjectBuilder.New(version);
 
             var dataRecordProgram = DataRecordSequences.CreateRecordProgram(settings.SequenceData, version, settings.TargetSystemModel);
@@ -129,11 +129,11 @@ namespace Bridelor.DataRecord.Data.Plc
         private static PouBuilder CreateGuidToStringFunction(Version version, TargetSystemModel targetSystem)
         {
             var function = PouBuilder.Function("GuidToString", PlcOpenSimpleDataTypes.STRING);
-            var attribute = PlcAccessAttribute.ReadWrite;
+            var attribute = PlcAccessAttribute.SymbolReadWriteOpcDefault;
             function.AddInterfaceAttributes(PlcOpenAttributeHelper.GetAttributesSymbolAccess(attribute));
 
             //input parameters
-            var inputs = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.InputParameters);
+            var inputs = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Input);
             inputs.AddVariable(VarInfo.ArrayOfByte(16, attribute).SetName("aValue"));
 
             //local variables
@@ -163,7 +163,7 @@ namespace Bridelor.DataRecord.Data.Plc
             code.AppendLine("abGuidHexBuf[32] := 0;");
             code.AppendLine("sGuidAsString := '';");
 
-            if (targetSystem == TargetSystemModel.Pac || targetSystem == TargetSystemModel.Pac2b)
+            if (PlcHelper.IsTwinCat(targetSystem))
             {
                 // The copy moves 33 bytes, meaning 32 characters plus the terminator, into a
                 // STRING(32). The two branches differ only in the name of the memory-copy routine
@@ -193,11 +193,11 @@ namespace Bridelor.DataRecord.Data.Plc
         private static PouBuilder CreateTimeStampMsToStringNameFunction(Version version)
         {
             var function = PouBuilder.Function("TimeStampMsToString", PlcOpenSimpleDataTypes.STRING);
-            var attribute = PlcAccessAttribute.ReadWrite;
+            var attribute = PlcAccessAttribute.SymbolReadWriteOpcDefault;
             function.AddInterfaceAttributes(PlcOpenAttributeHelper.GetAttributesSymbolAccess(attribute));
 
             //input parameters
-            var inputs = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.InputParameters);
+            var inputs = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Input);
             inputs.AddVariable(VarInfo.Derived("stMonitoringTimeStamp", attribute).SetName("TimeStamp"));
 
             //local variables
@@ -244,11 +244,11 @@ namespace Bridelor.DataRecord.Data.Plc
         private static PouBuilder CreateToCsvFileNameFunction(Version version)
         {
             var function = PouBuilder.Function("ToCsvFileName", PlcOpenSimpleDataTypes.STRING);
-            var attribute = PlcAccessAttribute.ReadWrite;
+            var attribute = PlcAccessAttribute.SymbolReadWriteOpcDefault;
             function.AddInterfaceAttributes(PlcOpenAttributeHelper.GetAttributesSymbolAccess(attribute));
 
             //input parameters
-            var inputs = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.InputParameters);
+            var inputs = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Input);
             // A STRING(3) input means any longer prefix passed by the caller is cut to three
             // characters before it reaches the file name.
             inputs.AddVariable(VarInfo.String(3, attribute).SetName("sFilePrefix"));

@@ -57,7 +57,7 @@ internal static class DataRecordSequences
     private static VariableListBuilder CreateDataRecordSequenceLocalVariableDefinitionsConstants(ProjectSequenceOverview sequenceProjectInfo, PlcAccessAttribute plcAccessAttribute)
     {
        
-        VariableListBuilder varListBuilder = VariableListBuilder.New("DataRecordSequences").SetInterfaceType(PouInterfaceType.VarAccess);
+        VariableListBuilder varListBuilder = VariableListBuilder.New("DataRecordSequences").SetInterfaceType(PouInterfaceType.LocalConstant);
         varListBuilder.AddVariable(VarInfo.Int(PlcAccessAttribute.None).SetName("CNT_SEQUENCE").SetIsConstant(true).SetInitValue(sequenceProjectInfo.CountSequences));
         varListBuilder.AddVariable(VarInfo.Int(PlcAccessAttribute.None).SetName("BUFFERSIZE").SetIsConstant(true).SetInitValue(sequenceProjectInfo.BufferSize));
         varListBuilder.AddVariable(VarInfo.Int(PlcAccessAttribute.None).SetName("SIZE_RECORD_BUFFER_SEQUENCE").SetIsConstant(true).SetInitValue(sequenceProjectInfo.SizeRecordBufferSequence));
@@ -152,7 +152,7 @@ internal static class DataRecordSequences
 
       
       code.AppendLine("");
-      if (targetSystem == TargetSystemModel.TwinCAT_V3 || targetSystem == TargetSystemModel.TwinCAT_V2)
+      if (PlcHelper.IsTwinCat(targetSystem))
       {
         // The task cycle time is read in 100 ns units. For example, 100000 divided by 10000 gives
         // 10 ms.

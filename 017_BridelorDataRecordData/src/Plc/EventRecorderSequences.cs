@@ -10,63 +10,63 @@ internal static class EventRecorderSequences
     {
         var pouBuilder = PouBuilder.FunctionBlock("FB_SequenceEventRecorder");
 
-        pouBuilder.AddInterfaceAttributes(PlcOpenAttributeHelper.GetAttributesSymbolAccess(PlcAccessAttribute.Public));
+        pouBuilder.AddInterfaceAttributes(PlcOpenAttributeHelper.GetAttributesSymbolAccess(PlcAccessAttribute.NoAttribute));
 
         var varListConstants = VariableListBuilder
             .New()
-            .SetInterfaceType(PouInterfaceType.Constants);
+            .SetInterfaceType(PouInterfaceType.LocalConstant);
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_MAN_RELEASE")
                 .SetInitValue(1)
         );
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_AUTO_RELEASE")
                 .SetInitValue(2)
         );
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_SINGLE_STEP_ON")
                 .SetInitValue(3)
         );
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_EOC_ON")
                 .SetInitValue(4)
         );
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_EOC_REACHED")
                 .SetInitValue(5)
         );
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_GHOST_MODE")
                 .SetInitValue(6)
         );
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_READY2START")
                 .SetInitValue(7)
         );
         varListConstants.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetIsConstant(true)
                 .SetName("MODE_AUTO_SELECTED")
                 .SetInitValue(8)
@@ -74,79 +74,79 @@ internal static class EventRecorderSequences
 
         var varListInOut = VariableListBuilder
             .New()
-            .SetInterfaceType(PouInterfaceType.Inouts);
+            .SetInterfaceType(PouInterfaceType.Input);
         varListInOut.AddVariable(
             VarInfo
-                .Derived("stMonitoringTimeStamp", PlcAccessAttribute.Public)
+                .Derived("stMonitoringTimeStamp", PlcAccessAttribute.NoAttribute)
                 .SetName("TimeStamp")
         );
         varListInOut.AddVariable(
             VarInfo
-                .Derived("stSequenceInterface", PlcAccessAttribute.Public)
+                .Derived("stSequenceInterface", PlcAccessAttribute.NoAttribute)
                 .SetName("stSeqIf")
         );
         varListInOut.AddVariable(
             VarInfo
-                .Derived("stHmiSequence", PlcAccessAttribute.Public)
+                .Derived("stHmiSequence", PlcAccessAttribute.NoAttribute)
                 .SetName("stHmiSeqIf")
         );
         varListInOut.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetName("iStepCounter")
         );
         varListInOut.AddVariable(
             VarInfo
-                .ArrayOfByte(16, PlcAccessAttribute.Public)
+                .ArrayOfByte(16, PlcAccessAttribute.NoAttribute)
                 .SetName("aId")
         );
         varListInOut.AddVariable(
             VarInfo
-                .Udint(PlcAccessAttribute.Public)
+                .Udint(PlcAccessAttribute.NoAttribute)
                 .SetName("nCycleTimeMs")
                 .SetInitValue(10)
         );
 
         var varListInput = VariableListBuilder
             .New()
-            .SetInterfaceType(PouInterfaceType.Inputs);
+            .SetInterfaceType(PouInterfaceType.InOutput);
         varListInput.AddVariable(
             VarInfo
-                .ArrayDerivedPointer("ST_SeqEvent", PlcAccessAttribute.Public)
+                .ArrayDerivedPointer("ST_SeqEvent", PlcAccessAttribute.NoAttribute)
                 .SetName("aEventBuffer")
         );
         varListInput.AddVariable(
             VarInfo
-                .ArrayDerivedPointer("BOOL", PlcAccessAttribute.Public)
+                .ArrayDerivedPointer("BOOL", PlcAccessAttribute.NoAttribute)
                 .SetName("aMatrix")
         );
         varListInput.AddVariable(
             VarInfo
-                .ArrayDerivedPointer("BOOL", PlcAccessAttribute.Public)
+                .ArrayDerivedPointer("BOOL", PlcAccessAttribute.NoAttribute)
                 .SetName("aLastMatrix")
         );
 
         var varListOutput = VariableListBuilder
             .New()
-            .SetInterfaceType(PouInterfaceType.Outputs);
+            .SetInterfaceType(PouInterfaceType.Output);
         varListOutput.AddVariable(
             VarInfo
-                .Bool(PlcAccessAttribute.Public)
+                .Bool(PlcAccessAttribute.NoAttribute)
                 .SetName("xOverflow")
         );
         varListOutput.AddVariable(
             VarInfo
-                .Dint(PlcAccessAttribute.Public)
+                .Dint(PlcAccessAttribute.NoAttribute)
                 .SetName("diFillLevelPerCent")
         );
         varListOutput.AddVariable(
             VarInfo
-                .Udint(PlcAccessAttribute.Public)
+                .Udint(PlcAccessAttribute.NoAttribute)
                 .SetName("nTimeSinceLastResetMs")
         );
         varListOutput.AddVariable(
             VarInfo
-                .Dint(PlcAccessAttribute.Public)
+                .Dint(PlcAccessAttribute.NoAttribute)
                 .SetName("diWriteIndex")
         );
 
@@ -155,77 +155,77 @@ internal static class EventRecorderSequences
             .SetInterfaceType(PouInterfaceType.Local);
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigManualReleased")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigAutoReleased")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigAutoSelected")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigSingleStepOn")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigEocReached")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigEocOn")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigGhostMode")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigReady2Start")
         );
         varList.AddVariable(
             VarInfo
-                .Derived("R_TRIG", PlcAccessAttribute.Public)
+                .Derived("R_TRIG", PlcAccessAttribute.NoAttribute)
                 .SetName("fbTrigStepTimeout")
         );
         varList.AddVariable(
             VarInfo
-                .Bool(PlcAccessAttribute.Public)
+                .Bool(PlcAccessAttribute.NoAttribute)
                 .SetName("xReady2Start")
         );
         varList.AddVariable(
             VarInfo
-                .Dint(PlcAccessAttribute.Public)
+                .Dint(PlcAccessAttribute.NoAttribute)
                 .SetName("i")
         );
         varList.AddVariable(
             VarInfo
-                .Dint(PlcAccessAttribute.Public)
+                .Dint(PlcAccessAttribute.NoAttribute)
                 .SetName("diBufferMaxIndex")
         );
         varList.AddVariable(
             VarInfo
-                .Int(PlcAccessAttribute.Public)
+                .Int(PlcAccessAttribute.NoAttribute)
                 .SetName("iStepCounterPrev")
         );
         varList.AddVariable(
             VarInfo
-                .Udint(PlcAccessAttribute.Public)
+                .Udint(PlcAccessAttribute.NoAttribute)
                 .SetName("iReturn")
         );
         varList.AddVariable(
             VarInfo
-                .Bool(PlcAccessAttribute.Public)
+                .Bool(PlcAccessAttribute.NoAttribute)
                 .SetName("xTestEvent")
         );
 
@@ -461,29 +461,29 @@ internal static class EventRecorderSequences
 
         var varListInput = VariableListBuilder
             .New()
-            .SetInterfaceType(PouInterfaceType.Inputs);
+            .SetInterfaceType(PouInterfaceType.InOutput);
         varListInput.AddVariable(
             VarInfo
-                .ArrayDerivedPointer("ST_SeqEvent", PlcAccessAttribute.Public)
+                .ArrayDerivedPointer("ST_SeqEvent", PlcAccessAttribute.NoAttribute)
                 .SetName("aEventBuffer")
         );
 
         var varList = VariableListBuilder
             .New()
-            .SetInterfaceType(PouInterfaceType.Inouts);
+            .SetInterfaceType(PouInterfaceType.Input);
         varList.AddVariable(
             VarInfo
-                .Derived("E_LogEventType_SEQ", PlcAccessAttribute.Public)
+                .Derived("E_LogEventType_SEQ", PlcAccessAttribute.NoAttribute)
                 .SetName("eventType")
         );
         varList.AddVariable(
             VarInfo
-                .Dint(PlcAccessAttribute.Public)
+                .Dint(PlcAccessAttribute.NoAttribute)
                 .SetName("info1")
         );
         varList.AddVariable(
             VarInfo
-                .Dint(PlcAccessAttribute.Public)
+                .Dint(PlcAccessAttribute.NoAttribute)
                 .SetName("info2")
         );
 

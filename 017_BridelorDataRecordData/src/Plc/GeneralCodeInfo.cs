@@ -22,7 +22,7 @@ internal static class GeneralCodeInfo
         code.AppendLine("// * BridelorBasic ");
         // The CODESYS targets need the file and memory libraries because the recorder output is
         // written to files.
-        if (targetSystem == TargetSystemModel.ST_CODESYSv34 || targetSystem == TargetSystemModel.ST_CODESYSv35)
+        if (PlcHelper.IsCodesys(targetSystem))
         {
             code.AppendLine("// * CAA FILE ");
             code.AppendLine("// * CAA Types ");
@@ -31,7 +31,7 @@ internal static class GeneralCodeInfo
             code.AppendLine("// * SysMem ");
         }
 
-        if (targetSystem == TargetSystemModel.TC_TWINCAT30 || targetSystem == TargetSystemModel.TC_TWINCAT31)
+        if (PlcHelper.IsTwinCat(targetSystem))
         {
             code.AppendLine("// ----- only system libs -------- ");
         }
@@ -40,7 +40,7 @@ internal static class GeneralCodeInfo
         code.AppendLine("// ## Important info ");
         // Without this sandbox setting, file writes from the PLC are refused on the CODESYS
         // targets, as the generated note explains.
-        if (targetSystem == TargetSystemModel.ST_CODESYSv34 || targetSystem == TargetSystemModel.ST_CODESYSv35)
+        if (PlcHelper.IsCodesys(targetSystem))
         {
             code.AppendLine();
             code.AppendLine("// On most CODESYS systems, you must disable the sandbox ");

@@ -33,23 +33,36 @@ internal static class PlcHelper
     }
 
     /// <summary>
-    /// Picks the symbol access attribute per target: TwinCAT 3.0 hides, TwinCAT 3.1 allows
-    /// read/write, and every other target gets read-only.
+    /// Picks the symbol access attribute per target: TwinCAT allows read/write (over ADS, or over
+    /// its OPC UA server), and every other target gets read-only.
     /// </summary>
     public static PlcAccessAttribute GetAttribute(TargetSystemModel targetSystem)
     {
-        if (targetSystem == TargetSystemModel.TC_TWINCAT30)
+        if (targetSystem == TargetSystemModel.BeckhoffTwinCAT3)
         {
-            return PlcAccessAttribute.Hide;
+            return PlcAccessAttribute.SymbolReadWriteAds;
         }
 
-        if (targetSystem == TargetSystemModel.TC_TWINCAT31)
+        if (targetSystem == TargetSystemModel.BeckhoffTwinCAT3OpcUa)
         {
-            return PlcAccessAttribute.SymbolReadWrite;
+            return PlcAccessAttribute.SymbolReadWriteOpcTwincat;
         }
 
-        return PlcAccessAttribute.SymbolRead;
+        return PlcAccessAttribute.SymbolReadOpcDefault;
     }
+
+    /// <summary>
+    /// TwinCAT targets write files with the FB_File* blocks and copy memory with MEMCPY.
+    /// </summary>
+    public static bool IsTwinCat(TargetSystemModel targetSystem)
+        => targetSystem is TargetSystemModel.BeckhoffTwinCAT3 or TargetSystemModel.BeckhoffTwinCAT3OpcUa;
+
+    /// <summary>
+    /// Targets running a CODESYS runtime, which need the CAA file and SysMem libraries.
+    /// </summary>
+    public static bool IsCodesys(TargetSystemModel targetSystem)
+        => targetSystem is TargetSystemModel.CoDeSysControlWin or TargetSystemModel.CoDeSysControlWin64
+            or TargetSystemModel.RaspberryPiCoDeSysRTE or TargetSystemModel.BoschctrlXCORE or TargetSystemModel.BoschctrlXCOREvirtual;
 }
 
 public class PlcSettings

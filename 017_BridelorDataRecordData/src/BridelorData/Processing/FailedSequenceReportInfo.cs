@@ -1,4 +1,3 @@
-using Bridelor.CodeGeneration.Helper;
 using Bridelor.DataRecord.Data.BridelorData.File;
 
 namespace Bridelor.DataRecord.Data.BridelorData.Processing;

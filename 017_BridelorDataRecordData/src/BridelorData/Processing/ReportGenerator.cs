@@ -31,7 +31,7 @@ public class ReportGenerator
     public async Task Process(IDataHandler<SequenceEventEntity> dataSequence)
     {
         // With reports off nothing runs, not even the cleanup at the end.
-        if (_config.ReportSettings.ReportType == ReportType.Off)
+        if (_config.ReportSettings.ReportType == ReportType.None)
             return;
 
         if (!_reportScheduler.CanCreateReport())

@@ -1,4 +1,3 @@
-using Calsavex.DataStorage.Core.Attributes;
 using Calsavex.DataStorage.Model.Sql;
 
 namespace Bridelor.DataRecord.Data.BridelorData.Storage;
