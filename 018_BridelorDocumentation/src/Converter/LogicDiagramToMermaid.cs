@@ -48,11 +48,11 @@ internal static class LogicDiagramToMermaid
 
             var connectionString = "-->";
 
-            if (connection.Type == ConnectionType.Jump)
+            if (connection.Type == DiagramConnectionType.Jump)
                 connectionString = "-- Jump -->";
-            if (connection.Type == ConnectionType.JumpAbs)
+            if (connection.Type == DiagramConnectionType.JumpAbsolute)
                 connectionString = "-- Jump ABS -->";
-            if (connection.Type == ConnectionType.Loop)
+            if (connection.Type == DiagramConnectionType.Loop)
                 connectionString = "-- Loop -->";
 
             // Source steps are written by bare name only; a step that is never a target gets no
@@ -83,9 +83,9 @@ internal static class LogicDiagramToMermaid
 
         var geometric = GetGeometric(step);
 
-        // Condition steps take their diamond shape inline in the edge text, so the separate shape
+        // Decision steps take their diamond shape inline in the edge text, so the separate shape
         // line is blanked.
-        if (step.StepType == StepType.Condition)
+        if (step.StepType == StepType.Decision)
         {
             geometric = string.Empty;
             nodeString = $"{step.Name}{{{step.Name}}}";
@@ -96,10 +96,10 @@ internal static class LogicDiagramToMermaid
 
     private static string GetStyle(LogicDiagramStepDto step)
     {
-        // Step types without an entry fall back to the Unknown grey, so Unknown must stay in the
+        // Step types without an entry fall back to the None grey, so None must stay in the
         // table.
         if (!StyleStrings.ContainsKey(step.StepType))
-            return $"style {step.Name} {StyleStrings[StepType.Unknown]}";
+            return $"style {step.Name} {StyleStrings[StepType.None]}";
 
         return $"style {step.Name} {StyleStrings[step.StepType]}";
     }
@@ -109,26 +109,26 @@ internal static class LogicDiagramToMermaid
         // Same fallback as the style table: any step type without a shape entry renders as
         // rounded.
         if (!Geometric.ContainsKey(step.StepType))
-            return $"{step.Name}{Geometric[StepType.Unknown]}";
+            return $"{step.Name}{Geometric[StepType.None]}";
 
         return $"{step.Name}{Geometric[step.StepType]}";
     }
 
+    // 019's step types: Decision (was Condition), Timer (Delay), Step (Output), None (Unknown); the
+    // method-invocation entry (hex) has no 019 step type.
     private static Dictionary<StepType, string> StyleStrings = new()
     {
-        { StepType.Condition, "stroke:#7f51a1, fill:#7f51a1, color:#FFFFFFFF" },
-        { StepType.Delay, "stroke:#b4b478, fill:#b4b478, color:#FFFFFFFF" },
-        { StepType.MethodInvocation, "stroke:#456be2, fill:#456be2, color:#FFFFFFFF" },
-        { StepType.Output, "stroke:#ad6526, fill:#ad6526, color:#FFFFFFFF" },
-        { StepType.Unknown, "stroke:#787878, fill:#787878, color:#FFFFFFFF" }
+        { StepType.Decision, "stroke:#7f51a1, fill:#7f51a1, color:#FFFFFFFF" },
+        { StepType.Timer, "stroke:#b4b478, fill:#b4b478, color:#FFFFFFFF" },
+        { StepType.Step, "stroke:#ad6526, fill:#ad6526, color:#FFFFFFFF" },
+        { StepType.None, "stroke:#787878, fill:#787878, color:#FFFFFFFF" }
     };
 
     private static Dictionary<StepType, string> Geometric = new()
     {
-        { StepType.Condition, "@{shape: rounded}" },
-        { StepType.Delay, "@{shape: delay}" },
-        { StepType.MethodInvocation, "@{shape: hex}" },
-        { StepType.Output, "@{shape: rounded}" },
-        { StepType.Unknown, "@{shape: rounded}" }
+        { StepType.Decision, "@{shape: rounded}" },
+        { StepType.Timer, "@{shape: delay}" },
+        { StepType.Step, "@{shape: rounded}" },
+        { StepType.None, "@{shape: rounded}" }
     };
 }

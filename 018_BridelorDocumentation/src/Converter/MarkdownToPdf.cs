@@ -40,8 +40,10 @@ internal static class MarkdownToPdf
 
     private static async Task CreatePdfInBrowser(string htmlFilePath, string fullPdfFilePath)
     {
-        // Fetches the browser build on every call if it is not already present, before launching.
-        await new BrowserFetcher().DownloadAsync();
+        // Fetches the browser build if it is not already present, before launching; a browser
+        // given by PUPPETEER_EXECUTABLE_PATH (which LaunchAsync reads) is used as it is.
+        if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("PUPPETEER_EXECUTABLE_PATH")))
+            await new BrowserFetcher().DownloadAsync();
         using var browser = await Puppeteer.LaunchAsync(new LaunchOptions { Headless = true });
 
         using var page = await browser.NewPageAsync();
@@ -54,11 +56,14 @@ internal static class MarkdownToPdf
 
     private static string ToHtmlBody(string markdown)
     {
+        // GitHub-style heading ids, registered before the advanced extensions add their own, match
+        // the anchors of the document's table of contents.
         var pipeline = new MarkdownPipelineBuilder()
+            .UseAutoIdentifiers(Markdig.Extensions.AutoIdentifiers.AutoIdentifierOptions.GitHub)
             .UseAdvancedExtensions()
             .Build();
 
-        var html = Markdown.ToHtml(markdown, pipeline);
+        var html = Markdig.Markdown.ToHtml(markdown, pipeline);
         return html;
     }
 

@@ -35,8 +35,8 @@ internal static class BridelorConfigDocumentationParts
         // For these two model values, only the three common items are listed.
         if ((int)target.TargetSystemModel == 800_000 || (int)target.TargetSystemModel == 900_000) return listBuilder;
 
-        // TwinCAT3 lists the PLC port and AMS Net ID and returns before the OPC UA items.
-        if (target.TargetSystemModel == Bridelor.Project.Model.Types.TargetSystemModel.TwinCAT3)
+        // TwinCAT3 (ADS) lists the PLC port and AMS Net ID and returns before the OPC UA items.
+        if (target.TargetSystemModel == Bridelor.Project.Model.Types.TargetSystemModel.BeckhoffTwinCAT3)
         {
             listBuilder.AddItem($"PLC Port = {target.TwinCatPlcPort}");
             listBuilder.AddItem($"AMS NET ID = {target.TwinCatAmsNetId}");

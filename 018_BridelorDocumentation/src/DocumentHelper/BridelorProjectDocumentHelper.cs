@@ -40,6 +40,7 @@ internal static class BridelorProjectDocumentHelper
     public static PageBuilder GetProjectDocumentationPage(ProjectItemCollectionPlant plant)
     {
         PageBuilder projectPageBuilder = new();
+        projectPageBuilder.AddDocumentElement(Header.Create(2, $"Plant '{plant.PlantInfo.Name}'"));
         //Mzs
         projectPageBuilder.AddDocumentElement(CreateParagraph(plant.CmzCollection).Build());
         //Parameters
@@ -98,7 +99,7 @@ internal static class BridelorProjectDocumentHelper
         // The raw string literal strips the indentation before "**", so the bold name starts at
         // column 0 as a markdown paragraph.
         sb.AppendLine($"""
-            **{parameter.Name}** <{parameter.PlcOpenType}> ({parameter.Type})
+            **{parameter.Name}** \<{parameter.PlcOpenType}> ({parameter.Type})
             """);
         if (!string.IsNullOrEmpty(parameter.Description))
             sb.AppendLine($"  - {parameter.Description}");
@@ -232,10 +233,10 @@ internal static class BridelorProjectDocumentHelper
 
     private static ParagraphBuilder CreateParagraph(ZoneCollectionDto collection)
     {
-        // Only control-monitoring and sequence zones are listed here. The step condition and
+        // Only sequence zones are listed here. The step condition and
         // operand sections below still cover every zone of the sequence.
-        var zones = collection.Zones.Where(x => x.SystemZoneType == Project.Model.Types.SystemZoneType.ControlMonitoringZone ||
-                                             x.SystemZoneType == Project.Model.Types.SystemZoneType.Sequence);
+        // 019 marks the sequence's own zones with SystemZoneType.None; it has no control-monitoring zone type.
+        var zones = collection.Zones.Where(x => x.SystemZoneType == Project.Model.Types.SystemZoneType.None);
         if (!zones.Any())
             return new ParagraphBuilder();
         var paragraphBuilder = new ParagraphBuilder();
@@ -309,18 +310,18 @@ internal static class BridelorProjectDocumentHelper
         var zoneOperandDictionary = new Dictionary<ZoneId, List<ZoneOperandDto>>();
         foreach (var operand in sequence.ZoneOperandCollection.Operands)
         {
-            // Only Execute, Condition and SliceInOut operands are listed per zone, and other
-            // operand values are ignored entirely. Of these, only Execute operands count as step
+            // Only sequence check (S), interlock (I) and memory (M) operands are listed per zone, and other
+            // operand values are ignored entirely. Of these, only S operands count as step
             // forwarding conditions.
-            if (operand.OperandValue == Project.Model.Types.ZoneOperandValue.Execute ||
-                operand.OperandValue == Project.Model.Types.ZoneOperandValue.Condition ||
-                operand.OperandValue == Project.Model.Types.ZoneOperandValue.SliceInOut)
+            if (operand.OperandValue == Project.Model.OperandValues.SeCheck ||
+                operand.OperandValue == Project.Model.OperandValues.Interlock ||
+                operand.OperandValue == Project.Model.OperandValues.Memory)
             {
                 if (!zoneOperandDictionary.ContainsKey(operand.ZoneId))
                     zoneOperandDictionary.Add(operand.ZoneId, new List<ZoneOperandDto>());
                 zoneOperandDictionary[operand.ZoneId].Add(operand);
 
-                if (operand.OperandValue == Project.Model.Types.ZoneOperandValue.Execute)
+                if (operand.OperandValue == Project.Model.OperandValues.SeCheck)
                 {
                     if (!stepOperandDictionary.ContainsKey(operand.StepId))
                         stepOperandDictionary.Add(operand.StepId, new List<ZoneOperandDto>());
@@ -344,7 +345,7 @@ internal static class BridelorProjectDocumentHelper
 **Forwarding for {fullStepInfo}**
 """);
             sb.AppendLine();
-            // A step with no Execute operands still gets a heading and prints "no conditions", so
+            // A step with no S operands still gets a heading and prints "no conditions", so
             // every step appears.
             if (!stepOperandDictionary.ContainsKey(step.Id) || stepOperandDictionary[step.Id].Count <= 0)
             {
@@ -370,9 +371,9 @@ internal static class BridelorProjectDocumentHelper
 """);
         sb.AppendLine();
         var sequenceName = sequence.SequenceInfo.Name;
-        // Variable names are the sequence name plus "_IOs" plus a suffix. For example, a sequence
-        // "Fill" with IN suffix "[3]" gives "Fill_IOs[3]".
-        sequenceName = $"{sequenceName}_IOs";
+        // Variables are members of the sequence's IO list, as the generated code names them: a
+        // sequence "Fill" with the IN variable "i_xDoor" gives "GVL_Fill_IOs.i_xDoor".
+        sequenceName = $"GVL_{sequenceName}_IOs.";
         var zoneNumberDictionary = GetZoneNumbers(sequence.ZoneCollection);
         foreach (var zone in sequence.ZoneCollection.Zones)
         {
@@ -393,7 +394,7 @@ internal static class BridelorProjectDocumentHelper
             }
 
             //hmi mapping
-            var zoneVirtuals = HelperNames.GetVirtualConnections(zone, virtualZone);
+            (Maybe<string> virtualIn, Maybe<string> virtualOut) zoneVirtuals = HelperNames.GetVirtualConnections(zone, virtualZone);
 
             sb.AppendLine();
             sb.AppendLine($"""

@@ -213,14 +213,12 @@ internal static class ProjectMarkdownHelper
     }
     
     /// <summary>
-    /// Only execution-step zones (ExecutionStep and ExecutionStepZero) are listed, and all other
-    /// zone types are skipped. With no such zones, nothing is written, not even the heading.
+    /// Only the sequence's own zones (019's SystemZoneType.None) are listed, and all system zones
+    /// are skipped. With no such zones, nothing is written, not even the heading.
     /// </summary>
     private static string CreateMarkDown(ZoneCollectionDto collection)
     {
-        IEnumerable<ZoneDto> zones = collection.Zones.Where(x =>
-            x.SystemZoneType == SystemZoneType.ExecutionStep
-            || x.SystemZoneType == SystemZoneType.ExecutionStepZero);
+        IEnumerable<ZoneDto> zones = collection.Zones.Where(x => x.SystemZoneType == SystemZoneType.None);
 
         // The filter is lazy, so Any and the loop below each run it over Zones. Zones must not
         // change between the two calls.
