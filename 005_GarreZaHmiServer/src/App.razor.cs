@@ -7,7 +7,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 using GarreZa.Hmi.Plugin.Services;
-using GarreZa.Hmi.Server.Components;
 using GarreZa.Hmi.Server.Service;
 using GarreZa.Hmi.Common;
 using Microsoft.Extensions.Localization;
@@ -23,7 +22,7 @@ namespace GarreZa.Hmi.Server
     /// authentication state, which wraps the router, so a render failure anywhere below is caught
     /// and logged here.
     /// </summary>
-    public class App : ComponentBase
+    public class App : Microsoft.AspNetCore.Components.ComponentBase
     {
         [Inject] private ILogger<App> _logger { get; set; } = default!;
         [Inject] private IHmiLanguageService _hmiLanguageService { get; set; } = default!;

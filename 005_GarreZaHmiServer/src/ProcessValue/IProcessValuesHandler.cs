@@ -2,7 +2,6 @@ using System;
 using System.Collections.Immutable;
 using System.Threading.Tasks;
 using Calsavex.Connectivity;
-using Calsavex.Connectivity.Client;
 using Calsavex.Connectivity.Service;
 using GarreZa.Hmi.Server.ProcessValue.Services;
 

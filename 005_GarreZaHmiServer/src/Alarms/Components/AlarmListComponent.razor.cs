@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
-using GarreZa.Hmi.Common.RestAPI;
 using GarreZa.Hmi.Plugin.Model.RestApi;
 using GarreZa.Hmi.Server.Alarms.Model;
 using GarreZa.Hmi.Server.Alarms.Service;

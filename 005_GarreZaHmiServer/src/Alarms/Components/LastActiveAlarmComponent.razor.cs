@@ -1,6 +1,5 @@
 using System.Globalization;
 using Microsoft.AspNetCore.Components;
-using GarreZa.Hmi.Common.RestAPI;
 using GarreZa.Hmi.Plugin.Model.RestApi;
 using GarreZa.Hmi.Server.Alarms.Model;
 using GarreZa.Hmi.Server.Alarms.Model.Dto;

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Calsavex.Pooling;
-using Calsavex.Shared.Limits;
-using Calsavex.Shared.Store.Specification;
-using Calsavex.Shared.Types.Generators.CommandId;
 using Calsavex.Shared.Types.Maybe;
 using GarreZa.Hmi.Server.Alarms.Model.Ids;
 using GarreZa.Hmi.Server.AuditTrail.Model;

@@ -12,7 +12,7 @@ namespace GarreZa.Hmi.Server.Shared.Pages
     /// is opened by its route.
     /// </summary>
     [Route("/NotAuthorisedView")]
-    public class NotAuthorisedView : ComponentBase
+    public class NotAuthorisedView : Microsoft.AspNetCore.Components.ComponentBase
     {
         [Inject] private IStringLocalizer<HmiResource> _localizer { get; set; } = null!;
 

@@ -1,8 +1,6 @@
 using Calsavex.Connectivity.Plc;
 using Microsoft.AspNetCore.SignalR;
 using Calsavex.Connectivity.Common;
-using Calsavex.Connectivity.Element;
-using GarreZa.Hmi.Server.Auth.Hub;
 using GarreZa.Hmi.Server.ProcessValue.Services;
 using GarreZa.Hmi.Server.VelreNia.Shared;
 using GarreZa.Hmi.Server.VelreNia.Shared.Component;

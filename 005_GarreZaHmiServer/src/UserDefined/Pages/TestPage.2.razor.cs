@@ -3,7 +3,6 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Radzen;
 using GarreZa.Hmi.Server.VelreNia.Charts.Model;
 using GarreZa.Hmi.Server.VelreNia.Charts.Components;
-using GarreZa.Hmi.Server.VelreNia.Issues.Model.Dto;
 using GarreZa.Hmi.Server.VelreNia.Issues.Components;
 using GarreZa.Hmi.Server.VelreNia.Sequence.Model.Dto;
 using GarreZa.Hmi.Server.VelreNia.Shared.WellKnownTypes;
@@ -14,16 +13,14 @@ using Calsavex.Logging;
 using GarreZa.Hmi.Common;
 using GarreZa.Hmi.Common.WellKnownDataTypes;
 using System.Collections.Concurrent;
-using GarreZa.Hmi.Server.VelreNia.Authentication.Services;
 using BlazorBootstrap;
 using Calsavex.Shared.Types.IssueHandling;
-using GarreZa.Hmi.Server.VelreNia.Issues.Services;
 using System.Drawing;
 using Radzen.Blazor;
+using SeriesColorRange = GarreZa.Hmi.Server.VelreNia.Charts.Model.SeriesColorRange;
 using System.Linq.Expressions;
 using Microsoft.AspNetCore.Components.Authorization;
 using GarreZa.Hmi.Server.VelreNia.Shared.Component;
-using static GarreZa.Hmi.Server.VelreNia.Permissions.Services.PermissionService;
 using Microsoft.AspNetCore.Components.Web;
 
 namespace GarreZa.Hmi.Server.UserDefined.Pages;
@@ -31,7 +28,7 @@ namespace GarreZa.Hmi.Server.UserDefined.Pages;
 #nullable enable
 
 [Route("/test")]
-public partial class TestPage : ComponentBase, IDisposable
+public partial class TestPage : Microsoft.AspNetCore.Components.ComponentBase, IDisposable
 {
     /// <summary>
     /// Custom formatter for chart axis items
@@ -46,6 +43,7 @@ public partial class TestPage : ComponentBase, IDisposable
 
     public void Dispose()
     {
+        ReleaseProcessValues();
     }
 
 
@@ -100,6 +98,10 @@ public partial class TestPage : ComponentBase, IDisposable
     readonly string dropDownOutlineColor = WellKnownColorCssStrings.Wellknown27DarkBlue;
     readonly string dropDownBorderStyle = WellKnownStyles.Style04Outset;
     readonly string dropDownBorderColor = WellKnownColorCssStrings.Wellknown27DarkBlue;
+    /// <summary>
+    /// Guards the drop-down's asynchronous change so a second selection is not started while one is
+    /// running.
+    /// </summary>
     bool _isDropDownTaskInProgress = false;
     /// <summary>
     /// The initial selection is a separate instance from the entries in dropDownValues, so it only
@@ -233,7 +235,7 @@ public partial class TestPage : ComponentBase, IDisposable
     const string exportStringContent = "test content";
     const string exportStringFilename = $"test-string-export";
     const string exportStringLabel = "txt";
-    readonly WellKnownFileFormat exportStringFileFormat = WellKnownFileFormat.Txt;
+    readonly WellKnownFileFormat exportStringFileFormat = WellKnownFileFormat.Text;
 
     LogicDiagram? exportJsonContent = null;
     const string exportJSonFilename = $"test-json-export";
@@ -447,6 +449,10 @@ public partial class TestPage : ComponentBase, IDisposable
 
     bool _isButtonTaskInProgress = false;
 
+    /// <summary>
+    /// Assigned by Blazor's component reference capture after the first render, so it stays null
+    /// until then despite the default! suppression.
+    /// </summary>
     private LineChart? lineChart;
 
     private double[] data = new double[] { 12.528, 19.55, 15.55, 17.325, 22.15, 18.525 };

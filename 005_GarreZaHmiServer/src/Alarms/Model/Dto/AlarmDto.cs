@@ -11,6 +11,7 @@ namespace GarreZa.Hmi.Server.Alarms.Model.Dto
 	public record AlarmDto : IStorageDto
 	{
 		public AlarmId Id { get; init; }
+		Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
 
 		public string Name { get; init; }
 

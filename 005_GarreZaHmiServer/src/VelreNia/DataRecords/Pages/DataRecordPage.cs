@@ -15,7 +15,7 @@ using GarreZa.Hmi.Server.Shared.Resources;
 namespace GarreZa.Hmi.Server.VelreNia.DataRecords.Pages;
 
 [Route("/DataRecords")]
-public class DataRecordPage : ComponentBase
+public class DataRecordPage : Microsoft.AspNetCore.Components.ComponentBase
 {
     [Inject]
     private IStringLocalizer<HmiResource> _localizer { get; set; }
@@ -57,7 +57,7 @@ public class DataRecordPage : ComponentBase
             .processInfoValues
             .Select(
                 s =>
-                    s.Values.Item1.Minute.ToString() + ":" + s.Values.Item1.Minute.ToString()
+                    s.Values.Item1.Minute.ToString() + ":" + s.Values.Item1.Second.ToString()
             )
             .ToList();
 
@@ -140,6 +140,8 @@ public class DataRecordPage : ComponentBase
                 this.currentCollection.processValue
             );
             this.currentCollection.processInfoValues = d.Value;
+            this.chartData = new ChartData { Labels = GetLabelsForTime(), Datasets = GetDefaultDataSets() };
+            await lineChart.InitializeAsync(chartData, lineChartOptions);
         }
     }
 

@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
+using Calsavex.Connectivity.Common;
 using GarreZa.Hmi.Common.BridelorProject;
 using GarreZa.Hmi.Plugin.Model.WellKnown;
 using GarreZa.Hmi.Plugin.Services;
@@ -27,7 +28,7 @@ namespace GarreZa.Hmi.Server.VelreNia.Diagnose.Pages;
 /// IP address, software versions and issues.
 /// </summary>
 [Route("/bridelorDiagnose")]
-public class Diagnose : ComponentBase
+public class Diagnose : Microsoft.AspNetCore.Components.ComponentBase
 {
     [Inject]
     private IStringLocalizer<HmiResource> _localizer { get; set; } = default!;

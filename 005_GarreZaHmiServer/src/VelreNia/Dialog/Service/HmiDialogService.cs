@@ -1,6 +1,5 @@
 using Microsoft.AspNetCore.Components;
 using Radzen;
-using GarreZa.Hmi.Server.VelreNia.Dialog.Component;
 using GarreZa.Hmi.Server.VelreNia.Dialog.Model;
 using Serilog;
 using System;

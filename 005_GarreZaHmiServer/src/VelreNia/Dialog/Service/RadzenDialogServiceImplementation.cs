@@ -1,5 +1,4 @@
 using Microsoft.Extensions.Logging;
-using Calsavex.Connectivity.Details;
 using Radzen;
 using GarreZa.Hmi.Server.VelreNia.Dialog.Model;
 using System;

@@ -12,7 +12,7 @@ using GarreZa.Hmi.Server.VelreNia.Shared.WellKnownTypes;
 
 namespace GarreZa.Hmi.Server.VelreNia.Issues.Components;
 
-public class IssueReportDialogComponent : ComponentBase
+public class IssueReportDialogComponent : Microsoft.AspNetCore.Components.ComponentBase
 {
     [Inject]
     IStringLocalizer<HmiResource> Localizer {get;set;} = null!;

@@ -13,6 +13,7 @@ namespace GarreZa.Hmi.Server.VelreNia.Model.Dtos
     public record ZoneCollectionDto : IStorageDto
     {
         public ZoneCollectionId Id { get; init; }
+        Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
 
         public string Name { get; set; }
 

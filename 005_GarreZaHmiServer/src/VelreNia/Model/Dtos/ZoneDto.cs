@@ -12,6 +12,7 @@ namespace GarreZa.Hmi.Server.VelreNia.Model.Dtos
     public record ZoneDto : IStorageDto
     {
         public ZoneId Id { get; init; }
+        Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
         public string Name { get; init; }
         public string Description { get; init; }
         public string GroupName { get; set; }

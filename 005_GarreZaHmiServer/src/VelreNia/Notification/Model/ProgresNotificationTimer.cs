@@ -6,7 +6,7 @@ namespace GarreZa.Hmi.Server.VelreNia.Notification.Model;
 /// A System.Timers.Timer that carries the notification id, so the Elapsed handler can find its task
 /// from the event source.
 /// </summary>
-public class ProgresNotificationTimer : Timer
+public class ProgresNotificationTimer : System.Timers.Timer
 {
     public ProgresNotificationTimer(int timeInterval, string id) : base(timeInterval)
     {

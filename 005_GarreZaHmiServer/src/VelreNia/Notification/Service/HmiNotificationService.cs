@@ -60,7 +60,7 @@ public class HmiNotificationService : INotificationService
     }
 
     /// <summary>
-    /// Only Error maps to the error text; FatalError, Warning and Info all show the in-progress
+    /// Only Error maps to the error text; Fatal, Warning and Info all show the in-progress
     /// text.
     /// </summary>
     private string GetMessage(Severity severity)
@@ -84,8 +84,8 @@ public class HmiNotificationService : INotificationService
                 return NotificationSeverity.Warning;
             case Severity.Error:
                 return NotificationSeverity.Error;
-            // FatalError has no distinct display severity and is shown as Error.
-            case Severity.FatalError:
+            // Fatal has no distinct display severity and is shown as Error.
+            case Severity.Fatal:
                 return NotificationSeverity.Error;
             default:
                 return NotificationSeverity.Info;
