@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using Calsavex.Logging;
 
 namespace GarreZa.Licensing;

@@ -7,11 +7,10 @@ using GarreZa.Driver;
 using GarreZa.Features.Output.Model;
 using GarreZa.Features.Output.Service;
 using GarreZa.FileHandle;
-using GarreZa.Project.Storage.Repository;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
 using GarreZa.Project.Upgrade.UpgradeFromOld;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Data.Entity.Core;
 using System.IO;
 using System.Windows;
 using static GarreZa.Exceptions.ServiceExceptions;
@@ -23,7 +22,7 @@ using Calsavex.Aspects.Metalama.Synchronize;
 
 namespace GarreZa.Project.Service;
 
-/// <inheritdoc cref="ICurrentProjectService"/>
+/// <inheritdoc cref="ICurrentProjectServiceOld"/>
 [Synchronize]
 internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
 {
@@ -84,7 +83,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _projectSavingSource.Invoke(Nothing.Instance);
+        _projectSavingSource.Invoke(Nothing.Instance());
         _controller?.ReturnToLock();
     }
 
@@ -120,7 +119,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _projectClosedSource.Invoke(Nothing.Instance);
+        _projectClosedSource.Invoke(Nothing.Instance());
         _controller?.ReturnToLock();
     }
     #endregion ***  Events  ***
@@ -243,11 +242,11 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                     if (definitions.ContainsKey(mapping.ConnectionPointId))
                     {
                         var definition = definitions[mapping.ConnectionPointId];
-                        if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.Input)
+                        if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.SignalIn)
                         {
                             RefreshInInput(driver.Inputs, mapping, definition.Name);
                         }
-                        if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.Output)
+                        if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.SignalOut)
                         {
                             RefreshInOutput(driver.Outputs, mapping, definition.Name);
                         }
@@ -747,7 +746,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
 
         try
         {
-            if (!filePath.IsLoadableProjectFileOld())
+            if (!ProjectFileHelper.IsLoadableProjectFileOld(filePath))
             {
                 _controller?.ExitLock();
                 return null;
@@ -756,7 +755,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
             string jsonData = string.Empty;
             try
             {
-                if (!filePath.IsValidProjectFileArchive())
+                if (!ProjectFileHelper.IsValidProjectFileArchive(filePath))
                 {
                     // Öffnen und Erstellen eines StreamReader zum Lesen der Datei
                     using StreamReader reader = new(filePath);
@@ -971,6 +970,36 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     }
 
     /// <summary>
+    /// Writes a copy of the loaded project, marked as a sample, to the given file; the loaded
+    /// project keeps its own file.
+    /// </summary>
+    public void SaveAsSampleProject(string fileName)
+    {
+        InitializeFirst();
+        _controller?.EnterLock();
+        try
+        {
+            _projectCurrentlySaving = true;
+
+            if (IsProjectLoaded)
+            {
+                var filePath = _projectSettings!.ProjectFilePath;
+                var sampleProject = _projectSettings.SampleProject;
+                _projectSettings.ProjectFilePath = fileName;
+                _projectSettings.SampleProject = true;
+                WriteProjectToFile(_projectSettings);
+                _projectSettings.ProjectFilePath = filePath;
+                _projectSettings.SampleProject = sampleProject;
+            }
+        }
+        finally
+        {
+            _projectCurrentlySaving = false;
+        }
+        _controller?.ExitLock();
+    }
+
+    /// <summary>
     /// Backups the current project into a file
     /// </summary>
     /// <param name="fileName">The file name where you want to backup the current <see cref="CurrentProjectSettings"/>.</param>
@@ -1036,6 +1065,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         try
         {
             var text = CreateJson(loadedProject, Global.CurrentAppVersion.Revision);
+            File.WriteAllText(loadedProject.ProjectFilePath, text);
             v = true;
         }
         catch (DirectoryNotFoundException ex)

@@ -82,6 +82,11 @@ namespace GarreZa.Project.Service
         void SaveAsProject(string fileName);
 
         /// <summary>
+        /// Writes a copy of the project, marked as a sample, to the given file.
+        /// </summary>
+        void SaveAsSampleProject(string fileName);
+
+        /// <summary>
         /// Erstellt ein Backup des Projektes.
         /// </summary>
         /// <returns>Erfolg</returns>

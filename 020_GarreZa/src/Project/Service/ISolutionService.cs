@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Amarok.Events;
 using Calsavex.AppFactory;
-using Calsavex.Shared.Exceptions;
 using Calsavex.Shared.Types.Maybe;
 using Calsavex.Shared.Types.Nothing;
 using Bridelor.Project.Model.Dto;
@@ -11,7 +10,7 @@ using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Types;
 using GarreZa.Pages.SolutionExplorer.View;
-using GarreZa.Project.Storage.Repository;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
 
 namespace GarreZa.Project.Service
 {
@@ -88,7 +87,7 @@ namespace GarreZa.Project.Service
         /// Creates a logic project unless another project type is given.
         /// </summary>
         Task<Maybe<LoadedSolutionInfo>> CreateNewSolution(string solutionDirectory,
-            ProjectType projectType = ProjectType.LogicProject);
+            ProjectType projectType = ProjectType.BridelorStandard);
 
         Task<Maybe<LoadedProjectInfo>> CreateNewProject(string fileName);
         /// <summary>

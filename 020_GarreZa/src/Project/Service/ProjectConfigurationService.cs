@@ -7,7 +7,7 @@ using Calsavex.AppFactory;
 using Calsavex.Shared.Storage;
 using Calsavex.Shared.Types.Maybe;
 using Bridelor.Project.Model.Dto;
-using GarreZa.Project.Storage.Repository.FileRepositories;
+using Bridelor.Project.Storage.Repository.FileRepositories;
 
 namespace GarreZa.Project.Service;
 

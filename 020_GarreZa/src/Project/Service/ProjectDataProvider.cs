@@ -17,6 +17,7 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Service;
+using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Validation;
 
@@ -214,7 +215,7 @@ namespace GarreZa.Project.Service
                             allHwzNames[step.Id] = plantHardwareDto.HardwareZoneInfo.Name;
                         }
 
-                        if (step.StepType == StepType.CrossSequenceExchangeGetter)
+                        if (step.StepType == StepType.CrossSequenceReceiverGetter)
                         {
                             // Getter steps, unlike the other lookups, are overwritten on a
                             // duplicate id, so the last occurrence is the one checked for use.
@@ -243,7 +244,7 @@ namespace GarreZa.Project.Service
                 {
                     foreach (var senderStepDto in sequence.StepCollection.Steps)
                     {
-                        if (senderStepDto.StepType != StepType.CrossSequenceExchangeSetter)
+                        if (senderStepDto.StepType != StepType.CrossSequenceSenderSetter)
                         {
                             continue;
                         }

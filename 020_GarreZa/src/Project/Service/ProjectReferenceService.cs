@@ -67,7 +67,7 @@ internal class ProjectReferenceService : IProjectReferenceService, ISharedServic
         var data = await _referenceService.Get(collectionId, id);
         // Only non-package references have a file on disk; package references carry an empty
         // ReferenceTargetInfo and skip the file deletion.
-        if (data.ReferenceTargetType != Bridelor.Project.Model.Types.ReferenceTargetType.Reference)
+        if (data.ReferenceTargetType != Bridelor.Project.Model.Types.ReferenceTargetType.NugetComReference)
         {
             var loadedProjectInfo = _solutionService.GetProject(projectId);
             var filePath =
@@ -99,7 +99,7 @@ internal class ProjectReferenceService : IProjectReferenceService, ISharedServic
             Id = new ReferenceDescriptionId(Guid.NewGuid()),
             Description = nugetName,
             ReferenceTargetInfo = "",
-            ReferenceTargetType = Bridelor.Project.Model.Types.ReferenceTargetType.Reference,
+            ReferenceTargetType = Bridelor.Project.Model.Types.ReferenceTargetType.NugetComReference,
             ProductVersion = version
         };
         await _referenceService.Add(collectionId,description);
@@ -129,7 +129,7 @@ internal class ProjectReferenceService : IProjectReferenceService, ISharedServic
             Id = new ReferenceDescriptionId(Guid.NewGuid()),
             Description = Path.GetFileName(filePathDll),
             ReferenceTargetInfo = relativFileName,
-            ReferenceTargetType = Bridelor.Project.Model.Types.ReferenceTargetType.Assembly,
+            ReferenceTargetType = Bridelor.Project.Model.Types.ReferenceTargetType.DllFile,
             ProductVersion = myFileVersionInfo.FileVersion
         };
 

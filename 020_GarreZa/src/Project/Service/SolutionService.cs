@@ -12,7 +12,7 @@ using Bridelor.Project.Model.StorageMapper;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Storage.FileProject;
-using GarreZa.Project.Storage.Repository;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
 using GarreZa.Driver;
 using GarreZa.ExtensionMethods;
 using GarreZa.FileHandle;
@@ -24,7 +24,6 @@ using GarreZa.Pages.SolutionExplorer.View;
 using GarreZa.Project.Model.Converter;
 using GarreZa.Project.Model.Services;
 using Bridelor.Project.Model.Storage.File;
-using GarreZa.Project.Model.Storage.Resource;
 using GarreZa.Project.Service;
 using GarreZa.Project.Upgrade;
 using GarreZa.Project.Upgrade.UpgradeFromOld;
@@ -37,7 +36,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using Calsavex.Wpf.Behaviors;
 
 namespace GarreZa.Project.Service
 {
@@ -610,15 +608,15 @@ namespace GarreZa.Project.Service
         /// <summary>
         /// Create new solution with default project, save it to storage
         /// </summary>
-        public async Task<Maybe<LoadedSolutionInfo>> CreateNewSolution(string solutionDirectory, ProjectType projectType = ProjectType.Bridelor)
+        public async Task<Maybe<LoadedSolutionInfo>> CreateNewSolution(string solutionDirectory, ProjectType projectType = ProjectType.BridelorStandard)
         {
             Maybe<LoadedSolutionInfo> loadedSolution = Maybe.Nothing<LoadedSolutionInfo>();
             // The solution name is the last segment of the directory path, trimmed. For example,
             // "C:\Work\Line1" gives "Line1". A dot in that segment cuts the name: "Line.v2" gives
             // "Line".
             var solutionName = Path.GetFileNameWithoutExtension(solutionDirectory).Trim();
-            // The project folder name comes from the enum name. For example, ProjectType.Bridelor
-            // gives "BridelorProject".
+            // The project folder name comes from the enum name. For example, ProjectType.BridelorStandard
+            // gives "BridelorStandardProject".
             string projectNameFolder = $"{projectType.ToString()}Project";
 
             string newProjectDirectory = Path.Combine(solutionDirectory, projectNameFolder);
@@ -632,7 +630,7 @@ namespace GarreZa.Project.Service
             {
                 return loadedSolution;
             }
-            else if (projectType == ProjectType.Bridelor)
+            else if (projectType == ProjectType.BridelorStandard)
             {
                 emptyProject = SolutionHelper.CreateDefaultBridelorProject(projectNameFolder);
             }
@@ -1013,7 +1011,7 @@ namespace GarreZa.Project.Service
                     var projectType = loadedProject.ProjectConfiguration.ProjectType;
                     // Only Bridelor projects and projects of type None are upgraded. Function
                     // libraries are left as loaded.
-                    if (projectType == ProjectType.Bridelor || projectType == ProjectType.None)
+                    if (projectType == ProjectType.BridelorStandard || projectType == ProjectType.None)
                     {
                         await UpgradeProjectIfNecessary(loadedProject);
                     }
@@ -1308,7 +1306,7 @@ namespace GarreZa.Project.Service
         [ExitLockSynchronization]
         private void RaiseEventProjectSaved()
         {
-            _eventSourceProjectSaved.Invoke(Nothing.Instance);
+            _eventSourceProjectSaved.Invoke(Nothing.Instance());
         }
 
         public async Task DeleteItem(ContextMenuInfo contextMenuInfo, ProjectItemTypeId projectType)

@@ -3,6 +3,7 @@ using Calsavex.AppFactory;
 using GarreZa.Driver.Services;
 using Bridelor.Project.Model.Service;
 using GarreZa.Project.Service;
+using GarreZa.Project.Storage.Repository.FileRepositories;
 
 namespace GarreZa.Project.Service
 {
@@ -20,6 +21,8 @@ namespace GarreZa.Project.Service
             return new List<ServiceRegistration>
             {
                 ServiceRegistration.Create(typeof(ICurrentProjectServiceOld), typeof(CurrentProjectService)),
+                ServiceRegistration.Create(typeof(ICurrentProjectService), typeof(CurrentProjectServiceForwarder)),
+                ServiceRegistration.Create(typeof(IProjectRepositoryAdapter), typeof(ProjectRepositoryAdapter)),
                 ServiceRegistration.Create(typeof(IProjectFileWatcher), typeof(ProjectFileWatcher)),
                 ServiceRegistration.Create(typeof(IProjectConfigurationService), typeof(ProjectConfigurationService)),
                 ServiceRegistration.Create(typeof(ISolutionService), typeof(SolutionService)),

@@ -24,6 +24,8 @@ internal class ProjectNotes : PropertyBasedEntity
     public int NotesType { get; set; }
 
     public string Content { get; set; }
+
+    public override IGuidBasedId InternalStorageId => Id;
 }
 
 /// <summary>

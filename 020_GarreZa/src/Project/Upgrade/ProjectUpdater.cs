@@ -158,16 +158,16 @@ namespace GarreZa.Project.Upgrade
 
 
         /// <summary>
-        /// Only ProjectType Default is changed, to StandardType; every other type is kept. Nothing
+        /// Only ProjectType None is changed, to BridelorStandard; every other type is kept. Nothing
         /// is awaited, so the returned task is already complete.
         /// </summary>
         internal static async Task<LoadedProjectInfo> ChangeProjectTypeIfNecessary(LoadedProjectInfo project)
         {
             var modifiedConfig = project.ProjectConfiguration;
 
-            if (modifiedConfig.ProjectType == Bridelor.Project.Model.Types.ProjectType.Default)
+            if (modifiedConfig.ProjectType == Bridelor.Project.Model.Types.ProjectType.None)
             {
-                modifiedConfig = modifiedConfig with { ProjectType = Bridelor.Project.Model.Types.ProjectType.StandardType };
+                modifiedConfig = modifiedConfig with { ProjectType = Bridelor.Project.Model.Types.ProjectType.BridelorStandard };
                 return ToProject(project, modifiedConfig);
             }
 

@@ -5,7 +5,7 @@ namespace GarreZa.Settings.Service
 {
     public class _Registrations : IRegistation
     {
-        public IEnumerable<ServiceRegistration> GetServiceRegistrations()
+        public IEnumerable<ServiceRegistration> GetServiceRegistrations(ServiceRegistrationArgs args)
         {
             // The only registration, mapping IAppSettingsService to the internal
             // AppSettingsService.

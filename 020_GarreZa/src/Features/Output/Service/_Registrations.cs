@@ -1,5 +1,4 @@
 using Calsavex.AppFactory;
-using GarreZa.Pages.Main.Service;
 
 namespace GarreZa.Features.Output.Service
 {

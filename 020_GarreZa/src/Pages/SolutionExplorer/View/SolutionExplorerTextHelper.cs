@@ -1,6 +1,6 @@
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.WellKnownIds;
-using SolutionExplorerResources = GarreZa.Pages.Resources.SolutionExplorer;
+using SolutionExplorerResources = GarreZa.Pages.SolutionExplorer.SolutionExplorerResources;
 
 namespace GarreZa.Pages.SolutionExplorer.View;
 

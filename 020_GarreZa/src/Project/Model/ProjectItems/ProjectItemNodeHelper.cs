@@ -1,7 +1,6 @@
 using Calsavex.Shared.Types.Maybe;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
-using Telerik.Windows.Controls;
 
 namespace GarreZa.Project.Model.ProjectItems;
 
@@ -239,7 +238,7 @@ internal static class ProjectItemNodeHelper
     /// never null.
     /// </summary>
     public static IEnumerable<ProjectConfigurationNodeDto> FindNodes(
-        ProjectConfigurationDto config,
+        this ProjectConfigurationDto config,
         ProjectItemTypeId projectItemType)
     {
         IEnumerable<ProjectConfigurationNodeDto> nodeOut =
@@ -799,7 +798,7 @@ internal static class ProjectItemNodeHelper
         if (nodeOut.Children.Any(child => child.Key.Equals(instanceId)))
         {
             var children = new Dictionary<ProjectItemInstanceId, ProjectConfigurationNodeDto>(nodeOut.Children);
-            children.RemoveAll(child => child.Key.Equals(instanceId));
+            children.Remove(instanceId);
 
             ProjectConfigurationNodeDto newNode = node with { Children = children };
             return newNode;
@@ -846,7 +845,7 @@ internal static class ProjectItemNodeHelper
         if (configOut.Children.Any(child => child.Key.Equals(instanceId)))
         {
             var children = new Dictionary<ProjectItemInstanceId, ProjectConfigurationNodeDto>(configOut.Children);
-            children.RemoveAll(child => child.Key.Equals(instanceId));
+            children.Remove(instanceId);
 
             ProjectConfigurationDto newProjectConfig = config with { Children = children };
             return newProjectConfig;

@@ -253,7 +253,7 @@ internal static class SystemLocalizationNew
             Key = "ActiveOutZones",
             Id = ActiveOutZones,
             DefaultLocalization = "Active output zones",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -261,7 +261,7 @@ internal static class SystemLocalizationNew
             Key = "Actual",
             Id = Actual,
             DefaultLocalization = "Actual",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -269,7 +269,7 @@ internal static class SystemLocalizationNew
             Key = "ActualStep",
             Id = ActualStep,
             DefaultLocalization = "Actual Step",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -277,7 +277,7 @@ internal static class SystemLocalizationNew
             Key = "AdsPort",
             Id = AdsPort,
             DefaultLocalization = "Ads port",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -285,7 +285,7 @@ internal static class SystemLocalizationNew
             Key = "AlarmHistory",
             Id = AlarmHistory,
             DefaultLocalization = "Alarm History",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -293,7 +293,7 @@ internal static class SystemLocalizationNew
             Key = "AlarmList",
             Id = AlarmList,
             DefaultLocalization = "Alarm List",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -301,7 +301,7 @@ internal static class SystemLocalizationNew
             Key = "AlarmList1",
             Id = AlarmList1,
             DefaultLocalization = "Alarm List",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -309,7 +309,7 @@ internal static class SystemLocalizationNew
             Key = "AllSequencesReadyToStart",
             Id = AllSequencesReadyToStart,
             DefaultLocalization = "All sequences ready ",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -317,7 +317,7 @@ internal static class SystemLocalizationNew
             Key = "AmsNetId",
             Id = AmsNetId,
             DefaultLocalization = "Ams Net id",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -325,7 +325,7 @@ internal static class SystemLocalizationNew
             Key = "Analytics",
             Id = Analytics,
             DefaultLocalization = "Analytics",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -333,7 +333,7 @@ internal static class SystemLocalizationNew
             Key = "AnySequencesReadyToStart",
             Id = AnySequencesReadyToStart,
             DefaultLocalization = "Any sequences ready",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -341,7 +341,7 @@ internal static class SystemLocalizationNew
             Key = "AuditTrail",
             Id = AuditTrail,
             DefaultLocalization = "Bridelor Audit-Trail",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -349,7 +349,7 @@ internal static class SystemLocalizationNew
             Key = "AuditTrail1",
             Id = AuditTrail1,
             DefaultLocalization = "Audit Trail",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -357,7 +357,7 @@ internal static class SystemLocalizationNew
             Key = "AuditTrailEntriesRemovalConfirmationText",
             Id = AuditTrailEntriesRemovalConfirmationText,
             DefaultLocalization = "Are you sure you want to delete {0} entries?",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -365,7 +365,7 @@ internal static class SystemLocalizationNew
             Key = "AuditTrailEntryRemovalConfirmationText",
             Id = AuditTrailEntryRemovalConfirmationText,
             DefaultLocalization = "Are you sure you want to delete {0} entry?",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -373,7 +373,7 @@ internal static class SystemLocalizationNew
             Key = "AuditTrailGridNoRecordsToDisplay",
             Id = AuditTrailGridNoRecordsToDisplay,
             DefaultLocalization = "No Audit trail records to display.",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -381,7 +381,7 @@ internal static class SystemLocalizationNew
             Key = "AuditTrailRemovalConfirmationTitle",
             Id = AuditTrailRemovalConfirmationTitle,
             DefaultLocalization = "Audit trail entries removal",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -389,7 +389,7 @@ internal static class SystemLocalizationNew
             Key = "AuthenticationInProgress",
             Id = AuthenticationInProgress,
             DefaultLocalization = "Authentication in progress",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -397,7 +397,7 @@ internal static class SystemLocalizationNew
             Key = "AuthenticationNotSuccessful",
             Id = AuthenticationNotSuccessful,
             DefaultLocalization = "Authentication was unsuccessful!",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -405,7 +405,7 @@ internal static class SystemLocalizationNew
             Key = "AutomaticLamp",
             Id = AutomaticLamp,
             DefaultLocalization = "Automatic Lamp",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -413,7 +413,7 @@ internal static class SystemLocalizationNew
             Key = "AutomaticMode",
             Id = AutomaticMode,
             DefaultLocalization = "Automatic Mode",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -421,7 +421,7 @@ internal static class SystemLocalizationNew
             Key = "Avg",
             Id = Avg,
             DefaultLocalization = "Avg",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -429,7 +429,7 @@ internal static class SystemLocalizationNew
             Key = "BaseDivider",
             Id = BaseDivider,
             DefaultLocalization = "Base divider",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -437,7 +437,7 @@ internal static class SystemLocalizationNew
             Key = "BaseNamespaceIndex",
             Id = BaseNamespaceIndex,
             DefaultLocalization = "Base namespace index",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -445,7 +445,7 @@ internal static class SystemLocalizationNew
             Key = "BasePath",
             Id = BasePath,
             DefaultLocalization = "Base path",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -453,7 +453,7 @@ internal static class SystemLocalizationNew
             Key = "Clear",
             Id = Clear,
             DefaultLocalization = "Clear",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -461,7 +461,7 @@ internal static class SystemLocalizationNew
             Key = "CloseHmi",
             Id = CloseHmi,
             DefaultLocalization = "Close Hmi",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -469,7 +469,7 @@ internal static class SystemLocalizationNew
             Key = "Connect",
             Id = Connect,
             DefaultLocalization = "Connect",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -477,7 +477,7 @@ internal static class SystemLocalizationNew
             Key = "Connected",
             Id = Connected,
             DefaultLocalization = "Connected",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -485,7 +485,7 @@ internal static class SystemLocalizationNew
             Key = "ConnectionType",
             Id = ConnectionType,
             DefaultLocalization = "Connection type",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -493,7 +493,7 @@ internal static class SystemLocalizationNew
             Key = "Continue",
             Id = Continue,
             DefaultLocalization = "Continue",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -501,7 +501,7 @@ internal static class SystemLocalizationNew
             Key = "CurrentStep",
             Id = CurrentStep,
             DefaultLocalization = "Current step",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -509,7 +509,7 @@ internal static class SystemLocalizationNew
             Key = "Dashboard",
             Id = Dashboard,
             DefaultLocalization = "Dashboard",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -517,7 +517,7 @@ internal static class SystemLocalizationNew
             Key = "DataRecords",
             Id = DataRecords,
             DefaultLocalization = "Data Records",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -525,7 +525,7 @@ internal static class SystemLocalizationNew
             Key = "Date",
             Id = Date,
             DefaultLocalization = "Date",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -533,7 +533,7 @@ internal static class SystemLocalizationNew
             Key = "Delete",
             Id = Delete,
             DefaultLocalization = "Delete",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -541,7 +541,7 @@ internal static class SystemLocalizationNew
             Key = "DemoMode",
             Id = DemoMode,
             DefaultLocalization = "DEMO MODE --> Reset Automatic mode in 30 Minutes ||idk prob a placeholder",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -549,7 +549,7 @@ internal static class SystemLocalizationNew
             Key = "Description",
             Id = Description,
             DefaultLocalization = "Description",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -557,7 +557,7 @@ internal static class SystemLocalizationNew
             Key = "DeviceId",
             Id = DeviceId,
             DefaultLocalization = "Device id",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -565,7 +565,7 @@ internal static class SystemLocalizationNew
             Key = "Diagnose",
             Id = Diagnose,
             DefaultLocalization = "Diagnose",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -573,7 +573,7 @@ internal static class SystemLocalizationNew
             Key = "Diagnose1",
             Id = Diagnose1,
             DefaultLocalization = "Diagnose",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -581,7 +581,7 @@ internal static class SystemLocalizationNew
             Key = "DisableTimeout",
             Id = DisableTimeout,
             DefaultLocalization = "Disable Timeout",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -589,7 +589,7 @@ internal static class SystemLocalizationNew
             Key = "Disconnected",
             Id = Disconnected,
             DefaultLocalization = "Disconnected",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -597,7 +597,7 @@ internal static class SystemLocalizationNew
             Key = "EnableTimeMonitoringTeachMode",
             Id = EnableTimeMonitoringTeachMode,
             DefaultLocalization = "Enable Time Monitoring Teach Mode",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -605,7 +605,7 @@ internal static class SystemLocalizationNew
             Key = "Email",
             Id = Email,
             DefaultLocalization = "Email",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -613,7 +613,7 @@ internal static class SystemLocalizationNew
             Key = "EmailPlaceholder",
             Id = EmailPlaceholder,
             DefaultLocalization = "someone@mail.example",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -621,7 +621,7 @@ internal static class SystemLocalizationNew
             Key = "EmergencyStopLamp",
             Id = EmergencyStopLamp,
             DefaultLocalization = "Emergency Stop Lamp",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -629,7 +629,7 @@ internal static class SystemLocalizationNew
             Key = "EOCMode",
             Id = EOCMode,
             DefaultLocalization = "EOC mode",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -637,7 +637,7 @@ internal static class SystemLocalizationNew
             Key = "EOCReachedLamp",
             Id = EOCReachedLamp,
             DefaultLocalization = "EOC reached Lamp",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -645,7 +645,7 @@ internal static class SystemLocalizationNew
             Key = "ErrorDuringOperation",
             Id = ErrorDuringOperation,
             DefaultLocalization = "An error occurred while operating!",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -653,7 +653,7 @@ internal static class SystemLocalizationNew
             Key = "ErrorMessageDevelopment",
             Id = ErrorMessageDevelopment,
             DefaultLocalization = "An unhandled exception has occurred. See browser dev tools for details.",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -661,7 +661,7 @@ internal static class SystemLocalizationNew
             Key = "ErrorMessageProduction",
             Id = ErrorMessageProduction,
             DefaultLocalization = "An error has occurred. This application may no longer respond until reloaded.",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -669,7 +669,7 @@ internal static class SystemLocalizationNew
             Key = "Export",
             Id = Export,
             DefaultLocalization = "Export",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -677,7 +677,7 @@ internal static class SystemLocalizationNew
             Key = "Features",
             Id = Features,
             DefaultLocalization = "Features",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -685,7 +685,7 @@ internal static class SystemLocalizationNew
             Key = "GhostMode",
             Id = GhostMode,
             DefaultLocalization = "Ghost Mode",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -693,7 +693,7 @@ internal static class SystemLocalizationNew
             Key = "GlobalAutomaticRelease",
             Id = GlobalAutomaticRelease,
             DefaultLocalization = "Global automatic release",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -701,7 +701,7 @@ internal static class SystemLocalizationNew
             Key = "GlobalReset",
             Id = GlobalReset,
             DefaultLocalization = "Global reset",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -709,7 +709,7 @@ internal static class SystemLocalizationNew
             Key = "GlobalSequenceStepReset",
             Id = GlobalSequenceStepReset,
             DefaultLocalization = "Global sequence step reset",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -717,7 +717,7 @@ internal static class SystemLocalizationNew
             Key = "HardwareZoneAutomaticRelease",
             Id = HardwareZoneAutomaticRelease,
             DefaultLocalization = "Hardware Zone Automatic Release",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -725,7 +725,7 @@ internal static class SystemLocalizationNew
             Key = "HardwareZoneParameter",
             Id = HardwareZoneParameter,
             DefaultLocalization = "Hardware Zone Parameter",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -733,7 +733,7 @@ internal static class SystemLocalizationNew
             Key = "HardwareZoneParameters",
             Id = HardwareZoneParameters,
             DefaultLocalization = "Hardware Zone Parameters",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -741,7 +741,7 @@ internal static class SystemLocalizationNew
             Key = "HardwareZones",
             Id = HardwareZones,
             DefaultLocalization = "Hardware Zones",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -749,7 +749,7 @@ internal static class SystemLocalizationNew
             Key = "HistoryData",
             Id = HistoryData,
             DefaultLocalization = "History Data",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -757,7 +757,7 @@ internal static class SystemLocalizationNew
             Key = "HistoryDataView",
             Id = HistoryDataView,
             DefaultLocalization = "History Data View",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -765,7 +765,7 @@ internal static class SystemLocalizationNew
             Key = "HmiConfiguration",
             Id = HmiConfiguration,
             DefaultLocalization = "Hmi Configuration",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -773,7 +773,7 @@ internal static class SystemLocalizationNew
             Key = "Home",
             Id = Home,
             DefaultLocalization = "Home",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -781,7 +781,7 @@ internal static class SystemLocalizationNew
             Key = "Issues",
             Id = Issues,
             DefaultLocalization = "Issues",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -789,7 +789,7 @@ internal static class SystemLocalizationNew
             Key = "IssuesReport",
             Id = IssuesReport,
             DefaultLocalization = "Issues report",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -797,7 +797,7 @@ internal static class SystemLocalizationNew
             Key = "Item4",
             Id = Item4,
             DefaultLocalization = "Item4",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -805,7 +805,7 @@ internal static class SystemLocalizationNew
             Key = "Item5",
             Id = Item5,
             DefaultLocalization = "Item5",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -813,7 +813,7 @@ internal static class SystemLocalizationNew
             Key = "LampTest",
             Id = LampTest,
             DefaultLocalization = "Lamp Test",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -821,7 +821,7 @@ internal static class SystemLocalizationNew
             Key = "Language",
             Id = Language,
             DefaultLocalization = "Language",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -829,7 +829,7 @@ internal static class SystemLocalizationNew
             Key = "Last",
             Id = Last,
             DefaultLocalization = "Last",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -837,7 +837,7 @@ internal static class SystemLocalizationNew
             Key = "LoadData",
             Id = LoadData,
             DefaultLocalization = "Load data",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -845,7 +845,7 @@ internal static class SystemLocalizationNew
             Key = "LogicDiagramDoesNotExist",
             Id = LogicDiagramDoesNotExist,
             DefaultLocalization = "The Logic layer is not defined for this Sequence",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -853,7 +853,7 @@ internal static class SystemLocalizationNew
             Key = "Login",
             Id = Login,
             DefaultLocalization = "Login",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -861,7 +861,7 @@ internal static class SystemLocalizationNew
             Key = "Logout",
             Id = Logout,
             DefaultLocalization = "Logout",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -869,7 +869,7 @@ internal static class SystemLocalizationNew
             Key = "ManageProcessSetValueSnapshots",
             Id = ManageProcessSetValueSnapshots,
             DefaultLocalization = "Manage process set value snapshots",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -877,7 +877,7 @@ internal static class SystemLocalizationNew
             Key = "ManualControls",
             Id = ManualControls,
             DefaultLocalization = "Manual Controls",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -885,7 +885,7 @@ internal static class SystemLocalizationNew
             Key = "MarkdownViewerErrorFilePathNotProvided",
             Id = MarkdownViewerErrorFilePathNotProvided,
             DefaultLocalization = "File path is not provided.",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -893,7 +893,7 @@ internal static class SystemLocalizationNew
             Key = "MarkdownViewerErrorLoadingFile",
             Id = MarkdownViewerErrorLoadingFile,
             DefaultLocalization = "Error loading the file.",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -901,7 +901,7 @@ internal static class SystemLocalizationNew
             Key = "Max",
             Id = Max,
             DefaultLocalization = "Max",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -909,7 +909,7 @@ internal static class SystemLocalizationNew
             Key = "Message",
             Id = Message,
             DefaultLocalization = "Message",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -917,7 +917,7 @@ internal static class SystemLocalizationNew
             Key = "Min",
             Id = Min,
             DefaultLocalization = "Min",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -925,7 +925,7 @@ internal static class SystemLocalizationNew
             Key = "MinimizeHmi",
             Id = MinimizeHmi,
             DefaultLocalization = "Minimize Hmi",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -933,7 +933,7 @@ internal static class SystemLocalizationNew
             Key = "Name",
             Id = Name,
             DefaultLocalization = "Name",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -941,7 +941,7 @@ internal static class SystemLocalizationNew
             Key = "New",
             Id = New,
             DefaultLocalization = "New",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -949,7 +949,7 @@ internal static class SystemLocalizationNew
             Key = "NewPassword",
             Id = NewPassword,
             DefaultLocalization = "New password",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -957,7 +957,7 @@ internal static class SystemLocalizationNew
             Key = "NewPasswordConfirmation",
             Id = NewPasswordConfirmation,
             DefaultLocalization = "New password confirmation",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -965,7 +965,7 @@ internal static class SystemLocalizationNew
             Key = "NewPasswordPlaceholder",
             Id = NewPasswordPlaceholder,
             DefaultLocalization = "Please enter the new password...",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -973,7 +973,7 @@ internal static class SystemLocalizationNew
             Key = "NextStep",
             Id = NextStep,
             DefaultLocalization = "Next Step",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -981,7 +981,7 @@ internal static class SystemLocalizationNew
             Key = "No",
             Id = No,
             DefaultLocalization = "No",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -989,7 +989,7 @@ internal static class SystemLocalizationNew
             Key = "NoCurrentStep",
             Id = NoCurrentStep,
             DefaultLocalization = "There is no current step",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -997,7 +997,7 @@ internal static class SystemLocalizationNew
             Key = "NoNextStep",
             Id = NoNextStep,
             DefaultLocalization = "There is no next step",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1005,7 +1005,7 @@ internal static class SystemLocalizationNew
             Key = "NoPreviousStep",
             Id = NoPreviousStep,
             DefaultLocalization = "There is no previous step",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1013,7 +1013,7 @@ internal static class SystemLocalizationNew
             Key = "NotAuthorized",
             Id = NotAuthorized,
             DefaultLocalization = "You are not authorized to view this page",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1021,7 +1021,7 @@ internal static class SystemLocalizationNew
             Key = "NotAuthorizedTitle",
             Id = NotAuthorizedTitle,
             DefaultLocalization = "Sorry!",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1029,7 +1029,7 @@ internal static class SystemLocalizationNew
             Key = "NotFound",
             Id = NotFound,
             DefaultLocalization = "Not found",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1037,7 +1037,7 @@ internal static class SystemLocalizationNew
             Key = "NotStarted",
             Id = NotStarted,
             DefaultLocalization = "Not started",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1045,7 +1045,7 @@ internal static class SystemLocalizationNew
             Key = "OpcUaPassword",
             Id = OpcUaPassword,
             DefaultLocalization = "OPC UA password",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1053,7 +1053,7 @@ internal static class SystemLocalizationNew
             Key = "OpcUaSecurityMode",
             Id = OpcUaSecurityMode,
             DefaultLocalization = "OPC UA security mode",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1061,7 +1061,7 @@ internal static class SystemLocalizationNew
             Key = "OpcUaSecurityPolicy",
             Id = OpcUaSecurityPolicy,
             DefaultLocalization = "OPC UA security policy",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1069,7 +1069,7 @@ internal static class SystemLocalizationNew
             Key = "OpcUaServerAddress",
             Id = OpcUaServerAddress,
             DefaultLocalization = "OPC UA server address",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1077,7 +1077,7 @@ internal static class SystemLocalizationNew
             Key = "OpcUaUsername",
             Id = OpcUaUsername,
             DefaultLocalization = "OPC UA username",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1085,7 +1085,7 @@ internal static class SystemLocalizationNew
             Key = "OperationInProgress",
             Id = OperationInProgress,
             DefaultLocalization = "Operation is in progress...",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1093,7 +1093,7 @@ internal static class SystemLocalizationNew
             Key = "Overview",
             Id = Overview,
             DefaultLocalization = "Overview",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1101,7 +1101,7 @@ internal static class SystemLocalizationNew
             Key = "PageNotFound",
             Id = PageNotFound,
             DefaultLocalization = "The page was not found",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1109,7 +1109,7 @@ internal static class SystemLocalizationNew
             Key = "Parameters",
             Id = Parameters,
             DefaultLocalization = "Parameters",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1117,7 +1117,7 @@ internal static class SystemLocalizationNew
             Key = "Password",
             Id = Password,
             DefaultLocalization = "Password",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1125,7 +1125,7 @@ internal static class SystemLocalizationNew
             Key = "PasswordIsNotValid",
             Id = PasswordIsNotValid,
             DefaultLocalization = "Password is not valid",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1133,7 +1133,7 @@ internal static class SystemLocalizationNew
             Key = "PasswordPlaceholder",
             Id = PasswordPlaceholder,
             DefaultLocalization = "Please enter the password...",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1141,7 +1141,7 @@ internal static class SystemLocalizationNew
             Key = "Permissions",
             Id = Permissions,
             DefaultLocalization = "Permissions",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1149,7 +1149,7 @@ internal static class SystemLocalizationNew
             Key = "PlantControlPanel",
             Id = PlantControlPanel,
             DefaultLocalization = "Plant Control Panel",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1157,7 +1157,7 @@ internal static class SystemLocalizationNew
             Key = "PlantParameter",
             Id = PlantParameter,
             DefaultLocalization = "Plant Parameter",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1165,7 +1165,7 @@ internal static class SystemLocalizationNew
             Key = "PlantParameters",
             Id = PlantParameters,
             DefaultLocalization = "Plant Parameters",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1173,7 +1173,7 @@ internal static class SystemLocalizationNew
             Key = "PlcCycleTime",
             Id = PlcCycleTime,
             DefaultLocalization = "PLC Cycle Time",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1181,7 +1181,7 @@ internal static class SystemLocalizationNew
             Key = "PlcIpAddress",
             Id = PlcIpAddress,
             DefaultLocalization = "PLC IP Address",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1189,7 +1189,7 @@ internal static class SystemLocalizationNew
             Key = "PrevStep",
             Id = PrevStep,
             DefaultLocalization = "Prev Step",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1197,7 +1197,7 @@ internal static class SystemLocalizationNew
             Key = "ProcessValueRecords",
             Id = ProcessValueRecords,
             DefaultLocalization = "Process Value Records",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1205,7 +1205,7 @@ internal static class SystemLocalizationNew
             Key = "ReadWrite",
             Id = ReadWrite,
             DefaultLocalization = "Read / Write",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1213,7 +1213,7 @@ internal static class SystemLocalizationNew
             Key = "RecordDataForProcessInfo",
             Id = RecordDataForProcessInfo,
             DefaultLocalization = "Record Data for Process Info",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1221,7 +1221,7 @@ internal static class SystemLocalizationNew
             Key = "Reload",
             Id = Reload,
             DefaultLocalization = "Reload",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1229,7 +1229,7 @@ internal static class SystemLocalizationNew
             Key = "SafetyGateLamp",
             Id = SafetyGateLamp,
             DefaultLocalization = "Safety Gate Lamp",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1237,7 +1237,7 @@ internal static class SystemLocalizationNew
             Key = "Save",
             Id = Save,
             DefaultLocalization = "Save",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1245,7 +1245,7 @@ internal static class SystemLocalizationNew
             Key = "SelectedUser",
             Id = SelectedUser,
             DefaultLocalization = "Selected user",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1253,7 +1253,7 @@ internal static class SystemLocalizationNew
             Key = "GarreZaHmi",
             Id = GarreZaHmi,
             DefaultLocalization = "Bridelor Studio Hmi",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1261,7 +1261,7 @@ internal static class SystemLocalizationNew
             Key = "SequenceAutomaticRelease",
             Id = SequenceAutomaticRelease,
             DefaultLocalization = "Sequence Automatic Release",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1269,7 +1269,7 @@ internal static class SystemLocalizationNew
             Key = "SequenceControlPanel",
             Id = SequenceControlPanel,
             DefaultLocalization = "Sequence Control Panel",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1277,7 +1277,7 @@ internal static class SystemLocalizationNew
             Key = "SequenceParameters",
             Id = SequenceParameters,
             DefaultLocalization = "Sequence Parameters",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1285,7 +1285,7 @@ internal static class SystemLocalizationNew
             Key = "ServerConnection",
             Id = ServerConnection,
             DefaultLocalization = "Server connection",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1293,7 +1293,7 @@ internal static class SystemLocalizationNew
             Key = "Setting",
             Id = Setting,
             DefaultLocalization = "Setting",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1301,7 +1301,7 @@ internal static class SystemLocalizationNew
             Key = "Settings",
             Id = Settings,
             DefaultLocalization = "Settings",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1309,7 +1309,7 @@ internal static class SystemLocalizationNew
             Key = "Severity",
             Id = Severity,
             DefaultLocalization = "Severity",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1317,7 +1317,7 @@ internal static class SystemLocalizationNew
             Key = "ShowControls",
             Id = ShowControls,
             DefaultLocalization = "Show controls",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1325,7 +1325,7 @@ internal static class SystemLocalizationNew
             Key = "ShowDataForProcessInfo",
             Id = ShowDataForProcessInfo,
             DefaultLocalization = "Show Data for Process Info",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1333,7 +1333,7 @@ internal static class SystemLocalizationNew
             Key = "SingleStepOn",
             Id = SingleStepOn,
             DefaultLocalization = "Single Step On",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1341,7 +1341,7 @@ internal static class SystemLocalizationNew
             Key = "SoftwareVersions",
             Id = SoftwareVersions,
             DefaultLocalization = "Software Versions",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1349,7 +1349,7 @@ internal static class SystemLocalizationNew
             Key = "Start",
             Id = Start,
             DefaultLocalization = "Start",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1357,7 +1357,7 @@ internal static class SystemLocalizationNew
             Key = "Started",
             Id = Started,
             DefaultLocalization = "Started",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1365,7 +1365,7 @@ internal static class SystemLocalizationNew
             Key = "Status",
             Id = Status,
             DefaultLocalization = "Status",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1373,7 +1373,7 @@ internal static class SystemLocalizationNew
             Key = "StepDecrement",
             Id = StepDecrement,
             DefaultLocalization = "Step decrement",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1381,7 +1381,7 @@ internal static class SystemLocalizationNew
             Key = "StepIncrement",
             Id = StepIncrement,
             DefaultLocalization = "Step increment",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1389,7 +1389,7 @@ internal static class SystemLocalizationNew
             Key = "StepNextValid",
             Id = StepNextValid,
             DefaultLocalization = "Step next valid",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1397,7 +1397,7 @@ internal static class SystemLocalizationNew
             Key = "StepReset",
             Id = StepReset,
             DefaultLocalization = "Step Reset",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1405,7 +1405,7 @@ internal static class SystemLocalizationNew
             Key = "Steps",
             Id = Steps,
             DefaultLocalization = "Steps",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1413,7 +1413,7 @@ internal static class SystemLocalizationNew
             Key = "StepSingle",
             Id = StepSingle,
             DefaultLocalization = "Step Single",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1421,7 +1421,7 @@ internal static class SystemLocalizationNew
             Key = "SwitchFullscreenWindow",
             Id = SwitchFullscreenWindow,
             DefaultLocalization = "Switch Fullscreen / Window",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1429,7 +1429,7 @@ internal static class SystemLocalizationNew
             Key = "TakeAScreenshot",
             Id = TakeAScreenshot,
             DefaultLocalization = "Take a screenshot",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1437,7 +1437,7 @@ internal static class SystemLocalizationNew
             Key = "TeachMode",
             Id = TeachMode,
             DefaultLocalization = "Teach Mode",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1445,7 +1445,7 @@ internal static class SystemLocalizationNew
             Key = "TestDataSetup",
             Id = TestDataSetup,
             DefaultLocalization = "Test Data Setup",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1453,7 +1453,7 @@ internal static class SystemLocalizationNew
             Key = "TimeMonitoring",
             Id = TimeMonitoring,
             DefaultLocalization = "Time Monitoring",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1461,7 +1461,7 @@ internal static class SystemLocalizationNew
             Key = "TimeMonitoringNotAvailable",
             Id = TimeMonitoringNotAvailable,
             DefaultLocalization = "Time monitoring is not available for this sequence",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1469,7 +1469,7 @@ internal static class SystemLocalizationNew
             Key = "Timeout",
             Id = Timeout,
             DefaultLocalization = "Timeout",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1477,7 +1477,7 @@ internal static class SystemLocalizationNew
             Key = "TimeoutAdd",
             Id = TimeoutAdd,
             DefaultLocalization = "Timeout Add",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1485,7 +1485,7 @@ internal static class SystemLocalizationNew
             Key = "TimeoutCount",
             Id = TimeoutCount,
             DefaultLocalization = "Timeout Count",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1493,7 +1493,7 @@ internal static class SystemLocalizationNew
             Key = "TimeStamp",
             Id = TimeStamp,
             DefaultLocalization = "Timestamp",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1501,7 +1501,7 @@ internal static class SystemLocalizationNew
             Key = "Title",
             Id = Title,
             DefaultLocalization = "Title",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1509,7 +1509,7 @@ internal static class SystemLocalizationNew
             Key = "UnknownErrorsOccured",
             Id = UnknownErrorsOccured,
             DefaultLocalization = "Unknown errors occured. Please go to the Diagnose page.",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1517,7 +1517,7 @@ internal static class SystemLocalizationNew
             Key = "UpdateRate",
             Id = UpdateRate,
             DefaultLocalization = "Update rate",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1525,7 +1525,7 @@ internal static class SystemLocalizationNew
             Key = "User",
             Id = User,
             DefaultLocalization = "User",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1533,7 +1533,7 @@ internal static class SystemLocalizationNew
             Key = "UserManagement",
             Id = UserManagement,
             DefaultLocalization = "User management",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1541,7 +1541,7 @@ internal static class SystemLocalizationNew
             Key = "UserManagement1",
             Id = UserManagement1,
             DefaultLocalization = "User Management",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1549,7 +1549,7 @@ internal static class SystemLocalizationNew
             Key = "Username",
             Id = Username,
             DefaultLocalization = "Username",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1557,7 +1557,7 @@ internal static class SystemLocalizationNew
             Key = "UsernamePlaceholder",
             Id = UsernamePlaceholder,
             DefaultLocalization = "Please enter the username...",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1565,7 +1565,7 @@ internal static class SystemLocalizationNew
             Key = "UserRemovalConfirmationText",
             Id = UserRemovalConfirmationText,
             DefaultLocalization = "Are you sure you want to remove the user {0}?",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1573,7 +1573,7 @@ internal static class SystemLocalizationNew
             Key = "UserRemovalConfirmationTitle",
             Id = UserRemovalConfirmationTitle,
             DefaultLocalization = "User removal",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1581,7 +1581,7 @@ internal static class SystemLocalizationNew
             Key = "ValidationDeleteNotSuccessful",
             Id = ValidationDeleteNotSuccessful,
             DefaultLocalization = "Validation error: unable to delete the user",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1589,7 +1589,7 @@ internal static class SystemLocalizationNew
             Key = "ValidationNewPasswordDoesNotMatch",
             Id = ValidationNewPasswordDoesNotMatch,
             DefaultLocalization = "New password and password confirmation fields don't match",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1597,7 +1597,7 @@ internal static class SystemLocalizationNew
             Key = "ValidationPasswordNotValid",
             Id = ValidationPasswordNotValid,
             DefaultLocalization = "Validation error: password is not valid",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1605,7 +1605,7 @@ internal static class SystemLocalizationNew
             Key = "ValidationUpdateNotSuccessful",
             Id = ValidationUpdateNotSuccessful,
             DefaultLocalization = "Validation error: update was not successful",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1613,7 +1613,7 @@ internal static class SystemLocalizationNew
             Key = "ValidationUsernameExists",
             Id = ValidationUsernameExists,
             DefaultLocalization = "Validation error: username already exists",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1621,7 +1621,7 @@ internal static class SystemLocalizationNew
             Key = "WaitingFor",
             Id = WaitingFor,
             DefaultLocalization = "Waiting For",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         },
         new("")
         {
@@ -1629,7 +1629,7 @@ internal static class SystemLocalizationNew
             Key = "Yes",
             Id = Yes,
             DefaultLocalization = "Yes",
-            Type = LocalizationType.Localization
+            Type = LocalizationType.Internal
         }
     ];
 

@@ -6,7 +6,7 @@ namespace GarreZa.Project.Model.ProjectItems;
 
 /// <summary>
 /// Holds the built-in system texts. Each entry pairs a fixed LocalizationId with a string key and
-/// an English default text. Every entry is marked LocalizationType.System and starts with no
+/// an English default text. Every entry is marked LocalizationType.Internal and starts with no
 /// translations. All state lives in static fields that are built once, during type initialization.
 /// </summary>
 internal static class SystemLocalizations
@@ -230,7 +230,7 @@ internal static class SystemLocalizations
             Key = "m_btExit",
             Id = SysbtExit,
             DefaultLocalization = "Close HMI",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -238,7 +238,7 @@ internal static class SystemLocalizations
             Key = "m_vbGlobalReset",
             Id = SysvbGlobalReset,
             DefaultLocalization = "Reset HMI",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -246,7 +246,7 @@ internal static class SystemLocalizations
             Key = "m_vbGlobalAutoRelease",
             Id = SysvbGlobalAutoRelease,
             DefaultLocalization = "Global automatic\\nrelease\"",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -254,7 +254,7 @@ internal static class SystemLocalizations
             Key = "m_vbGlobalSeqReset",
             Id = SysvbGlobalSeqReset,
             DefaultLocalization = "Global sequence\nstep reset",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -262,7 +262,7 @@ internal static class SystemLocalizations
             Key = "labelFeatures",
             Id = SyslabelFeatures,
             DefaultLocalization = "Features",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -270,7 +270,7 @@ internal static class SystemLocalizations
             Key = "m_btSetValueSnapshots",
             Id = SysbtSetValueSnapshots,
             DefaultLocalization = "Manage process set\nvalue snapshots",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -278,7 +278,7 @@ internal static class SystemLocalizations
             Key = "m_btTakeScreenshot",
             Id = SysbtTakeScreenshot,
             DefaultLocalization = "Take a screenshot",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -286,7 +286,7 @@ internal static class SystemLocalizations
             Key = "labelSettings",
             Id = SyslabelSettings,
             DefaultLocalization = "Settings",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -294,7 +294,7 @@ internal static class SystemLocalizations
             Key = "m_btSwitchFullScreen",
             Id = SysbtSwitchFullScreen,
             DefaultLocalization = "Switch\nFullscreen Window",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -302,7 +302,7 @@ internal static class SystemLocalizations
             Key = "m_btMinimizeApp",
             Id = SysbtMinimizeApp,
             DefaultLocalization = "Minimize HMI",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -310,7 +310,7 @@ internal static class SystemLocalizations
             Key = "labelHWZones",
             Id = SyslabelHWZones,
             DefaultLocalization = "Hardware\nZones",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -318,7 +318,7 @@ internal static class SystemLocalizations
             Key = "m_lblLoadingStatus",
             Id = SyslblLoadingStatus,
             DefaultLocalization = "Getting ready HMI...",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -326,7 +326,7 @@ internal static class SystemLocalizations
             Key = "VarButtonLampTest",
             Id = SysVarButtonLampTest,
             DefaultLocalization = "Lamp test",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -334,7 +334,7 @@ internal static class SystemLocalizations
             Key = "m_SeqAutoRelease",
             Id = SysSeqAutoRelease,
             DefaultLocalization = " Sequence Automatic Release",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -342,7 +342,7 @@ internal static class SystemLocalizations
             Key = "m_vbStepSingleStepOn",
             Id = SysvbStepSingleStepOn,
             DefaultLocalization = " Single\nStep On",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -350,7 +350,7 @@ internal static class SystemLocalizations
             Key = "m_vbStepSingle",
             Id = SysvbStepSingle,
             DefaultLocalization = "Step\nReset",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -358,7 +358,7 @@ internal static class SystemLocalizations
             Key = "m_vbStepReset",
             Id = SysvbStepReset,
             DefaultLocalization = "Step\nIncrement",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -366,7 +366,7 @@ internal static class SystemLocalizations
             Key = "m_vbStepIncrement",
             Id = SysvbStepIncrement,
             DefaultLocalization = "Step\nIncrement",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -374,7 +374,7 @@ internal static class SystemLocalizations
             Key = "m_vbStepDecrement",
             Id = SysvbStepDecrement,
             DefaultLocalization = "Step\nDecrement",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -382,7 +382,7 @@ internal static class SystemLocalizations
             Key = "m_vbStepNextValid",
             Id = SysvbStepNextValid,
             DefaultLocalization = "Step\nNext Valid",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -390,7 +390,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqPreviousStep",
             Id = SyslblSeqPreviousStep,
             DefaultLocalization = "Previous step",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -398,7 +398,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqActualStep",
             Id = SyslblSeqActualStep,
             DefaultLocalization = "Actual step",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -406,7 +406,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqNextStep",
             Id = SyslblSeqNextStep,
             DefaultLocalization = "Next step",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -414,7 +414,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqWaitingFor",
             Id = SyslblSeqWaitingFor,
             DefaultLocalization = "Waiting for",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -422,7 +422,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqPreviousStepText",
             Id = SyslblSeqPreviousStepText,
             DefaultLocalization = "_previous step_",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -430,7 +430,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqActualStepText",
             Id = SyslblSeqActualStepText,
             DefaultLocalization = "_actual step_",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -438,7 +438,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqNextStepText",
             Id = SyslblSeqNextStepText,
             DefaultLocalization = "_next step_",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -446,7 +446,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqWaitingForText",
             Id = SyslblSeqWaitingForText,
             DefaultLocalization = "_waiting for_",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -454,7 +454,7 @@ internal static class SystemLocalizations
             Key = "m_lblHwZoneControls",
             Id = SyslblHwZoneControls,
             DefaultLocalization = "HwZone Controls",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -462,7 +462,7 @@ internal static class SystemLocalizations
             Key = "m_lblManualAutoMode",
             Id = SyslblManualAutoMode,
             DefaultLocalization = "manual/automatic mode",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -470,7 +470,7 @@ internal static class SystemLocalizations
             Key = "m_lblEOCMode",
             Id = SyslblEOCMode,
             DefaultLocalization = "Enable/Disable\nEOC mode",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -478,7 +478,7 @@ internal static class SystemLocalizations
             Key = "m_vbEocMode",
             Id = SysvbEocMode,
             DefaultLocalization = "EOC mode",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -486,7 +486,7 @@ internal static class SystemLocalizations
             Key = "m_lblSafetyFunctionMode",
             Id = SyslblSafetyFunctionMode,
             DefaultLocalization = "Safety Function mode",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -494,7 +494,7 @@ internal static class SystemLocalizations
             Key = "m_lblAutomaticLamp",
             Id = SyslblAutomaticLamp,
             DefaultLocalization = "Automatic Lamp",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -502,7 +502,7 @@ internal static class SystemLocalizations
             Key = "m_lblSafetyGateLamp",
             Id = SyslblSafetyGateLamp,
             DefaultLocalization = "Safety Gate Lamp",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -510,7 +510,7 @@ internal static class SystemLocalizations
             Key = "m_lblEmergencyStopLamp",
             Id = SyslblEmergencyStopLamp,
             DefaultLocalization = "Emergency Stop Lamp",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -518,7 +518,7 @@ internal static class SystemLocalizations
             Key = "m_lblEOCReachedLamp",
             Id = SyslblEOCReachedLamp,
             DefaultLocalization = "EOC reached Lamp",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -526,7 +526,7 @@ internal static class SystemLocalizations
             Key = "m_lblHwZoneParameters",
             Id = SyslblHwZoneParameters,
             DefaultLocalization = "Parameters",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -534,7 +534,7 @@ internal static class SystemLocalizations
             Key = "m_btOverview",
             Id = SysbtOverview,
             DefaultLocalization = "Overview",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -542,7 +542,7 @@ internal static class SystemLocalizations
             Key = "m_lblAllSeqReadyToStart",
             Id = SyslblAllSeqReadyToStart,
             DefaultLocalization = "All sequences ready to start",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -550,7 +550,7 @@ internal static class SystemLocalizations
             Key = "m_lblAnySeqReadyToStart",
             Id = SyslblAnySeqReadyToStart,
             DefaultLocalization = "Any sequences ready to start",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -558,7 +558,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqParameters",
             Id = SyslblSeqParameters,
             DefaultLocalization = "Parameters",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -566,7 +566,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqManualControls",
             Id = SyslblSeqManualControls,
             DefaultLocalization = "Manual Controls",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -574,7 +574,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqStepTimeMonitoring",
             Id = SyslblSeqStepTimeMonitoring,
             DefaultLocalization = "Step Time Monitoring",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -582,7 +582,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqDiagnose",
             Id = SyslblSeqDiagnose,
             DefaultLocalization = "Diagnose",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -590,7 +590,7 @@ internal static class SystemLocalizations
             Key = "m_lblSeqDriver",
             Id = SyslblSeqDriver,
             DefaultLocalization = "Driver",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -598,7 +598,7 @@ internal static class SystemLocalizations
             Key = "m_lblGlobalParameters",
             Id = SyslblGlobalParameters,
             DefaultLocalization = "Parameters",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -606,7 +606,7 @@ internal static class SystemLocalizations
             Key = "m_lblBackToManualConrols",
             Id = SyslblBackToManualConrols,
             DefaultLocalization = "Back to Manual Controls",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -614,7 +614,7 @@ internal static class SystemLocalizations
             Key = "m_lblSubPanelParameters",
             Id = SyslblSubPanelParameters,
             DefaultLocalization = "Parameters",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -622,7 +622,7 @@ internal static class SystemLocalizations
             Key = "m_lblActStep",
             Id = SyslblActStep,
             DefaultLocalization = "Actual Step",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -630,7 +630,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderActual",
             Id = SyslblHeaderActual,
             DefaultLocalization = "Actual",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -638,7 +638,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderLast",
             Id = SyslblHeaderLast,
             DefaultLocalization = "Last",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -646,7 +646,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderMin",
             Id = SyslblHeaderMin,
             DefaultLocalization = "Min",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -654,7 +654,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderAvg",
             Id = SyslblHeaderAvg,
             DefaultLocalization = "Avg",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -662,7 +662,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderMax",
             Id = SyslblHeaderMax,
             DefaultLocalization = "Max",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -670,7 +670,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderTimeoutCount",
             Id = SyslblHeaderTimeoutCount,
             DefaultLocalization = "Timeout\nCount",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -678,7 +678,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderTimeout",
             Id = SyslblHeaderTimeout,
             DefaultLocalization = "Timeout",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -686,7 +686,7 @@ internal static class SystemLocalizations
             Key = "m_lblTimeoutAdd",
             Id = SyslblTimeoutAdd,
             DefaultLocalization = "Timeout\nAdd",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -694,7 +694,7 @@ internal static class SystemLocalizations
             Key = "m_lblHeaderDisableTimeout",
             Id = SyslblHeaderDisableTimeout,
             DefaultLocalization = "Disable\nTimeout",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -702,7 +702,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal001",
             Id = SysSeqInternal001,
             DefaultLocalization = "Error while getting local project SEO-file to initialize the sequence control (SequenceFunctionBlockName: {0})!",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -710,7 +710,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal002",
             Id = SysSeqInternal002,
             DefaultLocalization = "Error while getting type BridelorMineSequence from SEO-file to initialize the sequence control (SequenceFunctionBlockName: {0})!",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -718,7 +718,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal003",
             Id = SysSeqInternal003,
             DefaultLocalization = "Error while getting local project SEO-file to initialize the sequence control (SequenceFunctionBlockName: {0})!",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -726,7 +726,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal004",
             Id = SysSeqInternal004,
             DefaultLocalization = "Error while getting type BridelorMineSequence from SEO-file to initialize the sequence control (SequenceFunctionBlockName: {0})!",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -734,7 +734,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal005",
             Id = SysSeqInternal005,
             DefaultLocalization = "DEMO MODE --> Reset Automatic mode in {0} minutes!",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -742,7 +742,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal006",
             Id = SysSeqInternal006,
             DefaultLocalization = "Internal: reserved bit 0",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -750,7 +750,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal007",
             Id = SysSeqInternal007,
             DefaultLocalization = "Internal: Manual Operation Complete",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -758,7 +758,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal008",
             Id = SysSeqInternal008,
             DefaultLocalization = "Internal: Press sequence automatic release or global automatic release for ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -766,7 +766,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal009",
             Id = SysSeqInternal009,
             DefaultLocalization = "Internal: Press sequence automatic release or global automatic release",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -774,7 +774,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal010",
             Id = SysSeqInternal010,
             DefaultLocalization = "Internal: Waiting for 'Automatic Release' pressed",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -782,7 +782,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal011",
             Id = SysSeqInternal011,
             DefaultLocalization = "Internal: Waiting 'Step Single' button pressed (only in Single Step Mode)",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -790,7 +790,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal012",
             Id = SysSeqInternal012,
             DefaultLocalization = "Internal: End of Cycle reached",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -798,7 +798,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal013",
             Id = SysSeqInternal013,
             DefaultLocalization = "Internal: Waiting for Automatic select",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -806,7 +806,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal014",
             Id = SysSeqInternal014,
             DefaultLocalization = "Internal: Manual Free still selected",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -814,7 +814,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal015",
             Id = SysSeqInternal015,
             DefaultLocalization = "Internal: reserved bit 07",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -822,7 +822,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal016",
             Id = SysSeqInternal016,
             DefaultLocalization = "Internal: reserved bit 08",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -830,7 +830,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal017",
             Id = SysSeqInternal017,
             DefaultLocalization = "Internal: reserved bit 09",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -838,7 +838,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal018",
             Id = SysSeqInternal018,
             DefaultLocalization = "Internal: Safety Function still selected",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -846,7 +846,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal019",
             Id = SysSeqInternal019,
             DefaultLocalization = "Bit: ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -854,7 +854,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal020",
             Id = SysSeqInternal020,
             DefaultLocalization = "Bit Pair-check: ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -862,7 +862,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal021",
             Id = SysSeqInternal021,
             DefaultLocalization = "Bit stored: ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -870,7 +870,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal022",
             Id = SysSeqInternal022,
             DefaultLocalization = "Bit Pair-check stored: ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -878,7 +878,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal023",
             Id = SysSeqInternal023,
             DefaultLocalization = "CMZ: Hardware Zone Fatal Fault",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -886,7 +886,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal024",
             Id = SysSeqInternal024,
             DefaultLocalization = "CMZ: Hardware Zone Gate Fortress Fault",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -894,7 +894,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal025",
             Id = SysSeqInternal025,
             DefaultLocalization = "CMZ: Exception while evaluate HwZone Fault Bits in aCmz array!",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -902,7 +902,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal026",
             Id = SysSeqInternal026,
             DefaultLocalization = "CMZ:",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -910,7 +910,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal027",
             Id = SysSeqInternal027,
             DefaultLocalization = "Time left: ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -918,7 +918,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal028",
             Id = SysSeqInternal028,
             DefaultLocalization = "Time left: Error while getting time value! Message: ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -926,7 +926,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal029",
             Id = SysSeqInternal029,
             DefaultLocalization = ": [decision]",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -934,7 +934,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal030",
             Id = SysSeqInternal030,
             DefaultLocalization = ": [no text]",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -942,7 +942,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal031",
             Id = SysSeqInternal031,
             DefaultLocalization = "IndexEx: index value = ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -950,7 +950,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal032",
             Id = SysSeqInternal032,
             DefaultLocalization = "no steps in this sequence",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -958,7 +958,7 @@ internal static class SystemLocalizations
             Key = "SeqInternal033",
             Id = SysSeqInternal033,
             DefaultLocalization = "\"Pair-check",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -966,7 +966,7 @@ internal static class SystemLocalizations
             Key = "HWZoneBaseInternal001",
             Id = SysHWZoneBaseInternal001,
             DefaultLocalization = "Getting ready sequence ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -974,7 +974,7 @@ internal static class SystemLocalizations
             Key = "SeqBaseInternal001",
             Id = SysSeqBaseInternal001,
             DefaultLocalization = "Enable time monitoring teach mode",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -982,7 +982,7 @@ internal static class SystemLocalizations
             Key = "SeqBaseInternal002",
             Id = SysSeqBaseInternal002,
             DefaultLocalization = "Teach Mode",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -990,7 +990,7 @@ internal static class SystemLocalizations
             Key = "SeqButtonInternal001",
             Id = SysSeqButtonInternal001,
             DefaultLocalization = "Actual step: ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -998,7 +998,7 @@ internal static class SystemLocalizations
             Key = "SeqButtonInternal002",
             Id = SysSeqButtonInternal002,
             DefaultLocalization = "[decision]",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -1006,7 +1006,7 @@ internal static class SystemLocalizations
             Key = "SeqButtonInternal003",
             Id = SysSeqButtonInternal003,
             DefaultLocalization = "[no text]",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
         {
@@ -1014,7 +1014,7 @@ internal static class SystemLocalizations
             Key = "SeqButtonInternal004",
             Id = SysSeqButtonInternal004,
             DefaultLocalization = "IndexEx: index value = ",
-            Type = LocalizationType.System,
+            Type = LocalizationType.Internal,
         },
     };
 

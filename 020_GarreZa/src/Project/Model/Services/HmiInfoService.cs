@@ -3,7 +3,7 @@ using Amarok.Events;
 using Calsavex.AppFactory;
 using Calsavex.Aspects.Metalama.Synchronize;
 
-using GarreZa.Project.Model.StorageMapper;
+using Bridelor.Project.Model.StorageMapper;
 
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;

@@ -74,7 +74,7 @@ internal static class DriverMappingHelper
 		List<FunctionConnectionPointMappingEntity> list = new List<FunctionConnectionPointMappingEntity>();
 		foreach (BridelorCreatorParameter sequenceParameter in sequenceParameters)
 		{
-			FunctionConnectionPointMappingItemType type = FunctionConnectionPointMappingItemType.ParameterDeclaration;
+			FunctionConnectionPointMappingItemType type = FunctionConnectionPointMappingItemType.Parameter;
 			var (zone, nameConnection) = FindZone(sequenceParameter);
 			// Parameters not wired to any zone are skipped rather than mapped to an empty
 			// connection.
@@ -137,7 +137,7 @@ internal static class DriverMappingHelper
 			// item id.
 			if (cmz.CMZ != null)
 			{
-				FunctionConnectionPointMappingEntity item = CreateMapping(cmz.CMZ.Name, cmz.CMZ.Guid, FunctionConnectionPointMappingItemType.ParameterDeclaration, driverTemplate);
+				FunctionConnectionPointMappingEntity item = CreateMapping(cmz.CMZ.Name, cmz.CMZ.Guid, FunctionConnectionPointMappingItemType.Parameter, driverTemplate);
 				list.Add(item);
 			}
 		}
@@ -152,7 +152,7 @@ internal static class DriverMappingHelper
 			// Null entries and entries without a parameter are skipped.
 			if (parameter != null && parameter.Parameter != null)
 			{
-				FunctionConnectionPointMappingEntity item = CreateMapping(parameter.Parameter.Name, parameter.Parameter.ID, FunctionConnectionPointMappingItemType.ParameterDeclaration, driverTemplate);
+				FunctionConnectionPointMappingEntity item = CreateMapping(parameter.Parameter.Name, parameter.Parameter.ID, FunctionConnectionPointMappingItemType.Parameter, driverTemplate);
 				list.Add(item);
 			}
 		}
@@ -168,7 +168,7 @@ internal static class DriverMappingHelper
 			// variable output.
 			if (output.ZoneIn is BridelorCreatorZoneBase bridelorCreatorZoneBase)
 			{
-				FunctionConnectionPointMappingEntity item = CreateMapping(((BridelorCreatorDriverBase)output).Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.VariableOutput, driverTemplate);
+				FunctionConnectionPointMappingEntity item = CreateMapping(((BridelorCreatorDriverBase)output).Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.SignalOut, driverTemplate);
 				list.Add(item);
 			}
 		}
@@ -184,7 +184,7 @@ internal static class DriverMappingHelper
 			// ID as a variable input.
 			if (input.ZoneOut is BridelorCreatorZoneBase bridelorCreatorZoneBase)
 			{
-				FunctionConnectionPointMappingEntity item = CreateMapping(((BridelorCreatorDriverBase)input).Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.VariableInput, functionTemplate);
+				FunctionConnectionPointMappingEntity item = CreateMapping(((BridelorCreatorDriverBase)input).Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.SignalIn, functionTemplate);
 				list.Add(item);
 			}
 		}

@@ -194,7 +194,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
                 // Dictionary.Add throws ArgumentException on a duplicate key, so two items with
                 // the same InternalSystemName and the same language id in one call stop the whole
                 // migration. Each key may carry each language at most once per call.
-                localizationEntity.LcidLocalizationPair.Add(localizationInfo.languageItem.ID, localizationInfo.languageItem.Text);
+                localizationEntity.LcidLocalizationPair.Add((Bridelor.Project.Model.Types.LanguageCodeIdentifier)localizationInfo.languageItem.ID, localizationInfo.languageItem.Text);
 
                 
             }

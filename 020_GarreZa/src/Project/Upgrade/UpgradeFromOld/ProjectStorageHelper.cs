@@ -5,7 +5,7 @@ using System.Linq;
 using Calsavex.Shared.Id;
 
 using GarreZa.Project.Service;
-using GarreZa.Project.Storage.Repository;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
 using Bridelor.Project;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;

@@ -1,4 +1,5 @@
 using Bridelor.Core;
+using Calsavex.PlcOpen.Types;
 using Bridelor.Project;
 using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;
@@ -11,8 +12,7 @@ using Bridelor.Project.Storage.FileCodeGenerationSettings;
 using Bridelor.Project.Storage.FileHmi;
 using Bridelor.Project.Storage.FileProject;
 using GarreZa.Driver;
-using GarreZa.Project.Localization;
-using GarreZa.Project.Storage.Repository;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
 
 
 using CmzParameterMode = Bridelor.Core.CmzParameterMode;
@@ -21,7 +21,6 @@ using LogicDiagramEntity = Bridelor.Project.Model.Storage.File.LogicDiagramEntit
 using ParameterEntity = Bridelor.Project.Model.Storage.File.ParameterEntity;
 using PlantInfoEntity = Bridelor.Project.Model.Storage.File.PlantInfoEntity;
 using SequenceInfoEntity = Bridelor.Project.Model.Storage.File.SequenceInfoEntity;
-using SequenceType = Bridelor.Project.Model.Types.SequenceType;
 using TargetSystemInfoEntity = Bridelor.Project.Model.Storage.File.TargetSystemInfoEntity;
 
 
@@ -146,8 +145,8 @@ internal class ProjectUpgradeHelper
             Name = oldTargetSystem.Name,
             LastUpdateDateAsString = DateTimeOffset.Now.ToString("O"),
             Description = string.Empty,
-            TargetSystemModel = oldTargetSystem.TargetSystemInternal,
-            CommunicationType = oldTargetSystem.CommunicationType,
+            TargetSystemModel = Map(oldTargetSystem.TargetSystemInternal),
+            CommunicationType = (TargetSystemCommunicationType)oldTargetSystem.CommunicationType,
             OpcUaBasePath = oldTargetSystem.OpcUaBasePath,
             OpcUaBaseNamespaceIndex = oldTargetSystem.OpcUaBaseNamespaceIndex,
             BaseDivider = oldTargetSystem.BaseDivider,
@@ -156,8 +155,8 @@ internal class ProjectUpgradeHelper
             TwinCatLocal = oldSystemSettings.TwinCatLocal,
             TwinCatPlcPort = oldSystemSettings.TwinCatPlcPort,
             OpcUaAddress = oldSystemSettings.OpcUaAddress,
-            OpcUaSecurityPolicy = oldSystemSettings.OpcUaSecurityPolicy,
-            OpcUaSecurityMode = oldSystemSettings.OpcUaSecurityMode,
+            OpcUaSecurityPolicy = (Bridelor.Project.Model.OpcUaSecurityPolicies)oldSystemSettings.OpcUaSecurityPolicy,
+            OpcUaSecurityMode = (Bridelor.Project.Model.OpcUaSecurityModes)oldSystemSettings.OpcUaSecurityMode,
             OpcUaUsername = oldSystemSettings.OpcUaUsername,
             OpcUaPassword = oldSystemSettings.OpcUaPassword,
             OpcUaMonitoredItemsPerSubscription = oldSystemSettings.OpcUaMonitoredItemsPerSubscription
@@ -195,7 +194,7 @@ internal class ProjectUpgradeHelper
             LastUpdateDateAsString = DateTimeOffset.Now.ToString("O"),
             Name = "Readme",
             Description = string.Empty,
-            NotesType = NotesContentType.Text,
+            NotesType = NotesContentType.Rtf,
             Content = notes is null ? string.Empty : notes,
         };
 
@@ -208,9 +207,9 @@ internal class ProjectUpgradeHelper
         // Every plant gets three fault collections (fatal, fortress, warning) and one parameter
         // collection, even when the old lists are empty. This keeps the three CmzCollectionIds
         // below always resolvable.
-        var faultNode = CreateCmzNodeInStorage(relativeDirectory, plant.TcmzFatalFaults.ToList(), CmzType.TechnologicalCmzFatal);
-        var fortressFaultNode = CreateCmzNodeInStorage(relativeDirectory, plant.TcmzGateFortressFaults.ToList(), CmzType.TechnologicalCmzFortress);
-        var warningFaultNode = CreateCmzNodeInStorage(relativeDirectory, plant.TcmzWarningFaults.ToList(), CmzType.TechnologicalCmzWarning);
+        var faultNode = CreateCmzNodeInStorage(relativeDirectory, plant.TcmzFatalFaults.ToList(), CmzType.FatalFault);
+        var fortressFaultNode = CreateCmzNodeInStorage(relativeDirectory, plant.TcmzGateFortressFaults.ToList(), CmzType.GateFortressFault);
+        var warningFaultNode = CreateCmzNodeInStorage(relativeDirectory, plant.TcmzWarningFaults.ToList(), CmzType.WarningFault);
         var parameterNode = CreateParameterNodeInStorage(relativeDirectory, plant.Parameters.ToList());
         var nodeItems = _storageHelper.BuildNodeDictionary(faultNode, fortressFaultNode, warningFaultNode, parameterNode);
         var hwZones = new List<HardwareZoneId>();
@@ -266,9 +265,9 @@ internal class ProjectUpgradeHelper
     {
         var relativeDirectory = ProjectFileHelper.GetHardwareZoneDirectory(directoryBase);
 
-        var faultNode = CreateCmzNodeInStorage(relativeDirectory, hwZone.TcmzFatalFaults.ToList(), CmzType.TechnologicalCmzFatal);
-        var fortressFaultNode = CreateCmzNodeInStorage(relativeDirectory, hwZone.TcmzGateFortressFaults.ToList(), CmzType.TechnologicalCmzFortress);
-        var warningFaultNode = CreateCmzNodeInStorage(relativeDirectory, hwZone.TcmzWarningFaults.ToList(), CmzType.TechnologicalCmzWarning);
+        var faultNode = CreateCmzNodeInStorage(relativeDirectory, hwZone.TcmzFatalFaults.ToList(), CmzType.FatalFault);
+        var fortressFaultNode = CreateCmzNodeInStorage(relativeDirectory, hwZone.TcmzGateFortressFaults.ToList(), CmzType.GateFortressFault);
+        var warningFaultNode = CreateCmzNodeInStorage(relativeDirectory, hwZone.TcmzWarningFaults.ToList(), CmzType.WarningFault);
         var parameterNode = CreateParameterNodeInStorage(relativeDirectory, hwZone.Parameters.ToList());
         var nodeItems = _storageHelper.BuildNodeDictionary(faultNode, fortressFaultNode, warningFaultNode, parameterNode);
 
@@ -341,7 +340,7 @@ internal class ProjectUpgradeHelper
         var interlockNode = CreateInterlocksNodeInStorage(relativeDirectory, sequence.Zones.ToList());
         // Sequence-level faults form a single collection with their own CmzType, unlike the
         // three-way split used for plants and zones.
-        var cmzNode = CreateCmzNodeInStorage(relativeDirectory, sequence.CMZ.ToList(), CmzType.SeouenceCmz);
+        var cmzNode = CreateCmzNodeInStorage(relativeDirectory, sequence.CMZ.ToList(), CmzType.Standard);
         var sequenceInfoEntity = MapSequenceInfo(
             sequence,
             cmzNode.InstanceId.Guid,
@@ -377,7 +376,7 @@ internal class ProjectUpgradeHelper
         ParameterListEntity entity = new ParameterListEntity();
         entity.Id = new ParameterListId(from.Id);
         entity.Name = from.Name;
-        entity.Type = from.Type;
+        entity.Type = (ParameterListType)from.Type;
         entity.Values = new List<ParameterListValueEntity>();
 
         foreach (BridelorParameterListValue bridelorValue in from.Values)
@@ -712,7 +711,7 @@ internal class ProjectUpgradeHelper
             Description = string.Empty,
             LastUpdateDateAsString = DateTimeOffset.Now.ToString("O"),
             VariableName = parameter.VariableName,
-            PlcOpenType = parameter.TwinCatDataType,
+            PlcOpenType = Map(parameter.TwinCatDataType),
             DisplayText = parameter.HmiText,
             InitialValue = parameter.InitialValue,
             LimitMin = parameter.LimitMin ?? 0,
@@ -721,10 +720,15 @@ internal class ProjectUpgradeHelper
             DecimalPlace = parameter.DecimalPlace,
             Unit = parameter.Unit,
             Section = parameter.Section,
-            ButtonMode = parameter.ButtonMode,
+            ButtonMode = parameter.ButtonMode switch
+            {
+                VarButtonMode.Ignore => ButtonMode.None,
+                VarButtonMode.Toggle => ButtonMode.Toggle,
+                _ => ButtonMode.PushButton
+            },
             Disable = parameter.DisableInputInAutomatic,
             HideInHmi = parameter.HideInHmi,
-            ParameterType = parameter.Type,
+            ParameterType = (ParameterType)parameter.Type,
         };
 
         return new_param;
@@ -743,7 +747,7 @@ internal class ProjectUpgradeHelper
                 Description = "",
                 CmzType = cmzType,
                 VariableName = cmz.VariableName,
-                PlcOpenType = cmz.Type,
+                PlcOpenType = Map(cmz.Type),
                 DisplayText = cmz.HmiText,
                 Inverted = cmz.Inverted,
                 DeclareAsInput = cmz.DeclarationAsInput,
@@ -762,30 +766,20 @@ internal class ProjectUpgradeHelper
         ParameterMode model;
         switch (parameterMode)
         {
+            // Modes without a parameter to compare with.
             case CmzParameterMode.Disabled:
-                model = ParameterMode.Disabled;
-                break;
             case CmzParameterMode.Enabled:
-                // The old Enabled mode has no counterpart of its own and maps to Fixed.
-                model = ParameterMode.Fixed;
-                break;
-            case CmzParameterMode.Analog:
-                model = ParameterMode.Analog;
-                break;
-            case CmzParameterMode.Digital:
-                model = ParameterMode.Digital;
-                break;
-            case CmzParameterMode.List:
-                model = ParameterMode.List;
-                break;
             case CmzParameterMode.Comment:
-                model = ParameterMode.Comment;
-                break;
             case CmzParameterMode.StartupActive:
-                model = ParameterMode.StartupActive;
-                break;
             case CmzParameterMode.StartupInactive:
-                model = ParameterMode.StartupInactive;
+                model = ParameterMode.None;
+                break;
+            // Modes that compare the signal with a parameter.
+            case CmzParameterMode.Analog:
+            case CmzParameterMode.Digital:
+            case CmzParameterMode.List:
+            case CmzParameterMode.Equals:
+                model = ParameterMode.Equals;
                 break;
             default:
                 // Any other mode throws and stops the upgrade. By this point, files written
@@ -795,4 +789,39 @@ internal class ProjectUpgradeHelper
 
         return model;
     }
+
+    private static TargetSystemModel Map(BridelorCreatorTargetSystemsInternal targetSystem) => targetSystem switch
+    {
+        BridelorCreatorTargetSystemsInternal.BeckhoffTwinCAT3 => TargetSystemModel.BeckhoffTwinCAT3,
+        BridelorCreatorTargetSystemsInternal.BeckhoffTwinCAT3OpcUa => TargetSystemModel.BeckhoffTwinCAT3OpcUa,
+        BridelorCreatorTargetSystemsInternal.Bridelor_CtrlX_LogicWorkbench => TargetSystemModel.BoschctrlXCORE,
+        BridelorCreatorTargetSystemsInternal.Bridelor_CtrlX_SafeLogicWorkbench => TargetSystemModel.BoschctrlXCORE,
+        BridelorCreatorTargetSystemsInternal.KebaDU3x0 => TargetSystemModel.KebaDU3x0,
+        BridelorCreatorTargetSystemsInternal.CustomOpcUa => TargetSystemModel.Custom,
+        _ => TargetSystemModel.Empty
+    };
+
+    /// <summary>
+    /// The legacy TwinCAT type names are the PLCopen names; their numbers differ.
+    /// </summary>
+    private static PlcOpenSimpleDataTypes Map(ParameterTwinCatType type) => type switch
+    {
+        ParameterTwinCatType.BOOL => PlcOpenSimpleDataTypes.BOOL,
+        ParameterTwinCatType.BYTE => PlcOpenSimpleDataTypes.BYTE,
+        ParameterTwinCatType.WORD => PlcOpenSimpleDataTypes.WORD,
+        ParameterTwinCatType.DWORD => PlcOpenSimpleDataTypes.DWORD,
+        ParameterTwinCatType.SINT => PlcOpenSimpleDataTypes.SINT,
+        ParameterTwinCatType.USINT => PlcOpenSimpleDataTypes.USINT,
+        ParameterTwinCatType.INT => PlcOpenSimpleDataTypes.INT,
+        ParameterTwinCatType.UINT => PlcOpenSimpleDataTypes.UINT,
+        ParameterTwinCatType.DINT => PlcOpenSimpleDataTypes.DINT,
+        ParameterTwinCatType.UDINT => PlcOpenSimpleDataTypes.UDINT,
+        ParameterTwinCatType.LINT => PlcOpenSimpleDataTypes.LINT,
+        ParameterTwinCatType.ULINT => PlcOpenSimpleDataTypes.ULINT,
+        ParameterTwinCatType.REAL => PlcOpenSimpleDataTypes.REAL,
+        ParameterTwinCatType.LREAL => PlcOpenSimpleDataTypes.LREAL,
+        ParameterTwinCatType.TIME => PlcOpenSimpleDataTypes.TIME,
+        ParameterTwinCatType.STRING => PlcOpenSimpleDataTypes.STRING,
+        _ => PlcOpenSimpleDataTypes.UNKNOWN
+    };
 }

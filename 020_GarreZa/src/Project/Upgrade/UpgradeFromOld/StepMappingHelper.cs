@@ -12,7 +12,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld;
 /// </summary>
 internal static class StepMappingHelper
 {
-    public static (StepEntity entity, StepSpecificInfoEntity specInfo, StepDiagramRelationEntity diagramRelation) Map(
+    public static (StepEntity Info, StepSpecificInfoEntity SpecificInfo, StepDiagramRelationEntity DiagramRelation) Map(
         BridelorCreatorStepBase step)
     {
         var entity = MapEntity(step);
@@ -61,7 +61,7 @@ internal static class StepMappingHelper
         if (step is BridelorCreatorStepLoop loo) return MapLoop(loo);
         if (step is BridelorCreatorStepTimer tim) return MapTimer(tim);
         // Old "master" steps become sender step types and "slave" steps become receiver step
-        // types. The method names use the new terms, while the StepType values keep the old ones.
+        // types.
         if (step is BridelorCreatorStepCrossSequenceMasterGetter mstatrt) return MapSenderGetter(mstatrt);
         if (step is BridelorCreatorStepCrossSequenceMasterSetter msetp) return MapSenderSetter(msetp);
         if (step is BridelorCreatorStepCrossSequenceSlaveGetter sstart) return MapReceiverGetter(sstart);
@@ -80,7 +80,7 @@ internal static class StepMappingHelper
     {
         var specificStep = new StepSpecificInfoEntity();
         specificStep.StepId = new StepId(step.UniqueID);
-        specificStep.StepType = StepType.Default;
+        specificStep.StepType = StepType.Step;
 
         return specificStep; 
     }
@@ -102,7 +102,7 @@ internal static class StepMappingHelper
     {
         var specificStep = new StepSpecificInfoEntity();
         specificStep.StepId = new StepId(step.UniqueID);
-        specificStep.StepType = StepType.Loop;
+        specificStep.StepType = StepType.Repeater;
 
         specificStep.Set(step.LoopingIterations, StepSpecificProperties.LoopingIterations);
 
@@ -167,7 +167,7 @@ internal static class StepMappingHelper
     {
         var specificStep = new StepSpecificInfoEntity();
         specificStep.StepId = new StepId(step.UniqueID);
-        specificStep.StepType = StepType.CrossSequenceSlaveSetter;
+        specificStep.StepType = StepType.CrossSequenceReceiverSetter;
 
         return specificStep;
     }
@@ -176,7 +176,7 @@ internal static class StepMappingHelper
     {
         var specificStep = new StepSpecificInfoEntity();
         specificStep.StepId = new StepId(step.UniqueID);
-        specificStep.StepType = StepType.CrossSequenceSlaveGetter;
+        specificStep.StepType = StepType.CrossSequenceReceiverGetter;
 
         // CrossSequenceID and MasterCrossSequenceID are always written, even when MasterSetter is
         // null. The receiver keeps its connection ids even if the linked sender setter object is
@@ -198,7 +198,7 @@ internal static class StepMappingHelper
     {
         var specificStep = new StepSpecificInfoEntity();
         specificStep.StepId = new StepId(step.UniqueID);
-        specificStep.StepType = StepType.CrossSequenceMasterSetter;
+        specificStep.StepType = StepType.CrossSequenceSenderSetter;
 
         if (step.MajorMasterSetter is not null)
         {
@@ -214,7 +214,7 @@ internal static class StepMappingHelper
     {
         var specificStep = new StepSpecificInfoEntity();
         specificStep.StepId = new StepId(step.UniqueID);
-        specificStep.StepType = StepType.CrossSequenceMasterGetter;
+        specificStep.StepType = StepType.CrossSequenceSenderGetter;
 
         // For a sender getter, the cross-sequence id is stored under StepMapped, not under one of
         // the cross-sequence keys the other cross-sequence steps use.

@@ -38,7 +38,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
                 LampPair = from.LampPair,
                 IsSystemZone = from.IsSystemZone,
                 ZoneValueIndex = from.ZoneValueIndex,
-                SystemZoneType = from.SystemZoneType,
+                SystemZoneType = (SystemZoneType)from.SystemZoneType,
                 Visible = from.Visible,
                 SpecificInfo = specific
             };
@@ -89,7 +89,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             {
                 ZoneId = new ZoneId(from.ID),
                 LastUpdateTimeStampAsString = DateTimeOffset.Now.ToString("O"),
-                ZoneType = ZoneType.MemorySetReset
+                ZoneType = ZoneType.MemoryReset
             };
             // Input and output modes come from different legacy enums, so each resolves to a
             // different Map overload. An unexpected value throws ArgumentOutOfRangeException and
@@ -106,8 +106,8 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(Map(from.InputAnalogFunction), ZoneSpecificProperties.InputAnalogFunction);
             zoneInfo.Set(from.InputAnalogSetpoint, ZoneSpecificProperties.InputAnalogSetpoint);
             zoneInfo.Set(from.Expression, ZoneSpecificProperties.InputExpression);
-            zoneInfo.Set(from.InputAnalogSetpointParameter, ZoneSpecificProperties.InputAnalogSetpointParameter);
-            zoneInfo.Set(from.InputParameter, ZoneSpecificProperties.InputParameter);
+            zoneInfo.Set(ToParameterId(from.InputAnalogSetpointParameter), ZoneSpecificProperties.InputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.InputParameter), ZoneSpecificProperties.InputParameter);
             zoneInfo.Set(new ParameterListId(from.InputParameterList.Id), ZoneSpecificProperties.InputParameterList);
             zoneInfo.Set(from.DeclarationAsHardwareInput, ZoneSpecificProperties.DeclarationAsHardwareInput);
             zoneInfo.Set(from.InputDescription, ZoneSpecificProperties.InputDescription);
@@ -115,7 +115,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(from.OutputGroup, ZoneSpecificProperties.OutputGroup);
             zoneInfo.Set(outputMode, ZoneSpecificProperties.OutputMode);
             zoneInfo.Set(from.OutputAnalogValue, ZoneSpecificProperties.OutputAnalogValue);
-            zoneInfo.Set(from.OutputAnalogSetpointParameter, ZoneSpecificProperties.OutputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.OutputAnalogSetpointParameter), ZoneSpecificProperties.OutputAnalogSetpointParameter);
             zoneInfo.Set(from.DeclarationAsHardwareOutput, ZoneSpecificProperties.DeclarationAsHardwareOutput);
             zoneInfo.Set(from.OutputDescription, ZoneSpecificProperties.OutputDescription);
             zoneInfo.Set(new ParameterListId(from.OutputParameterList.Id), ZoneSpecificProperties.OutputParameterList);
@@ -151,8 +151,8 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(Map(from.InputAnalogFunction), ZoneSpecificProperties.InputAnalogFunction);
             zoneInfo.Set(from.InputAnalogSetpoint, ZoneSpecificProperties.InputAnalogSetpoint);
             zoneInfo.Set(from.Expression, ZoneSpecificProperties.InputExpression);
-            zoneInfo.Set(from.InputAnalogSetpointParameter, ZoneSpecificProperties.InputAnalogSetpointParameter);
-            zoneInfo.Set(from.InputParameter, ZoneSpecificProperties.InputParameter);
+            zoneInfo.Set(ToParameterId(from.InputAnalogSetpointParameter), ZoneSpecificProperties.InputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.InputParameter), ZoneSpecificProperties.InputParameter);
             zoneInfo.Set(new ParameterListId(from.InputParameterList.Id), ZoneSpecificProperties.InputParameterList);
             zoneInfo.Set(from.DeclarationAsHardwareInput, ZoneSpecificProperties.DeclarationAsHardwareInput);
             zoneInfo.Set(from.InputDescription, ZoneSpecificProperties.InputDescription);
@@ -160,7 +160,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(from.OutputGroup, ZoneSpecificProperties.OutputGroup);
             zoneInfo.Set(outputMode, ZoneSpecificProperties.OutputMode);
             zoneInfo.Set(from.OutputAnalogValue, ZoneSpecificProperties.OutputAnalogValue);
-            zoneInfo.Set(from.OutputAnalogSetpointParameter, ZoneSpecificProperties.OutputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.OutputAnalogSetpointParameter), ZoneSpecificProperties.OutputAnalogSetpointParameter);
             zoneInfo.Set(from.DeclarationAsHardwareOutput, ZoneSpecificProperties.DeclarationAsHardwareOutput);
             zoneInfo.Set(from.OutputDescription, ZoneSpecificProperties.OutputDescription);
             zoneInfo.Set(new ParameterListId(from.OutputParameterList.Id), ZoneSpecificProperties.OutputParameterList);
@@ -181,7 +181,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             {
                 ZoneId = new ZoneId(from.ID),
                 LastUpdateTimeStampAsString = DateTimeOffset.Now.ToString("O"),
-                ZoneType = ZoneType.Output
+                ZoneType = ZoneType.Out
             };
             var outputMode = Map(@from.OutputMode);
 
@@ -189,7 +189,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(from.OutputGroup, ZoneSpecificProperties.OutputGroup);
             zoneInfo.Set(outputMode, ZoneSpecificProperties.OutputMode);
             zoneInfo.Set(from.OutputAnalogValue, ZoneSpecificProperties.OutputAnalogValue);
-            zoneInfo.Set(from.OutputAnalogSetpointParameter, ZoneSpecificProperties.OutputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.OutputAnalogSetpointParameter), ZoneSpecificProperties.OutputAnalogSetpointParameter);
             zoneInfo.Set(from.DeclarationAsHardwareOutput, ZoneSpecificProperties.DeclarationAsHardwareOutput);
             zoneInfo.Set(from.OutputDescription, ZoneSpecificProperties.OutputDescription);
             if (from.OutputParameterList != null)
@@ -236,8 +236,8 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(Map(from.InputAnalogFunction), ZoneSpecificProperties.InputAnalogFunction);
             zoneInfo.Set(from.InputAnalogSetpoint, ZoneSpecificProperties.InputAnalogSetpoint);
             zoneInfo.Set(from.Expression, ZoneSpecificProperties.InputExpression);
-            zoneInfo.Set(from.InputAnalogSetpointParameter, ZoneSpecificProperties.InputAnalogSetpointParameter);
-            zoneInfo.Set(from.InputParameter, ZoneSpecificProperties.InputParameter);
+            zoneInfo.Set(ToParameterId(from.InputAnalogSetpointParameter), ZoneSpecificProperties.InputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.InputParameter), ZoneSpecificProperties.InputParameter);
             zoneInfo.Set(inputParameterListId, ZoneSpecificProperties.InputParameterList);
             zoneInfo.Set(from.DeclarationAsHardwareInput, ZoneSpecificProperties.DeclarationAsHardwareInput);
             zoneInfo.Set(from.InputDescription, ZoneSpecificProperties.InputDescription);
@@ -245,7 +245,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(from.OutputGroup, ZoneSpecificProperties.OutputGroup);
             zoneInfo.Set(outputMode, ZoneSpecificProperties.OutputMode);
             zoneInfo.Set(from.OutputAnalogValue, ZoneSpecificProperties.OutputAnalogValue);
-            zoneInfo.Set(from.OutputAnalogSetpointParameter, ZoneSpecificProperties.OutputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.OutputAnalogSetpointParameter), ZoneSpecificProperties.OutputAnalogSetpointParameter);
             zoneInfo.Set(from.DeclarationAsHardwareOutput, ZoneSpecificProperties.DeclarationAsHardwareOutput);
             zoneInfo.Set(from.OutputDescription, ZoneSpecificProperties.OutputDescription);
             zoneInfo.Set(outputParameterListId, ZoneSpecificProperties.OutputParameterList);
@@ -263,7 +263,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             {
                 ZoneId = new ZoneId(from.ID),
                 LastUpdateTimeStampAsString = DateTimeOffset.Now.ToString("O"),
-                ZoneType = ZoneType.Input
+                ZoneType = ZoneType.In
             };
             var inputMode = Map(@from.InputMode);
 
@@ -276,8 +276,8 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             zoneInfo.Set(Map(from.InputAnalogFunction), ZoneSpecificProperties.InputAnalogFunction);
             zoneInfo.Set(from.InputAnalogSetpoint, ZoneSpecificProperties.InputAnalogSetpoint);
             zoneInfo.Set(from.Expression, ZoneSpecificProperties.InputExpression);
-            zoneInfo.Set(from.InputAnalogSetpointParameter, ZoneSpecificProperties.InputAnalogSetpointParameter);
-            zoneInfo.Set(from.InputParameter, ZoneSpecificProperties.InputParameter);
+            zoneInfo.Set(ToParameterId(from.InputAnalogSetpointParameter), ZoneSpecificProperties.InputAnalogSetpointParameter);
+            zoneInfo.Set(ToParameterId(from.InputParameter), ZoneSpecificProperties.InputParameter);
             if (from.InputParameterList != null)
             {
                 zoneInfo.Set(new ParameterListId(from.InputParameterList.Id), ZoneSpecificProperties.InputParameterList);
@@ -289,55 +289,71 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
         }
 
         /// <summary>
-        /// The legacy input mode has no Oscillate value, so an input never maps to
-        /// ZoneSignalMode.Oscillate.
+        /// The legacy constant, PLC and expression inputs are digital signals in the new model;
+        /// Unchanged has no signal.
         /// </summary>
         private static ZoneSignalMode Map(BridelorCreatorZoneSignalModeIn inputMode)
         {
             switch (inputMode)
             {
-                case BridelorCreatorZoneSignalModeIn.Unchanged: return ZoneSignalMode.Unchanged;
-                case BridelorCreatorZoneSignalModeIn.True: return ZoneSignalMode.True;
-                case BridelorCreatorZoneSignalModeIn.False: return ZoneSignalMode.False;
-                case BridelorCreatorZoneSignalModeIn.PlcInput: return ZoneSignalMode.PlcInput;
-                case BridelorCreatorZoneSignalModeIn.Expression: return ZoneSignalMode.Expression;
+                case BridelorCreatorZoneSignalModeIn.Unchanged: return ZoneSignalMode.None;
+                case BridelorCreatorZoneSignalModeIn.True:
+                case BridelorCreatorZoneSignalModeIn.False:
+                case BridelorCreatorZoneSignalModeIn.PlcInput:
+                case BridelorCreatorZoneSignalModeIn.Expression:
+                case BridelorCreatorZoneSignalModeIn.Boolean:
+                case BridelorCreatorZoneSignalModeIn.Digital: return ZoneSignalMode.Digital;
+                case BridelorCreatorZoneSignalModeIn.AnalogValue: return ZoneSignalMode.AnalogValue;
+                case BridelorCreatorZoneSignalModeIn.AnalogParameter: return ZoneSignalMode.AnalogParameter;
+                case BridelorCreatorZoneSignalModeIn.ParameterInput: return ZoneSignalMode.Parameter;
+                case BridelorCreatorZoneSignalModeIn.ParameterList: return ZoneSignalMode.ParameterList;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(inputMode), $"Not expected value: {inputMode}");
             }
         }
 
         /// <summary>
-        /// The legacy output enum names "do nothing" as Nothing, which maps to Unchanged, and its
-        /// Oszillate maps to Oscillate. Any value not listed, such as a later legacy addition,
-        /// throws.
+        /// The legacy output enum names "do nothing" as Nothing, which maps to None; its constant and
+        /// oscillating outputs are digital signals in the new model. Any value not listed throws.
         /// </summary>
         private static ZoneSignalMode Map(BridelorCreatorZoneSignalMode signalMode)
         {
             switch (signalMode)
             {
-                case BridelorCreatorZoneSignalMode.Nothing: return ZoneSignalMode.Unchanged;
-                case BridelorCreatorZoneSignalMode.True: return ZoneSignalMode.True;
-                case BridelorCreatorZoneSignalMode.False: return ZoneSignalMode.False;
-                case BridelorCreatorZoneSignalMode.Oszillate: return ZoneSignalMode.Oscillate;
+                case BridelorCreatorZoneSignalMode.Nothing: return ZoneSignalMode.None;
+                case BridelorCreatorZoneSignalMode.True:
+                case BridelorCreatorZoneSignalMode.False:
+                case BridelorCreatorZoneSignalMode.Oszillate:
+                case BridelorCreatorZoneSignalMode.Boolean:
+                case BridelorCreatorZoneSignalMode.Digital: return ZoneSignalMode.Digital;
+                case BridelorCreatorZoneSignalMode.AnalogValue: return ZoneSignalMode.AnalogValue;
+                case BridelorCreatorZoneSignalMode.AnalogParameter: return ZoneSignalMode.AnalogParameter;
+                case BridelorCreatorZoneSignalMode.ParameterList: return ZoneSignalMode.ParameterList;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(signalMode), $"Not expected value: {signalMode}");
             }
         }
 
         /// <summary>
+        /// The new zone refers to a parameter by its id; a zone without one gets the empty id.
+        /// </summary>
+        private static ParameterId ToParameterId(BridelorCreatorParameter parameter) => new(parameter?.ID ?? Guid.Empty);
+
+        /// <summary>
         /// This overload is internal rather than private so that other upgrade code can convert
-        /// legacy analog functions the same way. The names map one to one.
+        /// legacy analog functions the same way. Each legacy comparison maps to the new one of the
+        /// same meaning.
         /// </summary>
         internal static AnalogFunction Map(BridelorCreatorZoneAnalogFunction analogFunc)
         {
             switch (analogFunc)
             {
-                case BridelorCreatorZoneAnalogFunction.EqualToValue: return AnalogFunction.EqualToValue;
-                case BridelorCreatorZoneAnalogFunction.GreaterAsValue: return AnalogFunction.GreaterAsValue;
-                case BridelorCreatorZoneAnalogFunction.EqualOrGreaterAsValue: return AnalogFunction.EqualOrGreaterAsValue;
-                case BridelorCreatorZoneAnalogFunction.LessAsValue: return AnalogFunction.LessAsValue;
-                case BridelorCreatorZoneAnalogFunction.EqualOrLessAsValue: return AnalogFunction.EqualOrLessAsValue;
-                case BridelorCreatorZoneAnalogFunction.GreaterEqualSmallerValue: return AnalogFunction.GreaterEqualSmallerValue;
+                case BridelorCreatorZoneAnalogFunction.EqualToValue: return AnalogFunction.Equals;
+                case BridelorCreatorZoneAnalogFunction.GreaterAsValue: return AnalogFunction.GreaterThan;
+                case BridelorCreatorZoneAnalogFunction.EqualOrGreaterAsValue: return AnalogFunction.GreaterEquals;
+                case BridelorCreatorZoneAnalogFunction.LessAsValue: return AnalogFunction.LessThan;
+                case BridelorCreatorZoneAnalogFunction.EqualOrLessAsValue: return AnalogFunction.LessEquals;
+                case BridelorCreatorZoneAnalogFunction.GreaterEqualSmallerValue: return AnalogFunction.Window;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(analogFunc), $"Not expected value: {analogFunc}");
             }

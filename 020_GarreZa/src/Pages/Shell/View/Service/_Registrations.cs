@@ -8,7 +8,7 @@ public class _Registrations : IRegistation
     /// <summary>
     /// Maps IShellUiService to ShellUiService, so AppServices resolves the interface to this class.
     /// </summary>
-    public IEnumerable<ServiceRegistration> GetServiceRegistrations()
+    public IEnumerable<ServiceRegistration> GetServiceRegistrations(ServiceRegistrationArgs args)
     {
         var registrations = new List<ServiceRegistration>
         {

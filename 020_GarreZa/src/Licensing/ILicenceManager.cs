@@ -1,0 +1,7 @@
+using Calsavex.AppFactory;
+
+namespace GarreZa.Licensing;
+
+internal interface ILicenceManager : ISharedService
+{
+}
