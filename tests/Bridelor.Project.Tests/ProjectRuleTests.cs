@@ -81,4 +81,17 @@ public class ProjectRuleTests
 
         Assert.Throws<InvalidOperationException>(() => repositories.StepRepository);
     }
+
+    [Fact]
+    public void StepSpecificInfo_AcceptsOnlyTheKeysListedForItsStepType()
+    {
+        var timer = new Bridelor.Project.Model.Storage.File.StepSpecificInfoEntity(new(Guid.NewGuid()), StepType.Timer);
+        timer.Set("T1", Bridelor.Project.Model.StepSpecificProperties.TimerName);
+        timer.Set(new Bridelor.Project.Model.Ids.StepId(Guid.NewGuid()), Bridelor.Project.Model.StepSpecificProperties.StepMapped);
+        var jump = new Bridelor.Project.Model.Storage.File.StepSpecificInfoEntity(new(Guid.NewGuid()), StepType.Jump);
+        jump.Set(new Bridelor.Project.Model.Ids.StepId(Guid.NewGuid()), Bridelor.Project.Model.StepSpecificProperties.StepMapped);
+
+        Assert.Equal("T1", timer.TimerName);
+        Assert.Throws<ArgumentException>(() => jump.Set("T1", Bridelor.Project.Model.StepSpecificProperties.TimerName));
+    }
 }

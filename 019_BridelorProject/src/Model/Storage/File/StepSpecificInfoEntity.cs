@@ -18,7 +18,7 @@ namespace Bridelor.Project.Model.Storage.File
         /// <summary>
         /// A dictionary to restrict the usage of certain properties based on the set step type.
         /// </summary>
-        private static readonly Dictionary<PropertyId, StepType> AllowedTypes = new Dictionary<PropertyId, StepType>
+        private static readonly AllowedTypeTable AllowedTypes = new AllowedTypeTable
         {
             #region Timer
 
@@ -279,19 +279,22 @@ namespace Bridelor.Project.Model.Storage.File
         #endregion
 
         /// <summary>
-        /// A dictionary keeps one step type per property id, so a key passes for exactly one type.
+        /// A key passes for each step type it is listed with (StepMapped serves several types).
         /// Keys missing from the table never pass.
         /// </summary>
         private bool IsKeyAllowed(PropertyKey key)
         {
-            // Check if the key is in the dictionary, and if the step type is set to the correct step type.
-            if (AllowedTypes.ContainsKey(key.Id))
-            {
-                // The type must match exactly: a Jump step asking for TimerName gets false,
-                // because that key maps to Timer.
-                return AllowedTypes[key.Id].Equals(StepType);
-            }
-            return false; 
+            // The type must match a listed pair: a Jump step asking for TimerName gets false,
+            // because that key is listed for Timer only.
+            return AllowedTypes.Contains((key.Id, StepType));
+        }
+
+        /// <summary>
+        /// The pairs of property id and step type that the checked Set accepts.
+        /// </summary>
+        private sealed class AllowedTypeTable : HashSet<(PropertyId Id, StepType Type)>
+        {
+            public void Add(PropertyId id, StepType type) => Add((id, type));
         }
 
         /// <summary>
