@@ -1,6 +1,5 @@
 using GarreZa.Hmi.Builder.BlazorElementBuilder;
 using GarreZa.Hmi.Model;
-using GarreZa.Hmi.Model.Interfaces;
 
 namespace GarreZa.Hmi.Builder;
 

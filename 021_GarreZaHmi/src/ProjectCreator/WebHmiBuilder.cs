@@ -311,7 +311,7 @@ public class WebHmiBuilder : IHmiBuilder
     }
 
     /// <summary>
-    /// Replaces the existing "HmiResource.Designer.cs" file and the .resx files
+    /// Replaces the existing "HmiResource.cs" designer file and the .resx files
     /// </summary>
     /// <exception cref="ArgumentException"></exception>
     private void BuildResourceFiles(HmiConfiguration hmiConfiguration, IReadOnlyList<HmiLocalizationSet> resourceContent)
@@ -322,9 +322,9 @@ public class WebHmiBuilder : IHmiBuilder
             return;
         }
 
-        string resourcePath = Path.Combine(hmiConfiguration.DestinationFolderPath, hmiConfiguration.ProjectName, "Shared", "Resources");
+        string resourcePath = Path.Combine(hmiConfiguration.DestinationFolderPath, hmiConfiguration.ProjectName, "src", "Shared", "Resources");
         string[] files = Directory.GetFiles(resourcePath);
-        string designerFilePath = files.FirstOrDefault(filename => filename.EndsWith("HmiResource.Designer.cs"));
+        string designerFilePath = files.FirstOrDefault(filename => filename.EndsWith("HmiResource.cs"));
 
         // Checked only after listing the files, so a missing Resources folder throws before this
         // rule is reached.
@@ -365,12 +365,12 @@ public class WebHmiBuilder : IHmiBuilder
             + "</div></NavLink> \n"
             + "</div> \n"
             + "</nav> \n";
-        var file = File.ReadAllText(path + "/Shared/Pages/NavMenu.razor");
+        var file = File.ReadAllText(path + "/src/Shared/Pages/NavMenu.razor");
         // Splitting on </nav> drops every occurrence of it. The new item plus its closing tag goes
         // after the first part, so with a single </nav> the entry lands at the end of the menu.
         var arr = file.Split("</nav>");
         arr[0] += "\n" + newNav;
-        File.WriteAllText(path + "/Shared/Pages/NavMenu.razor", String.Concat(arr));
+        File.WriteAllText(path + "/src/Shared/Pages/NavMenu.razor", String.Concat(arr));
     }
 
     private bool CheckIfValid()

@@ -189,7 +189,7 @@ namespace GarreZa.Hmi.Builder.Page
                 eventsAndAttributes.AppendLine($" Value=\"@{element.UniqueName}_value\" ");
                 if (element.HasProcessValue)
                 {
-                    eventsAndAttributes.AppendLine(" CheckedChanged=\"(e)=> SetProcessValue(e.EventArgs, e.Value)\" ");
+                    eventsAndAttributes.AppendLine(" CheckedChanged=\"(e)=> SetProcessValue(e.Context, e.Value)\" ");
                 }
 
                 htmlElementTag = RemoveAttribute(htmlElementTag, "Value");
@@ -201,7 +201,7 @@ namespace GarreZa.Hmi.Builder.Page
                 eventsAndAttributes.AppendLine($" State=\"@{element.UniqueName}_value\" ");
                 if (element.HasProcessValue)
                 {
-                    eventsAndAttributes.AppendLine(" ValueChanged=\"(e)=> SetProcessValue(e.EventArgs, e.Value)\" ");
+                    eventsAndAttributes.AppendLine(" ValueChanged=\"(e)=> SetProcessValue(e.Context, e.Value)\" ");
                 }
                 htmlElementTag = RemoveAttribute(htmlElementTag, "State");
                 htmlElementTag = RemoveAttribute(htmlElementTag, "ValueChanged");

@@ -1,19 +1,9 @@
 using System.Text.Json;
 using Calsavex.Logging;
-using Calsavex.Logging.Extentions;
 using Calsavex.Shared.Types.Result;
 using GarreZa.Hmi.Builder.Html;
-using GarreZa.Hmi.Builder.Page.CustomPage;
-using GarreZa.Hmi.Controls;
-using GarreZa.Hmi.Controls.Page;
 using GarreZa.Hmi.Controls.Wpf.Theme;
 using GarreZa.Hmi.Model;
-using GarreZa.Hmi.Registration;
-using GarreZa.Hmi.Service.Connectivity;
-using GarreZa.Hmi.Service.HmiProject;
-using GarreZa.Hmi.ServiceClient.HmiProject;
-using GarreZa.Hmi.VariableApi;
-using GarreZa.Hmi.ValueCommunication.OperationMode;
 
 
 

@@ -8,7 +8,7 @@ namespace GarreZa.Hmi.Dashboard.Model;
 /// Record equality compares Parameters and Type by reference, so dictionaries with equal contents
 /// still make entities unequal.
 /// </summary>
-public record DashboardComponentInfoEntity : IDashboardComponentInfoEntity
+public record DashboardComponentInfoEntity : IDashboardComponentInfoEntity, IDto
 {
     Calsavex.Shared.Id.IGuidBasedId IDto.Id => Id;
     public DashboardComponentInfoId Id { get; init; }

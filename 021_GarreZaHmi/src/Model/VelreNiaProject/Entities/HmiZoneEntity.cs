@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using Calsavex.Shared.Id;
 using Calsavex.Shared.Property;
 using GarreZa.Hmi.Common.BridelorProject.Ids;
-using GarreZa.Hmi.Common.BridelorProject.Zone;
 
 namespace GarreZa.Hmi.Model.VelreNiaProject.Entities
 {
