@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Http.Json;
 using Calsavex.AppFactory;
 using Newtonsoft.Json;
 using Bridelor.Core;

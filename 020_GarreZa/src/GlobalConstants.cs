@@ -11,4 +11,9 @@ internal static class GlobalConstants
     public static readonly string AppDataFolderPath = Path.Combine(GarreZaAppDataPath, "ApplicationData");
 
     public static readonly string AppSettingsFilePath = Path.Combine(GarreZaAppDataPath, "AppSettings.json");
+
+    /// <summary>
+    /// The PLC libraries shipped in the studio's folder.
+    /// </summary>
+    public static readonly string PlcLibsFolderPath = Path.Combine(AppContext.BaseDirectory, "PlcLibs");
 }

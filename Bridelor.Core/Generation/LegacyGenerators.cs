@@ -15,7 +15,8 @@ namespace Bridelor.Core
 
     // The legacy PLC code generator (basic library 3.0.2) of the single-file projects is not part of this build:
     // PLC code is generated from the upgraded project by the studio's code generation (part 016). Every call
-    // refuses: the methods with a result flag return false with the reason, the others throw NotSupportedException.
+    // refuses: the methods with a result flag return false (with the reason where they have an out message), the
+    // one returning an error text returns the reason, the others throw NotSupportedException.
 
     public static class BridelorPlcCodeGeneratorCommon
     {
@@ -47,6 +48,20 @@ namespace Bridelor.Core
         public static string GenerateHwZoneTcmzMappingPlcCode(BridelorCreatorHwZone hwZone, bool withHeader) => throw new NotSupportedException(BridelorPlcCodeGeneratorCommon.NotAvailable);
 
         public static string GeneratePlantTcmzMappingPlcCode(BridelorCreatorPlant plant, bool withHeader) => throw new NotSupportedException(BridelorPlcCodeGeneratorCommon.NotAvailable);
+
+        /// <summary>Generates the PLC code of all sequences into the temp directory; returns the error text.</summary>
+        public static string GeneratePlcCodeAll(BridelorCreatorProjectSettings project) => BridelorPlcCodeGeneratorCommon.NotAvailable;
+
+        /// <summary>Copies the fallback sources into the temp directory; returns the number of files copied.</summary>
+        public static int CopyFallbackSourcesToTempOut(BridelorCreatorProjectSettings project) => throw new NotSupportedException(BridelorPlcCodeGeneratorCommon.NotAvailable);
+
+        public static void DeletePlcCodeAll(BridelorCreatorProjectSettings project) => throw new NotSupportedException(BridelorPlcCodeGeneratorCommon.NotAvailable);
+
+        /// <summary>Backs up the generated code in the temp directory (with the code written by hand) before it is replaced.</summary>
+        public static void CopyPlcCodeBackUpTemp(BridelorCreatorProjectSettings project) => throw new NotSupportedException(BridelorPlcCodeGeneratorCommon.NotAvailable);
+
+        /// <summary>Writes the sequences' addresses into the main program of the PLC project; false when nothing was written.</summary>
+        public static bool WriteSequenceAddressesToMxBuilderMain(BridelorCreatorProjectSettings project) => false;
 
         private static bool Refuse(out string message)
         {

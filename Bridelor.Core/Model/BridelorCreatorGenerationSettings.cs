@@ -33,6 +33,12 @@ namespace Bridelor.Core
         /// <summary>Generates the sequences without their hardware IO mapping.</summary>
         public bool ExportWithoutIoMapping { get => Get<bool>(); set => Set(value); }
 
+        /// <summary>Folder the generated PLC code is written to before it is copied into the PLC project.</summary>
+        public string TempDirectory { get => Get(string.Empty); set => Set(value); }
+
+        /// <summary>How the generated IO logic meets the code written by hand in the IO mapping zones.</summary>
+        public EnumIoLogicEditOption IoLogicEditOption { get => Get<EnumIoLogicEditOption>(); set => Set(value); }
+
         public BridelorCreatorBasicLibVersion BasicLibVersion { get => Get(BridelorCreatorBasicLibVersion.Latest); set => Set(value); }
 
         public BridelorCreatorTargetSystem TargetSystem { get => Get<BridelorCreatorTargetSystem>(); set => Set(value); }

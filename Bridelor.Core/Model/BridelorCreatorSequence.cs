@@ -50,6 +50,9 @@ namespace Bridelor.Core
         /// <summary>Interlock messages of the sequence are stored.</summary>
         public bool InterlockStored { get => Get<bool>(); set => Set(value); }
 
+        /// <summary>How the sequence takes part in an emergency stop.</summary>
+        public BridelorCreatorEmergencyStopDefinition EmergencyStopDefinition { get; } = new();
+
         [JsonIgnore]
         public bool IsOnline { get => Get<bool>(); set => Set(value); }
 
@@ -254,5 +257,11 @@ namespace Bridelor.Core
             foreach (var driver in Drivers) driver.ParentSequence = this;
             foreach (var cmz in CMZ) cmz.Parent = this;
         }
+    }
+
+    /// <summary>The emergency stop settings of a sequence; an active one gets an HMI page shown during the stop.</summary>
+    public class BridelorCreatorEmergencyStopDefinition : BridelorCreatorNotifyBase
+    {
+        public bool EmergencyStopActive { get => Get<bool>(); set => Set(value); }
     }
 }

@@ -62,6 +62,9 @@ namespace Bridelor.Core
     /// <summary>Version of the PLC basic library the generated code is written for.</summary>
     public enum BridelorCreatorBasicLibVersion { V0, V302, BasicLibVersion3_3, Latest, BridelorBasic302 = V302 }
 
+    /// <summary>Merge_User_Code keeps a backup of the code written by hand before generated code replaces it; 0 (the default) replaces it without one.</summary>
+    public enum EnumIoLogicEditOption { Merge_User_Code = 1 }
+
     /// <summary>Level a parameter is defined on.</summary>
     public enum BridelorCreatorParameterLayer { Global, HwZone, Sequence }
 

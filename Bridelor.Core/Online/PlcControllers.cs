@@ -124,7 +124,7 @@ namespace Bridelor.Core
         public int Timeout { get; }
         public bool IsConnected { get; private set; }
 
-        public void Connect(bool connectIfSymbolLoadError = false) => throw new InvalidOperationException($"No ADS route to {(string.IsNullOrEmpty(AmsNetId) ? "local" : AmsNetId)}:{Port}: the target is not reachable.");
+        public void Connect(bool connectIfSymbolLoadError = false, bool createMapping = true) => throw new InvalidOperationException($"No ADS route to {(string.IsNullOrEmpty(AmsNetId) ? "local" : AmsNetId)}:{Port}: the target is not reachable.");
 
         public void Disconnect() => IsConnected = false;
 

@@ -302,7 +302,10 @@ namespace Telerik.Windows.Controls
     {
         public object Content { get; set; }
         public object Header { get; set; }
-        public Window Owner { get; set; }
+        /// <summary>
+        /// A window or an element inside one.
+        /// </summary>
+        public ContentControl Owner { get; set; }
         public object OkButtonContent { get; set; }
         public object CancelButtonContent { get; set; }
         public DataTemplate IconTemplate { get; set; }
@@ -336,9 +339,10 @@ namespace Telerik.Windows.Controls
         {
             var text = parameters.Content is TextBlock block ? block.Text : parameters.Content?.ToString();
             var caption = parameters.Header?.ToString() ?? string.Empty;
-            var result = parameters.Owner is null
+            var owner = parameters.Owner is null ? null : Window.GetWindow(parameters.Owner);
+            var result = owner is null
                 ? MessageBox.Show(text, caption, buttons)
-                : MessageBox.Show(parameters.Owner, text, caption, buttons);
+                : MessageBox.Show(owner, text, caption, buttons);
             parameters.Closed?.Invoke(null, new WindowClosedEventArgs { DialogResult = result == MessageBoxResult.OK });
         }
     }
@@ -451,4 +455,33 @@ namespace Telerik.Windows.Controls.Data.PropertyGrid
     }
 
     public class PropertyGridPresenter : Control { }
+}
+
+namespace Telerik.Windows.Controls
+{
+    public static class ItemCollectionExtensions
+    {
+        /// <summary>
+        /// Adds the items in order.
+        /// </summary>
+        public static void AddRange(this ItemCollection items, System.Collections.IEnumerable newItems)
+        {
+            foreach (var item in newItems)
+            {
+                items.Add(item);
+            }
+        }
+
+        /// <summary>
+        /// Adds the items in order to any collection (an ObservableCollection raises one change per
+        /// item).
+        /// </summary>
+        public static void AddRange<T>(this ICollection<T> items, IEnumerable<T> newItems)
+        {
+            foreach (var item in newItems)
+            {
+                items.Add(item);
+            }
+        }
+    }
 }

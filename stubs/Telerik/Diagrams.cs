@@ -146,7 +146,16 @@ namespace Telerik.Windows.Diagrams.Core
         }
     }
 
-    public class DiagramItemCollection : ObservableCollection<IDiagramItem> { }
+    public class DiagramItemCollection : ObservableCollection<IDiagramItem>
+    {
+        public void AddRange(IEnumerable<IDiagramItem> items)
+        {
+            foreach (var item in items)
+            {
+                Add(item);
+            }
+        }
+    }
 
     public enum ManipulationStatus { Attaching, Attached, Detaching, Detached, Moving, Moved }
 
@@ -172,6 +181,15 @@ namespace Telerik.Windows.Diagrams.Core
         public bool AnimateTransitions { get; set; }
         public bool KeepComponentsInOneRadialLayout { get; set; }
         public Orientation Orientation { get; set; }
+    }
+
+    public class SugiyamaSettings
+    {
+        public double HorizontalDistance { get; set; }
+        public double VerticalDistance { get; set; }
+        public Orientation Orientation { get; set; }
+        public Size TotalMargin { get; set; }
+        public Size ShapeMargin { get; set; }
     }
 
     public interface IToolService { }
@@ -446,7 +464,7 @@ namespace Telerik.Windows.Controls
     {
         private readonly ToolService _toolService = new();
 
-        public IEnumerable<IShape> Shapes => Items.OfType<IShape>();
+        public IReadOnlyList<IShape> Shapes => Items.OfType<IShape>().ToList();
         public IEnumerable<IConnection> Connections => Items.OfType<IConnection>();
         public ObservableCollection<object> SelectedItems { get; } = new();
         public object SelectedItem => SelectedItems.FirstOrDefault();

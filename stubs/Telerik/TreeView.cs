@@ -22,6 +22,30 @@ namespace Telerik.Windows.Controls
         }
 
         public IList<object> SelectedItems => SelectedItem is null ? [] : [SelectedItem];
+
+        public void ExpandAll() => SetExpanded(true);
+
+        public void CollapseAll() => SetExpanded(false);
+
+        private void SetExpanded(bool expanded)
+        {
+            foreach (var item in Items.OfType<RadTreeViewItem>())
+            {
+                if (expanded) item.ExpandAll(); else item.CollapseAll();
+            }
+        }
+
+        /// <summary>
+        /// Raised when the selected item changes, with the old and the new item.
+        /// </summary>
+        public event SelectionChangedEventHandler SelectionChanged;
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(System.Windows.Controls.Primitives.Selector.SelectionChangedEvent,
+                e.OldValue is null ? Array.Empty<object>() : [e.OldValue], e.NewValue is null ? Array.Empty<object>() : [e.NewValue]));
+        }
     }
 
     /// <summary>

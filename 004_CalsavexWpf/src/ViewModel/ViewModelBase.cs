@@ -1,4 +1,5 @@
 using Calsavex.Wpf.Services;
+using Calsavex.Wpf.View;
 
 using System;
 using System.ComponentModel;
@@ -27,6 +28,11 @@ namespace Calsavex.Wpf.ViewModel
       protected IUIValueStorage Storage { get; private set; }
 
       public bool IsInitialized { get; internal set; }
+
+      /// <summary>
+      /// Identifies this view model, for example as the owner of the property grid content it opens.
+      /// </summary>
+      public ViewInstanceId InstanceId { get; } = new ViewInstanceId(Guid.NewGuid());
 
       internal void SetUiElement(FrameworkElement uiElement)
       {

@@ -6,28 +6,27 @@ namespace GarreZa.Driver;
 internal static class DriverTypeMapper
 {
     /// <summary>
-    /// Each connection type has exactly one target. DUDInt is the only entry whose target has a
-    /// different name, LWord.
+    /// Each connection type has exactly one target, the PLC type of the same name.
     /// </summary>
     internal static Dictionary<FunctionConnectionDataTypes, PlcOpenSimpleDataTypes> CompatiblePlcTypes = new()
     {
-        {FunctionConnectionDataTypes.Bool, PlcOpenSimpleDataTypes.Bool },
-        {FunctionConnectionDataTypes.Byte, PlcOpenSimpleDataTypes.Byte },
-        {FunctionConnectionDataTypes.Int, PlcOpenSimpleDataTypes.Int },
-        {FunctionConnectionDataTypes.UInt, PlcOpenSimpleDataTypes.UInt },
-        {FunctionConnectionDataTypes.Real, PlcOpenSimpleDataTypes.Real },
+        {FunctionConnectionDataTypes.BOOL, PlcOpenSimpleDataTypes.BOOL },
+        {FunctionConnectionDataTypes.BYTE, PlcOpenSimpleDataTypes.BYTE },
+        {FunctionConnectionDataTypes.INT, PlcOpenSimpleDataTypes.INT },
+        {FunctionConnectionDataTypes.UINT, PlcOpenSimpleDataTypes.UINT },
+        {FunctionConnectionDataTypes.REAL, PlcOpenSimpleDataTypes.REAL },
 
-        {FunctionConnectionDataTypes.LInt, PlcOpenSimpleDataTypes.LInt },
-        {FunctionConnectionDataTypes.LUInt, PlcOpenSimpleDataTypes.LUInt },
-        {FunctionConnectionDataTypes.LReal, PlcOpenSimpleDataTypes.LReal },
-        {FunctionConnectionDataTypes.DInt, PlcOpenSimpleDataTypes.DInt },
-        {FunctionConnectionDataTypes.DUInt, PlcOpenSimpleDataTypes.DUInt },
-        {FunctionConnectionDataTypes.DUDInt, PlcOpenSimpleDataTypes.LWord },
-        {FunctionConnectionDataTypes.DWord, PlcOpenSimpleDataTypes.DWord },
-        {FunctionConnectionDataTypes.Word, PlcOpenSimpleDataTypes.Word },
-        {FunctionConnectionDataTypes.Time, PlcOpenSimpleDataTypes.Time },
-        {FunctionConnectionDataTypes.String, PlcOpenSimpleDataTypes.String },
-        {FunctionConnectionDataTypes.Wstring, PlcOpenSimpleDataTypes.WString },
+        {FunctionConnectionDataTypes.LINT, PlcOpenSimpleDataTypes.LINT },
+        {FunctionConnectionDataTypes.ULINT, PlcOpenSimpleDataTypes.ULINT },
+        {FunctionConnectionDataTypes.LREAL, PlcOpenSimpleDataTypes.LREAL },
+        {FunctionConnectionDataTypes.DINT, PlcOpenSimpleDataTypes.DINT },
+        {FunctionConnectionDataTypes.UDINT, PlcOpenSimpleDataTypes.UDINT },
+        {FunctionConnectionDataTypes.LWORD, PlcOpenSimpleDataTypes.LWORD },
+        {FunctionConnectionDataTypes.DWORD, PlcOpenSimpleDataTypes.DWORD },
+        {FunctionConnectionDataTypes.WORD, PlcOpenSimpleDataTypes.WORD },
+        {FunctionConnectionDataTypes.TIME, PlcOpenSimpleDataTypes.TIME },
+        {FunctionConnectionDataTypes.STRING, PlcOpenSimpleDataTypes.STRING },
+        {FunctionConnectionDataTypes.wstring, PlcOpenSimpleDataTypes.WSTRING },
     };
 
     public static PlcOpenSimpleDataTypes Map(FunctionConnectionDataTypes connectionDataType)

@@ -11,22 +11,21 @@ internal static class FunctionTypeMapper {
     /// Only these types can convert, one to one, with no widening.
     /// </summary>
     internal static Dictionary<FunctionConnectionDataTypes, PlcOpenSimpleDataTypes> CompatiblePlcTypes = new() {
-        { FunctionConnectionDataTypes.Bool, PlcOpenSimpleDataTypes.Bool },
-        { FunctionConnectionDataTypes.Int, PlcOpenSimpleDataTypes.Int },
-        { FunctionConnectionDataTypes.Dint, PlcOpenSimpleDataTypes.Dint },
-        { FunctionConnectionDataTypes.Lint, PlcOpenSimpleDataTypes.Lint },
-        { FunctionConnectionDataTypes.Sint, PlcOpenSimpleDataTypes.Sint },
-        { FunctionConnectionDataTypes.Byte, PlcOpenSimpleDataTypes.Byte },
-        { FunctionConnectionDataTypes.Word, PlcOpenSimpleDataTypes.Word },
-        { FunctionConnectionDataTypes.Dword, PlcOpenSimpleDataTypes.Dword },
-        { FunctionConnectionDataTypes.Usint, PlcOpenSimpleDataTypes.Usint },
-        { FunctionConnectionDataTypes.Uint, PlcOpenSimpleDataTypes.Uint },
-        { FunctionConnectionDataTypes.Udint, PlcOpenSimpleDataTypes.Udint },
-        { FunctionConnectionDataTypes.Ulint, PlcOpenSimpleDataTypes.Ulint },
-        { FunctionConnectionDataTypes.Time, PlcOpenSimpleDataTypes.Time },
-        { FunctionConnectionDataTypes.Date, PlcOpenSimpleDataTypes.Date },
-        { FunctionConnectionDataTypes.Real, PlcOpenSimpleDataTypes.Real },
-        { FunctionConnectionDataTypes.LReal, PlcOpenSimpleDataTypes.LReal },
+        { FunctionConnectionDataTypes.BOOL, PlcOpenSimpleDataTypes.BOOL },
+        { FunctionConnectionDataTypes.INT, PlcOpenSimpleDataTypes.INT },
+        { FunctionConnectionDataTypes.DINT, PlcOpenSimpleDataTypes.DINT },
+        { FunctionConnectionDataTypes.LINT, PlcOpenSimpleDataTypes.LINT },
+        { FunctionConnectionDataTypes.SINT, PlcOpenSimpleDataTypes.SINT },
+        { FunctionConnectionDataTypes.BYTE, PlcOpenSimpleDataTypes.BYTE },
+        { FunctionConnectionDataTypes.WORD, PlcOpenSimpleDataTypes.WORD },
+        { FunctionConnectionDataTypes.DWORD, PlcOpenSimpleDataTypes.DWORD },
+        { FunctionConnectionDataTypes.USINT, PlcOpenSimpleDataTypes.USINT },
+        { FunctionConnectionDataTypes.UINT, PlcOpenSimpleDataTypes.UINT },
+        { FunctionConnectionDataTypes.UDINT, PlcOpenSimpleDataTypes.UDINT },
+        { FunctionConnectionDataTypes.ULINT, PlcOpenSimpleDataTypes.ULINT },
+        { FunctionConnectionDataTypes.TIME, PlcOpenSimpleDataTypes.TIME },
+        { FunctionConnectionDataTypes.REAL, PlcOpenSimpleDataTypes.REAL },
+        { FunctionConnectionDataTypes.LREAL, PlcOpenSimpleDataTypes.LREAL },
     };
         
     /// <summary>
@@ -34,27 +33,26 @@ internal static class FunctionTypeMapper {
     /// trip, such as Dint to Dint and back, keeps working in either direction.
     /// </summary>
     internal static Dictionary<PlcOpenSimpleDataTypes, FunctionConnectionDataTypes> CompatibleConnectionPlcTypes = new() {
-        { PlcOpenSimpleDataTypes.Bool, FunctionConnectionDataTypes.Bool },
-        { PlcOpenSimpleDataTypes.Int, FunctionConnectionDataTypes.Int },
-        { PlcOpenSimpleDataTypes.Dint, FunctionConnectionDataTypes.Dint },
-        { PlcOpenSimpleDataTypes.Lint, FunctionConnectionDataTypes.Lint },
-        { PlcOpenSimpleDataTypes.Sint, FunctionConnectionDataTypes.Sint },
-        { PlcOpenSimpleDataTypes.Byte, FunctionConnectionDataTypes.Byte },
-        { PlcOpenSimpleDataTypes.Word, FunctionConnectionDataTypes.Word },
-        { PlcOpenSimpleDataTypes.Dword, FunctionConnectionDataTypes.Dword },
-        { PlcOpenSimpleDataTypes.Usint, FunctionConnectionDataTypes.Usint },
-        { PlcOpenSimpleDataTypes.Uint, FunctionConnectionDataTypes.Uint },
-        { PlcOpenSimpleDataTypes.Udint, FunctionConnectionDataTypes.Udint },
-        { PlcOpenSimpleDataTypes.Ulint, FunctionConnectionDataTypes.Ulint },
-        { PlcOpenSimpleDataTypes.Time, FunctionConnectionDataTypes.Time },
-        { PlcOpenSimpleDataTypes.Date, FunctionConnectionDataTypes.Date },
-        { PlcOpenSimpleDataTypes.Real, FunctionConnectionDataTypes.Real },
-        { PlcOpenSimpleDataTypes.LReal, FunctionConnectionDataTypes.LReal },
+        { PlcOpenSimpleDataTypes.BOOL, FunctionConnectionDataTypes.BOOL },
+        { PlcOpenSimpleDataTypes.INT, FunctionConnectionDataTypes.INT },
+        { PlcOpenSimpleDataTypes.DINT, FunctionConnectionDataTypes.DINT },
+        { PlcOpenSimpleDataTypes.LINT, FunctionConnectionDataTypes.LINT },
+        { PlcOpenSimpleDataTypes.SINT, FunctionConnectionDataTypes.SINT },
+        { PlcOpenSimpleDataTypes.BYTE, FunctionConnectionDataTypes.BYTE },
+        { PlcOpenSimpleDataTypes.WORD, FunctionConnectionDataTypes.WORD },
+        { PlcOpenSimpleDataTypes.DWORD, FunctionConnectionDataTypes.DWORD },
+        { PlcOpenSimpleDataTypes.USINT, FunctionConnectionDataTypes.USINT },
+        { PlcOpenSimpleDataTypes.UINT, FunctionConnectionDataTypes.UINT },
+        { PlcOpenSimpleDataTypes.UDINT, FunctionConnectionDataTypes.UDINT },
+        { PlcOpenSimpleDataTypes.ULINT, FunctionConnectionDataTypes.ULINT },
+        { PlcOpenSimpleDataTypes.TIME, FunctionConnectionDataTypes.TIME },
+        { PlcOpenSimpleDataTypes.REAL, FunctionConnectionDataTypes.REAL },
+        { PlcOpenSimpleDataTypes.LREAL, FunctionConnectionDataTypes.LREAL },
     };
 
     /// <summary>
     /// Throws KeyNotFoundException for any connection type without an entry in CompatiblePlcTypes,
-    /// so callers must only pass the sixteen listed types.
+    /// so callers must only pass the fifteen listed types.
     /// </summary>
     public static PlcOpenSimpleDataTypes Map(FunctionConnectionDataTypes connectionDataType) =>
         CompatiblePlcTypes[connectionDataType];

@@ -5,8 +5,6 @@ using GarreZa.Driver.DriverEditor.View.PropertyViews;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
 using GarreZa.Property.View.Service;
-using Bridelor.DataRecord.DataRecords.Data;
-using Bridelor.DataRecord.DataRecords.Type;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.WellKnownIds;
 

@@ -1,5 +1,4 @@
 using GarreZa.Property.View;
-using Bridelor.DataRecord.DataRecords.Data;
 using Bridelor.Project.Model.WellKnownIds;
 using GarreZa.Driver.DriverEditor.View.PropertyViews;
 using GarreZa.Property.Model;

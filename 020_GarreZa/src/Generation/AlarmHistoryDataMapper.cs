@@ -10,6 +10,7 @@ using Bridelor.CodeGeneration.Plc.Helper;
 using Bridelor.DataRecord.Data.Common;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
+using GarreZa.Features.TargetSystem.Helper;
 
 /// <summary>
 /// Maps generated PLC code data and target system info to DomainModel objects
@@ -124,7 +125,7 @@ internal static class AlarmHistoryDataMapper
             return ConnectionType.OpcUa;
         }
 
-        return ConnectionType.TwinCat;
+        return ConnectionType.Ads;
     }
 
     private static HistoryConfigServiceSettings GetSettings(TargetSystemInfoDto targetSystem)
@@ -144,8 +145,8 @@ internal static class AlarmHistoryDataMapper
             AmsNetId = amsNetId,
             ConnectionType = Map(targetSystem.CommunicationType),
             OpcUaServerAddress = targetSystem.OpcUaAddress,
-            OpcUaSecurityPolicy = targetSystem.OpcUaSecurityPolicy,
-            OpcUaSecurityMode = targetSystem.OpcUaSecurityMode,
+            OpcUaSecurityPolicy = OpcUaEnumMapper.Map(targetSystem.OpcUaSecurityPolicy),
+            OpcUaSecurityMode = OpcUaEnumMapper.Map(targetSystem.OpcUaSecurityMode),
             OpcUaUsername = targetSystem.OpcUaUsername,
             OpcUaPassword = targetSystem.OpcUaPassword,
             BaseNamespaceIndex = targetSystem.OpcUaBaseNamespaceIndex,

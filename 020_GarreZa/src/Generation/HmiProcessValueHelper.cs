@@ -5,7 +5,6 @@ using GarreZa.Hmi.Common.BridelorProject.ProcessValueDefinition;
 using Calsavex.Shared.Types.Json;
 using Bridelor.CodeGeneration.CodeGeneration.GenerationResult;
 using Bridelor.Project.Model.Dto;
-using Bridelor.Project.Model.Enums;
 using Bridelor.Project.Model.Ids;
 using Ids = GarreZa.Hmi.Common.BridelorProject.Ids;
 using WellknownIds = GarreZa.Hmi.Common.BridelorProject.WellknownIds;

@@ -67,9 +67,9 @@ internal class HmiProcessValueProvider
 
         foreach (var connection in processValueCollection.Connections)
         {
-            // Only DriverFunctionComposition connections get an entry; connections of any other
-            // type are left out of the result.
-            if (!connection.ConnectionType.Equals(ProcessValueConnectionType.DriverFunctionComposition))
+            // Only Parameter connections get an entry; connections of any other type are left out
+            // of the result.
+            if (!connection.ConnectionType.Equals(ProcessValueConnectionType.Parameter))
             {
                 continue;
             }

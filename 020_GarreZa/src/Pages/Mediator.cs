@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Controls;
 using Bridelor.Core.BridelorCreatorTypes.HMIPage;
-using GarreZa.Observer;
 using GarreZa.Pages.HmiPages;
 using GarreZa.Pages.HmiPages.View;
 using GarreZa.Windows;
@@ -88,7 +87,7 @@ public class Mediator
                     case HMIBindItem.ShapeType.Lamp:
                         // Lamps are repainted from the stored colour; other types keep the
                         // background saved in the XML.
-                        shape.Background = new System.Windows.Media.SolidColorBrush(shapeBind.Background);
+                        shape.Background = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)shapeBind.Background);
                         break;
                 }
             }
@@ -451,7 +450,7 @@ public class Mediator
             {
                 // The background is read from the bind item, which the picker has already updated
                 // through its DataContext.
-                selectedShape.Background = new System.Windows.Media.SolidColorBrush(shapeBind.Background);
+                selectedShape.Background = new System.Windows.Media.SolidColorBrush((System.Windows.Media.Color)shapeBind.Background);
                 SaveDiagramXML();
             }
         }

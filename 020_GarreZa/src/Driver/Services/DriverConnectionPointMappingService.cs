@@ -30,21 +30,6 @@ internal class DriverConnectionPointMappingService : IDriverConnectionPointMappi
     private readonly IParameterService _parameterService;
     private readonly IZoneService _zoneService;
 
-    /// <summary>
-    /// Zone types and their allowed mapping item types
-    /// </summary>
-    private static readonly Dictionary<ZoneType, FunctionConnectionPointMappingItemType[]>
-        AllowedZoneConnections
-        = new Dictionary<ZoneType, FunctionConnectionPointMappingItemType[]>()
-        {
-            { ZoneType.BPSzone, [FunctionConnectionPointMappingItemType.ZoneParameterExecutionLevel] },
-            { ZoneType.BPFzone, [FunctionConnectionPointMappingItemType.ZoneCmz] },
-            { ZoneType.ActuatorSensorZone, [FunctionConnectionPointMappingItemType.ZoneCmz, FunctionConnectionPointMappingItemType.ZoneParameterExecutionLevel] },
-            { ZoneType.SafetyZone, [FunctionConnectionPointMappingItemType.ZoneCmz] },
-            { ZoneType.MOTzone, [FunctionConnectionPointMappingItemType.ZoneCmz] },
-        };
-
-
     public DriverConnectionPointMappingService(ISequenceInfoService sequenceInfoService,
         IFunctionInstanceService driverInstanceService,
         IFunctionCompositionInstanceService functionCompositionInstanceService,
@@ -137,7 +122,7 @@ internal class DriverConnectionPointMappingService : IDriverConnectionPointMappi
         }
 
         // Parameters inherited from parent collections are offered too, all under the
-        // ParameterExecutionLevel mapping type.
+        // Parameter mapping type.
         IReadOnlyList<ParameterDto> parameters =
             await _parameterService.GetAllIncludingFromParents(sequence.Value.ParameterCollectionId);
         foreach (ParameterDto parameter in parameters)
@@ -149,7 +134,7 @@ internal class DriverConnectionPointMappingService : IDriverConnectionPointMappi
 
                 AvailableDriverConnectionPoint newParameterConnection = Create(
                     parameterDisplayText,
-                    FunctionConnectionPointMappingItemType.ParameterExecutionLevel,
+                    FunctionConnectionPointMappingItemType.Parameter,
                     itemId);
                 availableConnectionPoints.Add(newParameterConnection);
             }

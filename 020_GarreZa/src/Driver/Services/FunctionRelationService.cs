@@ -9,8 +9,6 @@ using GarreZa.Common.Service;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Helper;
 using Calsavex.AppFactory;
-using Bridelor.Core.Resources;
-using GarreZa.Driver.Helper;
 using Calsavex.Logging;
 
 namespace GarreZa.Driver.Services
@@ -288,7 +286,7 @@ namespace GarreZa.Driver.Services
             foreach (ParameterDto parameter in parameterCollection.Parameters)
             {
                 // Ordinary parameters are never touched by this cleanup.
-                if (parameter.SpecialType != SpecialDecorationCmzType.SpecialDecoration)
+                if (parameter.SpecialType != SpecialParameterType.Function)
                 {
                     remainigItems.Add(parameter);
                 }
@@ -365,7 +363,7 @@ namespace GarreZa.Driver.Services
             List<ParameterDto> remainigItems = new List<ParameterDto>();
             foreach (ParameterDto parameter in parameterCollection.Parameters)
             {
-                if (parameter.SpecialType != SpecialDecorationCmzType.SpecialDecoration)
+                if (parameter.SpecialType != SpecialParameterType.Function)
                 {
                     remainigItems.Add(parameter);
                 }
@@ -432,7 +430,7 @@ namespace GarreZa.Driver.Services
             List<CmzDto> remainigItems = new List<CmzDto>();
             foreach (CmzDto operand in operands.Cmzs)
             {
-                if (operand.SpecialCmzType != SpecialDecorationCmzType.SpecialDecoration)
+                if (operand.SpecialCmzType != SpecialCmzType.Function)
                 {
                     remainigItems.Add(operand);
                 }
@@ -480,7 +478,7 @@ namespace GarreZa.Driver.Services
             List<ZoneDto> remainigItems = new List<ZoneDto>();
             foreach (ZoneDto zone in zoneCollection.Zones)
             {
-                if (zone.SystemZoneType != SystemZoneType.SpecialDecoration)
+                if (zone.SystemZoneType != SystemZoneType.Function)
                 {
                     remainigItems.Add(zone);
                 }

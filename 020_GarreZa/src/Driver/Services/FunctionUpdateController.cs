@@ -1,20 +1,13 @@
 using Calsavex.AppFactory;
 using Calsavex.Shared.Types.Maybe;
 using GarreZa.Pages.Drivers.Service;
-using GarreZa.Project.Model.Sequence;
-using GarreZa.Project.Model.Util;
 using GarreZa.Project.Service;
 using GarreZa.Project.Upgrade.UpgradeFromOld;
-using GarreZa.Shell.Properties;
-using GarreZa.Shell.View.Model;
 using GarreZa.Shell.View.Service;
-using GarreZa.Winforms.Model;
-using GarreZa.Winforms.View;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.WellKnownIds;
-using Bridelor.Project.Model.WellKnownId;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Storage.Repository;
@@ -22,12 +15,6 @@ using System.IO;
 using Calsavex.Shared.Types;
 using Bridelor.Project;
 using System.Text.Json;
-using Bridelor.Project.Model.Descriptions;
-using Bridelor.Project.Model.Composition;
-using Bridelor.Project.Interface.Upgrade;
-using GarreZa.Pages.Drivers.Enums;
-using GarreZa.Project.Enums;
-using Bridelor.Project.Storage.Service;
 using GarreZa.Project.Model.ProjectItems;
 
 namespace GarreZa.Driver.Services;
@@ -321,7 +308,7 @@ internal class FunctionUpdateController : IFunctionUpdateController, IUIControll
              Id= new ReferenceDescriptionId( libraryDto.Id.Guid )
             , Description = libraryDto.Description
             , ReferenceTargetInfo = relative
-            , ReferenceTargetType = WellKnownReferenceTargetTypes.FunctionLibraryType
+            , ReferenceTargetType = ReferenceTargetType.BridelorFunction
             , ProductVersion = libraryDto.LibraryVersion
             , ProductId = libraryDto.TemplateId.Guid
         };

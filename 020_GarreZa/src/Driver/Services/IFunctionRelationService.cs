@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Calsavex.Shared.Extensions;
 using Bridelor.Core;
 using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;

@@ -1,6 +1,7 @@
 using System.Xml.Serialization;
 using Newtonsoft.Json;
 using Calsavex.PlcOpen.Definition;
+using PlcOpenModelExtension = Calsavex.PlcOpen.Definition.PlcOpenModelExtension;
 using Bridelor.CodeGeneration.Plc.PlcOpenShema;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;

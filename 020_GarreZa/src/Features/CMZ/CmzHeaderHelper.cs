@@ -36,16 +36,16 @@ namespace GarreZa.Features.CMZ
         /// </summary>
         private static readonly Dictionary<CmzType, (string Header, string Description)> HwZoneHeaderMap = new Dictionary<CmzType, (string Header, string Description)>
         {
-            { CmzType.Fatal, (CmzResource.CmzFatalFault_Header, CmzResource.CmzFatalFault_HeaderDescription) },
-            { CmzType.GateFortress, (CmzResource.CmzGateFortressFault_Header, CmzResource.CmzGateFortressFault_HeaderDescription) },
-            { CmzType.Warning, (CmzResource.CmzWarningFault_Header, CmzResource.CmzWarningFault_HeaderDescription) }
+            { CmzType.FatalFault, (CmzResource.CmzFatalFault_Header, CmzResource.CmzFatalFault_HeaderDescription) },
+            { CmzType.GateFortressFault, (CmzResource.CmzGateFortressFault_Header, CmzResource.CmzGateFortressFault_HeaderDescription) },
+            { CmzType.WarningFault, (CmzResource.CmzWarningFault_Header, CmzResource.CmzWarningFault_HeaderDescription) }
         };
 
         private static readonly Dictionary<CmzType, (string Header, string Description)> PlantHeaderMap = new Dictionary<CmzType, (string Header, string Description)>
         {
-            { CmzType.Fatal, (CmzResource.CmzPlantFatalFault_Header, CmzResource.CmzPlantFatalFault_HeaderDescription) },
-            { CmzType.GateFortress, (CmzResource.CmzPlantGateFortressFault_Header, CmzResource.CmzPlantGateFortressFault_HeaderDescription) },
-            { CmzType.Warning, (CmzResource.CmzPlantWarningFault_Header, CmzResource.CmzPlantWarningFault_HeaderDescription) }
+            { CmzType.FatalFault, (CmzResource.CmzPlantFatalFault_Header, CmzResource.CmzPlantFatalFault_HeaderDescription) },
+            { CmzType.GateFortressFault, (CmzResource.CmzPlantGateFortressFault_Header, CmzResource.CmzPlantGateFortressFault_HeaderDescription) },
+            { CmzType.WarningFault, (CmzResource.CmzPlantWarningFault_Header, CmzResource.CmzPlantWarningFault_HeaderDescription) }
         };
 
         private static readonly (string Header, string Description) DefaultHeader = (CmzResource.CmzView_Header, CmzResource.CmzView_HeaderDescription);

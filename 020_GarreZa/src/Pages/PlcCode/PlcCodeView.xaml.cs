@@ -1,10 +1,7 @@
 using Calsavex.AppFactory;
-using Calsavex.Interaction;
 using Calsavex.Logging;
-using Calsavex.Wpf.Innovation;
 using Telerik.Windows.Controls;
 using Bridelor.Core;
-using Bridelor.Logic;
 using System;
 using System.IO;
 using System.Windows;
@@ -12,7 +9,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using GarreZa.Windows;
-using CommandManager = Calsavex.Wpf.CommandManager;
 using GarreZa.Pages.SequenceEditors.ViewModel;
 using GarreZa.Project.Service;
 using Telerik.Windows.SyntaxEditor.Core.Tagging;

@@ -1,4 +1,4 @@
-using GarreZa.Pages.Shell.View.Service;
+using GarreZa.Shell.View.Service;
 using GarreZa.Project.Service;
 using Calsavex.AppFactory;
 using Bridelor.Core;
@@ -43,8 +43,13 @@ namespace GarreZa.Pages.Shell
 
             // Set the user control initially to the standard Shell View, then show the
             // standard layout.
+            _shellService.Init(this);
             this.UserControlContent.Content = _shellService.GetShellView();
             _shellService.SetEmptyContentWithDefaultLayout();
+            if (!string.IsNullOrEmpty(Global.ArgumentProjectFile))
+            {
+                _ = _shellService.OpenSolution(Global.ArgumentProjectFile);
+            }
         }
         #endregion
         #region Methods

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Calsavex.Wpf.ViewModel;
 using System.Windows.Input;
 using Calsavex.Aspects.Metalama.Notification;
 

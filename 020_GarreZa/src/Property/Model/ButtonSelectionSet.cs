@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using Calsavex.Wpf.ViewModel;
 using System.Windows.Input;
 using Calsavex.Aspects.Metalama.Notification;
 

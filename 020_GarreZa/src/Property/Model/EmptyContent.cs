@@ -1,6 +1,4 @@
-using Calsavex.FileTypeDefinitions.Types;
 using GarreZa.Property.View;
-using Bridelor.Project.Services;
 
 namespace GarreZa.Property.Model;
 

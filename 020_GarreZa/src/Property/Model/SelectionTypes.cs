@@ -1,7 +1,3 @@
-using Bridelor.Project.Model.Drawing;
-using Bridelor.Project.Model.Hardware;
-using Bridelor.Project.Model.Layout;
-using Bridelor.Project.Model.Logic;
 using Bridelor.Project.Model.Types;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -86,14 +82,14 @@ internal static class SelectionTypes
         return FilterItems(list, filterOut);
     }
 
-    public static SelectionValue<FunctionHardwareDirection> ChooseSelected(this ObservableCollection<SelectionValue<FunctionHardwareDirection>> list, FunctionHardwareDirection value, FunctionHardwareDirection defaultValue = FunctionHardwareDirection.Input) => Find(list.ToList(), value, defaultValue);
+    public static SelectionValue<FunctionHardwareDirection> ChooseSelected(this ObservableCollection<SelectionValue<FunctionHardwareDirection>> list, FunctionHardwareDirection value, FunctionHardwareDirection defaultValue = FunctionHardwareDirection.In) => Find(list.ToList(), value, defaultValue);
 
     public static ObservableCollection<SelectionValue<FunctionHardwareDirection>> GetDirectionItems(params FunctionHardwareDirection[] filterOut)
     {
         var list = new ObservableCollection<SelectionValue<FunctionHardwareDirection>>
         {
-            new() { Value = FunctionHardwareDirection.Input, DisplayText = PropertyResource.DriverHardwareDirection_In },
-            new() { Value = FunctionHardwareDirection.Output, DisplayText = PropertyResource.DriverHardwareDirection_Out }
+            new() { Value = FunctionHardwareDirection.In, DisplayText = PropertyResource.DriverHardwareDirection_In },
+            new() { Value = FunctionHardwareDirection.Out, DisplayText = PropertyResource.DriverHardwareDirection_Out }
         };
 
         return FilterItems(list, filterOut);
@@ -130,8 +126,8 @@ internal static class SelectionTypes
              new() { Value = FunctionConnectionDataTypes.WORD, DisplayText = PropertyResource.FunctionConnectionDataTypes_WORD },
              new() { Value = FunctionConnectionDataTypes.DWORD, DisplayText = PropertyResource.FunctionConnectionDataTypes_DWORD },
              new() { Value = FunctionConnectionDataTypes.LWORD, DisplayText = PropertyResource.FunctionConnectionDataTypes_LWORD },
-             new() { Value = FunctionConnectionDataTypes.DERIVED, DisplayText = PropertyResource.FunctionConnectionDataTypes_DERIVED },
-             new() { Value = FunctionConnectionDataTypes.ARRAY, DisplayText = PropertyResource.FunctionConnectionDataTypes_ARRAY }
+             new() { Value = FunctionConnectionDataTypes.derived, DisplayText = PropertyResource.FunctionConnectionDataTypes_DERIVED },
+             new() { Value = FunctionConnectionDataTypes.array, DisplayText = PropertyResource.FunctionConnectionDataTypes_ARRAY }
         };
 
         return FilterItems(list, filterOut);

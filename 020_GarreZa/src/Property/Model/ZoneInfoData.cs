@@ -170,12 +170,12 @@ internal class ZoneInfoData : INotifyPropertyChanged
         }
     }
 
-    public bool IsInOutZone => this.ZoneType == ZoneType.Inout;
+    public bool IsInOutZone => this.ZoneType == ZoneType.InOut;
 
     /// <summary>
     /// Always the opposite of IsInOutZone.
     /// </summary>
-    public bool IsNotInOutZone => this.ZoneType != ZoneType.Inout;
+    public bool IsNotInOutZone => this.ZoneType != ZoneType.InOut;
 
     public ZoneType ZoneType
     {

@@ -1,9 +1,7 @@
 using Calsavex.AppFactory;
 using GarreZa.Controls.PropertyGrid.Editor;
 using GarreZa.Property.Model;
-using GarreZa.Property.Utils;
 using GarreZa.Property.ViewModel;
-using GarreZa.Shell.Model.Document.Types;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Editor.View;
 using GarreZa.Shell.View.Service;

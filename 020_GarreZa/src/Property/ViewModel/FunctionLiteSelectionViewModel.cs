@@ -63,7 +63,7 @@ namespace GarreZa.Property.ViewModel
 			// appears in neither list.
 			foreach (FunctionConnectionPointDefinitionDto cp in templateDto.ConnectionPoints.Where(cp =>
 				cp.Type.Equals(WellKnownFunctionConnectionPointTypeId.Parameter)
-				&& cp.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType) == ParameterType.InParameter))
+				&& cp.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType) == ParameterType.Input))
 			{
 				// Each new row defaults to the first available instance, or to null when
 				// ArgInInstances is null or empty.
@@ -79,7 +79,7 @@ namespace GarreZa.Property.ViewModel
 
 			foreach (FunctionConnectionPointDefinitionDto cp in templateDto.ConnectionPoints.Where(cp =>
 				cp.Type.Equals(WellKnownFunctionConnectionPointTypeId.Parameter)
-				&& cp.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType) == ParameterType.OutParameter))
+				&& cp.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType) == ParameterType.Output))
 			{
 				OutputArguments.Add(new FunctionLiteArgRowViewModel
 				{

@@ -36,7 +36,7 @@ internal class GetHardwareZonesCommand : IRemoteControlCommand
     {
         try
         {
-            var projectInfo = _solutionService.GetFirstProject(ProjectType.PlcOpenProject);
+            var projectInfo = _solutionService.GetFirstProject(ProjectType.BridelorStandard);
             if (projectInfo.HasNoValue)
                 return RemoteControlExecutionResult.Error("Error. No Project loaded", 110);
 

@@ -41,7 +41,7 @@ internal class RenameProjectItemCommand : IRemoteControlCommand
     {
         try
         {
-            var projectInfo = _solutionService.GetFirstProject(ProjectType.PlcOpenProject);
+            var projectInfo = _solutionService.GetFirstProject(ProjectType.BridelorStandard);
             var itemArguments = ParseArguments(args);
 
             if (projectInfo.HasNoValue)

@@ -7,6 +7,8 @@ namespace GarreZa.Shell.View;
 [ExcludeFromCodeCoverage]
 internal class HeaderPane : INotifyPropertyChanged {
 
+    public event PropertyChangedEventHandler? PropertyChanged;
+
     /// <summary>
     /// Changes raise PropertyChanged so bound views refresh.
     /// </summary>

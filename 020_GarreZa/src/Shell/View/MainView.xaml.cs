@@ -5,17 +5,10 @@ using System.Windows;
 using System.Windows.Controls;
 using Calsavex.Logging;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.Wpf.Win32.Dispatcher;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
-using GarreZa.Shell.Configuration;
-using GarreZa.Shell.View.Dialog;
 using GarreZa.Shell.View.Editor;
-using GarreZa.Shell.View.Editor.FunctionOverview;
-using GarreZa.Shell.View.HMI;
-using GarreZa.Shell.View.Project.Explorer;
 using GarreZa.Shell.View.Service;
-using GarreZa.Shell.View.SystemStatus;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
 

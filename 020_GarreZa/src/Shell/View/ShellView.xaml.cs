@@ -16,9 +16,6 @@ using GarreZa.Features.ApplicationSettings.Model;
 using GarreZa.Features.ApplicationSettings.Model.Storage;
 using GarreZa.Features.ErrorHandling;
 using GarreZa.Features.Project;
-using GarreZa.Features.Project.AddNewItem.Model;
-using GarreZa.Features.Project.AddNewItem.View;
-using GarreZa.Features.Project.CreateProject.View;
 using GarreZa.Features.RecentProjectItems.Model;
 using GarreZa.Generation;
 using GarreZa.Pages.Properties;
@@ -35,6 +32,9 @@ using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Service;
 using GarreZa.Shell.View.Status;
 using GarreZa.Shell.ViewModel;
+using GarreZa.Features.Project.AddNewItem.Model;
+using GarreZa.Features.Project.AddNewItem.View;
+using GarreZa.Features.Project.CreateProject.View;
 using GarreZa.Windows;
 using GarreZa.Hmi.Controls.Wpf.Theme;
 
@@ -108,6 +108,7 @@ namespace GarreZa.Shell.View {
             _taskHandler = new TaskHandler(_solutionService, _projectDataProvider, _appService, themeController, _settingService, _shellUiService, _imageService, _errorListController, _referenceService, _hmiInfoService, _localizationService, _processValueConnectionService, _hmiProcessValueProvider, hmiBuildService);
 
             RegisterKeyCombinations();
+            RegisterRemoteCommands(owner);
 
         }
 
@@ -224,13 +225,13 @@ namespace GarreZa.Shell.View {
             // leaves loadedSolution empty, and the method returns without a message.
             if (selectTemplateView.SelectedItem.Type.Guid == WellKnownSolutionTypes.BridelorStandard.Guid) {
                 if (!string.IsNullOrEmpty(solutionPath)) {
-                    loadedSolution = await _solutionService.CreateNewSolution(solutionPath, ProjectType.Standard);
+                    loadedSolution = await _solutionService.CreateNewSolution(solutionPath, ProjectType.BridelorStandard);
                 }
             }
 
             else if (selectTemplateView.SelectedItem.Type.Guid == WellKnownSolutionTypes.Library.Guid) {
                 if (!string.IsNullOrEmpty(solutionPath)) {
-                    loadedSolution = await _solutionService.CreateNewSolution(solutionPath, ProjectType.BridelorFunctionLibrary);
+                    loadedSolution = await _solutionService.CreateNewSolution(solutionPath, ProjectType.FunctionLibrary);
                 }
             }
 

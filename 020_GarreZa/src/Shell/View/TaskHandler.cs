@@ -12,24 +12,22 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Service;
-using Bridelor.Project.Model.Services;
-using Bridelor.Project.Service;
 using Bridelor.Project.Validation;
 using Calsavex.Connectivity.Common;
 using Calsavex.PlcOpen.Definition;
 using Calsavex.Shared.Types.Result;
 using Calsavex.Shared.Types.IssueHandling;
-using ApplicationSettingsId = GarreZa.Features.ApplicationSettings.Model.Storage.ApplicationSettingsId;
-using WellKnownControlContextTypes = GarreZa.Shell.View.Service.WellKnownControlContextTypes;
+using Bridelor.Project.Model.Types;
+using GarreZa.Hmi.Model.Plugin;
+using ApplicationSettingsId = GarreZa.Features.ApplicationSettings.Model.ApplicationSettingsId;
+using WellKnownControlContextTypes = GarreZa.Shell.View.WellKnownControlContextTypes;
 using MappingId = System.Guid;
 using System.Text;
 using GarreZa.Features.Documentation;
 using GarreZa.Features.Documentation.View;
-using GarreZa.Features.Plc.GeneratePlcCode.View;
 using GarreZa.Features.Hmi.GenerateHmi;
 using GarreZa.Features.Hmi.GenerateHmi.View;
 using GarreZa.Features.Plc;
-using GarreZa.Features.Plc.ExportVariables.View;
 using GarreZa.Features.Hmi.Common.Model.Mapper;
 using GarreZa.Features.ApplicationSettings.Model;
 using GarreZa.ApplicationData;
@@ -39,10 +37,6 @@ using GarreZa.Windows;
 using DataRecorderId = System.Guid;
 using GarreZa.Hmi.Controls.Wpf.Theme;
 using Calsavex.Logging;
-using GarreZa.Hmi.Model.Plugin;
-using GarreZa.Hmi.Server;
-using GarreZa.Project.Model.Ids;
-using GarreZa.Project.Model.Service;
 using GarreZa.Project.Model.Services;
 using GarreZa.Project.Service;
 using System.Xml;
@@ -50,6 +44,8 @@ using GarreZa.Controls.ErrorList.Model;
 using GarreZa.Features.ErrorHandling;
 using System.Text.Json;
 using GarreZa.Features.BuildProject.View;
+using GarreZa.Features.Plc.GeneratePlcCode.View;
+using GarreZa.Features.Plc.ExportVariables.View;
 
 namespace GarreZa.Shell.View
 {
@@ -322,7 +318,7 @@ namespace GarreZa.Shell.View
                     foreach (var loadedProjectInfo in solutionService.LoadedProjects)
                     {
                         var projectInfo = loadedProjectInfo.Value;
-                        if (projectInfo.ProjectConfiguration.ProjectType == ProjectType.PlcProject)
+                        if (projectInfo.ProjectConfiguration.ProjectType == ProjectType.BridelorStandard)
                         {
                             _log.Info("Create Code to " + appSettings.GenerationPathCodeGeneration);
                             var result = await CreateCode(projectInfo, appSettings, solutionService, projectDataProvider, applicationService);
@@ -375,9 +371,9 @@ namespace GarreZa.Shell.View
 
                 // Only the first error-severity issue is shown. Warnings and any further errors
                 // from loading the project are not listed.
-                if (projectResult.Issues.Any(issue => issue.Severity == IssueSeverity.Error))
+                if (projectResult.Issues.Any(issue => issue.Severity == Severity.Error))
                 {
-                    var issue = projectResult.Issues.First(issue => issue.Severity == IssueSeverity.Error);
+                    var issue = projectResult.Issues.First(issue => issue.Severity == Severity.Error);
                     var errorListEntry = ErrorListHelper.CreateUnknownErrorListEntry("Project", issue);
                     RefreshErrorList(errorListEntry);
                     return false;

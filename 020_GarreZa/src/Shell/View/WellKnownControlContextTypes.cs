@@ -1,6 +1,5 @@
 using System;
 
-using Bridelor.Library;
 
 namespace GarreZa.Shell.View;
 

@@ -1,6 +1,5 @@
 using System;
 
-using Bridelor.Library;
 
 using GarreZa.Shell.View.Editor;
 

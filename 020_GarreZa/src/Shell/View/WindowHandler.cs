@@ -7,35 +7,22 @@ using System.Windows.Controls;
 using Calsavex.Aspects;
 using Calsavex.Logging;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.Windows.Mvvm;
-using Calsavex.Windows.Threading;
 using Calsavex.Wpf;
-using GarreZa.ApiEndpoint;
-using GarreZa.CodeGeneration;
-using GarreZa.Core.Service;
-using GarreZa.Features.Connectivity.Plc.View.ConnectionManager;
-using GarreZa.Features.Licensing;
-using GarreZa.Features.Licensing.View;
-using GarreZa.Features.Plc.Connectivity.UriResolver.Service;
-using GarreZa.Features.Settings.About;
-using GarreZa.Features.Settings.About.View;
 using GarreZa.Features.Settings.AppSettings;
 using GarreZa.Features.Settings.AppSettings.View;
-using GarreZa.Features.Settings.FirstStartup;
-using GarreZa.Features.Settings.FirstStartup.View;
 using GarreZa.Features.StudioUpdate;
 using GarreZa.Features.StudioUpdate.Model;
 using GarreZa.Features.StudioUpdate.View;
 using GarreZa.Helper;
-using GarreZa.Helper.Diagnostics;
 using GarreZa.Project;
 using GarreZa.Shell.View.Service;
-using GarreZa.Style.Foundation.Context;
-using GarreZa.Style.Foundation.Context.ContextMenu;
-using GarreZa.Views.FeatureSelection.View;
 using GarreZa.Windows;
 using GarreZa.Diagnostic;
 using GarreZa.Diagnostic.View;
+using GarreZa.Pages.Licenses;
+using GarreZa.Pages.Licenses.View;
+using GarreZa.Pages.Settings;
+using GarreZa.Pages.Settings.View;
 
 namespace GarreZa.Shell.View;
 
@@ -188,8 +175,8 @@ public class WindowHandler
 
     private static bool? OpenGarreZaSettings(Window? owner)
     {
-        var containerWindowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(AppSettingsResource.Title, "");
-        var view = new NewSettingsView();
+        var containerWindowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(SettingsResource.SettingsView_Title, "");
+        var view = new SettingsView();
 
         var containerWindow = CreateContainerWindow(owner, containerWindowConfig, view);
         return containerWindow.ShowDialog();
@@ -197,7 +184,7 @@ public class WindowHandler
 
     private static bool? OpenAboutStudio(Window? owner)
     {
-        var containerWindowConfig = ContainerWindowConfig.OnlyCloseResizeByContent(AboutResource.Title, "");
+        var containerWindowConfig = ContainerWindowConfig.OnlyCloseResizeByContent(SettingsResource.AboutView_Title, "");
         var view = new AboutView();
 
         var containerWindow = CreateContainerWindow(owner, containerWindowConfig, view);
@@ -206,7 +193,7 @@ public class WindowHandler
 
     private static bool? OpenThirdPartyLicensesView(Window? owner)
     {
-        var containerWindowConfig = ContainerWindowConfig.DefaultNoButtonResizeByContent(LicensesResource.ThirdPartyLicensesView_Title, "");
+        var containerWindowConfig = ContainerWindowConfig.DefaultNoButtonResizeByContent(LicensesResource.ThirdPartyLicensesView_PageHeader, "");
         var view = new ThirdPartyLicensesView();
 
         var containerWindow = CreateContainerWindow(owner, containerWindowConfig, view);
@@ -215,7 +202,7 @@ public class WindowHandler
 
     private static bool? OpenProductLicenseView(Window? owner)
     {
-        var containerWindowConfig = ContainerWindowConfig.DefaultNoButtonResizeByContent(LicensesResource.ProductLicenseView_Title, "");
+        var containerWindowConfig = ContainerWindowConfig.DefaultNoButtonResizeByContent(LicensesResource.ProductLicenseView_PageHeader, "");
         var view = new ProductLicenseView();
 
         var containerWindow = CreateContainerWindow(owner, containerWindowConfig, view);

@@ -1,16 +1,9 @@
 using System.Text;
 using Microsoft.Win32;
-using Calsavex.Security;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.SimpleFileIo;
 using Calsavex.Wpf;
-using GarreZa.Core.Model;
-using GarreZa.Core.Service;
 using GarreZa.Helper;
-using GarreZa.Helper.Diagnostics;
 using GarreZa.Project;
-using GarreZaStyling;
-using GarreZa.Views.FeatureSelection.View;
 using System.Windows.Controls;
 using WindowsFormsOpenFileDialog = System.Windows.Forms.OpenFileDialog;
 using WindowsFormsSaveFileDialog = System.Windows.Forms.SaveFileDialog;

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 #region << Using >>
 using Calsavex.Aspects.Metalama.Notification;
 using GarreZa.Pages.SolutionExplorer.View;
@@ -6,8 +7,13 @@ using System.Windows.Controls;
 namespace GarreZa.Controls.CheckedItemsControl.Model;
 
 [NotifyAll]
-public class CheckedTreeViewItemInfo
+public class CheckedTreeViewItemInfo : INotifyPropertyChanged
 {
+    public event PropertyChangedEventHandler? PropertyChanged;
+
+    protected void OnPropertyChanged(string propertyName) =>
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
     private TreeViewItemId _id;
 
     public TreeViewItemId Id

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 #region << Using >>
 using Calsavex.Aspects.Metalama.Notification;
 using Calsavex.Wpf.View;
@@ -13,8 +14,13 @@ using System.Linq;
 using Model;
 using Helper;
 
-public partial class CheckedItemsControl : UserControlBase
+public partial class CheckedItemsControl : UserControlBase, INotifyPropertyChanged
 {
+    public event PropertyChangedEventHandler? PropertyChanged;
+
+    protected void OnPropertyChanged(string propertyName) =>
+        PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
     private readonly CheckedItemsControlViewModel _vm;
     public CheckedItemsControl()
     {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
-using Calsavex.Wpf.Extensions;
 using GarreZa.Controls.ErrorList.Model;
 using GarreZa.Controls.ErrorList.ViewModel;
 using GarreZa.Features.ErrorHandling;

@@ -19,6 +19,8 @@ namespace GarreZa.Controls.GroupedItemsControl.View
 {
         public partial class GroupedItemsControl : UserControlBase, INotifyPropertyChanged
         {
+                public event PropertyChangedEventHandler? PropertyChanged;
+
                 [Notify]
                 public string SearchText { get; set; }
 

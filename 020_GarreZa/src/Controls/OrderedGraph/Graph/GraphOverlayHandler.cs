@@ -11,7 +11,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
-using Bridelor.Playground.Playground.View.NodesGraph;
 namespace GarreZa.Controls.OrderedGraph.Graph;
 
 /// <summary>

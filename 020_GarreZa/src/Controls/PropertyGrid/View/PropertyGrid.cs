@@ -1,5 +1,5 @@
 using Calsavex.Controls.Wpf.Controls;
-using Calsavex.Extensions;
+using Calsavex.Wpf.ViewModel;
 using GarreZa.Controls.PropertyGrid.Converter;
 using GarreZa.Controls.PropertyGrid.Editor;
 using GarreZa.Property.Model;

@@ -2,7 +2,6 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
-using GarreZa.Pages.Elements.Model;
 using GarreZa.Pages.Properties.Model;
 
 namespace GarreZa.Driver.DriverEditor.Model;

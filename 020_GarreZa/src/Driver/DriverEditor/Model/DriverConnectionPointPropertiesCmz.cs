@@ -1,5 +1,4 @@
 using Bridelor.Project.Model.Ids;
-using GarreZa.Pages.Elements.Model;
 using GarreZa.Pages.Properties.Model;
 using System;
 
@@ -165,7 +164,7 @@ internal class DriverConnectionPointPropertiesCmz : PropertySetDefinition
     /// Reports no validation error for any column. Every value the editor accepts, such as a
     /// negative ErrorDelay, passes as valid.
     /// </summary>
-    protected override string Validate(string columnName)
+    protected string Validate(string columnName)
     {
         return string.Empty;
     }

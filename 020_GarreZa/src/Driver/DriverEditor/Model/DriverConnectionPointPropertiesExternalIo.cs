@@ -1,5 +1,4 @@
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
-using GarreZa.Pages.Elements.Model;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 using GarreZa.Pages.Properties.Model;
 using System;
 
@@ -65,7 +64,7 @@ internal class DriverConnectionPointPropertiesExternalIo : PropertySetDefinition
     /// <summary>
     /// Always returns an empty string, so no column is ever flagged as invalid.
     /// </summary>
-    protected override string Validate(string columnName)
+    protected string Validate(string columnName)
     {
         return string.Empty;
     }

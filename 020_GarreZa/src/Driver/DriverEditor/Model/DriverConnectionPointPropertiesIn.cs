@@ -1,6 +1,6 @@
 using GarreZa.Pages.Properties.Model;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 
 namespace GarreZa.Driver.DriverEditor.Model;
 
@@ -315,7 +315,7 @@ internal class DriverConnectionPointPropertiesIn : PropertySetDefinition
 	/// Validation always returns an empty string for every column, so no property of this set ever
 	/// reports an error, whatever its value.
 	/// </summary>
-	protected override string Validate(string columnName)
+	protected string Validate(string columnName)
 	{
 		return string.Empty;
 	}

@@ -1,6 +1,6 @@
 using GarreZa.Pages.Properties.Model;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 
 namespace GarreZa.Driver.DriverEditor.Model;
 

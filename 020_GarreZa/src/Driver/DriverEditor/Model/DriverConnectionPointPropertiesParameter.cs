@@ -1,7 +1,7 @@
 using GarreZa.Pages.Properties.Model;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 
 namespace GarreZa.Driver.DriverEditor.Model;
 
@@ -54,7 +54,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_buttonMode = value;
-			OnPropertyChanged( PropertyNameHelper.ButtonMode );
+			OnPropertyChanged( PropertyNames.ButtonMode );
 		}
 	}
 
@@ -69,7 +69,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_decimalDigits = value;
-			OnPropertyChanged( PropertyNameHelper.DecimalDigits );
+			OnPropertyChanged( PropertyNames.DecimalDigits );
 		}
 	}
 
@@ -86,7 +86,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_hmiDisplayText = value;
-			OnPropertyChanged( PropertyNameHelper.HmiDisplayText );
+			OnPropertyChanged( PropertyNames.HmiDisplayText );
 		}
 	}
 
@@ -103,7 +103,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_limitMax = value;
-			OnPropertyChanged( PropertyNameHelper.LimitMax );
+			OnPropertyChanged( PropertyNames.LimitMax );
 		}
 	}
 
@@ -119,7 +119,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_limitMin = value;
-			OnPropertyChanged( PropertyNameHelper.LimitMin );
+			OnPropertyChanged( PropertyNames.LimitMin );
 		}
 	}
 
@@ -134,7 +134,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_parameter = value;
-			OnPropertyChanged( PropertyNameHelper.Parameter );
+			OnPropertyChanged( PropertyNames.Parameter );
 		}
 	}
 
@@ -149,7 +149,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_parameterType = value;
-			OnPropertyChanged( PropertyNameHelper.ParameterType );
+			OnPropertyChanged( PropertyNames.ParameterType );
 		}
 	}
 
@@ -164,7 +164,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_relatedParameter = value;
-			OnPropertyChanged( PropertyNameHelper.RelatedParameter );
+			OnPropertyChanged( PropertyNames.RelatedParameter );
 		}
 	}
 
@@ -179,7 +179,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_section = value;
-			OnPropertyChanged( PropertyNameHelper.Section );
+			OnPropertyChanged( PropertyNames.Section );
 		}
 	}
 
@@ -194,7 +194,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_type = value;
-			OnPropertyChanged( PropertyNameHelper.Type );
+			OnPropertyChanged( PropertyNames.Type );
 		}
 	}
 
@@ -209,7 +209,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_description = value;
-			OnPropertyChanged( PropertyNameHelper.Description );
+			OnPropertyChanged( PropertyNames.Description );
 		}
 	}
 
@@ -225,7 +225,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_group = value;
-			OnPropertyChanged( PropertyNameHelper.Group );
+			OnPropertyChanged( PropertyNames.Group );
 		}
 	}
 
@@ -240,7 +240,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_initialValue = value;
-			OnPropertyChanged( PropertyNameHelper.InitialValue );
+			OnPropertyChanged( PropertyNames.InitialValue );
 		}
 	}
 
@@ -255,7 +255,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_disable = value;
-			OnPropertyChanged( PropertyNameHelper.Disable );
+			OnPropertyChanged( PropertyNames.Disable );
 		}
 	}
 
@@ -270,7 +270,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_hide = value;
-			OnPropertyChanged( PropertyNameHelper.Hide );
+			OnPropertyChanged( PropertyNames.Hide );
 		}
 	}
 
@@ -285,7 +285,7 @@ internal class DriverConnectionPointPropertiesParameter:
 			}
 
 			_unit = value;
-			OnPropertyChanged( PropertyNameHelper.Unit );
+			OnPropertyChanged( PropertyNames.Unit );
 		}
 	}
 

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using GarreZa.Driver.DriverEditor.Model;
 using GarreZa.Driver.DriverEditor.ViewModel;
 using Calsavex.Wpf.View;
-using Bridelor.Core.Extensions;
 
 namespace GarreZa.Driver.DriverEditor.View
 {

@@ -2,13 +2,11 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
-using Calsavex.Shared.Message;
 using GarreZa.Driver.DriverEditor.ViewModel;
 using Calsavex.Wpf.View;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using GarreZa.Driver.DriverEditor.Model;
-using Bridelor.Core.Extensions;
 
 namespace GarreZa.Driver.DriverEditor.View
 {

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using GarreZa.Property.Attribute;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Windows;
-using Calsavex.Shared.Message;
 using Calsavex.Wpf.View;
 using GarreZa.Driver.DriverEditor.ViewModel;
 

@@ -4,15 +4,12 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using Calsavex.Shared.Message;
-using GarreZa.Driver.DriverEditor.Service.Common;
 using GarreZa.Driver.DriverEditor.ViewModel;
 using Calsavex.Wpf.View;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using GarreZa.Driver.DriverEditor.Model;
-using Bridelor.Core.Extensions;
-using GarreZa.Property.Attribute;
+using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Editor.View;
 
 namespace GarreZa.Driver.DriverEditor.View;

@@ -4,17 +4,13 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using GarreZa.Property.Attribute;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Windows;
-using Calsavex.Shared.Message;
 using Calsavex.Wpf.View;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using GarreZa.Driver.DriverEditor.Model;
 using GarreZa.Driver.DriverEditor.ViewModel;
-using GarreZa.Shell.View.Navigation;
-using Bridelor.Core.Extensions;
 
 namespace GarreZa.Driver.DriverEditor.View
 {

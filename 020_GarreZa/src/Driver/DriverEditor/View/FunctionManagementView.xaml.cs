@@ -163,7 +163,7 @@ namespace GarreZa.Driver.DriverEditor.View
 			}
 		}
 
-		private void RadMenuItemDelete_Click(object sender, Telerik.Windows.RadRoutedEventArgs e)
+		private void RadMenuItemDelete_Click(object sender, Telerik.Windows.Controls.RadRoutedEventArgs e)
 		{
 			if (ClickedRow != null)
 			{
@@ -179,7 +179,7 @@ namespace GarreZa.Driver.DriverEditor.View
 			}
 		}
 
-		private void RadMenuItemEdit_Click(object sender, Telerik.Windows.RadRoutedEventArgs e)
+		private void RadMenuItemEdit_Click(object sender, Telerik.Windows.Controls.RadRoutedEventArgs e)
 		{
 			if (ClickedRow != null)
 			{

@@ -2,7 +2,6 @@ using Calsavex.Wpf.View;
 using GarreZa.Driver.DriverEditor.ViewModel;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Ids.Types;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Automation;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using System.Windows.Controls;
-using JetBrains.Annotations;
-using GarreZa.Driver.DriverEditor.ViewModel.Extensions;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Editor.View;
 using Bridelor.Project.Model.Dto;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Input;
-using JetBrains.Annotations;
 using Calsavex.Aspects.Metalama.Synchronize;
 using Calsavex.Wpf.View;
 using Bridelor.Project.Model.Dto;

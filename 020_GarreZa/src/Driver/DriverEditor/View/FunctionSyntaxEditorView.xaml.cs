@@ -1,5 +1,6 @@
 using System;
 using System.Timers;
+using Timer = System.Timers.Timer;
 using System.Windows;
 using Calsavex.Wpf.View;
 using GarreZa.Driver.DriverEditor.Model;

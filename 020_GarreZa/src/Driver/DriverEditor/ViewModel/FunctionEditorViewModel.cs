@@ -20,27 +20,24 @@ namespace GarreZa.Driver.DriverEditor.ViewModel;
 internal class FunctionEditorViewModel : ViewModelInitDataBase<DriverTemplateTableEntry>
 {
   /// <summary>
-  /// Choices offered for a connection point's data type; Unknown comes first.
+  /// Choices offered for a connection point's data type; NONE comes first.
   /// </summary>
   private ObservableCollection<FunctionConnectionDataTypes> _dataTypes = new()
   {
-    FunctionConnectionDataTypes.Unknown,
-    FunctionConnectionDataTypes.Bool,
-    FunctionConnectionDataTypes.Byte,
-    FunctionConnectionDataTypes.Real,
-    FunctionConnectionDataTypes.Dint,
-    FunctionConnectionDataTypes.Int,
-    FunctionConnectionDataTypes.Timestamp,
-    FunctionConnectionDataTypes.TimeOfDay,
-    FunctionConnectionDataTypes.Date,
-    FunctionConnectionDataTypes.DateAndTime,
-    FunctionConnectionDataTypes.Time,
-    FunctionConnectionDataTypes.LTime,
-    FunctionConnectionDataTypes.TypedEnumeration,
-    FunctionConnectionDataTypes.String,
-    FunctionConnectionDataTypes.WString,
-    FunctionConnectionDataTypes.Structure,
-    FunctionConnectionDataTypes.FunctionBlock
+    FunctionConnectionDataTypes.NONE,
+    FunctionConnectionDataTypes.BOOL,
+    FunctionConnectionDataTypes.BYTE,
+    FunctionConnectionDataTypes.REAL,
+    FunctionConnectionDataTypes.DINT,
+    FunctionConnectionDataTypes.INT,
+    FunctionConnectionDataTypes.TOD,
+    FunctionConnectionDataTypes.DT,
+    FunctionConnectionDataTypes.TIME,
+    FunctionConnectionDataTypes.@enum,
+    FunctionConnectionDataTypes.STRING,
+    FunctionConnectionDataTypes.wstring,
+    FunctionConnectionDataTypes.@struct,
+    FunctionConnectionDataTypes.derived
   };
 
   /// <summary>
@@ -310,7 +307,7 @@ internal class FunctionEditorViewModel : ViewModelInitDataBase<DriverTemplateTab
       Description = $"Description for {name}",
       Id = id,
       Type = connType,
-      DataType = FunctionConnectionDataTypes.Dint
+      DataType = FunctionConnectionDataTypes.DINT
     };
     return created;
   }
@@ -329,7 +326,7 @@ internal class FunctionEditorViewModel : ViewModelInitDataBase<DriverTemplateTab
     // The interface text is generated from the whole template, not only the listed kind, so every
     // connection point is visible to the checked code. Cmz points are not emitted as initial
     // values here.
-    string functionInterface = DriverParseHelper.GetFunctionBlockInterfaceFromConnections(this.Template.Name, this.Template.ConnectionPoints, cmzAsInitialValues: false);
+    string functionInterface = DriverParseHelper.GetFunctionBlockInterfaceFromConnections(this.Template.Name, this.Template.ConnectionPoints, false);
     Parse(functionInterface, code);
   }
 

@@ -6,8 +6,6 @@ using Bridelor.Project.Model.Dto;
 using System.Windows.Forms;
 using Bridelor.Project.Storage.Repository;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Converter;
-using Bridelor.Project.Model.Domain;
 using Calsavex.Wpf;
 using GarreZa.Driver.Update;
 using System.Threading.Tasks;

@@ -13,10 +13,10 @@ namespace GarreZa.Driver.Instance.View;
 internal class DriverConnectionViewConfiguration
 {
     public FunctionConnectionPointDefinitionDto ConnectionPointDefinition { get; set; } = null!;
-    public FunctionInstanceCollectionId CollectionId { get; set; } = null!;
+    public FunctionInstanceCollectionId CollectionId { get; set; }
     public Maybe<SequenceInfoDto> SequenceInfo { get; internal set; }
     public FunctionInstanceDto DriverInstance { get; set; } = null!;
-    public FunctionConnectionPointId ConnectionPointId { get; set; } = null!;
+    public FunctionConnectionPointId ConnectionPointId { get; set; }
     /// <summary>
     /// Pairs of item id and display name; empty by default, never null.
     /// </summary>

@@ -47,9 +47,8 @@ public partial class FunctionConnectionControl
         ButtonAdd.IsEnabled = !info.IsConnected;
         ButtonDelete.IsEnabled = info.IsConnected;
         TextBlockName.Text = info.Name;
-        // The link button shows only for struct-reference mappings and is usable only once
-        // connected.
-        var showLink = info.MappingType == FunctionConnectionPointMappingItemType.StructReference;
+        // The link button shows only for parameter mappings and is usable only once connected.
+        var showLink = info.MappingType == FunctionConnectionPointMappingItemType.Parameter;
         ButtonLink.Visibility = showLink ? Visibility.Visible : Visibility.Collapsed;
         ButtonLink.IsEnabled = info.IsConnected;
     }

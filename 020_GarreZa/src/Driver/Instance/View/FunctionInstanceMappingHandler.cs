@@ -3,7 +3,6 @@ using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
 using GarreZa.Driver.Services;
-using GarreZa.Hmi.Editor.View.Function;
 using Bridelor.Project.Model.WellKnownIds;
 
 namespace GarreZa.Driver.Instance.View;
@@ -48,8 +47,8 @@ internal class FunctionInstanceMappingHandler
     /// </summary>
     internal async Task ConnectMapping(FunctionConnectionControlInfo info, string instanceName)
     {
-        // Parameter and Cmz are routed explicitly. Every other mapping type, including Signal and
-        // Analog, creates a zone.
+        // Parameter and Cmz are routed explicitly. Every other mapping type, the signal types,
+        // creates a zone.
         if (info.MappingType == FunctionConnectionPointMappingItemType.Parameter)
         {
             await HandleActionForParameter(info, instanceName);
@@ -316,17 +315,17 @@ internal class FunctionInstanceMappingHandler
 
     private static ZoneDto MapZone(string connectionPointName, FunctionConnectionControlInfo info, int zoneIndexNext)
     {
-        // The zone type defaults to Input. Signal maps to Output and Analog maps to Analog.
-        var zoneType = ZoneType.Input;
+        // The zone type defaults to In. SignalOut maps to Out and SignalInOut maps to InOut.
+        var zoneType = ZoneType.In;
 
-        if (info.MappingType == FunctionConnectionPointMappingItemType.Signal)
+        if (info.MappingType == FunctionConnectionPointMappingItemType.SignalOut)
         {
-            zoneType = ZoneType.Output;
+            zoneType = ZoneType.Out;
         }
 
-        if (info.MappingType == FunctionConnectionPointMappingItemType.Analog)
+        if (info.MappingType == FunctionConnectionPointMappingItemType.SignalInOut)
         {
-            zoneType = ZoneType.Analog;
+            zoneType = ZoneType.InOut;
         }
 
         var connectionPointDef = info.ConnectionPointDefinition;
@@ -349,7 +348,7 @@ internal class FunctionInstanceMappingHandler
             Description = "Zone from driver connection " + connectionPointName,
             ZoneMatrixIndex = zoneIndexNext,
             SpecificInfo = zoneSpecificInfo,
-            SystemZoneType = SystemZoneType.DriverConnection,
+            SystemZoneType = SystemZoneType.Function,
             HmiDisplayText = hmiDisplayText,
             HmiButton = hmiButton,
             HmiButtonText = hmiButtonText,
@@ -363,15 +362,15 @@ internal class FunctionInstanceMappingHandler
     private static ZoneSpecificInfoDto MapZoneSpecificInfo(FunctionConnectionPointDefinitionDto connectionPointDefinition,
                                                            ZoneId id, ZoneType zoneType)
     {
-        var inputMode = ZoneSignalMode.Unknown;
-        var inputAnalogFunction = AnalogFunction.Unknown;
+        var inputMode = ZoneSignalMode.None;
+        var inputAnalogFunction = AnalogFunction.None;
 
-        // Only a definition whose data type is not Bool gets the Invert signal mode and
-        // NoFunction. A Bool definition keeps Unknown for both.
-        if (connectionPointDefinition is not null && connectionPointDefinition.DataType != FunctionConnectionDataTypes.Bool)
+        // Only a definition whose data type is not BOOL gets the AnalogValue signal mode, with no
+        // analog function. A BOOL definition keeps None for both.
+        if (connectionPointDefinition is not null && connectionPointDefinition.DataType != FunctionConnectionDataTypes.BOOL)
         {
-            inputMode = ZoneSignalMode.Invert;
-            inputAnalogFunction = AnalogFunction.NoFunction;
+            inputMode = ZoneSignalMode.AnalogValue;
+            inputAnalogFunction = AnalogFunction.None;
         }
 
         var virtualInput = connectionPointDefinition.Get<string>(WellKnownFunctionConnectionPointPropertyKeys.VariableNameIn);
@@ -404,16 +403,29 @@ internal class FunctionInstanceMappingHandler
         var cmzTitle = connectionDef.Get<string>(WellKnownFunctionConnectionPointPropertyKeys.CmzTitle);
         var cmzDisplayTest = connectionDef.Get<string>(WellKnownFunctionConnectionPointPropertyKeys.HmiDisplayText);
         var autoReset = connectionDef.Get<bool>(WellKnownFunctionConnectionPointPropertyKeys.AutoReset);
+        var name = connectionPointName ?? "";
 
         // A null name becomes an empty string for the alarm counter name.
-        var cmdDto = new CmzDto(connectionPointName ?? "")
+        var cmdDto = new CmzDto(name)
         {
-            CmzType = CmzType.Analog,
-            SpecialCmzType = SpecialCmzType.DriverConnection,
+            Id = new CmzId(Guid.NewGuid()),
+            Name = name,
+            Description = connectionDef.Description,
+            VariableName = string.Empty,
+            CmzType = CmzType.Standard,
+            SpecialCmzType = SpecialCmzType.Function,
             PlcOpenType = FunctionTypeMapper.Map(info.ConnectionPointDefinition.DataType),
             Title = cmzTitle,
             DisplayText = cmzDisplayTest,
-            AutoReset = autoReset
+            Inverted = connectionDef.Get<bool>(WellKnownFunctionConnectionPointPropertyKeys.Inverted),
+            DeclareAsInput = connectionDef.Get<bool>(WellKnownFunctionConnectionPointPropertyKeys.DeclarationAsInput),
+            AutoReset = autoReset,
+            ErrorDelay = connectionDef.Get<int>(WellKnownFunctionConnectionPointPropertyKeys.ErrorDelay),
+            ParameterMode = default,
+            ConnectedParameter = new ParameterId(Guid.Empty),
+            ParameterWindowLower = new ParameterId(Guid.Empty),
+            ParameterWindowUpper = new ParameterId(Guid.Empty),
+            Group = connectionDef.Get<GroupInfoId>(WellKnownFunctionConnectionPointPropertyKeys.Group)
         };
 
         return cmdDto;
@@ -442,7 +454,7 @@ internal class FunctionInstanceMappingHandler
         var paraDto = new ParameterDto(connectionPointName ?? "")
         {
             Type = paraType,
-            SpecialType = SpecialParameterType.DriverConnection,
+            SpecialType = SpecialParameterType.Function,
             PlcOpenType = FunctionTypeMapper.Map(info.ConnectionPointDefinition.DataType),
             InitialValue = initialValue,
             HmiText = displayText,
@@ -466,7 +478,7 @@ internal class FunctionInstanceMappingHandler
         var linkToAdd = new FunctionConnectionLinkDto(info.Name)
         {
             ConnectionPointId = info.ConnectionPointId,
-            LinkType = FunctionConnectionLinkType.IoLink,
+            LinkType = FunctionConnectionLinkType.Parameter,
             LinkTarget = linkTarget
         };
 

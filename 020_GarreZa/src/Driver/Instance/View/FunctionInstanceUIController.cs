@@ -2,7 +2,6 @@ using Bridelor.Project.Model.Service;
 using System.Windows.Controls;
 using Telerik.Windows.Controls.Diagrams;
 using Bridelor.Project.Model;
-using Bridelor.Project.Model.Service.Extensions;
 using Calsavex.AppFactory;
 
 namespace GarreZa.Driver.Instance.View

@@ -138,24 +138,24 @@ public partial class FunctionInstanceView : EditorElementUserControl
 
         foreach (var connectionPoint in connections)
         {
-            // An In connection point goes to the out-zones panel with the Out mapping type, and an
-            // Out point goes to the in-zones panel with the In mapping type. InOut, Parameter and
+            // An In connection point goes to the out-zones panel with the SignalOut mapping type, and
+            // an Out point goes to the in-zones panel with the SignalIn mapping type. InOut, Parameter and
             // Cmz keep their own kind. Points of any other type get no control.
             if(connectionPoint.Type.Equals(WellKnownFunctionConnectionPointTypeId.In))
             {
-                SetToPanel(StackPanelOutZones, Map(connectionPoint, existingMappingsLookup, FunctionConnectionPointMappingItemType.Out, _functionInstanceId));
+                SetToPanel(StackPanelOutZones, Map(connectionPoint, existingMappingsLookup, FunctionConnectionPointMappingItemType.SignalOut, _functionInstanceId));
                 continue;
             }
             
             if(connectionPoint.Type.Equals(WellKnownFunctionConnectionPointTypeId.Out))
             {
-                SetToPanel(StackPanelInZones, Map(connectionPoint, existingMappingsLookup, FunctionConnectionPointMappingItemType.In, _functionInstanceId));
+                SetToPanel(StackPanelInZones, Map(connectionPoint, existingMappingsLookup, FunctionConnectionPointMappingItemType.SignalIn, _functionInstanceId));
                 continue;
             }
             
             if(connectionPoint.Type.Equals(WellKnownFunctionConnectionPointTypeId.InOut))
             {
-                SetToPanel(StackPanelInOutZones, Map(connectionPoint, existingMappingsLookup, FunctionConnectionPointMappingItemType.InOut, _functionInstanceId));
+                SetToPanel(StackPanelInOutZones, Map(connectionPoint, existingMappingsLookup, FunctionConnectionPointMappingItemType.SignalInOut, _functionInstanceId));
                 continue;
             }
             
@@ -465,6 +465,8 @@ public partial class FunctionInstanceView : EditorElementUserControl
             GridInfo.Visibility = Visibility.Collapsed;
         }
     }
+
+    public override Task OnSaveAsync() => UpdateInstanceInStorage();
 
     public override Task OnClosedAsync()
     {

@@ -84,8 +84,7 @@ public partial class ParameterLinkView : ContainerWindowUserControl
     }
 
     /// <summary>
-    /// All three conditions must hold; a parameter with special type ArrayTypeColumnSetup is never
-    /// offered, even when both types match.
+    /// Both the data type and the parameter type must match.
     /// </summary>
     private static bool IsTypeCompatible(ParameterDto parameter, FunctionConnectionPointDefinitionDto connectionPoint)
     {
@@ -93,8 +92,7 @@ public partial class ParameterLinkView : ContainerWindowUserControl
         var connectionParameterType =
             connectionPoint.Get<ParameterType>(WellKnownFunctionConnectionPointPropertyKeys.ParameterType);
         return parameter.PlcOpenType == connectionDataType &&
-               parameter.Type == connectionParameterType &&
-               parameter.SpecialType != ParameterSpecialType.ArrayTypeColumnSetup;
+               parameter.Type == connectionParameterType;
     }
 
     private static string GetIncompatibilityMessage(ParameterDto parameter,

@@ -5,7 +5,6 @@ using Bridelor.DataRecord.Data.Common;
 using Bridelor.DataRecord.Data.Plc;
 using Bridelor.DataRecord.Data.BridelorData;
 using Bridelor.Documentation;
-using Bridelor.Project.Determination;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Validation;
@@ -51,9 +50,9 @@ internal static class BuildProjectHelper
 
         // Only the first error from loading is reported, and the build stops before any file is
         // written, because every later step needs a loaded project.
-        if (bridelorProject.Issues.Any(issue => issue.Severity == Calsavex.Shared.Types.IssueHandling.IssueSeverity.Error))
+        if (bridelorProject.Issues.Any(issue => issue.Severity == Calsavex.Shared.Types.IssueHandling.Severity.Error))
         {
-            Calsavex.Shared.Types.IssueHandling.Issue issue = bridelorProject.Issues.First(issue => issue.Severity == Calsavex.Shared.Types.IssueHandling.IssueSeverity.Error);
+            Calsavex.Shared.Types.IssueHandling.Issue issue = bridelorProject.Issues.First(issue => issue.Severity == Calsavex.Shared.Types.IssueHandling.Severity.Error);
             ProjectValidationIssue projectValidationIssue = IssueConverter.Unknown(issue);
             projectValidationIssues.Add(projectValidationIssue);
             return projectValidationIssues;
@@ -90,9 +89,10 @@ internal static class BuildProjectHelper
 
         TestDataGenerator.CreateTestDataCsv(projectInfo.FilePathBinFolder);
 
-        // The variable list is created by the generation result itself, and the path it returns is
-        // keyed by project name.
-        string pathFunctionBlockListCSV = resultCode.Result.CreateVariableList();
+        // The variable list is created by the generation result itself as Markdown; it is written
+        // beside the code, and its path is keyed by project name.
+        string pathFunctionBlockListCSV = Path.Combine(projectInfo.FilePathBinFolder, $"{bridelorProject.Value.Name}_VariableList.md");
+        WriteToFile(pathFunctionBlockListCSV, resultCode.Result.CreateVariableList());
 
         Dictionary<string, string> plcFunctionblockNameToPlcFunctionBlockListCSV = new Dictionary<string, string>
         {

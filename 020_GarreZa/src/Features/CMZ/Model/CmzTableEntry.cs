@@ -2,6 +2,7 @@ using Calsavex.PlcOpen.Types;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 using GarreZa.Controls.Grid;
+using GarreZa.Features.ParameterLists.Model;
 
 namespace GarreZa.Features.CMZ.Model;
 

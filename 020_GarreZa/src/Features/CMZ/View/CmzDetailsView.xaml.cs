@@ -52,7 +52,7 @@ public partial class CmzDetailsView : UserControlBase
     {
         // Entries required by a contributor keep their name, delay, type and options fixed. Only
         // the HMI texts stay editable.
-        if (cmz.SpecialCmzType == SpecialCmzType.RequiredByContributor)
+        if (cmz.SpecialCmzType == SpecialCmzType.Function)
         {
             TextBoxName.IsReadOnly = true;
             TextBoxErrorDelay.IsReadOnly = true;

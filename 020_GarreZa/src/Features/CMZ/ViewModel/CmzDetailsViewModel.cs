@@ -162,8 +162,8 @@ internal class CmzDetailsViewModel : ViewModelInitDataBase<(GroupInfoCollectionI
     private SelectionValue<GroupInfoId>? OpenAddGroupView()
     {
         var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
-            string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.CmzGroup), "");
-        var view = new GroupInfoView(_groupInfoCollectionId, GroupInfoType.CmzGroup);
+            string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.Cmz), "");
+        var view = new GroupInfoView(_groupInfoCollectionId, GroupInfoType.Cmz);
         var window = new ContainerWindow(config, view);
         var result = window.ShowDialog();
 
@@ -202,7 +202,7 @@ internal class CmzDetailsViewModel : ViewModelInitDataBase<(GroupInfoCollectionI
 
         var collection = await _groupInfoService.Get(_groupInfoCollectionId);
         var groupInfos = collection.GroupInfos
-            .Where(i => i.GroupInfoType.Equals(GroupInfoType.CmzGroup));
+            .Where(i => i.GroupInfoType.Equals(GroupInfoType.Cmz));
 
         AddGroupInfos(groupInfos);
 

@@ -8,14 +8,12 @@ using Calsavex.Logging;
 using Calsavex.PlcOpen.Types;
 using Calsavex.Shared.Format;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.Wpf.Service;
 using Calsavex.Wpf.ViewModel;
 using Bridelor.Project;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
-using GarreZa.Controls.GridView.Model;
 using GarreZa.Controls.GroupedItemsControl.Model;
 using GarreZa.Features.CMZ.Model;
 using GarreZa.Features.CMZ.Validation;
@@ -27,7 +25,6 @@ using GarreZa.Features.ProjectClipboard.Service;
 using GarreZa.Features.Rename;
 using GarreZa.Features.Rename.View;
 using GarreZa.Helper;
-using GarreZa.Service;
 using GarreZa.Validations;
 using GarreZa.Windows;
 
@@ -155,7 +152,7 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
         _cmzType = cmz.CmzType;
         var param = await _parameterService.GetAllIncludingFromParents(_collectionId);
 
-        AllParameters = param.ToLookup();
+        AllParameters = ItemConverter.ToLookup(param);
 
         var allCmz = await _cmzService.GetAll(_collectionId);
         await SetData(allCmz, AllParameters);
@@ -255,7 +252,7 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
         var groups = await _groupInfoService.Get(_groupCollectionId);
 
         // Only Emux groups are offered in this view.
-        var emux = groups.GroupInfos.Where(x => x.GroupInfoType.Equals(GroupInfoType.Emux));
+        var emux = groups.GroupInfos.Where(x => x.GroupInfoType.Equals(GroupInfoType.Cmz));
 
         Groups = new ObservableCollection<GroupInfoEntry>(GroupInfoEntryMapper.Map(emux));
     }
@@ -263,7 +260,7 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
     internal void Add(Maybe<GroupedTreeViewItemInfo> e)
     {
         // The millisecond timestamp keeps names of separately added entries apart.
-        var name = CmzResource.CmzViewModel_NewCmz + "_" + DateTimeOffset.Now.FileFormatToMilliSecond();
+        var name = CmzResource.CmzViewModel_NewCmz + "_" + DateTimeFormatter.FileFormatToMilliSecond(DateTimeOffset.Now);
         var newCmz = new CmzTableEntry()
         {
             Id = new CmzId(Guid.NewGuid()),
@@ -272,7 +269,7 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
             HmiText = name,
             CmzType = _cmzType,
             PlcOpenType = PlcOpenSimpleDataTypes.UINT,
-            SpecialCmzType = SpecialCmzType.NotSpecial
+            SpecialCmzType = SpecialCmzType.None
         };
 
 

@@ -1,20 +1,120 @@
 using System.Collections.ObjectModel;
+using System.Windows.Data;
 using System.Windows;
 using System.Windows.Controls;
-using Calsavex.Wpf.View;
+using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Logic;
 using Bridelor.Project.Model.Types;
-using GarreZa.Dialogs;
-using GarreZa.Features.CrossInterlock.Helper;
 using GarreZa.Features.CrossInterlock.ViewModel;
-using GarreZa.Model;
-using GarreZa.Services;
+using GarreZa.Shell.View.Editor.View;
 using Telerik.Windows.Controls;
 
 namespace GarreZa.Features.CrossInterlock.View
 {
+    /// <summary>
+    /// The interlock matrix of a sequence: each zone operated by an HMI button is a row, each zone
+    /// that can block it is a column. A checked cell makes the column zone an interlock of the row.
+    /// </summary>
+    public partial class CrossInterlockView : EditorElementUserControl
+    {
+        private readonly ZoneInterlockCollectionId _id;
+        private readonly ZoneCollectionId _zoneCollectionId;
+        private readonly IZoneInterlockService _zoneInterlockService;
+        private readonly IZoneService _zoneService;
+        private List<InterlockColumnInfo> _columns = [];
+        private ObservableCollection<InterlockTableData> _rows = [];
+
+        public CrossInterlockView(ZoneInterlockCollectionId id, ZoneCollectionId zoneCollectionId)
+        {
+            InitializeComponent();
+            Initialize<CrossInterlockViewModel>();
+            _id = id;
+            _zoneCollectionId = zoneCollectionId;
+            _zoneInterlockService = ServiceAdapter.GetSharedService<IZoneInterlockService>();
+            _zoneService = ServiceAdapter.GetSharedService<IZoneService>();
+            _ = ReloadAsync();
+        }
+
+        public override async Task ReloadAsync()
+        {
+            var zones = (await _zoneService.Get(_zoneCollectionId)).Zones
+                .OrderBy(z => z.ZoneMatrixIndex)
+                .Select(z => new ZoneInfo
+                {
+                    ZoneId = z.Id,
+                    Name = z.Name,
+                    UsedAsHmiButton = z.HmiButton,
+                    HmiButtonText = z.HmiButtonText,
+                    ZoneType = z.ZoneType,
+                    SystemZoneType = z.SystemZoneType
+                })
+                .ToList();
+            var interlocks = (await _zoneInterlockService.Get(_id)).Interlocks.ToDictionary(x => x.SourceZoneId);
+
+            _columns = zones.Where(ZoneInfoFilter.IsColumnEntry)
+                .Select((z, index) => new InterlockColumnInfo { ZoneId = z.ZoneId, ZoneValueIndex = index, ZoneName = z.Name, ZoneType = z.ZoneType, SystemZoneType = z.SystemZoneType })
+                .ToList();
+            _rows = new(zones.Where(ZoneInfoFilter.IsRowEntry).Select(z =>
+            {
+                var targets = interlocks.TryGetValue(z.ZoneId, out var interlock) ? interlock.Values.Select(v => v.TargetZone).ToHashSet() : [];
+                return new InterlockTableData
+                {
+                    ZoneId = z.ZoneId,
+                    Name = z.Name,
+                    HmiButton = z.UsedAsHmiButton,
+                    HmiButtonText = z.HmiButtonText,
+                    ZoneCrossInterlockValues = new(_columns.Select(c => targets.Contains(c.ZoneId))),
+                    EnabledValues = new(_columns.Select(c => !c.ZoneId.Equals(z.ZoneId)))
+                };
+            }));
+            CreateColumns();
+            RadGridViewCrossInterlock.ItemsSource = _rows;
+            HasUnsavedChanges = false;
+        }
+
+        private void CreateColumns()
+        {
+            RadGridViewCrossInterlock.Columns.Clear();
+            RadGridViewCrossInterlock.Columns.Add(new GridViewDataColumn { Header = "HMI Button", DataMemberBinding = new Binding(nameof(InterlockTableData.Name)), IsReadOnly = true });
+            RadGridViewCrossInterlock.Columns.Add(new GridViewDataColumn { Header = "HMI Button Text", DataMemberBinding = new Binding(nameof(InterlockTableData.HmiButtonText)), IsReadOnly = true });
+            var styleSelector = new CrossInterlockStyleSelector(this);
+            foreach (var column in _columns)
+            {
+                RadGridViewCrossInterlock.Columns.Add(new GridViewCheckBoxColumn
+                {
+                    UniqueName = column.ZoneId.ToString(),
+                    Header = column.ZoneName,
+                    DataMemberBinding = new Binding($"{nameof(InterlockTableData.ZoneCrossInterlockValues)}[{column.ZoneValueIndex}]"),
+                    AutoSelectOnEdit = true,
+                    Tag = column,
+                    CellStyleSelector = styleSelector
+                });
+            }
+        }
+
+        private void RadGridViewCrossInterlock_CellEditEnded(object? sender, GridViewCellEditEndedEventArgs e) => HasUnsavedChanges = true;
+
+        /// <summary>
+        /// A zone never interlocks itself; rows without a checked cell are stored without values.
+        /// </summary>
+        public override async Task OnSaveAsync()
+        {
+            var interlocks = _rows.Select(row => new ZoneInterlockDto(row.Name)
+            {
+                SourceZoneId = row.ZoneId,
+                Values = _columns
+                    .Where(c => row.ZoneCrossInterlockValues[c.ZoneValueIndex] && !c.ZoneId.Equals(row.ZoneId))
+                    .Select(c => new ZoneInterlockValueDto(c.ZoneName) { TargetZone = c.ZoneId })
+                    .ToList()
+            }).ToList();
+            var collection = await _zoneInterlockService.Get(_id);
+            await _zoneInterlockService.Update(collection with { Interlocks = interlocks });
+            HasUnsavedChanges = false;
+        }
+    }
+
     class InterlockColumnInfo
     {
         public ZoneId ZoneId { get; set; }
@@ -69,12 +169,12 @@ namespace GarreZa.Features.CrossInterlock.View
             }
             switch (currZoneInfo.ZoneType)
             {
-                case ZoneType.Virtual:
-                case ZoneType.Generated:
+                case ZoneType.InputInverted:
+                case ZoneType.Undefined:
                     return false;
             }
 
-            if (currZoneInfo.SystemZoneType != SystemZoneType.Zone)
+            if (currZoneInfo.SystemZoneType != SystemZoneType.None)
             {
                 return false;
             }
@@ -88,12 +188,12 @@ namespace GarreZa.Features.CrossInterlock.View
         /// </summary>
         internal static bool IsColumnEntry(ZoneInfo currZoneInfo)
         {
-            if (currZoneInfo.ZoneType is not (ZoneType.Standard or ZoneType.Shared))
+            if (currZoneInfo.ZoneType is not (ZoneType.In or ZoneType.InOut))
             {
                 return false;
             }
 
-            if (currZoneInfo.SystemZoneType is not (SystemZoneType.Zone or SystemZoneType.MechanicalZone))
+            if (currZoneInfo.SystemZoneType is not (SystemZoneType.None or SystemZoneType.Function))
             {
                 return false;
             }

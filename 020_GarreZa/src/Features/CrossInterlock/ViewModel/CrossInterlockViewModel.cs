@@ -1,16 +1,8 @@
-using Calsavex.Wpf.MVVM;
 using Calsavex.Wpf.ViewModel;
-using Calsavex.Wpf.Wizard;
 using Bridelor.Project;
-using Bridelor.Project.Aspects;
 using Bridelor.Project.Model;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Logic;
-using Bridelor.Project.Model.Module;
 using Bridelor.Project.Model.Types;
-using GarreZa.Features.CrossInterlock.FeatureGeneration;
-using GarreZa.Features.CrossInterlock.Helper;
-using GarreZa.Wizards;
 
 namespace GarreZa.Features.CrossInterlock.ViewModel
 {

@@ -2,7 +2,6 @@ using Calsavex.Logging;
 using Calsavex.Shared.Types.Maybe;
 using GarreZa.Controls.GroupedItemsControl.Model;
 using GarreZa.Controls.GroupedItemsControl.View;
-using GarreZa.Extension;
 using GarreZa.Features.Group.Model;
 using GarreZa.Features.Group.ViewModel;
 using GarreZa.Features.UndoRedo;

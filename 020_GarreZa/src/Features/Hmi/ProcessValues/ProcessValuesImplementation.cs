@@ -1,6 +1,5 @@
 using Calsavex.Connectivity.Common;
 using Calsavex.Connectivity.Plc;
-using Calsavex.Connectivity.TcAds;
 using Bridelor.Project;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
@@ -36,7 +35,7 @@ internal static class ProcessValuesImplementation
     /// </summary>
     public string FullPath => RelativePath + Symbol;
 
-    public ConnectionType ConnectionType { get; set; } = Calsavex.Connectivity.Common.ConnectionType.SystemTestValue;
+    public ConnectionType ConnectionType { get; set; } = Calsavex.Connectivity.Common.ConnectionType.SimulatedFromFile;
 
     public string Symbol { get; set; } = "Not needed for simulation";
 
@@ -102,12 +101,12 @@ internal static class ProcessValuesImplementation
   {
     if(targetSystemInfo.CommunicationType == TargetSystemCommunicationType.OpcUa)
     {
-      return (targetSystemInfo.OpcUaBasePath, Calsavex.Connectivity.Common.ConnectionType.OpcUaClient);
+      return (targetSystemInfo.OpcUaBasePath, Calsavex.Connectivity.Common.ConnectionType.OpcUa);
     }
 
-    if(targetSystemInfo.CommunicationType == TargetSystemCommunicationType.AdsWatcher)
+    if(targetSystemInfo.CommunicationType == TargetSystemCommunicationType.ADS)
     {
-      return (string.Empty, Calsavex.Connectivity.Common.ConnectionType.TcAdsDelegate);
+      return (string.Empty, Calsavex.Connectivity.Common.ConnectionType.Ads);
     }
 
     throw new ArgumentException($"{nameof(TargetSystemCommunicationType)} '{targetSystemInfo.CommunicationType}' is not allowed.");

@@ -1,7 +1,6 @@
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
-using GarreZa.Windows.Attribute;
 using System.ComponentModel.DataAnnotations;
 
 namespace GarreZa.Features.ImageManagement.Model

@@ -17,7 +17,6 @@ using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using GarreZa.Features.Rename;
 using GarreZa.Windows;
-using GarreZa.Windows.Commands;
 using Bridelor.Project.Model.Dto;
 
 namespace GarreZa.Features.ImageManagement.ViewModel;
@@ -35,13 +34,31 @@ internal partial class ImageManagementViewModel : ViewModelInitDataBase<(Project
     /// This is the working copy of the library. Additions, removals and renames only reach the
     /// image service when Save runs.
     /// </summary>
-    [ObservableProperty]
     private List<ImageDescriptionTableEntry> _items;
+
+    public List<ImageDescriptionTableEntry> Items
+    {
+        get => _items;
+        set
+        {
+            _items = value;
+            OnPropertyChanged(nameof(Items));
+        }
+    }
 
     public ProjectConfigurationId ProjectId => _projectId;
 
-    [ObservableProperty]
     private ImageDescriptionTableEntry? _selectedItem;
+
+    public ImageDescriptionTableEntry? SelectedItem
+    {
+        get => _selectedItem;
+        set
+        {
+            _selectedItem = value;
+            OnPropertyChanged(nameof(SelectedItem));
+        }
+    }
 
     public EventHandler? ItemsUpdated;
 

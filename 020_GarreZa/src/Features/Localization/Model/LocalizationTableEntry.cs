@@ -71,7 +71,7 @@ internal class LocalizationTableEntry : INotifyPropertyChanged
         }
     }
 
-    private LocalizationType _type = LocalizationType.Default;
+    private LocalizationType _type = LocalizationType.Custom;
 
     [Display(ResourceType = typeof(LocalizationResource), Name = nameof(Type), Description = nameof(Type))]
     [ReadOnly(true)]

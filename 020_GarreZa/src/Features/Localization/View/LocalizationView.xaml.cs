@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Calsavex.AppFactory;
 using Calsavex.Logging;
-using Calsavex.Wpf.Controls.RepeatButton;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 using GarreZa.Features.Localization.Model;
@@ -165,7 +164,7 @@ namespace GarreZa.Features.Localization.View
             if (e.Cell.Column.UniqueName.Equals("Key"))
             {
                 if (e.Row.DataContext is LocalizationTableEntry entry)
-                    if (entry.Type == LocalizationType.Alias)
+                    if (entry.Type == LocalizationType.Internal)
                         e.Cancel = true;
             }
         }
@@ -174,7 +173,7 @@ namespace GarreZa.Features.Localization.View
         {
             // Alias entries cannot be deleted; the check uses the grid's selected item.
             if (RadGridViewMain.SelectedItem is LocalizationTableEntry entry)
-                if (entry.Type == LocalizationType.Alias)
+                if (entry.Type == LocalizationType.Internal)
                     e.Cancel = true;
         }
 

@@ -296,7 +296,7 @@ namespace GarreZa.Features.Localization.ViewModel
                 LcidLocalizationPair = item.LcidLocalizationPair.ToDictionary(
                         entry => entry.Key,
                         entry => entry.Value),
-                RelatedItemId = item.RelatedItemId
+                RelatedItemId = item.RelatedItemId ?? default
             };
         }
 

@@ -17,7 +17,7 @@ public partial class ConnectionContent : UserControl
 
         // OrCharacteristic connections still get a control, but it is collapsed, so it takes no
         // layout space and shows no button.
-        if (Info.Type == DiagramConnectionType.OrCharacteristic)
+        if (Info.Type == DiagramConnectionType.NoneOrUnknown)
         {
             Visibility = Visibility.Collapsed;
         }

@@ -2,6 +2,7 @@ using Calsavex.AppFactory;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
+using Bridelor.Project.Model.Types;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -43,7 +44,7 @@ namespace GarreZa.Features.LogicDiagram.View
             {
                 foreach (var step in collection.Steps)
                 {
-                    if (step.StepType == Shared.Steps.StepType.CrossSequenceReceiver)
+                    if (step.StepType == StepType.CrossSequenceReceiver)
                     {
                         // Looked up once per receiver step, so a sequence with three receivers is
                         // queried three times.
@@ -118,7 +119,7 @@ namespace GarreZa.Features.LogicDiagram.View
             HashSet<StepId> exclude = new HashSet<StepId>();
             foreach (var step in collection.Steps)
             {
-                if (step.StepType == Shared.Steps.StepType.CrossSequenceReceiver)
+                if (step.StepType == StepType.CrossSequenceReceiver)
                 {
                     exclude.Add(step.Id);
                 }

@@ -190,10 +190,10 @@ internal static class DiagramHelper
     {
         switch(type)
         {
-            case DiagramConnectionType.NewJump:
+            case DiagramConnectionType.Jump:
             case DiagramConnectionType.Loop:
-            case DiagramConnectionType.Path1:
-            case DiagramConnectionType.Path2:
+            case DiagramConnectionType.DecisionPath1:
+            case DiagramConnectionType.DecisionPath2:
                 return true;
         }
 
@@ -204,10 +204,10 @@ internal static class DiagramHelper
     {
         { DiagramConnectionType.NoneOrUnknown, "NoneOrUnknown" },
         { DiagramConnectionType.Standard, "Standard" },
-        { DiagramConnectionType.NewJump, "Jump" },
+        { DiagramConnectionType.Jump, "Jump" },
         { DiagramConnectionType.Loop, "Loop" },
-        { DiagramConnectionType.Path1, "Path 1" },
-        { DiagramConnectionType.Path2, "Path 2" }
+        { DiagramConnectionType.DecisionPath1, "Path 1" },
+        { DiagramConnectionType.DecisionPath2, "Path 2" }
     };
 
     /// <summary>

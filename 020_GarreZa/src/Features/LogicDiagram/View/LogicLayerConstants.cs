@@ -252,7 +252,7 @@ internal static class LogicLayerConstants
         { StepType.Timer, ColorTimer },
         { StepType.Jump, ColorJump },
         { StepType.Decision, ColorDecision },
-        { StepType.Loop, ColorLoop }
+        { StepType.Repeater, ColorLoop }
     };
 
     internal static readonly Size SizeStep = new Size(100, 60);
@@ -284,13 +284,13 @@ internal static class LogicLayerConstants
         { StepType.Timer, (SizeTimer, ColorTimer, "Timer", GeometryTimer) },
         { StepType.Jump, (SizeJump, ColorJump, "Jump", GeometryJump) },
         { StepType.Decision, (SizeDecision, ColorDecision, "Decision", GeometryDecision) },
-        { StepType.Loop, (SizeLoop, ColorLoop, "Repeater", GeometryLoop) },
-        { StepType.CrossSequenceSenderGeneric, (SizeCrossSequenceSender, ColorCrossSequenceSender, "CS_Sender", GeometryCrossSequenceSender) },
-        { StepType.CrossSequenceReceiverGeneric, (SizeCrossSequenceReceiver, ColorCrossSequenceReceiver, "CS_Receiver", GeometryCrossSequenceReceiver) },
-        { StepType.CrossSequenceSenderSet, (SizeCrossSequenceSender, ColorCrossSequenceSender, "CS_Sender_Set", GeometryCrossSequenceSender) },
-        { StepType.CrossSequenceSenderGet, (SizeCrossSequenceSender, ColorCrossSequenceSender, "CS_Sender_Get", GeometryCrossSequenceSender) },
-        { StepType.CrossSequenceReceiverSet, (SizeCrossSequenceReceiver, ColorCrossSequenceReceiver, "CS_Receiver_Set", GeometryCrossSequenceReceiver) },
-        { StepType.CrossSequenceReceiverGet, (SizeCrossSequenceReceiver, ColorCrossSequenceReceiver, "CS_Receiver_Get", GeometryCrossSequenceReceiver) }
+        { StepType.Repeater, (SizeLoop, ColorLoop, "Repeater", GeometryLoop) },
+        { StepType.CrossSequenceSender, (SizeCrossSequenceSender, ColorCrossSequenceSender, "CS_Sender", GeometryCrossSequenceSender) },
+        { StepType.CrossSequenceReceiver, (SizeCrossSequenceReceiver, ColorCrossSequenceReceiver, "CS_Receiver", GeometryCrossSequenceReceiver) },
+        { StepType.CrossSequenceSenderSetter, (SizeCrossSequenceSender, ColorCrossSequenceSender, "CS_Sender_Set", GeometryCrossSequenceSender) },
+        { StepType.CrossSequenceSenderGetter, (SizeCrossSequenceSender, ColorCrossSequenceSender, "CS_Sender_Get", GeometryCrossSequenceSender) },
+        { StepType.CrossSequenceReceiverSetter, (SizeCrossSequenceReceiver, ColorCrossSequenceReceiver, "CS_Receiver_Set", GeometryCrossSequenceReceiver) },
+        { StepType.CrossSequenceReceiverGetter, (SizeCrossSequenceReceiver, ColorCrossSequenceReceiver, "CS_Receiver_Get", GeometryCrossSequenceReceiver) }
     };
 
     /// <summary>
@@ -303,13 +303,13 @@ internal static class LogicLayerConstants
         { StepType.Timer, TimerShapeConnectors },
         { StepType.Decision, RhombusShapeConnectors },
         { StepType.Jump, HexagonShapeConnectors },
-        { StepType.Loop, LoopShapeConnectors },
-        { StepType.CrossSequenceSenderGeneric, RectangleShapeConnectors },
-        { StepType.CrossSequenceReceiverGeneric, RectangleShapeConnectors },
-        { StepType.CrossSequenceSenderSet, RectangleShapeConnectors },
-        { StepType.CrossSequenceSenderGet, RectangleShapeConnectors },
-        { StepType.CrossSequenceReceiverSet, RectangleShapeConnectors },
-        { StepType.CrossSequenceReceiverGet, RectangleShapeConnectors }
+        { StepType.Repeater, LoopShapeConnectors },
+        { StepType.CrossSequenceSender, RectangleShapeConnectors },
+        { StepType.CrossSequenceReceiver, RectangleShapeConnectors },
+        { StepType.CrossSequenceSenderSetter, RectangleShapeConnectors },
+        { StepType.CrossSequenceSenderGetter, RectangleShapeConnectors },
+        { StepType.CrossSequenceReceiverSetter, RectangleShapeConnectors },
+        { StepType.CrossSequenceReceiverGetter, RectangleShapeConnectors }
     };
 
     /// <summary>
@@ -321,12 +321,12 @@ internal static class LogicLayerConstants
         { StepType.Timer, "JT" },
         { StepType.Decision, "D" },
         { StepType.Jump, "J" },
-        { StepType.Loop, "L" },
-        { StepType.CrossSequenceSenderGeneric, "CS" },
-        { StepType.CrossSequenceReceiverGeneric, "CS" },
-        { StepType.CrossSequenceSenderGet, "CS" },
-        { StepType.CrossSequenceSenderSet, "CS" },
-        { StepType.CrossSequenceReceiverSet, "CS" },
-        { StepType.CrossSequenceReceiverGet, "CS" }
+        { StepType.Repeater, "L" },
+        { StepType.CrossSequenceSender, "CS" },
+        { StepType.CrossSequenceReceiver, "CS" },
+        { StepType.CrossSequenceSenderGetter, "CS" },
+        { StepType.CrossSequenceSenderSetter, "CS" },
+        { StepType.CrossSequenceReceiverSetter, "CS" },
+        { StepType.CrossSequenceReceiverGetter, "CS" }
     };
 }

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using Calsavex.Shared.Types.Extensions;
 using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.Utilities;
 using Calsavex.Wpf.View;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
@@ -79,7 +78,7 @@ public partial class LogicLayerDiagramView : UserControlBase
             var shape = GetSelectedShape();
             if (shape?.Content is ShapeInfo shapeInfo)
             {
-                RaiseSelectedChanged(shapeInfo.Some());
+                RaiseSelectedChanged(Maybe.From(shapeInfo));
                 return;
             }
         } 
@@ -144,7 +143,7 @@ public partial class LogicLayerDiagramView : UserControlBase
     {
         var currentPos = IntegrateNewStep(csSenderSetter);
 
-        var csGetter = ShapeCreator.CreateStep(getterId, setterId, StepType.ControlStatementGetter);
+        var csGetter = ShapeCreator.CreateStep(getterId, setterId, StepType.CrossSequenceSenderGetter);
 
         UnselectSteps();
         var newPosition = DiagramHelper.CalculateNextStepPosition(currentPos, csSenderSetter.Width);
@@ -153,7 +152,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         {
             ReconnectStandardConnectionIfFound(csSenderSetter, csGetter);
         }
-        SetNewConnection(csSenderSetter, csGetter, DiagramConnectionType.StandardConnection);
+        SetNewConnection(csSenderSetter, csGetter, DiagramConnectionType.Standard);
     }
 
     /// <summary>
@@ -163,7 +162,7 @@ public partial class LogicLayerDiagramView : UserControlBase
     {
         var currentPos = IntegrateNewStep(csReceiverGetter);
         
-        var csSetter = ShapeCreator.CreateStep(setterId, getterId,  StepType.ControlStatementSetter);
+        var csSetter = ShapeCreator.CreateStep(setterId, getterId,  StepType.CrossSequenceReceiverSetter);
 
         UnselectSteps();
         var newPosition = DiagramHelper.CalculateNextStepPosition(currentPos, csReceiverGetter.Width);
@@ -172,7 +171,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         {
             ReconnectStandardConnectionIfFound(csReceiverGetter, csSetter);
         }
-        SetNewConnection(csReceiverGetter, csSetter, DiagramConnectionType.StandardConnection);
+        SetNewConnection(csReceiverGetter, csSetter, DiagramConnectionType.Standard);
 
     }
 
@@ -186,9 +185,9 @@ public partial class LogicLayerDiagramView : UserControlBase
     {
         var currentPos = IntegrateNewStep(desicionStep);
 
-        var shapeDecisionTrue = ShapeCreator.CreateStep(StepType.Action);
-        var shapeDecisionFalse = ShapeCreator.CreateStep(StepType.Action);
-        var shapeDecisionEnd = ShapeCreator.CreateStep(StepType.Action);
+        var shapeDecisionTrue = ShapeCreator.CreateStep(StepType.Step);
+        var shapeDecisionFalse = ShapeCreator.CreateStep(StepType.Step);
+        var shapeDecisionEnd = ShapeCreator.CreateStep(StepType.Step);
 
         var newPosTrue = DiagramHelper.CalculateNextStepPosition(currentPos, desicionStep.Width + 40);
         SetNewStep(shapeDecisionTrue, newPosTrue);
@@ -203,8 +202,8 @@ public partial class LogicLayerDiagramView : UserControlBase
             ReconnectStandardConnectionIfFound(desicionStep, shapeDecisionEnd);
         }
        
-        SetNewConnection(desicionStep, shapeDecisionTrue, DiagramConnectionType.DecisionTrueConnection);
-        SetNewConnectionOnBottom(desicionStep, shapeDecisionFalse, DiagramConnectionType.DecisionFalseConnection);
+        SetNewConnection(desicionStep, shapeDecisionTrue, DiagramConnectionType.DecisionPath1);
+        SetNewConnectionOnBottom(desicionStep, shapeDecisionFalse, DiagramConnectionType.DecisionPath2);
         SetNewConnection(shapeDecisionTrue, shapeDecisionEnd);
         SetNewConnection(shapeDecisionFalse, shapeDecisionEnd);
 
@@ -286,7 +285,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         {
             if (connection is RadDiagramConnection radDiagramConnection)
             {
-                if (radDiagramConnection.Content is ConnectionContent content && content.Info.Type == DiagramConnectionType.StandardConnection)
+                if (radDiagramConnection.Content is ConnectionContent content && content.Info.Type == DiagramConnectionType.Standard)
                 {
                     radDiagramConnection.Source = to;
                     radDiagramConnection.SourceConnectorPosition = "right";
@@ -333,7 +332,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         return position;
     }
 
-    private void SetNewConnection(IShape from, IShape to, DiagramConnectionType type = DiagramConnectionType.StandardConnection)
+    private void SetNewConnection(IShape from, IShape to, DiagramConnectionType type = DiagramConnectionType.Standard)
     {
         var newConnection = DiagramHelper.CreateDefaultConnection(@from, to);
         newConnection.MouseDoubleClick += Connection_MouseDoubleClick;
@@ -341,7 +340,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         RadDiagramContent.AddConnection(newConnection);
     }
 
-    private void SetNewConnectionOnBottom(IShape from, IShape to, DiagramConnectionType type = DiagramConnectionType.StandardConnection)
+    private void SetNewConnectionOnBottom(IShape from, IShape to, DiagramConnectionType type = DiagramConnectionType.Standard)
     {
         var newConnection = DiagramHelper.CreateConnection(@from, to, "bottom", "left");
         newConnection.MouseDoubleClick += Connection_MouseDoubleClick;
@@ -439,7 +438,7 @@ public partial class LogicLayerDiagramView : UserControlBase
                         if (shape?.Content is ShapeInfo content)
                         {
                             content.Name = text;
-                            RaiseSelectedChanged(content.Some());
+                            RaiseSelectedChanged(Maybe.From(content));
                         }
                     }), System.Windows.Threading.DispatcherPriority.Input);
                 }
@@ -698,6 +697,22 @@ public partial class LogicLayerDiagramView : UserControlBase
         RadDiagramContent.ActiveTool = MouseTool.PointerTool;
     }
 
+    /// <summary>
+    /// Hands the pressed mouse button to the panning tool, so that dragging moves the view.
+    /// </summary>
+    private void StartPanTool()
+    {
+        if (RadDiagramContent.ServiceLocator.GetService<IToolService>() is ToolService toolService)
+        {
+            SetMouseDown(true);
+            var positionInDiagram = Mouse.GetPosition(RadDiagramContent);
+            if (toolService.ToolList[4] is PanningTool panningTool)
+            {
+                panningTool.MouseDown(new PointerArgs(positionInDiagram, RadDiagramContent.GetTransformedPoint(positionInDiagram), false));
+            }
+        }
+    }
+
     private void SetMouseDown(bool value)
     {
         var selectTool = RadDiagramContent.ServiceLocator.GetService<IToolService>() as ToolService;
@@ -877,7 +892,7 @@ public partial class LogicLayerDiagramView : UserControlBase
     {
         if (connection.Content as ConnectionContent is not { } content)
         {
-            content = DiagramHelper.CreateConnectionContentView(new LogicDiagramConnectionId( Guid.Parse(connection.Id)), DiagramConnectionType.StandardConnection);
+            content = DiagramHelper.CreateConnectionContentView(new LogicDiagramConnectionId( Guid.Parse(connection.Id)), DiagramConnectionType.Standard);
             connection.Content = content;
 
         }
@@ -911,7 +926,7 @@ public partial class LogicLayerDiagramView : UserControlBase
                 {
                     if (!c.Info.Id.Equals(connContent.Info.Id))
                     {
-                        return (radDiagramConn, c).Some();
+                        return Maybe.From((radDiagramConn, c));
                     }
                 }
             }
@@ -932,19 +947,19 @@ public partial class LogicLayerDiagramView : UserControlBase
             return DiagramHelper.CreateConnectionContentView(idOther, ConnectionOppositeTypes[connectionInfo.Type]);
         }
 
-        if (connectionInfo.Type.Equals(DiagramConnectionType.StandardConnection))
+        if (connectionInfo.Type.Equals(DiagramConnectionType.Standard))
         {
             if (info.StepType.Equals(StepType.Jump))
             {
-                return DiagramHelper.CreateConnectionContentView(idOther, DiagramConnectionType.JumpConnection);
+                return DiagramHelper.CreateConnectionContentView(idOther, DiagramConnectionType.Jump);
             }
 
-            if (info.StepType.Equals(StepType.Case))
+            if (info.StepType.Equals(StepType.Repeater))
             {
-                return DiagramHelper.CreateConnectionContentView(idOther, DiagramConnectionType.CaseBranchConnection);
+                return DiagramHelper.CreateConnectionContentView(idOther, DiagramConnectionType.Loop);
             }
         }
-        return DiagramHelper.CreateConnectionContentView(idOther, DiagramConnectionType.StandardConnection);
+        return DiagramHelper.CreateConnectionContentView(idOther, DiagramConnectionType.Standard);
     }
 
     private RadDiagramConnection AddConnectionContent(RadDiagramConnection connection, DiagramConnectionType type)
@@ -980,7 +995,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         }
         else
         {
-            return DiagramConnectionType.StandardConnection;
+            return DiagramConnectionType.Standard;
         }
     }
     
@@ -1021,7 +1036,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         if (e.Connection is RadDiagramConnection connection)
         {
             ConnectionInfo info = new ConnectionInfo();
-            info.Type = DiagramConnectionType.StandardConnection;
+            info.Type = DiagramConnectionType.Standard;
             if (connection.Content as ConnectionContent is { } content)
             {
                 info = content.Info;
@@ -1062,7 +1077,7 @@ public partial class LogicLayerDiagramView : UserControlBase
                 }
             }
 
-            if ( issue.InnerItemInfo.IssueItemType.Equals(ProjectValidationIssueItemType.Connection))
+            if ( issue.InnerItemInfo.IssueItemType.Equals(ProjectValidationIssueItemType.LogicDiagramConnection))
             {
                 var connId = new LogicDiagramConnectionId(issue.InnerItemInfo.IssueItemId.Guid);
                 if (!issuesForConnection.ContainsKey(connId))
@@ -1242,10 +1257,10 @@ public partial class LogicLayerDiagramView : UserControlBase
     /// </summary>
     internal static Dictionary<DiagramConnectionType, DiagramConnectionType> ConnectionOppositeTypes = new()
     {
-        { DiagramConnectionType.JumpConnection, DiagramConnectionType.StandardConnection },
-        { DiagramConnectionType.CaseBranchConnection, DiagramConnectionType.StandardConnection },
-        { DiagramConnectionType.DecisionTrueConnection, DiagramConnectionType.DecisionFalseConnection },
-        { DiagramConnectionType.DecisionFalseConnection, DiagramConnectionType.DecisionTrueConnection },
+        { DiagramConnectionType.Jump, DiagramConnectionType.Standard },
+        { DiagramConnectionType.Loop, DiagramConnectionType.Standard },
+        { DiagramConnectionType.DecisionPath1, DiagramConnectionType.DecisionPath2 },
+        { DiagramConnectionType.DecisionPath2, DiagramConnectionType.DecisionPath1 },
     };
     
     /// <summary>
@@ -1254,11 +1269,11 @@ public partial class LogicLayerDiagramView : UserControlBase
     /// </summary>
     internal static Dictionary<StepType, DiagramConnectionType> ConnectionTypesForStep = new()
     {
-        { StepType.Unknown, DiagramConnectionType.StandardConnection },
-        { StepType.Action, DiagramConnectionType.StandardConnection },
-        { StepType.Jump, DiagramConnectionType.JumpConnection },
-        { StepType.Case, DiagramConnectionType.CaseBranchConnection },
-        { StepType.Decision, DiagramConnectionType.DecisionTrueConnection },
+        { StepType.None, DiagramConnectionType.Standard },
+        { StepType.Step, DiagramConnectionType.Standard },
+        { StepType.Jump, DiagramConnectionType.Jump },
+        { StepType.Repeater, DiagramConnectionType.Loop },
+        { StepType.Decision, DiagramConnectionType.DecisionPath1 },
     };
 
 

@@ -5,13 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Threading;
-using GarreZa.Controls.Diagrams.RaScaleDiagram;
-using GarreZa.Controls.GraphDraw;
 using GarreZa.Controls.OrderedGraph.Node;
 using GarreZa.Features.LogicDiagram.Model.Svg;
-using GarreZa.Features.LogicDiagram.View.Diagram.Behaviours;
-using GarreZa.Features.LogicDiagram.View.Diagram.Connections;
-using GarreZa.Features.LogicDiagram.View.Diagram.Steps;
 using GarreZa.Features.LogicDiagram.View.PropertyViews;
 using GarreZa.Features.LogicDiagram.ViewModel;
 using GarreZa.Property.Model;
@@ -32,8 +27,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Diagrams;
 using Telerik.Windows.Diagrams.Core;
 using Telerik.Windows.DragDrop;
-using Telerik.Windows.DragDrop.Behaviors;
-using GarreZa.Property.Model.Command;
 using Calsavex.Shared.Types.Maybe;
 using Calsavex.Shared.Types.Nothing;
 
@@ -91,10 +84,10 @@ public partial class LogicLayerView : EditorElementUserControl
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddStep, (_, args) => OnDragAddStep(StepType.Step, args));
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddTimer, (_, args) => OnDragAddStep(StepType.Timer, args));
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddDecision, (_, args) => OnDragAddStep(StepType.Decision, args));
-        DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddJumpCond, (_, args) => OnDragAddStep(StepType.JumpCond, args));
-        DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddLoop, (_, args) => OnDragAddStep(StepType.LoopStart, args));
-        DragDropManager.AddDragInitializeHandler(RadMenuItemAddSenderStep, (_, args) => OnDragAddStep(StepType.Sender, args));
-        DragDropManager.AddDragInitializeHandler(RadMenuItemAddReceiverStep, (_, args) => OnDragAddStep(StepType.Receiver, args));
+        DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddJumpCond, (_, args) => OnDragAddStep(StepType.Jump, args));
+        DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddLoop, (_, args) => OnDragAddStep(StepType.Repeater, args));
+        DragDropManager.AddDragInitializeHandler(RadMenuItemAddSenderStep, (_, args) => OnDragAddStep(StepType.CrossSequenceSender, args));
+        DragDropManager.AddDragInitializeHandler(RadMenuItemAddReceiverStep, (_, args) => OnDragAddStep(StepType.CrossSequenceReceiver, args));
         // Drops are handled on the diagram content element, the same element used for the
         // drop-position calculation.
         DragDropManager.AddDropHandler(LogicDiagram.GetDiagramContent(), OnDiagramDrop);
@@ -275,13 +268,13 @@ public partial class LogicLayerView : EditorElementUserControl
 
     private void RadRibbonButtonAddJumpCond_Click(object sender, RoutedEventArgs e)
     {
-        var shape = CreateStep(StepType.JumpCond);
+        var shape = CreateStep(StepType.Jump);
         LogicDiagram.IntegrateNewStep(shape);
     }
 
     private void RadRibbonButtonAddLoop_Click(object sender, RoutedEventArgs e)
     {
-        var shape = CreateStep(StepType.LoopStart);
+        var shape = CreateStep(StepType.Repeater);
         LogicDiagram.IntegrateNewStep(shape);
     }
 

@@ -1,4 +1,3 @@
-using Calsavex.Wpf.Navigation.Modal;
 using Calsavex.Wpf.ViewModel;
 using GarreZa.Features.LogicDiagram.View;
 

@@ -32,7 +32,7 @@ public partial class NotesView : EditorElementUserControl
     {
         var notes = await _notesService.Get(id);
 
-        if (notes.NotesType.Equals(NotesContentType.Rich))
+        if (notes.NotesType.Equals(NotesContentType.Rtf))
         {
             _noteView = new NotesRichTextFormatView(notes.Content);
             UserControlSpecificNotes.Content = _noteView;
@@ -44,7 +44,7 @@ public partial class NotesView : EditorElementUserControl
         // Re-reads the stored note so the update keeps its other fields and replaces only Content.
         var notesDto = await _notesService.Get(_id);
 
-        if (notesDto.NotesType.Equals(NotesContentType.Rich))
+        if (notesDto.NotesType.Equals(NotesContentType.Rtf))
         {
             // The cast holds because InitView places a NotesRichTextFormatView in the host for
             // Rich notes only.

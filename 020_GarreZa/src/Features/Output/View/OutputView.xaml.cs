@@ -1,12 +1,8 @@
 using Microsoft.Win32;
 using GarreZa.Features.Output.Model;
 using GarreZa.Features.Output.ViewModel;
-using GarreZa.Pages.Main.Step.View.DataViewer;
-using GarreZa.Pages.Main.ViewModel;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Editor.View;
-using GarreZa.Shell.ViewModel.TaskView.Base;
-using GarreZa.Shell.ViewModel.TaskView.Base.TaskElement;
 using System.IO;
 using System.Windows;
 using System.Windows.Documents;

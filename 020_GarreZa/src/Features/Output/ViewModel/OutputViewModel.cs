@@ -1,6 +1,5 @@
 using Calsavex.Shared.Types.Nothing;
 using Calsavex.Wpf.ViewModel;
-using Bridelor.CodeGeneration.Errors;
 using GarreZa.Features.Output.Model;
 using GarreZa.Features.Output.Service;
 using System.Collections.ObjectModel;

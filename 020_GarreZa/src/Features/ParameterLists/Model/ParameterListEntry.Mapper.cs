@@ -72,13 +72,13 @@ namespace GarreZa.Features.ParameterLists.Model
                 WindowNegativeParameter = new ParameterSelection
                 {
                     ParameterId = paramterListValueDto.WindowNegativeParameterId,
-                    IsEnabled = paramterListValueDto.Function == Bridelor.Project.Model.Types.AnalogFunction.ShowError
+                    IsEnabled = paramterListValueDto.Function == Bridelor.Project.Model.Types.AnalogFunction.Window
 
                 },
                 WindowPositiveParameter = new ParameterSelection
                 {
                     ParameterId = paramterListValueDto.WindowPositiveParameterId,
-                    IsEnabled = paramterListValueDto.Function == Bridelor.Project.Model.Types.AnalogFunction.ShowError
+                    IsEnabled = paramterListValueDto.Function == Bridelor.Project.Model.Types.AnalogFunction.Window
 
                 }
             };

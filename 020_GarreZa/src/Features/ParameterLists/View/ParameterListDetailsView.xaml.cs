@@ -171,7 +171,7 @@ namespace GarreZa.Features.ParameterLists.View
             {
                 return;
             }
-            if (parameterListValueEntry.Function == ParameterListFunctionType.WindowCondition)
+            if (parameterListValueEntry.Function == Bridelor.Project.Model.Types.AnalogFunction.Window)
             {
                 parameterListValueEntry.WindowNegativeParameter.IsEnabled = true;
                 parameterListValueEntry.WindowPositiveParameter.IsEnabled = true;

@@ -198,7 +198,7 @@ namespace GarreZa.Features.ParameterLists.ViewModel
                 {
                     Id = new ParameterListId(Guid.NewGuid()),
                     Name = "ParameterList" + name,
-                    Type = ParameterListType.Monotonic,
+                    Type = ParameterListType.Input,
                     Values = []
                 };
 
@@ -223,7 +223,7 @@ namespace GarreZa.Features.ParameterLists.ViewModel
                 Id = new ParameterListValueId(System.Guid.NewGuid()),
                 StepId = step.Id,
                 StepName = step.Name,
-                Function = AnalogFunction.Nothing,
+                Function = AnalogFunction.None,
                 Value = 0F,
                 ValueName = string.Empty,
                 Parameter = new ParameterSelection(),

@@ -37,11 +37,11 @@ namespace GarreZa.Features.Parameters.ViewModel
         private IEnumerable<ButtonMode> _buttonModes = Enum.GetValues(typeof(ButtonMode)).Cast<ButtonMode>();
         
         /// <summary>
-        /// Unknown is left out so it cannot be picked as a type.
+        /// None is left out so it cannot be picked as a type.
         /// </summary>
         private IEnumerable<ParameterType> _parameterTypes = Enum.GetValues(typeof(ParameterType))
             .Cast<ParameterType>()
-            .Where(x => x != ParameterType.Unknown);
+            .Where(x => x != ParameterType.None);
 
         /// <summary>
         /// UNKNOWN is left out so it cannot be picked as a data type.
@@ -159,8 +159,8 @@ namespace GarreZa.Features.Parameters.ViewModel
         /// </summary>
         private SelectionValue<GroupInfoId>? OpenAddGroupView()
         {
-            GroupInfoView view = new GroupInfoView(_groupInfoCollectionId, GroupInfoType.Parameters);
-            ContainerWindowConfig containerWindowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.Parameters), "");
+            GroupInfoView view = new GroupInfoView(_groupInfoCollectionId, GroupInfoType.Parameter);
+            ContainerWindowConfig containerWindowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.Parameter), "");
             ContainerWindow containerWindow = new ContainerWindow(containerWindowConfig, view);
             bool? dialogResult = containerWindow.ShowDialog();
             // Captured before the refresh, because RefreshGroupItems clears Items.
@@ -197,7 +197,7 @@ namespace GarreZa.Features.Parameters.ViewModel
 
             var collectionDto = await _groupInfoService.Get(_groupInfoCollectionId);
             var filteredGroupInfoDtos = collectionDto.GroupInfos
-                .Where(i => i.GroupInfoType.Equals(GroupInfoType.Parameters));
+                .Where(i => i.GroupInfoType.Equals(GroupInfoType.Parameter));
             AddGroupInfos(filteredGroupInfoDtos);
             Group.SelectedItemChanged += Group_SelectedItemChanged;
         }

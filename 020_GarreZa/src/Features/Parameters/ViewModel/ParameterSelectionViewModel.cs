@@ -9,7 +9,6 @@ using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
 using GarreZa.Controls.GroupedItemsControl.Model;
-using Calsavex.Aspects.Shared.Notification;
 
 namespace GarreZa.Features.Parameters.ViewModel;
 
@@ -115,7 +114,7 @@ internal class ParameterSelectionViewModel : ViewModelInitDataBase<(ParameterCol
         
         // The filter builds a new collection, so Parameters is replaced through its setter and
         // bindings are notified again.
-        if (_plcTypeFilter != PlcOpenSimpleDataTypes.None)
+        if (_plcTypeFilter != PlcOpenSimpleDataTypes.UNKNOWN)
         {
             Parameters = new ObservableCollection<ParameterTableEntry>(Parameters.Where
             (
@@ -136,7 +135,7 @@ internal class ParameterSelectionViewModel : ViewModelInitDataBase<(ParameterCol
             }
         }
         
-        if (_plcTypeFilter != PlcOpenSimpleDataTypes.None)
+        if (_plcTypeFilter != PlcOpenSimpleDataTypes.UNKNOWN)
         {
             Parameters = new ObservableCollection<ParameterTableEntry>(Parameters.Where
             (
@@ -151,9 +150,9 @@ internal class ParameterSelectionViewModel : ViewModelInitDataBase<(ParameterCol
 
         if (groupInfo.Any())
         {
-            // Only the first group info result is used, and only its BridelorGroup entries.
+            // Only the first group info result is used, and only its parameter groups.
             var dto = groupInfo.FirstOrDefault();
-            var groups = dto.GroupInfos.Where(x => x.GroupInfoType.Equals(GroupInfoType.BridelorGroup));
+            var groups = dto.GroupInfos.Where(x => x.GroupInfoType.Equals(GroupInfoType.Parameter));
             Groups = new ObservableCollection<GroupInfoEntry>(GroupInfoEntryMapper.Map(groups));
         }
     }

@@ -167,9 +167,9 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
 
         // Result order is non-function entries first, then function parameters in the order the
         // update gives them.
-        var  existingParameters      = Parameters.Where(x => x.SpecialType != SpecialParameterType.FunctionParameter).ToList();
-        var  existingFunctionParams  = Parameters.Where(x => x.SpecialType == SpecialParameterType.FunctionParameter).ToList();
-        var  newFunctionParams       = dto.Parameters.Where(x => x.SpecialType == SpecialParameterType.FunctionParameter).ToList();
+        var  existingParameters      = Parameters.Where(x => x.SpecialType != SpecialParameterType.Function).ToList();
+        var  existingFunctionParams  = Parameters.Where(x => x.SpecialType == SpecialParameterType.Function).ToList();
+        var  newFunctionParams       = dto.Parameters.Where(x => x.SpecialType == SpecialParameterType.Function).ToList();
         var  mergedFunctionParams    = MergeFunctionParameters(existingFunctionParams, ParameterTableEntryMapper.Map(newFunctionParams));
         
         existingParameters.AddRange(mergedFunctionParams);
@@ -220,7 +220,7 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
     {
         var parToRemove = Parameters.FirstOrDefault(x => x.Id.Guid == e.InstanceId.Guid);
         // Function parameters cannot be deleted. An unknown id does nothing.
-        if (parToRemove is null || parToRemove.SpecialType == SpecialParameterType.FunctionParameter) return;
+        if (parToRemove is null || parToRemove.SpecialType == SpecialParameterType.Function) return;
         Parameters.Remove(parToRemove);
     }
 
@@ -229,7 +229,7 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
         var par = Parameters.FirstOrDefault(x => x.Id.Guid == e.InstanceId.Guid);
         if (par is null) return;
         // Function parameters cannot be renamed.
-        if (par.SpecialType == SpecialParameterType.FunctionParameter) return;
+        if (par.SpecialType == SpecialParameterType.Function) return;
         var containerConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
             RenameResource.Title, RenameResource.EnterNewName);
         var parameterUniqueNameValidationRule =
@@ -255,7 +255,7 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
         // instead.
         if (treeViewItemSource.InstanceId.Guid == Guid.Empty)
         {
-            if (SelectedParameter == null || SelectedParameter.SpecialType == SpecialParameterType.FunctionParameter)
+            if (SelectedParameter == null || SelectedParameter.SpecialType == SpecialParameterType.Function)
                 return;
             pteToSave = SelectedParameter;
         }
@@ -263,12 +263,12 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
         {
             pteToSave =
                 Parameters.FirstOrDefault(x => x.Id.Guid == treeViewItemSource.InstanceId.Guid);
-            if (pteToSave == null || pteToSave.SpecialType == SpecialParameterType.FunctionParameter)
+            if (pteToSave == null || pteToSave.SpecialType == SpecialParameterType.Function)
                 return;
         }
         
         // The copy gets a fresh id but the same name. Name clashes are resolved when pasting.
-        var pteCopy = pteToSave.DeepCopy();
+        var pteCopy = CopyHelper.DeepCopy(pteToSave);
         pteCopy.Id = new ParameterId(Guid.NewGuid());
         pteCopy.Name = pteToSave.Name;
         // Copies are appended to the existing clipboard content, so repeated copies add up until
@@ -321,17 +321,18 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
         // The timestamp suffix, down to milliseconds, keeps names apart for adds made at different
         // milliseconds.
         var newName = ParametersResource.ParameterViewModel_NewParameter + "_" + DateTimeFormatter.FileFormatToMilliSecond(DateTimeOffset.Now);
-        // Default: UInt32/UDINT with limits 0..100 and initial value "0".
+        // Default: an input of type UDINT with limits 0..100 and initial value "0".
         var par = new ParameterTableEntry
         {
             Id = new ParameterId(Guid.NewGuid()),
             Name = newName,
+            VariableName = string.Empty,
             HmiText = newName,
             SpecialType = SpecialParameterType.None,
             InitialValue = "0",
             LimitMin = 0,
             LimitMax = 100,
-            Type = ParameterType.UInt32,
+            Type = ParameterType.Input,
             PlcOpenType = PlcOpenSimpleDataTypes.UDINT
         };
         if (tvi.HasValue)

@@ -129,7 +129,7 @@ public class PlcVariableListBoxItem : INotifyPropertyChanged
     {
         get
         {
-            return this.SelectedDataType == FunctionConnectionDataTypes.DerivedVariant;
+            return this.SelectedDataType == FunctionConnectionDataTypes.derived;
         }
     }
 

@@ -58,12 +58,12 @@ internal static class StepToGraphMapper
 
             connectionsBySource[connection.Source.Value].Add(connection);
 
-            if (connection.Type == DiagramConnectionType.DecisionPathDown1)
+            if (connection.Type == DiagramConnectionType.DecisionPath1)
             {
                 path1Steps.Add(connection.Target.Value);
             }
 
-            if (connection.Type == DiagramConnectionType.DecisionPathDown2)
+            if (connection.Type == DiagramConnectionType.DecisionPath2)
             {
                 path2Steps.Add(connection.Target.Value);
             }
@@ -72,7 +72,7 @@ internal static class StepToGraphMapper
             {
                 // Jumps to an empty Guid are not counted toward merges.
                 if (!connection.Target.Value.Guid.IsEmpty()
-                    && connection.Type == DiagramConnectionType.Jump)
+                    && connection.Type == DiagramConnectionType.Standard)
                 {
                     if (mergeStepsSeen.Contains(connection.Target.Value))
                     {
@@ -172,11 +172,11 @@ internal static class StepToGraphMapper
         // several, the last one wins. Every other connection type becomes a next id.
         foreach (var dto in nxtConnections)
         {
-            if (dto.Type == DiagramConnectionType.RedirectToOtherProcess)
+            if (dto.Type == DiagramConnectionType.JumpAbsolute)
             {
                 n.LinkId = dto.Target.Value.Guid;
             }
-            else if (dto.Type == DiagramConnectionType.Preparation)
+            else if (dto.Type == DiagramConnectionType.Jump)
             {
                 n.LinkId = dto.Target.Value.Guid;
                 nt = NodeType.Preparation;
@@ -234,7 +234,7 @@ internal static class StepToGraphMapper
                 // Every next id must belong to a node in the set, or the indexer throws.
                 var next = map[connId];
 
-                DiagramConnectionType dcType = DiagramConnectionType.Jump;
+                DiagramConnectionType dcType = DiagramConnectionType.Standard;
 
                 if (node.Type == NodeType.Decision)
                 {
@@ -245,11 +245,11 @@ internal static class StepToGraphMapper
                     // Connection Down
                     if (xDif == 1)
                     {
-                        dcType = DiagramConnectionType.DecisionPathDown1;
+                        dcType = DiagramConnectionType.DecisionPath1;
                     }
                     else
                     {
-                        dcType = DiagramConnectionType.DecisionPathDown2;
+                        dcType = DiagramConnectionType.DecisionPath2;
                     }
                 }
 
@@ -281,7 +281,7 @@ internal static class StepToGraphMapper
                 {
                     var next = map[node.LinkId];
                     string text = "";
-                    DiagramConnectionType type = DiagramConnectionType.Preparation;
+                    DiagramConnectionType type = DiagramConnectionType.Jump;
 
                     // This is the inverse of CreateNode: LoopLimit maps to Loop, Preparation to
                     // Preparation, and DecisionPath to RedirectToOtherProcess.
@@ -293,12 +293,12 @@ internal static class StepToGraphMapper
                     else if (node.Type == NodeType.Preparation)
                     {
                         text = "Connection Jump";
-                        type = DiagramConnectionType.Preparation;
+                        type = DiagramConnectionType.Jump;
                     }
                     else if (node.Type == NodeType.DecisionPath)
                     {
                         text = "Connection Jump Absolute";
-                        type = DiagramConnectionType.RedirectToOtherProcess;
+                        type = DiagramConnectionType.JumpAbsolute;
                     }
 
                     var con = new LogicDiagramConnectionDto($"{text} {node.Text} -> {next.Text}")
@@ -326,15 +326,15 @@ internal static class StepToGraphMapper
 
     private static readonly Dictionary<StepType, NodeType> NodeTypesByStep = new Dictionary<StepType, NodeType>
     {
-        { StepType.Standard, NodeType.Standard },
-        { StepType.Delay, NodeType.Delay },
+        { StepType.Step, NodeType.Standard },
+        { StepType.Timer, NodeType.Delay },
         { StepType.Decision, NodeType.Decision },
-        { StepType.LoopLimit, NodeType.LoopLimit },
-        { StepType.Preparation, NodeType.Preparation },
-        { StepType.PageOffRight, NodeType.PageOffRight },
-        { StepType.PageOffLeft, NodeType.PageOffLeft },
-        { StepType.PageOffRightSub, NodeType.PageOffRightSub },
-        { StepType.PageOffLeftSub, NodeType.PageOffLeftSub }
+        { StepType.Repeater, NodeType.LoopLimit },
+        { StepType.Jump, NodeType.Preparation },
+        { StepType.CrossSequenceSenderSetter, NodeType.PageOffLeft },
+        { StepType.CrossSequenceSenderGetter, NodeType.PageOffRight },
+        { StepType.CrossSequenceReceiverGetter, NodeType.PageOffRightSub },
+        { StepType.CrossSequenceReceiverSetter, NodeType.PageOffLeftSub }
     };
 
     private static NodeType GetNodeType(LogicDiagramStepDto diaStep, HashSet<LogicDiagramStepId> path1Steps,
@@ -359,17 +359,17 @@ internal static class StepToGraphMapper
     /// </summary>
     private static Dictionary<NodeType, StepType> _types = new Dictionary<NodeType, StepType>
     {
-        { NodeType.Standard, StepType.Standard },
-        { NodeType.Delay, StepType.Delay },
+        { NodeType.Standard, StepType.Step },
+        { NodeType.Delay, StepType.Timer },
         { NodeType.Decision, StepType.Decision },
-        { NodeType.Preparation, StepType.Preparation },
-        { NodeType.LoopLimit, StepType.LoopLimit },
-        { NodeType.Merge, StepType.Standard },
-        { NodeType.DecisionPath, StepType.Standard },
-        { NodeType.PageOffLeft, StepType.PageOffLeft },
-        { NodeType.PageOffRight, StepType.PageOffRight },
-        { NodeType.PageOffRightSub, StepType.PageOffRightSub },
-        { NodeType.PageOffLeftSub, StepType.PageOffLeftSub },
+        { NodeType.Preparation, StepType.Jump },
+        { NodeType.LoopLimit, StepType.Repeater },
+        { NodeType.Merge, StepType.Step },
+        { NodeType.DecisionPath, StepType.Step },
+        { NodeType.PageOffLeft, StepType.CrossSequenceSenderSetter },
+        { NodeType.PageOffRight, StepType.CrossSequenceSenderGetter },
+        { NodeType.PageOffRightSub, StepType.CrossSequenceReceiverGetter },
+        { NodeType.PageOffLeftSub, StepType.CrossSequenceReceiverSetter },
     };
 
     /// <summary>
@@ -382,7 +382,7 @@ internal static class StepToGraphMapper
             return _types[type];
         }
 
-        return StepType.Standard;
+        return StepType.Step;
     }
 
     internal static NodeType GetNodeType(StepType type)

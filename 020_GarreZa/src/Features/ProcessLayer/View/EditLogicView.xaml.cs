@@ -41,7 +41,7 @@ public partial class EditLogicView : EditorElementUserControl
 
     private readonly LogicLayerViewModel _vm = null!;
     private readonly LogicDiagramId _id;
-    private readonly StepCollectionId _stepCollectionId = null!;
+    private readonly StepCollectionId _stepCollectionId;
     private readonly IPropertyGridUiController _propertyGridUiController = null!;
     private readonly ILogicLayerStorageService _logicLayerStorageService;
     private readonly IStepService _stepService = null!;
@@ -114,11 +114,11 @@ public partial class EditLogicView : EditorElementUserControl
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddStep,
             (_, args) => { this.OnDragAddStep(StepType.Step, args); });
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddTimer,
-            (_, args) => { this.OnDragAddStep(StepType.Delay, args); });
+            (_, args) => { this.OnDragAddStep(StepType.Timer, args); });
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddDecision,
             (_, args) => { this.OnDragAddStep(StepType.Decision, args); });
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddJumpCond,
-            (_, args) => { this.OnDragAddStep(StepType.JumpConditional, args); });
+            (_, args) => { this.OnDragAddStep(StepType.Jump, args); });
         DragDropManager.AddDragInitializeHandler(RadRibbonButtonAddLoop,
             (_, args) => { this.OnDragAddStep(StepType.Repeater, args); });
         DragDropManager.AddDragInitializeHandler(RadMenuItemAddSenderStep,

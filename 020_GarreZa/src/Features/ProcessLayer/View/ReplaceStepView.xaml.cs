@@ -26,10 +26,10 @@ public partial class ReplaceStepView : ContainerWindowUserControl
 
         // The toggle for the current type is collapsed, so clicking can only choose a different
         // type.
-        SetToggleVisibility(ToggleButtonStep, StepType.step);
-        SetToggleVisibility(ToggleButtonTimer, StepType.timer);
-        SetToggleVisibility(ToggleButtonJump, StepType.jump);
-        SetToggleVisibility(ToggleButtonLoop, StepType.loop);
+        SetToggleVisibility(ToggleButtonStep, StepType.Step);
+        SetToggleVisibility(ToggleButtonTimer, StepType.Timer);
+        SetToggleVisibility(ToggleButtonJump, StepType.Jump);
+        SetToggleVisibility(ToggleButtonLoop, StepType.Repeater);
 
         // Checks only the hidden current-type toggle, so every visible toggle starts unchecked.
         SetSelectedToggle(currentStepType);
@@ -42,22 +42,22 @@ public partial class ReplaceStepView : ContainerWindowUserControl
 
     private void ToggleButtonStep_Click(object sender, RoutedEventArgs e)
     {
-        SetSelectedToggle(StepType.step);
+        SetSelectedToggle(StepType.Step);
     }
 
     private void ToggleButtonTimer_Click(object sender, RoutedEventArgs e)
     {
-        SetSelectedToggle(StepType.timer);
+        SetSelectedToggle(StepType.Timer);
     }
 
     private void ToggleButtonJump_Click(object sender, RoutedEventArgs e)
     {
-        SetSelectedToggle(StepType.jump);
+        SetSelectedToggle(StepType.Jump);
     }
 
     private void ToggleButtonLoop_Click(object sender, RoutedEventArgs e)
     {
-        SetSelectedToggle(StepType.loop);
+        SetSelectedToggle(StepType.Repeater);
     }
 
     /// <summary>
@@ -68,10 +68,10 @@ public partial class ReplaceStepView : ContainerWindowUserControl
     {
         SelectedStepType = stepType;
 
-        ToggleButtonStep.IsChecked = stepType == StepType.step;
-        ToggleButtonTimer.IsChecked = stepType == StepType.timer;
-        ToggleButtonJump.IsChecked = stepType == StepType.jump;
-        ToggleButtonLoop.IsChecked = stepType == StepType.loop;
+        ToggleButtonStep.IsChecked = stepType == StepType.Step;
+        ToggleButtonTimer.IsChecked = stepType == StepType.Timer;
+        ToggleButtonJump.IsChecked = stepType == StepType.Jump;
+        ToggleButtonLoop.IsChecked = stepType == StepType.Repeater;
     }
   
     public override IEnumerable<WindowButtonConfig> GetButtons()

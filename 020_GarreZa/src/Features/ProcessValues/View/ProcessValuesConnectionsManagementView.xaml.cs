@@ -125,13 +125,13 @@ namespace GarreZa.Features.ProcessValues.View
 
         /// <summary>
         /// Runs after any cell edit, not only type changes, and keeps the picker button disabled
-        /// while the type is Null.
+        /// while the type is None.
         /// </summary>
         private void RadGridViewProcessValueConnectionsManagement_CellEditEnded(object sender, GridViewCellEditEndedEventArgs e)
         {
             if(e.Cell.DataContext is ProcessValueConnectionTableEntry data)
             {
-                if(data.ConnectionType.Equals(Bridelor.Project.Model.Types.ProcessValueConnectionType.Null)) {
+                if(data.ConnectionType.Equals(Bridelor.Project.Model.Types.ProcessValueConnectionType.None)) {
                     data.SelectedItem.IsEnabled = false;
                 }
                 else

@@ -143,7 +143,7 @@ internal class ProcessValueConnectionViewModel : ViewModelInitDataBase<ProcessVa
         {
             Id = new ProcessValueConnectionId(Guid.NewGuid()),
             Name = name,
-            ConnectionType = ProcessValueConnectionType.Input,
+            ConnectionType = ProcessValueConnectionType.Parameter,
             Description = string.Empty,
             SelectedItem = new ItemSelection()
         };

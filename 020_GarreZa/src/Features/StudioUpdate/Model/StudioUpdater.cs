@@ -1,6 +1,6 @@
+
 using Azure.Storage.Blobs;
 using Azure.Storage.Blobs.Models;
-
 using Calsavex.Shared.Types.Maybe;
 using GarreZa.Helper;
 

@@ -14,10 +14,10 @@ namespace GarreZa.Features.SystemLayer.View
         public int CountZones => ZoneInfos.Count;
         public int CountSteps => TableEntries.Count;
 
-        public OperandTableDataSet(List<OperandTableEntry> entries, List<ZoneInfo> infos)
+        public OperandTableDataSet(List<OperandTableEntry> entries, List<ZoneInfo> zoneInfos)
         {
             TableEntries = entries;
-            ZoneInfos = infos;
+            ZoneInfos = zoneInfos;
         }
 
         public List<OperandTableEntry> TableEntries { get; internal set; }

@@ -4,9 +4,9 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using Bridelor.Project.Model.Types;
-using GarreZa.Features.SystemLayer.View.StepColors;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
+using GarreZa.Features.SystemLayer.View.StepColors;
 
 namespace GarreZa.Features.SystemLayer.View
 {
@@ -130,12 +130,12 @@ namespace GarreZa.Features.SystemLayer.View
             ZoneType zoneType = zoneInfo.Type;
             SolidColorBrush? backgroundColorHeaderCell = zoneType switch
             {
-                ZoneType.Safety => new SolidColorBrush(Color.FromArgb(100, 150, 255, 212)),
+                ZoneType.In => new SolidColorBrush(Color.FromArgb(100, 150, 255, 212)),
                 ZoneType.InOut => GetZoneInOutValue(zoneInfo),
-                ZoneType.Access => new SolidColorBrush(Color.FromArgb(80, 248, 200, 206)),
-                ZoneType.Normal or ZoneType.Standby =>
+                ZoneType.Out => new SolidColorBrush(Color.FromArgb(80, 248, 200, 206)),
+                ZoneType.MemorySet or ZoneType.MemoryReset =>
                     new SolidColorBrush(Color.FromArgb(160, 160, 160, 160)),
-                ZoneType.Empty => new SolidColorBrush(Color.FromArgb(211, 211, 211, 211)),
+                ZoneType.Undefined => new SolidColorBrush(Color.FromArgb(211, 211, 211, 211)),
                 _ => null,
             };
             return backgroundColorHeaderCell;

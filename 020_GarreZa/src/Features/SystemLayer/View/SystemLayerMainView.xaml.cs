@@ -95,6 +95,7 @@ namespace GarreZa.Features.SystemLayer.View
             ProjectConfigurationId projectConfigurationId)
         {
             InitializeComponent();
+            SystemLayerFilterViewItem.FilterInfoChanged += SystemLayerFilterViewItem_FilterInfoChanged;
 
             this._vm = Initialize<LogicLayerViewModel>();
             
@@ -192,27 +193,27 @@ namespace GarreZa.Features.SystemLayer.View
                     zoneInfo.IsVisible = true;
                 }
                 else if (filterInfo.FilterSystemZonesOut &&
-                         zoneInfo.SystemType != SystemZoneType.SystemCloseZone && zoneInfo.SystemType != SystemZoneType.CBF)
+                         zoneInfo.SystemType != SystemZoneType.None && zoneInfo.SystemType != SystemZoneType.Function)
                 {
                     zoneInfo.IsVisible = false;
                 }
-                else if (filterInfo.FilterFunctionSystemZonesOut && zoneInfo.SystemType == SystemZoneType.CBF)
+                else if (filterInfo.FilterFunctionSystemZonesOut && zoneInfo.SystemType == SystemZoneType.Function)
                 {
                     zoneInfo.IsVisible = false;
                 }
-                else if (filterInfo.FilterInZonesOut && zoneInfo.Type == ZoneType.IN)
+                else if (filterInfo.FilterInZonesOut && zoneInfo.Type == ZoneType.In)
                 {
                     zoneInfo.IsVisible = false;
                 }
-                else if (filterInfo.FilterInOutZonesOut && zoneInfo.Type == ZoneType.INOUT)
+                else if (filterInfo.FilterInOutZonesOut && zoneInfo.Type == ZoneType.InOut)
                 {
                     zoneInfo.IsVisible = false;
                 }
-                else if (filterInfo.FilterOutZonesOut && zoneInfo.Type == ZoneType.OUT)
+                else if (filterInfo.FilterOutZonesOut && zoneInfo.Type == ZoneType.Out)
                 {
                     zoneInfo.IsVisible = false;
                 }
-                else if (filterInfo.FilterMemoryZonesOut && zoneInfo.Type == ZoneType.MEM)
+                else if (filterInfo.FilterMemoryZonesOut && zoneInfo.Type == ZoneType.MemorySet)
                 {
                     zoneInfo.IsVisible = false;
                 }
@@ -417,7 +418,7 @@ namespace GarreZa.Features.SystemLayer.View
                     // Deleting is allowed only for SystemCloseZone columns. With no selection the
                     // button stays enabled, and DeleteSelectedZone then returns without doing
                     // anything.
-                    RadRibbonButtonDelete.IsEnabled = zoneValue.ZoneInfo.SystemType == SystemZoneType.SystemCloseZone;
+                    RadRibbonButtonDelete.IsEnabled = zoneValue.ZoneInfo.SystemType == SystemZoneType.None;
                 }
                 else
                 {
@@ -445,7 +446,7 @@ namespace GarreZa.Features.SystemLayer.View
             
             foreach (var function in allFunctions)
             {
-                if (function.Type == ProjectFunctionType.FunctionLite)
+                if (function.Type == FunctionType.FunctionLite)
                 {
                     flTemplates.Add(function);
                 }
@@ -487,7 +488,7 @@ namespace GarreZa.Features.SystemLayer.View
         /// </summary>
         private bool CanAddInvertedZone(ZoneInfo zoneInfo)
         {
-            if (zoneInfo.Type == ZoneType.IN || zoneInfo.Type == ZoneType.INOUT)
+            if (zoneInfo.Type == ZoneType.In || zoneInfo.Type == ZoneType.InOut)
             {
                 if (zoneInfo.Mapped.HasNoValue)
                 {
@@ -541,14 +542,14 @@ namespace GarreZa.Features.SystemLayer.View
         /// </summary>
         private SequenceProcessItems MergeZones(SequenceProcessItems storageEntries, List<ZoneInfo> zoneInfos)
         {
-            var storageZones = storageEntries.Zones.Zones.Where(z => z.SystemZoneType != SystemZoneType.SystemCloseZone);
+            var storageZones = storageEntries.Zones.Zones.Where(z => z.SystemZoneType != SystemZoneType.None);
             
             // ToDictionary throws if storage holds two zones with the same id.
             var zonesAsDic = storageZones.ToDictionary(z => z.Id);
 
             foreach (ZoneInfo zoneInfo in zoneInfos)
             {
-                if (zoneInfo.SystemType == SystemZoneType.SystemCloseZone && !zonesAsDic.ContainsKey(zoneInfo.ZoneId) && zoneInfo.SystemType != SystemZoneType.CBF)
+                if (zoneInfo.SystemType == SystemZoneType.None && !zonesAsDic.ContainsKey(zoneInfo.ZoneId) && zoneInfo.SystemType != SystemZoneType.Function)
                 {
                     ZoneDto zoneDto = ZoneValueHelper.Convert(zoneInfo);
                     zonesAsDic.Add(zoneInfo.ZoneId, zoneDto);
@@ -599,7 +600,7 @@ namespace GarreZa.Features.SystemLayer.View
         private void RadRibbonButtonAddZoneIn_Click(object sender, RoutedEventArgs e)
         {
             _log.Info("UI Event RadRibbonButtonAddZoneIn_Click");
-            HandleAddNewZone(ZoneType.IN);
+            HandleAddNewZone(ZoneType.In);
             // The checkpoint is taken after the add, so undo returns to the table without the new
             // column.
             SetUndoRedoCheckpoint(GetCurrentDataFromTable());
@@ -608,21 +609,21 @@ namespace GarreZa.Features.SystemLayer.View
         private void RadRibbonButtonAddZoneInOut_Click(object sender, RoutedEventArgs e)
         {
             _log.Info("UI Event RadRibbonButtonAddZoneInOut_Click");
-            HandleAddNewZone(ZoneType.INOUT);
+            HandleAddNewZone(ZoneType.InOut);
             SetUndoRedoCheckpoint(GetCurrentDataFromTable());
         }
 
         private void RadRibbonButtonAddZoneOut_Click(object sender, RoutedEventArgs e)
         {
             _log.Info("UI Event RadRibbonButtonAddZoneOut_Click");
-            HandleAddNewZone(ZoneType.OUT);
+            HandleAddNewZone(ZoneType.Out);
             SetUndoRedoCheckpoint(GetCurrentDataFromTable());
         }
 
         private void RadRibbonButtonAddZoneMem_Click(object sender, RoutedEventArgs e)
         {
             _log.Info("UI Event RadRibbonButtonAddZoneMem_Click");
-            HandleAddNewZone(ZoneType.MEM);
+            HandleAddNewZone(ZoneType.MemorySet);
             SetUndoRedoCheckpoint(GetCurrentDataFromTable());
         }
 
@@ -686,13 +687,13 @@ namespace GarreZa.Features.SystemLayer.View
             var currentData = GetCurrentDataFromTable();
             var selectedZoneValue = OperandsTable.CurrentlySelectedZone.Value;
 
-            if (selectedZoneValue.ZoneInfo.SystemType != SystemZoneType.SystemCloseZone)
+            if (selectedZoneValue.ZoneInfo.SystemType != SystemZoneType.None)
             {
                 return;
             } 
 
 
-            if (selectedZoneValue.ZoneInfo.Type == ZoneType.Unknown)
+            if (selectedZoneValue.ZoneInfo.Type == ZoneType.InputInverted)
             {
                 var mappedZone = TableDataModificationHelper.FindMappedZone(currentData, selectedZoneValue);
 
@@ -752,8 +753,8 @@ namespace GarreZa.Features.SystemLayer.View
         }
         
         // Needed to start the table refresh only after some delay when button is held down, but only the last one is valid
-        private Timer _countDownMl = new Timer(350);
-        private Timer _countDownMr = new Timer(350);
+        private System.Timers.Timer _countDownMl = new System.Timers.Timer(350);
+        private System.Timers.Timer _countDownMr = new System.Timers.Timer(350);
         private const int RefreshIntervalRedrawMs = 350;
         private OperandTableDataSet _refreshData;
 

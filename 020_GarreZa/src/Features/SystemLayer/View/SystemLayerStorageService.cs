@@ -6,7 +6,6 @@ namespace GarreZa.Features.SystemLayer.View
     using GarreZa.Common;
     using Calsavex.AppFactory;
     using GarreZa.Features.SystemLayer.View.Property;
-    using GarreZa.Features.SystemLayer.View.SequenceProcess;
 
     internal class SystemLayerStorageService : ISystemLayerStorageService, IUIController
     {
@@ -82,7 +81,7 @@ namespace GarreZa.Features.SystemLayer.View
             {
                 // Only inverter zones are changed. Every other zone passes through as it is, and
                 // the list keeps its order and length.
-                if(zone.ZoneType == Bridelor.Project.Model.Types.ZoneType.InverterVirtualizer)
+                if(zone.ZoneType == Bridelor.Project.Model.Types.ZoneType.InputInverted)
                 {
                     if(lookup.ContainsKey(zone.SpecificInfo.ZoneMapped))
                     {

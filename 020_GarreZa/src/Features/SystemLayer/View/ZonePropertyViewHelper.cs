@@ -22,14 +22,14 @@ namespace GarreZa.Features.SystemLayer.View
                 : SystemLayerPropertiesResource.ZoneOriginType_UserDefined;
 
             //Don't render Mode Values for different Zones
-            var isSystemZoneOrInverted = dto.SystemZoneType != SystemZoneType.Gateway ||
-                                         dto.SpecificInfo.ZoneType == ZoneType.Inverted;
+            var isSystemZoneOrInverted = dto.SystemZoneType != SystemZoneType.None ||
+                                         dto.SpecificInfo.ZoneType == ZoneType.InputInverted;
 
             var variableName = GetVariableNameInput(dto, sequenceInfo);
                 
             // Output and TwoWay zones show the output variable as the main name; every other zone
             // type, unknown ones included, keeps the input name.
-            if(dto.ZoneType == ZoneType.Output || dto.ZoneType == ZoneType.TwoWay)
+            if(dto.ZoneType == ZoneType.Out || dto.ZoneType == ZoneType.InOut)
             {
                 variableName = GetVariableNameOutput(dto, sequenceInfo);
             }
@@ -58,11 +58,11 @@ namespace GarreZa.Features.SystemLayer.View
         {
             var iconKey = zoneType switch
             {
-                ZoneType.NotUsed => StudioResourceKeys.WhiteTriangleLeft,
-                ZoneType.Inverted => StudioResourceKeys.WhiteTriangleLeft,
-                ZoneType.Output => StudioResourceKeys.RedTriangleRight,
-                ZoneType.TwoWay => StudioResourceKeys.CyanArrowLeftAndRight,
-                ZoneType.Storey => StudioResourceKeys.YellowSquare,
+                ZoneType.In => StudioResourceKeys.WhiteTriangleLeft,
+                ZoneType.InputInverted => StudioResourceKeys.WhiteTriangleLeft,
+                ZoneType.Out => StudioResourceKeys.RedTriangleRight,
+                ZoneType.InOut => StudioResourceKeys.CyanArrowLeftAndRight,
+                ZoneType.MemorySet => StudioResourceKeys.YellowSquare,
                 _ => default(StudioResourceKeys?)
             };
             
@@ -75,7 +75,7 @@ namespace GarreZa.Features.SystemLayer.View
         {
             // The inverted check reads SpecificInfo.ZoneType, not dto.ZoneType, so the two can
             // differ.
-            var isInverted = dto.SpecificInfo.ZoneType == ZoneType.Inverted;
+            var isInverted = dto.SpecificInfo.ZoneType == ZoneType.InputInverted;
             var virtualInfos = GetVirtualInfo(dto, isInverted);
             // Item1 is the input side of the virtual signal pair; when it has no value the name
             // ends in "???" so the gap stays visible in the panel.
@@ -91,7 +91,7 @@ namespace GarreZa.Features.SystemLayer.View
 
         public static string GetVariableNameOutput(ZoneDto dto, SequenceInfoDto sequenceInfo)
         {
-            var isInverted = dto.SpecificInfo.ZoneType == ZoneType.Inverted;
+            var isInverted = dto.SpecificInfo.ZoneType == ZoneType.InputInverted;
             var virtualInfos = GetVirtualInfo(dto, isInverted);
             // Item2 is the output side of the pair; when it has no value the name falls back to
             // "???" just like the input name.
@@ -110,7 +110,7 @@ namespace GarreZa.Features.SystemLayer.View
             var inOutSignalMode = zoneInfoData.InputMode;
             // Output and TwoWay zones take the "o_" prefix and the output signal mode; every other
             // type keeps "i_" and the input mode.
-            if (zoneInfoData.ZoneType == ZoneType.Output || zoneInfoData.ZoneType == ZoneType.TwoWay)
+            if (zoneInfoData.ZoneType == ZoneType.Out || zoneInfoData.ZoneType == ZoneType.InOut)
             {
                 ioPrefix = "o_";
                 inOutSignalMode = zoneInfoData.OutputMode;
@@ -130,7 +130,7 @@ namespace GarreZa.Features.SystemLayer.View
         internal static string GetVariableNameFromZoneName(string name, ZoneType zoneType, ZoneSignalMode signalMode, SequenceInfoDto sequenceInfo)
         {
             var ioPrefix = "i_";
-            if (zoneType == ZoneType.Output || zoneType == ZoneType.TwoWay)
+            if (zoneType == ZoneType.Out || zoneType == ZoneType.InOut)
             {
                 ioPrefix = "o_";
             }

@@ -26,15 +26,15 @@ static class OpcUaEnumMapper {
     }
 
     /// <summary>
-    /// The domain name NoneP maps to None; any value not listed here also falls back to None, with
-    /// no error.
+    /// Each domain policy maps to the policy of the same name; any value not listed here falls back
+    /// to None, with no error.
     /// </summary>
     public static ConnSecurityPolicies Map(DomainOpcUaSecurityPolicies policy) {
         return policy switch {
-            DomainOpcUaSecurityPolicies.NoneP              => ConnSecurityPolicies.None,
+            DomainOpcUaSecurityPolicies.None               => ConnSecurityPolicies.None,
+            DomainOpcUaSecurityPolicies.Basic256           => ConnSecurityPolicies.Basic256,
             DomainOpcUaSecurityPolicies.Basic256Sha256     => ConnSecurityPolicies.Basic256Sha256,
-            DomainOpcUaSecurityPolicies.Aes256_Sha256      => ConnSecurityPolicies.Aes256_Sha256,
-            DomainOpcUaSecurityPolicies.Aes128_Sha256_RsaOaep => ConnSecurityPolicies.Aes128_Sha256_RsaOaep,
+            DomainOpcUaSecurityPolicies.Aes256Sha256RsaPss => ConnSecurityPolicies.Aes256Sha256RsaPss,
             _                                              => ConnSecurityPolicies.None
         };
     }
@@ -44,7 +44,7 @@ static class OpcUaEnumMapper {
     /// </summary>
     public static ConnectionType Map(TargetSystemCommunicationType connectionType) {
         return connectionType switch {
-            TargetSystemCommunicationType.Ads    => ConnectionType.Ads,
+            TargetSystemCommunicationType.ADS    => ConnectionType.Ads,
             TargetSystemCommunicationType.OpcUa => ConnectionType.OpcUa,
             _ => ConnectionType.Ads
         };

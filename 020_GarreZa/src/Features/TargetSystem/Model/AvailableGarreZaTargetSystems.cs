@@ -78,7 +78,7 @@ static class AvailableGarreZaTargetSystems {
             .Build(),
         // Beckhoff TwinCAT
         TargetSystemInfoBuilder.CreateAds("Beckhoff TwinCAT 3", BeckhoffTwinCAT3)
-            .SetTargetSystemModel(TargetSystemModel.BeckhoffTWinCAT3)
+            .SetTargetSystemModel(TargetSystemModel.BeckhoffTwinCAT3)
             .SetBaseDivider(".")
             .Build(),
         // Beckhoff TwinCAT OPC UA
@@ -104,7 +104,7 @@ static class AvailableGarreZaTargetSystems {
             .Build(),
         // Custom OPC UA
         TargetSystemInfoBuilder.CreateOpcUa("Custom Opc Ua", CustomOpcUa)
-            .SetTargetSystemModel(TargetSystemModel.CustomOpcUa)
+            .SetTargetSystemModel(TargetSystemModel.Custom)
             .Build(),
     };
 

@@ -18,7 +18,7 @@ class ConnectionInformation {
     public string Message { get; } = string.Empty;
 
     public static ConnectionInformation CreateMessage(string message) {
-        return new ConnectionInformation(Severity.Message, message);
+        return new ConnectionInformation(Severity.Info, message);
     }
     
     public static ConnectionInformation CreateWarning(string message) {

@@ -77,10 +77,10 @@ class TargetSystemInfoBuilder {
     }
 
     /// <summary>
-    /// The model starts as BeckhoffTWinCAT3 whatever the target is; callers are expected to set it.
+    /// The model starts as BeckhoffTwinCAT3 whatever the target is; callers are expected to set it.
     /// </summary>
     public static TargetSystemInfoBuilder CreateOpcUa(string name, TargetSystemInfoId id) {
-        return new TargetSystemInfoBuilder(name, id, TargetSystemModel.BeckhoffTWinCAT3,
+        return new TargetSystemInfoBuilder(name, id, TargetSystemModel.BeckhoffTwinCAT3,
             TargetSystemCommunicationType.OpcUa);
     }
     
@@ -88,8 +88,8 @@ class TargetSystemInfoBuilder {
     /// Same model default as CreateOpcUa; only the communication type differs.
     /// </summary>
     public static TargetSystemInfoBuilder CreateAds(string name, TargetSystemInfoId id) {
-        return new TargetSystemInfoBuilder(name, id, TargetSystemModel.BeckhoffTWinCAT3,
-            TargetSystemCommunicationType.Ads);
+        return new TargetSystemInfoBuilder(name, id, TargetSystemModel.BeckhoffTwinCAT3,
+            TargetSystemCommunicationType.ADS);
     }
 
     public TargetSystemInfoDto Build() {

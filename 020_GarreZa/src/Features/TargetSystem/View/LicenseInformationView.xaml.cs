@@ -1,5 +1,4 @@
 using GarreZa.Features.TargetSystem.ViewModel;
-using GarreZa.Shell.Configuration;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Windows;
 using Bridelor.Project.Model.Dto;

@@ -1,5 +1,4 @@
 using Calsavex.Logging;
-using GarreZa.Features.TargetSystem.Resources;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

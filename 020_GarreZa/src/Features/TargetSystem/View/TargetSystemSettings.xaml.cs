@@ -2,14 +2,12 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using GarreZa.Features.TargetSystem.Model;
-using GarreZa.Features.TargetSystem.Services.Files;
 using GarreZa.Features.TargetSystem.ViewModel;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Editor.View;
 using GarreZa.Shell.View.Service;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
-using Calsavex.Connectivity.Types;
 using Calsavex.Shared.Types.IssueHandling;
 
 namespace GarreZa.Features.TargetSystem.View;
@@ -57,11 +55,11 @@ public partial class TargetSystemSettings : EditorElementUserControl
   {
     var currentTargetSystem = _vm.GetCurrentTargetSystem();
 
-    // No target system, or either of the two ADS models checked here, hides both settings groups
-    // and the license button.
+    // No target system, or the empty or simulated model (900000, 800000), hides both settings
+    // groups and the license button.
     if (currentTargetSystem == null ||
-        currentTargetSystem.TargetSystemModel.Equals(TargetSystemModel.PLC_ADS900000) ||
-        currentTargetSystem.TargetSystemModel.Equals(TargetSystemModel.PLC_ADS800000))
+        currentTargetSystem.TargetSystemModel.Equals(TargetSystemModel.Empty) ||
+        currentTargetSystem.TargetSystemModel.Equals(TargetSystemModel.Simulated))
     {
       GroupBoxSettingsAds.Visibility = Visibility.Collapsed;
       GroupBoxSettingsOpcUa.Visibility = Visibility.Collapsed;
@@ -71,7 +69,7 @@ public partial class TargetSystemSettings : EditorElementUserControl
     {
       switch (currentTargetSystem.CommunicationType)
       {
-        case TargetSystemCommunicationType.Ads:
+        case TargetSystemCommunicationType.ADS:
           GroupBoxSettingsAds.Visibility = Visibility.Visible;
           GroupBoxSettingsOpcUa.Visibility = Visibility.Collapsed;
           break;
@@ -87,10 +85,10 @@ public partial class TargetSystemSettings : EditorElementUserControl
       ButtonLicense.Visibility = Visibility.Visible;
     }
 
-    // Only PC_OPCUA700000 counts as custom OPC UA; this flag enables the base identifier,
+    // Only the custom model (700000) counts as custom OPC UA; this flag enables the base identifier,
     // namespace index and base divider boxes.
     _vm.IsCustomOpcUa = currentTargetSystem != null &&
-                        currentTargetSystem.TargetSystemModel.Equals(TargetSystemModel.PC_OPCUA700000);
+                        currentTargetSystem.TargetSystemModel.Equals(TargetSystemModel.Custom);
   }
 
   private void RadButtonTestConnection_Click(object sender, RoutedEventArgs e)
@@ -129,7 +127,7 @@ public partial class TargetSystemSettings : EditorElementUserControl
   {
     switch (info.Kind)
     {
-      case Severity.Information:
+      case Severity.Info:
         _shellService.InformUserForInformation(info.Message);
         break;
       case Severity.Error:

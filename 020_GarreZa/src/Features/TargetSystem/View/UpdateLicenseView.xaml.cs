@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using Calsavex.Connectivity.Common;
-using Calsavex.Win32;
 using GarreZa.Features.TargetSystem.ViewModel;
 using GarreZa.Windows;
 using GarreZa.Shell.View.Editor;

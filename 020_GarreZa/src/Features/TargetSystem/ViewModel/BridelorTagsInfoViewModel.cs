@@ -11,7 +11,6 @@ using Calsavex.Wpf.ViewModel;
 using GarreZa.Features.TargetSystem.Model;
 using GarreZa.Features.TargetSystem.Service;
 using Newtonsoft.Json;
-using Calsavex.Win32;
 using Bridelor.Core;
 
 namespace GarreZa.Features.TargetSystem.ViewModel
@@ -204,7 +203,7 @@ namespace GarreZa.Features.TargetSystem.ViewModel
 
 			try
 			{
-				if (_connectionSettings.ConnectionType.Equals(ConnectionType.Opc))
+				if (_connectionSettings.ConnectionType.Equals(ConnectionType.OpcUa))
 				{
 					OpcUaReaderWriter opc = new OpcUaReaderWriter(_connectionSettings);
 					await opc.Connect();

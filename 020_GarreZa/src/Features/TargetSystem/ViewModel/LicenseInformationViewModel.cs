@@ -176,7 +176,7 @@ namespace GarreZa.Features.TargetSystem.ViewModel
 			// The connection is tested before any reader is opened, so an unreachable controller
 			// never reaches the read block.
 			ConnectionResult testResult = await ConnectionDiagnose.TestConnection(_connectionSettings);
-			if (testResult.Response == ConnectionResponse.Success)
+			if (testResult.Response == ConnectionResponse.Ok)
 			{
 				ConnectionState = TargetSystemSettingsResource.LicenseInformationView_Connected;
 				ConnectionStateColor = BridelorBrushes.BridelorBrushSuccess;
@@ -188,7 +188,7 @@ namespace GarreZa.Features.TargetSystem.ViewModel
 				{
 					// For a connection type other than OPC or ADS nothing is read: DeviceId and
 					// LicenseState stay empty.
-					if (_connectionSettings.ConnectionType.Equals(ConnectionType.Opc))
+					if (_connectionSettings.ConnectionType.Equals(ConnectionType.OpcUa))
 					{
 						OpcUaReaderWriter opc = new OpcUaReaderWriter(_connectionSettings);
 						await opc.Connect();
@@ -239,7 +239,7 @@ namespace GarreZa.Features.TargetSystem.ViewModel
 			// Keeps "Connecting" visible for at least one second before the result replaces it.
 			await Task.Delay(1000);
 			ConnectionResult testResult = await ConnectionDiagnose.TestConnection(_connectionSettings);
-			if (testResult.Response == ConnectionResponse.Success)
+			if (testResult.Response == ConnectionResponse.Ok)
 			{
 				ConnectionState = TargetSystemSettingsResource.LicenseInformationView_Connected;
 				ConnectionStateColor = BridelorBrushes.BridelorBrushSuccess;

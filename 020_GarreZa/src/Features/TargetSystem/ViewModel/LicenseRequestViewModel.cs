@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Reflection;
 using Calsavex.Modularization;
-using Calsavex.Windows;
 using Calsavex.Logging;
 using Calsavex.Wpf.Services;
 using Calsavex.Wpf.ViewModel;

@@ -1,5 +1,4 @@
 using Calsavex.Connectivity.Common;
-using Calsavex.Connectivity.Opc;
 using Calsavex.Connectivity.Plc;
 using Calsavex.Logging;
 using Calsavex.Wpf.ViewModel;
@@ -110,7 +109,7 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
     /// <summary>
     /// The default report window runs from 06:00 to 22:00 until a stored record replaces it.
     /// </summary>
-    private RangeOfDay _reportTimeRange = new(dayFromHour: 6, dayFromMinute: 0, dayToHour: 22, dayToMinute: 0);
+    private RangeOfDay _reportTimeRange = new(fromHour: 6, fromMinute: 0, toHour: 22, toMinute: 0);
 
     private readonly ILog _log = Log.Create<TargetSystemSettingsViewModel>();
 
@@ -720,9 +719,9 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
             reportRingPufferSize = 1;
         }
         TargetSystemInfoDto tsDto;
-        // Only OPC targets take base path, namespace index and divider from the form. Other
+        // Only the custom OPC UA target takes base path, namespace index and divider from the form. Other
         // targets keep those three from the catalog entry.
-        if (targetSystem.TargetSystemModel == TargetSystemModel.Opc)
+        if (targetSystem.TargetSystemModel == TargetSystemModel.Custom)
         {
             // A namespace index must fit a ushort (0 to 65535). "70000", "-1" or "" are stored as
             // 0.
@@ -856,8 +855,9 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
         // If the name is not in the catalog, the previous watermark stays.
         if (ts is not null)
         {
-            // ComfortPanel70 gets its own address hint; every other model gets the local default.
-            OpcAddressWatermark = ts.TargetSystemModel is TargetSystemModel.ComfortPanel70 ? "opc.tcp://192.168.100.100 (:4842)" : "opc.tcp://localhost:4840";
+            // No model of the catalog has an address hint of its own, so every model gets the
+            // local default.
+            OpcAddressWatermark = "opc.tcp://localhost:4840";
         }
     }
 
@@ -940,7 +940,7 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
     /// </summary>
     public async Task TestAdsConnection()
     {
-        var b = ConnectionSettingsBuilder.New(new DeviceId(Guid.NewGuid()), ConnectionType.Plc);
+        var b = ConnectionSettingsBuilder.New(new DeviceId(Guid.NewGuid()), ConnectionType.Ads);
         if (TwinCatPlcLocal)
         {
             // For a local PLC an empty AMS Net ID is passed, and the entered ID is ignored.
@@ -984,19 +984,16 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
 
     private async Task TestConnection(IConnectionSettings result)
     {
-        // After this await the code may not be on the UI thread. The shell service is called from
-        // wherever the continuation runs.
-        var connResult = await ConnectionDiagnose.TestConnection(result).ConfigureAwait(false);
+        // The continuation stays on the UI thread, because the shell service opens a dialog.
+        var connResult = await ConnectionDiagnose.TestConnection(result).ConfigureAwait(true);
 
-        if (connResult.Response == ConnectionResponse.OK)
+        if (connResult.Response == ConnectionResponse.Ok)
         {
-            // The returned tasks are discarded, so this method completes without waiting for the
-            // user to close the message.
-            _ = _shellUiService.InformUserForInformation(connResult.Message);
+            _shellUiService.InformUserForInformation(connResult.Message);
         }
         else
         {
-            _ = _shellUiService.InformUserForError(connResult.Message);
+            _shellUiService.InformUserForError(connResult.Message);
         }
     }
     #endregion

@@ -11,7 +11,6 @@ using GarreZa.Shell.View.Editor.View;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Telerik.Windows.SyntaxEditor.Core;
-using Telerik.Windows.SyntaxEditor.Core.Styling;
 using Telerik.Windows.SyntaxEditor.Core.Text;
 
 namespace GarreZa.Function.Library.View;

@@ -13,7 +13,6 @@ using GarreZa.Driver.DriverEditor.Model;
 using GarreZa.Driver.DriverEditor.Model.Mapping;
 using GarreZa.Driver.DriverEditor.View;
 using GarreZa.Driver.DriverEditor.View.PropertyViews;
-using GarreZa.Driver.DriverEditor.ViewModel.Editor.Files.FunctionEditor;
 using GarreZa.Features.FunctionComposition.View;
 using GarreZa.Features.UndoRedo;
 using GarreZa.Icons;
@@ -337,7 +336,7 @@ internal class FunctionEditTemplateViewModel(
         var dialogResult = window.ShowDialog();
         // Only an explicit OK (true) applies the changes. Cancel or closing the window leaves the
         // relations unchanged.
-        if (dialogResult is { HasValue: true, Value: true })
+        if (dialogResult == true)
         {
             var selectedItems = relationsView.GetItems();
 
@@ -424,7 +423,7 @@ internal class FunctionEditTemplateViewModel(
             variableView.UpdateName(connectionId, newName);
         }
 
-        if (info.SourcePropertyName.Equals(nameof(Bridelor.Project.Model.Dto.FunctionConnectionPointDefinitionDto.PlcType)) &&
+        if (info.SourcePropertyName.Equals(nameof(FunctionConnectionPropertyViewParameter.PlcType)) &&
             info.NewValue is SelectionValue<Bridelor.Project.Model.Types.FunctionConnectionDataTypes> newValueFromProperty)
         {
             var variableView = GetVariableView();

@@ -1,4 +1,5 @@
 using Calsavex.Aspects;
+using Calsavex.Aspects.Metalama.Notification;
 using Calsavex.Wpf.ViewModel;
 using GarreZa.Controls.ErrorList.Model;
 using GarreZa.Driver;

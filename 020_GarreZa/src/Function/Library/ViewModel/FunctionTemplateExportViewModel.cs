@@ -1,4 +1,3 @@
-using DocumentFormat.OpenXml;
 using Calsavex.Aspects.Metalama.Notification;
 using Calsavex.Wpf.ViewModel;
 using Bridelor.Project.Model.Ids;

@@ -8,7 +8,7 @@ namespace GarreZa.Pages.Drivers.View
     using System.Windows.Input;
     using Windows;
 
-    using Helper;
+    using GarreZa.Helper;
 
     using Bridelor.Core;
 

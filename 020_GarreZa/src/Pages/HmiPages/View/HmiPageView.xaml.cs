@@ -1,6 +1,5 @@
 using Calsavex.Wpf.View;
 using GarreZa.Pages.HmiPages.ViewModel;
-using Telerik.Windows.Controls.RibbonView;
 
 namespace GarreZa.Pages.HmiPages.View
 {

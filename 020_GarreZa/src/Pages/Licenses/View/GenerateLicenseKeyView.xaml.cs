@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.Net.Http.Formatting;
+using System.Net.Http.Json;
 using System.Net.Http.Headers;
 using System.Windows;
 using System.Windows.Input;
@@ -12,7 +12,6 @@ using System;
 using System.Net.Http;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Calsavex.AppFactory.Configuration;
 using Telerik.Windows.Controls;
 using GarreZa.Pages.Licenses.ViewModel;
 

@@ -20,23 +20,14 @@ using GarreZa.Project.Service;
 using GarreZa.Settings.Service;
 using Calsavex.AppFactory;
 using System.Collections.ObjectModel;
-using Bridelor.Lists;
-using GarreZa.Pages.ViewModel;
 using System.Xml.Serialization;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
-using Telerik.Windows.Controls.AnimationCore.CollectionTraversing;
-using Telerik.Windows.Controls.TransitionEffects;
-using Telerik.Windows.Documents.Commanding.Clipboard;
 using System.Diagnostics.Eventing.Reader;
 using GarreZa.Pages.Licenses.ViewModel;
-using GarreZa.Pages.Project.ViewModel;
-using Amarok.ApplicationInsight;
-using Apex.MVVM;
 using Calsavex.Logging;
 using GarreZa.Helper;
 using GarreZa.Windows;
-using justNUnitProjectCreator;
 
 namespace GarreZa.Pages.Licenses.View
 {

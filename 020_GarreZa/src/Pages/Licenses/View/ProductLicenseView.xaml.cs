@@ -6,11 +6,8 @@ using System.Windows.Input;
 using Calsavex.AppFactory;
 using Calsavex.Logging;
 using Bridelor.Core;
-using Bridelor.Core.Hubspot;
 using Bridelor.Core.Product;
 using GarreZa.Helper;
-using GarreZa.Hubspot.Service;
-using GarreZa.Licenses.Service;
 using GarreZa.Pages.Licenses.ViewModel;
 using GarreZa.Settings.Service;
 using GarreZa.Windows;
@@ -55,7 +52,7 @@ public partial class ProductLicenseView : ContainerWindowUserControl
         }
         catch (Exception exception)
         {
-            BridelorMessageBox.ShowErrorMessageToConfirm("An error is occurred while loading product license binary file! Message: " + exception.Message, null);
+            BridelorMessageBox.ShowErrorMessageToConfirm("An error is occurred while loading product license binary file! Message: " + exception.Message);
             _log.Error($"Error in {nameof(OnLoaded)}", exception);
         }
         finally
@@ -85,7 +82,7 @@ public partial class ProductLicenseView : ContainerWindowUserControl
         }
         catch (Exception exception)
         {
-            BridelorMessageBox.ShowErrorMessageToConfirm("An error is occurred while loading product license binary file! Message: " + exception.Message, null);
+            BridelorMessageBox.ShowErrorMessageToConfirm("An error is occurred while loading product license binary file! Message: " + exception.Message);
             _log.Error($"Error in {nameof(RadButtonSetLicenseKey_Click)}", exception);
         }
         finally
@@ -245,7 +242,7 @@ public partial class ProductLicenseView : ContainerWindowUserControl
         {
             BridelorMessageBox.ShowErrorMessageToConfirm("An error is occurred while loading product license from string!" + Environment.NewLine +
                                                       "Please check your product key string and try again." + Environment.NewLine + Environment.NewLine +
-                                                      "Message: " + exception.Message, null);
+                                                      "Message: " + exception.Message);
         }
         finally
         {
@@ -346,7 +343,7 @@ public partial class ProductLicenseView : ContainerWindowUserControl
             }
             catch (Exception exception)
             {
-                BridelorMessageBox.ShowErrorMessageToConfirm($"An error is occurred while set product license!{Environment.NewLine}{Environment.NewLine}Please try again in a few moments.{Environment.NewLine}{Environment.NewLine}Message: " + exception.Message, null);
+                BridelorMessageBox.ShowErrorMessageToConfirm($"An error is occurred while set product license!{Environment.NewLine}{Environment.NewLine}Please try again in a few moments.{Environment.NewLine}{Environment.NewLine}Message: " + exception.Message);
                  
             }
             finally

@@ -1,5 +1,6 @@
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Http.Json;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -7,7 +8,6 @@ using Newtonsoft.Json;
 using Calsavex.AppFactory;
 using Bridelor.Core;
 using GarreZa.Helper;
-using GarreZa.Licenses.Service;
 using GarreZa.Pages.Licenses.ViewModel;
 using GarreZa.Settings.Service;
 using GarreZa.Windows;

@@ -21,18 +21,11 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Docking;
 using Telerik.Windows.Controls.FileDialogs;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.RichTextBoxUI;
-using Telerik.Windows.Controls.TreeView;
-using Telerik.Windows.Diagrams.Core;
-using Telerik.Windows.Documents.Commands;
-using Telerik.Windows.Documents.Media;
-using TelerikLibrary;
 using Bridelor.Core.BridelorCreatorTypes;
 using Bridelor.Core.BridelorCreatorTypes.HMIPage;
+using GarreZa.Pages.SequenceEditors.View;
 using GarreZa.Settings.Service;
 using GarreZa.Project.Service;
-using Calsavex.Logging.Logging;
-using GarreZa.Views;
 using System.Windows.Documents;
 using GarreZa.Windows;
 
@@ -610,7 +603,7 @@ namespace GarreZa.Pages.Main.View
                 catch (Exception ex)
                 {
                     _log.Error("Error during MenuItemExportDocumentationAsPdf_Click", ex);
-                    BridelorMessageBox.ShowErrorMessageToConfirm(ex.ToString(), null);
+                    BridelorMessageBox.ShowErrorMessageToConfirm(ex.ToString());
                 }
 
 
@@ -676,7 +669,7 @@ namespace GarreZa.Pages.Main.View
 
         private void MenuItemAddHMIPage_Click(object sender, RoutedEventArgs e)
         {
-            var item = new BridelorCreatorTypes.HMIPage.HMIPageItem();
+            var item = new HMIPageItem();
             // The name is derived from the current count, so with 3 pages the new one is "Page4".
             // After a deletion this can repeat an existing name. For example, deleting from
             // "Page1", "Page2", "Page3" and adding twice gives a second "Page3".
@@ -692,7 +685,7 @@ namespace GarreZa.Pages.Main.View
         {
             Cursor = Cursors.Wait;
 
-            var item = (sender as MenuItem)?.Tag as BridelorCreatorTypes.HMIPage.HMIPageItem;
+            var item = (sender as MenuItem)?.Tag as HMIPageItem;
             if (item != null)
             {
                 var itemIndex = _projectService.CurrentProjectSettings.HMIPages.IndexOf(item);
@@ -724,7 +717,7 @@ namespace GarreZa.Pages.Main.View
         {
             Cursor = Cursors.Wait; 
 
-            var item = (sender as MenuItem)?.Tag as BridelorCreatorTypes.HMIPage.HMIPageItem;
+            var item = (sender as MenuItem)?.Tag as HMIPageItem;
             if (item != null)
             {
                 var itemIndex = _projectService.CurrentProjectSettings.HMIPages.IndexOf(item);
@@ -751,7 +744,7 @@ namespace GarreZa.Pages.Main.View
 
         private void MenuItemCopyHMIPage_Click(object sender, RoutedEventArgs e)
         {
-            var item = (sender as MenuItem).Tag as BridelorCreatorTypes.HMIPage.HMIPageItem;
+            var item = (sender as MenuItem).Tag as HMIPageItem;
             if (item != null)
             {
                 // Only the reference is stored here. The copy itself is made when the page is
@@ -765,7 +758,7 @@ namespace GarreZa.Pages.Main.View
         {
             if (sender is MenuItem)
             {
-                var item = ((sender as MenuItem).Tag as BridelorCreatorTypes.HMIPage.HMIPageItem);
+                var item = ((sender as MenuItem).Tag as HMIPageItem);
                 if (item != null)
                 {
                     ContainerWindowConfig config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(Pages.Rename.RenameResource.Title + " HMI Page");
@@ -824,7 +817,7 @@ namespace GarreZa.Pages.Main.View
             try
             {
 
-                var item = (sender as MenuItem).Tag as BridelorCreatorTypes.HMIPage.HMIPageItem;
+                var item = (sender as MenuItem).Tag as HMIPageItem;
                 // The page is removed from the model first and then from the tree. If the tree
                 // lookup fails, the exception is reported but the model removal already happened.
                 _projectService.CurrentProjectSettings.HMIPages.Remove(item);
@@ -833,7 +826,7 @@ namespace GarreZa.Pages.Main.View
             }
             catch (Exception ex)
             {
-                BridelorMessageBox.ShowErrorMessageToConfirm("Error occurred while removing HMI Page! Message: " + ex.Message, null);
+                BridelorMessageBox.ShowErrorMessageToConfirm("Error occurred while removing HMI Page! Message: " + ex.Message);
             }
         }
 

@@ -3,11 +3,7 @@ using Microsoft.Win32;
 using Newtonsoft.Json;
 using Calsavex.Wpf;
 using Calsavex.Wpf.View;
-using GarreZa.Pages.ConnectionEditors.View;
-using GarreZa.Pages.ConnectionEditors.ViewModel;
 using GarreZa.Pages.HmiPages.View;
-using GarreZa.Pages.IOMapping.View;
-using GarreZa.Project.Model.LogicalEditor.Action;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,15 +14,11 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Bridelor.Core;
 using Calsavex.Logging;
-using Calsavex.Wpf.Logging;
-using GarreZa.Wizards;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Diagrams;
 using Telerik.Windows.Controls.Docking;
 using Telerik.Windows.Controls.FileDialogs;
-using Telerik.Windows.Diagrams.Core;
 using Bridelor.Core.BridelorCreatorTypes.HMIPage;
-using ExceptionHandler;
 
 namespace GarreZa.Pages.Main.View
 {

@@ -112,7 +112,7 @@ namespace GarreZa.Pages.Main.View
                                     BridelorCreatorParameter foundPara = ProjectHandler.LoadedProject.BridelorCreatorPlants[0].AllParameter.FirstOrDefault(p1 => p1.ID == p.ID);
                                     if (foundPara != null)
                                     {
-                                        if (foundPara.Layer == BridelorBridelorCreatorParameterLayer.Project)
+                                        if (foundPara.Layer == BridelorCreatorParameterLayer.Global)
                                         {
                                             // The property is cleared before the found parameter
                                             // is assigned. If the found parameter is the same

@@ -1,45 +1,17 @@
 using Amarok.Events;
-using Microsoft.ApplicationInsights;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Calsavex.Aspects;
 using Calsavex.Logging;
-using Calsavex.Wpf.Extensions;
 using Calsavex.Wpf.View;
 using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.IO;
 using Bridelor.Core;
-using Bridelor.Core.BusinessService;
-using Bridelor.Core.BusinessService.Communication;
-using GarreZa.Pages.BasicVariables.Properties.View;
-using GarreZa.Pages.Communication.Properties.View;
-using GarreZa.Pages.DeviceConfiguration.Properties.View;
-using GarreZa.Pages.DigitalInOut.Properties.View;
-using GarreZa.Pages.EditorDocument;
-using GarreZa.Pages.ErrorHandling.View;
-using GarreZa.Pages.HMI.Designer;
-using GarreZa.Pages.HMI.Properties.View;
-using GarreZa.Pages.ImportNewProject.View;
-using GarreZa.Pages.IOMapping.Properties.View;
-using GarreZa.Pages.Languages.Properties.View;
-using GarreZa.Pages.LiveDiagnosis.Properties.View;
-using GarreZa.Pages.Modularization.Properties.View;
-using GarreZa.Pages.Modularization.ProperViewCustomVar;
-using GarreZa.Pages.OPCUA.Properties.View;
-using GarreZa.Pages.ParameterLists.Properties.View;
-using GarreZa.Pages.PlcUnderstanding.View;
-using GarreZa.Pages.ProjectSettings.Properties.View;
-using GarreZa.Pages.QRGenerator.View;
-using GarreZa.Pages.ReportGenerator.View;
-using GarreZa.Pages.RequiredSteelFeatures.View;
-using GarreZa.Pages.SequenceCalculator.View;
-using GarreZa.Pages.StationChart.View;
-using GarreZa.Pages.SubroutineIO.Properties.View;
-using GarreZa.Pages.Synchronize.View;
-using GarreZa.Pages.TargetSystem.Properties.View;
-using GarreZa.Pages.Version.View;
-using GarreZa.Pages.ZoneManager.View;
-using GarreZa.Services;
+using Bridelor.Core.BridelorCreatorTypes.HMIPage;
+using Calsavex.AppFactory;
+using GarreZa.Features.Output.Service;
+using GarreZa.Pages.Rename.View;
+using GarreZa.Windows;
 using System;
 using System.CodeDom;
 using System.Collections.Generic;
@@ -86,67 +58,67 @@ namespace GarreZa.Pages.Main.View
 
         private void MenuItemCopySeqClick(object sender, RoutedEventArgs e)
         {
-            CopySequenceStrg();
+            MenuItemCopySeq_Click(sender, e);
         }
 
         private void MenuItemPasteSeqClick(object sender, RoutedEventArgs e)
         {
-            PasteSequenceStrg();
+            MenuItemPasteSequence_Click(sender, e);
         }
 
         private void MenuItemExportSeqClick(object sender, RoutedEventArgs e)
         {
-            ExportSequenceStrg();
+            MenuItemExportSeq_Click(sender, e);
         }
 
         private void MenuItemImportSeqClick(object sender, RoutedEventArgs e)
         {
-            ImportSequenceStrg();
+            MenuItemImportSequence_Click(sender, e);
         }
 
         private void MenuItemHMIClick(object sender, RoutedEventArgs e)
         {
             // Without an active editor document there is nothing to host the HMI designer in, so
             // the click is ignored.
-            if (_activeEditorElements.ActiveEditorDocument == null)
+            if (RadDocking.ActivePane == null)
             {
                 return;
             }
-            // ShowORAdd takes the collection by ref and may replace it, so the next call must read
-            // the field again rather than a cached copy.
-            _ = _activeEditorElements.ShowORAdd(EditorElementTypeId.HMIDesigner, ref _activeEditorElements);
-            _activeEditorElements.AddSequenceToHMIDesigner(_projectDataStorage.SelectedSequence);
+            // The sequence gets its HMI page if it has none; the designer then shows that page.
+            _ = HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.HMIPages, CurrentSelectedBridelorCreatorSequence);
+            AddSequenceToHMIDesigner(CurrentSelectedBridelorCreatorSequence);
         }
 
         private void MenuItemHMIStyleJsonClick(object sender, RoutedEventArgs e)
         {
-            if (_activeEditorElements.ActiveEditorDocument == null)
+            if (RadDocking.ActivePane == null)
             {
                 return;
             }
-            _ = _activeEditorElements.ShowORAdd(EditorElementTypeId.HMIDesigner, ref _activeEditorElements);
-            _activeEditorElements.EditStyleJson();
+            // The page's style (its colours) is set in its designer.
+            _ = HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.HMIPages, CurrentSelectedBridelorCreatorSequence);
+            AddSequenceToHMIDesigner(CurrentSelectedBridelorCreatorSequence);
         }
 
         private void MenuItemSequenceSoftwareClick(object sender, RoutedEventArgs e)
         {
-            AddOrSwitchTo(EditorElementTypeId.ModularizationSeqProperties);
+            MenuItemProperties_Click(sender, e);
         }
 
         private void MenuItemGenerationSettingsClick(object sender, RoutedEventArgs e)
         {
-            GenerationSettings();
+            SetPropertyGridObject(_projectService.CurrentProjectSettings.GenerationSettings);
         }
 
         private void MenuItemLiveDiagnosisClick(object sender, RoutedEventArgs e)
         {
             // Live diagnosis needs a loaded project; a null service counts as not loaded.
-            if (!(_projectService?.CurrentProjectIsLoaded ?? false))
+            if (!(_projectService?.IsProjectLoaded ?? false))
             {
                 return;
             }
 
-            _activeEditorElements.ShowORAdd(EditorElementTypeId.LIVE_DIAGNOSIS, ref _activeEditorElements);
+            if (CurrentSelectedBridelorCreatorSequence?.SystemLayerDocumentPane is RadDocumentPane systemLayerPane) OpenDocumentInCenter(systemLayerPane);
         }
 
         /// <summary>
@@ -157,18 +129,18 @@ namespace GarreZa.Pages.Main.View
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void OnClickActionProperties(object? sender, RoutedEventArgs? e)
         {
-            if (TreeViewProjectBrowser.SelectedItem != null)
+            if (RadTreeViewMain.SelectedItem != null)
             {
                 // The "Parameter Lists" node is recognised by its localized header text, so this
                 // comparison depends on the resource string matching the header the tree builder
                 // sets.
-                if (String.Equals((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Header as string, ProjectResourceManager.GetString("S_Parameter_Lists")))
+                if (String.Equals((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Header as string, MainResource.ResourceManager.GetString("S_Parameter_Lists")))
                 {
-                    AddOrSwitchTo(EditorElementTypeId.ModularizationSeqParameter);
+                    MenuItemParameterLists_Click(sender, e);
                 }
-                else if ((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence)
+                else if ((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence)
                 {
-                    AddOrSwitchTo(EditorElementTypeId.ModularizationSeqProperties);
+                    MenuItemProperties_Click(sender, e);
                 }
             }
         }
@@ -185,9 +157,9 @@ namespace GarreZa.Pages.Main.View
             {
                 // The save prompt appears only for a loaded project with unsaved changes; "No"
                 // closes without saving.
-                if ((_projectService?.CurrentProjectIsLoaded ?? false) && _projectService.CurrentProjectIsDirty)
+                if ((_projectService?.IsProjectLoaded ?? false) && _projectService.ProjectHasUnsavedChanges)
                 {
-                    BridelorMessageBoxResult answer = BridelorMessageBox.ShowYesNoCancelMessage(string.Format(CultureInfo.CurrentCulture, ProjectResourceManager.GetString("S_Do_you_want_to_save_your_changes_to_the_project"), _projectService?.CurrentProjectName));
+                    BridelorMessageBoxResult answer = BridelorMessageBox.ShowYesNoCancelMessage(string.Format(CultureInfo.CurrentCulture, MainResource.ResourceManager.GetString("S_Do_you_want_to_save_your_changes_to_the_project"), _projectService?.CurrentProjectSettings.ProjectName));
                     if (answer == BridelorMessageBoxResult.Yes)
                     {
                         _projectService.SaveProject();
@@ -202,14 +174,14 @@ namespace GarreZa.Pages.Main.View
                 // closed, even without a prompt.
                 if (!abortConfigurationDueToLlocked)
                 {
-                    _projectService?.CloseCurrentProject();
+                    _projectService?.CloseProject();
                 }
             }
             catch (Exception ex)
             {
                 // On any failure the project is still closed, so a broken save or prompt never
                 // leaves a half-closed project; unsaved changes are lost in that case.
-                _projectService?.CloseCurrentProject();
+                _projectService?.CloseProject();
                 _log.Error("CloseProjectStrg failed!", ex);
             }
         }
@@ -222,21 +194,21 @@ namespace GarreZa.Pages.Main.View
         private void MenuItemExportProjectClick(object sender, RoutedEventArgs e)
         {
             // Export needs a loaded project; the dialog is not shown otherwise.
-            if (!(_projectService?.CurrentProjectIsLoaded ?? false))
+            if (!(_projectService?.IsProjectLoaded ?? false))
             {
                 return;
             }
 
             RadSaveFileDialog saveFileDialog = new ()
             {
-                InitialDirectory = _projectService?.CurrentProjectPath,
-                DefaultExt = BridelorProject.BridelorCreatorProjectFileFilterType.DefaultExtension,
-                Filter = BridelorProject.BridelorCreatorProjectFileFilterType.Filter,
-                FilterIndex = BridelorProject.BridelorCreatorProjectFileFilterType.FilterIndex,
-                FileName = _projectService?.CurrentProjectName + "0.zip"
+                InitialDirectory = _projectService?.CurrentProjectSettings.ProjectDirectory,
+                DefaultExt = "seo",
+                Filter = "Bridelor project (*.seo)|*.seo",
+                FilterIndex = 1,
+                FileName = _projectService?.CurrentProjectSettings.ProjectName + "0.zip"
             };
 
-            // The dialog is shown again whenever ExportProject returns false, so the user can pick
+            // The dialog is shown again whenever BackupProject returns false, so the user can pick
             // another file. Cancelling ends the loop, and so does an exception, which is reported
             // once.
             while (saveFileDialog.ShowDialog() == true)
@@ -244,7 +216,7 @@ namespace GarreZa.Pages.Main.View
                 try
                 {
                     Cursor = Cursors.Wait;
-                    if (ExportProject(saveFileDialog.FileName))
+                    if (_projectService.BackupProject(saveFileDialog.FileName))
                     {
                         break;
                     }
@@ -273,21 +245,21 @@ namespace GarreZa.Pages.Main.View
             // A repeated import is only logged, not blocked; the flag has no other effect here.
             if (_projectHasBeenImported)
             {
-                _aspectLogger.LogAspect("A project has already been imported");
+                OutputWriteLine("A project has already been imported");
             }
             _projectHasBeenImported = true;
 
-            ShowImportNewProject();
+            MenuItemOpenProject_Click(sender, e);
         }
 
         private void MenuItemShowSaveFolderClick(object sender, RoutedEventArgs e)
         {
-            OpenExplorerForProject();
+            MenuItemOpenProjectFolder_Click(sender, e);
         }
 
         private void MenuItemProjectSettingsClick(object sender, RoutedEventArgs e)
         {
-            AddOrSwitchTo(EditorElementTypeId.ProjectSetting);
+            RadTreeViewItemTargetMachine_MouseDoubleClick(sender, null);
         }
 
 
@@ -303,24 +275,24 @@ namespace GarreZa.Pages.Main.View
             // and nothing is generated.
             if (_projectService.CurrentProjectSettings.GenerationSettings.TargetSystem == null)
             {
-                BridelorProjectHelper.ProjectHasInvalidPlcTargetSystemError(_projectService);
+                BridelorMessageBox.ShowAlertMessage("Please set at first the Target System properties under the Target System page!");
                 return;
             }
 
             Cursor = Cursors.Wait;
             try
             {
-                _log.Info(new LogMessage("Started generating PLC code..." + Environment.NewLine));
+                _log.Info("Started generating PLC code..." + Environment.NewLine);
                 OutputView.AddEntry(OutputViewEntry.Info("Started generating PLC code..."));
 
                 // Each call starts its own async generation without awaiting it, so the
                 // per-sequence runs overlap with the rest of this method.
-                foreach (BridelorCreatorSequence sequence in _projectService.CurrentProjectSettings.SequencesForCreation.Sequences)
+                foreach (BridelorCreatorSequence sequence in _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].AllSequences)
                 {
                     StartPlcCodeGeneration(sequence, string.Empty, false);
                 }
 
-                LoadErrorReportView(ErrorHandlingWindow.ErrorLogSelector);
+                MenuItemOutput_Click(this, null);
 
 
                 try
@@ -338,7 +310,7 @@ namespace GarreZa.Pages.Main.View
                         {
                             // The backup is taken before the generator writes, so existing user
                             // code can be restored.
-                            PlcCodeGeneratorHelper.CopyPlcCodeBackUpTemp(_projectService.CurrentProjectSettings);
+                            BridelorPlcCodeGenerator302.CopyPlcCodeBackUpTemp(_projectService.CurrentProjectSettings);
                         }
                     }
 
@@ -357,7 +329,7 @@ namespace GarreZa.Pages.Main.View
 
                             if (!string.IsNullOrEmpty(exportTextError))
                             {
-                                _aspectLogger.LogAspect(exportTextError);
+                                OutputWriteLine(exportTextError);
                                 BridelorMessageBox.ShowAlertMessage(exportTextError);
                             }
                         });
@@ -365,12 +337,12 @@ namespace GarreZa.Pages.Main.View
                         // TargetSystem was checked for null on entry; this line relies on it not
                         // being cleared while the task runs.
                         Telemetry.TrackEvent($"PLC Code Generation | Number of generated files: {generatedFiles} | " +
-                        $"Number of Sequences: {_projectService.CurrentProjectSettings.SequencesForCreation.Sequences.Count} | Number of HW Zones {_projectService.CurrentProjectSettings.SequencesForCreation.HwZones.Count} | " +
+                        $"Number of Sequences: {_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].AllSequences.Count} | Number of HW Zones {_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Count} | " +
                         $"Target System: {_projectService.CurrentProjectSettings.GenerationSettings.TargetSystem.Name}");
                         return generatedFiles;
                     });
 
-                    _aspectLogger.LogAspect($"{Environment.NewLine}{numberOfGeneratedFiles} files were generated{Environment.NewLine}");
+                    OutputWriteLine($"{Environment.NewLine}{numberOfGeneratedFiles} files were generated{Environment.NewLine}");
                 }
                 catch (Exception ex)
                 {
@@ -390,7 +362,7 @@ namespace GarreZa.Pages.Main.View
             {
                 // Runs on success, failure and cancel alike, so the address list always reflects
                 // the current settings.
-                PlcCodeGeneratorHelper.WriteSequenceAddressesToMxBuilderMain(_projectService.CurrentProjectSettings);
+                BridelorPlcCodeGenerator302.WriteSequenceAddressesToMxBuilderMain(_projectService.CurrentProjectSettings);
                 Cursor = null;
             }
         }
@@ -412,7 +384,7 @@ namespace GarreZa.Pages.Main.View
                 // missing, but the address write below still runs.
                 if (Directory.Exists(_projectService.CurrentProjectSettings.GenerationSettings.TempDirectory))
                 {
-                    _aspectLogger.LogAspect("Deleting Ac500 Plc code...", MessageGroup.Start);
+                    OutputWriteLine("Deleting Ac500 Plc code...");
                     var startTime = DateTime.Now;
 
                     BridelorPlcCodeGenerator302.DeletePlcCodeAll(_projectService.CurrentProjectSettings);
@@ -420,14 +392,14 @@ namespace GarreZa.Pages.Main.View
                     // The elapsed time is a TimeSpan from local wall-clock times, so it is printed
                     // in hh:mm:ss.fffffff form.
                     _log.Info("Ac500 Plc code was deleted in " + (DateTime.Now - startTime));
-                    _aspectLogger.LogAspect("Plc code was deleted in " + (DateTime.Now - startTime), MessageGroup.End);
-                    OutputList.Add(new LogMessage("Operation finished successfully!"));
-                    _log.Info(new LogMessage("Operation finished successfully!"));
+                    OutputWriteLine("Plc code was deleted in " + (DateTime.Now - startTime));
+                    AppServices.GetService<IOutputService>().AppendOutputMessage(Features.Output.Model.OutputViewEntry.Info("Operation finished successfully!"));
+                    _log.Info("Operation finished successfully!");
 
                     BridelorMessageBox.ShowInformationMessage("Operation finished successfully!");
                 }
 
-                PlcCodeGeneratorHelper.WriteSequenceAddressesToMxBuilderMain(_projectService.CurrentProjectSettings);
+                BridelorPlcCodeGenerator302.WriteSequenceAddressesToMxBuilderMain(_projectService.CurrentProjectSettings);
             }
             catch (Exception ex)
             {
@@ -441,164 +413,38 @@ namespace GarreZa.Pages.Main.View
         }
 
         /// <summary>
-        /// An empty generateRedo asks the user for a file; a non-empty value is the remembered path
-        /// from an earlier run, used without a dialog.
-        /// </summary>
-        private async void GenerateSequencePlcCodeXml(BridelorCreatorSequence sequence, string generateRedo = "", bool WithoutIoMapping = false)
-        {
-            if (_projectService.CurrentProjectSettings.GenerationSettings.TargetSystem == null)
-            {
-                BridelorMessageBox.ShowAlertMessage("Please set at first the Target System properties under the Target System page!");
-                return;
-            }
-            Cursor = Cursors.Wait;
-            // This flag is set for the whole call and cleared in finally, including on early
-            // return and on exceptions.
-            BridelorSystemLayerHelper.GeneratingPlcCodeActive = true;
-            try
-            {
-                var fileName = string.Empty;
-
-                if (string.IsNullOrEmpty(generateRedo))
-                {
-                    string name = sequence.Name;
-
-                    // The suffix only changes the name proposed in the dialog; the actual mode is
-                    // passed on through ExportWithoutIoMapping.
-                    if (WithoutIoMapping)
-                    {
-                        name += "_wo_IO_mapping";
-                    }
-                    RadSaveFileDialog saveFileDialog = PlcCodeGeneratorHelper.CreateXmlSaveFileDialog(_settingsService, name);
-                    if (saveFileDialog.ShowDialog() == true)
-                    {
-                        fileName = saveFileDialog.FileName;
-                        // Remembers the path and mode so the redo menu item can repeat this export
-                        // without asking again.
-                        generatePlcCodeRedoPath = fileName;
-                        lastWithoutIoMapping = WithoutIoMapping;
-                        // The chosen folder becomes the default for the next dialog and for
-                        // sequence import, and it is saved at once.
-                        _settingsService.LoadedAppSettings.LastPlcCodePath = System.IO.Path.GetDirectoryName(fileName);
-                        _settingsService.SaveAppSettings();
-
-                        if (sequence.ProjectExplorerTreeViewItem is RadTreeViewItem treeViewItem && treeViewItem.ContextMenu != null)
-                        {
-                            foreach (var menuItem in treeViewItem.ContextMenu.Items.OfType<System.Windows.Controls.MenuItem>())
-                            {
-                                // The redo item is found by its XAML name; renaming it in the
-                                // context menu breaks this enabling step.
-                                if (menuItem.Name == "menuItemExportPlcCodeRedo")
-                                {
-                                    menuItem.IsEnabled = true;
-                                    break;
-                                }
-                            }
-                        }
-                    }
-                }
-                else
-                {
-                    fileName = generateRedo;
-                }
-
-                // A cancelled dialog leaves fileName empty, and the method ends here without
-                // generating.
-                if (string.IsNullOrEmpty(fileName))
-                {
-                    return;
-                }
-
-                OutputView.AddEntry(OutputViewEntry.Info("Started generating PLC code..."));
-
-                Telemetry.TrackEvent($"PLC Code Export from BridelorCreatorSequence | " +
-                        $"Zones: {sequence.Zones.Count}," +
-                        $"Target System: {_projectService.CurrentProjectSettings.GenerationSettings.TargetSystem.Name}");
-
-                // This is written to the shared project settings, so it stays set for later
-                // generations until the next export overwrites it.
-                _projectService.CurrentProjectSettings.GenerationSettings.ExportWithoutIoMapping = WithoutIoMapping;
-
-                var message = string.Empty;
-
-                // Only BasicLib V302 produces output; other versions pass through with no file and
-                // no message.
-                if (_projectService.CurrentProjectSettings.GenerationSettings.BasicLibVersion.Equals(BridelorCreatorBasicLibVersion.V302))
-                {
-                    var result = await Task.Run(() =>
-                    {
-                        // Generation works on a dissolved copy of the sequence, not on the tree
-                        // instance.
-                        BridelorCreatorSequence dissolve = BridelorSystemLayerHelper.DissolveSequence(sequence);
-                        BridelorPlcCodeGeneratorCommon.GeneratePlcCode(_projectService.CurrentProjectSettings.GenerationSettings, dissolve);
-                        return BridelorPlcCodeGenerator302.GeneratePlcModule(_projectService.CurrentProjectSettings, _projectService.CurrentProjectSettings.GenerationSettings, dissolve, Global.CurrentAppVersion, fileName, out message);
-                    });
-
-                    if (result)
-                    {
-                        // The error flag is reset once reported, so the next successful run shows
-                        // the normal success output.
-                        if (plcCodeGenerationWithErrors)
-                        {
-                            OutputView.AddEntry(OutputViewEntry.Info("Error occurred while generating PLC code! " + Environment.NewLine));
-                            plcCodeGenerationWithErrors = false;
-                        }
-                        else
-                        {
-                            PlcCodeGeneratorHelper.WritePlcGenerationSucessInfoToOutput(OutputView, message, fileName);
-                        }
-                    }
-                    else
-                    {
-                        Telemetry.TrackEvent("PLC Code Export from BridelorCreatorSequence NOT successful!");
-                        BridelorMessageBox.ShowAlertMessage("Error occurred during generating PLC code! Please check log file for more information.");
-                    }
-                }
-            }
-            catch (Exception ex)
-            {
-                _log.Error("Error during GenerateSequencePlcCodeXml", ex);
-                Telemetry.TrackException(ex);
-                BridelorMessageBox.ShowAlertMessage("Error occurred during generating PLC code! Message: " + ex.Message);
-            }
-            finally
-            {
-                BridelorSystemLayerHelper.GeneratingPlcCodeActive = false;
-                Cursor = null;
-            }
-        }
-
-        /// <summary>
         /// When the project has any sequence, the last one in the list replaces the argument before
         /// generating.
         /// </summary>
         private void StartPlcCodeGeneration(BridelorCreatorSequence sequence, string pathredo, bool WithoutIoMapping = false)
         {
-            var branch = _projectService.CurrentProjectSettings.SequencesForCreation.Sequences.LastOrDefault();
-            if (_projectService.CurrentProjectSettings.SequencesForCreation.Sequences.LastOrDefault() != null)
+            var branch = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].AllSequences.LastOrDefault();
+            if (_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].AllSequences.LastOrDefault() != null)
             {
                 sequence = branch;
             }
-            GenerateSequencePlcCodeXml(sequence, pathredo, WithoutIoMapping);
+            GenerateSequencePlcCodeXml(sequence, WithoutIoMapping, pathredo);
         }
         #endregion
 
         public static bool SetHmiPageToFault { get; set; }
+
+        private bool _projectHasBeenImported;
         #region Tree view handling
         private void OnTreeViewDoubleClickPasteSequence(object sender, RoutedEventArgs e)
         {
-            // Pasting needs a pending NewSequence and a tree item whose tag is a HW zone; other
+            // Pasting needs a copied sequence and a tree item whose tag is a HW zone; other
             // targets only rebuild the tree.
-            if (_projectDataStorage.NewSequence != null && sender is TreeViewItem item)
+            if (_sequenceToCopy != null && sender is TreeViewItem item)
             {
                 if (item.Tag is BridelorCreatorHwZone hwZone)
                 {
-                    // The zone id is set before the add so the sequence already points to its zone
-                    // when it enters the collection.
-                    _projectDataStorage.NewSequence.HwZoneId = hwZone.Id;
-                    hwZone.Sequences.Add(_projectDataStorage.NewSequence);
+                    // The copy points to its zone before the add, so it already does when it
+                    // enters the collection.
+                    var newSequence = CopySequence(hwZone);
+                    hwZone.Sequences.Add(newSequence);
                 }
-                CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+                PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
             }
         }
 
@@ -614,11 +460,11 @@ namespace GarreZa.Pages.Main.View
         {
             // The sequence is created before the zone check, so it is discarded when no zone is
             // found.
-            var newSequence = _projectService.CurrentProjectSettings.CreateNewSequence();
+            var newSequence = new BridelorCreatorSequence { Name = GetNewSequenceName("Sequence" + (_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].AllSequences.Count + 1), _projectService.CurrentProjectSettings.BridelorCreatorPlants[0]), ShortID = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].GetNextSequenceShortId() };
 
             if (config.hwZone == null)
             {
-                config.hwZone = (TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>()?.Tag as BridelorCreatorHwZone;
+                config.hwZone = (RadTreeViewMain.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>()?.Tag as BridelorCreatorHwZone;
             }
 
             if (config.hwZone is null)
@@ -631,16 +477,16 @@ namespace GarreZa.Pages.Main.View
             // The new sequence goes right after the given one only if that one is in the same zone
             // and has a name, e.g. reference at index 2 gives position 3; otherwise it is inserted
             // at the top (index 0).
-            if (config.sequence != null && config.sequence.HwZoneId == config.hwZone.Id && config.sequence.Name != null)
+            if (config.sequence != null && config.sequence.ParentHwZone == config.hwZone && config.sequence.Name != null)
             {
                 newPos = config.hwZone.Sequences.IndexOf(config.sequence) + 1;
             }
 
-            newSequence.HwZoneId = config.hwZone.Id;
+            newSequence.ParentHwZone = config.hwZone;
             config.hwZone.Sequences.Insert(newPos, newSequence);
 
             // The HMI page is created after the sequence is placed in its zone.
-            HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings, _projectService.CurrentProjectSettings.GenerationSettings, newSequence);
+            HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.HMIPages, newSequence);
 
             // Sequences with emergency stop get an extra "during stop" page keyed by sequence id;
             // its static path uses the sequence's HMI page index.
@@ -649,9 +495,9 @@ namespace GarreZa.Pages.Main.View
                 var hmiPageDuringStop = new BridelorCreatorPageSettings
                 {
                     AssignedSequence = newSequence,
-                    Name = "hmiPageDuringStop_" + newSequence.Id,
+                    Name = "hmiPageDuringStop_" + newSequence.ID,
                     PageNameDisplayed = "Page During Stop",
-                    StaticHMIPage = $"FromCore/Objects/Main/Page_During_Stop[{newSequence.SequenceHMIPageIndex}] //{newSequence.Name}",
+                    StaticHMIPage = $"FromCore/Objects/Main/Page_During_Stop[{HMIPageGenerator.SequenceHMIPageIndex(_projectService.CurrentProjectSettings.HMIPages, newSequence)}] //{newSequence.Name}",
                     PageProperties = new BridelorCreatorPageProperties()
                     {
                         IsDuringStop = true,
@@ -659,28 +505,28 @@ namespace GarreZa.Pages.Main.View
                         XmlContainsStaticPageName = false,
                     }
                 };
-                _projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings.HMIPages.Add(hmiPageDuringStop);
+                _projectService.CurrentProjectSettings.HMIPages.Add(hmiPageDuringStop);
             }
 
             // The tree is rebuilt from the model after every structural change, so tree items
             // never hold state the model lacks.
-            CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+            PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
 
             if (newSequence.EmergencyStopDefinition.EmergencyStopActive)
             {
-                BridelorMessageBox.ShowInformationMessage(ProjectResourceManager.GetString("S_Finish_New_Sequence_and_Configure_EmergencyStop"));
+                BridelorMessageBox.ShowInformationMessage(MainResource.ResourceManager.GetString("S_Finish_New_Sequence_and_Configure_EmergencyStop"));
             }
         }
 
         private void DeleteSequenceStrg(bool asking, bool checking)
         {
-            if ((_projectService?.CurrentProjectIsLoaded ?? false) && TreeViewProjectBrowser.SelectedItem != null)
+            if ((_projectService?.IsProjectLoaded ?? false) && RadTreeViewMain.SelectedItem != null)
             {
-                if ((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence sequenceForCreation)
+                if ((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence sequenceForCreation)
                 {
                     if (asking)
                     {
-                        if (BridelorMessageBox.ShowOkCancelMessage(string.Format(CultureInfo.CurrentCulture, ProjectResourceManager.GetString("S_Do_you_really_want_to_delete_the_sequence_named_0"), sequenceForCreation.Name)) == MessageBoxResult.Cancel)
+                        if (BridelorMessageBox.ShowOkCancelMessage(string.Format(CultureInfo.CurrentCulture, MainResource.ResourceManager.GetString("S_Do_you_really_want_to_delete_the_sequence_named_0"), sequenceForCreation.Name)) == MessageBoxResult.Cancel)
                         {
                             return;
                         }
@@ -692,7 +538,7 @@ namespace GarreZa.Pages.Main.View
                         // not deleted while checking is on.
                         if (sequenceForCreation.Zones.Count > 1)
                         {
-                            BridelorMessageBox.ShowInformationMessage(string.Format(CultureInfo.CurrentCulture, ProjectResourceManager.GetString("S_Sequence_0_could_not_be_deleted_because_other_sequences_depend_on_it"), sequenceForCreation.Name));
+                            BridelorMessageBox.ShowInformationMessage(string.Format(CultureInfo.CurrentCulture, MainResource.ResourceManager.GetString("S_Sequence_0_could_not_be_deleted_because_other_sequences_depend_on_it"), sequenceForCreation.Name));
                             return;
                         }
                     }
@@ -701,15 +547,15 @@ namespace GarreZa.Pages.Main.View
                     var siblingTrees = new List<RadTreeViewItem>();
                     // Sibling and child dependencies are collected separately and merged only for
                     // the message below.
-                    GetCorrespondingTrees.GetDependentTrees((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone, (TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence, "ChildSiblingTrees", ref siblingTrees);
-                    GetCorrespondingTrees.GetDependentTrees((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone, (TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence, "ChildTrees", ref childrenTrees);
+                    GetCorrespondingTrees.GetDependentTrees((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone, (RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence, "ChildSiblingTrees", ref siblingTrees);
+                    GetCorrespondingTrees.GetDependentTrees((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone, (RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence, "ChildTrees", ref childrenTrees);
                     // A sequence its parent depends on is never removed. The message appears only
                     // when it is the only sequence in its zone; otherwise nothing happens at all.
-                    if (IsParentDependant((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone, (TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence))
+                    if (IsParentDependant((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone, (RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence))
                     {
-                        if (((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone)?.Sequences.Count == 1)
+                        if (((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone)?.Sequences.Count == 1)
                         {
-                            BridelorMessageBox.ShowInformationMessage((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence + " has min one condition as a sequence. Deletion not possible." + Environment.NewLine + "Add another sequence to the same zone!");
+                            BridelorMessageBox.ShowInformationMessage((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag as BridelorCreatorSequence + " has min one condition as a sequence. Deletion not possible." + Environment.NewLine + "Add another sequence to the same zone!");
                         }
                     }
                     else
@@ -717,8 +563,8 @@ namespace GarreZa.Pages.Main.View
                         // Removal happens only when no other tree refers to this sequence.
                         if ((childrenTrees.Count == 0) && (siblingTrees.Count == 0))
                         {
-                            sequenceForCreation.AssociatedHwZone.Sequences.Remove(sequenceForCreation);
-                            CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+                            sequenceForCreation.ParentHwZone.Sequences.Remove(sequenceForCreation);
+                            PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
                         }
                         else
                         {
@@ -735,47 +581,47 @@ namespace GarreZa.Pages.Main.View
 
         private void MenuItemRenameSeqClick(object sendert, RoutedEventArgs e)
         {
-            RenameSequenceStrg();
+            MenuItemRename_Click(sendert, e);
         }
 
         private void MenuItemCopySequenceClick(object sender, RoutedEventArgs e)
         {
-            CopySequenceStrg();
+            MenuItemCopySeq_Click(sender, e);
         }
 
         private void MenuItemExportSequenceClick(object sender, RoutedEventArgs e)
         {
-            ExportSequenceStrg();
+            MenuItemExportSeq_Click(sender, e);
         }
 
         private void MenuItemExportEoMapSequenceClick(object sender, RoutedEventArgs e)
         {
-            ExportSequenceEoMapStrg();
+            MenuItemExportPlcCodeWithoutIoMapping_Click(sender, e);
         }
 
         private void MenuItemExportHmiSeqClick(object sender, RoutedEventArgs e)
         {
-            ExportHmiSequenceStrg(false);
+            MenuItemExportHmi_Click(sender, e);
         }
 
         private void MenuItemExportHmiAndStartSeqClick(object sender, RoutedEventArgs e)
         {
-            ExportHmiSequenceStrg(true);
+            MenuItemExportHmiAndStart_Click(sender, e);
         }
 
         private void MenuItemSequenceUpClick(object sender, RoutedEventArgs e)
         {
-            SortSequenceUpStrg();
+            MenuItemSeqUp_Click(sender, e);
         }
 
         private void MenuItemSequenceDownClick(object sender, RoutedEventArgs e)
         {
-            SortSequenceDownStrg();
+            MenuItemSeqDown_Click(sender, e);
         }
 
         private void MenuItemExportPlcCodeSequenceClick(object sender, RoutedEventArgs e)
         {
-            if ((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
+            if ((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
             {
                 StartPlcCodeGeneration(selectedSeq, string.Empty);
             }
@@ -783,7 +629,7 @@ namespace GarreZa.Pages.Main.View
 
         private void MenuItemExportPlcCodeEoMapSequenceClick(object sender, RoutedEventArgs e)
         {
-            if ((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
+            if ((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
             {
                 StartPlcCodeGeneration(selectedSeq, string.Empty, true);
             }
@@ -795,7 +641,7 @@ namespace GarreZa.Pages.Main.View
         /// </summary>
         private void MenuItemExportPlcCodeRedoClick(object sender, RoutedEventArgs e)
         {
-            if ((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
+            if ((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
             {
                 StartPlcCodeGeneration(selectedSeq, generatePlcCodeRedoPath, lastWithoutIoMapping);
             }
@@ -808,23 +654,23 @@ namespace GarreZa.Pages.Main.View
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void MenuItemCreateHMIPageClick(object sender, RoutedEventArgs e)
         {
-            if (TreeViewProjectBrowser.SelectedItem == null)
+            if (RadTreeViewMain.SelectedItem == null)
             {
                 return;
             }
 
-            if ((TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
+            if ((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorSequence selectedSeq)
             {
                 // A false result means no page was made, for example when a branch sequence
                 // already has one; the stop page below is still attempted.
-                if (HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings, _projectService.CurrentProjectSettings.GenerationSettings, selectedSeq))
+                if (HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.HMIPages, selectedSeq))
                 {
-                    OutputList.Add(new LogMessage("HMI Page Created! Name of Sequence: " + selectedSeq.Name));
+                    AppServices.GetService<IOutputService>().AppendOutputMessage(Features.Output.Model.OutputViewEntry.Info("HMI Page Created! Name of Sequence: " + selectedSeq.Name));
                     OutputView.AddEntry(OutputViewEntry.Info("HMI Page Created! Name of Sequence: " + selectedSeq.Name));
                 }
                 else
                 {
-                    OutputList.Add(new LogMessage("There is no HMI page created for:" + selectedSeq.Name + Environment.NewLine + " If a branch sequence is already assigned to the HMI Page, then do not create it again!"));
+                    AppServices.GetService<IOutputService>().AppendOutputMessage(Features.Output.Model.OutputViewEntry.Info("There is no HMI page created for:" + selectedSeq.Name + Environment.NewLine + " If a branch sequence is already assigned to the HMI Page, then do not create it again!"));
                     OutputView.AddEntry(OutputViewEntry.Info("There is no HMI page created for:" + selectedSeq.Name + Environment.NewLine + " If a branch sequence is already assigned to the HMI Page, then do not create it again!"));
                 }
 
@@ -833,9 +679,9 @@ namespace GarreZa.Pages.Main.View
                     var hmiPageDuringStop = new BridelorCreatorPageSettings
                     {
                         AssignedSequence = selectedSeq,
-                        Name = "hmiPageDuringStop_" + selectedSeq.Id,
+                        Name = "hmiPageDuringStop_" + selectedSeq.ID,
                         PageNameDisplayed = "Page During Stop",
-                        StaticHMIPage = $"FromCore/Objects/Main/Page_During_Stop[{selectedSeq.SequenceHMIPageIndex}] //{selectedSeq.Name}",
+                        StaticHMIPage = $"FromCore/Objects/Main/Page_During_Stop[{HMIPageGenerator.SequenceHMIPageIndex(_projectService.CurrentProjectSettings.HMIPages, selectedSeq)}] //{selectedSeq.Name}",
                         PageProperties = new BridelorCreatorPageProperties()
                         {
                             IsDuringStop = true,
@@ -844,12 +690,13 @@ namespace GarreZa.Pages.Main.View
                         }
                     };
                     // TryAdd is used here, unlike the plain Add in AddSequenceStrg.
-                    _projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings.HMIPages.TryAdd(hmiPageDuringStop);
+                    _projectService.CurrentProjectSettings.HMIPages.TryAdd(hmiPageDuringStop);
                 }
 
-                // The designer cache is regenerated so the new pages are visible without reloading
-                // the project.
-                HMIPageGenerator.GenerateAllHMIObjectsInCreatorCache();
+                // The page items are rebuilt so the new pages are visible without reloading the
+                // project.
+                RadTreeViewItemHMIPage.Items.Clear();
+                foreach (var page in _projectService.CurrentProjectSettings.HMIPages) RadTreeViewItemHMIPage.Items.Add(AddHMIPageMenuItem(page));
             }
         }
 
@@ -860,16 +707,16 @@ namespace GarreZa.Pages.Main.View
         /// <param name="e">The <see cref="RoutedEventArgs"/> instance containing the event data.</param>
         private void MenuItemPastSequenceClick(object sender, RoutedEventArgs e)
         {
-            PasteSequenceStrg();
+            MenuItemPasteSequence_Click(sender, e);
         }
 
         private void MenuItemImportSequenceClick(object sender, RoutedEventArgs e)
         {
             RadOpenFileDialog dlg = new()
             {
-                DefaultExt = BridelorProject.BridelorCreatorProjectFileFilterBridelorCreatorSequence.DefaultExtension,
-                Filter = BridelorProject.BridelorCreatorProjectFileFilterBridelorCreatorSequence.Filter,
-                FilterIndex = BridelorProject.BridelorCreatorProjectFileFilterBridelorCreatorSequence.FilterIndex,
+                DefaultExt = "seq",
+                Filter = "Sequence file|*.seq|Sequence JSON file|*.json",
+                FilterIndex = 1,
                 InitialDirectory = _settingsService.LoadedAppSettings?.LastPlcCodePath
             };
             dlg.ShowDialog();
@@ -877,30 +724,24 @@ namespace GarreZa.Pages.Main.View
             // zone.
             if (dlg.DialogResult == true && File.Exists(dlg.FileName))
             {
-                if (_projectDataStorage.SelectedHwZone is null)
+                if ((RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is not BridelorCreatorHwZone selectedHwZone)
                 {
                     return;
                 }
                 try
                 {
-                    var seq = SerializeMethods.Deserialize<BridelorCreatorSequence>(dlg.FileName);
-                    if (seq != null)
+                    // Reads and checks the file, gives the sequence a new identity and adds it to the zone.
+                    var newSequence = ImportSequence(selectedHwZone, dlg.FileName);
+                    if (newSequence != null)
                     {
-                        var newSequence = _projectService.CurrentProjectSettings.TypeCasterSequence(seq);
-                        // Importing overwrites the global app version and the project BasicLib
-                        // version with the imported sequence's values, which affect all later
-                        // generation.
-                        Global.CurrentAppVersion = newSequence.AppVersion;
-                        _projectService.CurrentProjectSettings.SequencesForCreation.BasicLibVersion = newSequence.BasicLibVersionSelected;
-                        _projectDataStorage.SelectedHwZone.Sequences.Add(newSequence);
-                        HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings, _projectService.CurrentProjectSettings.GenerationSettings, newSequence);
+                        HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.HMIPages, newSequence);
 
                         if (newSequence.EmergencyStopDefinition.EmergencyStopActive)
                         {
                             var hmiPageDuringStop = new BridelorCreatorPageSettings
                             {
                                 AssignedSequence = newSequence,
-                                Name = "hmiPageDuringStop_" + newSequence.Id,
+                                Name = "hmiPageDuringStop_" + newSequence.ID,
                                 PageNameDisplayed = "Page During Stop",
                                 StaticHMIPage = "FromCore/Objects/Main/Page_During_Stop  //" + newSequence.Name,
                                 PageProperties = new BridelorCreatorPageProperties()
@@ -910,13 +751,13 @@ namespace GarreZa.Pages.Main.View
                                     XmlContainsStaticPageName = false,
                                 }
                             };
-                            _projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings.HMIPages.TryAdd(hmiPageDuringStop);
+                            _projectService.CurrentProjectSettings.HMIPages.TryAdd(hmiPageDuringStop);
                         }
 
-                        CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+                        PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
 
-                        OpenSelectedElement();
-                        LoadErrorReportView();
+                        RadTreeViewItemProject_MouseDoubleClick(sender, null);
+                        MenuItemOutput_Click(sender, e);
                     }
                     else
                     {
@@ -926,13 +767,13 @@ namespace GarreZa.Pages.Main.View
                 catch (Exception ex)
                 {
                     Telemetry.TrackException(ex);
-                    BridelorMessageBox.ShowAlertMessage(ProjectResourceManager.GetString("S_Errors_occurred_during_the_Import_of_the_Sequence"));
+                    BridelorMessageBox.ShowAlertMessage(MainResource.ResourceManager.GetString("S_Errors_occurred_during_the_Import_of_the_Sequence"));
                     _log.Error("OnMenuItem1Click", ex);
                 }
                 finally
                 {
-                    // The message object is created but not added to any output list.
-                    _ = new LogMessage(ProjectResourceManager.GetString("S_Event_occurred_during_Imported_a_Sequence"));
+                    // The message is read but not added to any output list.
+                    _ = MainResource.ResourceManager.GetString("S_Event_occurred_during_Imported_a_Sequence");
                 }
             }
         }
@@ -943,7 +784,7 @@ namespace GarreZa.Pages.Main.View
         // Sequence Clicks
         private void MenuItemHwZonePasteSeq_Click(object sender, RoutedEventArgs e)
         {
-            PasteSequenceStrg();
+            MenuItemPasteSequence_Click(sender, e);
         }
         #endregion
 
@@ -951,17 +792,17 @@ namespace GarreZa.Pages.Main.View
         // Sequence Clicks
         private void MenuItemPasteSeq_Click(object sender, RoutedEventArgs e)
         {
-            PasteSequenceStrg();
+            MenuItemPasteSequence_Click(sender, e);
         }
 
         private void MenuItemHMIClick_Click(object sender, RoutedEventArgs e)
         {
-            if (_activeEditorElements.ActiveEditorDocument == null)
+            if (RadDocking.ActivePane == null)
             {
                 return;
             }
-            _ = _activeEditorElements.ShowORAdd(EditorElementTypeId.HMIDesigner, ref _activeEditorElements);
-            _activeEditorElements.AddSequenceToHMIDesigner(_projectDataStorage.SelectedSequence);
+            _ = HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.HMIPages, CurrentSelectedBridelorCreatorSequence);
+            AddSequenceToHMIDesigner(CurrentSelectedBridelorCreatorSequence);
         }
 
         #endregion
@@ -974,33 +815,33 @@ namespace GarreZa.Pages.Main.View
             // HW-Zone 4"; names are not checked for duplicates.
             BridelorCreatorHwZone hwZone = new ()
             {
-                Name = "New HW-Zone " + (TreeViewProjectBrowser.Items.Count + 1),
+                Name = "New HW-Zone " + (RadTreeViewMain.Items.Count + 1),
+                ParentPlant = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0],
             };
-            _projectService.CurrentProjectSettings.SequencesForCreation.HwZones.Add(hwZone);
-            TreeView.GetTreeView(TreeViewProjectBrowser).ExpandAll();
+            _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Add(hwZone);
+            RadTreeViewMain.ExpandAll();
         }
 
         private void RenameHwZoneStrg()
         {
-            if ((_projectService?.CurrentProjectIsLoaded ?? false) && TreeViewProjectBrowser.SelectedItem != null && (TreeViewProjectBrowser.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorHwZone hwZone)
+            if ((_projectService?.IsProjectLoaded ?? false) && RadTreeViewMain.SelectedItem != null && (RadTreeViewMain.SelectedItem as RadTreeViewItem)?.Tag is BridelorCreatorHwZone hwZone)
             {
                 // The dialog repeats until a non-empty name is given or the user cancels.
                 while (true)
                 {
-                    RadInputDialog inputDialog = new ()
-                    {
-                        Header = "Rename HwZone",
-                        Content = ProjectResourceManager.GetString("S_New_Name_of_hardware_zone_0") + Environment.NewLine + hwZone.Name,
-                    };
+                    RenameView renameView = new() { TextToRename = hwZone.Name };
+                    ContainerWindow inputDialog = new (ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
+                        "Rename HwZone",
+                        MainResource.ResourceManager.GetString("S_New_Name_of_hardware_zone_0") + Environment.NewLine + hwZone.Name), renameView);
 
                     inputDialog.ShowDialog();
                     if (inputDialog.DialogResult == true)
                     {
-                        if (!string.IsNullOrEmpty(inputDialog.InputResponse))
+                        if (!string.IsNullOrEmpty(renameView.TextToRename))
                         {
                             // Collects the text after the typed prefix in every zone whose name
                             // starts with it, the zone being renamed included.
-                            var allowedNameExtensions = _projectService.CurrentProjectSettings.SequencesForCreation.HwZones.Where(x => x.Name.StartsWith(inputDialog.InputResponse)).Select(y => y.Name[inputDialog.InputResponse.Length..]).ToList();
+                            var allowedNameExtensions = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Where(x => x.Name.StartsWith(renameView.TextToRename)).Select(y => y.Name[renameView.TextToRename.Length..]).ToList();
                             int maxNameExtension = 0;
                             // Suffixes that are not integers parse as 0. With zones "Tank" and
                             // "Tank2", typing "Tank" gives 2 and the name "Tank3"; with only
@@ -1011,12 +852,12 @@ namespace GarreZa.Pages.Main.View
                                 maxNameExtension = Math.Max(maxNameExtension, value);
                             }
 
-                            hwZone.Name = inputDialog.InputResponse + (maxNameExtension == 0 ? "" : (maxNameExtension + 1).ToString());
+                            hwZone.Name = renameView.TextToRename + (maxNameExtension == 0 ? "" : (maxNameExtension + 1).ToString());
                             break;
                         }
                         else
                         {
-                            BridelorMessageBox.ShowInformationMessage(ProjectResourceManager.GetString("S_Hw_Zone_name_cannot_be_empty"));
+                            BridelorMessageBox.ShowInformationMessage(MainResource.ResourceManager.GetString("S_Hw_Zone_name_cannot_be_empty"));
                         }
                     }
                     else
@@ -1029,7 +870,7 @@ namespace GarreZa.Pages.Main.View
 
         private void RemoveHwZoneStrg()
         {
-            if ((_projectService?.CurrentProjectIsLoaded ?? false) && TreeViewProjectBrowser.SelectedItem != null)
+            if ((_projectService?.IsProjectLoaded ?? false) && RadTreeViewMain.SelectedItem != null)
             {
                 Func<RadTreeViewItem, BridelorCreatorSequence> sequenceSelector = p => (BridelorCreatorSequence)p.Tag;
                 Func<RadTreeViewItem, BridelorCreatorHwZone> newZoneSelector = p => (BridelorCreatorHwZone)p.Tag;
@@ -1038,68 +879,69 @@ namespace GarreZa.Pages.Main.View
 
                 // Every descendant item is cast to a sequence, and each child item is cast to a
                 // zone below; the results of these selections are not used afterwards.
-                var oldSequence = ((RadTreeViewItem)TreeViewProjectBrowser.SelectedItem).Descendants().OfType<RadTreeViewItem>().Select(oldSequenceSelector).ToList();
-                var oldZone = ((RadTreeViewItem)TreeViewProjectBrowser.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(oldZoneSelector).ToList();
+                var oldSequence = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(oldSequenceSelector).ToList();
+                var oldZone = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(oldZoneSelector).ToList();
 
-                _ = oldSequence.Concat(oldZone ?? Enumerable.Empty<BridelorCreatorHwZone>()).ToList();
+                _ = oldSequence.Concat<BridelorCreatorParameterEditor>(oldZone ?? Enumerable.Empty<BridelorCreatorHwZone>()).ToList();
 
-                if (BridelorMessageBox.ShowOkCancelMessage(ProjectResourceManager.GetString("S_Do_you_really_want_to_delete_the_selected_Zone")) == MessageBoxResult.Cancel)
+                if (BridelorMessageBox.ShowOkCancelMessage(MainResource.ResourceManager.GetString("S_Do_you_really_want_to_delete_the_selected_Zone")) == MessageBoxResult.Cancel)
                 {
                     return;
                 }
 
-                var newSequenceSelection = ((RadTreeViewItem)TreeViewProjectBrowser.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(sequenceSelector).ToList();
-                var newZoneSelection = ((RadTreeViewItem)TreeViewProjectBrowser.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(newZoneSelector).ToList();
+                var newSequenceSelection = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(sequenceSelector).ToList();
+                var newZoneSelection = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(newZoneSelector).ToList();
 
                 // The zone to remove is taken from the parent of the selected item, so selecting a
                 // sequence removes its zone.
-                var zone = ((RadTreeViewItem)TreeViewProjectBrowser.SelectedItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone;
-                var zoneForCreation = zone?.Parent;
+                var zone = ((RadTreeViewItem)RadTreeViewMain.SelectedItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone;
+                var zoneForCreation = zone?.ParentPlant;
 
                 // The null-conditional comparison is false when the zone or its parent is null, so
                 // the code continues and the Remove below is skipped.
                 if (zoneForCreation?.HwZones.Count < 1)
                 {
-                    BridelorMessageBox.ShowInformationMessage(ProjectResourceManager.GetString("S_Hw_Zone_could_not_be_deleted_because_there_is_nothing"));
+                    BridelorMessageBox.ShowInformationMessage(MainResource.ResourceManager.GetString("S_Hw_Zone_could_not_be_deleted_because_there_is_nothing"));
                     return;
                 }
 
-                _ = newSequenceSelection.Concat(newZoneSelection ?? Enumerable.Empty<BridelorCreatorHwZone>()).ToList();
+                _ = newSequenceSelection.Concat<BridelorCreatorParameterEditor>(newZoneSelection ?? Enumerable.Empty<BridelorCreatorHwZone>()).ToList();
 
-                zone?.Parent?.HwZones.Remove(zone);
-                CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+                zone?.ParentPlant?.HwZones.Remove(zone);
+                PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
             }
         }
 
         private void CopyHwZoneStrg()
         {
-            if ((_projectService?.CurrentProjectIsLoaded ?? false) && TreeViewProjectBrowser.SelectedItem != null)
+            if ((_projectService?.IsProjectLoaded ?? false) && RadTreeViewMain.SelectedItem != null)
             {
                 // Works whether a zone or an item two levels below it is selected; the grandparent
                 // zone is preferred.
-                var zone = ((((RadTreeViewItem)TreeViewProjectBrowser.SelectedItem)?.ParentOfType<RadTreeViewItem>())?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone)
-                    ?? (((RadTreeViewItem)TreeViewProjectBrowser.SelectedItem)?.Tag as BridelorCreatorHwZone);
+                var zone = ((((RadTreeViewItem)RadTreeViewMain.SelectedItem)?.ParentOfType<RadTreeViewItem>())?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone)
+                    ?? (((RadTreeViewItem)RadTreeViewMain.SelectedItem)?.Tag as BridelorCreatorHwZone);
 
                 // A serialize/deserialize round trip produces a deep copy, so the copy shares no
                 // sequences with the source.
-                var serialZone = SerializeMethods.Serialize(zone);
-                var typeCasterZone = _projectService.CurrentProjectSettings.TypeCasterHwZone(SerializeMethods.Deserialize<BridelorCreatorHwZone>(serialZone));
+                var serialZone = JsonConvert.SerializeObject(zone, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects });
+                var typeCasterZone = JsonConvert.DeserializeObject<BridelorCreatorHwZone>(serialZone, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects });
                 typeCasterZone.Name += "_Copy";
-                _projectService.CurrentProjectSettings.SequencesForCreation.HwZones.Add(typeCasterZone);
+                // Gives the copy and its sequences new identities and adds it to the plant.
+                AddHardwareZone(typeCasterZone, _projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
 
                 // Each copied sequence gets its own HMI page, and a stop page when emergency stop
                 // is active; these stop pages carry no AssignedSequence.
                 foreach (var element in typeCasterZone.Sequences)
                 {
-                    HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings, _projectService.CurrentProjectSettings.GenerationSettings, element);
+                    HMIPageGenerator.CreateSequenceHMIPageStrg(_projectService.CurrentProjectSettings.HMIPages, element);
 
                     if (element.EmergencyStopDefinition.EmergencyStopActive)
                     {
                         var hMIPageDuringStop = new BridelorCreatorPageSettings
                         {
-                            Name = "hmiPageDuringStop_" + element.Id,
+                            Name = "hmiPageDuringStop_" + element.ID,
                             PageNameDisplayed = "Page During Stop",
-                            StaticHMIPage = $"FromCore/Objects/Main/Page_During_Stop[{element.SequenceHMIPageIndex}]",
+                            StaticHMIPage = $"FromCore/Objects/Main/Page_During_Stop[{HMIPageGenerator.SequenceHMIPageIndex(_projectService.CurrentProjectSettings.HMIPages, element)}]",
                             PageProperties = new BridelorCreatorPageProperties()
                             {
                                 IsDuringStop = true,
@@ -1107,57 +949,57 @@ namespace GarreZa.Pages.Main.View
                                 XmlContainsStaticPageName = false,
                             }
                         };
-                        _projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings.HMIPages.TryAdd(hMIPageDuringStop);
+                        _projectService.CurrentProjectSettings.HMIPages.TryAdd(hMIPageDuringStop);
                     }
                 }
 
-                CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+                PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
             }
         }
 
         private void MenuItemZoneUpClick(object sender, RoutedEventArgs e)
         {
-            _ = TreeViewProjectBrowser.Items.OfType<RadTreeViewItem>();
+            _ = RadTreeViewMain.Items.OfType<RadTreeViewItem>();
             // A missing selection gives index -1, so the previous index -2 fails the guard and
             // only the tree is rebuilt.
-            int selectedItemIndex = TreeViewProjectBrowser.Items.IndexOf(TreeViewProjectBrowser.SelectedItem);
+            int selectedItemIndex = RadTreeViewMain.Items.IndexOf(RadTreeViewMain.SelectedItem);
             int previousItemIndex = selectedItemIndex - 1;
             if (previousItemIndex > -1)
             {
-                var selectedHwZone = ((RadTreeViewItem)TreeViewProjectBrowser.Items.GetItemAt(selectedItemIndex)).Tag as BridelorCreatorHwZone;
-                var previousHwZone = ((RadTreeViewItem)TreeViewProjectBrowser.Items.GetItemAt(previousItemIndex)).Tag as BridelorCreatorHwZone;
+                var selectedHwZone = ((RadTreeViewItem)RadTreeViewMain.Items.GetItemAt(selectedItemIndex)).Tag as BridelorCreatorHwZone;
+                var previousHwZone = ((RadTreeViewItem)RadTreeViewMain.Items.GetItemAt(previousItemIndex)).Tag as BridelorCreatorHwZone;
 
                 // Tree order and model order may differ, so both zones are looked up in the model
                 // and their two slots are swapped.
-                var selectedZoneIndex = _projectService.CurrentProjectSettings.SequencesForCreation.HwZones.IndexOf(selectedHwZone);
-                var previousZoneIndex = _projectService.CurrentProjectSettings.SequencesForCreation.HwZones.IndexOf(previousHwZone);
+                var selectedZoneIndex = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.IndexOf(selectedHwZone);
+                var previousZoneIndex = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.IndexOf(previousHwZone);
 
-                _projectService.CurrentProjectSettings.SequencesForCreation.HwZones[previousZoneIndex] = selectedHwZone;
-                _projectService.CurrentProjectSettings.SequencesForCreation.HwZones[selectedZoneIndex] = previousHwZone;
+                _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[previousZoneIndex] = selectedHwZone;
+                _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[selectedZoneIndex] = previousHwZone;
             }
 
-            CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+            PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
         }
 
         private void MenuItemZoneDownClick(object sender, RoutedEventArgs e)
         {
-            _ = TreeViewProjectBrowser.Items.OfType<RadTreeViewItem>();
-            int selectedItemIndex = TreeViewProjectBrowser.Items.IndexOf(TreeViewProjectBrowser.SelectedItem);
+            _ = RadTreeViewMain.Items.OfType<RadTreeViewItem>();
+            int selectedItemIndex = RadTreeViewMain.Items.IndexOf(RadTreeViewMain.SelectedItem);
             // At the last item the next index equals Count, so nothing is swapped.
             int nextItemIndex = selectedItemIndex + 1;
-            if (nextItemIndex < TreeViewProjectBrowser.Items.Count)
+            if (nextItemIndex < RadTreeViewMain.Items.Count)
             {
-                var selectedHwZone = ((RadTreeViewItem)TreeViewProjectBrowser.Items.GetItemAt(selectedItemIndex)).Tag as BridelorCreatorHwZone;
-                var nextHwZone = ((RadTreeViewItem)TreeViewProjectBrowser.Items.GetItemAt(nextItemIndex)).Tag as BridelorCreatorHwZone;
+                var selectedHwZone = ((RadTreeViewItem)RadTreeViewMain.Items.GetItemAt(selectedItemIndex)).Tag as BridelorCreatorHwZone;
+                var nextHwZone = ((RadTreeViewItem)RadTreeViewMain.Items.GetItemAt(nextItemIndex)).Tag as BridelorCreatorHwZone;
 
-                var selectedZoneIndex = _projectService.CurrentProjectSettings.SequencesForCreation.HwZones.IndexOf(selectedHwZone);
-                var nextZoneIndex = _projectService.CurrentProjectSettings.SequencesForCreation.HwZones.IndexOf(nextHwZone);
+                var selectedZoneIndex = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.IndexOf(selectedHwZone);
+                var nextZoneIndex = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.IndexOf(nextHwZone);
 
-                _projectService.CurrentProjectSettings.SequencesForCreation.HwZones[nextZoneIndex] = selectedHwZone;
-                _projectService.CurrentProjectSettings.SequencesForCreation.HwZones[selectedZoneIndex] = nextHwZone;
+                _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[nextZoneIndex] = selectedHwZone;
+                _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[selectedZoneIndex] = nextHwZone;
             }
 
-            CreateTreeViewStructure.CreateTreeView(ref TreeViewProjectBrowser, _projectService.CurrentProjectSettings.SequencesForCreation);
+            PopulateModelTreeViewItems(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
         }
 
         private void MenuItemAddHwZoneClick(object sender, RoutedEventArgs e)
@@ -1178,18 +1020,19 @@ namespace GarreZa.Pages.Main.View
         private void MenuItemPasteHWZoneClick(object sender, RoutedEventArgs e)
         {
             // The last zone in the list is the paste source; the list must not be empty.
-            object copy = _projectService.CurrentProjectSettings.SequencesForCreation.HwZones[_projectService.CurrentProjectSettings.SequencesForCreation.HwZones.Count - 1];
+            object copy = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Count - 1];
 
             if (copy is BridelorCreatorHwZone hwZone)
             {
-                PasteHWZoneStrg(hwZone);
+                _hwZoneToCopy = hwZone;
+                MenuItemHwZonePaste_Click(sender, e);
             }
         }
         #endregion
 
         private void MenuItemExportHwZoneClick(object sender, RoutedEventArgs e)
         {
-            ExportHwZoneStrg();
+            MenuItemExportHwZone_Click(sender, e);
         }
 
         private void MenuItemRemoveHwZoneClick(object sender, RoutedEventArgs e)
@@ -1199,13 +1042,35 @@ namespace GarreZa.Pages.Main.View
 
         private void MenuItemPasteHMIPageClick(object sender, RoutedEventArgs e)
         {
-            // The last HMI page is the paste source; a page that is not an HMIObjectPage is passed
-            // on as null.
-            object? copy = _projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings.HMIPages[_projectService.CurrentProjectSettings.SequencesForCreation.HMIPageSettings.HMIPages.Count - 1];
-            HmiPageCommon? copyElement = copy as HMIObjectPage;
-            PasteHMIPageStrg(copyElement);
+            // The last HMI page is the paste source.
+            object? copy = _projectService.CurrentProjectSettings.HMIPages[_projectService.CurrentProjectSettings.HMIPages.Count - 1];
+            _hmiPageItemToCopy = copy as HMIPageItem;
+            MenuItemPasteHMIPage_Click(sender, e);
         }
 
+        /// <summary>
+        /// The HMI designer shows the sequence's HMI page: its tree item is selected and opened as
+        /// by a double click.
+        /// </summary>
+        private void AddSequenceToHMIDesigner(BridelorCreatorSequence sequence)
+        {
+            var page = HMIPageGenerator.SequenceHMIPage(_projectService.CurrentProjectSettings.HMIPages, sequence);
+            var pageItem = RadTreeViewItemHMIPage.Items.OfType<RadTreeViewItem>().FirstOrDefault(item => item.Tag == page);
+            if (pageItem == null)
+            {
+                pageItem = AddHMIPageMenuItem(page);
+                RadTreeViewItemHMIPage.Items.Add(pageItem);
+            }
+            pageItem.IsSelected = true;
+            RadTreeViewItemHMIPage_MouseDoubleClick(pageItem, null);
+        }
+
+        /// <summary>
+        /// The zone depends on the sequence when its tree item holds, beside the sequence's own
+        /// item, an item that refers to the sequence.
+        /// </summary>
+        private static bool IsParentDependant(BridelorCreatorHwZone hwZone, BridelorCreatorSequence sequence) =>
+            hwZone?.ProjectExplorerTreeViewItem is RadTreeViewItem zoneItem && zoneItem.Items.OfType<RadTreeViewItem>().Any(item => item.Tag == sequence && item != sequence.ProjectExplorerTreeViewItem);
     }
 }
 

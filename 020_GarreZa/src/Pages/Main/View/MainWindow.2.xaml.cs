@@ -2,33 +2,13 @@ using Amarok.Events;
 using Microsoft.Win32;
 using Newtonsoft.Json;
 using Calsavex.AppFactory;
-using Calsavex.AppFactory.PLC;
-using Calsavex.AppFactory.ProductionData;
-using Calsavex.Shared.Logging;
-using Calsavex.Shared.UI;
-using Calsavex.Wpf.App;
 using Calsavex.Wpf.View;
 using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.IO;
 using Bridelor.Core;
-using GarreZa.Architecture;
-using GarreZa.Architecture.Command;
-using GarreZa.Architecture.DependencyPropertyProvider;
-using GarreZa.Architecture.Dialogs;
-using GarreZa.Architecture.Helper;
-using GarreZa.Architecture.TreeViewSelectionHandler;
-using GarreZa.ExportedObjectModels;
-using GarreZa.ExportedObjectModels.Serialization;
 using GarreZa.Icons;
-using GarreZa.Pages.Diagram;
-using GarreZa.Pages.Main.Helper;
 using GarreZa.Pages.SequenceEditors.View;
 using GarreZa.Properties;
-using Bridelor.ObjectModels.General;
-using Bridelor.ObjectModels.Main;
-using Bridelor.Serializer;
-using Bridelor.SerializeFormat;
-using GarreZa.Pages.Main.Editors;
 using System.IO;
 using System.Net.Http;
 using System.Runtime.InteropServices;
@@ -39,27 +19,18 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
-using Bridelor.SerializeFormat.XmlExport;
-using GarreZa.Pages.PopUps;
 using System.Management;
-using GarreZa.Pages.Main.View.Dialog;
 using FileMode = System.IO.FileMode;
-using SoftwareUpdate = GarreZa.Pages.Main.View.Dialog.SoftwareUpdate;
 using Button = System.Windows.Controls.Button;
 using CheckBox = System.Windows.Controls.CheckBox;
 using ContextMenu = System.Windows.Controls.ContextMenu;
 using Point = System.Windows.Point;
-using static GarreZa.Architecture.Command.RadCommandEventHandler;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.Navigation;
-using Telerik.Windows.Controls.RibbonView;
-using Telerik.Windows.Controls.TreeView;
-using Telerik.Windows.Diagrams.Core.CoreUtils;
 using Label = System.Windows.Controls.Label;
 using MenuItem = System.Windows.Controls.MenuItem;
 using MouseEventArgs = System.Windows.Input.MouseEventArgs;
-using RadRoutedEventArgs = Telerik.Windows.RadRoutedEventArgs;
+using RadRoutedEventArgs = Telerik.Windows.Controls.RadRoutedEventArgs;
 using Telerik.Windows.Controls.Docking;
 
 namespace GarreZa.Pages.Main.View;
@@ -361,7 +332,7 @@ public partial class MainWindow
     /// <param name="icon"></param>
     /// <param name="tag"></param>
     /// <returns></returns>
-    private MenuItem CreateContextMenueItem(string header, Image icon, System.Windows.RoutedEventHandler? clickEvent, object tag)
+    private MenuItem CreateContextMenueItem(string header, Canvas icon, System.Windows.RoutedEventHandler? clickEvent, object tag)
     {
         // The tag is set after the base item is built, so the click handler can read it from the
         // sender's Tag.
@@ -378,7 +349,7 @@ public partial class MainWindow
     /// <param name="clickEvent"></param>
     /// <param name="icon"></param>
     /// <returns></returns>
-    private MenuItem CreateContextMenueItem(string header, Image icon, System.Windows.RoutedEventHandler? clickEvent)
+    private MenuItem CreateContextMenueItem(string header, Canvas icon, System.Windows.RoutedEventHandler? clickEvent)
     {
         MenuItem mItem = new MenuItem();
         mItem.Header = header;
@@ -404,7 +375,7 @@ public partial class MainWindow
     /// <param name="icon"></param>
     /// <param name="clickEvent"></param>
     /// <returns></returns>
-    private MenuItem CreateContextMenueItem(string header, string name, Image icon, System.Windows.RoutedEventHandler? clickEvent)
+    private MenuItem CreateContextMenueItem(string header, string name, Canvas icon, System.Windows.RoutedEventHandler? clickEvent)
     {
         MenuItem mItem = CreateContextMenueItem(header, icon, clickEvent);
         // The Name is used for lookup by name, so it has to be a valid element name. The sequence
@@ -422,7 +393,7 @@ public partial class MainWindow
     /// <param name="name"></param>
     /// <param name="icon"></param>
     /// <param name="clickEvent"></param>
-    private MenuItem CreateContextMenueItem(string header, string name, Image icon, System.Windows.RoutedEventHandler? clickEvent, object tag)
+    private MenuItem CreateContextMenueItem(string header, string name, Canvas icon, System.Windows.RoutedEventHandler? clickEvent, object tag)
     {
         MenuItem mItem = CreateContextMenueItem(header, icon, clickEvent);
         mItem.Name = name;
@@ -437,7 +408,7 @@ public partial class MainWindow
     /// <param name="text">Element title</param>
     /// <param name="image">Element icon</param>
     /// <returns>Tree view element</returns>
-    private static RadTreeViewItem GetTreeView(string text, Image image)
+    private static RadTreeViewItem GetTreeView(string text, Canvas image)
     {
         var lblTitle = CreateTreeViewTitleLabel(text);
         var xl = GetTreeView(image, lblTitle);
@@ -451,7 +422,7 @@ public partial class MainWindow
     /// <param name="dataCotnext">Dta context</param>
     /// <param name="image">Element icon</param>
     /// <returns>Tree view element</returns>
-    private static RadTreeViewItem GetTreeView(Binding titleBinding, object dataCotnext, Image image)
+    private static RadTreeViewItem GetTreeView(Binding titleBinding, object dataCotnext, Canvas image)
     {
         var lblTitle = CreateTreeViewTitleLabelBinded(titleBinding, dataCotnext);
         return GetTreeView(image, lblTitle);
@@ -503,7 +474,7 @@ public partial class MainWindow
     /// <param name="image">Element icon</param>
     /// <param name="LabelDataContext">Element title</param>
     /// <returns>Tree view element</returns>
-    private static RadTreeViewItem GetTreeView(Image image, System.Windows.Controls.Label LabelDataContext) 
+    private static RadTreeViewItem GetTreeView(Canvas image, System.Windows.Controls.Label LabelDataContext) 
     {
         // The header is a horizontal StackPanel in the order icon, title label, connection icon;
         // code that reads Children by position relies on this order.

@@ -9,24 +9,15 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using Windows = System.Windows.Forms;
 
-using Calsavex.Wpf.App;
 using Calsavex.Logging;
-using Calsavex.Logging.Log;
 
 using Telerik.Windows;
-using Telerik.Windows.Themes;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Data;
-using Telerik.Windows.Controls.ScheduleView;
 using Telerik.Windows.Controls.GridView;
 using System.Diagnostics.Eventing.Reader;
 using GarreZa.Project.Service;
 using Telerik.Windows.Diagrams.Core;
-using GarreZa.Shared.Extensions;
-using Bridelor.SupportServices.Abstraction;
-using Bridelor.SupportServices.Model;
-using Calsavex.App;
-using GarreZa.SupportServices.Abstraction;
 
 namespace GarreZa.Pages.Main.View
 {

@@ -1,33 +1,10 @@
-using Information;
 using Microsoft.Win32;
-using Calsavex.OS;
 using Calsavex.Streams;
-using Calsavex.Wpf.Controller;
-using Calsavex.Wpf.Enums;
 using Bridelor.Core;
-using Bridelor.Core.Aspects;
-using Bridelor.Core.Log;
-using Bridelor.Core.Projects;
-using Bridelor.Core.Projects.Recents;
-using Bridelor.Core.Projects.Settings;
 using Bridelor.Core.BridelorCreatorTypes;
 using Bridelor.Core.BridelorCreatorTypes.Steps;
 using Bridelor.Core.BridelorCreatorTypes.Zones;
-using GarreZa.Helpers;
-using GarreZa.Pages.ChangeLog.View;
-using GarreZa.Pages.Licences.View;
-using GarreZa.Pages.Main.Controller;
-using GarreZa.Pages.Main.Model;
 using GarreZa.Pages.Parameters.View;
-using GarreZa.Pages.PlcCommunication.Controller;
-using GarreZa.Pages.PlcCommunication.Model;
-using GarreZa.Pages.PlcCommunication.View;
-using GarreZa.Pages.ProjectEditor.Timer.View;
-using GarreZa.Pages.ProjectSettings.Licences;
-using GarreZa.Pages.ProjectSettings.PlcSetup;
-using GarreZa.Pages.ProjectSettings.ProjectIOs;
-using GarreZa.Pages.ProjectSettings.ProjectSettings;
-using GarreZa.Pages.StartPage.View;
 using GarreZa.Properties;
 using GarreZa.Windows;
 using System.Threading;
@@ -36,7 +13,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Diagnostics;
 using System.Windows.Input;
-using static Bridelor.Core.Config.HmiServerConfigText;
 
 namespace GarreZa.Pages.Main.View
 {
@@ -150,13 +126,13 @@ namespace GarreZa.Pages.Main.View
             }
 
             //HOWTO: Step SETUP AND ZONE SETUP
-            if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorStepLoopMulti.JumpStep))
+            if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorStepJump.JumpStep))
             {
                 // This chain only picks the editor template. It never returns, so the visibility
                 // rules after it can still hide a property that was just given a template.
                 e.PropertyDefinition.EditorTemplate = (DataTemplate)(Resources["JumpAllRelatedStepsDataTemplate"]);
             }
-            else if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorStepLoopMulti.LoopingStep))
+            else if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorStepLoop.LoopingStep))
             {
                 e.PropertyDefinition.EditorTemplate = (DataTemplate)(Resources["LoopAllRelatedDataTemplate"]);
             }
@@ -218,7 +194,7 @@ namespace GarreZa.Pages.Main.View
             {
                 e.PropertyDefinition.EditorTemplate = (DataTemplate)(Resources["InputParameterListsDataTemplate"]);
             }
-            else if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorZoneTimer.TimerParameter))
+            else if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorStepTimer.TimerParameter))
             {                
                 e.PropertyDefinition.EditorTemplate = (DataTemplate)(Resources["ParametersTimerDataTemplate"]);
             }
@@ -244,7 +220,7 @@ namespace GarreZa.Pages.Main.View
             {
                 e.PropertyDefinition.EditorTemplate = (DataTemplate)(Resources["StepCurrentTimeParameterDataTemplate"]);
             }
-            else if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorStepLoopMulti.IterationsReset))
+            else if (e.PropertyDefinition.SourceProperty.Name == nameof(BridelorCreatorStepLoop.IterationsReset))
             {
                 e.PropertyDefinition.EditorTemplate = (DataTemplate)(Resources["StepLoopIterationsResetParameterDataTemplate"]);
             }

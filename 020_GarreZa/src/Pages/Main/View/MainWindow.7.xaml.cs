@@ -12,9 +12,7 @@ using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Bridelor.Core;
 using GarreZa.Pages.Parameters.View;
-using Bridelor.Core.Helper;
 using Telerik.Windows.Controls.Docking;
-using static Bridelor.Core.BridelorPlcCodeGeneratorEvents;
 using GarreZa.Settings;
 using GarreZa.Pages.SequenceEditors.View;
 using System.ComponentModel;
@@ -25,12 +23,10 @@ using GarreZa.Project.Service;
 using GarreZa.Settings.Service;
 using Telerik.Windows.Controls.Diagrams;
 using System.Drawing.Drawing2D;
-using GarreZa.Assistant;
 using System.Management;
 using System.Diagnostics;
 using Bridelor.Core.BridelorCreatorTypes.Zones;
 using GarreZa.Windows;
-using GarreZa.Settings.Initialization;
 using FileMode = System.IO.FileMode;
 
 namespace GarreZa.Pages.Main.View;
@@ -603,9 +599,9 @@ public partial class MainWindow
 
         // An archive path is stored as its project path, so opening the archive and opening the
         // project share one recent-files entry.
-        if (ProjectFileHelper.IsValidProjectFileArchive(newFile))
+        if (Bridelor.Project.ProjectFileHelper.IsValidProjectFileArchive(newFile))
         {
-            newFile = ProjectFileHelper.ConvertToProjectPath(newFile);
+            newFile = Bridelor.Project.ProjectFileHelper.ConvertToProjectPath(newFile);
         }
 
         // Remove then Add moves an existing entry to the end, keeping the list ordered oldest to

@@ -1,20 +1,9 @@
-using GarreZa.Common.Commands;
-using GarreZa.Constants.Community.Enum;
-using GarreZa.Events.PLC;
-using GarreZa.Pages.Common.Communication;
-using GarreZa.Pages.Converters;
 using GarreZa.Pages.Licenses.View;
 using GarreZa.Pages.Main.ViewModel;
-using GarreZa.Pages.Modules.View;
 using GarreZa.Pages.PlcCode;
-using GarreZa.Pages.PlcCode.ViewModel;
-using GarreZa.Pages.Sequences.View;
-using GarreZa.Pages.Sequences.ViewModel;
 using GarreZa.Pages.Settings;
 using GarreZa.Pages.Start.View;
 using GarreZa.Project.Service;
-using GarreZa.Request;
-using GarreZa.Resources;
 using GarreZa.Settings.Service;
 using Bridelor.Core;
 using System;
@@ -29,9 +18,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.Controls.FileDialogs;
-using GarreZa.Pages.Modules;
 
 namespace GarreZa.Pages.Main.View;
 
@@ -367,7 +354,7 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
         {
             this.docStartPage = new RadDocumentPane();
             this.docStartPage.Header = "Start page";
-            this.docStartPage.Content = new StartView(this);
+            this.docStartPage.Content = new StartView();
         }
         if (!((bool)RadPaneGroupDocs.Items.Contains(this.docStartPage)))
         {
@@ -682,5 +669,133 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
         // parent plant. It falls back to the plain add handler with null arguments, so that
         // handler must not use its sender or event args.
         MenuItemAddHwZone_Click(null, null);
+    }
+
+    /// <summary>
+    /// An empty generateRedo asks the user for a file; a non-empty value is the remembered path
+    /// from an earlier run, used without a dialog.
+    /// </summary>
+    private async void GenerateSequencePlcCodeXml(BridelorCreatorSequence sequence, bool WithoutIoMapping = false, string generateRedo = "")
+    {
+        if (_projectService.CurrentProjectSettings.GenerationSettings.TargetSystem == null)
+        {
+            BridelorMessageBox.ShowAlertMessage("Please set at first the Target System properties under the Target System page!");
+            return;
+        }
+        Cursor = Cursors.Wait;
+        // This flag is set for the whole call and cleared in finally, including on early
+        // return and on exceptions.
+        BridelorSystemLayerHelper.GeneratingPlcCodeActive = true;
+        try
+        {
+            var fileName = string.Empty;
+
+            if (string.IsNullOrEmpty(generateRedo))
+            {
+                string name = sequence.Name;
+
+                // The suffix only changes the name proposed in the dialog; the actual mode is
+                // passed on through ExportWithoutIoMapping.
+                if (WithoutIoMapping)
+                {
+                    name += "_wo_IO_mapping";
+                }
+                RadSaveFileDialog saveFileDialog = PlcCodeGeneratorHelper.CreateXmlSaveFileDialog(_settingsService, name);
+                if (saveFileDialog.ShowDialog() == true)
+                {
+                    fileName = saveFileDialog.FileName;
+                    // Remembers the path and mode so the redo menu item can repeat this export
+                    // without asking again.
+                    generatePlcCodeRedoPath = fileName;
+                    lastWithoutIoMapping = WithoutIoMapping;
+                    // The chosen folder becomes the default for the next dialog and for
+                    // sequence import, and it is saved at once.
+                    _settingsService.LoadedAppSettings.LastPlcCodePath = System.IO.Path.GetDirectoryName(fileName);
+                    _settingsService.SaveAppSettings();
+
+                    if (sequence.ProjectExplorerTreeViewItem is RadTreeViewItem treeViewItem && treeViewItem.ContextMenu != null)
+                    {
+                        foreach (var menuItem in treeViewItem.ContextMenu.Items.OfType<System.Windows.Controls.MenuItem>())
+                        {
+                            // The redo item is found by its XAML name; renaming it in the
+                            // context menu breaks this enabling step.
+                            if (menuItem.Name == "menuItemExportPlcCodeRedo")
+                            {
+                                menuItem.IsEnabled = true;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            else
+            {
+                fileName = generateRedo;
+            }
+
+            // A cancelled dialog leaves fileName empty, and the method ends here without
+            // generating.
+            if (string.IsNullOrEmpty(fileName))
+            {
+                return;
+            }
+
+            OutputView.AddEntry(OutputViewEntry.Info("Started generating PLC code..."));
+
+            Telemetry.TrackEvent($"PLC Code Export from BridelorCreatorSequence | " +
+                    $"Zones: {sequence.Zones.Count}," +
+                    $"Target System: {_projectService.CurrentProjectSettings.GenerationSettings.TargetSystem.Name}");
+
+            // This is written to the shared project settings, so it stays set for later
+            // generations until the next export overwrites it.
+            _projectService.CurrentProjectSettings.GenerationSettings.ExportWithoutIoMapping = WithoutIoMapping;
+
+            var message = string.Empty;
+
+            // Only BasicLib V302 produces output; other versions pass through with no file and
+            // no message.
+            if (_projectService.CurrentProjectSettings.GenerationSettings.BasicLibVersion.Equals(BridelorCreatorBasicLibVersion.V302))
+            {
+                var result = await Task.Run(() =>
+                {
+                    // Generation works on a dissolved copy of the sequence, not on the tree
+                    // instance.
+                    BridelorCreatorSequence dissolve = BridelorSystemLayerHelper.DissolveSequence(sequence);
+                    BridelorPlcCodeGeneratorCommon.GeneratePlcCode(_projectService.CurrentProjectSettings.GenerationSettings, dissolve);
+                    return BridelorPlcCodeGenerator302.GeneratePlcModule(_projectService.CurrentProjectSettings, _projectService.CurrentProjectSettings.GenerationSettings, dissolve, Global.CurrentAppVersion, fileName, out message);
+                });
+
+                if (result)
+                {
+                    // The error flag is reset once reported, so the next successful run shows
+                    // the normal success output.
+                    if (plcCodeGenerationWithErrors)
+                    {
+                        OutputView.AddEntry(OutputViewEntry.Info("Error occurred while generating PLC code! " + Environment.NewLine));
+                        plcCodeGenerationWithErrors = false;
+                    }
+                    else
+                    {
+                        PlcCodeGeneratorHelper.WritePlcGenerationSucessInfoToOutput(OutputView, message, fileName);
+                    }
+                }
+                else
+                {
+                    Telemetry.TrackEvent("PLC Code Export from BridelorCreatorSequence NOT successful!");
+                    BridelorMessageBox.ShowAlertMessage("Error occurred during generating PLC code! Please check log file for more information.");
+                }
+            }
+        }
+        catch (Exception ex)
+        {
+            _log.Error("Error during GenerateSequencePlcCodeXml", ex);
+            Telemetry.TrackException(ex);
+            BridelorMessageBox.ShowAlertMessage("Error occurred during generating PLC code! Message: " + ex.Message);
+        }
+        finally
+        {
+            BridelorSystemLayerHelper.GeneratingPlcCodeActive = false;
+            Cursor = null;
+        }
     }
 }

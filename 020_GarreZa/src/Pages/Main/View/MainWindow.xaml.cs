@@ -153,7 +153,7 @@ namespace GarreZa.Pages.Main.View
             {
                 case BridelorCreatorProductKeyLevel.Standard:
                 case BridelorCreatorProductKeyLevel.Professional:
-                    sequenceDriverLayer = GetTreeView("Function Layer", Icons.TreeViewIcons.DriverLayer);
+                    sequenceDriverLayer = GetTreeView("Function Layer", Icons.TreeViewIcons.FunctionLayer);
                     RadDocumentPane sequenceDriverLayerPane = new RadDocumentPane();
                     sequenceDriverLayerPane.SetBinding(RadPane.TitleProperty, new Binding("AssemblyLayerDocPaneTitle"));
                     sequenceDriverLayerPane.DataContext = seq;

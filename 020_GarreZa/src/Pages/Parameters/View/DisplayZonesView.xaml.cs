@@ -106,7 +106,7 @@ public partial class DisplayZonesView : ContainerWindowUserControl
         }
         else if (SelectedZone is not null && SelectedZone.ParentSequence is not null && SelectedZone.ParentSequence.SystemLayerDocumentPane is not null)
         {
-            GarreZa.Pages.SequenceEditors.View.SequenceSystemLayerView  sequenceSystemLayerView = SelectedZone.ParentSequence.SystemLayerDocumentPane.Content as GarreZa.Pages.SequenceEditors.View.SequenceSystemLayerView;
+            GarreZa.Pages.SequenceEditors.View.SequenceSystemLayerView  sequenceSystemLayerView = (SelectedZone.ParentSequence.SystemLayerDocumentPane as Telerik.Windows.Controls.RadDocumentPane)?.Content as GarreZa.Pages.SequenceEditors.View.SequenceSystemLayerView;
             if (sequenceSystemLayerView is not null)
             {
                 // Wait cursor covers opening the pane and selecting the zone; it is reset only if
@@ -114,7 +114,7 @@ public partial class DisplayZonesView : ContainerWindowUserControl
                 Cursor = System.Windows.Input.Cursors.Wait;
                 // The pane must be open before TryToSelectZone so the zone can be highlighted in
                 // visible content.
-                Global.MainWindow.OpenDocumentInCenter(SelectedZone.ParentSequence.SystemLayerDocumentPane);
+                Global.MainWindow.OpenDocumentInCenter((Telerik.Windows.Controls.RadDocumentPane)SelectedZone.ParentSequence.SystemLayerDocumentPane);
                 sequenceSystemLayerView.TryToSelectZone(SelectedZone);
                 Cursor = null;
             }

@@ -36,7 +36,9 @@ namespace GarreZa.Pages.Parameters.View
             set
             {
                 parameters = value;
-                RadGridViewParameters.ItemsSource = parameters;
+                RadGridViewParameters.ItemsSource = parameters == null || _dataType == null
+                    ? parameters
+                    : new System.Windows.Data.ListCollectionView(parameters) { Filter = p => ((BridelorCreatorParameter)p).TwinCatDataType == _dataType };
             }
         }
 
@@ -47,6 +49,17 @@ namespace GarreZa.Pages.Parameters.View
         {
             InitializeComponent();
             Initialize<SelectParameterViewModel>();
+        }
+
+        private readonly ParameterTwinCatType? _dataType;
+
+        /// <summary>
+        /// Lists the parameters of the sequence that have the given PLC data type.
+        /// </summary>
+        public SelectParameterView(BridelorCreatorSequence sequence, ParameterTwinCatType dataType) : this()
+        {
+            _dataType = dataType;
+            Parameters = sequence?.AllParameters;
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using Calsavex.AppFactory;
 using Calsavex.Logging;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
 using Telerik.Windows.Documents.FormatProviders.Rtf;
 using Bridelor.Core;
 using System;

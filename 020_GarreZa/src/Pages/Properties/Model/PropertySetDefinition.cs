@@ -1,10 +1,7 @@
 using System.ComponentModel;
-using GarreZa.Domain;
-using GarreZa.Pages.Properties.Model.PropertyGridTypes;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
 using GarreZa.Shell.View.Editor.View;
-using GarreZa.Views;
 
 namespace GarreZa.Pages.Properties.Model;
 

@@ -1,6 +1,4 @@
-using Calsavex.Switches;
 using Calsavex.Wpf.View;
-using GarreZa.Domain;
 using GarreZa.Pages.Properties.Model;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Editor.View;

@@ -1,5 +1,4 @@
 using Calsavex.Logging;
-using Calsavex.Wpf.Enums;
 using Bridelor.Core;
 using Bridelor.Core.PlcOpen;
 using Bridelor.Core.BridelorCreatorTypes;
@@ -7,7 +6,6 @@ using GarreZa.Pages.Drivers.View;
 using GarreZa.Pages.Drivers.ViewModel;
 using GarreZa.Pages.Parameters.View;
 using GarreZa.Windows;
-using GarreZa.Windows.Dialogs;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -21,7 +21,7 @@ public partial class LanguageGridView : UserControlBase
     {
         InitializeComponent();
         Initialize<ViewModel.LanguageGridViewModel>();
-        _projectService = AppFactory.AppServices.GetService<ICurrentProjectService>();
+        _projectService = Calsavex.AppFactory.AppServices.GetService<ICurrentProjectService>();
     }
 
     /// <summary>

@@ -1,7 +1,5 @@
 using Amarok.Events;
 using Bridelor.Core;
-using Calsavex.Wpf.Command;
-using Calsavex.Wpf.Event;
 using Calsavex.Wpf.View;
 using PdfSharpCore.Pdf;
 using GarreZa.Pages.Helper;
@@ -11,7 +9,6 @@ using Telerik.Windows.Controls.Diagrams;
 using Telerik.Windows.Controls.Diagrams.Extensions;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Diagrams.Core;
-using Telerik.Windows.Media.Imaging;
 using Bridelor.Core;
 using System;
 using System.Collections.Generic;
@@ -772,7 +769,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             {
                 // Both middle and left presses go through the base pan setup. The middle button
                 // then pans, while the left button keeps the pointer tool.
-                base.StartPanTool();
+                StartPanTool();
                 if (e.MiddleButton == MouseButtonState.Pressed)
                 {
                     this.RadDiagramMain.ActiveTool = MouseTool.PanTool;

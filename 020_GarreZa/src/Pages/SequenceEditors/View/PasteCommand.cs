@@ -1,11 +1,10 @@
 using System.Windows;
 using System.Windows.Input;
 using Bridelor.Core;
-using GarreZa.Core;
-using GarreZa.Logic;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Diagrams;
 using Telerik.Windows.Diagrams.Core;
+using ICommand = Telerik.Windows.Diagrams.Core.ICommand;
 #pragma warning disable
 
 namespace GarreZa.Pages.SequenceEditors.View;
@@ -151,8 +150,8 @@ internal class PasteCommand(string name, RadDiagram diagram, BridelorCreatorSequ
 
             if (step is BridelorCreatorStepCrossSequenceMasterGetter getter2)
             {
-                var setter = getter2.GetMasterSetterStep();
-                if (!clipBoardSteps.Any(mg => mg == setter))
+                var masterSetter = getter2.GetMasterSetterStep();
+                if (!clipBoardSteps.Any(mg => mg == masterSetter))
                 {
                     BridelorMessageBox.ShowWarningMessage(
                         $"Please always copy cross-sequence steps along with their corresponding twin steps.{Environment.NewLine}{Environment.NewLine}The copying is aborted.");
@@ -162,8 +161,8 @@ internal class PasteCommand(string name, RadDiagram diagram, BridelorCreatorSequ
 
             if (step is BridelorCreatorStepCrossSequenceSlaveGetter getter3)
             {
-                var setter = getter3.GetSlaveSetterStep();
-                if (!clipBoardSteps.Any(mg => mg == setter))
+                var slaveSetter = getter3.GetSlaveSetterStep();
+                if (!clipBoardSteps.Any(mg => mg == slaveSetter))
                 {
                     BridelorMessageBox.ShowWarningMessage(
                         $"Please always copy cross-sequence steps along with their corresponding twin steps.{Environment.NewLine}{Environment.NewLine}The copying is aborted.");

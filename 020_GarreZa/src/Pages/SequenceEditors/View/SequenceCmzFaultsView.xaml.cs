@@ -1,6 +1,5 @@
 using System;
 using Calsavex.Wpf.View;
-using Calsavex.Wpf.Extensions;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

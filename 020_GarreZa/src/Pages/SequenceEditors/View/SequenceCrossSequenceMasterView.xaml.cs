@@ -1,11 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
-using GarreZa.Pages.Designer2;
-using Bridelor.Core.Devices.I2x;
 using Telerik.Windows.Controls;
 using System.Collections.ObjectModel;
-using Calsavex.FileManagement;
-using Calsavex.Win32;
 using Calsavex.Wpf.View;
 using Bridelor.Core;
 using GarreZa.Pages.Helper;

@@ -2,11 +2,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using Telerik.Windows.Controls;
-using Calsavex.FileManagement;
-using Calsavex.Win32;
 using Calsavex.Wpf.View;
 using Bridelor.Core;
-using Bridelor.Core.Devices.I2x;
 using GarreZa.Pages.Helper;
 using GarreZa.Pages.SequenceEditors.ViewModel;
 

@@ -9,7 +9,6 @@ using Telerik.Windows;
 using Telerik.Windows.Controls;
 
 using GarreZa;
-using GarreZa.Themes;
 using GarreZa.Windows;
 using GarreZa.ExtensionMethods;
 using GarreZa.Pages.Parameters.View;

@@ -245,7 +245,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                     {
                       if (c.CMZ != null)
                       {
-                        seq.CMZ.Remove(c.CMZ as Bridelor.Core.BridelorCreatorCompiledInput);
+                        seq.CMZ.Remove(c.CMZ as Bridelor.Core.BridelorCreatorCMZ);
                       }
                     }
                     catch { }

@@ -1,10 +1,8 @@
 using Calsavex.Wpf.View;
 using Calsavex.Wpf.ViewModel;
 using Bridelor.Core;
-using Bridelor.Core.UserDataOperation;
 using GarreZa.Pages.Parameters.View;
 using GarreZa.Windows;
-using GarreZa.Windows.TextBox;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,16 +10,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Navigation;
 using Telerik.Windows.Data;
 using Telerik.Windows.Diagrams.Core;
 using static GarreZa.Pages.SequenceEditors.View.SequenceLogicLayerView;
 using HorizontalAlignment = System.Windows.HorizontalAlignment;
-using ThemeApplicationCore = Bridelor.Core.ThemeApplicationCore;
 using UserControl = System.Windows.Controls.UserControl;
-using GarreZa.Pages.SequenceEditors.Helper;
 using GarreZa.Pages.Parameters.ViewModel;
-using Bridelor.Core.Extensions;
 
 namespace GarreZa.Pages.SequenceEditors.View
 {

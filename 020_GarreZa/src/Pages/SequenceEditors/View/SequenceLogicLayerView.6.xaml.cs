@@ -11,12 +11,11 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Telerik.Registry.Access;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.Diagrams;
 using Telerik.Windows.Diagrams.Core;
-using Telerik.Windows.Media.Imaging;
 using PageOrientation = PdfSharpCore.PageOrientation;
+using PageSize = PdfSharpCore.PageSize;
 using Point = System.Windows.Point;
 
 namespace GarreZa.Pages.SequenceEditors.View;
@@ -69,7 +68,7 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
     public DocumentHirarchyTree ExportToPdf(PdfDocument document, IEnumerable<int> margins)
     {
         // Returns null, not an empty tree, when the diagram has no items.
-        if (!RadDiagramMain.Items.Any()) return null;
+        if (RadDiagramMain.Items.IsEmpty) return null;
         var docInfo = new DocInfo(margins)
         {
             PageOrientation = PageOrientation.Landscape,
@@ -113,7 +112,7 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
         var area = new System.Drawing.RectangleF(marginLeft,
                                         (float)(marginTop + BridelorPdf.DefaultHeaderHeight),
                                         (float)page.Width - marginLeft - marginRight,
-                                        (float)page.Height - marginTop - marginBottom - BridelorPdf.DefaultHeaderHeight - BridelorPdf.DefaultFooterHeight);
+                                        (float)(page.Height - marginTop - marginBottom - BridelorPdf.DefaultHeaderHeight - BridelorPdf.DefaultFooterHeight));
 
         var minX = items.First().Bounds.Left;
         var maxX = items.First().Bounds.Right;
@@ -144,7 +143,7 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
             area = new System.Drawing.RectangleF(marginLeft,
                                              (float)(marginTop + BridelorPdf.DefaultHeaderHeight),
                                              (float)page.Width - marginLeft - marginRight,
-                                             (float)page.Height - marginTop - marginBottom - BridelorPdf.DefaultHeaderHeight - BridelorPdf.DefaultFooterHeight);
+                                             (float)(page.Height - marginTop - marginBottom - BridelorPdf.DefaultHeaderHeight - BridelorPdf.DefaultFooterHeight));
         }
 
         var splitsToDrawHorizontaly = Math.Max(1, GetNumberOfNecessarySplits((maxX - minX) * factor, area.Width));

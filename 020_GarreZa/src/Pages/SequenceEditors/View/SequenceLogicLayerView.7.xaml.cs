@@ -1,19 +1,11 @@
 using Bridelor.Core;
-using GarreZa.Pages.SequenceEditors.Main;
 using System.Windows;
 using System.Windows.Controls;
-using Calsavex.Security;
 using Telerik.Windows.Controls.Diagrams;
 using Calsavex.Wpf.View;
 using Telerik.Windows;
-using Calsavex.Win32;
-using Telerik.Windows.Documents.Fixed.Model.Presentation;
 using Telerik.Windows.Diagrams.Core;
-using Calsavex.Mathematics;
 using Microsoft.Win32;
-using Calsavex.Desktop;
-using GarreZa.Pages.UIElements.ViewModel;
-using GarreZa.Cooperation.ViewModel;
 using Telerik.Windows.Controls;
 using System;
 

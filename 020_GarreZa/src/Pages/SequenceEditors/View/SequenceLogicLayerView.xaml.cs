@@ -2,14 +2,9 @@ using Amarok.Events;
 using Calsavex.Aspects;
 using Calsavex.Wpf.View;
 using GarreZa.Common;
-using GarreZa.Helpers;
-using GarreZa.Pages.Components.ViewModel;
 using GarreZa.Pages.Helper;
 using GarreZa.Pages.SequenceEditors.ViewModel;
 using Bridelor.Core;
-using Bridelor.Core.Electronics;
-using Bridelor.Core.Helpers;
-using Bridelor.Core.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,22 +12,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.ChromeTabs.ViewModel;
 using Telerik.Windows.Controls.Diagrams;
 using Telerik.Windows.Controls.Diagrams.Primitives;
-using Telerik.Windows.Controls.Navigation;
-using Telerik.Windows.Controls.TextBoxView;
 using Telerik.Windows.DragDrop;
-using Telerik.Windows.Media.Imaging;
 using VerticalAlignment = System.Windows.VerticalAlignment;
 using Telerik.Windows.Diagrams.Core;
 using System.Xml.Linq;
 using Telerik.Windows.Controls.Diagrams.Extensions;
-using Telerik.Windows.Controls.RichTextBoxUI;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Documents;
 using Telerik.Windows.Controls.Docking;
-using GarreZa.Pages.SequenceEditors.CrossSequencing;
 
 namespace GarreZa.Pages.SequenceEditors.View
 {
@@ -147,7 +136,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             }
         }
 
-        private void OnDiagramDrop(object sender, Telerik.Windows.DragDrop.DragEventArgs e)
+        private void OnDiagramDrop(object sender, System.Windows.DragEventArgs e)
         {
             // The drop is marked handled so the diagram does not add its own item for the dragged
             // ribbon button.

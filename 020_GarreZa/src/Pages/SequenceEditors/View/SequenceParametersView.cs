@@ -1992,7 +1992,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                             GarreZa.Pages.Parameters.View.ParameterHistoryEditView page = new Pages.Parameters.View.ParameterHistoryEditView();
                             page.ParameterHistorySettings = currentItem.HistorySettings;
                             ContainerWindowConfig cfg = ContainerWindowConfig.DefaultWithOkButtonResizeByContent(
-                                                            GarreZa.Pages.Parameters.ParametersResource.ParameterHistoryEditView_Title, "");
+                                                            GarreZa.Features.Parameters.ParametersResource.ParameterHistoryEditView_Title, "");
                                                 
                             ContainerWindow win = new ContainerWindow(cfg, page);
                             win.Owner = Global.MainWindow;

@@ -2,7 +2,6 @@ using Amarok.Events;
 using Calsavex.AppFactory;
 using Calsavex.Logging;
 using Calsavex.Wpf.View;
-using GarreZa.Dialogs.ResultView;
 using GarreZa.Pages.SequenceEditors.ViewModel;
 using GarreZa.Pages.SyntaxEditor;
 using GarreZa.Project.Service;
@@ -14,7 +13,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.SyntaxEditor.UI;
-using Telerik.Windows.Documents.Commands;
 using Telerik.Windows.SyntaxEditor.Core.Tagging;
 using Telerik.Windows.SyntaxEditor.Core.Text;
 

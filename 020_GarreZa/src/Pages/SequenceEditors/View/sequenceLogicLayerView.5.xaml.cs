@@ -1,7 +1,5 @@
 using Calsavex.Wpf.View;
-using Calsavex.Wpf.Models;
 using Bridelor.Core;
-using GarreZa.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +11,6 @@ using System.Windows.Shapes;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Telerik.Windows.Controls.Diagrams;
-using Telerik.Windows.Controls.TransitionEffects;
 using Telerik.Windows.Diagrams.Core;
 
 namespace GarreZa.Pages.SequenceEditors.View

@@ -1,7 +1,3 @@
-using Calsavex.FileManagement;
-using Calsavex.FileManagement.Local;
-using Calsavex.FileManagement.Local.Dialogs;
-using Calsavex.Win32.Enums;
 using Calsavex.Wpf.ViewModel;
 using System.Threading.Tasks;
 

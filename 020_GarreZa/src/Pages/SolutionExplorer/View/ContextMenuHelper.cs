@@ -2,7 +2,6 @@ namespace GarreZa.Pages.SolutionExplorer.View;
 
 using Model;
 
-using Base;
 
 using Calsavex.Shared.Types.Maybe;
 

@@ -1,5 +1,4 @@
 using GarreZa.Features;
-using GarreZa.Features.StandardProperties;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
@@ -7,80 +6,60 @@ using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Service;
 using GarreZa.Shell.View.Status;
 using GarreZa.Windows;
-using Bridelor.CodeGeneration.Model;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Upgrader;
 using Bridelor.Project.Model.WellKnownIds;
 using Telerik.Windows.Controls;
 using Calsavex.Shared.Types.Nothing;
 
 using GarreZa.Pages.SolutionExplorer.Service;
 using GarreZa.ExtensionMethods;
-using GarreZa.Controls.HardwareZones.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using Calsavex.Logging;
-using GarreZa.Controls.HardwareZones.Util;
 using GarreZa.Driver;
 using GarreZa.Driver.Services;
 using GarreZa.Features.References.AddNuget;
+using GarreZa.Features.References.AddNuget.View;
 using GarreZa.Helper;
 using GarreZa.Project;
 using GarreZa.Project.Model.Converter;
 using GarreZa.Project.Model.ProjectItems;
 using GarreZa.Project.Service;
 using GarreZa.Property;
-using GarreZa.Shell.View.WellKnownEditorTypes;
-using GarreZa.Validations;
-using Bridelor.CodeGeneration.Compiler.HmiPage;
-using Bridelor.Project.Model.Events;
-using Calsavex.Aspects.Contracts;
 using System.Windows.Media;
-using GarreZa.Features.Log.View;
 using GarreZa.Features.ProjectClipboard.Model;
 using GarreZa.Features.ProjectClipboard.Service;
 using GarreZa.Features.Project.AddNewItem.Model;
 using GarreZa.Features.Project.Property.View;
-using Bridelor.Project.Model.Types.Converter;
 using GarreZa.Icons;
 using System.ComponentModel;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.ProjectItems.Modification;
-using Bridelor.Project.Model.ProjectItems.Template;
 using GarreZa.Pages.SolutionExplorer.Model;
 using GarreZa.Project.Model.Services;
 using GarreZa.Features.Project.AddNewItem.View;
 using GarreZa.Features.Rename;
 using GarreZa.Features.Rename.View;
-using Bridelor.Project.Model.ProjectItems.Library;
 using Calsavex.Shared.Format;
-using Bridelor.Project.Model.ProjectItems.Types.Parameter;
-using GarreZa.ExtensionMethods.Windows;
 using GarreZa.Function.Library.View;
 using Color = System.Drawing.Color;
 using Newtonsoft.Json;
-using Calsavex.Aspects.Contracts.Exceptions;
-using Calsavex.IO.Directory;
-using GarreZa.Editor.Common;
-using GarreZa.Features.ProjectClipboard.Model.Converter;
-using GarreZa.Features.TextEditor;
-using GarreZa.Shell.View.PropertyGrid.Service;
 using ContextMenu = System.Windows.Controls.ContextMenu;
-using Bridelor.Project.Model.Streams.Storages.Serializers;
-using GarreZa.Filedialog;
 using System.Diagnostics.CodeAnalysis;
-using Calsavex.Connectivity.Aspects;
-using Calsavex.Shared.Format.Logging;
-using GarreZa.Driver.Services.HwZone;
-using GarreZa.Features.Sequence.Services;
-using Bridelor.Project.Model.ProjectItems.Types;
-using GarreZa.Driver.BridelorLibraryFunctionExtensions;
 using Calsavex.Shared.Types.Maybe;
 using Calsavex.Shared.Types.Result;
+using GarreZa.Shell.View;
+using GarreZa.Shell.View.Editor.View;
+using GarreZa.Property.Model;
+using GarreZa.Validations;
+using Canvas = System.Windows.Controls.Canvas;
+using ValidationRule = System.Windows.Controls.ValidationRule;
+using OpenFileDialog = System.Windows.Forms.OpenFileDialog;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace GarreZa.Pages.SolutionExplorer.View;
 
@@ -344,7 +323,7 @@ public partial class SolutionExplorerView : EditorElementUserControl
                     //Check if there is already a standard project
                     foreach(KeyValuePair<ProjectConfigurationId, LoadedProjectInfo> project in _solutionService.LoadedProjects)
                     {
-                        if(project.Value.ProjectConfiguration.ProjectType == ProjectType.Standard)
+                        if(project.Value.ProjectConfiguration.ProjectType == ProjectType.BridelorStandard)
                         {
                             this._shellUiService.InformUserForWarning(SolutionExplorerResources.SolutionExplorerView_OnlyOneStandardProjectAllowed);
                             return;
@@ -353,7 +332,7 @@ public partial class SolutionExplorerView : EditorElementUserControl
                     // Generated file names are kept apart by a timestamp down to the millisecond.
                     // Two adds within the same millisecond would get the same name.
                     var fileName = $"BridelorProject_{DateTimeFormatter.FileFormatToMilliSecond(DateTimeOffset.Now)}";
-                    await _solutionService.AddNewProject(fileName, ProjectType.Standard);
+                    await _solutionService.AddNewProject(fileName, ProjectType.BridelorStandard);
                     // After adding a project, the explorer is reopened through the shell rather
                     // than refreshed with InitAsync.
                     await this.Dispatcher.InvokeAsync(async () =>
@@ -366,7 +345,7 @@ public partial class SolutionExplorerView : EditorElementUserControl
                     try
                     {
                         var fileName = $"BridelorLibraryProject_{DateTimeFormatter.FileFormatToMilliSecond(DateTimeOffset.Now)}";
-                        await _solutionService.AddNewProject(fileName, ProjectType.Library);
+                        await _solutionService.AddNewProject(fileName, ProjectType.FunctionLibrary);
                         await this.Dispatcher.InvokeAsync(async () =>
                         {
                             await _shellUiService.GetShellView().OpenSolutionExplorer();
@@ -1842,9 +1821,9 @@ public partial class SolutionExplorerView : EditorElementUserControl
         // Target types without their own entry are shown as DLL references.
         ProjectItemTypeId type = value.ReferenceTargetType switch
         {
-            ReferenceTargetType.Nuget => WellKnownProjectItemTypes.ReferenceDescriptionNuget,
-            ReferenceTargetType.Dll => WellKnownProjectItemTypes.ReferenceDescriptionDll,
-            ReferenceTargetType.BridelorFunctionLibrary => WellKnownProjectItemTypes.ReferenceDescriptionBridelorFunctionLibrary,
+            ReferenceTargetType.NugetComReference => WellKnownProjectItemTypes.ReferenceDescriptionNuget,
+            ReferenceTargetType.DllFile => WellKnownProjectItemTypes.ReferenceDescriptionDll,
+            ReferenceTargetType.BridelorFunction => WellKnownProjectItemTypes.ReferenceDescriptionBridelorFunctionLibrary,
             _ => WellKnownProjectItemTypes.ReferenceDescriptionDll
         };
 
@@ -1889,7 +1868,7 @@ public partial class SolutionExplorerView : EditorElementUserControl
         Canvas icon = cmzType switch
         {
             CmzType.FatalFault => TreeViewIcons.TcmzFatalFaults,
-            CmzType.GateFault => TreeViewIcons.TcmzGateFaults,
+            CmzType.GateFortressFault => TreeViewIcons.TcmzGateFaults,
             CmzType.WarningFault => TreeViewIcons.TcmzWarningFaults,
             _ => TreeViewIcons.CMZ
         };

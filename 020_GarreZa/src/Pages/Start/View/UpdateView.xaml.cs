@@ -1,15 +1,12 @@
+using System;
 using Azure.Storage.Blobs;
 using Azure.Storage.Blobs.Models;
-using Microsoft.ApplicationInsights;
-using System;
 using System.ComponentModel;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Input;
-using Telerik.Windows.Media.Imaging;
-using Telerik.Windows.Shapes;
 using Telerik.Windows.Controls.FileDialogs;
 using Telerik.Windows.Controls;
 using GarreZa.Windows;
@@ -245,7 +242,7 @@ namespace GarreZa.Pages.Start.View
         {
             try
             {
-                ProcessExecutor.ExecuteMsiInstaller(installerPathCurrent);
+                ProcessExecutor.ExecuteExe(installerPathCurrent);
 
                 this.WindowBehavior.DialogResult = true;
                 this.WindowBehavior.Close();

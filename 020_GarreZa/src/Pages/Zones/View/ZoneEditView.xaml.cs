@@ -1,7 +1,5 @@
 namespace GarreZa.Pages.Zones.View;
 
-using Calsavex.Utilities;
-using Calsavex.Win32;
 using Calsavex.Wpf.View;
 using Bridelor.Core;
 using GarreZa.Pages.Parameters.View;
@@ -11,14 +9,11 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Telerik.Windows.Controls;
-using Bridelor.Core.SharedLibrary;
 using System.Windows.Input;
-using Telerik.Windows.Core;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Point = System.Windows.Point;
-using GarreZa.Windows.Utilities;
 
 /// <summary>
 /// Interaction logic for ZoneEditView.xaml
@@ -371,7 +366,7 @@ public partial class ZoneEditView : WindowBase
             if (button.DataContext is BridelorCreatorZoneBase zone)
             {
                 var windowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
-                    BridelorCreatorTypes.Zones.ZoneResource.OutputDistribution_Name, "");
+                    Bridelor.Core.BridelorCreatorTypes.Zones.ZoneResource.OutputDistribution_Name, "");
                 // The list comes from the zone's ParentSequence, so a zone without a parent
                 // sequence cannot be used here.
                 var controlView = new SelectParameterView(zone.ParentSequence, ParameterTwinCatType.REAL)

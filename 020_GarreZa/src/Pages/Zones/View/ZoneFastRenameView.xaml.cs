@@ -55,22 +55,22 @@ namespace GarreZa.Pages.Zones.View
             {
                 if (formContentWrapper.Zone is BridelorCreatorZoneIn bridelorCreatorZoneIn)
                 {
-                    if (bridelorCreatorZoneIn.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + output;
+                    if (bridelorCreatorZoneIn.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + output;
                     else TextBoxInput.Text = "i_n" + output;
                 }
                 else if (formContentWrapper.Zone is BridelorCreatorZoneMemSet bridelorCreatorZoneMem)
                 {
-                    if (bridelorCreatorZoneMem.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + output;
+                    if (bridelorCreatorZoneMem.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + output;
                     else TextBoxInput.Text = "i_n" + output;
                 }
                 else if (formContentWrapper.Zone is BridelorCreatorZoneMemReset bridelorCreatorZoneMemReset)
                 {
-                    if (bridelorCreatorZoneMemReset.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + output;
+                    if (bridelorCreatorZoneMemReset.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + output;
                     else TextBoxInput.Text = "i_n" + output;
                 }
                 else if (formContentWrapper.Zone is BridelorCreatorZoneInOut bridelorCreatorZoneInOut)
                 {
-                    if (bridelorCreatorZoneInOut.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + output;
+                    if (bridelorCreatorZoneInOut.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + output;
                     else TextBoxInput.Text = "i_n" + output;
                 }
             }
@@ -83,22 +83,22 @@ namespace GarreZa.Pages.Zones.View
             {
                 if (formContentWrapper.Zone is BridelorCreatorZoneOut bridelorCreatorZoneOut)
                 {
-                    if (bridelorCreatorZoneOut.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + output;
+                    if (bridelorCreatorZoneOut.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + output;
                     else TextBoxOutput.Text = "o_n" + output;
                 }
                 else if (formContentWrapper.Zone is BridelorCreatorZoneMemSet bridelorCreatorZoneMem)
                 {
-                    if (bridelorCreatorZoneMem.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + output;
+                    if (bridelorCreatorZoneMem.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + output;
                     else TextBoxOutput.Text = "o_n" + output;
                 }
                 else if (formContentWrapper.Zone is BridelorCreatorZoneMemReset bridelorCreatorZoneMemReset)
                 {
-                    if (bridelorCreatorZoneMemReset.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + output;
+                    if (bridelorCreatorZoneMemReset.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + output;
                     else TextBoxOutput.Text = "o_n" + output;
                 }
                 else if (formContentWrapper.Zone is BridelorCreatorZoneInOut bridelorCreatorZoneInOut)
                 {
-                    if (bridelorCreatorZoneInOut.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + output;
+                    if (bridelorCreatorZoneInOut.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + output;
                     else TextBoxOutput.Text = "o_n" + output;
                 }
             }
@@ -214,22 +214,22 @@ namespace GarreZa.Pages.Zones.View
             string name = TextBoxTextToRename.Text.ToPlcOpenCompliantString();
             if (formContentWrapper.Zone is BridelorCreatorZoneIn bridelorCreatorZoneIn)
             {
-                if (bridelorCreatorZoneIn.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + name;
+                if (bridelorCreatorZoneIn.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + name;
                 else TextBoxInput.Text = "i_n" + name;
             }
             else if (formContentWrapper.Zone is BridelorCreatorZoneInOut bridelorCreatorZoneInOut)
             {
-                if (bridelorCreatorZoneInOut.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + name;
+                if (bridelorCreatorZoneInOut.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + name;
                 else TextBoxInput.Text = "i_n" + name;
             }
             else if (formContentWrapper.Zone is BridelorCreatorZoneMemSet bridelorCreatorZoneMem)
             {
-                if (bridelorCreatorZoneMem.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + name;
+                if (bridelorCreatorZoneMem.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + name;
                 else TextBoxInput.Text = "i_n" + name;
             }
             else if (formContentWrapper.Zone is BridelorCreatorZoneMemReset bridelorCreatorZoneMemReset)
             {
-                if (bridelorCreatorZoneMemReset.InputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxInput.Text = "i_x" + name;
+                if (bridelorCreatorZoneMemReset.InputMode == BridelorCreatorZoneSignalModeIn.Digital) TextBoxInput.Text = "i_x" + name;
                 else TextBoxInput.Text = "i_n" + name;
             }
         }
@@ -269,22 +269,22 @@ namespace GarreZa.Pages.Zones.View
 
             if (formContentWrapper.Zone is BridelorCreatorZoneOut bridelorCreatorZoneOut)
             {
-                if (bridelorCreatorZoneOut.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + name;
+                if (bridelorCreatorZoneOut.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + name;
                 else TextBoxOutput.Text = "o_n" + name;
             }
             else if (formContentWrapper.Zone is BridelorCreatorZoneInOut bridelorCreatorZoneInOut)
             {
-                if (bridelorCreatorZoneInOut.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + name;
+                if (bridelorCreatorZoneInOut.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + name;
                 else TextBoxOutput.Text = "o_n" + name;
             }
             else if (formContentWrapper.Zone is BridelorCreatorZoneMemSet bridelorCreatorZoneMem)
             {
-                if (bridelorCreatorZoneMem.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + name;
+                if (bridelorCreatorZoneMem.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + name;
                 else TextBoxOutput.Text = "o_n" + name;
             }
             else if (formContentWrapper.Zone is BridelorCreatorZoneMemReset bridelorCreatorZoneMemReset)
             {
-                if (bridelorCreatorZoneMemReset.OutputMode == ZoneMode.BRIDELOR_ZONE_MODE_BINARY) TextBoxOutput.Text = "o_x" + name;
+                if (bridelorCreatorZoneMemReset.OutputMode == BridelorCreatorZoneSignalMode.Digital) TextBoxOutput.Text = "o_x" + name;
                 else TextBoxOutput.Text = "o_n" + name;
             }
         }

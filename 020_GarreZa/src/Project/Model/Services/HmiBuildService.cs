@@ -91,7 +91,7 @@ internal sealed class HmiBuildService : IHmiBuildService, ISharedService
         var projectBuildInfo = new ProjectBuildInfo()
         {
             Issues = generatedHmi.Item3,
-            FolderPathHmi = generatedHmi.Item1.Path
+            FolderPathHmi = generatedHmi.Item1?.Path
         };
 
         return projectBuildInfo;

@@ -16,9 +16,9 @@ public class _Registrations: IRegistation
     /// </summary>
     public IEnumerable<ServiceRegistration> GetServiceRegistrations(ServiceRegistrationArgs args)
     {
-        // Each entry maps one interface to one concrete type. The theme controller is the only
-        // pair named in full, because its interface and implementation live in other namespaces
-        // than the ones imported here.
+        // Each entry maps one interface to one concrete type. The theme controller and the HMI
+        // process value provider are named in full, because their interfaces and implementations
+        // live in other namespaces than the ones imported here.
         return new List<ServiceRegistration>
         {
             ServiceRegistration.Create(typeof(IPlantInfoService), typeof(PlantInfoService)),
@@ -35,6 +35,7 @@ public class _Registrations: IRegistation
             ServiceRegistration.Create(typeof(ILocalizationService), typeof(LocalizationService)),
             ServiceRegistration.Create(typeof(GarreZa.Hmi.Controls.Wpf.Theme.IUIThemeController), typeof(GarreZa.Features.Hmi.Theme.Controller.HmiThemeUiController)),
             ServiceRegistration.Create(typeof(IHmiBuildService), typeof(HmiBuildService)),
+            ServiceRegistration.Create(typeof(GarreZa.Generation.IHmiProcessValueProvider), typeof(GarreZa.Generation.HmiProcessValueProvider)),
             ServiceRegistration.Create(typeof(IImageService), typeof(ImageService)),
             ServiceRegistration.Create(typeof(IParameterListService), typeof(ParameterListService)),
             ServiceRegistration.Create(typeof(IReferenceService), typeof(ReferenceService)),

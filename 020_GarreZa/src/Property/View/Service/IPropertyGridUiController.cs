@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Calsavex.AppFactory;
-using Calsavex.Shared.AppFactory;
 using Calsavex.Shared.Types.Maybe;
 using GarreZa.Property.Model;
 using GarreZa.Shell.View.Editor;

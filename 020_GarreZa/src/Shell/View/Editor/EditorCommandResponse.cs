@@ -1,5 +1,5 @@
+using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Maybe;
-using DocumentFormat.OpenXml.Bibliography;
 
 namespace GarreZa.Shell.View.Editor
 {

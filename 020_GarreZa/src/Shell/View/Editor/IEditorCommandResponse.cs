@@ -1,4 +1,4 @@
-using DocumentFormat.OpenXml.Bibliography;
+using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Maybe;
 
 namespace GarreZa.Shell.View.Editor

@@ -1,30 +1,24 @@
 using Calsavex.AppFactory;
 using GarreZa.Pages.SolutionExplorer.View;
+using GarreZa.Features.Plant.View;
+using GarreZa.Pages.UnderConstruction.View;
+using Bridelor.Project.Model.Types;
+using GarreZa.Shell.View.Editor.View;
 using GarreZa.Shell.View.Editor;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model;
 using Calsavex.Shared.Id;
 using System.Collections.Generic;
 using Calsavex.Shared.Types.Maybe;
-using Bridelor.Project.Model.UiComponents;
-using GarreZa.Pages.UnderConstruction.View;
-using Calsavex.Shared.Toolbox.ArgumentCheck;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Model.Dto;
 using GarreZa.Project.Model.ProjectItems;
-using GarreZa.Features.Plant.View;
 using GarreZa.Project.Service;
-using Bridelor.Features.Sequence;
-using Bridelor.Features.Sequence.Database;
 using GarreZa.Features.Parameters.Common.Model;
-using Bridelor.Project.Model.Dto.Dependency;
 using GarreZa.Driver.Instance.Model;
 using Bridelor.Project.Model.Service;
 using GarreZa.Driver;
-using Calsavex.Shared.Id.Guid;
-using Bridelor.DataRecord.Model.Key.IdKey;
-using Bridelor.DataRecord.Model.Ids;
 
 namespace GarreZa.Shell.View.Service;
 
@@ -356,7 +350,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 		var functionTemplate = await functionTemplateService.Get(functionTemplateCollectionId, functionTemplateId);
 		// UserLite templates open the reduced lite editor; every other type opens the full
 		// template editor.
-		if (functionTemplate.Type == PlugInTypes.UserLite)
+		if (functionTemplate.Type == FunctionType.FunctionLite)
 		{
 			var editorFunctionLite = new GarreZa.Features.FunctionLite.View.FunctionLiteEditorView(functionTemplateCollectionId, functionTemplateId);
 			var docFunctionLite = new EditorDocument(info, editorFunctionLite);

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Calsavex.AppFactory;
-using Calsavex.Shared.AppFactory;
 using GarreZa.Pages.SolutionExplorer.View;
 using GarreZa.Property.View;
 using GarreZa.Property.View.Service;

@@ -1,8 +1,7 @@
 using System.Windows;
-using Calsavex.Windows.Threading;
 using GarreZa.Shell.View.Service;
-using GarreZa.Shell.ViewModel.User;
 using GarreZa.Windows;
+using GarreZa.Shell.ViewModel.User;
 using GarreZa.Shell.View.Editor;
 
 namespace GarreZa.Shell.View.User;

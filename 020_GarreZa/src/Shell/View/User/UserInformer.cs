@@ -1,6 +1,5 @@
 using System.Windows;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.Windows.Threading;
 using GarreZa.Shell.View.Service;
 using GarreZa.Shell.View.User;
 using GarreZa.Windows;

@@ -1,6 +1,6 @@
 using GarreZa.Shell.View.Editor;
-using GarreZa.Shell.ViewModel.User;
 using GarreZa.Windows;
+using GarreZa.Shell.ViewModel.User;
 
 namespace GarreZa.Shell.View.User;
 

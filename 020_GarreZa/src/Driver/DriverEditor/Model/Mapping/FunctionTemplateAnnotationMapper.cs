@@ -3,7 +3,7 @@ using GarreZa.Pages.Properties.Model;
 using Bridelor.CodeGeneration.Plc.Function;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Types.FunctionConnectionTypes;
+using static Bridelor.Project.Model.Types.FunctionConnectionTypes;
 using Bridelor.Project.Model.WellKnownIds;
 
 namespace GarreZa.Driver.DriverEditor.Model.Mapping;
@@ -77,7 +77,7 @@ internal static class FunctionTemplateAnnotationMapper
             AnalogValue = annotations.ParseValue<string>(SupportedFunctionAnnotations.AnalogValue),
             HmiDisplayText = annotations.ParseValue<string>(SupportedFunctionAnnotations.HmiDisplayText),
             RelatedParameter = annotations.ParseValue<string>(SupportedFunctionAnnotations.RelatedParameter),
-            Group = annotations.ParseValue<GroupInfoId>(SupportedFunctionAnnotations.Group),
+            Group = annotations.ParseValue(SupportedFunctionAnnotations.Group),
             AnalogFunction = annotations.ParseValue<DriverConnectionAnalogFunction>(SupportedFunctionAnnotations.AnalogFunction),
             CloneToInverted = annotations.ParseValue(SupportedFunctionAnnotations.CloneToInverted, false),
             PairCheck = annotations.ParseValue(SupportedFunctionAnnotations.PairCheck, false),
@@ -108,7 +108,7 @@ internal static class FunctionTemplateAnnotationMapper
             HmiDisplayText = annotations.ParseValue<string>(SupportedFunctionAnnotations.HmiDisplayText),
             RelatedParameter = annotations.ParseValue<string>(SupportedFunctionAnnotations.RelatedParameter),
             KeepAlive = annotations.ParseValue(SupportedFunctionAnnotations.KeepAlive, false),
-            Group = annotations.ParseValue<GroupInfoId>(SupportedFunctionAnnotations.Group),
+            Group = annotations.ParseValue(SupportedFunctionAnnotations.Group),
             AnalogFunction = annotations.ParseValue<DriverConnectionAnalogFunction>(SupportedFunctionAnnotations.AnalogFunction),
             CloneToInverted = annotations.ParseValue(SupportedFunctionAnnotations.CloneToInverted, false),
             PairCheck = annotations.ParseValue(SupportedFunctionAnnotations.PairCheck, false),
@@ -143,7 +143,7 @@ internal static class FunctionTemplateAnnotationMapper
             AnalogValue = annotations.ParseValue<string>(SupportedFunctionAnnotations.AnalogValue),
             HmiDisplayText = annotations.ParseValue<string>(SupportedFunctionAnnotations.HmiDisplayText),
             RelatedParameter = annotations.ParseValue<string>(SupportedFunctionAnnotations.RelatedParameter),
-            Group = annotations.ParseValue<GroupInfoId>(SupportedFunctionAnnotations.Group),
+            Group = annotations.ParseValue(SupportedFunctionAnnotations.Group),
             HmiButton = annotations.ParseValue(SupportedFunctionAnnotations.HmiButton, false),
             HmiButtonText = annotations.ParseValue<string>(SupportedFunctionAnnotations.HmiButtonText),
             HardwareOutput = annotations.ParseValue<string>(SupportedFunctionAnnotations.HardwareOutput),
@@ -171,7 +171,7 @@ internal static class FunctionTemplateAnnotationMapper
             RelatedParameter = annotations.ParseValue<string>(SupportedFunctionAnnotations.RelatedParameter),
             Section = annotations.ParseValue<string>(SupportedFunctionAnnotations.Section),
             Type = annotations.ParseValue<FunctionConnectionType>(SupportedFunctionAnnotations.Type),
-            Group = annotations.ParseValue<GroupInfoId>(SupportedFunctionAnnotations.Group)
+            Group = annotations.ParseValue(SupportedFunctionAnnotations.Group)
         };
 
     /// <summary>
@@ -211,6 +211,6 @@ internal static class FunctionTemplateAnnotationMapper
             ErrorDelay = annotations.ParseValue(SupportedFunctionAnnotations.ErrorDelay, 0),
             HmiDisplayText = annotations.ParseValue<string>(SupportedFunctionAnnotations.HmiDisplayText),
             Inverted = annotations.ParseValue(SupportedFunctionAnnotations.Inverted, false),
-            Group = annotations.ParseValue<GroupInfoId>(SupportedFunctionAnnotations.Group)
+            Group = annotations.ParseValue(SupportedFunctionAnnotations.Group)
         };
 }

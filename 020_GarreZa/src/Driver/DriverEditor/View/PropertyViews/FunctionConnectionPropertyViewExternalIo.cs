@@ -11,9 +11,6 @@ using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 using GarreZa.Controls.PropertyGrid.Attributes;
 using GarreZa.Controls.PropertyGrid.Editor;
-using GarreZa.Driver.DriverEditor.PropertyEditor.Model;
-using GarreZa.Driver.DriverEditor.PropertyView;
-using GarreZa.Driver.Resources;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
 using static Bridelor.Project.Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys;
@@ -129,7 +126,7 @@ internal class FunctionConnectionPropertyViewExternalIo : FunctionConnectionProp
 	/// Hidden from the grid; only the visibility binding on DataTypeNameDerived reads it.
 	/// </summary>
 	[Browsable(false)]
-	public bool IsDataTypeNameDerivedVisible => this.PlcType.SelectedItem.Value == FunctionConnectionDataTypes.DerivedType;
+	public bool IsDataTypeNameDerivedVisible => this.PlcType.SelectedItem.Value == FunctionConnectionDataTypes.derived;
 
 	[Display(
 		Order = 702,

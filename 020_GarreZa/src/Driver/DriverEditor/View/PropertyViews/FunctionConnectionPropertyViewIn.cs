@@ -8,9 +8,6 @@ using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
-using GarreZa.Driver.DriverEditor.PropertyEditor.Model;
-using GarreZa.Driver.DriverEditor.PropertyView;
-using GarreZa.Driver.Resources;
 using GarreZa.Property.Model;
 using static Bridelor.Project.Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys;
 
@@ -37,7 +34,7 @@ internal class FunctionConnectionPropertyViewIn : FunctionConnectionPropertyView
 		var fP = data.Data;
 
 		// Group type is set before InitializeCommon, which may rely on it.
-		this.GroupType = GroupInfoType.FunctionConnection;
+		this.GroupType = GroupInfoType.Zone;
 		this.InitializeCommon(data);
 
 		this.InputDescription = fP.Get<string>(WellKnownFunctionConnectionPointPropertyKeys.InputDescription);

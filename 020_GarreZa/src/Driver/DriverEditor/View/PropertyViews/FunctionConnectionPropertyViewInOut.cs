@@ -8,9 +8,6 @@ using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
-using GarreZa.Driver.DriverEditor.PropertyEditor.Model;
-using GarreZa.Driver.DriverEditor.PropertyView;
-using GarreZa.Driver.Resources;
 using GarreZa.Property.Model;
 using static Bridelor.Project.Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys;
 
@@ -40,7 +37,7 @@ internal class FunctionConnectionPropertyViewInOut : FunctionConnectionPropertyV
 		var fP = data.Data;
 
 		// Group type is set before InitializeCommon, the same as in the input and output panels.
-		this.GroupType = GroupInfoType.FunctionConnection;
+		this.GroupType = GroupInfoType.Zone;
 		this.InitializeCommon(data);
 
 		this.VariableNameIn = fP.Get<string>(WellKnownFunctionConnectionPointPropertyKeys.VariableNameIn);

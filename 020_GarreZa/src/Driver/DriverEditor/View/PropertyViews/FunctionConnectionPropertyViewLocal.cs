@@ -11,9 +11,6 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
 using GarreZa.Controls.PropertyGrid.Attributes;
 using GarreZa.Controls.PropertyGrid.Editor;
-using GarreZa.Driver.DriverEditor.PropertyEditor.Model;
-using GarreZa.Driver.DriverEditor.PropertyView;
-using GarreZa.Driver.Resources;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
 
@@ -101,7 +98,7 @@ internal class FunctionConnectionPropertyViewLocal : FunctionConnectionPropertyV
 	/// Throws if read before InitializeAsync sets PlcType or while nothing is selected.
 	/// </summary>
 	[Browsable(false)]
-	public bool IsDataTypeNameDerivedVisible => this.PlcType.SelectedItem.Value == FunctionConnectionDataTypes.DerivedType;
+	public bool IsDataTypeNameDerivedVisible => this.PlcType.SelectedItem.Value == FunctionConnectionDataTypes.derived;
 
 	[Display(
 		Order = 702,

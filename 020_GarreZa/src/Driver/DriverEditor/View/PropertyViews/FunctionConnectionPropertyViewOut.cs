@@ -8,9 +8,6 @@ using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
-using GarreZa.Driver.DriverEditor.PropertyEditor.Model;
-using GarreZa.Driver.DriverEditor.PropertyView;
-using GarreZa.Driver.Resources;
 using GarreZa.Property.Model;
 using static Bridelor.Project.Model.WellKnownIds.WellKnownFunctionConnectionPointPropertyKeys;
 
@@ -33,7 +30,7 @@ internal class FunctionConnectionPropertyViewOut : FunctionConnectionPropertyVie
 	{
 		var fP = data.Data;
 
-		this.GroupType = GroupInfoType.FunctionConnection;
+		this.GroupType = GroupInfoType.Zone;
 		this.InitializeCommon(data);
 
 		// Reads the same key that GetData writes, through the static import.

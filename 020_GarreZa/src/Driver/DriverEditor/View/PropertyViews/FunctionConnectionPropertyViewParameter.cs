@@ -7,7 +7,6 @@ using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 using GarreZa.Controls.PropertyGrid.Attributes;
 using GarreZa.Controls.PropertyGrid.Editor;
-using GarreZa.Driver.DriverEditor.Resources.Localization;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
 using GarreZa.Property.View.Service;
@@ -57,7 +56,7 @@ internal class FunctionConnectionPropertyViewParameter : FunctionConnectionPrope
     internal override async Task InitializeAsync(FunctionPointPropertyViewRelevantData data)
     {
         var item = data.Data;
-        GroupType = GroupInfoType.FunctionConnectionPointGroupParameter;
+        GroupType = GroupInfoType.Parameter;
         InitializeCommon(data);
 
         // Data Type
@@ -128,7 +127,7 @@ internal class FunctionConnectionPropertyViewParameter : FunctionConnectionPrope
     [Browsable(false)]
     public bool IsDataTypeNameDerivedVisible => PlcType.SelectedItem.Value switch
     {
-        FunctionConnectionDataTypes.Enum => true,
+        FunctionConnectionDataTypes.@enum => true,
         _ => false
     };
 
@@ -138,9 +137,9 @@ internal class FunctionConnectionPropertyViewParameter : FunctionConnectionPrope
     [Browsable(false)]
     public bool IsLimitVisible => PlcType.SelectedItem.Value switch
     {
-        FunctionConnectionDataTypes.Bool => false,
-        FunctionConnectionDataTypes.Date => false,
-        FunctionConnectionDataTypes.String => false,
+        FunctionConnectionDataTypes.BOOL => false,
+        FunctionConnectionDataTypes.DT => false,
+        FunctionConnectionDataTypes.STRING => false,
         _ => true
     };
 

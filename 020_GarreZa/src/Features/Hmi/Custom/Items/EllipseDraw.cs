@@ -1,5 +1,6 @@
 using Calsavex.Controls.Wpf.Controls;
 using Calsavex.Controls.Wpf.Controls.DragNDropEditor;
+using Calsavex.Controls.Wpf.Controls.DragAndDrop;
 using System.Windows;
 using System.Windows.Media;
 using GarreZaStyling.Resources.Colors;

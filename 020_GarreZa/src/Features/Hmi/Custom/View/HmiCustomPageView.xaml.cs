@@ -2,7 +2,6 @@ using Calsavex.Controls.Wpf.Controls;
 using Calsavex.Controls.Wpf.Controls.Button;
 using Calsavex.Controls.Wpf.Controls.DragAndDrop;
 using Calsavex.Controls.Wpf.Controls.DragNDropEditor;
-using Calsavex.Controls.Wpf.Enums;
 using Calsavex.Shared.Types.Extensions;
 using Bridelor.Core;
 using Bridelor.Project;
@@ -72,8 +71,8 @@ namespace GarreZa.Features.Hmi.Custom.View
 
             _propertyHelper = new HmiPropertyHelper(new PropertyOwnerId(_vm.PageEntry.Id.Guid), _propertyGridUiController, _processValueService, _imageService);
 
-            // The grid is set before the elements are placed, so loaded elements use the default
-            // raster.
+            // The grid is set before the elements are placed, so loaded elements use the raster the
+            // view model restored (the last chosen one).
             SetRaster();
             InitializeElements();
             _subscriptions = new List<IDisposable>();
@@ -117,7 +116,7 @@ namespace GarreZa.Features.Hmi.Custom.View
 
         private void SetRaster()
         {
-            DragAndDropArea.SetRaster(GridRaster.X2);
+            DragAndDropArea.SetRaster(_vm.SelectedRaster);
         }
 
         /// <summary>
@@ -231,7 +230,7 @@ namespace GarreZa.Features.Hmi.Custom.View
                     {
                         return WellKnownHmiPropertyDefaultValues.HmiPropertyButtonBackgroundColor;
                     }
-                case ElementType.Checkbox:
+                case ElementType.CheckBox:
                     {
                         return WellKnownHmiPropertyDefaultValues.HmiPropertyCheckboxBackgroundColor;
                     }
@@ -257,7 +256,7 @@ namespace GarreZa.Features.Hmi.Custom.View
                     }
                 case ElementType.Ellipse:
                 case ElementType.Hexagon:
-                case ElementType.RectangleDraw:
+                case ElementType.Rectangle:
                 case ElementType.Triangle:
                     {
                         return WellKnownHmiPropertyDefaultValues.DefaultShapeBackgroundColor;
@@ -553,7 +552,7 @@ namespace GarreZa.Features.Hmi.Custom.View
             return elementType switch
             {
                 ElementType.Button => ButtonEditorItem.Create(id, width, height),
-                ElementType.Checkbox => CheckBoxEditorItem.Create(id, width, height),
+                ElementType.CheckBox => CheckBoxEditorItem.Create(id, width, height),
                 ElementType.Label => LabelEditorItem.Create(id, width, height),
                 ElementType.Gauge => GaugeEditorItem.Create(id, width, height),
                 ElementType.ImageView => ImageViewEditorItem.Create(id, width, height, fullFileName),
@@ -561,7 +560,7 @@ namespace GarreZa.Features.Hmi.Custom.View
                 ElementType.Switch => Switch.Create(id, width, height),
                 ElementType.Ellipse => EllipseDraw.Create(id, width, height),
                 ElementType.Hexagon => Hexagon.Create(id, width, height),
-                ElementType.RectangleDraw => RectangleDraw.Create(id, width, height),
+                ElementType.Rectangle => RectangleDraw.Create(id, width, height),
                 ElementType.Triangle => Triangle.Create(id, width, height),
                 _ => throw new NotSupportedException($"The UI editor element of the type {elementType} is not supported"),
             };
@@ -627,7 +626,7 @@ namespace GarreZa.Features.Hmi.Custom.View
         private static ElementType GetElementType(IDragNDropEditorItem item) =>
             item switch
             {
-                CheckBoxEditorItem => ElementType.Checkbox,
+                CheckBoxEditorItem => ElementType.CheckBox,
                 Switch => ElementType.Switch,
                 LabelEditorItem => ElementType.Label,
                 GaugeEditorItem => ElementType.Gauge,
@@ -636,7 +635,7 @@ namespace GarreZa.Features.Hmi.Custom.View
                 InputEditorItem => ElementType.Input,
                 EllipseDraw => ElementType.Ellipse,
                 Hexagon => ElementType.Hexagon,
-                RectangleDraw => ElementType.RectangleDraw,
+                RectangleDraw => ElementType.Rectangle,
                 Triangle => ElementType.Triangle,
                 _ => default,
             };

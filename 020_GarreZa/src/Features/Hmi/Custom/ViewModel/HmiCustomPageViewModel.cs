@@ -1,6 +1,5 @@
 using Amarok.Events;
 using Calsavex.Controls.Wpf.Controls.DragNDropEditor;
-using Calsavex.Storage.Model.Id;
 using Calsavex.Wpf.Services;
 using Calsavex.Wpf.ViewModel;
 using Bridelor.Project.Model.Dto;
@@ -86,7 +85,7 @@ namespace GarreZa.Features.Hmi.Custom.ViewModel
                 field = value;
                 OnPropertyChanged(nameof(RasterList));
             }
-        } = [0, 5, 10, 20, 30, 40, 50, 60, 70, 80, 90, 100, 160];
+        } = [.. Enum.GetValues<GridRaster>()];
 
         #region Constructors
 

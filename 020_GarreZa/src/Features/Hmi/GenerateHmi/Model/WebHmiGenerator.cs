@@ -10,63 +10,37 @@ using Calsavex.Logging;
 using Calsavex.PlcOpen;
 using Calsavex.Shared.Types;
 using Calsavex.Shared.Types.Maybe;
-using Calsavex.Shared.Types.Exceptions;
 using Calsavex.Shared.Types.IssueHandling;
 using Calsavex.Shared.Types.Result;
+using Bridelor.CodeGeneration.CodeGeneration.GenerationResult;
 using Bridelor.CodeGeneration.CodeGeneration;
-using Bridelor.Project.ExternalityReferencing.ProgramInfo;
 using Bridelor.Project.Model.Dto;
-using Bridelor.Project.Model.Dto.VariableDescriptionNode;
-using Bridelor.Project.Model.Dto.VariableDescriptions;
-using Bridelor.Project.Model.Dto.VariableDescriptions.Primitives;
-using Bridelor.Project.Model.Dto.VariableTypeDescriptions;
+using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Validation;
 using Bridelor.DataRecord;
-using Bridelor.Project.Model.Dto.ProjectVariables;
 using GarreZa.Features.ApplicationSettings.Model;
 using GarreZa.Features.Hmi.Common.Model.Mapper;
-using GarreZa.Project.ExternalityReferencing;
 using GarreZa.Project.Model.ProjectItems;
-using GarreZa.Project.Model.ProjectItems.ItemInfo;
 using GarreZa.Project.Model.Services;
 using GarreZa.Shell.View.Service;
-using GarreZa.Hmi.Common.Model;
-using GarreZa.Hmi.Common.Model.Shared;
 using GarreZa.Hmi.Common.BridelorProject;
 using GarreZa.Hmi.Common.BridelorProject.ProcessValueDefinition;
-using GarreZa.Hmi.Common.BridelorProject.ProjectItems;
 using GarreZa.Hmi.Controls.Wpf.Theme;
 using GarreZa.Hmi.Model;
 using GarreZa.Hmi.Model.Plugin;
 using GarreZa.Hmi.Model.VelreNiaProject.ProjectItems;
 using GarreZa.Hmi.ProjectCreator;
-using Bridelor.Project.Model.Dto.Grid;
 using GarreZa.Hmi.Controls.Wpf.Theme.Models;
 using GarreZa.Hmi.Model.HmiCustom;
 using GarreZa.Project.Service;
 using GarreZa.ApplicationData;
 using GarreZa.Generation;
 using GarreZa.Features.Hmi.Language.Model;
-using Bridelor.Project.Model.Dto.Grid.Interactivity;
-using Bridelor.Project.Model.Dto.Grid.Layout;
-using Bridelor.Project.Model.Dto.StateMachines.ProjectItems;
-using Bridelor.Project.Model.Dto.VariableTypeDescriptions.RawIo;
-using Bridelor.Project.Model.Dto.VariableTypeDescriptions.Usage;
-using Bridelor.Project.Model.StateMachines.ProjectItems;
-using Bridelor.Project.Model.Validation;
-using GarreZa.Hmi.Model.HmiCustom.Themes;
-using GarreZa.Hmi.Model.HmiElement;
-using GarreZa.Hmi.Model.HmiElement.Custom;
-using GarreZa.Hmi.Model.HmiElement.Interfaces;
-using GarreZa.Hmi.Model.HmiElement.Mes;
-using GarreZa.Hmi.Model.HmiElement.Standard;
 using GarreZa.Hmi.Model.VelreNiaProject;
-using GarreZa.Hmi.Model.VelreNiaProject.NodeInterfaces;
-using GarreZa.Hmi.Model.User;
 
 namespace GarreZa.Features.Hmi.GenerateHmi.Model
 {
@@ -182,7 +156,7 @@ namespace GarreZa.Features.Hmi.GenerateHmi.Model
 
             // FindNode's value is read without a check, so the project configuration must contain
             // this collection node.
-            var pvConnCollectionNode = project.ProjectConfiguration.FindNode(WellKnownProjectItemTypes.ProcessValueConnectionCollection);
+            var pvConnCollectionNode = ProjectItemNodeHelper.FindNode(project.ProjectConfiguration, WellKnownProjectItemTypes.ProcessValueConnectionCollection);
 
             var variables = await _hmiProcessValueProvider.GetVariables(
                 new ProcessValueConnectionCollectionId(pvConnCollectionNode.Value.ItemInfo.InstanceId.Guid),
@@ -190,7 +164,7 @@ namespace GarreZa.Features.Hmi.GenerateHmi.Model
 
             // Like the process value collection, the reference collection node must exist in the
             // configuration.
-            var refCollectionNode = project.ProjectConfiguration.FindNode(WellKnownProjectItemTypes.ReferenceDescriptionCollection);
+            var refCollectionNode = ProjectItemNodeHelper.FindNode(project.ProjectConfiguration, WellKnownProjectItemTypes.ReferenceDescriptionCollection);
 
             var references = await _referenceService.Get(
                 new ReferenceDescriptionCollectionId(refCollectionNode.Value.ItemInfo.InstanceId.Guid));
@@ -326,8 +300,8 @@ namespace GarreZa.Features.Hmi.GenerateHmi.Model
         {
             // Only DLL and NuGet references are passed on, and references of any other target type
             // are dropped.
-            IEnumerable<ReferenceDescriptionDto> userDllReferences = references.Where(r => r.ReferenceTargetType == PlcOpenIecEntityTargetType.Dll);
-            IEnumerable<ReferenceDescriptionDto> nuGetReferences = references.Where(r => r.ReferenceTargetType == PlcOpenIecEntityTargetType.NuGet);
+            IEnumerable<ReferenceDescriptionDto> userDllReferences = references.Where(r => r.ReferenceTargetType == ReferenceTargetType.DllFile);
+            IEnumerable<ReferenceDescriptionDto> nuGetReferences = references.Where(r => r.ReferenceTargetType == ReferenceTargetType.NugetComReference);
             
             return new HmiConfiguration
             {

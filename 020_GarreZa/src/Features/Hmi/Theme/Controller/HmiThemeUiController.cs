@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using GarreZa.Features.Localization;
 using GarreZa.Project.Service;
 using GarreZa.Project.Storage.Repository;
+using Bridelor.Project.Storage.Repository.RepositoryCommon;
 using GarreZa.Shell.View.Service;
 using GarreZa.Hmi.Controls.Wpf.Theme.Helpers;
 using GarreZa.Hmi.Controls.Wpf.Theme.Models;

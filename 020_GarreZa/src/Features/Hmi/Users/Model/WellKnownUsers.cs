@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Bridelor.Project.Model.Ids;
 using GarreZa.Hmi.Common.Authentication;
+using WellKnownPermissions = GarreZa.Hmi.Plugin.Model.User.WellKnownPermissions;
 using GarreZa.Features.Hmi.Common.Model;
 
 namespace GarreZa.Features.Hmi.Users.Model;
@@ -28,7 +29,7 @@ internal static class WellKnownUsers
             Password = "<admin-password>",
             Permissions = new List<UserPermissionId>
             {
-                new UserPermissionId(WellknownPermissions.IdSystemManage.Guid)
+                new UserPermissionId(WellKnownPermissions.IdSystemManage.Guid)
             }
         }
     };

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Bridelor.Project.Model.Ids;
 using GarreZa.Hmi.Common.Authentication;
+using WellKnownPermissions = GarreZa.Hmi.Plugin.Model.User.WellKnownPermissions;
 
 namespace GarreZa.Features.Hmi.Users.ViewModel;
 
@@ -126,37 +127,37 @@ internal class UserPermissionsViewModel : Calsavex.Wpf.ViewModel.ViewModelBase
 
         if (SystemManage)
         {
-            result.Add(new UserPermissionId(WellknownPermissions.IdSystemManage.Guid));
+            result.Add(new UserPermissionId(WellKnownPermissions.IdSystemManage.Guid));
         }
 
         if (WriteProcessValue)
         {
-            result.Add(new UserPermissionId(WellknownPermissions.IdWriteProcessValue.Guid));
+            result.Add(new UserPermissionId(WellKnownPermissions.IdWriteProcessValue.Guid));
         }
 
         if (ReadProcessValue)
         {
-            result.Add(new UserPermissionId(WellknownPermissions.IdReadProcessValue.Guid));
+            result.Add(new UserPermissionId(WellKnownPermissions.IdReadProcessValue.Guid));
         }
 
         if (WriteHistoryValue)
         {
-            result.Add(new UserPermissionId(WellknownPermissions.IdWriteHistoryValue.Guid));
+            result.Add(new UserPermissionId(WellKnownPermissions.IdWriteHistoryValue.Guid));
         }
         
         if (ReadHistoryValue)
         {
-            result.Add(new UserPermissionId(WellknownPermissions.IdReadHistoryValue.Guid));
+            result.Add(new UserPermissionId(WellKnownPermissions.IdReadHistoryValue.Guid));
         }
 
         if (WriteSettings)
         {
-            result.Add(new UserPermissionId(WellknownPermissions.IdWriteSettings.Guid));
+            result.Add(new UserPermissionId(WellKnownPermissions.IdWriteSettings.Guid));
         }
 
         if (ReadSettings)
         {
-            result.Add(new UserPermissionId(WellknownPermissions.IdReadSettings.Guid));
+            result.Add(new UserPermissionId(WellKnownPermissions.IdReadSettings.Guid));
         }
 
         return result;
@@ -170,37 +171,37 @@ internal class UserPermissionsViewModel : Calsavex.Wpf.ViewModel.ViewModelBase
     {
         foreach (var permission in permissions)
         {
-            if (permission.Guid == WellknownPermissions.IdSystemManage.Guid)
+            if (permission.Guid == WellKnownPermissions.IdSystemManage.Guid)
             {
                 SystemManage = true;
             }
 
-            if (permission.Guid == WellknownPermissions.IdWriteProcessValue.Guid)
+            if (permission.Guid == WellKnownPermissions.IdWriteProcessValue.Guid)
             {
                 WriteProcessValue = true;
             }
 
-            if (permission.Guid == WellknownPermissions.IdReadProcessValue.Guid)
+            if (permission.Guid == WellKnownPermissions.IdReadProcessValue.Guid)
             {
                 ReadProcessValue = true;
             }
 
-            if (permission.Guid == WellknownPermissions.IdWriteHistoryValue.Guid)
+            if (permission.Guid == WellKnownPermissions.IdWriteHistoryValue.Guid)
             {
                 WriteHistoryValue = true;
             }
 
-            if (permission.Guid == WellknownPermissions.IdReadHistoryValue.Guid)
+            if (permission.Guid == WellKnownPermissions.IdReadHistoryValue.Guid)
             {
                 ReadHistoryValue = true;
             }
 
-            if (permission.Guid == WellknownPermissions.IdWriteSettings.Guid)
+            if (permission.Guid == WellKnownPermissions.IdWriteSettings.Guid)
             {
                 WriteSettings = true;
             }
 
-            if (permission.Guid == WellknownPermissions.IdReadSettings.Guid)
+            if (permission.Guid == WellKnownPermissions.IdReadSettings.Guid)
             {
                 ReadSettings = true;
             }

@@ -65,18 +65,18 @@ internal class DiagramSvgMapper
     static Dictionary<StepType, double> OriginalXValues = new Dictionary<StepType, double>()
     {
         { StepType.Step, 112d },
-        { StepType.Transition , 75.0 },
-        { StepType.Switch, 111.5 },
-        { StepType.Parallel, 111.5 },
-        { StepType.Reset, 111.5 }
+        { StepType.Timer , 75.0 },
+        { StepType.Decision, 111.5 },
+        { StepType.Jump, 111.5 },
+        { StepType.Repeater, 111.5 }
     };
     static Dictionary<StepType, double> OriginalYValues = new Dictionary<StepType, double>()
     {
         { StepType.Step,75.0},
-        { StepType.Transition,75.0},
-        { StepType.Switch,74.5},
-        { StepType.Parallel,74.5},
-        { StepType.Reset,74.5},
+        { StepType.Timer,75.0},
+        { StepType.Decision,74.5},
+        { StepType.Jump,74.5},
+        { StepType.Repeater,74.5},
     };
 
     static string CreateStepSvg(IEnumerable<LogicDiagramStepDto> steps)

@@ -38,15 +38,15 @@ internal class LogicDiagramPropertyViewHelper
     /// </summary>
     private static Dictionary<StepType, PropertyContentTypeId> _contentTypeIds = new()
     {
-        { StepType.Default, WellKnownPropertyViewTypes.StepStandard },
+        { StepType.Step, WellKnownPropertyViewTypes.StepStandard },
         { StepType.Timer, WellKnownPropertyViewTypes.StepStandard },
         { StepType.Jump, WellKnownPropertyViewTypes.StepStandard },
         { StepType.Repeater, WellKnownPropertyViewTypes.StepStandard },
         { StepType.Decision, WellKnownPropertyViewTypes.StepStandard },
-        { StepType.CsSenderGetter, WellKnownPropertyViewTypes.StepStandard },
-        { StepType.CsSenderSetter, WellKnownPropertyViewTypes.StepStandard },
-        { StepType.CsReceiverGetter, WellKnownPropertyViewTypes.StepStandard },
-        { StepType.CsReceiverSetter, WellKnownPropertyViewTypes.StepStandard }
+        { StepType.CrossSequenceSenderGetter, WellKnownPropertyViewTypes.StepStandard },
+        { StepType.CrossSequenceSenderSetter, WellKnownPropertyViewTypes.StepStandard },
+        { StepType.CrossSequenceReceiverGetter, WellKnownPropertyViewTypes.StepStandard },
+        { StepType.CrossSequenceReceiverSetter, WellKnownPropertyViewTypes.StepStandard }
     };
 
 
@@ -211,7 +211,7 @@ internal class LogicDiagramPropertyViewHelper
         // panel and then awaits InitializeAsync with the data.
         IPropertyGridContent? content = data.Step.StepType switch
         {
-            StepType.Default => await CreateSimpleStepView(data, _groupInfoService,
+            StepType.Step => await CreateSimpleStepView(data, _groupInfoService,
                 _parameterService,
                 _crossSequenceController),
             StepType.Timer => await CreateTimerContentView(data, _groupInfoService,
@@ -220,17 +220,17 @@ internal class LogicDiagramPropertyViewHelper
             StepType.Jump => await CreateJumpContentView(data, _groupInfoService, _parameterService, _crossSequenceController),
             StepType.Repeater => await CreateRepeaterContentView(data, _groupInfoService, _parameterService, _crossSequenceController),
             StepType.Decision => await CreateDecisionContentView(data, _groupInfoService, _parameterService, _crossSequenceController),
-            StepType.CsSender => await CreateCrossSequenceSenderView(data, _groupInfoService, _parameterService,
+            StepType.CrossSequenceSender => await CreateCrossSequenceSenderView(data, _groupInfoService, _parameterService,
                 _crossSequenceController),
-            StepType.CsSenderSetter => await CreateCrossSequenceSenderSetterView(data, _groupInfoService,
+            StepType.CrossSequenceSenderSetter => await CreateCrossSequenceSenderSetterView(data, _groupInfoService,
                 _parameterService, _crossSequenceController),
-            StepType.CsSenderGetter => await CreateCrossSequenceSenderGetterView(data, _groupInfoService,
+            StepType.CrossSequenceSenderGetter => await CreateCrossSequenceSenderGetterView(data, _groupInfoService,
                 _parameterService, _crossSequenceController),
-            StepType.CsReceiver => await CreateCrossSequenceReceiverView(data, _groupInfoService,
+            StepType.CrossSequenceReceiver => await CreateCrossSequenceReceiverView(data, _groupInfoService,
                 _parameterService, _crossSequenceController),
-            StepType.CsReceiverSetter => await CreateCrossSequenceReceiverSetterView(data, _groupInfoService,
+            StepType.CrossSequenceReceiverSetter => await CreateCrossSequenceReceiverSetterView(data, _groupInfoService,
                 _parameterService, _crossSequenceController),
-            StepType.CsReceiverGetter => await CreateCrossSequenceReceiverGetterView(data, _groupInfoService, _parameterService,
+            StepType.CrossSequenceReceiverGetter => await CreateCrossSequenceReceiverGetterView(data, _groupInfoService, _parameterService,
                 _crossSequenceController)
         };
         return content;

@@ -1,15 +1,8 @@
 using System.ComponentModel.DataAnnotations;
 using System.Windows.Controls;
 using GarreZa.Controls.PropertyGrid.Editor;
-using GarreZa.Features.CrossSequence.Controller;
-using GarreZa.Features.CrossSequenceNavigation.Enums;
-using GarreZa.Features.CrossSequenceNavigation.Model;
-using GarreZa.Features.LogicLayer.Controller;
-using GarreZa.Logic;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
-using Bridelor.Core.Types;
-using Bridelor.Logic.Ui.Common.Resources.Strings;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
 

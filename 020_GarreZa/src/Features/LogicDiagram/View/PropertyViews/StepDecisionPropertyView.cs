@@ -1,5 +1,3 @@
-using GarreZa.Features.CrossSequenceNavigation.Controller;
-using GarreZa.Features.LogicLayer.Controller;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
 using GarreZa.Property.Model;

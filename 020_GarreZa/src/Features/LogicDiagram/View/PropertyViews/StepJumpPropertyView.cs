@@ -1,22 +1,13 @@
 using System.ComponentModel.DataAnnotations;
 using GarreZa.Controls.OrderedGraph.Node;
 using GarreZa.Controls.PropertyGrid.Editor;
-using GarreZa.Features.CrossSequence.Controller;
-using GarreZa.Features.CrossSequenceNavigation.Controller;
-using GarreZa.Features.CrossSequenceNavigation.Enums;
-using GarreZa.Features.CrossSequenceNavigation.Exceptions;
-using GarreZa.Logic;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
-using Bridelor.Core.Types;
-using Bridelor.Logic.Ui.Common.Resources.Strings;
 using Bridelor.Project.Model.Dto;
-using Bridelor.Project.Model.Exceptions;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 
 namespace GarreZa.Features.LogicDiagram.View.PropertyViews;
-using GarreZa.Features.LogicLayer.Controller;
 
 /// <summary>
 /// Property panel for a jump step. The target choices are rebuilt from CurrentSteps.

@@ -5,7 +5,6 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
-using GarreZa.AppPages;
 using GarreZa.Controls.OrderedGraph.Node;
 using GarreZa.Controls.PropertyGrid.Attributes;
 using GarreZa.Controls.PropertyGrid.Editor;
@@ -320,6 +319,13 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
     /// <summary>
     /// Only updates information of the zone editor (Not StepDto)
     /// </summary>
+    /// <summary>
+    /// While off, the property grid reports no edits of this content, e.g. while it is filled.
+    /// </summary>
+    protected void TurnOffPropertyEditChangeEvent() => CanFirePropertyEditChanged = false;
+
+    protected void TurnOnPropertyEditChangeEvent() => CanFirePropertyEditChanged = true;
+
     internal void Update(string name, bool isStartShape, string hmiDisplayText, IReadOnlyList<Node<ShapeInfo>> steps)
     {
         CurrentSteps = steps;
@@ -396,7 +402,7 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
 
         // Only zone groups are offered here; other group types in the same collection are skipped.
         var ZoneGroupInfos = (dto.GroupInfos).Where(i =>
-            i.GroupInfoType.Equals(GroupInfoType.ZoneGroup));
+            i.GroupInfoType.Equals(GroupInfoType.Zone));
 
         AddGroupInfos(ZoneGroupInfos);
         
@@ -422,9 +428,9 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
     private SelectionValue<GroupInfoId>? OpenAddGroupView()
     {
         var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
-            string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.ZoneGroup),
+            string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.Zone),
             string.Empty);
-        var view = new GroupInfoView(GroupCollectionId, GroupInfoType.ZoneGroup);
+        var view = new GroupInfoView(GroupCollectionId, GroupInfoType.Zone);
         var window = new ContainerWindow(config, view);
         var dialogResult = window.ShowDialog();
 
@@ -471,7 +477,7 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
             ParametersResource.SelectParameterView_Title,
             string.Empty);
 
-        var view = new ParameterSelectionView(ParameterCollectionId, PlcOpenSimpleDataTypes.Bool);
+        var view = new ParameterSelectionView(ParameterCollectionId, PlcOpenSimpleDataTypes.BOOL);
         var window = new ContainerWindow(config, view);
         // Captured before the dialog opens, so that Cancel can return the id that was current on
         // entry.

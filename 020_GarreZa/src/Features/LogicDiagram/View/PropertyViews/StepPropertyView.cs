@@ -11,7 +11,6 @@ using GarreZa.Controls.PropertyGrid.Attributes;
 using GarreZa.Controls.PropertyGrid.Editor;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
-using GarreZa.Resources;
 
 namespace GarreZa.Features.LogicDiagram.View.PropertyViews;
 

@@ -9,7 +9,6 @@ using GarreZa.Controls.OrderedGraph.Node;
 using GarreZa.Controls.PropertyGrid.Editor;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
-using GarreZa.Resources;
 
 namespace GarreZa.Features.LogicDiagram.View.PropertyViews;
 

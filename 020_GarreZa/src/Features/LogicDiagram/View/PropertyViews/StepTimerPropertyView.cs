@@ -6,7 +6,6 @@ using Bridelor.Project.Model.Types;
 using GarreZa.Controls.PropertyGrid.Editor;
 using GarreZa.Property.Model;
 using GarreZa.Property.View;
-using GarreZa.Resources;
 
 namespace GarreZa.Features.LogicDiagram.View.PropertyViews;
 

@@ -9,19 +9,14 @@ using System.Threading.Tasks;
 using Calsavex.Aspects.Metalama.Notification;
 using Calsavex.Logging;
 using Calsavex.PlcOpen.Types;
-using Calsavex.Shared.Collections;
 using Calsavex.Shared.Types.Maybe;
 
-using Bridelor.CodeGeneration.Interface;
 using Bridelor.Project.Model;
 using Bridelor.Project.Model.Dto;
-using Bridelor.Project.Model.Exceptions;
 using Bridelor.Project.Model.Ids;
-using Bridelor.Project.Model.Interfaces;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
-using Bridelor.Project.Model.Variable;
 
 using GarreZa.Controls.PropertyGrid.Attributes;
 using GarreZa.Controls.PropertyGrid.Editor;
@@ -303,8 +298,8 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
         LampPair = dto.LampPair;
         // A Function-category system zone counts as a system zone, but not as "except function".
         // Its group and pair-check flag stay locked, while PairCheckGroup stays editable.
-        IsSystemZone = dto.SystemZoneType != SystemZoneType.NoSystemType;
-        IsSystemZoneExceptFunction = dto.SystemZoneType != SystemZoneType.NoSystemType && dto.SystemZoneType != SystemZoneType.SystemZoneFunctionCategory;
+        IsSystemZone = dto.SystemZoneType != SystemZoneType.None;
+        IsSystemZoneExceptFunction = dto.SystemZoneType != SystemZoneType.None && dto.SystemZoneType != SystemZoneType.Function;
         // This is kept as its own stored property, not a computed one, because
         // ComponentEnableBinding binds to it by name.
         IsNotSystemZone = !IsSystemZone;
@@ -313,7 +308,7 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
         ZoneType = dto.SpecificInfo.ZoneType;
         IsSystemZoneNoHmiButton = CannotSetHMiButton(dto.SystemZoneType);
         // Invertor zones share the system-zone flag here, even when they are not system zones.
-        IsSystemZoneOrInverted = IsSystemZone || dto.SpecificInfo.ZoneType == ZoneType.ZoneTypeInvertor;
+        IsSystemZoneOrInverted = IsSystemZone || dto.SpecificInfo.ZoneType == ZoneType.InputInverted;
 
         this.EventPropertyEditChange.Subscribe(this.OnPropertyEditChangeInternal);
     }
@@ -409,7 +404,7 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
         // just "None".
         var collectionDto = await _groupInfoService.Get(GroupCollectionId);
 
-        var zoneGroupGroupInfos = collectionDto.GroupInfos.Where(i => i.GroupInfoType.Equals(GroupInfoType.ZoneCategory));
+        var zoneGroupGroupInfos = collectionDto.GroupInfos.Where(i => i.GroupInfoType.Equals(GroupInfoType.Zone));
 
         this.AddGroupInfos(zoneGroupGroupInfos);
 
@@ -426,21 +421,21 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
     /// </summary>
     private bool CannotSetHMiButton(SystemZoneType systemZoneType)
     {
-        if (systemZoneType == SystemZoneType.NoSystemType)
+        if (systemZoneType == SystemZoneType.None)
         {
             return false;
         }
 
         switch (systemZoneType)
         {
-            case SystemZoneType.SystemZoneIOHardwareMainCategory:
-            case SystemZoneType.SystemZoneHmiCategory:
-            case SystemZoneType.SystemZoneErrorCategory:
-            case SystemZoneType.SystemZoneEmergencyCategory:
-            case SystemZoneType.SystemZoneAutomaticPageCategory:
-            case SystemZoneType.SystemZoneProcessCategory:
-            case SystemZoneType.SystemZoneRobotCategory:
-            case SystemZoneType.SystemZoneRobotSafetyCategory:
+            case SystemZoneType.DecisionPath1:
+            case SystemZoneType.DecisionPath2:
+            case SystemZoneType.DecisionXOR:
+            case SystemZoneType.CrossSequenceSenderSetter:
+            case SystemZoneType.CrossSequenceReceiverGetter:
+            case SystemZoneType.Timer:
+            case SystemZoneType.RepeaterSet:
+            case SystemZoneType.RepeaterReset:
                 return true;
             default:
                 return false;
@@ -468,8 +463,8 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
     private SelectionValue<GroupInfoId> OpenAddGroupView()
     {
         var cwConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
-            string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.ZoneCategory), "");
-        var view = new GroupInfoView(GroupCollectionId, GroupInfoType.ZoneCategory);
+            string.Format(GroupResource.GrouInfoManagementView_Title, GroupInfoType.Zone), "");
+        var view = new GroupInfoView(GroupCollectionId, GroupInfoType.Zone);
 
         var containerWindow = new ContainerWindow(cwConfig, view);
         var dialogResult = containerWindow.ShowDialog();
@@ -553,14 +548,14 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
 
     [Browsable(false)]
     public bool IsHmiButtonVisible =>
-        ZoneType != ZoneType.ZoneTypeNone &&
-        ZoneType != ZoneType.ZoneTypeInvertor;
+        ZoneType != ZoneType.Undefined &&
+        ZoneType != ZoneType.InputInverted;
 
     /// <summary>
     /// Pair-check settings are hidden only for output zones.
     /// </summary>
     [Browsable(false)]
-    public bool IsPaircheckVisible => !(ZoneType == ZoneType.ZoneTypeOutput);
+    public bool IsPaircheckVisible => !(ZoneType == ZoneType.Out);
 
     [Browsable(false)]
     public bool IsNameReadonly

@@ -1,6 +1,8 @@
 using Bridelor.Core;
 using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
+using Bridelor.Project.Model.Types;
+using Calsavex.PlcOpen.Types;
 
 namespace GarreZa.Features.Parameters.Common.Mapping;
 
@@ -28,8 +30,8 @@ internal static class ParameterMappings
             Name = parameter.Name,
             Number = parameter.Number,
             HmiText = parameter.HmiText,
-            Type = parameter.Type,
-            TwinCatDataType = parameter.PlcOpenType,
+            Type = (BridelorCreatorParameterType)parameter.Type,
+            TwinCatDataType = Map(parameter.PlcOpenType),
             PlcStringLength = parameter.PlcStringLength,
             InitialValue = parameter.InitialValue,
             LoadedValue = parameter.LoadedValue,
@@ -41,7 +43,12 @@ internal static class ParameterMappings
             Section = parameter.Section,
             DisableInputInAutomatic = parameter.Disable,
             HideInHmi = parameter.HideInHmi,
-            ButtonMode = parameter.ButtonMode
+            ButtonMode = parameter.ButtonMode switch
+            {
+                ButtonMode.None => VarButtonMode.Ignore,
+                ButtonMode.Toggle => VarButtonMode.Toggle,
+                _ => VarButtonMode.On
+            }
         };
     }
 
@@ -62,8 +69,8 @@ internal static class ParameterMappings
             HmiText = parameter.HmiText,
             VariableName = parameter.VariableName,
             VariableNameFullyQualified = parameter.VariableNameFullyQualified,
-            Type = parameter.Type,
-            PlcOpenType = parameter.TwinCatDataType,
+            Type = (ParameterType)parameter.Type,
+            PlcOpenType = Map(parameter.TwinCatDataType),
             PlcStringLength = parameter.PlcStringLength,
             InitialValue = parameter.InitialValue,
             LoadedValue = parameter.LoadedValue,
@@ -77,8 +84,24 @@ internal static class ParameterMappings
             Section = parameter.Section,
             Disable = parameter.DisableInputInAutomatic,
             HideInHmi = parameter.HideInHmi,
-            ButtonMode = parameter.ButtonMode,
+            ButtonMode = Map(parameter.ButtonMode),
             IsDriverParameterConnected = parameter.IsDriverParameterConnected
         };
     }
+
+    internal static ButtonMode Map(VarButtonMode mode) => mode switch
+    {
+        VarButtonMode.Ignore => ButtonMode.None,
+        VarButtonMode.Toggle => ButtonMode.Toggle,
+        _ => ButtonMode.PushButton
+    };
+
+    /// <summary>
+    /// The legacy TwinCAT type names are the PLCopen names; their numbers differ.
+    /// </summary>
+    internal static PlcOpenSimpleDataTypes Map(ParameterTwinCatType type) =>
+        Enum.TryParse(type.ToString(), true, out PlcOpenSimpleDataTypes result) ? result : PlcOpenSimpleDataTypes.UNKNOWN;
+
+    private static ParameterTwinCatType Map(PlcOpenSimpleDataTypes type) =>
+        Enum.TryParse(type.ToString(), true, out ParameterTwinCatType result) ? result : ParameterTwinCatType.NONE;
 }

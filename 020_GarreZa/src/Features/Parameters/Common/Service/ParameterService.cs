@@ -127,13 +127,13 @@ internal class ParameterService : IParameterServiceOld, ISharedService
             LimitMin = parameterOld.LimitMin,
             LimitMax = parameterOld.LimitMax,
             DecimalDigits = parameterOld.DecimalDigits,
-            ButtonMode = parameterOld.ButtonMode,
+            ButtonMode = ParameterMappings.Map(parameterOld.ButtonMode),
             HideInHmi = parameterOld.HideInHmi,
             Disable = parameterOld.DisableInputInAutomatic,
             Section = parameterOld.Name,
             InitialValue = parameterOld.Name,
             PlcStringLength = parameterOld.PlcStringLength,
-            PlcOpenType = parameterOld.TwinCatDataType,
+            PlcOpenType = ParameterMappings.Map(parameterOld.TwinCatDataType),
         };
 
         return result;

@@ -1,6 +1,5 @@
 using Calsavex.AppFactory;
 
-using GarreZa.Features.Parameters.Views;
 using System.Collections.Generic;
 
 namespace GarreZa.Features.Parameters.Common.Service;

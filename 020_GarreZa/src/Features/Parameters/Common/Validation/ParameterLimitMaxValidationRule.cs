@@ -13,7 +13,7 @@ internal class ParameterLimitMaxValidationRule : ValidationRule
         
     public override ValidationResult Validate(object value, CultureInfo cultureInfo)
     {
-        if (Parameter.Type == Bridelor.Project.Model.Types.ParameterType.String)
+        if (Parameter.PlcOpenType == Calsavex.PlcOpen.Types.PlcOpenSimpleDataTypes.STRING)
         {
             return ValidationResult.ValidResult;
         }

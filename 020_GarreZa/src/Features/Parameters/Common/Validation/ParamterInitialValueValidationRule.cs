@@ -52,9 +52,9 @@ internal class ParamterInitialValueValidationRule : ValidationRule
                 bool isConvertible = double.TryParse(valueString, out double result);
                 if (isConvertible == true)
                 {
-                    // Enumeration parameters skip the min/max check but still get the PLC type
-                    // range check below.
-                    if (Parameter.Type != ParameterType.Enumeration)
+                    // Parameters without limits (outputs) skip the min/max check but still get the
+                    // PLC type range check below.
+                    if (Parameter.IsLimitVisible)
                     {
                         if (Parameter.LimitMin.HasValue)
                         {

@@ -1,8 +1,6 @@
-using GarreZa.Features.InterSequence.Settings.View;
-using GarreZa.Features.QueueChannelController.Settings.View;
 using GarreZa.Features.Settings.AppSettings.View;
-using GarreZa.Features.Settings.AppSettings.ViewModel;
 using GarreZa.Hmi.Controls.Wpf;
+using GarreZa.Pages.Settings.ViewModel;
 using GarreZa.Hmi.Controls.Wpf.Entities;
 using GarreZa.Hmi.Controls.Wpf.Interfaces;
 using System.Collections.Generic;

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Calsavex.Controls.Wpf.Events;
 using GarreZaStyling.Resources.Colors;
 
 namespace GarreZa.Features.SystemLayer.View.Filter;
@@ -146,11 +145,11 @@ public partial class SystemLayerFilterView : UserControl
     private void SetContentToggleButton(bool isOn)
     {
         var content = new TextBlock();
-        content.Text = global::SequenceEditorsResource.SystemLayerFilterView_On;
+        content.Text = SequenceEditorsResource.SystemLayerFilterView_On;
         
         if (!isOn)
         {
-            content.Text = global::SequenceEditorsResource.SystemLayerFilterView_Off;
+            content.Text = SequenceEditorsResource.SystemLayerFilterView_Off;
         }
         content.HorizontalAlignment = HorizontalAlignment.Center;
         content.VerticalAlignment = VerticalAlignment.Center;

@@ -114,7 +114,7 @@ internal class ZoneInOutPropertyView(PropertyIdSet propertyIdSet, ZoneType zoneT
     }
 
     /// <summary>
-    /// Returns the matching zone only if it is Digital; an unknown id or a non-digital zone gives
+    /// Returns the matching zone only if it is an output; an unknown id or another zone gives
     /// the None value.
     /// </summary>
     private SelectionValue<ZoneId> GetSelectedItem(IReadOnlyList<ZoneInfo> currentZoneInfos, ZoneId selectedItem)
@@ -123,7 +123,7 @@ internal class ZoneInOutPropertyView(PropertyIdSet propertyIdSet, ZoneType zoneT
         {
             if (zoneInfo.ZoneId.Equals(selectedItem))
             {
-                if (zoneInfo.Type.Equals(ZoneType.Digital))
+                if (zoneInfo.Type.Equals(Bridelor.Project.Model.Types.ZoneType.Out))
                 {
                     return new SelectionValue<ZoneId>(zoneInfo.ZoneId, zoneInfo.HeaderText);
                 }
@@ -134,8 +134,8 @@ internal class ZoneInOutPropertyView(PropertyIdSet propertyIdSet, ZoneType zoneT
     }
 
     /// <summary>
-    /// Lists None first, then every Digital zone except the one being edited, so a zone cannot
-    /// extend itself. Example: current zone A, digital B, analog C gives [None, B].
+    /// Lists None first, then every output zone except the one being edited, so a zone cannot
+    /// extend itself. Example: current zone A, output B, input C gives [None, B].
     /// </summary>
     private ObservableCollection<SelectionValue<ZoneId>> GetItemSelections(IReadOnlyList<ZoneInfo> currentZoneInfos)
     {
@@ -148,7 +148,7 @@ internal class ZoneInOutPropertyView(PropertyIdSet propertyIdSet, ZoneType zoneT
                 continue;
             }
 
-            if (zoneInfo.Type.Equals(ZoneType.Digital))
+            if (zoneInfo.Type.Equals(Bridelor.Project.Model.Types.ZoneType.Out))
             {
                 var item = new SelectionValue<ZoneId>(zoneInfo.ZoneId, zoneInfo.HeaderText);
                 items.Add(item);
@@ -207,7 +207,7 @@ internal class ZoneInOutPropertyView(PropertyIdSet propertyIdSet, ZoneType zoneT
             AnalogSetpointParameterId = specificInfo.InputAnalogSetpointParameter,
             AnalogFunctionInstances = SelectionTypes.GetFunctionItems(),
             ParameterInstances = new ObservableCollection<SelectionValue<ParameterId>>(GetParameterInstances()),
-            IsWindowFunction = specificInfo.InputAnalogFunction == AnalogFunction.WindowFunction,
+            IsWindowFunction = specificInfo.InputAnalogFunction == AnalogFunction.Window,
             WindowLimitLowParameterId = specificInfo.WindowParameterLowerLimit,
             WindowLimitHighParameterId = specificInfo.WindowParameterUpperLimit
         };
@@ -230,7 +230,7 @@ internal class ZoneInOutPropertyView(PropertyIdSet propertyIdSet, ZoneType zoneT
     }
 
     [Browsable(false)]
-    public bool IsInputAnalogFunctionWindow => InputAnalogMode?.AnalogFunction == AnalogFunction.WindowFunction;
+    public bool IsInputAnalogFunctionWindow => InputAnalogMode?.AnalogFunction == AnalogFunction.Window;
 
     /// <summary>
     /// Input and Output are hidden for system zones, while the other signal settings stay visible
@@ -320,7 +320,7 @@ internal class ZoneInOutPropertyView(PropertyIdSet propertyIdSet, ZoneType zoneT
         
         return new FunctionLiteSelection
         {
-            FunctionTemplateDtos = FunctionLiteTemplates.Where(f => f.Type == FunctionCategory.Code).ToDictionary(f => f.Id),
+            FunctionTemplateDtos = FunctionLiteTemplates.Where(f => f.Type == FunctionType.FunctionLite).ToDictionary(f => f.Id),
             ArgInInstances = list,
             ArgOutInstances = list,
             SelectedFunctionId = functionInstances.FirstOrDefault()?.TemplateId ?? new FunctionTemplateId(Guid.Empty),

@@ -28,16 +28,16 @@ internal class ZoneInPropertyView(
         ZoneDto dto = DtoData;
         ZoneSpecificInfoDto baseInfo = DtoData.SpecificInfo;
 
-        // Only AnalogParameter is written as InputAnalogParameter; every other mode, Digital
-        // included, is written as VirtualInput. The analog function, setpoint and window limits
-        // are written whatever the mode. DecisionVariableSource is ProjectVariable only when the
+        // Only AnalogParameter is written as AnalogParameter; every other mode is written as
+        // Digital. The analog function, setpoint and window limits
+        // are written whatever the mode. DecisionVariableSource is CrossSequenceReceiverSetter only when the
         // source is Variable, but DecisionVariableId is always written.
         ZoneSpecificInfoDto specificInfo =
             new(baseInfo.ZoneId, baseInfo.ZoneType, baseInfo)
             {
                 InputMode = InputAnalogMode.Mode == GarreZa.Property.ViewModel.SignalModeType.AnalogParameter
-                     ? Bridelor.Project.Model.Types.ZoneSignalMode.InputAnalogParameter
-                     : Bridelor.Project.Model.Types.ZoneSignalMode.VirtualInput,
+                     ? Bridelor.Project.Model.Types.ZoneSignalMode.AnalogParameter
+                     : Bridelor.Project.Model.Types.ZoneSignalMode.Digital,
                 InputAnalogFunction = InputAnalogMode.AnalogFunction,
                 InputAnalogSetpointParameter = InputAnalogMode.AnalogSetpointParameterId,
                 InputDescription = InputDescription,
@@ -54,7 +54,7 @@ internal class ZoneInPropertyView(
                 DecisionPathParameter = DecisionPath.SelectedParameterId,
                 DecisionPathZoneInverted = DecisionPath.IsInverted,
                 DecisionVariableSource = DecisionPath.Source == GarreZa.Property.ViewModel.DecisionPathSelectionSource.Variable
-                    ? Bridelor.Project.Model.Types.VariableSource.ProjectVariable
+                    ? Bridelor.Project.Model.Types.VariableSource.CrossSequenceReceiverSetter
                     : Bridelor.Project.Model.Types.VariableSource.None,
                 DecisionVariableId = DecisionPath.SelectedVariableId
             };
@@ -157,13 +157,13 @@ internal class ZoneInPropertyView(
     }
 
     /// <summary>
-    /// Only a stored InputAnalogParameter shows as AnalogParameter; every other stored mode shows
+    /// Only a stored AnalogParameter shows as AnalogParameter; every other stored mode shows
     /// as Digital. IsDigital and IsAnalogParameter both derive from that one mode, so exactly one
     /// of them is true.
     /// </summary>
     private GarreZa.Property.Model.InputModeSelection BuildInputModeSelection(Bridelor.Project.Model.Dto.ZoneSpecificInfoDto specificInfo)
     {
-        var mode = specificInfo.InputMode == Bridelor.Project.Model.Types.ZoneSignalMode.InputAnalogParameter
+        var mode = specificInfo.InputMode == Bridelor.Project.Model.Types.ZoneSignalMode.AnalogParameter
             ? GarreZa.Property.ViewModel.SignalModeType.AnalogParameter
             : GarreZa.Property.ViewModel.SignalModeType.Digital;
 
@@ -219,10 +219,10 @@ internal class ZoneInPropertyView(
     /// </summary>
     public bool IsSelectableDecisionZone(ZoneInfo zone)
     {
-        if (zone.Type.Equals(Bridelor.Project.Model.Types.ZoneType.Status))
+        if (zone.Type.Equals(Bridelor.Project.Model.Types.ZoneType.In))
         {
-            if (zone.SystemType == Bridelor.Project.Model.Types.SystemZoneType.InC
-                || zone.SystemType == Bridelor.Project.Model.Types.SystemZoneType.UivUserButton)
+            if (zone.SystemType == Bridelor.Project.Model.Types.SystemZoneType.None
+                || zone.SystemType == Bridelor.Project.Model.Types.SystemZoneType.Function)
             {
                 return true;
             }
@@ -274,8 +274,8 @@ internal class ZoneInPropertyView(
     /// </summary>
     [System.ComponentModel.Browsable(false)]
     public bool IsPathZone =>
-        SystemZoneType == Bridelor.Project.Model.Types.SystemZoneType.ZoneIn ||
-        SystemZoneType == Bridelor.Project.Model.Types.SystemZoneType.ZoneInPath;
+        SystemZoneType == Bridelor.Project.Model.Types.SystemZoneType.DecisionPath1 ||
+        SystemZoneType == Bridelor.Project.Model.Types.SystemZoneType.DecisionPath2;
 
     /// <summary>
     /// Hidden entirely for system zones through ComponentVisibleBinding, while the other input

@@ -33,12 +33,12 @@ internal class ZoneOutPropertyView : ZonePropertyBaseView
     {
         ZoneDto dtoWithBasicData = DtoData;
         ZoneSpecificInfoDto specificInfoDto = dtoWithBasicData.SpecificInfo;
-        // Any mode other than AnalogParameter is written back as DigitalParameter, so the two-way
+        // Any mode other than AnalogParameter is written back as Digital, so the two-way
         // mapping with BuildOutputModeSelection keeps the same choice.
         var specificInfoDtoWithSpecificData =
             new ZoneSpecificInfoDto(specificInfoDto.ZoneId, specificInfoDto.ZoneType, specificInfoDto)
             {
-                OutputMode = OutputAnalogMode.Mode == SignalModeType.AnalogParameter ? ZoneSignalMode.AnalogParameter : ZoneSignalMode.DigitalParameter,
+                OutputMode = OutputAnalogMode.Mode == SignalModeType.AnalogParameter ? ZoneSignalMode.AnalogParameter : ZoneSignalMode.Digital,
                 OutputAnalogSetpointParameter = OutputAnalogMode.AnalogSetpointParameterId,
                 OutputDescription = OutputDescription,
                 DeclarationAsHardwareOutput = OutputDeclarationAsHardware,

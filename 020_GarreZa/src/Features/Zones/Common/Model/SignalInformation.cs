@@ -34,9 +34,9 @@ namespace GarreZa.Features.Zones.Common.Model
         /// <returns><c>true</c> if signal is analog or <c>false</c> otherwise.</returns>
         public static bool IsAnalog(SignalInformation info)
         {
-            // Both the normal and the high resolution analog mode count as analog, so callers need
-            // not tell them apart.
-            return info.Mode == ZoneSignalMode.Analog || info.Mode == ZoneSignalMode.HighResolutionAnalog;
+            // Both the value and the parameter analog mode count as analog, so callers need not
+            // tell them apart.
+            return info.Mode == ZoneSignalMode.AnalogValue || info.Mode == ZoneSignalMode.AnalogParameter;
         }
     }
 }

@@ -5,6 +5,7 @@ using GarreZa.Hmi.Model.Plugin;
 namespace GarreZa.Features.Hmi.Common.Model.Mapper;
 
 using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Types;
 
 internal static class PluginPageMapper
 {
@@ -31,7 +32,7 @@ internal static class PluginPageMapper
         {
             // Only package references become entries; every other target type is skipped, so an
             // empty or package-free input yields an empty list.
-            if (reference.ReferenceTargetType != ProjectReferenceTargetType.Nuget) continue;
+            if (reference.ReferenceTargetType != ReferenceTargetType.NugetComReference) continue;
             projectPluginNugets.Add(new HmiPluginNuget
             {
                 Id      = new HmiPluginNugetId(reference.Id.Guid),
@@ -54,7 +55,7 @@ internal static class PluginPageMapper
         foreach (var reference in references)
         {
             // Only library-file references are mapped; other target types are ignored.
-            if (reference.ReferenceTargetType != ProjectReferenceTargetType.Dll) continue;
+            if (reference.ReferenceTargetType != ReferenceTargetType.DllFile) continue;
             // The stored target info is resolved against the loaded project's folder here, so the
             // entry carries a full path rather than the project-relative value.
             var path            = ProjectStorageHelper.CreateFullFilePath(projectinfo, reference.ReferenceTargetInfo);

@@ -1,0 +1,10 @@
+namespace GarreZaStyling.Service;
+
+/// <summary>
+/// The colour theme of the studio.
+/// </summary>
+public enum Theme
+{
+    Dark,
+    Light
+}

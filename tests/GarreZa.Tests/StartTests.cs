@@ -1,0 +1,54 @@
+using System.Reflection;
+using Calsavex.AppFactory;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace GarreZa.Tests;
+
+/// <summary>
+/// The studio's start registers the services of its assemblies (App: AppServices.RegisterServices with
+/// the prefixes "Bridelor." and "GarreZa"); each must then be constructible from the others.
+/// </summary>
+public class StartTests
+{
+    private static readonly string[] Prefixes = ["Calsavex.", "Bridelor.", "GarreZa"];
+
+    private static readonly Type[] Markers = [typeof(ISharedService), typeof(ICoreService), typeof(IUIController)];
+
+    /// <summary>
+    /// WPF does not run here: types that need it do not load and are left out, the registrations
+    /// themselves need none.
+    /// </summary>
+    private static IEnumerable<Type> LoadableTypes(Assembly assembly)
+    {
+        try
+        {
+            return assembly.GetTypes();
+        }
+        catch (ReflectionTypeLoadException exception)
+        {
+            return exception.Types.OfType<Type>();
+        }
+    }
+
+    [Fact]
+    public void EveryRegisteredServiceIsBuiltFromTheOtherRegisteredServices()
+    {
+        var registrations = Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
+            .Where(file => Prefixes.Any(Path.GetFileName(file).StartsWith))
+            .Select(Assembly.LoadFrom)
+            .SelectMany(LoadableTypes)
+            .Where(type => type.Name.StartsWith('_') && typeof(IRegistation).IsAssignableFrom(type))
+            .SelectMany(type => ((IRegistation)Activator.CreateInstance(type, nonPublic: true)!).GetServiceRegistrations(new ServiceRegistrationArgs()))
+            .ToList();
+
+        var services = new ServiceCollection();
+        foreach (var registration in registrations)
+        {
+            Assert.Contains(Markers, marker => marker.IsAssignableFrom(registration.ServiceInterface));
+            services.AddSingleton(registration.ServiceInterface, registration.ServiceInstance);
+        }
+
+        Assert.Contains(registrations, registration => registration.ServiceInterface.Name == "ISolutionService");
+        using var provider = services.BuildServiceProvider(new ServiceProviderOptions { ValidateOnBuild = true });
+    }
+}
