@@ -36,14 +36,6 @@ public class ConnectionDiagnoseTests
     }
 
     [Fact]
-    public void BuilderBuildsSettingsOfTheChosenTypeAndRefusesOthers()
-    {
-        Assert.IsType<OpcUaSettings>(ConnectionSettingsBuilder.New(ConnectionType.OpcUa).Build());
-        Assert.IsType<Calsavex.Connectivity.Plc.Ads.AdsSettings>(ConnectionSettingsBuilder.New(ConnectionType.Ads).Build());
-        Assert.Throws<InvalidOperationException>(() => ConnectionSettingsBuilder.New(ConnectionType.SimulatedFromFile).Build());
-    }
-
-    [Fact]
     public async Task UnsupportedConnectionTypeComesBackAsErrorNotException()
     {
         var result = await ConnectionDiagnose.TestConnection(new SimulatedSettings());

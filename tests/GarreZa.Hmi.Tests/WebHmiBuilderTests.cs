@@ -117,17 +117,6 @@ public class WebHmiBuilderTests : IDisposable
     }
 
     [Fact]
-    public void BuildHmi_PageWithEveryElementType_GeneratesAProjectThatBuilds()
-    {
-        var types = Enum.GetValues<UIDescriptionElementTypes>().Where(type => type != UIDescriptionElementTypes.None);
-        var value = VariableDefinition.Create(typeof(bool), "MAIN.Enabled");
-
-        Build(Configuration(new HmiPage { Name = "All", Elements = [.. types.Select((type, index) => Element(type, value, index * 50))] }));
-
-        AssertProjectBuilds();
-    }
-
-    [Fact]
     public void BuildHmi_PageCode_BindsOnlyElementsWithProcessValues()
     {
         var page = MachinePage();

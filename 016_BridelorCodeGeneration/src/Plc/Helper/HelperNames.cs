@@ -70,7 +70,7 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 		#endregion GVL
 
 		/// <summary>
-		/// For an OperatorControl zone, mapped must hold a value; its zone is used with inverted
+		/// For an InputInverted zone, mapped must hold a value; its zone is used with inverted
 		/// names. Other zones ignore mapped.
 		/// </summary>
 		public static (Maybe<string>, Maybe<string>) GetVirtualConnections(ZoneDto zone, Maybe<(ZoneDto, int)> mapped) {
@@ -99,9 +99,8 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 			var input = Maybe.Nothing<string>();
 			var virtualOutput = Maybe.Nothing<string>();
 
-			// Drive, OperatorOutput and OperatorControlOutput zones get both an input and an
-			// output; Sensor gets only an input and Switch only an output. Any other type returns
-			// Nothing for both.
+			// InOut zones get both an input and an output; In gets only an input and Out only an
+			// output. Any other type returns Nothing for both.
 			var hasInput = info.ZoneType == Bridelor.Project.Model.Types.ZoneType.In || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.InOut;
 			var hasOutput = info.ZoneType == Bridelor.Project.Model.Types.ZoneType.Out || info.ZoneType == Bridelor.Project.Model.Types.ZoneType.InOut;
 

@@ -284,7 +284,7 @@ internal static class StepToGraphMapper
                     DiagramConnectionType type = DiagramConnectionType.Jump;
 
                     // This is the inverse of CreateNode: LoopLimit maps to Loop, Preparation to
-                    // Preparation, and DecisionPath to RedirectToOtherProcess.
+                    // Jump, and DecisionPath to JumpAbsolute.
                     if (node.Type == NodeType.LoopLimit)
                     {
                         text = "Connection Repeater";
