@@ -33,7 +33,8 @@ public class SimulatedConnectionTests
         Assert.Equal(false, initial[lamp.Id].Value);
         Assert.Equal(42, written[counter.Id].Value);
         Assert.Equal(true, written[lamp.Id].Value);
-        Assert.Equal(2, _service.RegistrationInfo.Count);
+        Assert.False(_service.HasRegistration(registration.Id));
+        Assert.Empty(_service.RegistrationInfo);
     }
 
     [Fact]
@@ -60,11 +61,13 @@ public class SimulatedConnectionTests
         _service.RegisterValues(first);
         var values = (await _service.GetValues(second.Id)).Value.ProcessValues;
         var all = (await _service.GetAllValues()).Value.ProcessValues;
+        _service.UnRegisterValues(first.Id);
 
         Assert.Equal(2.5, values[shared.Id].Value);
         Assert.Equal(string.Empty, values[text.Id].Value);
         Assert.Equal(2, all.Count);
-        Assert.Equal(2, _service.CountRegistrations);
+        Assert.Equal(1, _service.CountRegistrations);
+        Assert.Equal(2, _service.RegistrationInfo.Count);
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System.IO.Compression;
 using Bunit;
 using GarreZa.Hmi.Server.Alarms.Pages;
 using GarreZa.Hmi.Server.Shared.Pages;
+using GarreZa.Hmi.Server.UserDefined.Pages;
 using GarreZa.Hmi.Server.VelreNia.Diagnose.Pages;
 using Microsoft.AspNetCore.Components;
 
@@ -60,5 +61,17 @@ public class AlarmAndDiagnoseTests : HmiTestContext
         var newest = new DirectoryInfo(logFolder).GetFiles().OrderByDescending(f => f.LastWriteTime).Take(3).Select(f => f.Name);
         Assert.Equal(newest.Order(), zip.Entries.Select(e => e.Name).Order());
         Assert.DoesNotContain(zip.Entries, e => e.Name == "2026-01-01.log");
+    }
+
+    [Fact]
+    public void LampTestWritesThePlantsLampTestValue()
+    {
+        var diagnose = Render<Diagnose>();
+
+        diagnose.FindAll("button").Single(b => b.TextContent.Trim() == "Start").Click();
+
+        diagnose.WaitForAssertion(() => Assert.Contains("Status : Started", diagnose.Markup), Wait);
+        var values = Render<TestPage>();
+        values.WaitForAssertion(() => Assert.Contains("Plant.LampTest = True", values.Markup), Wait);
     }
 }

@@ -45,6 +45,7 @@ public class ApiAndRouteTests(HmiServerFactory factory) : IClassFixture<HmiServe
 
         Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync(Api + "delete/anna")).StatusCode);
         Assert.False(await client.GetFromJsonAsync<bool>(Api + "exists/anna"));
+        Assert.Equal(HttpStatusCode.BadRequest, (await client.DeleteAsync(Api + "delete/nobody")).StatusCode);
     }
 
     [Fact]
@@ -66,6 +67,7 @@ public class ApiAndRouteTests(HmiServerFactory factory) : IClassFixture<HmiServe
     }
 
     [Theory]
+    [InlineData("/", "id=\"7bde1ddb-7bd3-4da9-8f39-eef5eff51eb3\"")]
     [InlineData("/NotAuthorisedView", "Not authorized")]
     [InlineData("/Test123", "TestComponent")]
     [InlineData("/StringA", "not checkBox")]

@@ -1,4 +1,10 @@
+using System.Reflection;
 using Bunit;
+using Calsavex.Connectivity.Service;
+using GarreZa.Hmi.Server.ProcessValue;
+using GarreZa.Hmi.Server.ProcessValue.Services;
+using GarreZa.Hmi.Server.VelreNia.Shared.Service;
+using Microsoft.Extensions.DependencyInjection;
 using GarreZa.Hmi.Server.UserDefined.Pages;
 
 namespace GarreZa.Hmi.Server.Tests;
@@ -29,5 +35,38 @@ public class ValuePagesTests : HmiTestContext
 
         page.Find("input[type=text]").Change("42");
         page.WaitForAssertion(() => Assert.Equal("42", page.Find("input[type=text]").GetAttribute("value")), Wait);
+    }
+
+    [Fact]
+    public void TwoOpenGeneratedPagesBothFollowAChangedValue()
+    {
+        var first = Render<_154C9ABC>();
+        var second = Render<_154C9ABC>();
+
+        second.Find("input[type=text]").Change("7");
+
+        foreach (var page in new[] { first, second })
+        {
+            page.WaitForAssertion(() => Assert.Equal("7", page.Find("input[type=text]").GetAttribute("value")), Wait);
+        }
+    }
+
+    [Fact]
+    public async Task RegisteringWhileAPollWaitsOnTheLockLeavesTheRendererFree()
+    {
+        var service = Services.GetRequiredService<IProcessValuePollingService>();
+        var pollLock = (SemaphoreSlim)typeof(ProcessValuePollingService).GetField("_lock", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(service)!;
+        var registration = ValuesConnectionRegistration.Create(Services.GetRequiredService<IProjectService>().GetAllProcessValueInfos().ToArray());
+        pollLock.Wait();
+
+        var rendered = Task.Run(() => Renderer.Dispatcher.InvokeAsync(() =>
+        {
+            _ = service.GetAllValues();
+            pollLock.Release();
+            service.RegisterValues(registration);
+            service.UnRegisterValues(registration.Id);
+        }));
+
+        Assert.Same(rendered, await Task.WhenAny(rendered, Task.Delay(Wait)));
     }
 }

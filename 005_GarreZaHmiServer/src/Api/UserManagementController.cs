@@ -159,7 +159,7 @@ public class UserManagementController : ControllerBase
         var resultIdentityResult = await _bridelorAuthenticationService.Delete(username);
         if (resultIdentityResult.HasNoValue)
         {
-            return BadRequest(resultIdentityResult);
+            return BadRequest();
         }
         return Ok("");
     }

@@ -270,11 +270,19 @@ internal class SimulatedRegisteredValueConnectionService
     }
     
     /// <summary>
-    /// Intentionally empty, so registrations and stored values stay for the service's lifetime.
+    /// A value that another registration still uses stays registered; the stored values stay in the
+    /// file, as a controller keeps them.
     /// </summary>
     public void UnRegisterValues(ValuesConnectionRegistrationId id)
     {
-        // not needed because there is no "unregistration" in the upstream
+        if (!_registrations.Remove(id, out var registration))
+        {
+            return;
+        }
+        foreach (var valueInfo in registration.ValueInfos.Where(info => !_registrations.Values.Any(other => other.ValueInfos.Any(o => o.Id == info.Id))))
+        {
+            _processValuesToRead.Remove(valueInfo.Id);
+        }
     }
 
     private void Save(SimulationStorage storage, string filePath)

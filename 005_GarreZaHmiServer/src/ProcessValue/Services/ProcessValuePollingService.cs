@@ -1,3 +1,5 @@
+using System.Collections.Immutable;
+
 using Calsavex.Connectivity.Common;
 using Calsavex.Connectivity.Plc;
 using Calsavex.Connectivity.Service;
@@ -20,6 +22,7 @@ public class ProcessValuePollingService : IProcessValuePollingService, IDisposab
 {
     private static readonly ILog Log = Calsavex.Logging.Log.Create<ProcessValuePollingService>();
     private static readonly IssueId ConnectionIssueId = new(Guid.Parse("0c7c3f5e-61c4-4b45-9a43-4f3f1f0e2a11"));
+    private static readonly ValueInfo NoValues = new() { ProcessValues = ImmutableDictionary<ProcessValueId, IProcessValue>.Empty };
 
     private readonly SemaphoreSlim _lock = new(1, 1);
     private readonly Dictionary<ValuesConnectionRegistrationId, ValuesConnectionRegistration> _registrations = new();
@@ -89,9 +92,9 @@ public class ProcessValuePollingService : IProcessValuePollingService, IDisposab
         OnIntervalElapsed?.Invoke(this, EventArgs.Empty);
     }
 
-    public void RegisterValues(ValuesConnectionRegistration registration)
+    public async void RegisterValues(ValuesConnectionRegistration registration)
     {
-        _lock.Wait();
+        await _lock.WaitAsync();
         try
         {
             _registrations[registration.Id] = registration;
@@ -108,9 +111,9 @@ public class ProcessValuePollingService : IProcessValuePollingService, IDisposab
         }
     }
 
-    public void UnRegisterValues(ValuesConnectionRegistrationId id)
+    public async void UnRegisterValues(ValuesConnectionRegistrationId id)
     {
-        _lock.Wait();
+        await _lock.WaitAsync();
         try
         {
             _registrations.Remove(id);
@@ -122,11 +125,11 @@ public class ProcessValuePollingService : IProcessValuePollingService, IDisposab
         }
     }
 
-    public Task<OperationResult<ValueInfo>> GetValues(ValuesConnectionRegistrationId id) => Call(c => c.GetValues(id));
+    public Task<OperationResult<ValueInfo>> GetValues(ValuesConnectionRegistrationId id) => Call(c => c.GetValues(id), NoValues);
 
-    public Task<OperationResult<ValueInfo>> GetAllValues() => Call(c => c.GetAllValues());
+    public Task<OperationResult<ValueInfo>> GetAllValues() => Call(c => c.GetAllValues(), NoValues);
 
-    public Task<OperationResult<Nothing>> WriteValue(IProcessValue value) => Call(c => c.WriteValue(value));
+    public Task<OperationResult<Nothing>> WriteValue(IProcessValue value) => Call(c => c.WriteValue(value), Nothing.Instance());
 
     public void HandleEvent(ComponentEventArgs e)
     {
@@ -135,9 +138,9 @@ public class ProcessValuePollingService : IProcessValuePollingService, IDisposab
 
     /// <summary>
     /// Runs one call on the connection; a failure comes back as an issue and marks the connection
-    /// lost.
+    /// lost, with the given empty value.
     /// </summary>
-    private async Task<OperationResult<T>> Call<T>(Func<IRegisteredValueConnectionService, Task<OperationResult<T>>> call)
+    private async Task<OperationResult<T>> Call<T>(Func<IRegisteredValueConnectionService, Task<OperationResult<T>>> call, T failed)
     {
         await _lock.WaitAsync();
         try
@@ -151,7 +154,7 @@ public class ProcessValuePollingService : IProcessValuePollingService, IDisposab
         catch (Exception exception)
         {
             _connectionActive = false;
-            return OperationResult<T>.Create(default!, [Issue.Error(ConnectionIssueId, exception.Message, exception)]);
+            return OperationResult<T>.Create(failed, [Issue.Error(ConnectionIssueId, exception.Message, exception)]);
         }
         finally
         {

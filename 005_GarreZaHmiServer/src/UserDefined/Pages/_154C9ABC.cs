@@ -29,18 +29,18 @@ public class _154C9ABC : ComponentPageBase
     /// Each reference is assigned by its capture callback only after the component has rendered.
     /// Code that reads ComponentId must therefore run after that, as OnAfterRenderAsync does.
     /// </summary>
-    private static ButtonComponent Componentc432b1e7dd794075b59c7ced7cc72b74;
-    private static LabelComponent Component0bc997cb6395426fa277e1a4e4f7d4bc;
+    private ButtonComponent Componentc432b1e7dd794075b59c7ced7cc72b74;
+    private LabelComponent Component0bc997cb6395426fa277e1a4e4f7d4bc;
     /// <summary>
     /// Each _value field holds the last polled controller value and is passed into its component as
     /// a parameter on every render.
     /// </summary>
     private string Component0bc997cb6395426fa277e1a4e4f7d4bc_value;
-    private static SwitchComponent Component7fbecc0a36af4f4cbdfa6cb4ae3dfae0;
+    private SwitchComponent Component7fbecc0a36af4f4cbdfa6cb4ae3dfae0;
     private bool Component7fbecc0a36af4f4cbdfa6cb4ae3dfae0_value;
-    private static CheckboxComponent Componentefd46d547b894c75bde36010131cadb6;
+    private CheckboxComponent Componentefd46d547b894c75bde36010131cadb6;
     private bool Componentefd46d547b894c75bde36010131cadb6_value;
-    private static TextBoxComponent Component0cca1789be9b45229085a6d015e6cc9b;
+    private TextBoxComponent Component0cca1789be9b45229085a6d015e6cc9b;
     private int Component0cca1789be9b45229085a6d015e6cc9b_value;
 
     [Inject]

@@ -282,9 +282,7 @@ namespace GarreZa.Hmi.Builder.Page
                 // at this point.
                 var controlType = UIDescriptionElementBuildHelper.BlazorControlClassNames[element.Item.SpecificInfo.ElementType];
                 var variableType = GetVariableType(element);
-                // Component references are declared static, so every instance of the generated
-                // page shares them.
-                variables.AppendLine($"private static {controlType} {element.UniqueName};");
+                variables.AppendLine($"private {controlType} {element.UniqueName};");
                 variables.AppendLine($"private {variableType} {element.UniqueName}_value;");
             }
             

@@ -9,12 +9,14 @@ using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
 using Calsavex.Connectivity.Common;
 using GarreZa.Hmi.Common.BridelorProject;
+using GarreZa.Hmi.Common.BridelorProject.ProcessValue;
 using GarreZa.Hmi.Plugin.Model.WellKnown;
 using GarreZa.Hmi.Plugin.Services;
 using GarreZa.Hmi.Server.ProcessValue.Services;
 using GarreZa.Hmi.Server.VelreNia.Connection.Service;
 using GarreZa.Hmi.Server.VelreNia.Issues.Components;
 using GarreZa.Hmi.Server.VelreNia.Shared.Service;
+using GarreZa.Hmi.Server.VelreNia.Shared.TestImpl.TestValuesForDemo;
 using GarreZa.Hmi.Server.VelreNia.Shared.WellKnownConstants;
 using GarreZa.Hmi.Server.VelreNia.Shared.WellKnownTypes;
 using GarreZa.Hmi.Server.Shared.Components.BaseComponents;
@@ -80,9 +82,14 @@ public class Diagnose : Microsoft.AspNetCore.Components.ComponentBase
         _connectionService.Connect();
     }
 
-    private Task StartLampTest()
+    /// <summary>
+    /// Writes the plant's LampTest value true; the status shows started once the write went through.
+    /// </summary>
+    private async Task StartLampTest()
     {
-        return Task.CompletedTask;
+        var plant = HmiProcessValueHelper.GenerateProcessValues(_projectService.GetProcessValueDefinitions(), _projectService.GetHmiSettings());
+        var result = await _processValuePollingService.WriteValue(new TestProcessValue { ValueInfo = plant.LampTest, Value = true });
+        islampTestStarted = !result.Issues.Any();
     }
     /// <summary>
     /// Returns the three log files with the newest LastWriteTime, packed as a zip in memory. If
