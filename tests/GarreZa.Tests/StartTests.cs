@@ -30,16 +30,18 @@ public class StartTests
         }
     }
 
+    internal static List<ServiceRegistration> Registrations() => Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
+        .Where(file => Prefixes.Any(Path.GetFileName(file).StartsWith))
+        .Select(Assembly.LoadFrom)
+        .SelectMany(LoadableTypes)
+        .Where(type => type.Name.StartsWith('_') && typeof(IRegistation).IsAssignableFrom(type))
+        .SelectMany(type => ((IRegistation)Activator.CreateInstance(type, nonPublic: true)!).GetServiceRegistrations(new ServiceRegistrationArgs()))
+        .ToList();
+
     [Fact]
     public void EveryRegisteredServiceIsBuiltFromTheOtherRegisteredServices()
     {
-        var registrations = Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
-            .Where(file => Prefixes.Any(Path.GetFileName(file).StartsWith))
-            .Select(Assembly.LoadFrom)
-            .SelectMany(LoadableTypes)
-            .Where(type => type.Name.StartsWith('_') && typeof(IRegistation).IsAssignableFrom(type))
-            .SelectMany(type => ((IRegistation)Activator.CreateInstance(type, nonPublic: true)!).GetServiceRegistrations(new ServiceRegistrationArgs()))
-            .ToList();
+        var registrations = Registrations();
 
         var services = new ServiceCollection();
         foreach (var registration in registrations)
