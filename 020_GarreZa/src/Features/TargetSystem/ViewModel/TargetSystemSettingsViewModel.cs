@@ -7,6 +7,7 @@ using GarreZa.Features.ApplicationSettings.Model;
 using GarreZa.Features.ApplicationSettings.Model.Storage;
 using GarreZa.Features.Output.Model;
 using GarreZa.Features.Output.Service;
+using GarreZa.Features.Hmi.GenerateHmi.Model;
 using GarreZa.Features.TargetSystem.Helper;
 using GarreZa.Features.TargetSystem.Model;
 using GarreZa.Features.TargetSystem.View;
@@ -884,11 +885,10 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
 
     public async Task TransferFiles()
     {
-        var applicationSettingsDto = await _appSettingsService.Get(ApplicationSettingsDefaults.DefaultApplicationSettings).ConfigureAwait(true);
-        // The source is the HMI generation path plus the loaded project's configuration name. It
-        // is resolved outside the try, so a failure here reaches the caller instead of the output
-        // window.
-        var sourceFolder = Path.Combine(applicationSettingsDto.GenerationPathHmi, _projectService.FindLoadedProject(_projectId).Value.ProjectConfiguration.Name);
+        // The source is the folder the HMI build writes: the HMI server project in the loaded
+        // project's bin folder. It is resolved outside the try, so a failure here reaches the caller
+        // instead of the output window.
+        var sourceFolder = Path.Combine(_projectService.FindLoadedProject(_projectId).Value.FilePathBinFolder, WebHmiGenerator.HmiProjectName);
 
         try
         {
