@@ -1,5 +1,6 @@
 using System.Text;
 using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 
 namespace GarreZa.Driver.DriverEditor.Model;
@@ -74,8 +75,12 @@ internal static class DriverParseHelper
 	private static string CreateAssignmentString(FunctionConnectionPointDefinitionDto definition,
 		bool includingAnnotations = false)
 	{
-		// Example: Name "Speed" with DataType "INT" gives "Speed : INT;".
-		return $"{definition.Name} : {definition.DataType};";
+		// Example: Name "Speed" with DataType "INT" gives "Speed : INT;". A derived, struct or enum
+		// point names its type, e.g. "Mode : E_Mode;".
+		var dataType = definition.DataType is FunctionConnectionDataTypes.derived or FunctionConnectionDataTypes.@struct or FunctionConnectionDataTypes.@enum
+			? definition.DataTypeNameDerived
+			: definition.DataType.ToString();
+		return $"{definition.Name} : {dataType};";
 	}
 
 	private static string CreateVariableAssignmentBlock(List<string> assignments, string varDeclaraion)
