@@ -35,16 +35,14 @@ public partial class ParameterListOverviewView : EditorElementUserControl
         UserControlDetails.Content = new ParameterListDetailsView(e, _parameterListCollectionId);
     }
 
-    public override Task OnSaveAsync()
+    public override async Task OnSaveAsync()
     {
         // Save assumes UserControlList still holds the ParameterListView set in the constructor.
         // The cast throws if that content is ever replaced.
         var parameterListView = (ParameterListView)UserControlList.Content;
-        ((ParameterListViewModel)parameterListView.ViewModel).Save();
+        await ((ParameterListViewModel)parameterListView.ViewModel).Save();
 
         this.HasUnsavedChanges = false;
-
-        return Task.CompletedTask;
     }
 
     public override Task OnClosedAsync()

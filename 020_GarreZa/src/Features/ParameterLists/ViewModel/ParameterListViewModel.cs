@@ -90,7 +90,7 @@ namespace GarreZa.Features.ParameterLists.ViewModel
             Items = await GetItemsWithValues(Items);
         }
 
-        internal async void Save()
+        internal async Task Save()
         {
             // The stored collection is fetched so that the with copy replaces only ParameterLists
             // and keeps its other fields.

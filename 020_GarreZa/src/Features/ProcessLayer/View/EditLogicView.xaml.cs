@@ -8,8 +8,10 @@ using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Validation;
+using GarreZa.Controls.ErrorList.Model;
 using GarreZa.Controls.OrderedGraph.Graph;
 using GarreZa.Controls.OrderedGraph.Node;
+using GarreZa.Features.ErrorHandling;
 using GarreZa.Features.LogicDiagram;
 using GarreZa.Features.LogicDiagram.View;
 using GarreZa.Features.ProcessLayer.Model;
@@ -21,8 +23,10 @@ using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Editor.View;
 using GarreZa.Windows;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Media;
+using System.Windows.Media.Imaging;
 using Amarok.Events;
 using GarreZa.Features.UndoRedo;
 using GarreZa.Property.View.Service;
@@ -45,6 +49,8 @@ public partial class EditLogicView : EditorElementUserControl
     private readonly IPropertyGridUiController _propertyGridUiController = null!;
     private readonly ILogicLayerStorageService _logicLayerStorageService;
     private readonly IStepService _stepService = null!;
+    private readonly IErrorListController _errorListController = null!;
+    private readonly ProjectConfigurationId _projectConfigurationId;
 
     private IGroupInfoService? _groupInfoService;
     private IParameterService? _parameterService;
@@ -73,7 +79,8 @@ public partial class EditLogicView : EditorElementUserControl
         LogicDiagramId id,
         StepCollectionId stepCollectionId,
         ParameterCollectionId parameterCollectionId,
-        GroupInfoCollectionId groupInfoCollectionId)
+        GroupInfoCollectionId groupInfoCollectionId,
+        ProjectConfigurationId projectConfigurationId)
     {
         InitializeComponent();
 
@@ -95,6 +102,8 @@ public partial class EditLogicView : EditorElementUserControl
         _stepService = ServiceAdapter.GetSharedService<IStepService>();
         _groupInfoService = ServiceAdapter.GetSharedService<IGroupInfoService>();
         _parameterService = ServiceAdapter.GetSharedService<IParameterService>();
+        _errorListController = ServiceAdapter.GetUiController<IErrorListController>();
+        _projectConfigurationId = projectConfigurationId;
 
         var crossSequenceController = ServiceAdapter.GetUiController<ICrossSequenceController>();
 
@@ -366,28 +375,56 @@ public partial class EditLogicView : EditorElementUserControl
 
     private void RadRibbonComboBoxZoom_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
+        // The item text holds a percentage, e.g. "150%" gives a zoom of 1.5. Other selection
+        // changes, such as clearing the selection, leave the zoom as it is.
+        if (e.AddedItems?.Count == 1 && e.AddedItems[0] is RadComboBoxItem item)
+        {
+            var zoom = double.Parse(((string)item.Content).TrimEnd('%'), CultureInfo.InvariantCulture) / 100;
+            LogicDiagram.CanvasGraph.LayoutTransform = new ScaleTransform(zoom, zoom);
+        }
     }
 
-    private void RadRibbonButtonResetZoom100_Click(object sender, RoutedEventArgs e)
-    {
-    }
+    private void RadRibbonButtonResetZoom100_Click(object sender, RoutedEventArgs e) => RadRibbonComboBoxItemZoom100.IsSelected = true;
 
 
+    /// <summary>
+    /// The diagram is copied as an image of its full size at 100%, whatever the zoom.
+    /// </summary>
     private void RadRibbonButtonCopyToClipboard_Click(object sender, RoutedEventArgs e)
     {
+        try
+        {
+            var canvas = LogicDiagram.CanvasGraph;
+            var visual = new DrawingVisual();
+            using (var context = visual.RenderOpen())
+            {
+                context.DrawRectangle(new VisualBrush(canvas), null, new Rect(0, 0, canvas.ActualWidth, canvas.ActualHeight));
+            }
+
+            var bitmap = new RenderTargetBitmap((int)canvas.ActualWidth, (int)canvas.ActualHeight, 96, 96, PixelFormats.Pbgra32);
+            bitmap.Render(visual);
+            Clipboard.SetImage(bitmap);
+        }
+        catch (Exception ex)
+        {
+            _log.Error("Error while copying the logic diagram to the clipboard", ex);
+        }
     }
 
     private void RadRibbonButtontPrint_Click(object sender, RoutedEventArgs e)
     {
+        var printDialog = new PrintDialog();
+        if (printDialog.ShowDialog() == true)
+        {
+            printDialog.PrintVisual(LogicDiagram.CanvasGraph, "Logic diagram");
+        }
     }
 
-    private void RadRibbonToggleButtonPageGrid_Click(object sender, RoutedEventArgs e)
-    {
-    }
+    private void RadRibbonToggleButtonPageGrid_Click(object sender, RoutedEventArgs e) =>
+        LogicDiagram.ShowGrids(RadRibbonToggleButtonPageGrid.IsChecked == true, RadRibbonToggleButtonGrid.IsChecked == true);
 
-    private void RadRibbonToggleButtonGrid_Click(object sender, RoutedEventArgs e)
-    {
-    }
+    private void RadRibbonToggleButtonGrid_Click(object sender, RoutedEventArgs e) =>
+        LogicDiagram.ShowGrids(RadRibbonToggleButtonPageGrid.IsChecked == true, RadRibbonToggleButtonGrid.IsChecked == true);
 
     private void RadRibbonButtonDelete_Click(object sender, RoutedEventArgs e)
     {
@@ -463,6 +500,7 @@ public partial class EditLogicView : EditorElementUserControl
         await Dispatcher.InvokeAsync(() =>
         {
             var result = Validate(contentAsDto);
+            _errorListController.Replace(ErrorListHelper.MapToErrorListEntries(_projectConfigurationId, result));
         });
 
         // The unsaved flag is cleared only after the store and validation have been awaited. An

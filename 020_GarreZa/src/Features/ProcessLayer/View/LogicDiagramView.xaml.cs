@@ -96,6 +96,21 @@ public partial class LogicDiagramView : UserControl
 
     internal void UpdateStepHmiDisplayText(StepId stepId, string text) => ChangeNode(stepId, node => node.HmiDisplayText = text);
 
+    /// <summary>
+    /// Draws the grids behind the steps: a cell grid of 20 units and the borders of 800 by 600
+    /// pages, tiled over the canvas and zoomed with it.
+    /// </summary>
+    internal void ShowGrids(bool pageGrid, bool grid)
+    {
+        var page = new Rect(0, 0, 800, 600);
+        var drawing = new DrawingGroup();
+        drawing.Children.Add(new GeometryDrawing(Brushes.Transparent, null, new RectangleGeometry(page)));
+        for (var x = 0.0; grid && x < page.Width; x += 20) drawing.Children.Add(new GeometryDrawing(null, new Pen(Brushes.LightGray, 0.5), new LineGeometry(new Point(x, 0), new Point(x, page.Height))));
+        for (var y = 0.0; grid && y < page.Height; y += 20) drawing.Children.Add(new GeometryDrawing(null, new Pen(Brushes.LightGray, 0.5), new LineGeometry(new Point(0, y), new Point(page.Width, y))));
+        if (pageGrid) drawing.Children.Add(new GeometryDrawing(null, new Pen(Brushes.Gray, 2), new RectangleGeometry(page)));
+        CanvasGraph.Background = new DrawingBrush(drawing) { TileMode = TileMode.Tile, Viewport = page, ViewportUnits = BrushMappingMode.Absolute, Viewbox = page, ViewboxUnits = BrushMappingMode.Absolute };
+    }
+
     internal void Unregister()
     {
         _overlay.SelectionChanged -= OnSelectionChanged;

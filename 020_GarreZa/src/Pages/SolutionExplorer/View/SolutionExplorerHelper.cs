@@ -144,6 +144,7 @@ internal static class SolutionExplorerHelper
         WellKnownProjectItemTypes.FunctionInterface,
         WellKnownProjectItemTypes.FunctionStruct,
         WellKnownProjectItemTypes.FunctionComposition,
+        WellKnownProjectItemTypes.FunctionCompositionInstance,
         WellKnownProjectItemTypes.ReferenceDescriptionBridelorFunctionLibrary,
         WellKnownProjectItemTypes.PlantInfo,
     };

@@ -498,7 +498,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
         var groupInfos = new GroupInfoCollectionId(groupNode.ItemInfo.InstanceId.Guid);
 
-        var editor = new GarreZa.Features.ProcessLayer.View.EditLogicView(new LogicDiagramId(tvi.InstanceId.Guid), stepCollectionId, parameterCollectionId, groupInfos);
+        var editor = new GarreZa.Features.ProcessLayer.View.EditLogicView(new LogicDiagramId(tvi.InstanceId.Guid), stepCollectionId, parameterCollectionId, groupInfos, tvi.ProjectConfigurationId);
         var doc = new EditorDocument(info, editor);
         return doc;
     }
@@ -525,7 +525,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
         var groupInfos = new GroupInfoCollectionId(groupNode.ItemInfo.InstanceId.Guid);
 
-        var editor = new GarreZa.Features.ProcessLayer.View.EditLogicView(new LogicDiagramId(logicNode.ItemInfo.InstanceId.Guid), stepCollectionId, parameterCollectionId, groupInfos);
+        var editor = new GarreZa.Features.ProcessLayer.View.EditLogicView(new LogicDiagramId(logicNode.ItemInfo.InstanceId.Guid), stepCollectionId, parameterCollectionId, groupInfos, tvi.ProjectConfigurationId);
         var doc = new EditorDocument(info, editor);
         return doc;
     }
