@@ -680,7 +680,8 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         {
             _projectCurrentlyLoading = false;
             string filepath = UpgradeProjectIfNeccesary(filePath).Result;
-            var loadedProject = LoadProjectInternal(filePath);
+            // The folder holds the file (an upgraded .seo is copied into its new project folder).
+            var loadedProject = LoadProjectInternal(Path.Combine(filepath, Path.GetFileName(filePath)));
             if (loadedProject == null)
             {
                 v = false;

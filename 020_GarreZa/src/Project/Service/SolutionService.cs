@@ -134,8 +134,8 @@ namespace GarreZa.Project.Service
         public Maybe<LoadedProjectInfo> GetFirstProject(ProjectType projectType)
         {
             // Both Any and First use the same predicate, so First cannot fail here. The first
-            // match in dictionary order wins.
-            if (LoadedProjects!.Any(pro => pro.Value.ProjectConfiguration.ProjectType.Equals(projectType)))
+            // match in dictionary order wins; without a loaded solution there is no project.
+            if (LoadedSolutionInfo.HasValue && LoadedProjects.Any(pro => pro.Value.ProjectConfiguration.ProjectType.Equals(projectType)))
             {
                 var loadedProject = LoadedProjects.First(pro => pro.Value.ProjectConfiguration.ProjectType.Equals(projectType)).Value;
                 return loadedProject;

@@ -43,7 +43,7 @@ internal class GetSequencesCommand : IRemoteControlCommand
             var nodes = ProjectItemNodeHelper.FindNodes(projectInfo.Value.ProjectConfiguration, WellKnownProjectItemTypes.SequenceInfo);
 
             StringBuilder sb = new StringBuilder();
-            sb.AppendLine("List of found HW Zones");
+            sb.AppendLine("List of found Sequences");
             sb.AppendLine();
             foreach (var node in nodes)
             {

@@ -7,6 +7,9 @@ using GarreZa.Project.Service;
 using GarreZa.Shell.View.Service;
 using Calsavex.Shared.Types.Maybe;
 using Bridelor.Project.Model.Types;
+using GarreZa.Pages.SolutionExplorer.Model;
+using GarreZa.Pages.SolutionExplorer.View;
+using GarreZa.Project.Model.Converter;
 
 namespace GarreZa.RemoteControl.Commands;
 
@@ -53,8 +56,11 @@ internal class RenameProjectItemCommand : IRemoteControlCommand
             {
                 var node = nodeResult.Value;
                 var itemInfo = node.ItemInfo with { Name = itemArguments.newName };
+                // Renamed in the project as the solution explorer's own rename does, then shown.
+                await _solutionService.RenameItem(ContextMenuInfo.Create(WellKnownContextMenuTypes.Rename,
+                    ProjectItemConverter.Convert(projectInfo.Value.ProjectConfiguration.Id, node)), itemArguments.newName);
 
-                await _shellUiService.GetShellView().UpdateInSolutionExplorer(itemInfo);
+                await ShowInSolutionExplorer(itemInfo);
 
                 return RemoteControlExecutionResult.Success($"Renamed Item id={itemArguments.ProjectItemInstanceId} with new name {itemArguments.newName}.");
             }
@@ -66,6 +72,11 @@ internal class RenameProjectItemCommand : IRemoteControlCommand
 
         return RemoteControlExecutionResult.Error("Unknown error", 666);
     }
+
+    /// <summary>
+    /// Only this method touches the shell's (WPF) view, so the rename itself runs without it.
+    /// </summary>
+    private Task ShowInSolutionExplorer(ProjectItemInfoDto itemInfo) => _shellUiService.GetShellView().UpdateInSolutionExplorer(itemInfo);
 
     private (ProjectItemInstanceId ProjectItemInstanceId, string newName) ParseArguments(string[] args)
     {

@@ -67,6 +67,7 @@ namespace GarreZa.Shell.View
         private readonly IHmiBuildService _hmiBuildService;
 
         private Dictionary<ControlContextTypeId, Func<ControlInformation, Task<bool>>> ExecutionTasks;
+        private readonly List<ErrorListEntry> _errorListEntriesOfRun = [];
         private ContainerWindow _containerWindowHmi;
         private readonly ILog _log = Log.Create<TaskHandler>();
         private readonly string _templateVersion = "1.0.0";
@@ -310,6 +311,7 @@ namespace GarreZa.Shell.View
                 await shellUiService.SaveAllDocuments();
 
                 var appSettings = await GetApplicationSettings(settingsService);
+                _errorListEntriesOfRun.Clear();
 
                 // When no solution is loaded, nothing is generated, yet the method still returns
                 // true.
@@ -391,9 +393,8 @@ namespace GarreZa.Shell.View
                 }
 
                 // The text, XML and recorder generators each run even when an earlier one failed.
-                // Each of them clears the error list before filling it, so after this sequence the
-                // list shows only the issues of the last generator that reached RefreshErrorList.
-                // Reordering these calls changes which issues the user sees.
+                // Each of them adds its issues to the error list of this run, so after this
+                // sequence the list shows the issues of all three.
                 var createTextFile = CreateCodeInTextFile(
                     projectInfo.ProjectConfiguration.Id,
                     projectResult.Value,
@@ -512,6 +513,8 @@ namespace GarreZa.Shell.View
 
                         SequenceInfo sequenceInfo = new SequenceInfo
                         {
+                            // 11 fixed entries plus two per zone, as BuildProjectHelper sizes it.
+                            SizeAHmiArray = 11 + sequence.ZoneCollection.Zones.Count * 2,
                             PlcName = sequenceInfoDto.Name,
                             Id = sequenceInfoDto.Id.Guid
                         };
@@ -524,7 +527,10 @@ namespace GarreZa.Shell.View
                 // loops have added every sequence.
                 dataRecorderData.CountSequences = dataRecorderData.SequenceInfos.Count;
 
-                dataRecorderData.ExportFolderPath = @"C:\Users\admin\Desktop\CSVRecords\";
+                // As in BuildProjectHelper: the target's history folder, the fixed folder when it
+                // is blank.
+                var folder = bridelorProject.TargetSystemInfo.HistoryDataFileFolder;
+                dataRecorderData.ExportFolderPath = string.IsNullOrEmpty(folder.Trim()) ? @"C:\Users\admin\Desktop\CSVRecords\" : folder;
 
 
                 if (!IsDestinationValid(destinationFile))
@@ -825,18 +831,15 @@ namespace GarreZa.Shell.View
 
         private void RefreshErrorList(ProjectConfigurationId projectId, List<ProjectValidationIssue> validationIssues)
         {
-            // Clear runs before Replace, so issues from an earlier generator or project do not
-            // stay in the list.
-            _errorListController.Clear();
-            var errorListEntries = ErrorListHelper.MapToErrorListEntries(projectId, validationIssues);
-            _errorListController.Replace(errorListEntries);
+            RefreshErrorList(ErrorListHelper.MapToErrorListEntries(projectId, validationIssues).ToArray());
         }
 
         private void RefreshErrorList(params ErrorListEntry[] errors)
         {
-            // An empty argument list just clears the error list.
-            _errorListController.Clear();
-            _errorListController.Replace(errors.ToList());
+            // The list shows every entry of this run; CompilePlcCode starts each run with an empty
+            // one, so issues of an earlier run do not stay in the list.
+            _errorListEntriesOfRun.AddRange(errors);
+            _errorListController.Replace(_errorListEntriesOfRun.ToList());
         }
 
         private static void WriteToXmlFile(string destinationFile, project result)

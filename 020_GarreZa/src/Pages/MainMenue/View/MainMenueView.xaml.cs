@@ -7,6 +7,7 @@ using GarreZa.Shell.View;
 using GarreZa.Shell.View.Editor;
 using GarreZa.Shell.View.Service;
 using GarreZa.Features.ReleaseNotes.WhatsNew.View;
+using GarreZa.Features.RecentProjectItems.Model;
 
 namespace GarreZa.Pages.MainMenue.View
 {
@@ -21,6 +22,7 @@ namespace GarreZa.Pages.MainMenue.View
         /// </summary>
         private IShellUiService _shellUiService;
         private ISolutionService _solutionService;
+        private IRecentSolutionItemService _recentSolutionItemService;
 
         public MainMenueView()
         {
@@ -30,6 +32,7 @@ namespace GarreZa.Pages.MainMenue.View
             // registered when this view is constructed.
             _shellUiService = AppServices.GetService<IShellUiService>();
             _solutionService = AppServices.GetService<ISolutionService>();
+            _recentSolutionItemService = AppServices.GetService<IRecentSolutionItemService>();
         }
 
         /// <summary>
@@ -100,7 +103,32 @@ namespace GarreZa.Pages.MainMenue.View
 
         private void MenuItemExportDocumentationAsPdf_Click(object sender, RoutedEventArgs e)
         {
+            // The same documentation task (Markdown and PDF) as the toolbar button.
+            ButtonToolBarBuildDocumentation_Click(sender, e);
+        }
 
+        /// <summary>
+        /// Fills Recent Files from the studio's recent solutions, newest first, each time File
+        /// opens; the event also bubbles up from Recent Files itself, which is left as it is.
+        /// </summary>
+        private async void MenuItemFile_SubmenuOpened(object sender, RoutedEventArgs e)
+        {
+            if (e.OriginalSource != sender)
+                return;
+
+            var recentItems = await _recentSolutionItemService.GetDefault();
+            MenuItemRecentFiles.Items.Clear();
+            foreach (var item in recentItems.Items.OrderByDescending(item => item.LastModifiedTimestamp))
+            {
+                var menuItem = new MenuItem { Header = item.PathInfo, Tag = item.PathInfo };
+                menuItem.Click += MenuItemRecentFile_Click;
+                MenuItemRecentFiles.Items.Add(menuItem);
+            }
+        }
+
+        private async void MenuItemRecentFile_Click(object sender, RoutedEventArgs e)
+        {
+            await _shellUiService.OpenSolution((string)((MenuItem)sender).Tag);
         }
 
         private void MenuItemCloseGarreZa_Click(object sender, RoutedEventArgs e)

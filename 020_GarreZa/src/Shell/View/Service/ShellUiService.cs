@@ -135,6 +135,18 @@ namespace GarreZa.Shell.View.Service
           SaveFileDialog saveFileDialog = WindowHelper.CreateSaveAsDialog(GetShellView());
 
           var userDecideToSaveFile = saveFileDialog.ShowDialog().Equals(DialogResult.OK);
+
+          // The saved solution folder is copied to the chosen folder, its solution file takes the
+          // chosen name, and the copy is opened in place of the original.
+          if (userDecideToSaveFile && _solutionService.LoadedSolutionInfo.HasValue)
+          {
+            var solutionFile = _solutionService.LoadedSolutionInfo.Value.FullFilePath;
+            var targetFolder = Path.GetDirectoryName(saveFileDialog.FileName)!;
+            await SaveAllDocuments();
+            CopyHelper.CopyDirectory(Path.GetDirectoryName(solutionFile)!, targetFolder, true);
+            File.Move(Path.Combine(targetFolder, Path.GetFileName(solutionFile)), saveFileDialog.FileName, true);
+            await OpenSolution(saveFileDialog.FileName);
+          }
         }
 
         return;
