@@ -1,16 +1,14 @@
 using System.Net;
 using System.Text;
+using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
-using Bridelor.Project.Storage;
+using Bridelor.Project.Model.WellKnownIds;
 using Calsavex.Remote;
-using GarreZa.Driver.Services;
-using GarreZa.FileHandle;
-using GarreZa.Features.RecentProjectItems.Model;
-using GarreZa.Project.Model.Services;
+using GarreZa.Project.Model.ProjectItems;
 using GarreZa.Project.Service;
-using GarreZa.Project.Storage.Repository.FileRepositories;
 using GarreZa.RemoteControl;
 using GarreZa.RemoteControl.Commands;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace GarreZa.Tests;
 
@@ -18,32 +16,63 @@ namespace GarreZa.Tests;
 /// A remote command of the studio, registered through its remote service with the remote control
 /// server, answers a client on this machine. The server listens on 014's fixed port, which the
 /// Foundation tests' server may hold for a moment in another test process: an answer that this
-/// command is not registered came from that server, and the command is sent again.
+/// command is not registered came from that server, and the command is sent again. The tests share
+/// one server, as the studio has one.
 /// </summary>
 [Collection("RemoteControlServer")]
 public class RemoteControlTests
 {
+    private static readonly RemoteService RemoteService = new(new RemoteControlServer());
+
+    private static async Task<(ServiceProvider Services, ISolutionService Solutions)> NewSolution()
+    {
+        var services = StartTests.Services();
+        var solutions = services.GetRequiredService<ISolutionService>();
+        await solutions.CreateNewSolution(Path.Combine(Directory.CreateTempSubdirectory("garreza").FullName, "Line1"));
+        return (services, solutions);
+    }
+
     [Fact]
     public async Task GetProjectSequences_ListsTheSequencesOfTheLoadedProject()
     {
-        var repositories = (IProjectRepositoryService)SolutionTests.CreateInternal("Bridelor.Project.Storage.Repository.ProjectRepositoryService");
-        var handler = SolutionTests.FileStorageHandler();
-        var projectConfigurations = new ProjectConfigurationService();
-        var solutions = (SolutionService)Activator.CreateInstance(typeof(SolutionService), handler, new FunctionLibraryTemplateService(),
-            new ProjectFileWatcher(new ProjectRepositoryAdapter(repositories)), new FileService(), projectConfigurations,
-            new PlantInfoService(repositories), new HardwareZoneInfoService(repositories), new ProjectItemAddHelperService(repositories), null,
-            new SequenceInfoService(repositories), Activator.CreateInstance(typeof(SolutionConfigurationService), handler, projectConfigurations),
-            Activator.CreateInstance(typeof(PlantInfoService).Assembly.GetType("Bridelor.Project.Model.Service.FunctionLibraryInfoService", true)!, repositories),
-            new HmiInfoService(repositories), new RecentSolutionItemService())!;
-        await solutions.CreateNewSolution(Path.Combine(Directory.CreateTempSubdirectory("garreza").FullName, "Line1"));
-        var remoteService = new RemoteService(new RemoteControlServer());
-        await remoteService.Initialize();
-        remoteService.Register(new GetSequencesCommand(solutions));
+        var (_, solutions) = await NewSolution();
+        RemoteService.Register(new GetSequencesCommand(solutions));
 
         var result = await ExecuteCommand("getprojectsequences");
 
         Assert.Equal(RemoteControlExecutionStatus.Success, result.Status);
-        Assert.Matches("Seq ID = .*, Name= ", Encoding.ASCII.GetString(result.ReturnValue));
+        Assert.Matches("List of found Sequences\\s+Seq ID = .*, Name= ", Encoding.ASCII.GetString(result.ReturnValue));
+        solutions.UnregisterSolution();
+    }
+
+    [Fact]
+    public async Task GetProjectSequences_WithoutSolution_AnswersNoProjectLoaded()
+    {
+        RemoteService.Register(new GetSequencesCommand(StartTests.Services().GetRequiredService<ISolutionService>()));
+
+        var result = await ExecuteCommand("getprojectsequences");
+
+        Assert.Equal(110, result.ExitCode);
+        Assert.Equal("Error. No Project loaded", Encoding.ASCII.GetString(result.ReturnValue));
+    }
+
+    /// <summary>
+    /// The command then shows the new name in the solution explorer of the shell, whose WPF view is
+    /// not built here.
+    /// </summary>
+    [Fact]
+    public async Task RenameProjectItem_RenamesTheSequenceInTheProject()
+    {
+        var (services, solutions) = await NewSolution();
+        RemoteService.Register(new RenameProjectItemCommand(solutions, null!));
+        var project = solutions.LoadedProjects.Values.Single();
+        var sequenceId = ProjectItemNodeHelper.FindNodes(project.ProjectConfiguration, WellKnownProjectItemTypes.SequenceInfo).Single().ItemInfo.InstanceId.Guid;
+
+        await ExecuteCommand($"renameprojectitem {sequenceId} Filling");
+
+        Assert.Equal("Filling", (await services.GetRequiredService<ISequenceInfoService>().Get(new SequenceId(sequenceId))).Name);
+        Assert.Equal("Filling", ProjectItemNodeHelper.FindNodes(solutions.LoadedProjects.Values.Single().ProjectConfiguration,
+            WellKnownProjectItemTypes.SequenceInfo).Single().ItemInfo.Name);
         solutions.UnregisterSolution();
     }
 

@@ -30,16 +30,28 @@ public class StartTests
         }
     }
 
+    private static List<ServiceRegistration> Registrations() => Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
+        .Where(file => Prefixes.Any(Path.GetFileName(file).StartsWith))
+        .Select(Assembly.LoadFrom)
+        .SelectMany(LoadableTypes)
+        .Where(type => type.Name.StartsWith('_') && typeof(IRegistation).IsAssignableFrom(type))
+        .SelectMany(type => ((IRegistation)Activator.CreateInstance(type, nonPublic: true)!).GetServiceRegistrations(new ServiceRegistrationArgs()))
+        .ToList();
+
+    /// <summary>
+    /// The studio's services as its start registers them, for the tests of its jobs.
+    /// </summary>
+    internal static ServiceProvider Services()
+    {
+        var services = new ServiceCollection();
+        Registrations().ForEach(registration => services.AddSingleton(registration.ServiceInterface, registration.ServiceInstance));
+        return services.BuildServiceProvider();
+    }
+
     [Fact]
     public void EveryRegisteredServiceIsBuiltFromTheOtherRegisteredServices()
     {
-        var registrations = Directory.GetFiles(AppContext.BaseDirectory, "*.dll")
-            .Where(file => Prefixes.Any(Path.GetFileName(file).StartsWith))
-            .Select(Assembly.LoadFrom)
-            .SelectMany(LoadableTypes)
-            .Where(type => type.Name.StartsWith('_') && typeof(IRegistation).IsAssignableFrom(type))
-            .SelectMany(type => ((IRegistation)Activator.CreateInstance(type, nonPublic: true)!).GetServiceRegistrations(new ServiceRegistrationArgs()))
-            .ToList();
+        var registrations = Registrations();
 
         var services = new ServiceCollection();
         foreach (var registration in registrations)
