@@ -19,12 +19,7 @@ public class TargetSystemTests
     [Fact]
     public async Task TagsInfo_CountsUserZonesFaultMessagesAndBlocks_OfTheLoadedProject()
     {
-        var services = new ServiceCollection();
-        foreach (var registration in StartTests.Registrations())
-        {
-            services.AddSingleton(registration.ServiceInterface, registration.ServiceInstance);
-        }
-        using var provider = services.BuildServiceProvider();
+        using var provider = StartTests.Services();
         var solutions = provider.GetRequiredService<ISolutionService>();
         await solutions.CreateNewSolution(Path.Combine(Directory.CreateTempSubdirectory("garreza").FullName, "Line1"));
         var plant = (await provider.GetRequiredService<IProjectDataProvider>().GetProjectFromStorage(solutions.GetFirstProject(ProjectType.BridelorStandard).Value)).Value.Plants[0];
