@@ -43,6 +43,7 @@ using System.Xml;
 using GarreZa.Controls.ErrorList.Model;
 using GarreZa.Features.ErrorHandling;
 using System.Text.Json;
+using GarreZa.Features.BuildProject.Model;
 using GarreZa.Features.BuildProject.View;
 using GarreZa.Features.Plc.GeneratePlcCode.View;
 using GarreZa.Features.Plc.ExportVariables.View;
@@ -490,7 +491,6 @@ namespace GarreZa.Shell.View
         /// </summary>
         private bool CreateRecorderInPlcXmlFile(ProjectConfigurationId projectId, BridelorProject bridelorProject, Version studioVersion, string generationPathCodeGeneration)
         {
-            var dataRecorderData = new ProjectSequenceOverview();
             var validationIssues = new List<ProjectValidationIssue>();
 
             try
@@ -498,40 +498,9 @@ namespace GarreZa.Shell.View
                 var fileName = bridelorProject.Name + "_Recorder.xml";
                 var destinationFile = Path.Combine(generationPathCodeGeneration, fileName);
 
-                // The recorder data carries the studio version the code was generated with, which
-                // is the same version passed to the other generators.
-                dataRecorderData.Version = studioVersion;
-
-                // Only the first plant is read, and sequences from any other plants are not
-                // recorded. A project with no plants makes Plants[0] throw; that exception is
-                // caught below, and the method returns false.
-                foreach (var hwZone in bridelorProject.Plants[0].HardwareZones)
-                {
-                    foreach (var sequence in hwZone.Sequences)
-                    {
-                        var sequenceInfoDto = sequence.SequenceInfo;
-
-                        SequenceInfo sequenceInfo = new SequenceInfo
-                        {
-                            // 11 fixed entries plus two per zone, as BuildProjectHelper sizes it.
-                            SizeAHmiArray = 11 + sequence.ZoneCollection.Zones.Count * 2,
-                            PlcName = sequenceInfoDto.Name,
-                            Id = sequenceInfoDto.Id.Guid
-                        };
-
-                        dataRecorderData.SequenceInfos.Add(sequenceInfo);
-
-                    }
-                }
-                // CountSequences must match the number of SequenceInfos. It is set only after the
-                // loops have added every sequence.
-                dataRecorderData.CountSequences = dataRecorderData.SequenceInfos.Count;
-
-                // As in BuildProjectHelper: the target's history folder, the fixed folder when it
-                // is blank.
-                var folder = bridelorProject.TargetSystemInfo.HistoryDataFileFolder;
-                dataRecorderData.ExportFolderPath = string.IsNullOrEmpty(folder.Trim()) ? @"C:\Users\admin\Desktop\CSVRecords\" : folder;
-
+                // The recorder's sequence list and storage folder, as the build task makes them;
+                // a project with no plants throws, caught below, and the method returns false.
+                var dataRecorderData = BuildProjectHelper.CreateSequenceOverview(bridelorProject, studioVersion);
 
                 if (!IsDestinationValid(destinationFile))
                 {

@@ -184,7 +184,6 @@ internal static class BuildProjectHelper
                                                                            string generationPathCodeGeneration
     )
     {
-        ProjectSequenceOverview projectSequenceOverview = new ProjectSequenceOverview();
         List<ProjectValidationIssue> projectValidationIssues = [];
 
         try
@@ -192,46 +191,7 @@ internal static class BuildProjectHelper
             string projectCodeFileName = bridelorProject.Name + "_Recorder.xml";
             string projectCodeFile = Path.Combine(generationPathCodeGeneration, projectCodeFileName);
 
-            projectSequenceOverview.Version = studioVersion;
-
-            // Only the first plant is read, so hardware zones in any other plant produce no
-            // recorder entries; an empty plant list throws here and comes back as the generic
-            // error issue.
-            foreach (ProjectItemCollectionHwInfo dcsCollectionHwInfo in bridelorProject.Plants[0].HardwareZones)
-            {
-                foreach (ProjectItemCollectionSequence sequenceCollection in dcsCollectionHwInfo.Sequences)
-                {
-                    int zonesCountzone = sequenceCollection.ZoneCollection.Zones.Count;
-
-                    // Each sequence sizes its operator-screen array as 11 fixed entries plus two
-                    // per zone, so three zones give 11 + 3 * 2 = 17 and a sequence with no zones
-                    // still gets 11.
-                    int sizeAndTextArray = (11 + (zonesCountzone * 2));
-                    SequenceInfoDto sequenceInfo = sequenceCollection.SequenceInfo;
-                    SequenceInfo result = new SequenceInfo
-                    {
-                        SizeAHmiArray = sizeAndTextArray,
-                        PlcName = sequenceInfo.Name,
-                        Id = sequenceInfo.Id.Guid,
-                    };
-                    projectSequenceOverview.SequenceInfos.Add(result);
-                }
-            }
-
-            string folder = bridelorProject.TargetSystemInfo.HistoryDataFileFolder;
-
-            // The configured folder is trimmed before the check, so a folder made only of blanks
-            // also falls back to the fixed default; the folder itself must not be null, or Trim
-            // throws and the catch turns it into the generic error issue.
-            if (string.IsNullOrEmpty(folder.Trim()))
-            {
-                folder = @"C:\Users\admin\Desktop\CSVRecords\";
-            }
-
-            // The count is taken after both loops so it always matches the number of sequence
-            // entries that were added.
-            projectSequenceOverview.CountSequences = projectSequenceOverview.SequenceInfos.Count;
-            projectSequenceOverview.ExportFolderPath = folder;
+            ProjectSequenceOverview projectSequenceOverview = CreateSequenceOverview(bridelorProject, studioVersion);
 
             PlcSettings settings = new PlcSettings
             {
@@ -258,6 +218,57 @@ internal static class BuildProjectHelper
         }
 
         return projectValidationIssues;
+    }
+
+    /// <summary>
+    /// The recorder's list of the sequences of the project's first plant, with the folder it
+    /// stores its records to; Generate PLC Code takes the same list.
+    /// </summary>
+    internal static ProjectSequenceOverview CreateSequenceOverview(BridelorProject bridelorProject, Version studioVersion)
+    {
+        ProjectSequenceOverview projectSequenceOverview = new ProjectSequenceOverview();
+        projectSequenceOverview.Version = studioVersion;
+
+        // Only the first plant is read, so hardware zones in any other plant produce no
+        // recorder entries; an empty plant list throws here, and the caller's catch turns it
+        // into its error.
+        foreach (ProjectItemCollectionHwInfo dcsCollectionHwInfo in bridelorProject.Plants[0].HardwareZones)
+        {
+            foreach (ProjectItemCollectionSequence sequenceCollection in dcsCollectionHwInfo.Sequences)
+            {
+                int zonesCountzone = sequenceCollection.ZoneCollection.Zones.Count;
+
+                // Each sequence sizes its operator-screen array as 11 fixed entries plus two
+                // per zone, so three zones give 11 + 3 * 2 = 17 and a sequence with no zones
+                // still gets 11.
+                int sizeAndTextArray = (11 + (zonesCountzone * 2));
+                SequenceInfoDto sequenceInfo = sequenceCollection.SequenceInfo;
+                SequenceInfo result = new SequenceInfo
+                {
+                    SizeAHmiArray = sizeAndTextArray,
+                    PlcName = sequenceInfo.Name,
+                    Id = sequenceInfo.Id.Guid,
+                };
+                projectSequenceOverview.SequenceInfos.Add(result);
+            }
+        }
+
+        string folder = bridelorProject.TargetSystemInfo.HistoryDataFileFolder;
+
+        // The configured folder is trimmed before the check, so a folder made only of blanks
+        // also falls back to the fixed default; the folder itself must not be null, or Trim
+        // throws and the caller's catch turns it into its error.
+        if (string.IsNullOrEmpty(folder.Trim()))
+        {
+            folder = @"C:\Users\admin\Desktop\CSVRecords\";
+        }
+
+        // The count is taken after both loops so it always matches the number of sequence
+        // entries that were added.
+        projectSequenceOverview.CountSequences = projectSequenceOverview.SequenceInfos.Count;
+        projectSequenceOverview.ExportFolderPath = folder;
+
+        return projectSequenceOverview;
     }
 
     /// <summary>
