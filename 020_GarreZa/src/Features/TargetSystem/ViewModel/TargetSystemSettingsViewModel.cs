@@ -3,8 +3,6 @@ using Calsavex.Connectivity.Plc;
 using Calsavex.Logging;
 using Calsavex.Wpf.ViewModel;
 using GarreZa.Controls.TimeRange.Model;
-using GarreZa.Features.ApplicationSettings.Model;
-using GarreZa.Features.ApplicationSettings.Model.Storage;
 using GarreZa.Features.Output.Model;
 using GarreZa.Features.Output.Service;
 using GarreZa.Features.Hmi.GenerateHmi.Model;
@@ -39,7 +37,6 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
     private TargetSystemInfoId _targetSystemInfoId;
     private ProjectConfigurationId _projectId;
     private readonly ITargetSystemInfoService _targetSystemInfoService;
-    private readonly IApplicationSettingsService _appSettingsService;
     private readonly ISolutionService _projectService;
     private readonly IOutputService _outputOutputService;
     private readonly IGenerationsSettingsService _generationsSettingsService;
@@ -119,13 +116,11 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
     public TargetSystemSettingsViewModel(
         IGenerationsSettingsService generationsSettingsService,
         ITargetSystemInfoService targetSystemInfoService,
-        IApplicationSettingsService appSettingsService,
         ISolutionService projectService,
         IOutputService outputService,
         Shell.View.Service.IShellUiService shellUiService)
     {
         _targetSystemInfoService = targetSystemInfoService;
-        _appSettingsService = appSettingsService;
         _projectService = projectService;
         _outputOutputService = outputService;
         _generationsSettingsService = generationsSettingsService;
