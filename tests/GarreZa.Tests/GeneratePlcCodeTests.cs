@@ -32,9 +32,7 @@ public class GeneratePlcCodeTests
 
     private static async Task<(string Output, List<ErrorListEntry> Errors)> GeneratePlcCode(string historyFolder = "")
     {
-        var services = StartTests.Services();
-        var solutions = services.GetRequiredService<ISolutionService>();
-        await solutions.CreateNewSolution(Path.Combine(Directory.CreateTempSubdirectory("garreza").FullName, "Line1"));
+        var (services, solutions) = await StartTests.NewSolution();
         var targets = services.GetRequiredService<ITargetSystemInfoService>();
         await targets.Update((await targets.GetAll()).Single() with { HistoryDataFileFolder = historyFolder });
         var errorList = new ErrorList();

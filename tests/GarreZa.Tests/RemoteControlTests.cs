@@ -24,18 +24,10 @@ public class RemoteControlTests
 {
     private static readonly RemoteService RemoteService = new(new RemoteControlServer());
 
-    private static async Task<(ServiceProvider Services, ISolutionService Solutions)> NewSolution()
-    {
-        var services = StartTests.Services();
-        var solutions = services.GetRequiredService<ISolutionService>();
-        await solutions.CreateNewSolution(Path.Combine(Directory.CreateTempSubdirectory("garreza").FullName, "Line1"));
-        return (services, solutions);
-    }
-
     [Fact]
     public async Task GetProjectSequences_ListsTheSequencesOfTheLoadedProject()
     {
-        var (_, solutions) = await NewSolution();
+        var (_, solutions) = await StartTests.NewSolution();
         RemoteService.Register(new GetSequencesCommand(solutions));
 
         var result = await ExecuteCommand("getprojectsequences");
@@ -63,7 +55,7 @@ public class RemoteControlTests
     [Fact]
     public async Task RenameProjectItem_RenamesTheSequenceInTheProject()
     {
-        var (services, solutions) = await NewSolution();
+        var (services, solutions) = await StartTests.NewSolution();
         RemoteService.Register(new RenameProjectItemCommand(solutions, null!));
         var project = solutions.LoadedProjects.Values.Single();
         var sequenceId = ProjectItemNodeHelper.FindNodes(project.ProjectConfiguration, WellKnownProjectItemTypes.SequenceInfo).Single().ItemInfo.InstanceId.Guid;

@@ -48,6 +48,17 @@ public class StartTests
         return services.BuildServiceProvider();
     }
 
+    /// <summary>
+    /// The studio's services with a new solution created and loaded in a temporary folder.
+    /// </summary>
+    internal static async Task<(ServiceProvider Services, GarreZa.Project.Service.ISolutionService Solutions)> NewSolution()
+    {
+        var services = Services();
+        var solutions = services.GetRequiredService<GarreZa.Project.Service.ISolutionService>();
+        await solutions.CreateNewSolution(Path.Combine(Directory.CreateTempSubdirectory("garreza").FullName, "Line1"));
+        return (services, solutions);
+    }
+
     [Fact]
     public void EveryRegisteredServiceIsBuiltFromTheOtherRegisteredServices()
     {

@@ -19,9 +19,7 @@ public class TargetSystemTests
     [Fact]
     public async Task TagsInfo_CountsUserZonesFaultMessagesAndBlocks_OfTheLoadedProject()
     {
-        using var provider = StartTests.Services();
-        var solutions = provider.GetRequiredService<ISolutionService>();
-        await solutions.CreateNewSolution(Path.Combine(Directory.CreateTempSubdirectory("garreza").FullName, "Line1"));
+        var (provider, solutions) = await StartTests.NewSolution();
         var plant = (await provider.GetRequiredService<IProjectDataProvider>().GetProjectFromStorage(solutions.GetFirstProject(ProjectType.BridelorStandard).Value)).Value.Plants[0];
         var hwZone = plant.HardwareZones[0];
         var sequence = hwZone.Sequences[0].SequenceInfo;
