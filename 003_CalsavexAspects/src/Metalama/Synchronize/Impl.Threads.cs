@@ -71,6 +71,7 @@ public sealed class SynchronizeAsyncController
             if (!_semaphore.Wait(DeadLockWaitTimeinMilliseconds))
             {
                 this.RunPotentialDeadlockdiagnostics();
+                _semaphore.Wait();
             }
         }
         this.HandleCacheExecutionContext();
@@ -83,6 +84,7 @@ public sealed class SynchronizeAsyncController
         if (!this.ComesFromSameThread() && !await _semaphore.WaitAsync(DeadLockWaitTimeinMilliseconds))
         {
             this.RunPotentialDeadlockdiagnostics();
+            await _semaphore.WaitAsync();
         }
         this.HandleCacheExecutionContext();
         this.HandleLevelExecutionStarted();
@@ -91,7 +93,7 @@ public sealed class SynchronizeAsyncController
     private bool ComesFromSameThread()
     {
         var currentThread = Thread.CurrentThread;
-        if (Equals(_executionContextCache.LastThread, currentThread))
+        if (Equals(_executionContextCache.LastThread, currentThread) && _executionContextCache.CallDeep > 0)
         {
             return true;
         }
@@ -130,6 +132,7 @@ public sealed class SynchronizeAsyncController
         if (!_semaphore.Wait(DeadLockWaitTimeinMilliseconds))
         {
             this.RunPotentialDeadlockdiagnostics();
+            _semaphore.Wait();
         }
         this.HandleCacheExecutionContext();
         this.ReloadLastExecutionDeep();
