@@ -114,6 +114,7 @@ namespace Calsavex.Wpf.View
             {
                try
                {
+                  task.GetAwaiter().GetResult();
                   callback(vm);
                   vm.IsInitialized = true;
 
@@ -210,6 +211,7 @@ namespace Calsavex.Wpf.View
             {
                try
                {
+                  task.GetAwaiter().GetResult();
                   callback(vm);
                   vm.IsInitialized = true;
 
