@@ -42,7 +42,7 @@ public class AlarmService : IAlarmService, IDisposable
     }
 
     /// <inheritdoc />
-    public Task<Alarm?> LastActive => Task.FromResult(MapTestAlarm(_alarmDtos.Last()));
+    public Task<Alarm?> LastActive => Task.FromResult<Alarm?>(_alarmDtos.Count > 0 ? MapTestAlarm(_alarmDtos.Last()) : null);
 
     /// <inheritdoc />
     public Task<Alarm?> HeaderAlarm
