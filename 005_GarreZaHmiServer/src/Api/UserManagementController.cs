@@ -149,7 +149,7 @@ public class UserManagementController : ControllerBase
         throw new NotSupportedException("Claim " + claim.Value + " is not supported.");
     }
 
-    [AllowAnonymous]
+    [Authorize(Policy = WellKnownPolicies.SystemManage)]
     [HttpDelete("delete/{username}")]
     [ProducesResponseType(StatusCodes.Status200OK, Type = typeof(string))]
     [ProducesResponseType(StatusCodes.Status500InternalServerError)]
