@@ -65,6 +65,8 @@ public abstract class ButtonBaseComponent : ComponentBase
 
     public ComponentId ComponentId { get; set; } = new ComponentId(Guid.NewGuid());
 
+    private bool _isPressed;
+
     [Parameter] public WellKnownTooltipPosition TooltipPosition { get; set; } = WellKnownTooltipPosition.Right;
 
     private void MouseEnter(ElementReference elementReference)
@@ -103,6 +105,7 @@ public abstract class ButtonBaseComponent : ComponentBase
     /// </summary>
     private async Task MouseDownClick(MouseEventArgs e)
     {
+        _isPressed = true;
         if (MouseDown.HasDelegate)
         {
             await MouseDown.InvokeAsync(new ButtonEventArgs(
@@ -117,6 +120,7 @@ public abstract class ButtonBaseComponent : ComponentBase
 
     private async Task MouseUpClick(MouseEventArgs e)
     {
+        _isPressed = false;
         if (MouseUp.HasDelegate)
         {
             await MouseUp.InvokeAsync(new ButtonEventArgs(
@@ -137,14 +141,24 @@ public abstract class ButtonBaseComponent : ComponentBase
     }
 
     /// <summary>
-    /// Leaving the wrapper raises MouseUp with default args. A press dragged off the button still
-    /// ends with a release for the host.
+    /// Leaving the wrapper during a press raises MouseUp with default mouse args. A press dragged
+    /// off the button still ends with a release for the host.
     /// </summary>
-    private void MouseLeave()
+    private async Task MouseLeave()
     {
+        if (!_isPressed)
+        {
+            return;
+        }
+        _isPressed = false;
         if (MouseUp.HasDelegate)
         {
-            MouseUp.InvokeAsync();
+            await MouseUp.InvokeAsync(new ButtonEventArgs(
+                new MouseEventArgs(),
+                ComponentId,
+                EventType.MouseUp,
+                ButtonType
+                ));
         }
     }
 
