@@ -157,7 +157,7 @@ public partial class LineChartJs : ComponentBase
 
     public async Task RemoveAllGraph()
     {
-        foreach (var graph in _graphDictionary)
+        foreach (var graph in _graphDictionary.ToList())
         {
             await RemoveGraph(graph.Key);
         }
@@ -175,6 +175,13 @@ public partial class LineChartJs : ComponentBase
         {
             _chart?.RemoveDataset(index);
             _graphDictionary.Remove(graphId);
+            foreach (var key in _graphDictionary.Keys.ToList())
+            {
+                if (_graphDictionary[key] > index)
+                {
+                    _graphDictionary[key]--;
+                }
+            }
         }
     }
 
