@@ -43,6 +43,7 @@ public class VelreNiaValueHandler
         }
 		catch (Exception)
 		{
+			throw;
 		}
 		finally
 		{
