@@ -40,7 +40,7 @@ public class BridelorDashboard : ComponentBase
                 ColumnSpan = 2,
                 Parameters = new Dictionary<string, object>
                 {
-                    { "Id", "@WellKnownElementIds.DashboardLineChart1ComponentId" }
+                    { "Id", (string)WellKnownElementIds.Dashboard_LineChart1ComponentId }
                 }
             },
             new()
@@ -51,7 +51,7 @@ public class BridelorDashboard : ComponentBase
                 ColumnSpan = 4,
                 Parameters = new Dictionary<string, object>
                 {
-                    { "Id", "@WellKnownElementIds.DashboardColumnChartComponentId" }
+                    { "Id", (string)WellKnownElementIds.Dashboard_ColumnChartComponentId }
                 }
             },
             new()
@@ -62,7 +62,7 @@ public class BridelorDashboard : ComponentBase
                 ColumnSpan = 3,
                 Parameters = new Dictionary<string, object>
                 {
-                    { "Id", "@WellKnownElementIds.DashboardLineChart2ComponentId" }
+                    { "Id", (string)WellKnownElementIds.Dashboard_LineChart2ComponentId }
                 }
             },
             new()
@@ -73,7 +73,7 @@ public class BridelorDashboard : ComponentBase
                 ColumnSpan = 2,
                 Parameters = new Dictionary<string, object>
                 {
-                    { "Id", "@WellKnownElementIds.DashboardProcessValuesDisplayComponentId" }
+                    { "Id", (string)WellKnownElementIds.Dashboard_ProcessValuesDisplayComponentId }
                 }
             },
             new()
@@ -84,7 +84,7 @@ public class BridelorDashboard : ComponentBase
                 ColumnSpan = 1,
                 Parameters = new Dictionary<string, object>
                 {
-                    { "Id", "@WellKnownElementIds.DashboardPieChartComponentId" }
+                    { "Id", (string)WellKnownElementIds.Dashboard_PieChartComponentId }
                 }
             }
         };
