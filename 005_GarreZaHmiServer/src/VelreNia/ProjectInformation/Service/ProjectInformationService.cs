@@ -160,7 +160,7 @@ namespace GarreZa.Hmi.Server.VelreNia.ProjectInformation.Service
                 
             // Only the first plant is used; further plants in the project are ignored.
             _currentPlant = currentProject.Plants[0];
-            _hardwareZones = currentProject.Plants[0].HardwareZones;
+            _hardwareZones = currentProject.Plants[0].HardwareZones ?? new List<ProjectItemCollectionHwInfo>();
         }
 
         private ProjectItemCollectionHwInfo GetCurrentHardwareZone()
