@@ -156,7 +156,7 @@ internal static class IntConverter
             return signedIntResult;
         }
 
-        if (expected is EnumType<ulong> enumType)
+        if (expected is EnumType<ulong> enumType && expr.Value is not null)
         {
             if (!EnumHasMember((ulong)expr.Value!, enumType))
             {
@@ -176,7 +176,7 @@ internal static class IntConverter
             return signedInt;
         }
 
-        if (expected is EnumType<long> enumType)
+        if (expected is EnumType<long> enumType && expr.Value is not null)
         {
             if (!EnumHasMember((long)expr.Value!, enumType))
             {
@@ -189,8 +189,8 @@ internal static class IntConverter
     }
 
     /// <summary>
-    /// Shared by the same-signedness paths: narrowing is refused for explicit types or unknown
-    /// values, but a constant is let through because its minimized size already shows it fits.
+    /// Shared by the same-signedness paths: narrowing is refused for explicit types, unknown
+    /// values and constants, since a constant's minimized size already shows it does not fit.
     /// </summary>
     private static IOperationResult ConvertEqualSignedInts(IExpression expr, IType expected, IType orignigalType)
     {
@@ -207,9 +207,9 @@ internal static class IntConverter
                 return Conversion.CannotConvert(orignigalType, expected);
             }
 
-            // The expression is returned with its own smaller type; the caller then re-wraps it
-            // with the expected type.
-            return Success(expr);
+            // The constant is already at its smallest fitting type, so a narrower target cannot
+            // hold its value.
+            return Conversion.CannotConvert(orignigalType, expected);
         }
         // Explicit typing survives only when the width is unchanged; widening to a larger type
         // clears it.
@@ -246,9 +246,9 @@ internal static class IntConverter
         {
             if (expected is EnumType<long> enumType)
             {
-                if (!EnumHasMember((long)value, enumType))
+                if (!EnumHasMember(SafeConvertUnsignedToSigned(value, expected.ByteSize()), enumType))
                 {
-                    return Conversion.EnumValueNotValid((long)value, enumType);
+                    return Conversion.EnumValueNotValid(SafeConvertUnsignedToSigned(value, expected.ByteSize()), enumType);
                 }
             }
             
@@ -295,9 +295,9 @@ internal static class IntConverter
         {
             if (expected is IEnumType<ulong> enumType)
             {
-                if (!EnumHasMember((ulong)value, enumType))
+                if (!EnumHasMember(SafeConvertSignedToUnsigned(value, currentType.ByteSize()), enumType))
                 {
-                    return Conversion.EnumValueNotValid((ulong)value, enumType);
+                    return Conversion.EnumValueNotValid(SafeConvertSignedToUnsigned(value, currentType.ByteSize()), enumType);
                 }
             }
             
