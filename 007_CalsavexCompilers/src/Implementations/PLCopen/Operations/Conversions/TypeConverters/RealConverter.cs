@@ -129,12 +129,12 @@ internal static class RealConverter
     }
 
     /// <summary>
-    /// A value below 2^23 for REAL, or 2^52 for LREAL, fits in the mantissa, for example 8388607 is
-    /// exact in REAL.
+    /// A value with magnitude below 2^23 for REAL, or 2^52 for LREAL, fits in the mantissa, for
+    /// example 8388607 is exact in REAL.
     /// </summary>
     private static bool IsConvertableToRealWithoutLoss(long value, IType expected)
-        => (expected.Equals(PLCopenTypeSystem.Real) && value < Math.Pow(2.0, floatMantissaBits))
-        || (expected.Equals(PLCopenTypeSystem.Lreal) && value < Math.Pow(2.0, doubleMantissaBits));
+        => (expected.Equals(PLCopenTypeSystem.Real) && Math.Abs((double)value) < Math.Pow(2.0, floatMantissaBits))
+        || (expected.Equals(PLCopenTypeSystem.Lreal) && Math.Abs((double)value) < Math.Pow(2.0, doubleMantissaBits));
 
     private static bool IsConvertableToRealWithoutLoss(ulong value, IType expected)
         => (expected.Equals(PLCopenTypeSystem.Real) && value < Math.Pow(2.0, floatMantissaBits))
