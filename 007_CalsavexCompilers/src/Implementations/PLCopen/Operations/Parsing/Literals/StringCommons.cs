@@ -10,10 +10,11 @@ internal static class StringCommons
     /// </summary>
     public static string ReplaceHexCodes(string literal, int codeLength)
     {
-        string result = literal;
-        for(Match match = Regex.Match(literal, $@"\$[0-9a-fA-F]{{{codeLength}}}", RegexOptions.Compiled, TimeSpan.FromSeconds(1));
-            match.Success; match = match.NextMatch())
-            result = result.Replace(match.Value, FromHexCode(match.Value[1..]).ToString());
+        // A '$' given by its code stays escaped as "$$", so the special characters that run next
+        // turn it into one '$' and do not read it as the start of an escape.
+        string result = Regex.Replace(literal, $@"\$(\$|[0-9a-fA-F]{{{codeLength}}})",
+            match => match.Value == "$$" ? match.Value : FromHexCode(match.Groups[1].Value).ToString().Replace("$", "$$"),
+            RegexOptions.Compiled, TimeSpan.FromSeconds(1));
 
         return result;
     }
@@ -40,10 +41,13 @@ internal static class StringCommons
     /// </summary>
     public static string ReplaceSpecialCharacters(string literal)
     {
-        foreach ((string source, char target) in s_specialCharacters)
-            literal = literal.Replace(source, target.ToString());
-
-        return literal;
+        return Regex.Replace(literal, @"\$.", match =>
+        {
+            foreach ((string source, char target) in s_specialCharacters)
+                if (source == match.Value)
+                    return target.ToString();
+            return match.Value;
+        }, RegexOptions.None, TimeSpan.FromSeconds(1));
     }
 
     /// <summary>
