@@ -60,7 +60,7 @@ internal static class TimeOfDayLiteral
                 (timeOfDay, literal) = ConsumeSecondDecimalDigits(literal, timeOfDay, isLong);
                 break;
             }
-            position = NextPos(position);
+            position = position == Position.Second ? Position.Done : NextPos(position);
         }
 
         if(literal.Length > 0)
