@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing;
 
@@ -40,7 +41,7 @@ internal static class StringConsumer
 
         s = s[1..];
         (var decimalString, s) = ConsumeWhile(s, char.IsDigit);
-        return decimal.TryParse("0." + decimalString, out var result)
+        return decimal.TryParse("0." + decimalString, NumberStyles.Number, CultureInfo.InvariantCulture, out var result)
             ? new Consumption<decimal?>(result, s)
             : new Consumption<decimal?>(null, s);
     }
