@@ -211,8 +211,7 @@ internal class StructureTextParser
                 "pointer or auto resolved types");
         }
 
-        // Dictionary.Add throws ArgumentException if a type with the same case-insensitive name is
-        // already registered, despite the method name.
+        // A type already registered with the same case-insensitive name is replaced.
         ForceTypeOverwrite(type);
 
         // Nested types are added only when their name is still free, so an explicitly added type
@@ -267,7 +266,7 @@ internal class StructureTextParser
     {
         var typeName = type.Name.ToLower();
 
-        _types.Add(typeName, type);
+        _types[typeName] = type;
         _unresolvedTypes.Add(typeName);
 
         if (NeedsToBeInitialized(type))
