@@ -22,9 +22,9 @@ internal class ArrayType : BaseType, IArrayType
 	{
 		Dimensions = new[] {bounds};
 		ElementType = elementType;
-		// This constructor never sets IsDynamic, so it stays false even when the bound has no
-		// length.
+		// A bound with no length counts as 0 and makes the array dynamic.
 		Capacity = bounds.Length.GetValueOrDefault();
+		IsDynamic = bounds.IsDynamic;
 	}
 
 	public IEnumerable<ArrayDimension> Dimensions { get; }
