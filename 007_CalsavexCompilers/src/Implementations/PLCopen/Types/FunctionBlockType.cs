@@ -140,7 +140,10 @@ internal sealed class FunctionBlockType : BaseType, IFunctionBlockType
 			Math.Max(
 				(int) osType,
 				(int) PackModeCreate.FromSize(
-					VariableDefinitions.Max(vd => vd.Definitions.Max(v => v.Type.PackSize(osType, strategy))),
+					VariableDefinitions.SelectMany(vd => vd.Definitions)
+						.Select(v => v.Type.PackSize(osType, strategy))
+						.DefaultIfEmpty((int) osType)
+						.Max(),
 					strategy)),
 			(int) strategy);
 
