@@ -26,7 +26,7 @@ internal readonly struct Array : IArray
 
 		_isDynamic = dimensions.Any(dim => dim.IsDynamic);
 
-		if (_isDynamic && initialization.Any())
+		if (_isDynamic && initialization is not null && initialization.Any())
 			throw new DynamicArrayCannotBeInitializedException();
 
 		_type = new(dimensions, elementType);
@@ -35,10 +35,10 @@ internal readonly struct Array : IArray
 		// dimension has no length and counts as 0, so any dynamic array has size 0.
 		_size = dimensions.Aggregate(1ul, (sum, dim) => sum * dim.Length.GetValueOrDefault());
 
-		_initialization = initialization.ToList();
+		_initialization = initialization?.ToList();
 		// Repetitions are expanded here, so _values holds one expression per element in flattened
 		// order and can be shorter than _size.
-		_values         = initialization.SelectMany(v => v is IValueRepitition r ? r.Values : new[] { v.Expression }).ToList();
+		_values         = initialization?.SelectMany(v => v is IValueRepitition r ? r.Values : new[] { v.Expression }).ToList();
 	}
 
 	public Array(IEnumerable<ArrayDimension> dimensions, IType elementType, IEnumerable<object> initialization) :
