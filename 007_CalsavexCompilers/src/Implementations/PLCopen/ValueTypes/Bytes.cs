@@ -258,10 +258,9 @@ internal static class Bytes
         foreach (var member in functionBlockValue.Type.VariableDefinitions.SelectMany(vdb => vdb.Definitions))
         {
             var memberValue = functionBlockValue.MemberValue(member.Name, architectureType, strategy);
-            // The bit offset is discarded here, so function block members are always written
-            // starting at bit 0.
-            var (memberByteOffset, _) = functionBlockValue.Type.MemberOffset(member.Name, architectureType, strategy);
-            WriteType(destination, member.Type, memberValue, architectureType, strategy, byteOffset + memberByteOffset);
+            // The member bit offset is passed through so Bit members share bytes correctly.
+            var (memberByteOffset, memberBitOffset) = functionBlockValue.Type.MemberOffset(member.Name, architectureType, strategy);
+            WriteType(destination, member.Type, memberValue, architectureType, strategy, byteOffset + memberByteOffset, memberBitOffset);
         }
     }
 
@@ -313,9 +312,9 @@ internal static class Bytes
         Dictionary<string, object?> definedValues = new();
         foreach (var definition in fbType.VariableDefinitions.SelectMany(vdb => vdb.Definitions))
         {
-            // The read likewise passes no bit offset, which matches the write side.
+            // The read likewise passes the bit offset, which matches the write side.
             var (memberByteOffset, memberBitOffset) = fbType.MemberOffset(definition.Name, architectureType, strategy);
-            var definedValue = ReadType(source, definition.Type, architectureType, strategy, byteOffset + memberByteOffset);
+            var definedValue = ReadType(source, definition.Type, architectureType, strategy, byteOffset + memberByteOffset, memberBitOffset);
             definedValues.Add(definition.Name, definedValue);
         }
 
