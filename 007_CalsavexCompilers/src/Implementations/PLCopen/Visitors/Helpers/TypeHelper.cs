@@ -29,7 +29,7 @@ internal static class TypeHelper
 
         // A null value means the expression already failed and reported its own messages, so none
         // is added here and Value stays default.
-        if (exprVisit.Value?.Value is not null)
+        if (exprVisit.Value is not null)
         {
             // Signed values are tried first; a constant fits exactly one of the two checks,
             // depending on its type.
