@@ -214,6 +214,10 @@ internal static class ValueHelper
             {
                 result.Add(new SemanticError(exprContext, "integer expression expected"));
             }
+            else if (innerResult.Value.Value is null)
+            {
+                valueComputable = false;
+            }
             else
             {
                 VisitResult<long> indexResult = ApplyIndex(innerResult.Value.Value, dimension);
