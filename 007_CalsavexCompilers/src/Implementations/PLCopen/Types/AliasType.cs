@@ -10,7 +10,10 @@ internal class AliasType : BaseType, IAliasType
 
 	public IType TargetType { get; set; }
 
+	// The same instance is equal at once, so an alias whose target leads back to itself is not
+	// compared endlessly.
 	public override bool Equals(object? obj) =>
+		ReferenceEquals(this, obj) ||
 		obj is AliasType other && base.Equals(other) && TargetType.Equals(other.TargetType);
 
 	/// <summary>

@@ -24,7 +24,7 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common.TypeOperationHelpers
 
             if (typeNames.Any(t => t.Equals(type.Name, StringComparison.OrdinalIgnoreCase))) return true;
 
-            // The set only short-circuits revisits of struct, function block, interface, function
+            // The set only short-circuits revisits of alias, struct, function block, interface, function
             // and program types, which is what stops recursive type graphs from looping; it is
             // checked after the name test so a revisited type can still match by name.
             if (structuredTypes.Contains(type)) return false;
@@ -36,7 +36,7 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common.TypeOperationHelpers
                 type is IStructType st && StructContainsType(st, typeNames, structuredTypes) ||
                 type is IFunctionBlockType fbt && FbContainsType(fbt, typeNames, structuredTypes) ||
                 type is IInterfaceType ift && IfaceContainsType(ift, typeNames, structuredTypes) ||
-                type is IAliasType at2 && ContainsType(at2.TargetType, typeNames, structuredTypes) ||
+                type is IAliasType at2 && structuredTypes.Add(at2) && ContainsType(at2.TargetType, typeNames, structuredTypes) ||
                 type is IMethodType mt && MethodContainsType(mt, typeNames, structuredTypes) ||
                 type is IPropertyType ppt && ContainsType(ppt.ReturnType, typeNames, structuredTypes) ||
                 type is IFunctionType ft && FunctionContainsType(ft, typeNames, structuredTypes) ||
@@ -223,7 +223,7 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common.TypeOperationHelpers
 
         /// <summary>
         /// Collects every AutoResolvedType reachable from type into dummyTypes. typesUnique marks
-        /// the aliases, structs, interfaces and function blocks already walked and is shared across
+        /// the aliases, structs, interfaces, function blocks, functions and programs already walked and is shared across
         /// calls; placeholders themselves are only added to dummyTypes.
         /// </summary>
         public static void GetDummyTypesWithin(IType type, HashSet<Calsavex.Compilers.Implementations.PLCopen.Types.AutoResolvedType> dummyTypes, HashSet<IType> typesUnique)
@@ -319,21 +319,26 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common.TypeOperationHelpers
             }
             else if (type is IFunctionType function)
             {
-                // Unlike the collection walk above, functions and programs are not marked here, so
-                // a function whose variables lead back to itself only stops if the loop passes
-                // through a marked type.
-                foreach (IVariableDefinition vd in function.VariableDefinitions.SelectMany(vdb => vdb.Definitions))
+                // Functions and programs are marked before their parts are walked, so a function whose
+                // variables lead back to itself stops at the set check.
+                if (typesUnique.Add(type))
                 {
-                    GetDummyTypesWithin(vd.Type, dummyTypes, typesUnique);
-                }
+                    foreach (IVariableDefinition vd in function.VariableDefinitions.SelectMany(vdb => vdb.Definitions))
+                    {
+                        GetDummyTypesWithin(vd.Type, dummyTypes, typesUnique);
+                    }
 
-                GetDummyTypesWithin(function.ReturnType, dummyTypes, typesUnique);
+                    GetDummyTypesWithin(function.ReturnType, dummyTypes, typesUnique);
+                }
             }
             else if (type is IProgramType program)
             {
-                foreach (IVariableDefinition vd in program.VariableDefinitions.SelectMany(vdb => vdb.Definitions))
+                if (typesUnique.Add(type))
                 {
-                    GetDummyTypesWithin(vd.Type, dummyTypes, typesUnique);
+                    foreach (IVariableDefinition vd in program.VariableDefinitions.SelectMany(vdb => vdb.Definitions))
+                    {
+                        GetDummyTypesWithin(vd.Type, dummyTypes, typesUnique);
+                    }
                 }
             }
         }
