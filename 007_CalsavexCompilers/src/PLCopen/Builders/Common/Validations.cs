@@ -93,7 +93,7 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common
     private static bool HasMemberOfCurrentContext(IType type, string constructingTypeName)
       => (type is IStructType st && StructHasMemberOfCurrentContext(st, constructingTypeName))
       || (type is IFunctionBlockType fb && FbHasMemberOfCurrentContext(fb, constructingTypeName))
-      || (type is IAliasType at && HasMemberOfCurrentContext(at.TargetType, constructingTypeName));
+      || (type is IAliasType at && ResultsInDataRecursion(at.TargetType, constructingTypeName));
     private static bool StructHasMemberOfCurrentContext(IStructType structType, string constructingTypeName)
       => MembersHaveMemberOfCurrentContext(structType.StructMembers.Select(m => m.Type), constructingTypeName);
     private static bool FbHasMemberOfCurrentContext(IFunctionBlockType fbType, string constructingTypeName)
