@@ -118,8 +118,9 @@ public readonly struct Date : IComparable<Date>, IEquatable<Date>, IComparable
 
     /// <summary>
     /// Both operands are at midnight, so the difference is whole days, scaled from seconds by 1000.
+    /// A negative difference, or one too big for TIME, throws OverflowException.
     /// </summary>
-    public static Time operator - (Date left, Date right) => new Time(((uint)left - (uint)right) * s_millisecsPerSecond);
+    public static Time operator - (Date left, Date right) => new Time(checked(((uint)left - (uint)right) * s_millisecsPerSecond));
 
     static readonly int      s_maxValueYear       = 2106;
     static readonly int      s_maxValueMonth      = 2;

@@ -94,9 +94,19 @@ internal class MinusOperator : NumericOperatorBase
         return Success(new Expression(lhs.IsConstant && rhs.IsConstant, PLCopenTypeSystem.Time,((ValueTypes.Time)lhs.Value - (ValueTypes.Time)rhs.Value), false));
     }
 
+    /// <summary>
+    /// A difference that is negative or too big for TIME is reported instead of wrapping.
+    /// </summary>
     private static IBinaryOperationResult ApplyOnDates(IExpression lhs, IExpression rhs)
     {
-        return Success(new Expression(lhs.IsConstant && rhs.IsConstant, PLCopenTypeSystem.Time, ((ValueTypes.Date)lhs.Value - (ValueTypes.Date)rhs.Value), false));
+        try
+        {
+            return Success(new Expression(lhs.IsConstant && rhs.IsConstant, PLCopenTypeSystem.Time, ((ValueTypes.Date)lhs.Value - (ValueTypes.Date)rhs.Value), false));
+        }
+        catch (System.OverflowException)
+        {
+            return Faulted($"result out of range of type {PLCopenTypeSystem.Time}", BinaryMessagePosition.All);
+        }
     }
 
     private static IBinaryOperationResult ApplyOnTimeOfDayAndTime(IExpression lhs, IExpression rhs)
