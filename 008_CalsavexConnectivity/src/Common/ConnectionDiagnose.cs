@@ -39,9 +39,8 @@ namespace Calsavex.Connectivity.Common
         }
 
         /// <summary>
-        /// For OPC UA settings this goes through the ADS path and casts the settings to
-        /// AdsSettings, which throws; for ADS settings it returns a ConnectionResult, not a type
-        /// name. Errors come back as the message string.
+        /// For OPC UA settings this reads the symbol over OPC UA; for ADS settings it returns the
+        /// symbol's data type name. Errors come back as the message string.
         /// </summary>
         public static async Task<object> GetTypeInfo(IConnectionSettings settings, string symbolName)
         {
@@ -49,11 +48,11 @@ namespace Calsavex.Connectivity.Common
             {
                 if (settings.ConnectionType == ConnectionType.OpcUa)
                 {
-                    return await GetAdsDataType(settings, symbolName);
+                    return await ReadSym(settings, symbolName);
                 }
                 else if (settings.ConnectionType == ConnectionType.Ads)
                 {
-                    return await TestAdsConnection(settings);
+                    return await GetAdsDataType(settings, symbolName);
                 }
                 else
                 {
