@@ -21,9 +21,8 @@ namespace Calsavex.Connectivity.Plc.Ads
                     resultValue = BitConverter.ToBoolean(memory.ToArray(), 0);
                     break;
                 case TypeCode.Char:
-                    // A Char request returns a boxed byte, not a char, so casting the result to
-                    // char fails.
-                    resultValue = (byte)memory.ToArray()[0];
+                    // A Char request reads a single byte and returns it as a boxed char.
+                    resultValue = (char)memory.ToArray()[0];
                     break;
                 case TypeCode.SByte:
                     resultValue = (sbyte)memory.ToArray()[0];
