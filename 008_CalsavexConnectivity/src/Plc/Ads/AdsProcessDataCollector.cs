@@ -201,13 +201,12 @@ internal class AdsProcessDataCollector : IProcessDataCollector
 
     private IProcessValue CreateProcessValue(IProcessValueInfo info)
     {
-        var values = _adsValueObserver.GetValues();
         // A registered value with no data yet is converted from a single zero byte, giving a
         // placeholder value instead of an error.
         var data = new ReadOnlyMemory<byte>(new byte[1]);
-        if (values.ContainsKey(info.Id))
+        if (_adsValueObserver.TryGetValue(info.Id, out var value))
         {
-            data = values[info.Id];
+            data = value;
         }
 
         var processValue = new AdsProcessValue()

@@ -12,15 +12,30 @@ namespace Calsavex.Connectivity.Plc.Ads
         /// Only the latest raw bytes per id are kept; earlier notifications are overwritten.
         /// </summary>
         private Dictionary<ProcessValueId, ReadOnlyMemory<byte>> _lastValues = new Dictionary<ProcessValueId, ReadOnlyMemory<byte>>();
+        private readonly object _lastValuesLock = new object();
 
         public AdsValueObserver(AdsClient session, AdsSettings settings):base(session, settings ) { }
 
 
         internal Dictionary<ProcessValueId, ReadOnlyMemory<byte>> GetValues()
         {
-            // This returns the live dictionary itself, which notifications keep changing while the
-            // caller reads it.
-            return _lastValues;
+            // This returns a snapshot of the dictionary, taken while notifications are held off.
+            lock (_lastValuesLock)
+            {
+                return new Dictionary<ProcessValueId, ReadOnlyMemory<byte>>(_lastValues);
+            }
+        }
+
+        /// <summary>
+        /// Looks up the latest bytes of one value while notifications are held off, without copying
+        /// the whole dictionary.
+        /// </summary>
+        internal bool TryGetValue(ProcessValueId id, out ReadOnlyMemory<byte> value)
+        {
+            lock (_lastValuesLock)
+            {
+                return _lastValues.TryGetValue(id, out value);
+            }
         }
 
         internal DateTimeOffset LastNotification { get; private set; }
@@ -39,7 +54,10 @@ namespace Calsavex.Connectivity.Plc.Ads
                 var pvId = (ProcessValueId)e.UserData;
                 var pv = e.Data;
 
-                _lastValues[pvId] = pv;
+                lock (_lastValuesLock)
+                {
+                    _lastValues[pvId] = pv;
+                }
                 // This hides the base class's LastNotification, so code that holds the base type
                 // never sees the time set here.
                 LastNotification = DateTimeOffset.Now;
