@@ -235,6 +235,7 @@ internal abstract class OpcSubscriptionHandler
 			if (RegisteredProcessValues.ContainsKey(processValueInfo.Id))
 			{
 				RegisteredProcessValues.Remove(processValueInfo.Id);
+				_lastValues.Remove(processValueInfo.Id);
 				// Rebuilding all groups replaces removing the single item, which keeps the
 				// fill-last-group rule true.
 				ReinitSubscriptions(session, RegisteredProcessValues.Values.ToArray());
@@ -260,6 +261,7 @@ internal abstract class OpcSubscriptionHandler
 				if (RegisteredProcessValues.ContainsKey(processValueInfo.Id))
 				{
 					RegisteredProcessValues.Remove(processValueInfo.Id);
+					_lastValues.Remove(processValueInfo.Id);
 				}
 			}
 
