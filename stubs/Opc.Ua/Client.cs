@@ -8,7 +8,7 @@ public delegate void KeepAliveEventHandler(ISession session, KeepAliveEventArgs 
 public delegate void BrowserEventHandler(Browser sender, BrowserEventArgs e);
 public delegate void MonitoredItemNotificationEventHandler(MonitoredItem monitoredItem, MonitoredItemNotificationEventArgs e);
 
-public interface ISession
+public interface ISession : IDisposable
 {
     bool Connected { get; }
     NamespaceTable NamespaceUris { get; }
@@ -55,6 +55,9 @@ public class Session : ISession
         out ReferenceDescriptionCollection references) => throw ServiceResultException.NotConnected();
     public void AddSubscription(Subscription subscription) => throw ServiceResultException.NotConnected();
     public void RemoveSubscriptions(IEnumerable<Subscription> subscriptions) => throw ServiceResultException.NotConnected();
+    public void Dispose()
+    {
+    }
 }
 
 public static class CoreClientUtils

@@ -252,10 +252,18 @@ internal class OpcUaProcessDataCollector : IProcessDataCollector
 		// Subscriptions are disposed even when the session is already disconnected.
 		_valueObserver.Dispose();
 
-		if (_session != null && _session.Connected)
+		_sessionReconnectHandler?.Dispose();
+		_sessionReconnectHandler = null;
+
+		if (_session != null)
 		{
-			_session.CloseSession(null, true);
+			_session.KeepAlive -= SessionKeepAlive;
+			if (_session.Connected)
+			{
+				_session.CloseSession(null, true);
+			}
 			_session.Close();
+			_session.Dispose();
 
 			_session = null;
 		}
