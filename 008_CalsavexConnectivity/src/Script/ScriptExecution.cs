@@ -60,18 +60,18 @@ namespace Calsavex.Connectivity.Script
 
             //add the user script to the runner
             code.AppendLine();
-            code.AppendLine("public ScriptExecutionResult Execute()");
+            code.AppendLine("public async Task<ScriptExecutionResult> Execute()");
             code.AppendLine("{");
             code.AppendLine();
             code.AppendLine("    if(Ads != null)");
             code.AppendLine("     {");
-            code.AppendLine("        Ads.Connect();");
+            code.AppendLine("        await Ads.Connect();");
             code.AppendLine("     }");
             code.AppendLine();
             code.AppendLine();
             code.AppendLine("    if(OpcUa != null)");
             code.AppendLine("     {");
-            code.AppendLine("        OpcUa.Connect();");
+            code.AppendLine("        await OpcUa.Connect();");
             code.AppendLine("     }");
             code.AppendLine();
 
@@ -138,7 +138,7 @@ namespace Calsavex.Connectivity.Script
             Type? struc = type;
 
             object? obj = Activator.CreateInstance(struc, executionInfo.SettingBuilder);
-            object? res = struc.GetMethod("Execute")!.Invoke(obj, null);
+            object? res = await ((Task<ScriptExecutionResult>)struc.GetMethod("Execute")!.Invoke(obj, null)!);
 
             return (ScriptExecutionResult?)res;
 
