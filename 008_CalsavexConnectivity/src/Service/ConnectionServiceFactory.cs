@@ -223,7 +223,24 @@ namespace Calsavex.Connectivity.Service
             _processValuesToWrite.Clear();
 
             _intervalPolling.Stop();
+            var registrations = new List<ValuesConnectionRegistration>(_registrations.Values);
+            _registrations.Clear();
             Startup(_connectionSettings);
+
+            foreach (var registration in registrations)
+            {
+                try
+                {
+                    RegisterValues(registration);
+                }
+                catch (Exception ex)
+                {
+                    // A registration the new collector refuses stays listed, so the next Reconnect
+                    // tries it again and the others are still registered.
+                    LastError = FormatErrorMessage(ex);
+                    _registrations.TryAdd(registration.Id, registration);
+                }
+            }
         }
 
         public Dictionary<ProcessValueId, RegistrationEntry> RegistrationInfo => _processValuesToRead;
@@ -278,6 +295,24 @@ namespace Calsavex.Connectivity.Service
                 // values are counted and registered.
                 _registrations.Add(registration.Id, registration);
             }
+            catch
+            {
+                foreach (var val in registration.ValueInfos)
+                {
+                    if (_processValuesToRead.TryGetValue(val.Id, out var rg) && --rg.CountRegistrations <= 0)
+                    {
+                        if (_collector.IsRegistered(val))
+                        {
+                            _collector.UnRegister(val);
+                        }
+
+                        _processValuesToRead.Remove(val.Id);
+                    }
+                }
+
+                _intervalPolling.Start();
+                throw;
+            }
             finally { cacheLock.ExitWriteLock(); }
 
             // This is called after the lock is released because RefreshIntervalPolling takes the
@@ -307,7 +342,12 @@ namespace Calsavex.Connectivity.Service
                 // restarted below.
                 foreach (var val in _registrations[id].ValueInfos)
                 {
-                    var reg = _processValuesToRead[val.Id];
+                    // A registration kept after a refused re-registration has no values to read.
+                    if (!_processValuesToRead.TryGetValue(val.Id, out var reg))
+                    {
+                        continue;
+                    }
+
                     reg.CountRegistrations--;
                     // A value leaves the collector and the read set only when no registration
                     // still uses it.
@@ -351,7 +391,7 @@ namespace Calsavex.Connectivity.Service
                 // not the public List one. The public one takes the write lock, and
                 // ReaderWriterLockSlim in its default mode throws if the same thread re-enters, so
                 // the private overload must be the one used here.
-                await WriteValues(_processValuesToWrite);
+                WriteValues(_processValuesToWrite).GetAwaiter().GetResult();
                 // The queue is cleared only after every entry has been sent, so each queued write
                 // goes out on exactly one poll. If WriteValue throws partway, the catch skips this
                 // line and the whole queue is sent again on the next poll.
@@ -359,7 +399,7 @@ namespace Calsavex.Connectivity.Service
 
                 // Writes are sent before the read, so both happen in the same poll while the lock
                 // is held.
-                await FillCacheLastReadedValues();
+                FillCacheLastReadedValues().GetAwaiter().GetResult();
             }
             catch (Exception ex)
             {
@@ -406,8 +446,16 @@ namespace Calsavex.Connectivity.Service
             // still returns data.
             if (!firstInitCacheDone)
             {
-                await FillCacheLastReadedValues();
-                firstInitCacheDone = true;
+                cacheLock.EnterWriteLock();
+                try
+                {
+                    if (!firstInitCacheDone)
+                    {
+                        FillCacheLastReadedValues().GetAwaiter().GetResult();
+                        firstInitCacheDone = true;
+                    }
+                }
+                finally { cacheLock.ExitWriteLock(); }
             }
         }
 
