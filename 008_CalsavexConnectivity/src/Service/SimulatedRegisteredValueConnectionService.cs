@@ -14,8 +14,7 @@ namespace Calsavex.Connectivity.Service;
 
 /// <summary>
 /// Simulated controller link that keeps registered process values in a JSON file under the
-/// application base directory, so written values survive only until the next construction or
-/// reconnect.
+/// application base directory, so written values survive only until the next construction.
 /// </summary>
 internal class SimulatedRegisteredValueConnectionService
     : IRegisteredValueConnectionService
@@ -83,8 +82,7 @@ internal class SimulatedRegisteredValueConnectionService
     public async Task<OperationResult<ValueInfo>> GetAllValues()
     {
         VerifyRegistrationFirst();
-        // Reloads from disk before reading, replacing any in-memory state; this throws if the file
-        // was deleted by Reconnect and nothing was saved since.
+        // Reloads from disk before reading, replacing any in-memory state.
         _storage = await JsonStorageHandler.LoadAsync<SimulationStorage>(_storageFilePath);
         
         var processValues = GetProcessValues(_storage, _registrations);
@@ -139,10 +137,10 @@ internal class SimulatedRegisteredValueConnectionService
         foreach (var valueInfo in registration.ValueInfos)
         {
             // Throws KeyNotFoundException if the stored file lacks an entry for a registered
-            // value, for example after Reconnect deleted the file.
+            // value, for example after the file was deleted.
             var value = storage.Values[valueInfo.Id.Guid];
-            // Stored values are strings, so they are converted back to the recorded type; a
-            // non-primitive default of an empty string will fail to convert for most types.
+            // Stored values are strings, so they are converted back to the recorded type; the
+            // empty-string default of a reference type will fail to convert for most types.
             object csvalue = Convert.ChangeType(value.Value, value.CSharpType);
             var processValue = InternalProcessValue.Create(valueInfo, csvalue);
             list.Add(valueInfo.Id, processValue);
@@ -162,12 +160,13 @@ internal class SimulatedRegisteredValueConnectionService
     }
 
     /// <summary>
-    /// Only the file is deleted; registrations and the in-memory storage stay, so the next write
-    /// recreates the file from memory.
+    /// The file is deleted and written again from memory; registrations and the in-memory storage
+    /// stay.
     /// </summary>
     public void Reconnect()
     {
         DeleteStorage();
+        Save(_storage, _storageFilePath);
     }
     
     private static void InitSimulationDirectoryIfNotExist()
@@ -224,10 +223,9 @@ internal class SimulatedRegisteredValueConnectionService
                     entry.ProcessValueInfo = valueInfo;
                     entry.CountRegistrations = 1;
                     
-                    // Dictionary.Add throws if the value id is already tracked, which happens when
-                    // a value was tracked earlier but is missing from storage again, such as after
-                    // Reconnect.
-                    processValuesToRead.Add(valueInfo.Id, entry);
+                    // A value tracked earlier but missing from storage again, such as after the
+                    // file was deleted, keeps its existing tracking entry.
+                    processValuesToRead.TryAdd(valueInfo.Id, entry);
                     
                     SimulationStorageEntry mapped = Map(valueInfo, GetDefaultValue(valueInfo.DataType));
                     
@@ -254,11 +252,11 @@ internal class SimulatedRegisteredValueConnectionService
 
     private string GetDefaultValue(Type dataType)
     {
-        // Only primitives get a real default, e.g. int gives "0" and bool gives "False"; strings,
-        // decimals and other types get an empty string.
-        if (dataType.IsValueType && dataType.IsPrimitive)
+        // Value types get a real default, e.g. int gives "0", bool gives "False" and decimal gives
+        // "0"; strings and other types get an empty string.
+        if (dataType.IsValueType)
         {
-            return Activator.CreateInstance(dataType)!.ToString()!;
+            return Activator.CreateInstance(dataType)?.ToString() ?? string.Empty;
         }
         
         return string.Empty;
