@@ -3,6 +3,7 @@ using Calsavex.Controls.Wpf.Controls.DragAndDrop;
 using Calsavex.Controls.Wpf.Controls.DragNDropEditor;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Markup;
 
 namespace Calsavex.Controls.Playground.TestViews.GeneralComponents
 {
@@ -71,7 +72,8 @@ namespace Calsavex.Controls.Playground.TestViews.GeneralComponents
         public IDragNDropEditorItem Copy()
         {
             var originalContent = GridRoot.Children[0] as FrameworkElement;
-            var copy = Create(new DragNDropEditorItemId(Guid.NewGuid()), originalContent!, Width, Height);
+            var contentCopy = (FrameworkElement)XamlReader.Parse(XamlWriter.Save(originalContent!));
+            var copy = Create(new DragNDropEditorItemId(Guid.NewGuid()), contentCopy, Width, Height);
 
             return copy;
         }
