@@ -203,8 +203,15 @@ public partial class DefaultDragAndDropArea
             return 100;
         }
 
-        // Relies on each GridRaster value other than None holding its cell size in
-        // device-independent pixels as its integer value.
+        // Raster200 keeps the value 160 that the UI storage already holds for it, so its cell
+        // size is given here.
+        if (gridRaster.Equals(GridRaster.Raster200))
+        {
+            return 200;
+        }
+
+        // Relies on each other GridRaster value holding its cell size in device-independent
+        // pixels as its integer value.
         return (int)gridRaster;
     }
 
@@ -332,7 +339,7 @@ public partial class DefaultDragAndDropArea
     /// <param name="editorItem">The editor item.</param>
     public void BringItemToBackGround(IDragNDropEditorItem editorItem)
     {
-        // The chosen item gets ZIndex 1 and every other child is raised by one, so repeated calls
+        // The chosen item gets ZIndex 0 and every other child is raised by one, so repeated calls
         // keep it lowest relative to items that started at 0; absolute values keep growing with
         // each call.
         foreach (var child in CanvasDrawArea.Children)
@@ -346,7 +353,7 @@ public partial class DefaultDragAndDropArea
             {
                 if (editorItem.Id.Equals(currentEditorItem.Id))
                 {
-                    Panel.SetZIndex(element, 1);
+                    Panel.SetZIndex(element, 0);
                     continue;
                 }
             }
@@ -454,6 +461,7 @@ public partial class DefaultDragAndDropArea
     private void Control_MouseLeave(object sender, MouseEventArgs e)
     {
         StopDragging();
+        _isLeftButtonPressedOnElement = false;
 
         // Left unhandled so outer elements still receive the event.
         e.Handled = false;
@@ -554,7 +562,7 @@ public partial class DefaultDragAndDropArea
     private void StopDragging()
     {
         // Only ends a drag while the button is held on an item; _isLeftButtonPressedOnElement
-        // itself is cleared in the preview button-up handler.
+        // itself is cleared in the preview button-up and mouse-leave handlers.
         if (_isLeftButtonPressedOnElement)
         {
             _isDragging = false;
