@@ -68,6 +68,7 @@ namespace Calsavex.Controls.Wpf.Controls.DragNDropTreeView
                         // _isDragging becomes true afterwards and stays true until the mouse
                         // button is released.
                         DragDrop.DoDragDrop(item, item.Header, DragDropEffects.Move);
+                        _draggedItem = null;
                         _isDragging = true;
                     }
                 }
@@ -130,7 +131,7 @@ namespace Calsavex.Controls.Wpf.Controls.DragNDropTreeView
                 if (parent != null)
                 {
                     // A drop onto the item's own parent or onto the item itself changes nothing.
-                    if (parent != to && parent != _draggedItem && to != _draggedItem)
+                    if (parent != to && parent != _draggedItem && to != _draggedItem && !IsChildOf(_draggedItem, to))
                     {
                         // The item is removed first: an element can belong to only one
                         // ItemsControl, so adding it while it is still in another one throws.
@@ -145,7 +146,7 @@ namespace Calsavex.Controls.Wpf.Controls.DragNDropTreeView
                     // With no enclosing item, the dragged item sits at the top level and is taken
                     // from the tree view's own Items.
                     var treeView = FindAncestor<TreeView>(_draggedItem);
-                    if (treeView != null && to != _draggedItem)
+                    if (treeView != null && to != _draggedItem && !IsChildOf(_draggedItem, to))
                     {
                         treeView.Items.Remove(_draggedItem);
                         to.Items.Add(_draggedItem);
@@ -168,9 +169,9 @@ namespace Calsavex.Controls.Wpf.Controls.DragNDropTreeView
                     return true;
                 }
 
-                if (item is ItemsControl inItem)
+                if (item is ItemsControl inItem && IsChildOf(inItem, to))
                 {
-                    return IsChildOf(inItem, to);
+                    return true;
                 }
             }
 
