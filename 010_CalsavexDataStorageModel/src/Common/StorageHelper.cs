@@ -117,9 +117,9 @@ namespace Calsavex.DataStorage.Model.Common
         }
 
         /// <summary>
-        /// Returns every existing table whose period name falls outside the window from now minus
-        /// RingPufferSize intervals up to now. Any name not produced for that window counts as
-        /// outside.
+        /// Returns every existing table of this item whose period name falls outside the window from
+        /// now minus RingPufferSize intervals up to now. Any of its names not produced for that
+        /// window counts as outside.
         /// </summary>
         public static IEnumerable<string> GetExistingStorageItemsOutsidePuffer<T>(IDataStoringInfo storageInfo, DbQueryHandler<T> query)
         {
@@ -137,7 +137,7 @@ namespace Calsavex.DataStorage.Model.Common
                 // bare storage name from the range.
                 string ning = existingDb.Replace(storageInfo.TargetInfo, string.Empty).Replace(@"\", string.Empty).Trim();
 
-                if (!existingInRange.Contains(ning))
+                if (!existingInRange.Contains(ning) && IsStorageOfItem(storageInfo, ning))
                 {
                     outsideOfRange.Add(existingDb);
                 }
@@ -160,7 +160,7 @@ namespace Calsavex.DataStorage.Model.Common
             {
                 string ning = existingFile.Replace(storageInfo.TargetInfo, string.Empty).Replace(@"\", string.Empty).Trim();
 
-                if (!existingInRange.Contains(ning))
+                if (!existingInRange.Contains(ning) && IsStorageOfItem(storageInfo, ning))
                 {
                     outsideOfRange.Add(existingFile);
                 }
@@ -210,24 +210,34 @@ namespace Calsavex.DataStorage.Model.Common
         }
 
         /// <summary>
-        /// SqLite names must start with the item name, while JSON names only need to contain it
-        /// somewhere.
+        /// SqLite table names and JSON file names must be the item name optionally followed by its
+        /// date suffix.
         /// </summary>
         public static IEnumerable<string> FindStorages(IDataStoringInfo storageInfo)
         {
             if (storageInfo.Typ == StorageType.SqLite)
             {
                 return SqLiteHelper.GetTableNamesSqLite(storageInfo)
-                    .Where(item => item.StartsWith(storageInfo.StorageItemName));
+                    .Where(item => IsStorageOfItem(storageInfo, item));
             }
 
             if (storageInfo.Typ == StorageType.FileJson)
             {
                 return FileStorageHelper.GetPotentialStorages(storageInfo)
-                    .Where(item => item.Contains(storageInfo.StorageItemName));
+                    .Where(item => IsStorageOfItem(storageInfo, item));
             }
 
             return new List<string>();
+        }
+
+        internal static bool IsStorageOfItem(IDataStoringInfo storageInfo, string item)
+        {
+            string name = Path.GetFileNameWithoutExtension(item);
+            string prefix = storageInfo.StorageItemName + Delimiter;
+
+            return name == storageInfo.StorageItemName
+                || (name.StartsWith(prefix)
+                    && name.Substring(prefix.Length).All(c => char.IsDigit(c) || Delimiter.Contains(c)));
         }
 
         /// <summary>
