@@ -160,6 +160,7 @@ namespace Calsavex.Shared.Storage.FileStorage
             // The indexer both inserts and overwrites, so adding and updating share this path. If
             // the file's dto id changed, the entry under the old id stays in place.
             StorageItems[ dto.Id ] = ( dto, storageChangedInformation.Item.Id );
+            FilePaths[ storageChangedInformation.Item.Id ] = storageChangedInformation.Item.Destination;
         }
 
         /// <summary>
@@ -367,6 +368,7 @@ namespace Calsavex.Shared.Storage.FileStorage
             WriteItemToFileStorage(dto, filePath);
 
             var item = ItemStorageInformation.CreateNewFromTypeFile(SupportedItemStorageSubType, filePath);
+            StorageWatcher.StorageItems[ item.Id ] = item;
 
             HandleItemChange(StorageChangedEventType.ItemAdded, item);
         }
