@@ -11,6 +11,8 @@ public class IntervalPolling<T>
     private readonly Func<PollingInfo, Task<T>> _timerElapsedOperation;
     private readonly PollingInfo _pollingInfo;
     private Stopwatch _sw = new();
+    private readonly object _lock = new();
+    private int _generation;
     public IntervalPolling(Func<PollingInfo, Task<T>> timerElapsed)
     {
         _pollingInfo = new PollingInfo();
@@ -32,6 +34,9 @@ public class IntervalPolling<T>
     {
         _timer = new System.Timers.Timer();
         _timer.Interval = intervallMs;
+        // The timer fires once; the run's continuation creates the next one, so a second tick can
+        // not start an overlapping run before TimerElapsed has stopped this timer.
+        _timer.AutoReset = false;
         _timer.Elapsed += TimerElapsed;
         _timer.Enabled = true;
     }
@@ -39,8 +44,13 @@ public class IntervalPolling<T>
     private void TimerElapsed(object? sender, ElapsedEventArgs e)
     {
         // The timer is disposed before the run, so runs never overlap. The continuation creates a
-        // fresh timer.
-        Stop();
+        // fresh timer, unless Stop or Start was called during the run.
+        int generation;
+        lock (_lock)
+        {
+            Stop();
+            generation = _generation;
+        }
 
         _sw.Restart();
 
@@ -68,19 +78,29 @@ public class IntervalPolling<T>
                 _pollingInfo.IntervalIsExceeded = true;
             }
 
-            Start(nextIntervall);
+            lock (_lock)
+            {
+                if (generation != _generation)
+                    return;
+
+                Start(nextIntervall);
+            }
         });
     }
 
     public void Stop()
     {
-        _sw = new Stopwatch();
-
-        if (_timer is not null)
+        lock (_lock)
         {
-            _timer.Stop();
-            _timer.Elapsed -= TimerElapsed;
-            _timer.Dispose();
+            _generation++;
+            _sw = new Stopwatch();
+
+            if (_timer is not null)
+            {
+                _timer.Stop();
+                _timer.Elapsed -= TimerElapsed;
+                _timer.Dispose();
+            }
         }
     }
 
