@@ -1,10 +1,10 @@
 namespace Calsavex.Shared.Types.Maybe;
 
 /// <summary>
-/// States of an optional value. HasValue comes first, so it is the default.
+/// States of an optional value. Empty comes first, so it is the default.
 /// </summary>
 internal enum MaybeStatus
 {
-    HasValue,
-    Empty
+    Empty,
+    HasValue
 }
