@@ -95,9 +95,9 @@ namespace Bridelor.CodeGeneration.CodeGeneration.GenerationResult
                     // "[3]". The plant version starts at 0. Keep each one in line with the array
                     // bounds declared for its own list.
                     String variableNameWithIndex = variableName + "[" + (i + 1) + "]";
-                    // The path is joined here by hand and does not go through CreateVariableName,
-                    // so any prefix from targetSystemInfo is not added.
-                    String variableNameWithIndexFullPath = folderName + "." + variableNameWithIndex;
+                    // The path goes through CreateVariableName, so its parts are joined with the
+                    // target's BaseDivider as in the other getters for this list.
+                    String variableNameWithIndexFullPath = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo, folderName, variableNameWithIndex);
                     var codeGenVariable = CodeGenerationVariable.Create(PlcOpenType.ToCSharpType(cmzInfo.PlcOpenType), variableNameWithIndexFullPath);
                     // Add throws if the same CMZ Id appears twice, even under different types.
                     results.Add(cmzInfo.Id, codeGenVariable);
