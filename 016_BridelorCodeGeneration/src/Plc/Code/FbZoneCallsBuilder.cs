@@ -67,6 +67,7 @@ internal class FbZoneCallsBuilder
 
     private bool _mInOutputAssignSet;
     private string _mInOutPutAssignVariable;
+    private string _mInOutPutAssignAdditionalCheck;
 
     private bool _mInputSet;
 
@@ -447,7 +448,7 @@ internal class FbZoneCallsBuilder
         // The additional check is appended after the closing parenthesis, so it continues the
         // boolean expression, e.g. ") AND xOk".
         _code.Indent().Append($"aFeedbackPairCheckInput := aPaircheckZone{_zoneNumber}").Append(")")
-            .Append(_mInOutPutAdditionalCheck);
+            .Append(withSemicolon ? _mInOutPutAssignAdditionalCheck : _mInOutPutAdditionalCheck);
         if (withSemicolon)
         {
             _code.Append(";");
@@ -555,8 +556,7 @@ internal class FbZoneCallsBuilder
     public FbZoneCallsBuilder IfM_InOutput(string ifCase, string additionalCheck = "")
     {
         _mInOutPutIfCase = ifCase;
-        // This field is shared with AssignM_InOutput, so whichever of the two is called last sets
-        // the check for both blocks.
+        // This field is used only for the IF block; AssignM_InOutput keeps its own check.
         _mInOutPutAdditionalCheck = additionalCheck;
         _mInOutputSet = true;
         return this;
@@ -570,7 +570,7 @@ internal class FbZoneCallsBuilder
     public FbZoneCallsBuilder AssignM_InOutput(string assignVariable, string additionalCheck = "")
     {
         _mInOutPutAssignVariable = assignVariable;
-        _mInOutPutAdditionalCheck = additionalCheck;
+        _mInOutPutAssignAdditionalCheck = additionalCheck;
         _mInOutputAssignSet = true;
         return this;
     }
