@@ -337,12 +337,12 @@ public static class FunctionAnnotationHelper
 
     public static bool IsInputConstant(Calsavex.PlcOpen.Definition.varListPlainVariable variable)
     {
-        // Every condition must hold. documentation must be non-null even though it is never read,
-        // and only the first addData entry is searched. The match is a plain substring test on the
+        // Every condition must hold, and only the first addData entry is searched. The documentation
+        // element is not required. The match is a plain substring test on the
         // trimmed inner XML, so the exact quoting and casing of the input_constant attribute
         // matter. Constant-ness is taken from the PLCopen variable rather than from the attribute
         // dictionary.
-        if (variable.documentation is not null && variable.addData is not null && variable.addData.Length > 0 && variable.addData[0].Any.InnerXml.Trim().Contains("Attribute Name=\"input_constant\""))
+        if (variable.addData is not null && variable.addData.Length > 0 && variable.addData[0].Any.InnerXml.Trim().Contains("Attribute Name=\"input_constant\""))
         {
             return true;
         }
