@@ -49,8 +49,8 @@ internal static class HelperGlobalIoMapping
             foreach (var mapping in inputMapping.Value)
             {
                 // Each mapping variable is copied under its own name before the address is set.
-                // The address is taken from the original variable.
-                builder.AddVariable(mapping.VariableMapping.Copy(mapping.VariableMapping.Name).SetInputAddress(mapping.VariableOriginal.AddInputAddress));
+                // The address is taken from the original variable, and only when addresses are requested.
+                builder.AddVariable(mapping.VariableMapping.Copy(mapping.VariableMapping.Name).SetInputAddress(withAddress && mapping.VariableOriginal.AddInputAddress));
             }
         }
         
@@ -59,7 +59,7 @@ internal static class HelperGlobalIoMapping
         {
             foreach (var mapping in outputMapping.Value)
             {
-                builder.AddVariable(mapping.VariableMapping.Copy(mapping.VariableMapping.Name).SetOutputAddress(mapping.VariableOriginal.AddOutputAddress));
+                builder.AddVariable(mapping.VariableMapping.Copy(mapping.VariableMapping.Name).SetOutputAddress(withAddress && mapping.VariableOriginal.AddOutputAddress));
             }
         }
         
