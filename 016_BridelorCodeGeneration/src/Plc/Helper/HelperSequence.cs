@@ -669,8 +669,8 @@ internal static partial class HelperSequence
 
         var code = CodeListBuilder.New("Conditional jumps");
         code.AppendLine();
-        // The conditional and absolute sections each reset xJump to FALSE; the absolute section
-        // runs later and clears any xJump set by a conditional jump in the same cycle.
+        // The conditional section resets xJump to FALSE; the absolute section, which runs later,
+        // resets it only when no conditional jump exists, so a conditional xJump is kept.
         code.AppendLine($"{sequenceInfo.GvlPlcName}.stSeqIf.xJump := FALSE;");
         foreach (var jumpStep in jumpSteps)
         {
@@ -727,7 +727,10 @@ internal static partial class HelperSequence
 
         var code = CodeListBuilder.New("Absolute jumps");
         code.AppendLine();
-        code.AppendLine($"{sequenceInfo.GvlPlcName}.stSeqIf.xJump := FALSE;");
+        if (!sequenceInfo.Steps.Values.Any(step => step.SpecificInfo.StepType == StepType.Jump))
+        {
+            code.AppendLine($"{sequenceInfo.GvlPlcName}.stSeqIf.xJump := FALSE;");
+        }
         foreach (var jumpStep in jumpSteps)
         {
             var relatedStep = sequenceInfo.Steps[jumpStep.SpecificInfo.RelatedStep];
@@ -760,7 +763,7 @@ internal static partial class HelperSequence
                             "monitor the corresponding real world inputs associated with the particular movement or operation.");
 
         // Opens an IF block that CreateOperandAssignment closes. With no operands that method
-        // returns an empty builder, so the END_IF is missing and the PLC code will not compile.
+        // still emits the END_IF.
         if (settings.OperandsInitalizationOnce)
         {
             code.Indent().AppendLine($"IF NOT {"xOperandsInitializationDone"} THEN")
@@ -783,7 +786,13 @@ internal static partial class HelperSequence
 
         if (info.ZoneOperands.Count() <= 0)
         {
-            return CodeListBuilder.New();
+            var emptyCode = CodeListBuilder.New();
+            if (settings.OperandsInitalizationOnce)
+            {
+                emptyCode.Indent().AppendLine("END_IF");
+            }
+
+            return emptyCode;
         }
 
         var code = CodeListBuilder.New("Zones Operands Assignments");
@@ -1005,16 +1014,16 @@ internal static partial class HelperSequence
         var zoneInfo = zoneCombi.ZoneInfo;
         var specificInfo = zoneCombi.ZoneInfo.SpecificInfo;
 
-        // Written only for output zones whose distribution parameter is known; the parameter list
-        // name receives the virtual output.
+        // Written only for output zones whose distribution parameter is known; the distribution
+        // parameter receives the virtual output.
         if (zoneInfo.Type == ZoneType.Out
             && info.AllPlantParameters.ContainsKey(specificInfo.OutputDistribution))
         {
             var code = CodeListBuilder.New("Output Distribution", CodeHeaderType.H2);
             code.AppendLine();
 
-            var assignParameter = info.AllPlantParameters[specificInfo.OutputDistribution].ParentInfo.GvlName
-                                  + " := " + specificInfo.VirtualOutputFullyQualified;
+            var assignParameter = info.AllPlantParameters[specificInfo.OutputDistribution].FullGvlVariableName
+                                  + " := " + specificInfo.VirtualOutputFullyQualified + ";";
 
             if (specificInfo.OutputDistributionStored)
             {
