@@ -964,7 +964,7 @@ internal static partial class HelperZone
     {
         string feedbackCode = GenerateFeedbackInputCode(seqInfo, zoneCombiOriginal);
         string timerInput = zoneCombiOriginal.ZoneInfo.SpecificInfo.VirtualInputDelay > 0
-            ? $"T#{zoneCombi.ZoneInfo.SpecificInfo.VirtualInputDelay}MS"
+            ? $"T#{zoneCombiOriginal.ZoneInfo.SpecificInfo.VirtualInputDelay}MS"
             : "T#0MS";
 
         (bool ghostMode, int ghostModeDelay, string gvlName) = GetGhostModeInfo(zoneCombi);
