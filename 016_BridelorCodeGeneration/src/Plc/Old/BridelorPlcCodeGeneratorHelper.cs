@@ -6,6 +6,7 @@ using Calsavex.PlcOpen.Definition;
 using PlcOpenModelExtension = Calsavex.PlcOpen.Definition.PlcOpenModelExtension;
 using Bridelor.Project.Model.Types;
 using System;
+using System.Globalization;
 using Calsavex.Logging;
 
 namespace Bridelor.CodeGeneration.Plc.Old
@@ -214,8 +215,8 @@ namespace Bridelor.CodeGeneration.Plc.Old
             value value = new value();
             valueSimpleValue simpleValue = new valueSimpleValue();
             // InitialValue is turned into text with ToString, so a null value throws, and numbers
-            // follow the current culture's formatting. For example, 1.5 may become "1,5".
-            simpleValue.value = InitialValue.ToString();
+            // use the invariant culture's formatting. For example, 1.5 becomes "1.5".
+            simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
             value.Item = simpleValue;
             varListPlainVariable.initialValue = value;
             CreateCommentElement(Comment, varListPlainVariable);
@@ -260,7 +261,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.type = itemType;
             value value = new value();
             valueSimpleValue simpleValue = new valueSimpleValue();
-            simpleValue.value = InitialValue.ToString();
+            simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
             value.Item = simpleValue;
             varListPlainVariable.initialValue = value;
             return varListPlainVariable;
@@ -276,7 +277,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.type = itemType;
             value value = new value();
             valueSimpleValue simpleValue = new valueSimpleValue();
-            simpleValue.value = InitialValue.ToString();
+            simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
             value.Item = simpleValue;
             varListPlainVariable.initialValue = value;
             CreateCommentElement(Comment, varListPlainVariable);
@@ -305,10 +306,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
             itemType.ItemElementName = ItemChoiceType1.array;
             dataType baseType = new dataType();
             baseType.ItemElementName = typeArray.baseType.ItemElementName;
-            // Only the element kind of the base type is copied. Its Item is replaced by an empty
-            // object, so a derived name or string length on the source base type is dropped. The
-            // dimension array is shared with the source object, not copied.
-            baseType.Item = new object();
+            // The element kind and Item of the base type are copied, so a derived name or string
+            // length on the source base type is kept. The Item and the dimension array are shared
+            // with the source object, not copied.
+            baseType.Item = typeArray.baseType.Item ?? new object();
             itemType.Item = new dataTypeArray
             {
                 baseType = baseType,
@@ -346,7 +347,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.type = itemType;
             value value = new value();
             valueSimpleValue simpleValue = new valueSimpleValue();
-            simpleValue.value = InitialValue.ToString();
+            simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
             value.Item = simpleValue;
             varListPlainVariable.initialValue = value;
             return varListPlainVariable;
@@ -365,7 +366,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.type = itemType;
             value value = new value();
             valueSimpleValue simpleValue = new valueSimpleValue();
-            simpleValue.value = InitialValue.ToString();
+            simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
             value.Item = simpleValue;
             varListPlainVariable.initialValue = value;
             CreateCommentElement(Comment, varListPlainVariable);
@@ -429,7 +430,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             valueSimpleValue simpleValue = new valueSimpleValue();
             // A single simple value is used as the initial value for the whole array, not a
             // per-element list.
-            simpleValue.value = InitialValue.ToString();
+            simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
             value value = new value { Item = simpleValue };
             varListPlainVariable.initialValue = value;
             return varListPlainVariable;
@@ -447,7 +448,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             itemType.Item = dataType1;
             varListPlainVariable.type = itemType;
             valueSimpleValue simpleValue = new valueSimpleValue();
-            simpleValue.value = InitialValue.ToString();
+            simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
             value value = new value { Item = simpleValue };
             varListPlainVariable.initialValue = value;
             return varListPlainVariable;
