@@ -171,8 +171,8 @@ internal static class ShemaElementHelper
 
         foreach (var varInfo in variables)
         {
-            // Append with no newline puts all variables on one line.
-            sb.Append(varInfo.ToCodeAsText());
+            // Each variable goes on its own line.
+            sb.Append(varInfo.ToCodeAsText()).AppendLine();
         }
         return sb;
     }
