@@ -99,8 +99,8 @@ public class VarInfo
     /// <returns></returns>
     public VarInfo Copy(string newName)
     {
-        // New(STRING) goes through String(), so a copied STRING gets the default length of 80
-        // back, and Length is not carried over.
+        // New(STRING) goes through String(), so a copied STRING starts with the default length of
+        // 80, and Length is carried over below.
         var ret = New(DataType);
 
         ret.Name = newName;
@@ -115,6 +115,10 @@ public class VarInfo
         ret.VariableAttribute = VariableAttribute;
         ret.IsArray = IsArray;
         ret.IsDerived = IsDerived;
+        ret.Length = Length;
+        ret.IsArrayPointer = IsArrayPointer;
+        ret.AddInputAddress = AddInputAddress;
+        ret.AddOutputAddress = AddOutputAddress;
         return ret;
     }
 
