@@ -50,9 +50,9 @@ namespace Bridelor.CodeGeneration.Plc
                 {
                     // Each level appends its own prefix; two levels with bounds 0..1 and 0..2 give
                     // "ARRAY [0 .. 1] OF ARRAY [0 .. 2] OF INT".
-                    tempV.Append($"ARRAY [{item.LowerLimit} .. {item.UpperLimit}] OF");
+                    tempV.Append($"ARRAY [{item.LowerLimit} .. {item.UpperLimit}] OF ");
                 }
-                tempV.Append($" {type_}");
+                tempV.Append(type_);
                 dataTypeName = tempV.ToString();
             }
             return dataTypeName;
