@@ -32,10 +32,10 @@ public class DataFileWorker : IDataCollector
     
     private async Task<(string[] fileNames, int entriesCount)> MoveSequenceDataTo(IDataHandler<SequenceEventEntity> data, int writeFileNo)
     {
-        // Only the four oldest files by creation time are looked at per call; the filter may drop
-        // some of them, so fewer than four may be read.
-        var content = GetOldestFilePaths(_folderPath, 4);
-        var sequenceFiles = FileFilter.FilterSequenceCsvFiles(content.ToArray(), writeFileNo);
+        // Only the four oldest matching files by creation time are read per call; fewer than four
+        // may be read when fewer match.
+        var content = GetOldestFilePaths(_folderPath, int.MaxValue);
+        var sequenceFiles = FileFilter.FilterSequenceCsvFiles(content.ToArray(), writeFileNo).Take(4).ToArray();
         var entries = CsvEntryReader.ReadSequenceFiles(sequenceFiles);
         // All events from the selected files go in one insert call; an empty folder or no matching
         // files still calls the insert with an empty list.
