@@ -165,54 +165,45 @@ public class SequenceDataAnalyzer
     /// </summary>
     private static CollectionSnapshot GetStartSnapShot(DateTimeOffset limit, List<SequenceEventEntity> ordered)
     {
-        var valid = false;
-        var validSince = DateTimeOffset.MinValue;
-
         var snapshot = new CollectionSnapshot();
         foreach (var sequenceEventEntity in ordered)
         {
-            // The last step change at or before limit wins; the first one after limit is also
-            // applied before the loop stops.
+            // The last step change at or before limit wins; the loop stops at the first one after
+            // limit without applying it.
             if (sequenceEventEntity.Type == SequenceEventType.StepChange)
             {
-                var stepNo = (int) sequenceEventEntity.Info2;
-                snapshot.StepNo = stepNo;
-                snapshot.LastStepChange = sequenceEventEntity.CreatedAt;
                 if (sequenceEventEntity.CreatedAt > limit)
                 {
                     break;
                 }
+
+                var stepNo = (int) sequenceEventEntity.Info1;
+                snapshot.StepNo = stepNo;
+                snapshot.LastStepChange = sequenceEventEntity.CreatedAt;
             }
         }
 
         foreach (var sequenceEventEntity in ordered)
         {
-            if (valid)
-            {
-                var timeSpan = sequenceEventEntity.CreatedAt - validSince;
-                // TimeSpan.Seconds is only the seconds part (0-59), not the total, so a gap of 1
-                // min 1 s counts as 1 and does not return here.
-                if (timeSpan.Seconds > 1 && timeSpan.Days < 10000)
-                {
-                    return snapshot;
-                }
-            }
-
             if (sequenceEventEntity.Type == SequenceEventType.ModeChange)
             {
-                // ManualReleased ends the search at once with manual as the state.
+                // Only mode change events stop the scan past limit; the first one after limit is
+                // not applied.
+                if (sequenceEventEntity.CreatedAt > limit)
+                {
+                    break;
+                }
+
+                // ManualReleased sets manual as the state.
                 if (ValueConverter.ConvertSeqMode(sequenceEventEntity.Info1) == SequenceMode.ManualReleased)
                 {
                     snapshot.Manual = true;
                     snapshot.Automatic = false;
                     snapshot.AutomaticReleased = false;
-                    return snapshot;
                 }
 
                 if (ValueConverter.ConvertSeqMode(sequenceEventEntity.Info1) == SequenceMode.AutomaticSelected)
                 {
-                    validSince = sequenceEventEntity.CreatedAt;
-                    valid = true;
                     snapshot.Manual = false;
                     snapshot.Automatic = true;
                     snapshot.AutomaticReleased = false;
@@ -223,13 +214,6 @@ public class SequenceDataAnalyzer
                     snapshot.Manual = false;
                     snapshot.Automatic = true;
                     snapshot.AutomaticReleased = true;
-                }
-
-                // Only mode change events stop the scan past limit; the first one after limit is
-                // still applied.
-                if (sequenceEventEntity.CreatedAt > limit)
-                {
-                    break;
                 }
             }
         }
@@ -264,8 +248,8 @@ public class SequenceDataAnalyzer
 
         /// <summary>
         /// From is the first counted event of any type, but To moves only on counted mode changes,
-        /// so total time ends at the last mode change. With no mode change, To stays MinValue and
-        /// the total is negative.
+        /// so total time ends at the last mode change. With no mode change, To stays at From and
+        /// the total is zero.
         /// </summary>
         public double SecondsTotalTime => (To - From).TotalSeconds;
 
@@ -293,6 +277,7 @@ public class SequenceDataAnalyzer
             {
                 // The first counted event of any type starts the report and the mode timing.
                 From = entity.CreatedAt;
+                To = entity.CreatedAt;
                 _lastRelevantModeChange = entity.CreatedAt;
                 _startFound = true;
             }
