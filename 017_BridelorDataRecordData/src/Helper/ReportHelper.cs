@@ -123,8 +123,8 @@ internal static class ReportHelper
             // at or after now.
             if (dailyReportInterval.HasNoValue)
             {
-                // AddDays(1) followed by GetBeginOfNextDay moves two calendar days ahead.
-                var nextDayBegin = GetBeginOfNextDay(minTimeToSearchForReport.AddDays(1));
+                // GetBeginOfNextDay moves to the start of the following calendar day.
+                var nextDayBegin = GetBeginOfNextDay(minTimeToSearchForReport);
                 if (nextDayBegin >= currentDateTime)
                 {
                     return Maybe.Nothing<DateTimeOffsetRange>();
@@ -144,7 +144,7 @@ internal static class ReportHelper
                     }
                 }
             }
-            var nextDayBegin2 = GetBeginOfNextDay(minTimeToSearchForReport.AddDays(1));
+            var nextDayBegin2 = GetBeginOfNextDay(minTimeToSearchForReport);
             if (nextDayBegin2 >= currentDateTime)
             {
                 return Maybe.Nothing<DateTimeOffsetRange>();
