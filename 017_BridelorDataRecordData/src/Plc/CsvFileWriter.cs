@@ -258,17 +258,35 @@ namespace Bridelor.DataRecord.Data.Plc
 
 			builderCode.AppendLine("STEP_FINISHED: ");
 			builderCode.AppendLine("");
-			// The state stays at STEP_FINISHED, so this count goes up on every cycle until M_Reset
-			// sets the state back to idle.
-			builderCode.AppendLine("	diFilesWritten := diFilesWritten + 1;");
+			// The state stays at STEP_FINISHED until M_Reset sets the state back to idle, so this
+			// count goes up only on the first cycle here, while xFinished is still FALSE.
+			builderCode.AppendLine("	IF NOT xFinished THEN");
+			builderCode.AppendLine("		diFilesWritten := diFilesWritten + 1;");
+			builderCode.AppendLine("	END_IF");
 			builderCode.AppendLine("	xFinished := TRUE;");
 
 			builderCode.AppendLine("	");
 			builderCode.AppendLine("STEP_ERROR:");
 			builderCode.AppendLine("");
-			// Only M_Reset leaves this state. xError stays TRUE and the block does nothing more
-			// until then.
+			// Only M_Reset leaves this state. xError stays TRUE and, apart from closing a file that
+			// is still open, the block does nothing more until then.
 			builderCode.AppendLine("	xError := TRUE;");
+			builderCode.AppendLine("	IF hFile <> 0 THEN");
+			if (PlcHelper.IsTwinCat(targetSystem))
+			{
+				builderCode.AppendLine("		fbFileClose(sNetId := '', hFile := hFile, bExecute := TRUE);");
+				builderCode.AppendLine("		IF NOT fbFileClose.bBusy THEN");
+				builderCode.AppendLine("			fbFileClose(bExecute := FALSE);");
+			}
+			else
+			{
+				builderCode.AppendLine("		fbFileClose(hFile := hFile, xExecute := TRUE);");
+				builderCode.AppendLine("		IF NOT fbFileClose.xBusy THEN");
+				builderCode.AppendLine("			fbFileClose(xExecute := FALSE);");
+			}
+			builderCode.AppendLine("			hFile := 0;");
+			builderCode.AppendLine("		END_IF");
+			builderCode.AppendLine("	END_IF");
 			builderCode.AppendLine("");
 			builderCode.AppendLine("END_CASE");
 			builderCode.AppendLine("");
@@ -482,7 +500,7 @@ namespace Bridelor.DataRecord.Data.Plc
 				// After a chunk the file is closed and opened again in append mode, so each chunk
 				// is added to the same file. diCsvLen is reset, but the header step is skipped, so
 				// the header appears only once per file.
-				builderCode.AppendLine("		IF diIndex < diUpperWriteIndex THEN");
+				builderCode.AppendLine("		IF diIndex <= diUpperWriteIndex THEN");
 				builderCode.AppendLine("			diCsvLen := 0;");
 				builderCode.AppendLine("			iStep := STEP_BUILD_CSV_LINES;");
 				builderCode.AppendLine("		ELSE");
@@ -512,7 +530,7 @@ namespace Bridelor.DataRecord.Data.Plc
 				builderCode.AppendLine("		");
 				// Same chunk handling as the other runtime: reopen in append mode and carry on
 				// from lastIndex until diIndex passes diUpperWriteIndex.
-				builderCode.AppendLine("		IF diIndex < diUpperWriteIndex THEN");
+				builderCode.AppendLine("		IF diIndex <= diUpperWriteIndex THEN");
 				builderCode.AppendLine("			diCsvLen := 0;");
 				builderCode.AppendLine("			iStep := STEP_BUILD_CSV_LINES;");
 				builderCode.AppendLine("		ELSE");
@@ -539,8 +557,12 @@ namespace Bridelor.DataRecord.Data.Plc
 
 			builderCode.AppendLine("");
 
-			// The reset does not clear diFilesWritten, xFinished, lastIndex or an open hFile.
-			// Those keep their values across a reset.
+			// The reset does not clear diFilesWritten, xFinished or lastIndex. Those keep their
+			// values across a reset. While a file is still open after an error, the reset waits
+			// until STEP_ERROR has closed it, so the handle is not lost.
+			builderCode.AppendLine("IF hFile <> 0 THEN");
+			builderCode.AppendLine("	RETURN;");
+			builderCode.AppendLine("END_IF");
 			builderCode.AppendLine("xErrorId := 0;");
 			builderCode.AppendLine("xError := FALSE;");
 			builderCode.AppendLine("iStep := STEP_IDLE;");
