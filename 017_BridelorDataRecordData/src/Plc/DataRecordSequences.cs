@@ -85,9 +85,9 @@ internal static class DataRecordSequences
         varListBuilder.AddVariable(VarInfo.Udint(PlcAccessAttribute.None).SetName("nCycleTime_100ns"));
         varListBuilder.AddVariable(VarInfo.Udint(PlcAccessAttribute.None).SetName("nCycleTime_ms"));
         varListBuilder.AddVariable(VarInfo.ArrayOfArrayOfDerived("ST_SeqEvent", sequenceProjectInfo.CountSequences, sequenceProjectInfo.SizeRecordBufferSequence, PlcAccessAttribute.None).SetName("aEventBuffer"));
-        // The write queue has a fixed size of 10 rows, independent of BUFFERSIZE.
-        varListBuilder.AddVariable(VarInfo.ArrayOfArrayOfDerived("ST_SeqEvent", 10, sequenceProjectInfo.SizeRecordBufferSequence, plcAccessAttribute).SetName("aEventBufferToWrite"));
-        varListBuilder.AddVariable(VarInfo.ArrayDerived("Buffer_RW_Info",0,10,plcAccessAttribute).SetName("aEventBufferToWriteInfo"));
+        // The write queue has BUFFERSIZE rows, matching the queue index limit.
+        varListBuilder.AddVariable(VarInfo.ArrayOfArrayOfDerived("ST_SeqEvent", sequenceProjectInfo.BufferSize, sequenceProjectInfo.SizeRecordBufferSequence, plcAccessAttribute).SetName("aEventBufferToWrite"));
+        varListBuilder.AddVariable(VarInfo.ArrayDerived("Buffer_RW_Info",0,sequenceProjectInfo.BufferSize,plcAccessAttribute).SetName("aEventBufferToWriteInfo"));
         // The array bounds 0..CountSequences-1 match the reset and call loops in the generated
         // code.
         varListBuilder.AddVariable(VarInfo.ArrayDerived("FB_SequenceEventRecorder",0,sequenceProjectInfo.CountSequences-1,PlcAccessAttribute.None).SetName("recorderSeq"));
@@ -258,9 +258,10 @@ internal static class DataRecordSequences
       code.AppendLine("");
       code.AppendLine("          xWriteToFile := TRUE;");
       code.AppendLine("");
-      // xLock is released and the entry is popped only on a finish without error. After an error,
-      // xLock stays TRUE and queuing stays blocked.
-      code.AppendLine("\t\tIF sequenceFileWriter.xFinished = TRUE AND NOT sequenceFileWriter.xError THEN");
+      // The entry is popped once the writer has finished, also when only closing the file failed,
+      // since its rows are written then. After an error before the finish, the writer is reset
+      // once it has closed its file, and only then is xLock released, so the entry is retried.
+      code.AppendLine("\t\tIF sequenceFileWriter.xFinished = TRUE THEN");
       code.AppendLine("\t\t\tsequenceFileWriter.M_Reset();");
       code.AppendLine("\t\t\txLock := FALSE;");
       code.AppendLine("\t\t\txWriteToFile := FALSE;");
@@ -270,6 +271,12 @@ internal static class DataRecordSequences
       code.AppendLine("\t\t\tIF diCurrentIndex >= 1 THEN");
       code.AppendLine("\t\t\t\tdiCurrentIndex := diCurrentIndex - 1;");
       code.AppendLine("\t\t\tEND_IF");
+      code.AppendLine("\t\tEND_IF;");
+      code.AppendLine("\t\tIF sequenceFileWriter.xError THEN");
+      code.AppendLine("\t\t\tsequenceFileWriter.M_Reset();");
+      code.AppendLine("\t\t\tIF NOT sequenceFileWriter.xError THEN");
+      code.AppendLine("\t\t\t\txLock := FALSE;");
+      code.AppendLine("\t\t\tEND_IF;");
       code.AppendLine("\t\tEND_IF;");
       code.AppendLine("\t\t");
       code.AppendLine("END_IF;");
