@@ -25,7 +25,7 @@ namespace Bridelor.Documentation.DocumentHelper
             result.AddDocumentElement(Header.Create(1, $"Bridelor Standard"));
 
             // Fühge den Abschnitt Plant hinzu
-            result.AddDocumentElement(CreateParagraphPlant(1).Build());
+            result.AddDocumentElement(CreateParagraphPlant(2).Build());
 
             // Ausgabe
             return result;
@@ -47,8 +47,8 @@ namespace Bridelor.Documentation.DocumentHelper
 
             // Währe automatisch größer also erstelle es gleich
             int headerLevelRootNext = headerLevelRoot + 1;
-            // With headerLevelRoot = 1 these give levels 1, 2 and 3, the three nesting depths this
-            // page uses. Plant, Hardware Zone and Sequence are all created at headerLevelRoot, so
+            // With headerLevelRoot = 2 these give levels 2, 3 and 4, the three nesting depths below
+            // the page title. Plant, Hardware Zone and Sequence are all created at headerLevelRoot, so
             // they are siblings, and changing the argument shifts the whole tree by the same
             // amount.
             int headerLevelRootNextNext = headerLevelRoot + 2;
@@ -88,7 +88,7 @@ namespace Bridelor.Documentation.DocumentHelper
 
             // Fügr die Überschrift hinzu
             result.AddDocumentElement(Header.Create(headerLevelRootNextNext, $"Fatal Fault"));
-            // Fatal Fault is the last level-3 subsection under the Plant TCMZ heading. The next
+            // Fatal Fault is the last level-4 subsection under the Plant TCMZ heading. The next
             // heading, Parameter, is at headerLevelRootNext, which closes the TCMZ subtree.
             // Anything added here stays inside TCMZ.
             result.AddDocumentElement(TextElement.Create(ExternalTextResources.Bridelor_Standard_Plant_TCMZ_Fatal));
