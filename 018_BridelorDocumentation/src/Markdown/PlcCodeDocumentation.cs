@@ -986,6 +986,7 @@ internal static class PlcCodeDocumentation
         codeProgramGlobalUtilities.AppendLine("    (*");
         codeProgramGlobalUtilities.AppendLine("    The plc code below are used to check if all sequences associated with the zone have reached their end of cycle.");
         codeProgramGlobalUtilities.AppendLine("    A reusable output is allocated for this function. This is used below for the End of cycle lamp indicator.");
+        codeProgramGlobalUtilities.AppendLine("    *)");
         codeProgramGlobalUtilities.AppendLine("    {endregion}");
         // This is the "all" pattern: the flag stays TRUE only if every sequence has reached end of
         // cycle.
@@ -1048,7 +1049,7 @@ internal static class PlcCodeDocumentation
         codeProgramGlobalUtilities.AppendLine("    The TCMZ Fault output is activated when a Fatal Fault or Gate/Fortress Fault Exists.");
         codeProgramGlobalUtilities.AppendLine("    *)");
         codeProgramGlobalUtilities.AppendLine("    {endregion}");
-        codeProgramGlobalUtilities.AppendLine("GVL_<HardwareZoneName>.stHwzIf.xTcmzFault := GVL_<HardwareZoneName>.stHwzIf.xFatalFault AND GVL_<HardwareZoneName>.stHwzIf.xGateFortressFault;");
+        codeProgramGlobalUtilities.AppendLine("GVL_<HardwareZoneName>.stHwzIf.xTcmzFault := GVL_<HardwareZoneName>.stHwzIf.xFatalFault OR GVL_<HardwareZoneName>.stHwzIf.xGateFortressFault;");
         codeProgramGlobalUtilities.AppendLine("");
 
         var codeProgramSection = new SyntaxHighlightTextBuilder();
@@ -1123,7 +1124,7 @@ internal static class PlcCodeDocumentation
         codeDeclarationGlobalUtilities.AppendLine("\t{attribute 'symbol' := 'none'}");
         codeDeclarationGlobalUtilities.AppendLine("\tiIndex: INT;");
         codeDeclarationGlobalUtilities.AppendLine("\t{attribute 'symbol' := 'none'}");
-        codeDeclarationGlobalUtilities.AppendLine("\taStartUpSirenMatrix: ARRAY[0..0] OF BOOL");
+        codeDeclarationGlobalUtilities.AppendLine("\taStartUpSirenMatrix: ARRAY[0..0] OF BOOL;");
         codeDeclarationGlobalUtilities.AppendLine("\t{attribute 'symbol' := 'none'}");
         codeDeclarationGlobalUtilities.AppendLine("\taLampTestMatrix: ARRAY[0..1] OF BOOL;");
         codeDeclarationGlobalUtilities.AppendLine("\t{attribute 'symbol' := 'none'}");
@@ -1245,7 +1246,7 @@ internal static class PlcCodeDocumentation
         codeProgramGlobalUtilities.AppendLine("        aResetMatrix[0] := GVL_Global_HMI.stHmiIf.xHmiFaultReset;");
         codeProgramGlobalUtilities.AppendLine("        aResetMatrix[1] := GVL_<HardwareZoneName>.stHwzIf.xFaultResetPbPressed;");
         codeProgramGlobalUtilities.AppendLine("");
-        codeProgramGlobalUtilities.AppendLine("        FOR iIndex := 0 TO 0 BY 1 DO");
+        codeProgramGlobalUtilities.AppendLine("        FOR iIndex := 0 TO 1 BY 1 DO");
         codeProgramGlobalUtilities.AppendLine("            IF aResetMatrix[iIndex] THEN");
         codeProgramGlobalUtilities.AppendLine("                GVL_Global.stGlobalIf.xFaultReset := TRUE;");
         codeProgramGlobalUtilities.AppendLine("                EXIT;");
