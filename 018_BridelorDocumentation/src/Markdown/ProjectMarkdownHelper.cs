@@ -82,7 +82,7 @@ internal static class ProjectMarkdownHelper
     private static string CreateMarkDown(ParameterDto parameter)
     {
         StringBuilder sb = new StringBuilder();
-        sb.AppendLine($"**{parameter.Name}** <{parameter.PlcOpenType}> ({parameter.Type})");
+        sb.AppendLine($"**{parameter.Name}** &lt;{parameter.PlcOpenType}&gt; ({parameter.Type})");
         if (string.IsNullOrEmpty(parameter.Description) == false)
         { 
             sb.AppendLine($"  - {parameter.Description}");   
