@@ -33,7 +33,8 @@ namespace Bridelor.Project.Build.Parser
         }
 
         /// <summary>
-        /// Walks one sequence of steps from startStep to its open end. Returns the last decision of
+        /// Walks one sequence of steps from startStep to its open end, or, inside a branch, to the
+        /// step before the join that closes the branch. Returns the last decision of
         /// the sequence and, separately, all other decisions found, including nested ones.
         /// </summary>
         private static (LogicDiagramDecisionInfo decision, List<LogicDiagramDecisionInfo> decisions) ParseDecisionsRecursive(LogicDiagramGeneralParseInfo parseInfo, 
@@ -43,9 +44,11 @@ namespace Bridelor.Project.Build.Parser
             LogicDiagramDecisionInfo? currentDecision = null;
             LogicDiagramStepParseInfo currentStep = startStep;
             bool foundOpenEnd = false;
+            bool isNested = !startStep.DiagramStepId.Equals(parseInfo.StartSteps[0]);
 
-            // Only ends when a step with no standard outgoing connection is reached; a diagram
-            // that loops back with standard connections never ends this loop.
+            // Only ends when a step with no standard outgoing connection is reached, or, inside a
+            // branch, before its join; a diagram that loops back with standard connections never
+            // ends this loop.
             while (!foundOpenEnd) // move down the diagram until we are back at the top level
             {
                 if (currentStep.StepType == StepType.Decision) // current step is a decision 
@@ -127,6 +130,13 @@ namespace Bridelor.Project.Build.Parser
                     break;
                 }
                 LogicDiagramStepId nextStepDiagramId = stepsConnected[0];
+                if (isNested && GetDiagramStepsStandardConnected(parseInfo.StepParseInfos[nextStepDiagramId].PreviousStepConnections).Count == 2)
+                {
+                    // Reached the join of the enclosing branch
+                    if (currentDecision != null)
+                        currentDecision.IsValid = true;
+                    break;
+                }
                 currentStep = parseInfo.StepParseInfos[nextStepDiagramId];
             }
 
@@ -169,6 +179,8 @@ namespace Bridelor.Project.Build.Parser
                     var output = ParseDecisionsRecursive(parseInfo, diagramRelationsLookup, currentStep); // go down in recursion to get to the end of the other path
                     decisions.Add(output.decision); // Add the decision
                     decisions.AddRange(output.decisions); // Add the decisions that were inside of this decision
+                    if (output.decision?.IsValid != true)
+                        break;
                     // The nested decision's merge step becomes the next step here, so it is never
                     // checked as a merge for this path; only a later two-input step ends the outer
                     // path.
