@@ -10,8 +10,8 @@ namespace Bridelor.Project.Build.Parser;
 internal static class LogicDiagramParser
 {
     /// <summary>
-    /// Every root branch uses this fixed id, and sub-branches of the root refer to it as their
-    /// parent. The id is exposed through the graph result.
+    /// Every root branch records this fixed id as its parent. The root branch's own id is
+    /// exposed through the graph result.
     /// </summary>
     public static Guid RootBranchId = Guid.Parse("ba5af03c-53fb-49ea-a059-4160cdf8ea66");
 
@@ -233,7 +233,7 @@ internal static class LogicDiagramParser
         return new LogicDiagramGraphParseInfo
         {
             BranchLookup = branchLookup,
-            RootBranchId = LogicDiagramParser.RootBranchId,
+            RootBranchId = rootBranch.BranchId,
             RootBranch = rootBranch,
             RepeaterParseInfoPerBranch = repeaterInfo,
         };
