@@ -100,6 +100,7 @@ public sealed record ZoneSpecificInfoDto : Calsavex.Shared.Dto.IStorageDto
         DecisionCriteria = from.DecisionCriteria;
         DecisionPathZone = from.DecisionPathZone;
         DecisionPathParameter = from.DecisionPathParameter;
+        DecisionVariableSource = from.DecisionVariableSource;
         DecisionVariableId = from.DecisionVariableId;
         DecisionPathZoneInverted = from.DecisionPathZoneInverted;
         // The copy and from share this same list instance.
