@@ -145,6 +145,8 @@ internal static class ItemModification
         var notes = CopyNotes(original.Notes);
 
         var cmzCollection = CopyCmzs(original.CmzCollection, idMappings);
+        // The CMZs take their groups from the copied group collection too.
+        cmzCollection = cmzCollection with { Cmzs = cmzCollection.Cmzs.Select(cmz => cmz with { Group = idMappings.GetId(cmz.Group) }).ToList() };
 
         var paramListCollection = CopyParameterList(original.ParameterListCollection, idMappings);
 
@@ -154,6 +156,8 @@ internal static class ItemModification
         var functionCompositionInstanceCollection = CopyFunctionCompositionInstances(original.FunctionCompositionInstanceCollection);
 
         var interLockCollection = CopyInterlocks(original.InterlockCollection, idMappings);
+
+        var groupCollection = original.GroupCollection is null ? null : CopyGroups(original.GroupCollection, idMappings);
 
         // The info record holds the ids of every sub-collection, so it is built after all of them
         // exist. Otherwise it would still name the original collections.
@@ -172,7 +176,8 @@ internal static class ItemModification
             FunctionInstanceCollectionId = functionInstanceCollection.Id,
             FunctionCompositionInstanceCollectionId = functionCompositionInstanceCollection.Id,
             InterlockCollectionId = interLockCollection.Id,
-            ZoneCollectionId = zoneCollection.Id
+            ZoneCollectionId = zoneCollection.Id,
+            GroupCollectionId = groupCollection?.Id ?? original.SequenceInfo.GroupCollectionId
         };
 
         var result = original with
@@ -189,6 +194,7 @@ internal static class ItemModification
             FunctionCompositionInstanceCollection = functionCompositionInstanceCollection,
             InterlockCollection = interLockCollection,
             ZoneCollection = zoneCollection,
+            GroupCollection = groupCollection,
             // copy extras
             InterlockStored = original.InterlockStored,
             StepTimeMonitoringPersistent = original.StepTimeMonitoringPersistent,
@@ -292,16 +298,18 @@ internal static class ItemModification
     /// Methode zum Kopieren der GroupCollection.
     /// </summary>
     /// <param name="original">orginale GroupCollection.</param>
+    /// <param name="mapping">IdMapping Objekt aus der Sequenz.</param>
     /// <returns>neue Kopie.</returns>
-    private static GroupInfoCollectionDto CopyGroups(GroupInfoCollectionDto original)
+    private static GroupInfoCollectionDto CopyGroups(GroupInfoCollectionDto original, SequenceIdMappingOldNew mapping)
     {
         var newgroups = new List<GroupInfoDto>();
         foreach (var group in original.GroupInfos)
         {
-            // Groups get brand new ids here, independent of the group mapping built in Create.
+            // Groups get the new ids of the group mapping built in Create, which the copied steps
+            // and zones refer to.
             var temp = group with
             {
-                Id = new GroupInfoId(Guid.NewGuid()),
+                Id = mapping.GetId(group.Id),
                 Name = CopyName(group.Name),
             };
             newgroups.Add(temp);
@@ -948,7 +956,8 @@ internal static class ItemModification
             var item = param with
             {
                 Id = mapping.GetId(param.Id),
-                Name = CopyName(param.Name)
+                Name = CopyName(param.Name),
+                Group = mapping.GetId(param.Group)
             };
             newParameter.Add(item);
         }
