@@ -37,11 +37,16 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         // Each public method takes the lock, runs its _Source body, and then releases it. The
-        // release is not in a finally block, so an exception from the body leaves the lock held.
+        // release is in a finally block, so an exception from the body still releases the lock.
         await _controller?.EnterLockAsync();
-        var result = await Get_Source(collectionId, id);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Get_Source(collectionId, id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<CmzDto> Get_Source(CmzCollectionId collectionId, CmzId id)
@@ -60,9 +65,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await Exists_Source(id);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Exists_Source(id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<bool> Exists_Source(CmzCollectionId id)
@@ -74,9 +84,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await Get_Source(collectionId);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Get_Source(collectionId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<CmzCollectionDto> Get_Source(CmzCollectionId collectionId)
@@ -88,9 +103,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await GetAll_Source(collectionId);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await GetAll_Source(collectionId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<IReadOnlyCollection<CmzDto>> GetAll_Source(CmzCollectionId collectionId)
@@ -104,9 +124,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await GetAllIds_Source(collectionId);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await GetAllIds_Source(collectionId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<HashSet<CmzId>> GetAllIds_Source(CmzCollectionId collectionId)
@@ -127,8 +152,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        await Add_Source(collectionId, dto);
-        _controller?.ExitLock();
+        try
+        {
+            await Add_Source(collectionId, dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     /// <summary>
@@ -152,8 +183,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        await Add_Source(collection, filePath);
-        _controller?.ExitLock();
+        try
+        {
+            await Add_Source(collection, filePath);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task Add_Source(CmzCollectionDto collection, string filePath)
@@ -166,8 +203,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        await Delete_Source(collectionId, id);
-        _controller?.ExitLock();
+        try
+        {
+            await Delete_Source(collectionId, id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task Delete_Source(CmzCollectionId collectionId, CmzId id)
@@ -188,8 +231,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        await Delete_Source(collectionId);
-        _controller?.ExitLock();
+        try
+        {
+            await Delete_Source(collectionId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task Delete_Source(CmzCollectionId collectionId)
@@ -202,9 +251,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await Update_Source(collectionId, dto);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Update_Source(collectionId, dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     /// <summary>
@@ -228,9 +282,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await UpdateCollection_Source(collection);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await UpdateCollection_Source(collection);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<bool> UpdateCollection_Source(CmzCollectionDto collection)
@@ -244,9 +303,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await GetAll_Source();
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await GetAll_Source();
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<IReadOnlyCollection<CmzCollectionDto>> GetAll_Source()
@@ -258,9 +322,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         await _controller?.EnterLockAsync();
-        var result = await Update_Source(dto);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Update_Source(dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
     
     private async Task<bool> Update_Source(CmzCollectionDto dto)
@@ -290,8 +359,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _entryDeleted.Invoke((collectionId, id));
-        _controller?.ReturnToLock();
+        try
+        {
+            _entryDeleted.Invoke((collectionId, id));
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
     
     public Event<(CmzCollectionId, CmzDto)> EntryAdded => _entryAdded.Event;
@@ -301,8 +376,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _entryAdded.Invoke((collectionId, dto));
-        _controller?.ReturnToLock();
+        try
+        {
+            _entryAdded.Invoke((collectionId, dto));
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
     
     public Event<(CmzCollectionId, CmzDto)> EntryUpdated => _entryUpdated.Event;
@@ -312,8 +393,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _entryUpdated.Invoke((collectionId, dto));
-        _controller?.ReturnToLock();
+        try
+        {
+            _entryUpdated.Invoke((collectionId, dto));
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
     
     public Event<CmzCollectionId> ItemDeleted => _collectionDeleted.Event;
@@ -323,8 +410,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     { 
         InitializeFirst();
         _controller?.LeaveLock();
-        _collectionDeleted.Invoke(id);
-        _controller?.ReturnToLock();
+        try
+        {
+            _collectionDeleted.Invoke(id);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     public Event<CmzCollectionDto> ItemAdded => _collectionAdded.Event;
@@ -334,8 +427,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _collectionAdded.Invoke(dto);
-        _controller?.ReturnToLock();
+        try
+        {
+            _collectionAdded.Invoke(dto);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
     
     public Event<CmzCollectionDto> ItemUpdated => _collectionUpdated.Event;
@@ -345,8 +444,14 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _collectionUpdated.Invoke(dto);
-        _controller?.ReturnToLock();
+        try
+        {
+            _collectionUpdated.Invoke(dto);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     private SynchronizeAsyncController? _controller;
@@ -356,6 +461,6 @@ public sealed class CmzService : ICmzService, ISharedService, IDtoService<CmzCol
     /// </summary>
     private void InitializeFirst()
     {
-        _controller ??= new SynchronizeAsyncController(this);
+        if (_controller is null) System.Threading.Interlocked.CompareExchange(ref _controller, new SynchronizeAsyncController(this), null);
     }
 }
