@@ -22,6 +22,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
 {
     private readonly IProjectRepositoryService _projectRepositoryService = projectRepositoryService;
     private SynchronizeAsyncController _controller;
+    private readonly object _initLock = new object();
 
     public EventSource<FunctionTemplateCollectionId> _eventSourceCollectionAllItemsDeleted =
         new EventSource<FunctionTemplateCollectionId>();
@@ -37,7 +38,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
         // call this while their public caller already holds the lock, so the controller has to
         // allow re-entry here.
         InitializeFirst(); _controller?.EnterLock();
-        var repo = _projectRepositoryService.FunctionTemplateRepository; _controller?.ExitLock(); return repo;
+        try { return _projectRepositoryService.FunctionTemplateRepository; } finally { _controller?.ExitLock(); }
     }
 
     /// <summary>
@@ -50,9 +51,8 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
     private void RaiseEventAllItemsDeleted(FunctionTemplateCollectionId arg)
     {
         // Releases the lock while listeners run, then takes it back, so a handler can call into
-        // this service without blocking on the lock this thread already holds. A handler that
-        // throws skips ReturnToLock.
-        InitializeFirst(); _controller?.LeaveLock(); _eventSourceCollectionAllItemsDeleted.Invoke(arg); _controller?.ReturnToLock();
+        // this service without blocking on the lock this thread already holds.
+        InitializeFirst(); _controller?.LeaveLock(); try { _eventSourceCollectionAllItemsDeleted.Invoke(arg); } finally { _controller?.ReturnToLock(); }
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
     [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
     private void RaiseEventItemDeleted(FunctionTemplateId arg)
     {
-        InitializeFirst(); _controller?.LeaveLock(); _eventSourceEntryDeleted.Invoke(arg); _controller?.ReturnToLock();
+        InitializeFirst(); _controller?.LeaveLock(); try { _eventSourceEntryDeleted.Invoke(arg); } finally { _controller?.ReturnToLock(); }
     }
 
     /// <summary>
@@ -74,7 +74,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
     [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
     private void RaiseEventItemAdded(FunctionTemplateDto arg)
     {
-        InitializeFirst(); _controller?.LeaveLock(); _eventSourceEntryAdded.Invoke(arg); _controller?.ReturnToLock();
+        InitializeFirst(); _controller?.LeaveLock(); try { _eventSourceEntryAdded.Invoke(arg); } finally { _controller?.ReturnToLock(); }
     }
 
     /// <summary>
@@ -85,12 +85,12 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
     [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
     private void RaiseEventItemUpdated(FunctionTemplateDto arg)
     {
-        InitializeFirst(); _controller?.LeaveLock(); _eventSourceEntryUpdated.Invoke(arg); _controller?.ReturnToLock();
+        InitializeFirst(); _controller?.LeaveLock(); try { _eventSourceEntryUpdated.Invoke(arg); } finally { _controller?.ReturnToLock(); }
     }
 
     public async Task<bool> Exists(FunctionTemplateCollectionId collectionId, FunctionTemplateId id)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await Exists_Source(collectionId, id); _controller?.ExitLock(); return res;
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { return await Exists_Source(collectionId, id); } finally { _controller?.ExitLock(); }
     }
 
     private async Task<bool> Exists_Source(FunctionTemplateCollectionId collectionId, FunctionTemplateId id)
@@ -103,7 +103,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
 
     public async Task<FunctionTemplateDto> Get(FunctionTemplateCollectionId collectionId, FunctionTemplateId id)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await Get_Source(collectionId, id); _controller?.ExitLock(); return res;
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { return await Get_Source(collectionId, id); } finally { _controller?.ExitLock(); }
     }
 
     private async Task<FunctionTemplateDto> Get_Source(FunctionTemplateCollectionId collectionId, FunctionTemplateId id)
@@ -121,7 +121,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
 
     public async Task<IReadOnlyCollection<FunctionTemplateDto>> GetAll(FunctionTemplateCollectionId collectionId)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await GetAll_Source(collectionId); _controller?.ExitLock(); return res;
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { return await GetAll_Source(collectionId); } finally { _controller?.ExitLock(); }
     }
 
     private async Task<IReadOnlyCollection<FunctionTemplateDto>> GetAll_Source(FunctionTemplateCollectionId collectionId)
@@ -132,9 +132,9 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
     public async Task Add(FunctionTemplateCollectionId collectionId, FunctionTemplateDto dto)
     {
         // Every public method follows the same order: create the controller if needed, take the
-        // lock, run the matching _Source method, release. If the _Source method throws, ExitLock
-        // is never reached.
-        InitializeFirst(); await _controller?.EnterLockAsync(); await Add_Source(collectionId, dto); _controller?.ExitLock();
+        // lock, run the matching _Source method, release. ExitLock runs in a finally block, so it
+        // is reached even if the _Source method throws.
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { await Add_Source(collectionId, dto); } finally { _controller?.ExitLock(); }
     }
 
     private async Task Add_Source(FunctionTemplateCollectionId collectionId, FunctionTemplateDto dto)
@@ -154,7 +154,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
 
     public async Task Delete(FunctionTemplateCollectionId collectionId, FunctionTemplateId id)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); await Delete_Source(collectionId, id); _controller?.ExitLock();
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { await Delete_Source(collectionId, id); } finally { _controller?.ExitLock(); }
     }
 
     private async Task Delete_Source(FunctionTemplateCollectionId collectionId, FunctionTemplateId id)
@@ -171,7 +171,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
 
     public async Task DeleteAll(FunctionTemplateCollectionId collectionId)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); await DeleteAll_Source(collectionId); _controller?.ExitLock();
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { await DeleteAll_Source(collectionId); } finally { _controller?.ExitLock(); }
     }
 
     private async Task DeleteAll_Source(FunctionTemplateCollectionId collectionId)
@@ -187,7 +187,7 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
 
     public async Task<bool> Update(FunctionTemplateCollectionId collectionId, FunctionTemplateDto dto)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await Update_Source(collectionId, dto); _controller?.ExitLock(); return res;
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { return await Update_Source(collectionId, dto); } finally { _controller?.ExitLock(); }
     }
 
     private async Task<bool> Update_Source(FunctionTemplateCollectionId collectionId, FunctionTemplateDto dto)
@@ -214,8 +214,8 @@ public sealed class FunctionTemplateService(IProjectRepositoryService projectRep
     private void InitializeFirst()
     {
         // Creates the controller lazily on the first call instead of in the constructor. The null
-        // check is not locked, so two first calls racing could each create a controller.
-        if (_controller is null) _controller = new SynchronizeAsyncController(this);
+        // check is locked, so only one controller is ever created.
+        lock (_initLock) { if (_controller is null) _controller = new SynchronizeAsyncController(this); }
     }
 
 }
