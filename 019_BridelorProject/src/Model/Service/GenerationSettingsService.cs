@@ -27,7 +27,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
         // Releases the lock around the invoke so a handler can call back into this service without
         // deadlocking. Run this only from a _Source method, since those are the only callers that
         // hold the lock.
-        InitializeFirst(); _controller?.LeaveLock(); _eventSourceItemDeleted.Invoke(arg); _controller?.ReturnToLock();
+        InitializeFirst(); _controller?.LeaveLock(); try { _eventSourceItemDeleted.Invoke(arg); } finally { _controller?.ReturnToLock(); }
     }
 
     public Event<GenerationSettingsDto> ItemAdded => _eventSourceItemAdded.Event;
@@ -35,7 +35,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
     [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
     private void RaiseEventItemAdded(GenerationSettingsDto arg)
     {
-        InitializeFirst(); _controller?.LeaveLock(); _eventSourceItemAdded.Invoke(arg); _controller?.ReturnToLock();
+        InitializeFirst(); _controller?.LeaveLock(); try { _eventSourceItemAdded.Invoke(arg); } finally { _controller?.ReturnToLock(); }
     }
 
     public Event<GenerationSettingsDto> ItemUpdated => _eventSourceItemUpdated.Event;
@@ -43,7 +43,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
     [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
     private void RaiseEventItemUpdated(GenerationSettingsDto arg)
     {
-        InitializeFirst(); _controller?.LeaveLock(); _eventSourceItemUpdated.Invoke(arg); _controller?.ReturnToLock();
+        InitializeFirst(); _controller?.LeaveLock(); try { _eventSourceItemUpdated.Invoke(arg); } finally { _controller?.ReturnToLock(); }
     }
 
     public EventSource<GenerationSettingsId> _eventSourceItemDeleted = new EventSource<GenerationSettingsId>();
@@ -53,9 +53,9 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
 
     public async Task<bool> Exists(GenerationSettingsId id)
     {
-        // Each public method takes the lock, runs its _Source counterpart and releases it. If the
-        // _Source method throws, the release is skipped.
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await Exists_Source(id); _controller?.ExitLock(); return res;
+        // Each public method takes the lock, runs its _Source counterpart and releases it, also
+        // when the _Source method throws.
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { var res = await Exists_Source(id); return res; } finally { _controller?.ExitLock(); }
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
 
     public async Task<GenerationSettingsDto> Get(GenerationSettingsId id)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await Get_Source(id); _controller?.ExitLock(); return res;
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { var res = await Get_Source(id); return res; } finally { _controller?.ExitLock(); }
     }
 
     private async Task<GenerationSettingsDto> Get_Source(GenerationSettingsId id)
@@ -75,7 +75,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
 
     public async Task<IReadOnlyCollection<GenerationSettingsDto>> GetAll()
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await GetAll_Source(); _controller?.ExitLock(); return res;
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { var res = await GetAll_Source(); return res; } finally { _controller?.ExitLock(); }
     }
 
     private async Task<IReadOnlyCollection<GenerationSettingsDto>> GetAll_Source()
@@ -83,7 +83,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
 
     public async Task Add(GenerationSettingsDto dto, string filePath)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); await Add_Source(dto, filePath); _controller?.ExitLock();
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { await Add_Source(dto, filePath); } finally { _controller?.ExitLock(); }
     }
 
     private async Task Add_Source(GenerationSettingsDto dto, string filePath)
@@ -95,7 +95,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
     }
     public async Task Delete(GenerationSettingsId id)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); await Delete_Source(id); _controller?.ExitLock();
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { await Delete_Source(id); } finally { _controller?.ExitLock(); }
     }
 
     private async Task Delete_Source(GenerationSettingsId id)
@@ -108,7 +108,7 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
 
     public async Task<bool> Update(GenerationSettingsDto dto)
     {
-        InitializeFirst(); await _controller?.EnterLockAsync(); var res = await Update_Source(dto); _controller?.ExitLock(); return res;
+        InitializeFirst(); await _controller?.EnterLockAsync(); try { var res = await Update_Source(dto); return res; } finally { _controller?.ExitLock(); }
     }
 
     private async Task<bool> Update_Source(GenerationSettingsDto dto)
@@ -122,8 +122,8 @@ public sealed class GenerationSettingsService(IProjectRepositoryService projectR
 
     private void InitializeFirst()
     {
-        // Created lazily on the first call. The check is not locked, so concurrent first calls can
-        // each create a controller.
-        if (_controller is null) _controller = new SynchronizeAsyncController(this);
+        // Created lazily on the first call. Concurrent first calls all end up using the same
+        // published controller.
+        if (_controller is null) System.Threading.Interlocked.CompareExchange(ref _controller, new SynchronizeAsyncController(this), null);
     }
 }
