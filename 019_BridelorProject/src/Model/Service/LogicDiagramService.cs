@@ -56,8 +56,14 @@ public sealed class LogicDiagramService : ILogicDiagramService
         // goes on to ExitLock.
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemDeleted.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemDeleted.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
 
@@ -74,8 +80,14 @@ public sealed class LogicDiagramService : ILogicDiagramService
         // this service again; another caller can slip in during that window.
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemAdded.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemAdded.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
 
@@ -92,8 +104,14 @@ public sealed class LogicDiagramService : ILogicDiagramService
         // caller gets it back before returning.
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemUpdated.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemUpdated.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     #endregion
@@ -127,11 +145,17 @@ public sealed class LogicDiagramService : ILogicDiagramService
         // When there is no controller, awaiting Task.CompletedTask lets the same code path run
         // without a lock.
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Exists_Source(id);
-        // ExitLock is not in a finally block, so it is reached only when the repository call
-        // returns without throwing.
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await Exists_Source(id);
+            return result;
+        }
+        finally
+        {
+            // ExitLock is in a finally block, so it is reached whether or not the repository call
+            // throws.
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<bool> Exists_Source(LogicDiagramId id)
@@ -143,9 +167,15 @@ public sealed class LogicDiagramService : ILogicDiagramService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Get_Source(id);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await Get_Source(id);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<LogicDiagramDto> Get_Source(LogicDiagramId id)
@@ -157,9 +187,15 @@ public sealed class LogicDiagramService : ILogicDiagramService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await GetAll_Source();
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await GetAll_Source();
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<IReadOnlyCollection<LogicDiagramDto>> GetAll_Source()
@@ -173,8 +209,14 @@ public sealed class LogicDiagramService : ILogicDiagramService
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
         // The added event is raised inside Add_Source, so listeners hear about it only after the
         // repository add has completed.
-        await Add_Source(dto,filePath);
-        _controller?.ExitLock();
+        try
+        {
+            await Add_Source(dto,filePath);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task Add_Source(LogicDiagramDto dto, string filePath)
@@ -189,8 +231,14 @@ public sealed class LogicDiagramService : ILogicDiagramService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        await Delete_Source(id);
-        _controller?.ExitLock();
+        try
+        {
+            await Delete_Source(id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task Delete_Source(LogicDiagramId id)
@@ -204,9 +252,15 @@ public sealed class LogicDiagramService : ILogicDiagramService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Update_Source(dto);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await Update_Source(dto);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<bool> Update_Source(LogicDiagramDto dto)
@@ -229,7 +283,7 @@ public sealed class LogicDiagramService : ILogicDiagramService
     {
         if (_controller == null)
         {
-            _controller = new SynchronizeAsyncController(this);
+            System.Threading.Interlocked.CompareExchange(ref _controller, new SynchronizeAsyncController(this), null);
         }
     }
 
