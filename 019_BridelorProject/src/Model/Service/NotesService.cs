@@ -49,8 +49,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemDeleted.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemDeleted.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
  
@@ -69,8 +75,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemAdded.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemAdded.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
 
@@ -89,8 +101,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemUpdated.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemUpdated.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     #endregion
@@ -123,11 +141,15 @@ public sealed class NotesService : INotesService
         InitializeFirst();
         // With no controller this awaits a completed task and goes on without locking.
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Exists_Source(id);
-        // Released only on the success path, because there is no finally around the repository
-        // call.
-        _controller?.ExitLock();
-        return result;
+        // Released in a finally block, so also when the repository call throws.
+        try
+        {
+            return await Exists_Source(id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<bool> Exists_Source(NotesId id)
@@ -139,9 +161,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Get_Source(id);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Get_Source(id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<NotesDto> Get_Source(NotesId id)
@@ -153,9 +180,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await GetAll_Source();
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await GetAll_Source();
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<IReadOnlyCollection<NotesDto>> GetAll_Source()
@@ -167,8 +199,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        await Add_Source(dto,filePath);
-        _controller?.ExitLock();
+        try
+        {
+            await Add_Source(dto,filePath);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task Add_Source(NotesDto dto, string filePath)
@@ -182,8 +220,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        await Delete_Source(id);
-        _controller?.ExitLock();
+        try
+        {
+            await Delete_Source(id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task Delete_Source(NotesId id)
@@ -197,9 +241,14 @@ public sealed class NotesService : INotesService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Update_Source(dto);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Update_Source(dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<bool> Update_Source(NotesDto dto)
@@ -221,7 +270,7 @@ public sealed class NotesService : INotesService
     {
         if (_controller == null)
         {
-            _controller = new SynchronizeAsyncController(this);
+            System.Threading.Interlocked.CompareExchange(ref _controller, new SynchronizeAsyncController(this), null);
         }
     }
 
