@@ -50,8 +50,14 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemDeleted.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemDeleted.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
 
@@ -69,8 +75,14 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemAdded.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemAdded.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
 
@@ -88,8 +100,14 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemUpdated.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemUpdated.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     #endregion
@@ -122,10 +140,16 @@ public sealed class ParameterListService : IParameterListService
         InitializeFirst();
         // When there is no controller this awaits a completed task and runs without a lock.
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Exists_Source(id);
-        // Not in a finally block, so the lock is released only when the repository call succeeds.
-        _controller?.ExitLock();
-        return result;
+        // Released in a finally block, so also when the repository call throws.
+        try
+        {
+            var result = await Exists_Source(id);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<bool> Exists_Source(ParameterListCollectionId id)
@@ -137,18 +161,30 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Get_Source(id);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await Get_Source(id);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     public async Task<ParameterListDto> Get(ParameterListCollectionId collectionId, ParameterListId id)
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Get_Source(collectionId, id);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await Get_Source(collectionId, id);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
 
@@ -176,18 +212,30 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await GetAll_Source();
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await GetAll_Source();
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     public async Task<IReadOnlyCollection<ParameterListDto>> GetAllEntries(ParameterListCollectionId collectionId)
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await GetAllEntries_Source(collectionId);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await GetAllEntries_Source(collectionId);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<IReadOnlyCollection<ParameterListCollectionDto>> GetAll_Source()
@@ -208,9 +256,15 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await GetAllIds_Source(collectionId);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await GetAllIds_Source(collectionId);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<HashSet<ParameterListId>> GetAllIds_Source(ParameterListCollectionId collectionId)
@@ -233,16 +287,28 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        await Add_Source(dto, filePath);
-        _controller?.ExitLock();
+        try
+        {
+            await Add_Source(dto, filePath);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     public async Task Add(ParameterListCollectionId collectionId, ParameterListDto dto)
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        await Add_Source(collectionId, dto);
-        _controller?.ExitLock();
+        try
+        {
+            await Add_Source(collectionId, dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task Add_Source(ParameterListCollectionDto dto, string filePath)
@@ -276,8 +342,14 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        await Delete_Source(id);
-        _controller?.ExitLock();
+        try
+        {
+            await Delete_Source(id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task Delete_Source(ParameterListCollectionId id)
@@ -290,8 +362,14 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        await Delete_Source(collectionId, dto);
-        _controller?.ExitLock();
+        try
+        {
+            await Delete_Source(collectionId, dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
@@ -314,9 +392,15 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Update_Source(collectionId, dto);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await Update_Source(collectionId, dto);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
@@ -345,9 +429,15 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await Update_Source(dto);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await Update_Source(dto);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
@@ -365,9 +455,15 @@ public sealed class ParameterListService : IParameterListService
     {
         InitializeFirst();
         await (_controller?.EnterLockAsync() ?? Task.CompletedTask);
-        var result = await UpdateCollection_Source(collection);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = await UpdateCollection_Source(collection);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
@@ -393,7 +489,7 @@ public sealed class ParameterListService : IParameterListService
     {
         if (_controller == null)
         {
-            _controller = new SynchronizeAsyncController(this);
+            System.Threading.Interlocked.CompareExchange(ref _controller, new SynchronizeAsyncController(this), null);
         }
     }
 
