@@ -30,8 +30,14 @@ public sealed class ParameterService : IParameterService
         // without waiting on the lock the caller holds. ReturnToLock takes it back before the
         // calling method goes on to ExitLock.
         this._controller?.LeaveLock();
-        _eventSourceItemDeleted.Invoke(arg);
-        this._controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemDeleted.Invoke(arg);
+        }
+        finally
+        {
+            this._controller?.ReturnToLock();
+        }
     }
 
     private readonly EventSource<ParameterCollectionDto> _eventSourceItemAdded = new();
@@ -46,8 +52,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         this._controller?.LeaveLock();
-        _eventSourceItemAdded.Invoke(arg);
-        this._controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemAdded.Invoke(arg);
+        }
+        finally
+        {
+            this._controller?.ReturnToLock();
+        }
     }
 
     private readonly EventSource<ParameterCollectionDto> _eventSourceItemUpdated = new();
@@ -62,8 +74,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         this._controller?.LeaveLock();
-        _eventSourceItemUpdated.Invoke(arg);
-        this._controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemUpdated.Invoke(arg);
+        }
+        finally
+        {
+            this._controller?.ReturnToLock();
+        }
     }
 
     private readonly EventSource<(ParameterCollectionId collectionId, ParameterId id)> _entryDeleted = new();
@@ -79,8 +97,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         this._controller?.LeaveLock();
-        _entryDeleted.Invoke((collectionId, id));
-        this._controller?.ReturnToLock();
+        try
+        {
+            _entryDeleted.Invoke((collectionId, id));
+        }
+        finally
+        {
+            this._controller?.ReturnToLock();
+        }
     }
 
     private readonly EventSource<(ParameterCollectionId collectionId, ParameterDto dto)> _entryAdded = new();
@@ -95,8 +119,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         this._controller?.LeaveLock();
-        _entryAdded.Invoke((collectionId, dto));
-        this._controller?.ReturnToLock();
+        try
+        {
+            _entryAdded.Invoke((collectionId, dto));
+        }
+        finally
+        {
+            this._controller?.ReturnToLock();
+        }
     }
 
     private readonly EventSource<(ParameterCollectionId collectionId, ParameterDto dto)> _entryUpdated = new();
@@ -111,8 +141,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         this._controller?.LeaveLock();
-        _entryUpdated.Invoke((collectionId, dto));
-        this._controller?.ReturnToLock();
+        try
+        {
+            _entryUpdated.Invoke((collectionId, dto));
+        }
+        finally
+        {
+            this._controller?.ReturnToLock();
+        }
     }
 
     private ILog _log = Log.Create<SynchronizeAttribute>();
@@ -134,9 +170,14 @@ public sealed class ParameterService : IParameterService
         // Every public call runs under one async lock, so reads and changes of all sets are
         // serialized against each other.
         await this._controller.EnterLockAsync();
-        var result = await Exists_Source(collectionId, id);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await Exists_Source(collectionId, id);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<bool> Exists_Source(ParameterCollectionId collectionId, ParameterId id)
     {
@@ -149,9 +190,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await Get_Source(collectionId, id);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await Get_Source(collectionId, id);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<ParameterDto> Get_Source(ParameterCollectionId collectionId, ParameterId id)
     {
@@ -171,9 +217,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await Exists_Source(id);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await Exists_Source(id);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<bool> Exists_Source(ParameterCollectionId id)
     {
@@ -185,9 +236,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await Get_Source(id);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await Get_Source(id);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<ParameterCollectionDto> Get_Source(ParameterCollectionId id)
     {
@@ -199,9 +255,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await GetAll_Source();
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await GetAll_Source();
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<IReadOnlyCollection<ParameterCollectionDto>> GetAll_Source()
     {
@@ -213,9 +274,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await GetAllEntries_Source(collectionId);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await GetAllEntries_Source(collectionId);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<IReadOnlyCollection<ParameterDto>> GetAllEntries_Source(ParameterCollectionId collectionId)
     {
@@ -227,9 +293,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await GetAllIds_Source(collectionId);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await GetAllIds_Source(collectionId);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<HashSet<ParameterId>> GetAllIds_Source(ParameterCollectionId collectionId)
     {
@@ -249,9 +320,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await GetAllIncludingFromParents_Source(collectionId);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await GetAllIncludingFromParents_Source(collectionId);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<IReadOnlyList<ParameterDto>> GetAllIncludingFromParents_Source(ParameterCollectionId collectionId)
     {
@@ -274,9 +350,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await GetAllIncludingFromParents_Source(collectionId);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await GetAllIncludingFromParents_Source(collectionId);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<IReadOnlyList<ParameterDto>> GetAllIncludingFromParents_Source(CmzCollectionId collectionId)
     {
@@ -301,9 +382,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await GetParameterIncludingParent_Source(collectionId);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await GetParameterIncludingParent_Source(collectionId);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<IReadOnlyList<ParameterCollectionId>> GetParameterIncludingParent_Source(ParameterCollectionId collectionId)
     {
@@ -364,9 +450,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await GetParameterIncludingParent_Source(collectionId);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await GetParameterIncludingParent_Source(collectionId);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<IReadOnlyList<ParameterCollectionId>> GetParameterIncludingParent_Source(CmzCollectionId collectionId)
     {
@@ -417,8 +508,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        await Add_Source(dto, filePath);
-        this._controller.ExitLock();
+        try
+        {
+            await Add_Source(dto, filePath);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task Add_Source(ParameterCollectionDto dto, string filePath)
     {
@@ -432,8 +529,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        await Add_Source(collectionId, dto);
-        this._controller.ExitLock();
+        try
+        {
+            await Add_Source(collectionId, dto);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task Add_Source(ParameterCollectionId collectionId, ParameterDto dto)
     {
@@ -455,8 +558,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        await Delete_Source(collectionId, id);
-        this._controller.ExitLock();
+        try
+        {
+            await Delete_Source(collectionId, id);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task Delete_Source(ParameterCollectionId collectionId, ParameterId id)
     {
@@ -475,8 +584,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        await Delete_Source(id);
-        this._controller.ExitLock();
+        try
+        {
+            await Delete_Source(id);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task Delete_Source(ParameterCollectionId id)
     {
@@ -491,9 +606,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await Update_Source(dto);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await Update_Source(dto);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<bool> Update_Source(ParameterCollectionDto dto)
     {
@@ -509,9 +629,14 @@ public sealed class ParameterService : IParameterService
     {
         this.InitializeFirst();
         await this._controller.EnterLockAsync();
-        var result = await Update_Source(collectionId, dto);
-        this._controller.ExitLock();
-        return result;
+        try
+        {
+            return await Update_Source(collectionId, dto);
+        }
+        finally
+        {
+            this._controller.ExitLock();
+        }
     }
     private async Task<bool> Update_Source(ParameterCollectionId collectionId, ParameterDto dto)
     {
@@ -533,7 +658,7 @@ public sealed class ParameterService : IParameterService
         // point calls this before touching the lock.
         if (this._controller == null)
         {
-            this._controller = new SynchronizeAsyncController(this);
+            System.Threading.Interlocked.CompareExchange(ref this._controller, new SynchronizeAsyncController(this), null);
         }
     }
 }
