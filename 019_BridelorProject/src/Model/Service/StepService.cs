@@ -216,15 +216,16 @@ public sealed class StepService : IStepService
     }
 
     /// <summary>
-    /// Remove then append moves the step to the end, e.g. steps [A, B, C] updated with B become [A,
-    /// C, B]. If B was absent it is simply added, so this also acts as an insert.
+    /// The step keeps its position, e.g. steps [A, B, C] updated with B stay [A, B, C]. If B was
+    /// absent it is simply added, so this also acts as an insert.
     /// </summary>
     public async Task<bool> UpdateEntry(StepCollectionId collectionId, StepDto dto)
     {
         var stepCollectionDto = await _projectRepositoryService.StepRepository.Get(collectionId);
         var steps = stepCollectionDto.Steps.ToList();
+        var index = steps.FindIndex(item => item.Id.Equals(dto.Id));
         steps.RemoveAll(item => item.Id.Equals(dto.Id));
-        steps.Add(dto);
+        steps.Insert(index < 0 ? steps.Count : index, dto);
         var updatedStepCollectionDto = stepCollectionDto with{Steps = steps};
         await _projectRepositoryService.StepRepository.Update(updatedStepCollectionDto);
         RaiseEventEntryUpdated(collectionId, dto);
