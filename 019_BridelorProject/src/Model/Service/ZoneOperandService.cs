@@ -40,8 +40,14 @@ namespace Bridelor.Project.Model.Service
             // too.
             InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceItemDeleted.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemDeleted.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
         public Event<ZoneOperandCollectionDto> ItemAdded => _eventSourceItemAdded.Event;
         [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
@@ -49,8 +55,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceItemAdded.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemAdded.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
         public Event<ZoneOperandCollectionDto> ItemUpdated => _eventSourceItemUpdated.Event;
         [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
@@ -58,8 +70,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceItemUpdated.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemUpdated.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
 
         #endregion
@@ -85,9 +103,14 @@ namespace Bridelor.Project.Model.Service
             // until the first call.
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Exists_Source(id);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Exists_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         private async Task<bool> Exists_Source(ZoneOperandCollectionId id)
         {
@@ -99,9 +122,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Get_Source(id);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Get_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         private async Task<ZoneOperandCollectionDto> Get_Source(ZoneOperandCollectionId id)
         {
@@ -113,9 +141,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await GetAll_Source();
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await GetAll_Source();
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         private async Task<IReadOnlyCollection<ZoneOperandCollectionDto>> GetAll_Source()
         {
@@ -127,8 +160,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Add_Source(dto, filePath);
-            _controller?.ExitLock();
+            try
+            {
+                await Add_Source(dto, filePath);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// ItemAdded fires only after the repository Add completes. If it throws, no event is
@@ -145,8 +184,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Delete_Source(id);
-            _controller?.ExitLock();
+            try
+            {
+                await Delete_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// Subscribers get only the id, because the collection has already been removed from the
@@ -163,9 +208,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Update_Source(dto);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Update_Source(dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// This always returns true. Repository failures arrive as exceptions.
@@ -185,9 +235,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Get_Source(collectionId, id);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Get_Source(collectionId, id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// Operands are matched on Id. A missing Id throws ArgumentException. With duplicate Ids,
@@ -206,9 +261,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await GetAll_Source(collectionId);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await GetAll_Source(collectionId);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The stored Operands collection is returned directly, not copied, and it is read outside
@@ -224,8 +284,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Add_Source(collectionId, dto);
-            _controller?.ExitLock();
+            try
+            {
+                await Add_Source(collectionId, dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The entry is appended to a copy, and the record is replaced through a with expression,
@@ -245,8 +311,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Delete_Source(collectionId, dto);
-            _controller?.ExitLock();
+            try
+            {
+                await Delete_Source(collectionId, dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// All operands with dto.Id are removed, and the other fields of dto are not compared. When
@@ -265,8 +337,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await DeleteAll_Source(id);
-            _controller?.ExitLock();
+            try
+            {
+                await DeleteAll_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// Only the operand list is emptied. The collection itself remains, and Delete(id) removes
@@ -285,9 +363,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Update_Source(collectionId, dto);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Update_Source(collectionId, dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The operand is removed and then appended, so it acts as an upsert and moves it to the
@@ -308,9 +391,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Update_Source(collectionId, collection);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Update_Source(collectionId, collection);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The whole collection is stored as given, and no ItemUpdated is raised, unlike
@@ -325,13 +413,13 @@ namespace Bridelor.Project.Model.Service
         #endregion
 
         /// <summary>
-        /// The controller is created lazily for this instance. The check runs before any lock is
-        /// held.
+        /// The controller is created lazily for this instance. Concurrent first calls all end up
+        /// using the same published controller.
         /// </summary>
         private void InitializeFirst()
         {
             if (_controller == null)
-                _controller = new Calsavex.Aspects.Metalama.Synchronize.SynchronizeAsyncController(this);
+                System.Threading.Interlocked.CompareExchange(ref _controller, new Calsavex.Aspects.Metalama.Synchronize.SynchronizeAsyncController(this), null);
         }
     }
 }
