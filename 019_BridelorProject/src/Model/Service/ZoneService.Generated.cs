@@ -30,10 +30,16 @@ namespace Bridelor.Project.Model.Service
             // service without waiting on the lock its caller holds; state may change between
             // LeaveLock and ReturnToLock.
             _controller?.LeaveLock();
-            _eventSourceItemDeleted.Invoke(arg);
-            // The lock is taken again before returning, because the calling operation still ends
-            // with ExitLock and expects to hold it.
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemDeleted.Invoke(arg);
+            }
+            finally
+            {
+                // The lock is taken again before returning, because the calling operation still ends
+                // with ExitLock and expects to hold it.
+                _controller?.ReturnToLock();
+            }
         }
 
         /// <summary>
@@ -52,8 +58,14 @@ namespace Bridelor.Project.Model.Service
             // Released for the same reason as the other raise methods: observers of ItemAdded may
             // call back into the service.
             _controller?.LeaveLock();
-            _eventSourceItemAdded.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemAdded.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
 
         /// <summary>
@@ -72,8 +84,14 @@ namespace Bridelor.Project.Model.Service
             // Released so handlers of ItemUpdated can re-enter the service; retaken before the
             // caller's ExitLock runs.
             _controller?.LeaveLock();
-            _eventSourceItemUpdated.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemUpdated.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
         private readonly global::Amarok.Events.EventSource<global::Bridelor.Project.Model.Ids.ZoneCollectionId> _eventSourceItemDeleted = new global::Amarok.Events.EventSource<global::Bridelor.Project.Model.Ids.ZoneCollectionId>();
         private readonly global::Amarok.Events.EventSource<global::Bridelor.Project.Model.Dto.ZoneCollectionDto> _eventSourceItemAdded = new global::Amarok.Events.EventSource<global::Bridelor.Project.Model.Dto.ZoneCollectionDto>();
@@ -112,11 +130,17 @@ namespace Bridelor.Project.Model.Service
             // InitializeFirst has just set _controller, so the null-forgiving await only matters
             // if the controller were cleared elsewhere.
             await (this._controller?.EnterLockAsync()!);
-            var result = await Exists_Source(id);
-            // ExitLock is not in a finally block, so if the repository call throws, the lock stays
-            // held.
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await Exists_Source(id);
+                return result;
+            }
+            finally
+            {
+                // ExitLock runs in a finally block, so the lock is released even if the repository
+                // call throws.
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task<bool> Exists_Source(global::Bridelor.Project.Model.Ids.ZoneCollectionId id)
@@ -133,9 +157,15 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            var result = await Get_Source(id);
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await Get_Source(id);
+                return result;
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task<global::Bridelor.Project.Model.Dto.ZoneCollectionDto> Get_Source(global::Bridelor.Project.Model.Ids.ZoneCollectionId id)
@@ -151,9 +181,15 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            var result = await GetAll_Source();
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await GetAll_Source();
+                return result;
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task<global::System.Collections.Generic.IReadOnlyCollection<global::Bridelor.Project.Model.Dto.ZoneCollectionDto>> GetAll_Source()
@@ -170,8 +206,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            await Add_Source(dto, filePath);
-            _controller?.ExitLock();
+            try
+            {
+                await Add_Source(dto, filePath);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task Add_Source(global::Bridelor.Project.Model.Dto.ZoneCollectionDto dto, string filePath)
@@ -191,8 +233,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            await Delete_Source(id);
-            _controller?.ExitLock();
+            try
+            {
+                await Delete_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task Delete_Source(global::Bridelor.Project.Model.Ids.ZoneCollectionId id)
@@ -212,9 +260,15 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            var result = await Update_Source(dto);
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await Update_Source(dto);
+                return result;
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task<bool> Update_Source(global::Bridelor.Project.Model.Dto.ZoneCollectionDto dto)
@@ -241,8 +295,14 @@ namespace Bridelor.Project.Model.Service
             // Released so observers of CollectionAllItemsDeleted can call back into the service.
             this.InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceCollectionAllItemsDeleted.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceCollectionAllItemsDeleted.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
 
         /// <summary>
@@ -259,8 +319,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceEntryDeleted.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceEntryDeleted.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
 
         /// <summary>
@@ -277,8 +343,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceEntryAdded.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceEntryAdded.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
 
         /// <summary>
@@ -295,8 +367,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceEntryUpdated.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceEntryUpdated.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
 
         /// <summary>
@@ -309,9 +387,15 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            var result = await Exists_Source(collectionId, id);
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await Exists_Source(collectionId, id);
+                return result;
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task<bool> Exists_Source(global::Bridelor.Project.Model.Ids.ZoneCollectionId collectionId, global::Bridelor.Project.Model.Ids.ZoneId id)
@@ -332,9 +416,15 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            var result = await Get_Source(collectionId, id);
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await Get_Source(collectionId, id);
+                return result;
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task<global::Bridelor.Project.Model.Dto.ZoneDto> Get_Source(global::Bridelor.Project.Model.Ids.ZoneCollectionId collectionId, global::Bridelor.Project.Model.Ids.ZoneId id)
@@ -363,9 +453,15 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            var result = await GetAll_Source(collectionId);
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await GetAll_Source(collectionId);
+                return result;
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task<global::System.Collections.Generic.IReadOnlyCollection<global::Bridelor.Project.Model.Dto.ZoneDto>> GetAll_Source(global::Bridelor.Project.Model.Ids.ZoneCollectionId collectionId)
@@ -383,8 +479,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            await Add_Source(collectionId, dto);
-            _controller?.ExitLock();
+            try
+            {
+                await Add_Source(collectionId, dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         /// <summary>
@@ -416,8 +518,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            await Delete_Source(collectionId, id);
-            _controller?.ExitLock();
+            try
+            {
+                await Delete_Source(collectionId, id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         private async global::System.Threading.Tasks.Task Delete_Source(global::Bridelor.Project.Model.Ids.ZoneCollectionId collectionId, global::Bridelor.Project.Model.Ids.ZoneId id)
@@ -442,8 +550,14 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            await DeleteAll_Source(collectionId);
-            _controller?.ExitLock();
+            try
+            {
+                await DeleteAll_Source(collectionId);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         /// <summary>
@@ -473,9 +587,15 @@ namespace Bridelor.Project.Model.Service
         {
             this.InitializeFirst();
             await (this._controller?.EnterLockAsync()!);
-            var result = await Update_Source(collectionId, dto);
-            _controller?.ExitLock();
-            return result;
+            try
+            {
+                var result = await Update_Source(collectionId, dto);
+                return result;
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
 
         /// <summary>
@@ -497,14 +617,14 @@ namespace Bridelor.Project.Model.Service
         }
 
         /// <summary>
-        /// Lazy, unguarded creation: two threads calling in at the same time could each create a
-        /// controller and end up holding different locks.
+        /// Lazy creation: two threads calling in at the same time both end up using the one
+        /// controller that was published first.
         /// </summary>
         private void InitializeFirst()
         {
             if (_controller == null)
             {
-                _controller = new global::Calsavex.Aspects.Metalama.Synchronize.SynchronizeAsyncController(this);
+                System.Threading.Interlocked.CompareExchange(ref _controller, new global::Calsavex.Aspects.Metalama.Synchronize.SynchronizeAsyncController(this), null);
             }
         }
 #pragma warning restore
