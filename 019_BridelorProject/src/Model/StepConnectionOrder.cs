@@ -11,8 +11,8 @@ namespace Bridelor.Project.Model;
 public class StepConnectionOrder
 {
     /// <summary>
-    /// Not set by the shown code; FindOutherPointsOfDiagram reports validity, but Calculate
-    /// discards it.
+    /// Set by Calculate from the validity FindOutherPointsOfDiagram reports, and cleared when the
+    /// main-flow connections form a cycle.
     /// </summary>
     public bool IsValidConnected { get; set; }
     public Dictionary<LogicDiagramStepId, LogicDiagramStepDto> DiagramStepLookup { get; set; }
@@ -94,6 +94,13 @@ public class StepConnectionOrder
     {
         (IncommingSteps, OutgoingSteps) = OrderStepSpecificConnections(stepLookup, connections);
         (StartPoint, EndPoint, var isDiagramValid) = FindOutherPointsOfDiagram(stepLookup, IncommingSteps, OutgoingSteps);
+        IsValidConnected = isDiagramValid;
+
+        if (!isDiagramValid)
+        {
+            StepNumbers = new();
+            return;
+        }
 
         var isNext = true;
         var next = StartPoint;
@@ -103,6 +110,7 @@ public class StepConnectionOrder
         var goingForward = true;
 
         var count = 0;
+        var visitedStates = new HashSet<(StepId, bool)>();
         while (isNext)
         {
             count++;
@@ -112,6 +120,15 @@ public class StepConnectionOrder
             {
                 StepNumbers.Add(next, stepCount);
                 stepCount++;
+                visitedStates.Clear();
+            }
+
+            // The same position reached again without a new number means the walk would repeat
+            // forever, so the connections form a cycle.
+            if (!visitedStates.Add((next, goingForward)))
+            {
+                IsValidConnected = false;
+                break;
             }
 
             // A step with no outgoing connection ends the whole walk, even if other branches are
