@@ -52,6 +52,7 @@ public class HmiContentEntity : PropertyBasedEntity
         // Newtonsoft runs this before filling the stored members, so stored values replace these.
         Version = "1.0.0";
         Name = string.Empty;
+        Elements = new List<HmiElementEntity>();
     }
 
     /// <summary>
