@@ -63,8 +63,8 @@ internal static class FunctionTemplateMapper
 	}
 
 	/// <summary>
-	/// When saving, the template's Version is not written to the entity, while loading does read
-	/// Version back. A version held only on the DTO is therefore not kept on save.
+	/// When saving, the template's Version is written to the entity, and loading reads
+	/// Version back. A version held on the DTO is therefore kept on save.
 	/// </summary>
 	public static FunctionTemplateEntity Map(FunctionTemplateDto from)
 	{
@@ -80,6 +80,7 @@ internal static class FunctionTemplateMapper
 			UseSequenceIf = from.UseSequenceIf,
 			Type = from.Type,
 			Group = from.Group,
+			Version = from.Version,
 			ConnectionPoints = FunctionConnectionPointDefinitionMapper.Map(from.ConnectionPoints),
 			Relations = Map(from.Relations),
 			InterfaceIds = from.InterfaceIds.ToList(),
@@ -169,8 +170,8 @@ internal static class FunctionTemplateMapper
 	}
 
 	/// <summary>
-	/// Description is not set on the DTO when loading, although saving writes it. It does not
-	/// survive a save and load round trip.
+	/// Description is set on the DTO when loading, as saving writes it. It
+	/// survives a save and load round trip.
 	/// </summary>
 	internal static FunctionTemplateCollectionDto Map(FunctionTemplateCollectionEntity from)
 	{
@@ -179,6 +180,7 @@ internal static class FunctionTemplateMapper
 			Id = from.Id,
 			Name = from.Name,
 			Type = from.Type,
+			Description = from.Description,
 			Templates = Map(from.Templates),
 		};
 	}
