@@ -17,6 +17,7 @@ internal static class LocalizationMapper
         {
             Id = from.Id,
             Name = from.Name,
+            Description = from.Description,
             DefaultLanguage = from.DefaultLanguage,
             Localizations = Map(from.Localizations)
         };
@@ -56,8 +57,8 @@ internal static class LocalizationMapper
     }
 
     /// <summary>
-    /// Description is read from the stored collection here but is never written by the forward
-    /// mapping, so on a save and reload it comes back with whatever the entity held before.
+    /// Description is read from the stored collection here and is written by the forward mapping
+    /// as well, so it survives a save and reload.
     /// </summary>
     internal static LocalizationCollectionDto Map(LocalizationCollectionEntity from)
     {
