@@ -49,6 +49,7 @@ public static class WellKnownFunctionConnectionPointTypeId
         InOut,
         Cmz,
         Parameter,
+        ExternalIo,
         Local
     ];
 }
