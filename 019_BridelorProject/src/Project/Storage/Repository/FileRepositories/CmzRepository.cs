@@ -45,12 +45,15 @@ internal class CmzRepository : BridelorProjectFileRepository<CmzCollectionEntity
         InitializeFirst();
         _controller?.EnterLock();
 
-        // If the mapper throws, ExitLock is not reached and the lock stays held.
-        var result = CmzMapper.Map(dto);
-
-        _controller?.ExitLock();
-
-        return result;
+        // ExitLock runs in finally so the lock is released even if the mapper throws.
+        try
+        {
+            return CmzMapper.Map(dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <inheritdoc/>
@@ -59,11 +62,14 @@ internal class CmzRepository : BridelorProjectFileRepository<CmzCollectionEntity
         InitializeFirst();
         _controller?.EnterLock();
 
-        var result = CmzMapper.Map(entity);
-
-        _controller?.ExitLock();
-
-        return result;
+        try
+        {
+            return CmzMapper.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
