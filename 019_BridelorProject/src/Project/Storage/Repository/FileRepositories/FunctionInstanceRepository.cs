@@ -45,12 +45,15 @@ internal class FunctionInstanceRepository : BridelorProjectFileRepository<Functi
         InitializeFirst();
         _controller?.EnterLock();
 
-        // If the mapper throws, ExitLock is not reached and the lock stays held for later callers.
-        var result = FunctionInstanceMapper.Map(dto);
-
-        _controller?.ExitLock();
-
-        return result;
+        // ExitLock runs in finally, so the lock is released even if the mapper throws.
+        try
+        {
+            return FunctionInstanceMapper.Map(dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <inheritdoc/>
@@ -59,11 +62,14 @@ internal class FunctionInstanceRepository : BridelorProjectFileRepository<Functi
         InitializeFirst();
         _controller?.EnterLock();
 
-        var result = FunctionInstanceMapper.Map(entity);
-
-        _controller?.ExitLock();
-
-        return result;
+        try
+        {
+            return FunctionInstanceMapper.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
