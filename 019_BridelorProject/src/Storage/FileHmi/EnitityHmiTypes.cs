@@ -24,13 +24,13 @@ namespace Bridelor.Project.Storage.FileHmi
         /// matched to its property, so keep it unchanged or values saved earlier will no longer be
         /// found.
         /// </summary>
-        private static PropertyKey PositionXKey = PropertyKey.Create(new PropertyId(Guid.Parse("cd6ea408-26d6-4dd6-a745-4e2df6a44d54")), default(int));
-        private static PropertyKey PositionYKey = PropertyKey.Create(new PropertyId(Guid.Parse("29162828-3970-40c7-98c0-f87cd2f8c55b")), default(int));
+        private static PropertyKey PositionXKey = PropertyKey.Create(new PropertyId(Guid.Parse("cd6ea408-26d6-4dd6-a745-4e2df6a44d54")), default(double));
+        private static PropertyKey PositionYKey = PropertyKey.Create(new PropertyId(Guid.Parse("29162828-3970-40c7-98c0-f87cd2f8c55b")), default(double));
         private static PropertyKey ZIndexKey = PropertyKey.Create(new PropertyId(Guid.Parse("98ebd430-c6fa-46c0-b4e5-b569b9e6c867")), default(int));
-        private static PropertyKey BackgroundColorKey = PropertyKey.Create(new PropertyId(Guid.Parse("c92e56b2-cbe4-41df-b1dc-849836120c57")), default(int));
-        private static PropertyKey ProcessValueKey = PropertyKey.Create(new PropertyId(Guid.Parse("78490fad-cb0a-44af-8208-3fd332df76b8")), Guid.NewGuid());
-        private static PropertyKey HeightKey = PropertyKey.Create(new PropertyId(Guid.Parse("b2124784-e7b1-470a-9584-e489e8e2cd27")), default(int));
-        private static PropertyKey WidthKey = PropertyKey.Create(new PropertyId(Guid.Parse("b9d82544-754a-4e4c-b07d-4e8363206fdd")), default(int));
+        private static PropertyKey BackgroundColorKey = PropertyKey.Create(new PropertyId(Guid.Parse("c92e56b2-cbe4-41df-b1dc-849836120c57")), string.Empty);
+        private static PropertyKey ProcessValueKey = PropertyKey.Create(new PropertyId(Guid.Parse("78490fad-cb0a-44af-8208-3fd332df76b8")), default(ProcessValueConnectionId));
+        private static PropertyKey HeightKey = PropertyKey.Create(new PropertyId(Guid.Parse("b2124784-e7b1-470a-9584-e489e8e2cd27")), default(double));
+        private static PropertyKey WidthKey = PropertyKey.Create(new PropertyId(Guid.Parse("b9d82544-754a-4e4c-b07d-4e8363206fdd")), default(double));
         private static PropertyKey SpecificKey = PropertyKey.Create(new PropertyId(Guid.Parse("d14198df-1981-49b8-b34c-43c0e18485d0")), new HmiElementSpecificEntity());
 
         /// <summary>
