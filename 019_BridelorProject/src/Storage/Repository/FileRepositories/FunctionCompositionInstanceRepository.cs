@@ -46,11 +46,17 @@ internal class FunctionCompositionInstanceRepository
         InitializeFirst();
         _controller?.EnterLock();
 
-        // The lock is not released in a finally block, so if the mapper throws, ExitLock is never
-        // called.
-        var dtoEntity = FunctionCompositionInstanceMapper.Map(dto);
+        // The lock is released in a finally block, so ExitLock is called even if the mapper throws.
+        FunctionCompositionInstanceCollectionEntity dtoEntity;
+        try
+        {
+            dtoEntity = FunctionCompositionInstanceMapper.Map(dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         
-        _controller?.ExitLock();
         return dtoEntity;
     }
 
@@ -59,9 +65,16 @@ internal class FunctionCompositionInstanceRepository
         InitializeFirst();
         _controller?.EnterLock();
         
-        var dto = FunctionCompositionInstanceMapper.Map(entity);
+        FunctionCompositionInstanceCollectionDto dto;
+        try
+        {
+            dto = FunctionCompositionInstanceMapper.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         
-        _controller?.ExitLock();
         return dto;
     }
 
