@@ -46,11 +46,17 @@ internal class FunctionCompositionRepository
         // skipped InitializeFirst.
         _controller?.EnterLock();
 
-        // If the mapper throws, ExitLock below is skipped and the lock stays held.
-        var dtoEntity = FunctionCompositionMapper.Map(dto);
+        try
+        {
+            // ExitLock runs in the finally block, so the lock is released even if the mapper throws.
+            var dtoEntity = FunctionCompositionMapper.Map(dto);
 
-        _controller?.ExitLock();
-        return dtoEntity;
+            return dtoEntity;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     protected override FunctionCompositionCollectionDto Map(FunctionCompositionCollectionEntity entity)
@@ -58,10 +64,16 @@ internal class FunctionCompositionRepository
         InitializeFirst();
         _controller?.EnterLock();
 
-        var dto = FunctionCompositionMapper.Map(entity);
+        try
+        {
+            var dto = FunctionCompositionMapper.Map(entity);
 
-        _controller?.ExitLock();
-        return dto;
+            return dto;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
