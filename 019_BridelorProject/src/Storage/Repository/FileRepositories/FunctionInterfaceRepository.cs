@@ -45,12 +45,17 @@ internal class FunctionInterfaceRepository
         // Acquired after InitializeFirst, so the controller already exists when this line runs.
         _controller?.EnterLock();
 
-        // An exception from the mapper leaves the lock held, because ExitLock is not in a finally
+        // An exception from the mapper releases the lock, because ExitLock is in a finally
         // block.
-        var dtoEntity = FunctionInterfaceMapper.Map(dto);
-
-        _controller?.ExitLock();
-        return dtoEntity;
+        try
+        {
+            var dtoEntity = FunctionInterfaceMapper.Map(dto);
+            return dtoEntity;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     protected override FunctionInterfaceCollectionDto Map(FunctionInterfaceCollectionEntity entity)
@@ -58,10 +63,15 @@ internal class FunctionInterfaceRepository
         InitializeFirst();
         _controller?.EnterLock();
 
-        var dto = FunctionInterfaceMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return dto;
+        try
+        {
+            var dto = FunctionInterfaceMapper.Map(entity);
+            return dto;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
