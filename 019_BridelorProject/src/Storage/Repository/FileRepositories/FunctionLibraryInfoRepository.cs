@@ -44,10 +44,16 @@ internal class FunctionLibraryInfoRepository
         // Entered only after InitializeFirst has guaranteed that a controller exists.
         _controller?.EnterLock();
 
-        // If this throws, the lock is never released.
-        var dtoEntity = FunctionLibraryInfoMapper.Map(dto);
-
-        _controller?.ExitLock();
+        // The lock is released even if this throws.
+        FunctionLibraryInfoEntity dtoEntity;
+        try
+        {
+            dtoEntity = FunctionLibraryInfoMapper.Map(dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return dtoEntity;
     }
 
@@ -56,9 +62,15 @@ internal class FunctionLibraryInfoRepository
         InitializeFirst();
         _controller?.EnterLock();
 
-        var dto = FunctionLibraryInfoMapper.Map(entity);
-
-        _controller?.ExitLock();
+        FunctionLibraryInfoDto dto;
+        try
+        {
+            dto = FunctionLibraryInfoMapper.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return dto;
     }
 
