@@ -44,12 +44,17 @@ internal class FunctionStructRepository
         // The controller exists by this point because InitializeFirst ran on the line above.
         _controller?.EnterLock();
 
-        // The lock is released only on a normal return, so an exception from the mapper leaves it
-        // held.
-        var dtoEntity = FunctionStructMapper.Map(dto);
-
-        _controller?.ExitLock();
-        return dtoEntity;
+        // The lock is released in the finally block, so an exception from the mapper does not leave
+        // it held.
+        try
+        {
+            var dtoEntity = FunctionStructMapper.Map(dto);
+            return dtoEntity;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     protected override FunctionStructCollectionDto Map(FunctionStructCollectionEntity entity)
@@ -57,10 +62,15 @@ internal class FunctionStructRepository
         InitializeFirst();
         _controller?.EnterLock();
 
-        var dto = FunctionStructMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return dto;
+        try
+        {
+            var dto = FunctionStructMapper.Map(entity);
+            return dto;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
