@@ -45,11 +45,15 @@ internal class GenerationSettingsRepository
         // Taken after the controller is guaranteed to exist.
         _controller?.EnterLock();
 
-        // If the mapper throws, ExitLock is skipped.
-        var entity = GenerationSettingsMapper.Map(dto);
-
-        _controller?.ExitLock();
-        return entity;
+        // ExitLock runs even if the mapper throws.
+        try
+        {
+            return GenerationSettingsMapper.Map(dto);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     protected override GenerationSettingsDto Map(GenerationSettingsEntity entity)
@@ -57,10 +61,14 @@ internal class GenerationSettingsRepository
         InitializeFirst();
         _controller?.EnterLock();
 
-        var dto = GenerationSettingsMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return dto;
+        try
+        {
+            return GenerationSettingsMapper.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
