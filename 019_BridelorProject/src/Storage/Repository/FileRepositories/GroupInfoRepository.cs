@@ -45,11 +45,16 @@ internal class GroupInfoRepository
         // practice.
         _controller?.EnterLock();
 
-        // An exception here leaves the lock held.
-        GroupInfoCollectionEntity dtoEntity = GroupInfoMapper.Map(dto);
-
-        _controller?.ExitLock();
-        return dtoEntity;
+        try
+        {
+            // An exception here still releases the lock.
+            GroupInfoCollectionEntity dtoEntity = GroupInfoMapper.Map(dto);
+            return dtoEntity;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     protected override GroupInfoCollectionDto Map(GroupInfoCollectionEntity entity)
@@ -57,10 +62,15 @@ internal class GroupInfoRepository
         InitializeFirst();
         _controller?.EnterLock();
 
-        GroupInfoCollectionDto dto = GroupInfoMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return dto;
+        try
+        {
+            GroupInfoCollectionDto dto = GroupInfoMapper.Map(entity);
+            return dto;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
