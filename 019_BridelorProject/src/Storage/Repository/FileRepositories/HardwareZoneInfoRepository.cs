@@ -42,23 +42,31 @@ internal class HardwareZoneInfoRepository
         InitializeFirst();
         // The controller is guaranteed to exist because it was created on the line above.
         _controller?.EnterLock();
-
-        // The lock is not released if this call throws.
-        var dtoEntity = HardwareZoneInfoMapper.Map(dto);
-
-        _controller?.ExitLock();
-        return dtoEntity;
+        try
+        {
+            // The lock is released even if this call throws.
+            var dtoEntity = HardwareZoneInfoMapper.Map(dto);
+            return dtoEntity;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     protected override HardwareZoneInfoDto Map(HardwareZoneInfoEntity entity)
     {
         InitializeFirst();
         _controller?.EnterLock();
-
-        var dto = HardwareZoneInfoMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return dto;
+        try
+        {
+            var dto = HardwareZoneInfoMapper.Map(entity);
+            return dto;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
