@@ -44,23 +44,31 @@ internal class ImageDescriptionRepository
         InitializeFirst();
         // Entered after InitializeFirst, so the controller already exists here.
         _controller?.EnterLock();
-
-        // If the mapper throws, the lock stays held.
-        var dtoEntity = ImageDescriptionMapper.Map(dto);
-
-        _controller?.ExitLock();
-        return dtoEntity;
+        try
+        {
+            // The lock is released even if the mapper throws.
+            var dtoEntity = ImageDescriptionMapper.Map(dto);
+            return dtoEntity;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     protected override ImageDescriptionCollectionDto Map(ImageDescriptionCollectionEntity entity)
     {
         InitializeFirst();
         _controller?.EnterLock();
-
-        var dto = ImageDescriptionMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return dto;
+        try
+        {
+            var dto = ImageDescriptionMapper.Map(entity);
+            return dto;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
