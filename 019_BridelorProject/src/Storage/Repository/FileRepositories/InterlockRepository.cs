@@ -35,23 +35,29 @@ internal class InterlockRepository : BridelorProjectFileRepository<ZoneInterlock
         // The controller is created on first use, so it is set before EnterLock.
         InitializeFirst();
         _controller?.EnterLock();
-
-        var result = InterlockMapper.Map(dto);
-
-        // Pairs with EnterLock above. An early return between the two would leave the lock held.
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return InterlockMapper.Map(dto);
+        }
+        finally
+        {
+            // Pairs with EnterLock above, and runs on every exit path.
+            _controller?.ExitLock();
+        }
     }
 
     protected override ZoneInterlockCollectionDto Map(ZoneInterlockCollectionEntity entity)
     {
         InitializeFirst();
         _controller?.EnterLock();
-
-        var result = InterlockMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return InterlockMapper.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
