@@ -35,24 +35,32 @@ internal class LocalizationRepository : BridelorProjectFileRepository<Localizati
         // The controller is created on first use rather than in the constructor.
         InitializeFirst();
         _controller?.EnterLock();
-
-        var result = LocalizationMapper.Map(dto);
-
-        // Must follow every EnterLock. Returning earlier would leave the lock held for the other
-        // Map overload.
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = LocalizationMapper.Map(dto);
+            return result;
+        }
+        finally
+        {
+            // Must follow every EnterLock; the finally runs on every exit path, so the lock is never
+            // left held for the other Map overload.
+            _controller?.ExitLock();
+        }
     }
 
     protected override LocalizationCollectionDto Map(LocalizationCollectionEntity entity)
     {
         InitializeFirst();
         _controller?.EnterLock();
-
-        var result = LocalizationMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            var result = LocalizationMapper.Map(entity);
+            return result;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
