@@ -36,23 +36,29 @@ internal class LogicDiagramRepository : BridelorProjectFileRepository<LogicDiagr
         // Ensures _controller exists before EnterLock is called on it.
         InitializeFirst();
         _controller?.EnterLock();
-
-        var result = LogicDiagramDtoMapping.Map(dto);
-
-        // Releases the lock taken above. Any new return path must also pass through here.
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return LogicDiagramDtoMapping.Map(dto);
+        }
+        finally
+        {
+            // Releases the lock taken above. Any new return path must also pass through here.
+            _controller?.ExitLock();
+        }
     }
 
     protected override LogicDiagramDto Map(LogicDiagramEntity entity)
     {
         InitializeFirst();
         _controller?.EnterLock();
-
-        var result = LogicDiagramDtoMapping.Map(entity);
-
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return LogicDiagramDtoMapping.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
