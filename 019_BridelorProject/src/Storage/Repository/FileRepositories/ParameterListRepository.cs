@@ -36,11 +36,15 @@ internal class ParameterListRepository : BridelorProjectFileRepository<Parameter
         InitializeFirst();
         _controller?.EnterLock();
 
-        var result = ParameterListMapper.Map(dto);
-
-        // Pairs with EnterLock. An early return before this line would leave the lock held.
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return ParameterListMapper.Map(dto);
+        }
+        finally
+        {
+            // Pairs with EnterLock.
+            _controller?.ExitLock();
+        }
     }
 
     protected override ParameterListCollectionDto Map(ParameterListCollectionEntity entity)
@@ -48,10 +52,14 @@ internal class ParameterListRepository : BridelorProjectFileRepository<Parameter
         InitializeFirst();
         _controller?.EnterLock();
 
-        var result = ParameterListMapper.Map(entity);
-
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return ParameterListMapper.Map(entity);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     /// <summary>
