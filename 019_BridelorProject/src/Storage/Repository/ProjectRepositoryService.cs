@@ -61,13 +61,18 @@ internal class ProjectRepositoryService : IProjectRepositoryService, ISharedServ
 
         _controller?.EnterLock();
 
-        if (!_repositoriesLoaded)
+        try
         {
-            // Throwing here skips ExitLock below, so the lock is left held on this path.
-            throw new InvalidOperationException("Load project first before access repositories. Call ProjectRepositoryService.InitializeRepositories");
+            if (!_repositoriesLoaded)
+            {
+                // ExitLock runs in the finally block, so the lock is released on this path too.
+                throw new InvalidOperationException("Load project first before access repositories. Call ProjectRepositoryService.InitializeRepositories");
+            }
         }
-
-        _controller?.ExitLock();
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
 
