@@ -93,9 +93,8 @@ public static class CmzValidator
         {
             return Issue.Error(WellKnownProjectIssueIds.IssueParameterNeededForFunction, $"A Parameter must be selected needed for the function {cmz.ParameterMode}");
         }
-        // The empty array makes ValidateParameterExists check no ids, so this path never reports a
-        // missing parameter or touches a null dictionary.
-        return ValidateParameterExists(scopedParameter,[]);
+        // Without a scope no existence check is made, so this path never touches a null dictionary.
+        return scopedParameter == null ? Maybe.Nothing<Issue>() : ValidateParameterExists(scopedParameter, cmz.ConnectedParameter);
     }
 
     private static Maybe<Issue> ValidateWindow(CmzDto cmz, Dictionary<ParameterId, ParameterDto> scopedParameter)
