@@ -304,6 +304,7 @@ internal static class LogicDiagramValidator
             int positionCounter = 0;
             // Walks from the loop target along standard or first decision path edges.
             var next = nextStepLoop.ElementAt(0);
+            var visitedSteps = new HashSet<LogicDiagramStepId>();
             while (loopOk)
             {
                 if (!next.ConnectedDiagramStepId.HasValue)
@@ -311,6 +312,13 @@ internal static class LogicDiagramValidator
                     var warningIssue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
                         $"Repeater Step loop target not correct connected.");
                     issues.Add(IssueConverter.Convert(diagram, warningIssue, curStepParseInfo.DiagramStepId));
+                    break;
+                }
+
+                if (!visitedSteps.Add(next.ConnectedDiagramStepId.Value))
+                {
+                    // The path cycles without returning to the repeater; the branch's endless loop
+                    // is reported elsewhere.
                     break;
                 }
 
