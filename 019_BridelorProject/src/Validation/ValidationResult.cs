@@ -48,11 +48,10 @@ namespace Bridelor.Project.Validation
         /// </summary>
         internal void AddIssues(List<ProjectValidationIssue> validationIssues)
         {
-                // Both flags are recomputed from this batch alone, while the issue list keeps
-                // growing. After a later call with no errors, HasErrors is false even though
-                // earlier errors remain in ValidationIssues. Fatal counts as an error.
-                HasErrors = validationIssues.Exists(vi => vi.Issue.Severity.Equals(Severity.Error) || vi.Issue.Severity.Equals(Severity.Fatal));
-                HasWarnings = validationIssues.Exists(vi => vi.Issue.Severity.Equals(Severity.Warning));
+                // Both flags accumulate across calls, so they reflect every issue in
+                // ValidationIssues. Fatal counts as an error.
+                HasErrors = HasErrors || validationIssues.Exists(vi => vi.Issue.Severity.Equals(Severity.Error) || vi.Issue.Severity.Equals(Severity.Fatal));
+                HasWarnings = HasWarnings || validationIssues.Exists(vi => vi.Issue.Severity.Equals(Severity.Warning));
                 ValidationIssues.AddRange(validationIssues);
         }
 
@@ -61,8 +60,8 @@ namespace Bridelor.Project.Validation
         /// </summary>
         internal void AddIssues(params ProjectValidationIssue[] validationIssues)
         {
-            // The params overload forwards to the list overload, so the flags again reflect only
-            // these issues.
+            // The params overload forwards to the list overload, so the flags accumulate the same
+            // way.
             AddIssues(validationIssues.ToList());
         }
     }
