@@ -149,7 +149,7 @@ public partial class CheckedItemsControl : UserControlBase, INotifyPropertyChang
         var itemInfo = treeNode.Tag as CheckedTreeViewItemInfo;
 
         var nodeFound = itemInfo.Name.ToString().ToLower().Contains(searchTextToCheck);
-        var childeFound = treeNode.Items.OfType<TreeViewItem>().Any(item => Search(item, searchText));
+        var childeFound = treeNode.Items.OfType<TreeViewItem>().Count(item => Search(item, searchText)) > 0;
 
         treeNode.Visibility = nodeFound || childeFound ? Visibility.Visible : Visibility.Collapsed;
         treeNode.IsExpanded = nodeFound || childeFound;
