@@ -333,12 +333,12 @@ internal partial class ErrorListViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Clears entries but not the id set, so entries with earlier ids are still dropped when
-    /// duplicates are ignored.
+    /// Clears entries and the id set, so entries with earlier ids can be added again.
     /// </summary>
     internal void ClearEntries()
     {
         _allItems.Clear();
+        _existingUniqeErrorIds.Clear();
         RefreshEntries(_allItems);
     }
 
