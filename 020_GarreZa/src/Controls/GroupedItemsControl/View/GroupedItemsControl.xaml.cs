@@ -343,7 +343,7 @@ namespace GarreZa.Controls.GroupedItemsControl.View
                         var tviInfo = treeNode.Tag as GroupedTreeViewItemInfo;
 
                         var matchesNode = tviInfo.Name.ToString().ToLower().Contains(lowerSearchText);
-                        var matchesChild = treeNode.Items.OfType<TreeViewItem>().Any(item => Search(item, searchText));
+                        var matchesChild = treeNode.Items.OfType<TreeViewItem>().Select(item => Search(item, searchText)).ToList().Any(matched => matched);
                         treeNode.Visibility = matchesNode || matchesChild ? Visibility.Visible : Visibility.Collapsed;
                         treeNode.IsExpanded = matchesNode || matchesChild;
                         return matchesNode || matchesChild;
@@ -351,13 +351,13 @@ namespace GarreZa.Controls.GroupedItemsControl.View
 
                 private void RegisteredKeyCombinationDetected(IKeyCombinationInformation info)
                 {
-                        // Both shortcuts are ignored only when copy and paste are both disabled.
+                        // Both shortcuts are ignored when copy and paste are both disabled.
                         if (!_config.CopyEnabled && !_config.PasteEnabled)
                         {
                                 return;
                         }
 
-                        if (info.Id.Equals(WellKnownKeyCombinationIds.Copy))
+                        if (info.Id.Equals(WellKnownKeyCombinationIds.Copy) && _config.CopyEnabled)
                         {
                                 // Groups are left out of a keyboard copy. The list may be empty,
                                 // and it is still stored and raised.
@@ -369,7 +369,7 @@ namespace GarreZa.Controls.GroupedItemsControl.View
                                 return;
                         }
 
-                        if (info.Id.Equals(WellKnownKeyCombinationIds.Paste))
+                        if (info.Id.Equals(WellKnownKeyCombinationIds.Paste) && _config.PasteEnabled)
                         {
                                 var fountItem = GroupedItemsHelper.Find(_selectedItemInstanceId, _vm.Items);
                                 GroupedTreeViewItemInfo target;
