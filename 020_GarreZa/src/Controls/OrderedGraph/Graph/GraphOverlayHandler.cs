@@ -432,7 +432,7 @@ internal class GraphOverlayHandler<T>
         var endY = GraphCalculations.CalculateNodeYPosition(targetNode.Order, _rowHeightFactor);
 
         // Small math, for differentiation between each connections vertical lane
-        var offset = (node.Order * 3) % _offset;
+        var offset = _offset == 0 ? 0 : (node.Order * 3) % _offset;
 
         var color = ShapeHelper.GetColor(node.Type);
 
