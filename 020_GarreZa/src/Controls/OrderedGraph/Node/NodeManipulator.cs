@@ -44,6 +44,11 @@ internal static class NodeManipulator
     /// </summary>
     internal static GraphDataSet<T> AddCrossSequenceSenderAfter<T>(Node<T> nodeTarget, GraphDataSet<T> stepData)
     {
+        if (!CanAddStep(stepData, nodeTarget))
+        {
+            return stepData;
+        }
+
         var left = NodeFactory.CreateNode<T>(nodeTarget.Order + 1, nodeTarget.Lane, NodeType.PageOffLeft);
         var right = NodeFactory.CreateNode<T>(nodeTarget.Order + 2, nodeTarget.Lane, NodeType.PageOffRight);
 
@@ -62,6 +67,11 @@ internal static class NodeManipulator
     /// </summary>
     internal static GraphDataSet<T> AddCrossSequenceReceiverAfter<T>(Node<T> nodeTarget, GraphDataSet<T> stepData)
     {
+        if (!CanAddStep(stepData, nodeTarget))
+        {
+            return stepData;
+        }
+
         var right = NodeFactory.CreateNode<T>(nodeTarget.Order + 1, nodeTarget.Lane, NodeType.PageOffRightSub);
         var left = NodeFactory.CreateNode<T>(nodeTarget.Order + 2, nodeTarget.Lane, NodeType.PageOffLeftSub);
 
