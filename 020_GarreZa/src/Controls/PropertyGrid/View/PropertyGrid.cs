@@ -66,7 +66,7 @@ public partial class PropertyGrid : UserControl, INotifyPropertyChanged {
 
                 p => p is PropertyItem item && item.CanResetToDefault);
 
-        _factory = new EditorFactory();
+        _factory = Editors;
 
         // Brush properties get a ColorEditor instead of the factory's default editor.
         _factory.Register<Brush>(() => new ColorEditor());
