@@ -38,7 +38,12 @@ namespace GarreZa.Controls.RelationsControl.View
 
         public void SetItems(IEnumerable<Relation> relations)
         {
-            Items = new ObservableCollection<Relation>(relations);
+            var newItems = relations.ToList();
+            Items.Clear();
+            foreach (var relation in newItems)
+            {
+                Items.Add(relation);
+            }
         }
 
         public IList<Relation> GetItems()
