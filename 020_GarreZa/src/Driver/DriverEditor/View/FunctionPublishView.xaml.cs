@@ -26,6 +26,7 @@ namespace GarreZa.Driver.DriverEditor.View
         public FunctionPublishView(ObservableCollection<FunctionLibraryDto> libraries)
         {
             this.InitializeComponent();
+            _vm = Initialize<FunctionPublishViewModel>();
         }
 
         /// <summary>
