@@ -106,12 +106,13 @@ namespace GarreZa.Driver.DriverEditor.View
 
         private string CompileCode()
         {
-            var code = GetCodeAsText();
+            string code = null;
 
             // Elapsed runs on a thread-pool thread. Invoke moves the compile onto the UI thread
             // and blocks until it finishes.
             Dispatcher.Invoke(() =>
             {
+                code = GetCodeAsText();
                 _vm.CompileCode(code);
             });
             return code;
