@@ -170,8 +170,8 @@ internal class FunctionOverviewViewModel : ViewModelInitDataBase<ObservableColle
                 SelectedLibrary = null;
 
                 // The previous selection is restored if its id survived the reload; otherwise the
-                // first library by name is selected. An empty input leaves Libraries empty and the
-                // pairs and selection untouched.
+                // first library by name is selected. An empty input clears the pairs and the
+                // selection.
                 if (pairs.Any(x => x.Key.Equals(LastSelectedLibrary?.Key)))
                 {
                     SelectedLibrary = new KeyValuePair<FunctionLibraryId, string>?(pairs.FirstOrDefault(x => x.Key.Equals(LastSelectedLibrary?.Key)));
@@ -180,6 +180,11 @@ internal class FunctionOverviewViewModel : ViewModelInitDataBase<ObservableColle
                 {
                     SelectedLibrary = new KeyValuePair<FunctionLibraryId, string>?(pairs.FirstOrDefault());
                 }
+            }
+            else
+            {
+                LibraryPairs = new ObservableCollection<KeyValuePair<FunctionLibraryId, string>>(pairs);
+                SelectedLibrary = null;
             }
         }
         finally
