@@ -176,10 +176,10 @@ internal class FunctionPublishViewModel : ViewModelInitDataBase<ObservableCollec
                 SelectedLibrary = LibraryPairs.FirstOrDefault();
             }
 
-            // FirstOrDefault returns null when no library matches the selected key, and reading
-            // LibraryVersion from it then throws.
+            // FirstOrDefault returns null when no library matches the selected key, and the
+            // version is then left empty.
             LibraryVersion = Libraries.FirstOrDefault(x => x.Id.Equals(SelectedLibrary?.Key))
-                                      .LibraryVersion;
+                                      ?.LibraryVersion ?? string.Empty;
         }
 
         // Runs even when Libraries is empty, so the enabled flags always reflect the current
@@ -211,6 +211,8 @@ internal class FunctionPublishViewModel : ViewModelInitDataBase<ObservableCollec
             }
 
             var libraryToExport = Libraries.FirstOrDefault(x => x.Id.Equals(SelectedLibrary?.Key));
+            if (libraryToExport == null)
+                return;
 
             // A with-expression copies the record with the edited version, so the entry in
             // Libraries keeps its original LibraryVersion.
@@ -222,13 +224,13 @@ internal class FunctionPublishViewModel : ViewModelInitDataBase<ObservableCollec
 
 
     /// <summary>
-    /// Resets the version text to the stored version of the selected library; throws if no library
+    /// Resets the version text to the stored version of the selected library; empty if no library
     /// matches the selection.
     /// </summary>
     internal void SetInitialVersion()
     {
         LibraryVersion = Libraries.FirstOrDefault(x => x.Id.Equals(SelectedLibrary?.Key))
-                                  .LibraryVersion;
+                                  ?.LibraryVersion ?? string.Empty;
     }
 
     internal ObservableCollection<FunctionLibraryDto> GetData()
