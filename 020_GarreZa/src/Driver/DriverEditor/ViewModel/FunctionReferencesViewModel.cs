@@ -95,9 +95,10 @@ internal class FunctionReferencesViewModel : ViewModelInitDataBase<(ProjectConfi
 
     public override async Task InitializeAsync()
     {
-        // Only FunctionTemplateItems is cleared, so the lite and composition maps keep earlier
-        // entries if initialization runs again.
+        // All three maps are cleared, so initialization that runs again starts from empty maps.
         FunctionTemplateItems.Clear();
+        FunctionLiteTemplateItems.Clear();
+        FunctionCompositionTemplateItems.Clear();
 
         _referenceDescCollectionId = InitData.Item2;
         _projectId = InitData.Item1;
