@@ -161,10 +161,11 @@ internal class FunctionInstanceMappingHandler
             if (!allMappings.ContainsKey(mapping.MappingItemId))
             {
                 var parId = new ParameterId(mapping.MappingItemId.Guid);
-                // A mapping survives only if its item id exists as a parameter in the sequence's
-                // parameter collection. Entries without a matching parameter are dropped from the
-                // instance.
-                if (await _parameterService.Exists(parCollId, parId))
+                // A parameter mapping survives only if its item id exists as a parameter in the
+                // sequence's parameter collection. Parameter entries without a matching parameter
+                // are dropped from the instance; mappings of other types are kept.
+                if (mapping.MappingItemType != FunctionConnectionPointMappingItemType.Parameter ||
+                    await _parameterService.Exists(parCollId, parId))
                 {
                     allMappings.Add(mapping.MappingItemId, mapping);
                 }
