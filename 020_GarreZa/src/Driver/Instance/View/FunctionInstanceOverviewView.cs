@@ -528,9 +528,9 @@ namespace GarreZa.Driver.Instance.View
             string message = string.Format(FunctionResource.FunctionOverviewView_DeleteFunctionInstanceQuestion, selectedItem.Value);
             var userChoice = this._shellUiService.AskUserYesNoWarning(DriversResource.DriverDeleteView_Title,message);
 
-            // Only an explicit No cancels. Any other last UI action, such as closing the dialog,
-            // continues with the delete.
-            if (userChoice.LastUiAction.Equals(WellKnownUiActionEvents.ButtonNoClicked))
+            // Only an explicit Yes continues with the delete. Any other last UI action, such as
+            // closing the dialog, cancels.
+            if (!userChoice.LastUiAction.Equals(WellKnownUiActionEvents.ButtonYesClicked))
             {
                 return;
             }
@@ -584,8 +584,8 @@ namespace GarreZa.Driver.Instance.View
             string message = string.Format(FunctionResource.FunctionOverviewView_DeleteFunctionInstanceQuestion, selectedItem.Value);
             var userChoice = this._shellUiService.AskUserYesNoWarning(DriversResource.DriverDeleteView_Title, message);
 
-            // Only an explicit No cancels. Any other last UI action continues with the delete.
-            if (userChoice.LastUiAction.Equals(WellKnownUiActionEvents.ButtonNoClicked))
+            // Only an explicit Yes continues with the delete. Any other last UI action cancels.
+            if (!userChoice.LastUiAction.Equals(WellKnownUiActionEvents.ButtonYesClicked))
             {
                 return;
             }
