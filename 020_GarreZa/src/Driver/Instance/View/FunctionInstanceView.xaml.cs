@@ -77,8 +77,6 @@ public partial class FunctionInstanceView : EditorElementUserControl
         SetInfoGridVisible(false);
         _vm = Initialize<FunctionInstanceViewModel, (FunctionInstanceId, FunctionCollectionProjectInfo)>((functionInstanceId, collectionInfo));
         InitContent();
-        // Records the starting state so the first user change has something to undo to.
-        SetUndoRedoCheckpoint();
     }
     
     public async Task UpdateInstanceInStorage()
@@ -115,10 +113,17 @@ public partial class FunctionInstanceView : EditorElementUserControl
                 _functionConnectionPointMappingService,
                 _functionRelationService);
         }
+        else
+        {
+            // Without sequence info there is no mapper, so no connections are shown.
+            return;
+        }
 
         // The panels are emptied before they are rebuilt from the view model's connection list.
         CleanupPanels();
         await SetupConnections(_vm.Connections);
+        // Records the starting state so the first user change has something to undo to.
+        SetUndoRedoCheckpoint();
     }
     
     private async Task SetupConnections(List<FunctionConnectionPointDefinitionDto> connections)
@@ -288,9 +293,10 @@ public partial class FunctionInstanceView : EditorElementUserControl
         if(_internalProcessRunning)
             return;
         
-        // Only an explicit No cancels. Any other action carries on with the removal.
+        // Only an explicit Yes carries on with the removal. Any other action, such as closing the
+        // dialog, cancels.
         var answer = _shellService.AskUserYesNoQuestion(string.Format(FunctionResource.FunctionInstanceView_RemoveConnectionTitle, info.Name), string.Format(FunctionResource.FunctionInstanceView_RemoveConnectionQuestion, info.Name));
-        if (answer.LastUiAction.Equals(WellKnownUiActionEvents.ButtonNoClicked))
+        if (!answer.LastUiAction.Equals(WellKnownUiActionEvents.ButtonYesClicked))
             return;
 
         _internalProcessRunning = true;
@@ -413,7 +419,7 @@ public partial class FunctionInstanceView : EditorElementUserControl
             return;
 
         await _connectionMapper.ConnectMapping(info, _vm.InstanceName);
-        UpdateInfo(info, true, default);
+        UpdateInfo(info, true, info.LinkedItem, info.IsLinked);
     }
     
     private async Task SetRelatedConnectionMappings(FunctionConnectionControlInfo info)
@@ -483,6 +489,11 @@ public partial class FunctionInstanceView : EditorElementUserControl
 
     public override async Task<IEditorCommandResponse> OnSendCommand(IEditorCommand command)
     {
+        // While a click or an earlier undo or redo is still being applied, the command is ignored,
+        // so the cache index does not move.
+        if (_internalProcessRunning)
+            return EditorCommandResponse.Empty();
+
         if (command.Type == EditorCommandType.Undo)
         {
             // Undo returns null when there is no earlier entry, and the command then has no
@@ -494,12 +505,10 @@ public partial class FunctionInstanceView : EditorElementUserControl
                 return EditorCommandResponse.Empty();
             }
 
-            // While this flag is set, the add and remove handlers replayed by SetData do not add
-            // checkpoints and do not cascade to related points, so an undo does not become a new
-            // history entry.
-            _undoRedoOperation = true;
-            SetData(data);
-            _undoRedoOperation = false;
+            // SetData restores the points directly, without the add and remove handlers, so it adds
+            // no checkpoints and does not cascade to related points, and an undo does not become a
+            // new history entry. The flags stay set until the restore has finished.
+            await ApplyUndoRedoData(data);
 
             LogInfo("After Undo ", _undoRedoCache);
         }
@@ -513,9 +522,7 @@ public partial class FunctionInstanceView : EditorElementUserControl
                 return EditorCommandResponse.Empty();
             }
 
-            _undoRedoOperation = true;
-            SetData(data);
-            _undoRedoOperation = false;
+            await ApplyUndoRedoData(data);
 
             LogInfo("After Redo ", _undoRedoCache);
         }
@@ -523,7 +530,22 @@ public partial class FunctionInstanceView : EditorElementUserControl
         return EditorCommandResponse.Empty();
     }
     
-    private async void SetData(Dictionary<FunctionConnectionPointId, FunctionConnectionControlInfo> data)
+    private async Task ApplyUndoRedoData(Dictionary<FunctionConnectionPointId, FunctionConnectionControlInfo> data)
+    {
+        _internalProcessRunning = true;
+        _undoRedoOperation = true;
+        try
+        {
+            await SetData(data);
+        }
+        finally
+        {
+            _undoRedoOperation = false;
+            _internalProcessRunning = false;
+        }
+    }
+
+    private async Task SetData(Dictionary<FunctionConnectionPointId, FunctionConnectionControlInfo> data)
     {
         Dictionary<FunctionConnectionPointId, FunctionConnectionControlInfo> current = GetCurrentData();
         foreach (var entry in data)
@@ -538,11 +560,21 @@ public partial class FunctionInstanceView : EditorElementUserControl
                 {
                     if (currentItem.IsConnected)
                     {
-                        OnItemRemoveClicked(this, entry.Value);
+                        var existingMapping = await _connectionMapper.FindMapping(itemCache);
+                        if (existingMapping != null)
+                        {
+                            await _connectionMapper.RemoveMapping(itemCache, existingMapping);
+                            if (itemCache.MappingType == FunctionConnectionPointMappingItemType.Parameter)
+                            {
+                                await _connectionMapper.RemoveLink(itemCache);
+                            }
+                        }
+
+                        UpdateInfo(itemCache, false, default, false);
                     }
                     else
                     {
-                        OnItemAddClicked(this, entry.Value);
+                        await SetConnectionMapping(itemCache);
                     }
                 }
 
