@@ -60,14 +60,15 @@ internal static class FunctionUpdater
     //    - create a big driver libray out of it
     public static void UpdateOldLibraries()
     {
-        // All templates, standard ones included, feed the system library before filtering. Only
+        // Only the certified standard templates feed the system library. Only
         // the rest go into a library with a new Guid, so every run that finds such templates
         // writes another file.
         var allTemplates = LoadDriversTemplatesFromDirectory(DriverConstants.RootPathDrivers);
+        var certifiedNames = GetNamesCertifiedDriversToUpper();
         
         // Keyed by a fixed id, so once its file exists later runs never rewrite it, even if the
         // templates differ.
-        CreateSystemTemplatesLibIfNotExists(allTemplates);
+        CreateSystemTemplatesLibIfNotExists(allTemplates.Where(t => certifiedNames.Contains(t.Name.ToUpper())).ToList());
         
         var convertableTemplates = SortOutKnownBridelorDrivers(allTemplates);
 
@@ -302,7 +303,7 @@ internal static class FunctionUpdater
         try
         {
             // Read from the declaration before the text is rewritten. A file without an encoding
-            // attribute makes GetEncoding throw, which ends here as false.
+            // attribute is read as UTF-8.
             var encoding      = GetXmlEncoding(fileContent);
             var newerContent = UpdateXmlShemaToNewestVersion(fileContent);
 
@@ -344,7 +345,7 @@ internal static class FunctionUpdater
             xmlReader.Read();
             var xmlEncoding = xmlReader.GetAttribute("encoding");
 
-            var encoding = Encoding.GetEncoding(xmlEncoding);
+            var encoding = xmlEncoding is null ? PlcopenStandardEncoding : Encoding.GetEncoding(xmlEncoding);
 
             return encoding;
         }
@@ -365,10 +366,11 @@ internal static class FunctionUpdater
         try
         {
             // A missing file throws and is logged as false. StreamReader uses a BOM if present,
-            // otherwise UTF-8.
+            // otherwise the encoding declared in the file.
+            var declaredEncoding = GetXmlEncoding(File.ReadAllText(filePath));
             using (Stream stream = new FileStream(filePath, FileMode.Open))
             {
-                using (StreamReader streamReader = new StreamReader(stream))
+                using (StreamReader streamReader = new StreamReader(stream, declaredEncoding))
                 {
                     var fileContent = streamReader.ReadToEnd();
 
