@@ -162,10 +162,10 @@ internal static class DriverHelper
                                         {
                                             // Update parameter
                                             var driverInput =
-                                                driverDeserialized.Inputs.SingleOrDefault(input =>
+                                                seq.Drivers[i].Inputs.SingleOrDefault(input =>
                                                     input.NameFullyQualified == seq.Drivers[i].Inputs[j].NameFullyQualified);
                                             p.DriverInput = driverInput;
-                                            // The old block came back from JSON, so its back link
+                                            // The new block came back from JSON, so its back link
                                             // to the sequence may be missing and is set here.
                                             if (p.DriverInput.ParentDriver != null && p.DriverInput.ParentDriver.ParentSequence == null)
                                             {
