@@ -64,7 +64,7 @@ public partial class CmzView : EditorElementUserControl
         _vm.CmzsUpdated += delegate
         {
             _undoRedoCache.Clear();
-            SetItems(_vm.Cmzs);
+            SetItemsWithUndoRedoCheckpoint();
         };
     }
 
