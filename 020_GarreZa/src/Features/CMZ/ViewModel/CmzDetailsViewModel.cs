@@ -25,6 +25,7 @@ internal class CmzDetailsViewModel : ViewModelInitDataBase<(GroupInfoCollectionI
     private ObservableCollection<CmzTableEntry> _cmzs = new ObservableCollection<CmzTableEntry>();
     private List<IDisposable> _subscriptions = new List<IDisposable>();
     private ButtonSelectionSet<GroupInfoId> _group = new ButtonSelectionSet<GroupInfoId>();
+    private readonly SemaphoreSlim _refreshLock = new SemaphoreSlim(1, 1);
 
     public EventHandler<CmzTableEntry>? GroupChanged;
 
@@ -132,12 +133,14 @@ internal class CmzDetailsViewModel : ViewModelInitDataBase<(GroupInfoCollectionI
         Cmz = InitData.Item2;
         Cmzs = InitData.Item3;
 
-        RefreshGroupItems();
+        await RefreshGroupItemsAsync();
 
         // Falls back to the first item, the "None" entry, when the entry's group is not among the
         // listed groups.
         var selectedGroup = Group.Items.FirstOrDefault(x => x.Value.Equals(Cmz.Group));
+        Group.SelectedItemChanged -= Group_SelectedItemChanged;
         Group.SelectedItem = selectedGroup ?? Group.Items.FirstOrDefault();
+        Group.SelectedItemChanged += Group_SelectedItemChanged;
 
         Group.ButtonClickExecution += OpenAddGroupView;
     }
@@ -191,6 +194,24 @@ internal class CmzDetailsViewModel : ViewModelInitDataBase<(GroupInfoCollectionI
     }
 
     private async void RefreshGroupItems()
+    {
+        await RefreshGroupItemsAsync();
+    }
+
+    private async Task RefreshGroupItemsAsync()
+    {
+        await _refreshLock.WaitAsync();
+        try
+        {
+            await RefreshGroupItemsCoreAsync();
+        }
+        finally
+        {
+            _refreshLock.Release();
+        }
+    }
+
+    private async Task RefreshGroupItemsCoreAsync()
     {
         // The handler is detached while the items are rebuilt, so clearing and refilling them is
         // not taken as a user choice that overwrites the entry's group.
