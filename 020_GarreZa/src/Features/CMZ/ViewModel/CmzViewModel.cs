@@ -124,6 +124,7 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
 
     public override void Dispose()
     {
+        _itemUpdatedSubscription?.Dispose();
         Unsubscribe();
     }
 
@@ -305,7 +306,7 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
             ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
                 RenameResource.Title, RenameResource.EnterNewName);
 
-        var validationRule = new CmzUniqueNameValidationRule { Cmz = SelectedCmz, Cmzs = Cmzs };
+        var validationRule = new CmzUniqueNameValidationRule { Cmz = cmz, Cmzs = Cmzs };
         var rules = new List<System.Windows.Controls.ValidationRule>
         {
             new PlcConformNameRule(), validationRule
@@ -369,12 +370,14 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
             // Names are checked against Cmzs as it grows, including entries pasted earlier in this
             // loop; "Pump" already present becomes "Pump_Copy".
             entry.Id = new CmzId(Guid.NewGuid());
-            if (GetCmzNames().Contains(entry.Name))
+            while (GetCmzNames().Contains(entry.Name))
             {
                 entry.Name += "_Copy";
             }
 
-            if (treeViewItemSource.InstanceId.Guid != Guid.Empty)
+            // Only a group tree item gives the target group; pasting on an entry leaves it ungrouped.
+            if (treeViewItemSource.InstanceId.Guid != Guid.Empty &&
+                treeViewItemSource.Type.Equals(GroupedItemType.Group))
             {
                 entry.Group = new GroupInfoId(treeViewItemSource.InstanceId.Guid);
             }
