@@ -85,7 +85,7 @@ namespace GarreZa.Features.Hmi.Custom.View
         /// </summary>
         private async void InitializeElements()
         {
-            foreach (var element in _vm.PageEntry.Content.Elements)
+            foreach (var element in _vm.PageEntry.Content.Elements.ToList())
             {
                 switch (await GetEditorItemContainerBased(element))
                 {
