@@ -146,7 +146,7 @@ namespace GarreZa.Features.Hmi.Custom.ViewModel
         /// </summary>
         private void Reload(HmiInfoDto dto)
         {
-            if (dto.Id != _infoId)
+            if (dto.Id != _infoId || PageEntry is null)
             {
                 return;
             }
@@ -218,7 +218,7 @@ namespace GarreZa.Features.Hmi.Custom.ViewModel
                     // changed.
                     HmiPageCollectionDto newPage = page with { Pages = pages };
 
-                    HmiInfoDto newDto = dto with { PageCollections = [newPage] };
+                    HmiInfoDto newDto = dto with { PageCollections = [newPage, .. dto.PageCollections.Skip(1)] };
 
                     await _hmiInfoService.Update(newDto);
                 }
