@@ -198,7 +198,7 @@ namespace GarreZa.Features.Hmi.GenerateHmi.Model
 
             // Image files are looked up in the project's image directory, which is derived from
             // the target's source folder.
-            AddImagesToProject(destinationFolderPath, Bridelor.Project.ProjectFileHelper.GetImageFileDirectory(project.TargetInfo.SourceFolder));
+            await AddImagesToProject(destinationFolderPath, Bridelor.Project.ProjectFileHelper.GetImageFileDirectory(project.TargetInfo.SourceFolder));
 
             StoreVelreNiaProject(velreNiaProject,destinationFolderPath,hmiConfig,processValueDefinitions);
 
@@ -210,7 +210,7 @@ namespace GarreZa.Features.Hmi.GenerateHmi.Model
         /// package. File.Copy without an overwrite flag throws when the target file already exists,
         /// and also when the source file is missing.
         /// </summary>
-        private async void AddImagesToProject(string destinationPath, string imageFolder)
+        private async Task AddImagesToProject(string destinationPath, string imageFolder)
         {
             var result = await _imageService.GetAll();
             var destinationFolder = System.IO.Path.Combine(destinationPath, HmiProjectName, "wwwroot/images");
