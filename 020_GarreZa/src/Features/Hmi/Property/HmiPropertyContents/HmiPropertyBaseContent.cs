@@ -236,7 +236,7 @@ internal abstract class HmiPropertyBaseContent : PropertyContentBase
         var allPortProcessValueCollections = await _processValueConnectionService.GetAll();
         var allProcessValueCollections = allPortProcessValueCollections.FirstOrDefault();
         var selectedPortProcessValue =
-            allProcessValueCollections.Connections.FirstOrDefault(x => x.Id.Equals(ProcessValue));
+            allProcessValueCollections?.Connections.FirstOrDefault(x => x.Id.Equals(ProcessValue));
 
         if (selectedPortProcessValue != null)
         {
