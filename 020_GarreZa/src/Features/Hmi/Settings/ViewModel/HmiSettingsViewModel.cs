@@ -60,6 +60,11 @@ internal class HmiSettingsViewModel : ViewModelInitDataBase<HmiInfoId>
     internal async Task Save()
     {
         var hmi = await _hmiInfoService.Get(InitData);
+        if (hmi?.Settings == null)
+        {
+            return;
+        }
+
         var settings = hmi.Settings with {ShowGlobalSequenceStepReset = ShowGlobalSequenceStepReset};
         await _hmiInfoService.Update(hmi with { Settings = settings });
     }
