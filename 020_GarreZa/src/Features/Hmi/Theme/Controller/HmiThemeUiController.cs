@@ -43,8 +43,14 @@ internal sealed class HmiThemeUiController : IUIThemeController, IUIController
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemDeleted.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemDeleted.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     public Event<HmiTheme?> ItemAdded => _eventSourceItemAdded.Event;
@@ -54,8 +60,14 @@ internal sealed class HmiThemeUiController : IUIThemeController, IUIController
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemAdded.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemAdded.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     public Event<HmiTheme> ItemUpdated => _eventSourceItemUpdated.Event;
@@ -65,8 +77,14 @@ internal sealed class HmiThemeUiController : IUIThemeController, IUIController
     {
         InitializeFirst();
         _controller?.LeaveLock();
-        _eventSourceItemUpdated.Invoke(arg);
-        _controller?.ReturnToLock();
+        try
+        {
+            _eventSourceItemUpdated.Invoke(arg);
+        }
+        finally
+        {
+            _controller?.ReturnToLock();
+        }
     }
 
     [ExitLockSynchronization]
@@ -192,8 +210,14 @@ internal sealed class HmiThemeUiController : IUIThemeController, IUIController
     {
         InitializeFirst();
         await _controller!.EnterLockAsync();
-        await Add_Source(hmiTheme, filePath);
-        _controller?.ExitLock();
+        try
+        {
+            await Add_Source(hmiTheme, filePath);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task Add_Source(HmiTheme hmiTheme, string? filePath)
@@ -218,25 +242,35 @@ internal sealed class HmiThemeUiController : IUIThemeController, IUIController
     {
         InitializeFirst();
         _controller?.EnterLock();
-        if (_shellUiService.AskUserYesNoQuestion(LocalizationResource.DeleteThemeTitle, LocalizationResource.DeleteTheme).Result!.Value)
+        try
         {
-            // The file name is the theme id text with its braces stripped, the same name Update
-            // uses when it writes.
-            File.Delete(GetThemeFullPathWithExtension(id!.ToString()!));
-            RaiseEventItemDeleted(id);
+            if (_shellUiService.AskUserYesNoQuestion(LocalizationResource.DeleteThemeTitle, LocalizationResource.DeleteTheme).Result!.Value)
+            {
+                // The file name is the theme id text with its braces stripped, the same name Update
+                // uses when it writes.
+                File.Delete(GetThemeFullPathWithExtension(id!.ToString()!));
+                RaiseEventItemDeleted(id);
+            }
+            return Task.CompletedTask;
         }
-        var result = Task.CompletedTask;
-        _controller?.ExitLock();
-        return result;
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     public async Task<bool> Update(HmiTheme hmiTheme)
     {
         InitializeFirst();
         await _controller!.EnterLockAsync();
-        var result = await Update_Source(hmiTheme);
-        _controller?.ExitLock();
-        return result;
+        try
+        {
+            return await Update_Source(hmiTheme);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<bool> Update_Source(HmiTheme hmiTheme)
@@ -251,8 +285,14 @@ internal sealed class HmiThemeUiController : IUIThemeController, IUIController
     {
         InitializeFirst();
         await _controller!.EnterLockAsync();
-        await StoreAsync_Source(hmiTheme, filePath);
-        _controller?.ExitLock();
+        try
+        {
+            await StoreAsync_Source(hmiTheme, filePath);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task StoreAsync_Source(HmiTheme hmiTheme, string? filePath)
@@ -267,12 +307,18 @@ internal sealed class HmiThemeUiController : IUIThemeController, IUIController
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var dirName = Path.GetDirectoryName(filePath);
-        if (!Directory.Exists(dirName))
+        try
         {
-            Directory.CreateDirectory(dirName!);
+            var dirName = Path.GetDirectoryName(filePath);
+            if (!Directory.Exists(dirName))
+            {
+                Directory.CreateDirectory(dirName!);
+            }
         }
-        _controller?.ExitLock();
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private string? GetThemeFullPathWithExtension(string? themeName)
