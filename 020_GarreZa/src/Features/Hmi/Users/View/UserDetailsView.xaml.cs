@@ -33,7 +33,8 @@ namespace GarreZa.Features.Hmi.Users.View
                 ""); 
             var view = new UserPermissionsView(_vm.CurrentUser.Permissions);
             var window = new ContainerWindow(config, view);
-            window.ShowDialog();
+            if (window.ShowDialog() != true)
+                return;
             // ShowDialog blocks until the window closes, so the permissions are read only after
             // editing ends.
             _vm.CurrentUser.Permissions = view.Permissions;
