@@ -20,7 +20,7 @@ internal class DiagramSvgMapper
         var vp = CalculateViewPort(diagramDto.Steps!.ToList(),10);
 
         StringBuilder sb = new StringBuilder();
-        sb.AppendLine($"<svg viewBox=\"{vp.X} {vp.Y} {vp.Width} {vp.Height}\">");
+        sb.AppendLine(System.FormattableString.Invariant($"<svg viewBox=\"{vp.X} {vp.Y} {vp.Width} {vp.Height}\">"));
         sb.AppendLine(CreateStepSvg(diagramDto.Steps));
         sb.AppendLine(CreateConnectorsSvg(diagramDto.Connections));
         sb.AppendLine("</svg>");
@@ -102,9 +102,9 @@ internal class DiagramSvgMapper
         var path = step.Geometry;
 
         var svgPath = $"<svg " +
-            $"x=\"{step.DiagramPositionX}\" y=\"{step.DiagramPositionY}\" >" +
+            System.FormattableString.Invariant($"x=\"{step.DiagramPositionX}\" y=\"{step.DiagramPositionY}\" >") +
         $"<path  d=\"{path}\" fill=\"{color}\" " +
-            $"transform=\"scale({scaleFactor.sx}, {scaleFactor.sy})\" />" +
+            System.FormattableString.Invariant($"transform=\"scale({scaleFactor.sx}, {scaleFactor.sy})\" />") +
         $"</svg>";
 
         return svgPath;
@@ -155,10 +155,10 @@ internal class DiagramSvgMapper
         // A cubic Bézier from start to end through both control points; fill none keeps the curve
         // from being filled as a shape.
         var path = $"<g>\r\n  <path\r\n " +
-            $"d=\" M {connection.DiagramStartPointX} {connection.DiagramStartPointY} " +
-            $"C{connection.DiagramBezierStartPointX},{connection.DiagramBezierStartPointY} ," +
-            $"{connection.DiagramBezierEndPointX} {connection.DiagramBezierEndPointY} ," +
-            $"{connection.DiagramEndPointX} {connection.DiagramEndPointY}\"\r\n " +
+            System.FormattableString.Invariant($"d=\" M {connection.DiagramStartPointX} {connection.DiagramStartPointY} ") +
+            System.FormattableString.Invariant($"C{connection.DiagramBezierStartPointX},{connection.DiagramBezierStartPointY} ,") +
+            System.FormattableString.Invariant($"{connection.DiagramBezierEndPointX} {connection.DiagramBezierEndPointY} ,") +
+            System.FormattableString.Invariant($"{connection.DiagramEndPointX} {connection.DiagramEndPointY}\"\r\n ") +
         $"style=\"fill:none; stroke:gray; stroke-width:3px;\"  />\r\n  </g>";
 
         return path;
