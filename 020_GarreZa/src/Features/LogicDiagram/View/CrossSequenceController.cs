@@ -20,6 +20,7 @@ namespace GarreZa.Features.LogicDiagram.View
         private readonly IStepService _stepService;
         private readonly ISequenceInfoService _sequenceInfoService;
         private readonly Dictionary<StepId, string> _receiverStepNames = new();
+        private int _reloadVersion;
 
         public CrossSequenceController(IStepService stepService,
             ISequenceInfoService sequenceInfoService)
@@ -36,9 +37,9 @@ namespace GarreZa.Features.LogicDiagram.View
 
         internal async Task ReloadData()
         {
-            // Clearing first and then refilling across awaits means overlapping reloads can
-            // interleave; Add throws if two reloads insert the same step id.
-            _receiverStepNames.Clear();
+            // Filled into a local map across awaits and applied only if no newer reload started.
+            int version = ++_reloadVersion;
+            var names = new Dictionary<StepId, string>();
             var collections = await _stepService.GetAll();
             foreach (StepCollectionDto collection in collections)
             {
@@ -58,9 +59,20 @@ namespace GarreZa.Features.LogicDiagram.View
 
                         b.Append(step.Name);
 
-                        _receiverStepNames.Add(step.Id, b.ToString());
+                        names[step.Id] = b.ToString();
                     }
                 }
+            }
+
+            if (version != _reloadVersion)
+            {
+                return;
+            }
+
+            _receiverStepNames.Clear();
+            foreach (var kvp in names)
+            {
+                _receiverStepNames.Add(kvp.Key, kvp.Value);
             }
         }
 
