@@ -268,6 +268,11 @@ internal static class DiagramHelper
     private static readonly Brush ValidationColor = BridelorBrushes.BridelorBrushValidation;
     private static readonly Brush StartColor = Brushes.LightGreen;
 
+    /// <summary>
+    /// The stroke a connection had before it was first marked not valid, put back by SetValid.
+    /// </summary>
+    private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<RadDiagramConnection, Brush> StrokesBeforeValidation = new();
+
     internal static void SetToNotValid(RadDiagramShape diagramShape, string errorMessage)
     {
         diagramShape.BorderBrush = ValidationColor;
@@ -281,6 +286,7 @@ internal static class DiagramHelper
 
     internal static void SetToNotValid(RadDiagramConnection diagramConnection, string errorMessage)
     {
+        StrokesBeforeValidation.TryAdd(diagramConnection, diagramConnection.Stroke);
         diagramConnection.Stroke = ValidationColor;
 
         TextBlock tooltipContent = new TextBlock();
@@ -311,11 +317,16 @@ internal static class DiagramHelper
 
     /// <summary>
     /// A valid connection gets the marker brush on BorderBrush, while SetToNotValid sets Stroke.
-    /// Marking a connection valid therefore leaves the validation Stroke in place.
+    /// Marking a connection valid therefore puts back the Stroke it had before.
     /// </summary>
     internal static void SetValid(RadDiagramConnection diagramConnection)
     {
         diagramConnection.BorderBrush = ConnectionColor;
+        if (StrokesBeforeValidation.TryGetValue(diagramConnection, out var stroke))
+        {
+            diagramConnection.Stroke = stroke;
+            StrokesBeforeValidation.Remove(diagramConnection);
+        }
 
         diagramConnection.ToolTip = null;
     }
