@@ -353,7 +353,8 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
         StartShape = dto.IsStartShape;
         Group = new ButtonSelectionSet<GroupInfoId>
         {
-            Items = new System.Collections.ObjectModel.ObservableCollection<SelectionValue<GroupInfoId>>()
+            Items = new System.Collections.ObjectModel.ObservableCollection<SelectionValue<GroupInfoId>>(),
+            SelectedItem = new SelectionValue<GroupInfoId>(dto.Group, string.Empty)
         };
         RefreshGroupItems();
         // At this point usually only "None" is present, so this call normally falls back to it.
@@ -439,11 +440,14 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
         var lastSelectedItem = Group.SelectedItem;
         if (dialogResult.HasValue && dialogResult.Value)
         {
-            RefreshGroupItems();
             // RefreshGroupItems has not finished loading when this lookup runs, so a newly created
-            // group may not be in the list yet, and the result can be null.
+            // group may not be in the list yet. The chosen id is selected first, so the refresh
+            // reselects it once loaded, and it stands in until then.
+            var pendingItem = new SelectionValue<GroupInfoId>(view.SelectedGroupInfoId, string.Empty);
+            Group.SelectedItem = pendingItem;
+            RefreshGroupItems();
             if (view.SelectedGroupInfoId.Guid != Guid.Empty) return Group.Items.FirstOrDefault(x =>
-                x.Value.Equals(view.SelectedGroupInfoId));
+                x.Value.Equals(view.SelectedGroupInfoId)) ?? pendingItem;
             return Group.Items.FirstOrDefault(x => x.Value.Equals(new GroupInfoId(Guid.Empty)));
         }
 
@@ -726,7 +730,7 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
 
     [Display(Order = 500, ResourceType = typeof(LogicLayerPropertiesResource),
         GroupName = "GroupLogicLayer", Name = "StartShape", Description = "StartShapeDescription")]
-    [ComponentEnableBinding(nameof(IsStartStepReadonly))]
+    [ComponentEnableBinding(nameof(IsStartStepEnable))]
     public bool StartShape
     {
         get => _startShape;
