@@ -276,9 +276,11 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
                          Items = new ObservableCollection<SelectionValue<GroupInfoId>>()
                      };
 
+        this.Group.SelectedItem = new SelectionValue<GroupInfoId>(new GroupInfoId(dto.Group.Guid), string.Empty);
         RefreshGroupItems();
         // Items can hold only the "None" entry until the awaited group fetch in RefreshGroupItems
-        // completes. The fallback in SetSelectedItemInGroup then picks that first entry.
+        // completes. The fallback in SetSelectedItemInGroup then picks that first entry, and the
+        // refresh reselects the stored group once loaded.
         SetSelectedItemInGroup(dto.Group.Guid);
 
         // The add button opens the group management dialog, and whatever it returns becomes the
@@ -475,11 +477,13 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
         {
             // The dialog may have added, renamed or removed groups, so the list is rebuilt before
             // the result is looked up.
+            var pendingItem = new SelectionValue<GroupInfoId>(view.SelectedGroupInfoId, string.Empty);
+            this.Group.SelectedItem = pendingItem;
             RefreshGroupItems();
 
             if (view.SelectedGroupInfoId.Guid != Guid.Empty)
             {
-                return this.Group.Items.FirstOrDefault(x => x.Value.Equals(view.SelectedGroupInfoId));
+                return this.Group.Items.FirstOrDefault(x => x.Value.Equals(view.SelectedGroupInfoId)) ?? pendingItem;
             }
 
             return this.Group.Items.FirstOrDefault(x => x.Value.Equals(new GroupInfoId(Guid.Empty)));
