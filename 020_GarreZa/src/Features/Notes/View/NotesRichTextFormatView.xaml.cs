@@ -13,6 +13,8 @@ public partial class NotesRichTextFormatView : UserControlBase, INoteView
 
     private readonly ILog _log = Log.Create<NotesRichTextFormatView>();
 
+    private string _unimportedContent;
+
     public NotesRichTextFormatView(string content)
     {
         InitializeComponent();
@@ -41,6 +43,8 @@ public partial class NotesRichTextFormatView : UserControlBase, INoteView
             // If the RTF import throws, the document is never assigned and the box keeps its
             // default document.
             _log.Error("Error occured in InitView", ex);
+            _unimportedContent = content;
+            RadRichTextBoxMain.IsReadOnly = true;
         }
     }
 
@@ -50,6 +54,11 @@ public partial class NotesRichTextFormatView : UserControlBase, INoteView
     /// </summary>
     public string GetContent()
     {
+        if (_unimportedContent != null)
+        {
+            return _unimportedContent;
+        }
+
         var provider = new RtfFormatProvider();
         var exportedContent = provider.Export(RadRichTextBoxMain.Document);
         return exportedContent;
