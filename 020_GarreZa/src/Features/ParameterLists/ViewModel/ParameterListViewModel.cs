@@ -85,8 +85,8 @@ namespace GarreZa.Features.ParameterLists.ViewModel
 
             var parameterListDtos = await _parameterListService.GetAllEntries(_parameterListCollectionId);
             Items = new(ParameterListEntryMapper.Map(parameterListDtos));
-            // The alignment returns the same collection unless there are no steps, so in that case
-            // this assignment raises no change notification.
+            // The alignment returns the same collection, so this assignment raises no change
+            // notification.
             Items = await GetItemsWithValues(Items);
         }
 
@@ -175,9 +175,11 @@ namespace GarreZa.Features.ParameterLists.ViewModel
                 }
                 else
                 {
-                    // With no steps, every list is dropped from the view, not just its values,
-                    // while the caller's collection itself is left as it was.
-                    parameterListEntries = [];
+                    // With no steps, every list keeps its place but loses all its values.
+                    foreach (var parList in parameterListEntries)
+                    {
+                        parList.Values.Clear();
+                    }
                 }
             }
 
