@@ -115,7 +115,7 @@ internal class ParameterService : IParameterServiceOld, ISharedService
     }
 
     /// <summary>
-    /// Unit, Section and InitialValue are all filled from Name, not from matching source fields.
+    /// Unit, Section and InitialValue are taken from the matching source fields.
     /// </summary>
     private ParameterDto Map(BridelorCreatorParameter parameterOld)
     {
@@ -123,15 +123,15 @@ internal class ParameterService : IParameterServiceOld, ISharedService
         {
             Id = new ParameterId(parameterOld.ID),
             DefaultDisplayText = parameterOld.Name,
-            Unit = parameterOld.Name,
+            Unit = parameterOld.Unit,
             LimitMin = parameterOld.LimitMin,
             LimitMax = parameterOld.LimitMax,
             DecimalDigits = parameterOld.DecimalDigits,
             ButtonMode = ParameterMappings.Map(parameterOld.ButtonMode),
             HideInHmi = parameterOld.HideInHmi,
             Disable = parameterOld.DisableInputInAutomatic,
-            Section = parameterOld.Name,
-            InitialValue = parameterOld.Name,
+            Section = parameterOld.Section,
+            InitialValue = parameterOld.InitialValue,
             PlcStringLength = parameterOld.PlcStringLength,
             PlcOpenType = ParameterMappings.Map(parameterOld.TwinCatDataType),
         };
