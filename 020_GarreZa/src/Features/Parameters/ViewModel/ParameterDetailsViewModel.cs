@@ -54,6 +54,7 @@ namespace GarreZa.Features.Parameters.ViewModel
         private ButtonSelectionSet<GroupInfoId> _group = new ();
         private List<IDisposable> _subscriptions = new ();
         private ObservableCollection<ParameterTableEntry> _parameters = new ();
+        private readonly SemaphoreSlim _refreshLock = new SemaphoreSlim(1, 1);
 
         /// <summary>
         /// The subscription starts before InitializeAsync sets the collection id. Until then,
@@ -109,13 +110,15 @@ namespace GarreZa.Features.Parameters.ViewModel
             Parameter = InitData.Item2;
             
             Parameters = InitData.Item3;
-            RefreshGroupItems();
+            await RefreshGroupItemsAsync();
 
             // If the parameter's group is not in the list, selection falls back to the first item.
             // RefreshGroupItems adds "None" before its first await, so that item is always
             // present.
             var tmp = Group.Items.FirstOrDefault(x => x.Value.Equals(Parameter.Group));
+            Group.SelectedItemChanged -= Group_SelectedItemChanged;
             Group.SelectedItem = tmp ?? Group.Items.FirstOrDefault();
+            Group.SelectedItemChanged += Group_SelectedItemChanged;
             this.Group.ButtonClickExecution += OpenAddGroupView;
           
         }
@@ -168,7 +171,6 @@ namespace GarreZa.Features.Parameters.ViewModel
             RefreshGroupItems();
             if (dialogResult.HasValue && dialogResult.Value)
             {
-                RefreshGroupItems();
                 if (view.SelectedGroupInfoId.Guid != Guid.Empty)
                 {
                     return Group.Items.FirstOrDefault(x => x.Value.Equals(view.SelectedGroupInfoId));
@@ -190,6 +192,26 @@ namespace GarreZa.Features.Parameters.ViewModel
         /// groups of type Parameters are added.
         /// </summary>
         private async void RefreshGroupItems()
+        {
+            await RefreshGroupItemsAsync();
+        }
+
+        private async Task RefreshGroupItemsAsync()
+        {
+            // Refreshes run one after another, so an update arriving during a refresh neither
+            // duplicates the entries nor attaches the handler twice.
+            await _refreshLock.WaitAsync();
+            try
+            {
+                await RefreshGroupItemsCoreAsync();
+            }
+            finally
+            {
+                _refreshLock.Release();
+            }
+        }
+
+        private async Task RefreshGroupItemsCoreAsync()
         {
             Group.SelectedItemChanged -= Group_SelectedItemChanged;
             Group.Items.Clear();
