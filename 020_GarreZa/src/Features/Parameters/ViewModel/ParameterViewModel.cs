@@ -233,7 +233,7 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
         var containerConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
             RenameResource.Title, RenameResource.EnterNewName);
         var parameterUniqueNameValidationRule =
-            new ParameterUniqueNameValidationRule { Parameters = Parameters, Parameter = SelectedParameter };
+            new ParameterUniqueNameValidationRule { Parameters = Parameters, Parameter = par };
         var renameView = new RenameView(par.Name, [new PlcConformNameRule(), parameterUniqueNameValidationRule]);
         var containerWindow = new ContainerWindow(containerConfig, renameView);
 
@@ -291,14 +291,15 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
             item.Id = new ParameterId(Guid.NewGuid());
             // The name list is read again for each item, so items pasted earlier in this loop
             // count too. Example: "Speed" becomes "Speed_Copy".
-            if (GetParameterNames().Contains(item.Name))
+            while (GetParameterNames().Contains(item.Name))
             {
                 item.Name = item.Name + "_Copy";
             }
 
-            // A non-empty tree item id is used as the target group id. An empty one leaves the
-            // item ungrouped.
-            if (treeViewItemSource.InstanceId.Guid != Guid.Empty)
+            // A group tree item's non-empty id is used as the target group id. Any other item
+            // leaves the item ungrouped.
+            if (treeViewItemSource.InstanceId.Guid != Guid.Empty &&
+                treeViewItemSource.Type.Equals(GroupedItemType.Group))
             {
                 item.Group = new GroupInfoId(treeViewItemSource.InstanceId.Guid);
             }
