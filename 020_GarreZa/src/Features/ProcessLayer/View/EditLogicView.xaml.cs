@@ -61,6 +61,12 @@ public partial class EditLogicView : EditorElementUserControl
     private readonly LogicDiagramPropertyViewHelper _propertyViewHelper = null!;
 
     /// <summary>
+    /// Set when the stored diagram could not be loaded; the view then holds no copy of it and
+    /// must not store over it.
+    /// </summary>
+    private bool _loadFailed;
+
+    /// <summary>
     /// The parameterless constructor sets up only the undo cache. It loads no data, resolves no
     /// services and wires no events.
     /// </summary>
@@ -311,7 +317,7 @@ public partial class EditLogicView : EditorElementUserControl
         catch (Exception ex)
         {
             _log.Error("Error during Init()", ex);
-            throw;
+            _loadFailed = true;
         }
     }
 
@@ -483,6 +489,11 @@ public partial class EditLogicView : EditorElementUserControl
 
     public override async Task OnSaveAsync()
     {
+        if (_loadFailed)
+        {
+            return;
+        }
+
         _log.Debug("Start saving Logic Layer");
 
         // Store diagram
