@@ -167,11 +167,10 @@ internal class ProcessValueConnectionViewModel : ViewModelInitDataBase<ProcessVa
         if (connection == null) return;
         
         var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(RenameResource.Title, RenameResource.EnterNewName);
-        // The unique-name rule checks against the currently selected connection, which may differ
-        // from the one being renamed via the tree item.
+        // The unique-name rule checks against the connection being renamed via the tree item.
         var validationRule = new ProcessValueConnectionUniqueNameValidationRule()
         {
-            Connections = Connections, CurrentConnection = SelectedConnection,
+            Connections = Connections, CurrentConnection = connection,
         };
 
         var rules = new List<System.Windows.Controls.ValidationRule>
@@ -236,12 +235,12 @@ internal class ProcessValueConnectionViewModel : ViewModelInitDataBase<ProcessVa
 
         var source = ProcessValueConnectionTableEntryMapper.Map(clipboard);
         // Each paste gets new ids, so pasting the same clipboard twice never duplicates an id.
-        // Names are checked against the list as it grows, but only one "_Copy" is appended, so a
-        // name can still repeat.
+        // Names are checked against the list as it grows, and "_Copy" is appended until the name
+        // is unique.
         foreach (var connection in source)
         {
             connection.Id = new ProcessValueConnectionId(Guid.NewGuid());
-            if (GetConnectionNames().Contains(connection.Name))
+            while (GetConnectionNames().Contains(connection.Name))
                 connection.Name += "_Copy";
             Connections.Add(connection);
         }
