@@ -87,6 +87,11 @@ internal class ProcessValuesConnectionsSelectionViewModel : ViewModelInitDataBas
         // Only the first connection collection returned by the service is shown. Any further
         // collections are ignored.
         var processValueConnectionCollection = (await _processValueConnectionService.GetAll()).FirstOrDefault();
+        if(processValueConnectionCollection == null)
+        {
+            ProcessValueConnections = new ObservableCollection<ProcessValueConnectionTableEntry>();
+            return;
+        }
 
         ProcessValueConnections = new ObservableCollection<ProcessValueConnectionTableEntry>(ProcessValueConnectionTableEntryMapper.Map(processValueConnectionCollection.Connections));
         // Selection is set only when the list is non-empty. With no connections,
