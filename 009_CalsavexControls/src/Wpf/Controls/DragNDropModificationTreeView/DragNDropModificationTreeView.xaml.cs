@@ -74,6 +74,7 @@ namespace Calsavex.Controls.Wpf.Controls.DragNDropModificationTreeView
                         // The header is the drag payload, so TreeViewRoot_DragOver allows a move
                         // only when that header is a string.
                         DragDrop.DoDragDrop(item, item.Header, DragDropEffects.Move);
+                        _draggedItem = null;
                         _isDragging = true;
                     }
                 }
