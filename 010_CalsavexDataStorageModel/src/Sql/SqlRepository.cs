@@ -328,9 +328,9 @@ internal class SqlRepository<T> : IDataHandler<T> where T : EntityBase, new()
     internal IEnumerable<string> FindStorages()
     {
         var tableList = GetTableNames();
-        // Matching is by name prefix, so any table whose name starts with StorageItemName is
+        // Only the tables named StorageItemName, optionally followed by a date suffix, are
         // included.
-        var tableNames = tableList.Where(item => item.StartsWith(_storageInfo.StorageItemName));
+        var tableNames = tableList.Where(item => StorageHelper.IsStorageOfItem(_storageInfo, item));
         return tableNames;
     }
 
