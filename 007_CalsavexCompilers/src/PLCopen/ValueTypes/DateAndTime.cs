@@ -118,9 +118,10 @@ public readonly struct DateAndTime : IEquatable<DateAndTime>, IComparable<DateAn
     /// </summary>
     public static DateAndTime operator - (DateAndTime left, Time right) => new DateAndTime((uint)left - (uint)right / s_millisecsPerSecond);
     /// <summary>
-    /// Whole seconds times 1000.
+    /// Whole seconds times 1000. A negative difference, or one too big for TIME, throws
+    /// OverflowException.
     /// </summary>
-    public static Time operator - (DateAndTime left, DateAndTime right) => new Time(((uint)left - (uint)right) * s_millisecsPerSecond);
+    public static Time operator - (DateAndTime left, DateAndTime right) => new Time(checked(((uint)left - (uint)right) * s_millisecsPerSecond));
 
     static readonly uint s_millisecsPerSecond = 1000;
 }

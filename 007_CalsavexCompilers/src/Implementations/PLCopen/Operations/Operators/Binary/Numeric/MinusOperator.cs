@@ -124,9 +124,19 @@ internal class MinusOperator : NumericOperatorBase
         return Success(new Expression(lhs.IsConstant && rhs.IsConstant, PLCopenTypeSystem.DateAndTime, ((ValueTypes.DateAndTime)lhs.Value - (ValueTypes.Time)rhs.Value), false));
     }
 
+    /// <summary>
+    /// A difference that is negative or too big for TIME is reported instead of wrapping.
+    /// </summary>
     private static IBinaryOperationResult ApplyOnDateTimes(IExpression lhs, IExpression rhs)
     {
-        return Success(new Expression(lhs.IsConstant && rhs.IsConstant, PLCopenTypeSystem.Time, ((ValueTypes.DateAndTime)lhs.Value - (ValueTypes.DateAndTime)rhs.Value), false));
+        try
+        {
+            return Success(new Expression(lhs.IsConstant && rhs.IsConstant, PLCopenTypeSystem.Time, ((ValueTypes.DateAndTime)lhs.Value - (ValueTypes.DateAndTime)rhs.Value), false));
+        }
+        catch (System.OverflowException)
+        {
+            return Faulted($"result out of range of type {PLCopenTypeSystem.Time}", BinaryMessagePosition.All);
+        }
     }
 
     private static IBinaryOperationResult ApplyOnLongTimes(IExpression lhs, IExpression rhs)
