@@ -88,8 +88,8 @@ namespace Bridelor.CodeGeneration.CodeGeneration.GenerationResult
                     // differs from the 1-based zone arrays, so a shared helper must keep both
                     // bases.
                     String variableNameWithIndex = variableName + "[" + (i) + "]";
-                    // This path is joined by hand as well and skips CreateVariableName.
-                    String variableNameWithIndexFullPath = folderName + "." + variableNameWithIndex;
+                    // The path goes through CreateVariableName, as in the other getters.
+                    String variableNameWithIndexFullPath = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo, folderName, variableNameWithIndex);
                     var codeGenVariable = CodeGenerationVariable.Create(PlcOpenType.ToCSharpType(cmzInfo.PlcOpenType), variableNameWithIndexFullPath);
                     results.Add(cmzInfo.Id, codeGenVariable);
                 }
