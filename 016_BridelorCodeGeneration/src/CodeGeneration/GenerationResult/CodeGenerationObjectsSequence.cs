@@ -95,10 +95,9 @@ public class CodeGenerationObjectsSequence
             var cmz = cmzs[i];
             var cmzName = HelperCmz.GetPlcOpenNameArrayFaultName(cmz.CmzType);
             
-            // Unlike the other getters, this name is built by plain interpolation from the bare
-            // sequence name, without a "GVL_" prefix and without CreateVariableName, so
-            // targetSystemInfo has no effect here.
-            var variableName = $"{gvlName}.{cmzName}[{i+2}]"; 
+            // Unlike the other getters, this name is built from the bare sequence name, without a
+            // "GVL_" prefix; like them, it goes through CreateVariableName.
+            var variableName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo, gvlName, $"{cmzName}[{i+2}]");
             var item = CodeGenerationVariable.Create(PlcOpenType.ToCSharpType(cmz.PlcOpenType), variableName);
             ret.Add(cmz.Id, item);
         }
