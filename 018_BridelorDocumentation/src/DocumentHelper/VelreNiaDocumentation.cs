@@ -10,14 +10,14 @@ namespace Bridelor.Documentation.DocumentHelper;
 internal class VelreNiaDocumentation
 {
     /// <summary>
-    /// The page has one level-1 heading followed by a paragraph whose own top-level headings also
-    /// start at level 1.
+    /// The page has one level-1 heading followed by a paragraph whose own top-level headings start
+    /// at level 2, below the page title.
     /// </summary>
     internal static PageBuilder VelreNiaFull()
     {
         PageBuilder page = new PageBuilder();
         page.AddDocumentElement(Header.Create(1, "Bridelor Standard"));
-        page.AddDocumentElement(CreateParagraphPlant(1).Build());
+        page.AddDocumentElement(CreateParagraphPlant(2).Build());
         return page;
     }
     
