@@ -198,44 +198,44 @@ internal sealed class FunctionStructService : DtoServiceBase<FunctionStructColle
 
     public async Task<bool> Exists(FunctionStructCollectionId collectionId, FunctionStructId id)
     {
-        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Exists_Source(collectionId, id); _controller.ExitLock(); return res;
+        InitializeFirst(); await _controller!.EnterLockAsync(); try { return await Exists_Source(collectionId, id); } finally { _controller.ExitLock(); }
     }
 
     public async Task<FunctionStructDto> Get(FunctionStructCollectionId collectionId, FunctionStructId id)
     {
-        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Get_Source(collectionId, id); _controller.ExitLock(); return res;
+        InitializeFirst(); await _controller!.EnterLockAsync(); try { return await Get_Source(collectionId, id); } finally { _controller.ExitLock(); }
     }
 
     public async Task<IReadOnlyCollection<FunctionStructDto>> GetAll(FunctionStructCollectionId collectionId)
     {
-        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await GetAll_Source(collectionId); _controller.ExitLock(); return res;
+        InitializeFirst(); await _controller!.EnterLockAsync(); try { return await GetAll_Source(collectionId); } finally { _controller.ExitLock(); }
     }
 
     public async Task Add(FunctionStructCollectionId collectionId, FunctionStructDto dto)
     {
-        InitializeFirst(); await _controller!.EnterLockAsync(); await Add_Source(collectionId, dto); _controller.ExitLock();
+        InitializeFirst(); await _controller!.EnterLockAsync(); try { await Add_Source(collectionId, dto); } finally { _controller.ExitLock(); }
     }
 
     public async Task Delete(FunctionStructCollectionId collectionId, FunctionStructId id)
     {
-        InitializeFirst(); await _controller!.EnterLockAsync(); await Delete_Source(collectionId, id); _controller.ExitLock();
+        InitializeFirst(); await _controller!.EnterLockAsync(); try { await Delete_Source(collectionId, id); } finally { _controller.ExitLock(); }
     }
 
     public async Task DeleteAll(FunctionStructCollectionId collectionId)
     {
-        InitializeFirst(); await _controller!.EnterLockAsync(); await DeleteAll_Source(collectionId); _controller.ExitLock();
+        InitializeFirst(); await _controller!.EnterLockAsync(); try { await DeleteAll_Source(collectionId); } finally { _controller.ExitLock(); }
     }
 
     public async Task<bool> Update(FunctionStructCollectionId collectionId, FunctionStructDto dto)
     {
-        InitializeFirst(); await _controller!.EnterLockAsync(); var res = await Update_Source(collectionId, dto); _controller.ExitLock(); return res;
+        InitializeFirst(); await _controller!.EnterLockAsync(); try { return await Update_Source(collectionId, dto); } finally { _controller.ExitLock(); }
     }
 
     private SynchronizeAsyncController? _controller;
 
     private void InitializeFirst()
     {
-        _controller ??= new SynchronizeAsyncController(this);
+        if (_controller is null) System.Threading.Interlocked.CompareExchange(ref _controller, new SynchronizeAsyncController(this), null);
     }
 
     #endregion
