@@ -39,10 +39,16 @@ namespace Bridelor.Project.Model.Service
             // created here as well.
             InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceItemDeleted.Invoke(arg);
-            // The lock is taken again before returning, because the caller's ExitLock expects to
-            // release a lock that is held.
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemDeleted.Invoke(arg);
+            }
+            finally
+            {
+                // The lock is taken again before returning, because the caller's ExitLock expects to
+                // release a lock that is held.
+                _controller?.ReturnToLock();
+            }
         }
         public Event<ZoneInterlockCollectionDto> ItemAdded => _eventSourceItemAdded.Event;
         [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
@@ -50,8 +56,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceItemAdded.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemAdded.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
         public Event<ZoneInterlockCollectionDto> ItemUpdated => _eventSourceItemUpdated.Event;
         [Calsavex.Aspects.Metalama.Synchronize.ExitLockSynchronizationAttribute]
@@ -59,8 +71,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             _controller?.LeaveLock();
-            _eventSourceItemUpdated.Invoke(arg);
-            _controller?.ReturnToLock();
+            try
+            {
+                _eventSourceItemUpdated.Invoke(arg);
+            }
+            finally
+            {
+                _controller?.ReturnToLock();
+            }
         }
 
         #endregion
@@ -86,9 +104,14 @@ namespace Bridelor.Project.Model.Service
             // EnterLockAsync, because the controller is null until then.
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Exists_Source(id);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Exists_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         private async Task<bool> Exists_Source(ZoneInterlockCollectionId id)
         {
@@ -100,9 +123,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Get_Source(id);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Get_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         private async Task<ZoneInterlockCollectionDto> Get_Source(ZoneInterlockCollectionId id)
         {
@@ -114,9 +142,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await GetAll_Source();
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await GetAll_Source();
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         private async Task<IReadOnlyCollection<ZoneInterlockCollectionDto>> GetAll_Source()
         {
@@ -128,8 +161,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Add_Source(dto, filePath);
-            _controller?.ExitLock();
+            try
+            {
+                await Add_Source(dto, filePath);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The event is raised only after the repository call returns. If Add throws, subscribers
@@ -146,8 +185,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Delete_Source(id);
-            _controller?.ExitLock();
+            try
+            {
+                await Delete_Source(id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// ItemDeleted carries only the id, because the collection no longer exists in the store
@@ -164,9 +209,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Update_Source(dto);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Update_Source(dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// This always returns true. A failure surfaces only as an exception from the repository.
@@ -186,9 +236,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Get_Source(collectionId, id);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Get_Source(collectionId, id);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// Entries are keyed by SourceZoneId. A missing key throws ArgumentException instead of
@@ -207,9 +262,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await GetAllEntries_Source(collectionId);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await GetAllEntries_Source(collectionId);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// This returns the stored list itself, not a copy, and it is not guarded by the lock after
@@ -225,8 +285,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Add_Source(collectionId, dto);
-            _controller?.ExitLock();
+            try
+            {
+                await Add_Source(collectionId, dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The entry is added to a copy of the list, and the collection record is replaced through
@@ -247,8 +313,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await Delete_Source(collectionId, dto);
-            _controller?.ExitLock();
+            try
+            {
+                await Delete_Source(collectionId, dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// Every entry whose SourceZoneId equals dto.SourceZoneId is removed. Other fields of dto
@@ -267,8 +339,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            await DeleteAll_Source(collectionId);
-            _controller?.ExitLock();
+            try
+            {
+                await DeleteAll_Source(collectionId);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The collection stays in the store with an empty list. Use Delete(id) to remove the
@@ -287,9 +365,14 @@ namespace Bridelor.Project.Model.Service
         {
             InitializeFirst();
             await _controller?.EnterLockAsync();
-            var ret = await Update_Source(collectionId, dto);
-            _controller?.ExitLock();
-            return ret;
+            try
+            {
+                return await Update_Source(collectionId, dto);
+            }
+            finally
+            {
+                _controller?.ExitLock();
+            }
         }
         /// <summary>
         /// The entry is removed and added again, so it acts as an upsert and moves the entry to the
@@ -310,13 +393,13 @@ namespace Bridelor.Project.Model.Service
         #endregion
 
         /// <summary>
-        /// The controller is created lazily and bound to this instance. The null check is not
-        /// itself under the lock.
+        /// The controller is created lazily and bound to this instance. Concurrent first calls all
+        /// end up using the same published controller.
         /// </summary>
         private void InitializeFirst()
         {
             if (_controller == null)
-                _controller = new Calsavex.Aspects.Metalama.Synchronize.SynchronizeAsyncController(this);
+                System.Threading.Interlocked.CompareExchange(ref _controller, new Calsavex.Aspects.Metalama.Synchronize.SynchronizeAsyncController(this), null);
         }
     }
 }
