@@ -66,12 +66,12 @@ namespace GarreZa.Features.Parameters.View
 
         /// <summary>
         /// The view model has replaced its parameters, so older snapshots no longer apply and the
-        /// history is dropped. No new checkpoint is added here.
+        /// history is dropped. The reloaded state is the new first checkpoint.
         /// </summary>
         private void ParametersUpdated(object? sender, System.EventArgs e)
         {
             _undoRedoCache.Clear();
-            SetItems(_vm.Parameters);
+            SetItemsWithUndoRedoCheckpoint();
         }
 
         /// <summary>
