@@ -51,6 +51,12 @@ public partial class LogicLayerView : EditorElementUserControl
     private IParameterService _parameterService;
     private readonly LogicDiagramPropertyViewHelper _propertyViewHelper;
     private readonly List<IDisposable> _subscriptions = new();
+
+    /// <summary>
+    /// Set when the stored diagram could not be loaded; the view then holds no copy of it and
+    /// must not store over it.
+    /// </summary>
+    private bool _loadFailed;
     public LogicLayerView(
         LogicDiagramId id,
         StepCollectionId stepCollectionId,
@@ -211,18 +217,20 @@ public partial class LogicLayerView : EditorElementUserControl
     }
 
     /// <summary>
-    /// Load and validation run on the Dispatcher because they touch the diagram control. The
-    /// exception is logged and rethrown. Since the method is async void, the rethrow surfaces on
-    /// the synchronization context, not to the constructor.
+    /// Load and validation run on the Dispatcher because they touch the diagram control. An
+    /// exception is logged and not rethrown, since a rethrow in async void would crash the
+    /// application; when the load itself failed, the view then stores nothing.
     /// </summary>
     private async void Init(LogicDiagramId id)
     {
+        var loaded = false;
         try
         {
             var diagram = await _logicLayerStorageService.Get(id);
             await Dispatcher.InvokeAsync(() =>
             {
                 LogicDiagram.LoadDiagram(diagram);
+                loaded = true;
                 // Validation runs on the DTO rebuilt from the loaded control, so the issues match
                 // what is actually shown.
                 var issues = Validate(LogicDiagram.GetCurrentDiagram(id));
@@ -233,7 +241,7 @@ public partial class LogicLayerView : EditorElementUserControl
         catch (Exception e)
         {
             _log.Error($"Error during Init()", e);
-            throw;
+            _loadFailed = !loaded;
         }
     }
 
@@ -415,6 +423,11 @@ public partial class LogicLayerView : EditorElementUserControl
 
     public override async Task OnSaveAsync()
     {
+        if (_loadFailed)
+        {
+            return;
+        }
+
         _log.Debug("Start saving Logic Layer");
         // One snapshot is used for storing, the logged counts and validation, so all three
         // describe the same state.
