@@ -17,6 +17,12 @@ public class RecordedEvent : EntityBase
     public short Info1 { get; set; }
 }
 
+/// <summary>A second entity whose name begins with RecordedEvent's.</summary>
+public class RecordedEventNote : EntityBase
+{
+    public string? Text { get; set; }
+}
+
 /// <summary>
 /// Stores and reads records through IDataHandler as 017 does: a list insert (DataFileWorker) and a
 /// read by CreatedAt range (ReportHandler).
@@ -91,6 +97,24 @@ public sealed class DataHandlerTests : IDisposable
 
         var kept = await handler.GetByCreatedAtRangeAsync(now.AddMonths(-4), now.AddSeconds(1));
         Assert.Equal([now.AddMonths(-2), now], kept.Select(e => e.CreatedAt));
+    }
+
+    [Theory]
+    [InlineData(StorageType.SqLite)]
+    [InlineData(StorageType.FileJson)]
+    public async Task DeleteAllAndCleanupLeaveAnotherEntityOfTheSameStorage(StorageType type)
+    {
+        using var events = DataHandlerFactory.Create<RecordedEvent>(DataStoringInfoBuilder<RecordedEvent>.New()
+            .SetStorageType(type).SetStorageName("Shared").SetStorageFolderPath(_folder).Build());
+        using var notes = DataHandlerFactory.Create<RecordedEventNote>(DataStoringInfoBuilder<RecordedEventNote>.New()
+            .SetStorageType(type).SetStorageName("Shared").SetStorageFolderPath(_folder).Build());
+        var note = await notes.InsertAsync(new RecordedEventNote { Text = "kept" });
+        await events.InsertAsync(new RecordedEvent());
+
+        await events.DeleteAllAsync();
+        await events.CleanupPufferAsync();
+
+        Assert.Equal("kept", (await notes.GetByIdAsync(note))?.Text);
     }
 
     [Fact]

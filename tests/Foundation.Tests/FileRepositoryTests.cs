@@ -33,6 +33,22 @@ public class FileRepositoryTests
     }
 
     [Fact]
+    public async Task AddedItemCanBeUpdatedAndDeleted()
+    {
+        var path = Path.Combine(Directory.CreateTempSubdirectory("garreza-tests").FullName, "first.note");
+        using var repository = new WatchedNoteRepository();
+        repository.Initialize(new NoteWatcher());
+        var note = new NoteDto(new NoteId(Guid.NewGuid()), "first");
+
+        await repository.Add(note, path);
+        await repository.Update(note with { Name = "second" });
+        Assert.Equal("second", (await repository.Get(note.Id)).Name);
+
+        await repository.Delete(note);
+        Assert.False(File.Exists(path));
+    }
+
+    [Fact]
     public void MissingFileIsReportedAsStorageException()
     {
         IJsonFileStorageHandler handler = new JsonFileStorageHandler();
@@ -53,6 +69,28 @@ public class FileRepositoryTests
         [JsonIgnore] public IGuidBasedId InternalStorageId => new NoteId(Id);
         public string Version { get; set; } = "1";
         public string LastUpdateTimeStampAsString { get; set; } = string.Empty;
+    }
+
+    private sealed class NoteWatcher : IReposityStorageWatcher
+    {
+        private readonly EventSource<StorageChangedInformation> _changed = new();
+        public Event<StorageChangedInformation> StorageChanged => _changed.Event;
+        public Dictionary<ItemStorageId, IItemStorageInformation> StorageItems { get; } = new();
+        public void SetChanged(StorageChangedInformation information) => _changed.Invoke(information);
+    }
+
+    private sealed class WatchedNoteRepository : FileRepositoryBase<NoteEntity, NoteDto>
+    {
+        public override NoteEntity Map(NoteDto dto) => new() { Id = dto.Id.Guid, Name = dto.Name };
+        public override NoteDto Map(NoteEntity entity) => new(new NoteId(entity.Id), entity.Name);
+        public override ItemStorageTypeId SupportedItemStorageType => WellKnownItemStorageTypes.File;
+        public override ItemStorageSubTypeId SupportedItemStorageSubType => new(Guid.Empty);
+        public override Task Add(NoteDto dto, string filePath) => AddItem(dto, filePath);
+        public override Task Update(NoteDto dto) => UpdateItem(dto);
+        public override Task Delete(NoteDto dto) => DeleteItem(dto);
+        public override Task<NoteDto> Get(IGuidBasedId id) => Task.FromResult(StorageItems[id].Dto);
+        public override Task<IReadOnlyCollection<NoteDto>> GetAll(IGuidBasedId id) =>
+            Task.FromResult<IReadOnlyCollection<NoteDto>>(StorageItems.Values.Select(item => item.Dto).ToList());
     }
 
     private sealed class NoteRepository : FileRepositorySimpleBase<NoteEntity, NoteDto>
