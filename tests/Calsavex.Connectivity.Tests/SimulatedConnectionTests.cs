@@ -1,4 +1,5 @@
 using Calsavex.Connectivity.Common;
+using Calsavex.Connectivity.Plc;
 using Calsavex.Connectivity.Service;
 
 namespace Calsavex.Connectivity.Tests;
@@ -68,6 +69,42 @@ public class SimulatedConnectionTests
         Assert.Equal(2, all.Count);
         Assert.Equal(1, _service.CountRegistrations);
         Assert.Equal(2, _service.RegistrationInfo.Count);
+    }
+
+    [Fact]
+    public async Task WrittenValuesAreReadBackAfterReconnect()
+    {
+        var counter = Value("Plant.Counter", typeof(int));
+        var registration = ValuesConnectionRegistration.Create(counter);
+        _service.RegisterValues(registration);
+        await _service.WriteValue(ProcessValue.Create(counter, 7));
+
+        _service.Reconnect();
+
+        Assert.Equal(7, (await _service.GetValues(registration.Id)).Value.ProcessValues[counter.Id].Value);
+    }
+
+    [Fact]
+    public async Task ADecimalReadsZeroBeforeItIsWritten()
+    {
+        var speed = Value("Plant.Speed", typeof(decimal));
+        var registration = ValuesConnectionRegistration.Create(speed);
+        _service.RegisterValues(registration);
+
+        Assert.Equal(0m, (await _service.GetValues(registration.Id)).Value.ProcessValues[speed.Id].Value);
+    }
+
+    [Fact]
+    public void ARegistrationTheControllerRefusesLeavesNoValueToRead()
+    {
+        var opcUa = ConnectionServiceFactory.CreateRegistered(ConnectionSettingsBuilder.New(new DeviceId(Guid.NewGuid()), ConnectionType.OpcUa)
+            .SetOpcUaServerAddress("opc.tcp://127.0.0.1:4840")
+            .Build());
+
+        Assert.ThrowsAny<Exception>(() => opcUa.RegisterValues(ValuesConnectionRegistration.Create(Value("A", typeof(int)))));
+
+        Assert.Empty(opcUa.RegistrationInfo);
+        Assert.Equal(0, opcUa.CountRegistrations);
     }
 
     [Fact]

@@ -36,16 +36,17 @@ public class ApiAndRouteTests(HmiServerFactory factory) : IClassFixture<HmiServe
         Assert.Equal("ann", JsonSerializer.Deserialize<UserSettings>(await client.GetStringAsync(Api + "getByName/ann"))!.Username);
         Assert.Contains(JsonSerializer.Deserialize<List<UserSettings>>(await client.GetStringAsync(Api + "getAll"))!, u => u.Username == "ann");
 
-        var update = new UpdateRequest { OldUsername = "ann", NewUsername = "anna", Email = "anna@example.org", Password = "Other#456", Permissions = [WellKnownPermissions.WriteSettings] };
+        var update = new UpdateRequest { OldUsername = "ann", NewUsername = "anna", Email = "anna@example.org", Password = "Other#456", Permissions = [WellKnownPermissions.SystemManage] };
         Assert.Equal("anna", await (await client.PostAsJsonAsync(Api + "update", update)).Content.ReadAsStringAsync());
         Assert.False(await client.GetFromJsonAsync<bool>(Api + "exists/ann"));
-        Assert.Equal("WriteSettings", JsonSerializer.Deserialize<UserSettings>(await client.GetStringAsync(Api + "getByName/anna"))!.Permissions.Single().PolicyKey);
+        Assert.Equal("SystemManage", JsonSerializer.Deserialize<UserSettings>(await client.GetStringAsync(Api + "getByName/anna"))!.Permissions.Single().PolicyKey);
         Assert.Equal("anna", await (await client.PostAsJsonAsync(Api + "login", new LoginRequest { Username = "anna", Password = "Other#456" })).Content.ReadAsStringAsync());
-        Assert.Equal("anna", await (await client.PostAsJsonAsync(Api + "logout", new LogoutRequest { Username = "anna" })).Content.ReadAsStringAsync());
 
         Assert.Equal(HttpStatusCode.OK, (await client.DeleteAsync(Api + "delete/anna")).StatusCode);
         Assert.False(await client.GetFromJsonAsync<bool>(Api + "exists/anna"));
         Assert.Equal(HttpStatusCode.BadRequest, (await client.DeleteAsync(Api + "delete/nobody")).StatusCode);
+        Assert.Equal("anna", await (await client.PostAsJsonAsync(Api + "logout", new LogoutRequest { Username = "anna" })).Content.ReadAsStringAsync());
+        Assert.Equal(HttpStatusCode.Unauthorized, (await client.DeleteAsync(Api + "delete/nobody")).StatusCode);
     }
 
     [Fact]

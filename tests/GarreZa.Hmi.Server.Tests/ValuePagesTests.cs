@@ -6,6 +6,9 @@ using GarreZa.Hmi.Server.ProcessValue.Services;
 using GarreZa.Hmi.Server.VelreNia.Shared.Service;
 using Microsoft.Extensions.DependencyInjection;
 using GarreZa.Hmi.Server.UserDefined.Pages;
+using GarreZa.Hmi.Server.Shared.Components.BaseComponents;
+using GarreZa.Hmi.Server.VelreNia.Shared.Component.CustomArgs;
+using GarreZa.Hmi.Server.VelreNia.Shared.Component.Types;
 
 namespace GarreZa.Hmi.Server.Tests;
 
@@ -35,6 +38,19 @@ public class ValuePagesTests : HmiTestContext
 
         page.Find("input[type=text]").Change("42");
         page.WaitForAssertion(() => Assert.Equal("42", page.Find("input[type=text]").GetAttribute("value")), Wait);
+    }
+
+    [Fact]
+    public void LeavingAButtonReleasesItOnlyAfterAPress()
+    {
+        var released = new List<ButtonEventArgs>();
+        var button = Render<ButtonComponent>(p => p.Add(b => b.MouseUp, e => released.Add(e)));
+
+        button.Find("div").MouseLeave();
+        button.Find("div").MouseDown();
+        button.Find("div").MouseLeave();
+
+        Assert.Equal((button.Instance.ComponentId, EventType.MouseUp), (released.Single().ComponentId, released.Single().Type));
     }
 
     [Fact]
