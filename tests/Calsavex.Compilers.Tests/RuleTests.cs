@@ -9,9 +9,9 @@ namespace Calsavex.Compilers.Tests;
 /// </summary>
 public class RuleTests
 {
-    private static IStructureTextParser ParserWith(string fbInterface)
+    private static IStructureTextParser ParserWith(string fbInterface, IStructureTextParser? parser = null)
     {
-        var parser = CompilerFactory.GetStructureTextParser();
+        parser ??= CompilerFactory.GetStructureTextParser();
         var definition = parser.ParseFunctionBlockInterface(fbInterface);
         Assert.Empty(definition.Errors);
         foreach (var variable in definition.Value.VariableDefinitions.SelectMany(b => b.Definitions))
@@ -92,5 +92,73 @@ public class RuleTests
 
         Assert.Empty(result.Errors);
         Assert.Equal(value, result.Value.Value!.ToString());
+    }
+
+    [Theory]
+    [InlineData("D#2020-03-01 - D#2020-01-01")]
+    [InlineData("DT#2020-01-01-00:00 - DT#2020-01-02-00:00")]
+    public void DateDifferenceOutsideTheRangeOfTimeIsAnError(string expression)
+    {
+        var result = CompilerFactory.GetStructureTextParser().ParseExpression(expression);
+
+        Assert.Contains("out of range of type TIME", Assert.Single(result.Errors).Message);
+    }
+
+    [Fact]
+    public void IntegerConstantThatDoesNotFitTheTargetIsAnError()
+    {
+        var parser = ParserWith("FUNCTION_BLOCK FB_T VAR x : SINT; END_VAR");
+
+        Assert.Contains("can not convert type 'INT' to type 'SINT'", Assert.Single(parser.ParseStatement("x := 300;").Errors).Message);
+    }
+
+    [Fact]
+    public void VariableAssignedToAnEnumIsConvertedWithoutAValue()
+    {
+        var parser = CompilerFactory.GetStructureTextParser();
+        parser.Add(PLCopenTypeSystem.CreateEnum("E_Color").AddMember("Red").AddMember("Green", 5).Build());
+        ParserWith("FUNCTION_BLOCK FB_T VAR e : E_Color; n : INT; END_VAR", parser);
+
+        Assert.Empty(parser.ParseStatement("e := n;").Errors);
+    }
+
+    [Fact]
+    public void ArrayIndexedByAVariableIsNoBoundsError()
+    {
+        var parser = ParserWith("FUNCTION_BLOCK FB_T VAR n, i : INT; a : ARRAY[0..9] OF INT; END_VAR");
+
+        Assert.Empty(parser.ParseStatement("n := a[i];").Errors);
+    }
+
+    [Fact]
+    public void FunctionBlockHoldingAnEmptyFunctionBlockHasASize()
+    {
+        var parser = CompilerFactory.GetStructureTextParser();
+        parser.Add(PLCopenTypeSystem.CreateFunctionBlock("FB_Empty").Build());
+        parser.Add(parser.ParseFunctionBlock("FUNCTION_BLOCK FB_O VAR inner : FB_Empty; x : INT; END_VAR END_FUNCTION_BLOCK").Value);
+
+        Assert.Equal(24L, parser.ParseExpression("SIZEOF(FB_O)").Value.Value);
+    }
+
+    [Fact]
+    public void StringSizeGivenByAVariableIsAnError()
+    {
+        var parser = ParserWith("FUNCTION_BLOCK FB_T VAR n : INT; END_VAR");
+
+        var result = parser.ParseFunctionBlockInterface("FUNCTION_BLOCK FB_U VAR s : STRING(n); END_VAR");
+
+        Assert.Contains("integer const expression expected", Assert.Single(result.Errors).Message);
+    }
+
+    [Fact]
+    public void TypeAddedAfterAVariableOfThatTypeReplacesIt()
+    {
+        var parser = CompilerFactory.GetStructureTextParser();
+        var point = PLCopenTypeSystem.CreateStruct("ST_Point").AddMember("x", PLCopenTypeSystem.Int).Build();
+        parser.Add(PLCopenTypeSystem.CreateVariable("p", point).Build());
+
+        parser.Add(point);
+
+        Assert.Empty(parser.ParseExpression("p.x").Errors);
     }
 }

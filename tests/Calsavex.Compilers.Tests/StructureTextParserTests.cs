@@ -112,6 +112,9 @@ public class StructureTextParserTests
     [InlineData("TRUE", "BOOL", "True")]
     [InlineData("'motor'", "STRING", "motor")]
     [InlineData("\"wide\"", "WSTRING", "wide")]
+    [InlineData("'$$41'", "STRING", "$41")]
+    [InlineData("'$24N'", "STRING", "$N")]
+    [InlineData("'$$N'", "STRING", "$N")]
     [InlineData("T#1h30m", "TIME", "1h30m")]
     [InlineData("LTIME#1d2h", "LTIME", "1d2h")]
     [InlineData("D#2020-01-31", "DATE", "2020-1-31")]
@@ -128,5 +131,28 @@ public class StructureTextParserTests
         Assert.True(result.Value.IsConstant);
         Assert.StartsWith(typeName, result.Value.Type.Name);
         Assert.Equal(value, Convert.ToString(result.Value.Value, System.Globalization.CultureInfo.InvariantCulture));
+    }
+
+    [Fact]
+    public void TimeOfDayWithAnExtraColonAfterTheSecondsIsAnError()
+    {
+        var result = Parser().ParseExpression("TOD#12:30:15::");
+
+        Assert.Contains("is not of type 'time_of_day'", Assert.Single(result.Errors).Message);
+    }
+
+    [Fact]
+    public void TimeFractionIsReadAlikeInEveryCulture()
+    {
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal("1s500ms", Parser().ParseExpression("T#1.5s").Value.Value!.ToString());
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 }
