@@ -56,6 +56,22 @@ public class CodeGenerationJobTests
     }
 
     [Fact]
+    public void Generate_WritesAnOutputZoneIntoItsOutputDistributionParameter()
+    {
+        var project = TestProject.Create();
+        var sequence = project.Plants[0].HardwareZones[0].Sequences[0];
+        var zones = sequence.ZoneCollection!.Zones;
+        var valve = zones[1] with { SpecificInfo = zones[1].SpecificInfo with { OutputDistribution = sequence.ParameterCollection!.Parameters[0].Id } };
+        sequence.ZoneCollection = sequence.ZoneCollection with { Zones = [zones[0], valve] };
+
+        var result = PlcCodeGenerator.Generate(project, new Version(1, 2, 3));
+
+        Assert.False(result.HasErrors);
+        string line = Assert.Single(result.Result.ToCodeAsText().Split('\n'), line => line.Contains(" := GVL_") && line.Contains("iSpeed"));
+        Assert.Matches($@"^\s*GVL_{sequence.SequenceInfo.Name}_Parameters\.iSpeed := \S+;\s*$", line);
+    }
+
+    [Fact]
     public void Generate_OfAProjectWithoutTargetSystem_GivesTheValidationIssuesInsteadOfCode()
     {
         var project = TestProject.Create();

@@ -96,4 +96,23 @@ public sealed class DataRecordJobTests : IDisposable
         Assert.Equal("Fill", sequenceReport.StepInfo.Single(step => step.StepNo == 1).StepName);
         Assert.InRange(sequenceReport.SecondsTotalTime, 4 * 3600, 5 * 3600);
     }
+
+    [Fact]
+    public async Task TestCsv_BehindOlderFilesThatAreNoClosedSequenceFiles_IsImported()
+    {
+        var csvFolder = Directory.CreateDirectory(Path.Combine(_folder, "csv")).FullName;
+        string[] others = ["notes.txt", "CMZ_A_1.csv", "SEQ_A_2.csv", "SEQ_A_1.txt"];
+        foreach (var other in others)
+        {
+            File.WriteAllText(Path.Combine(csvFolder, other), "");
+        }
+        Thread.Sleep(50);
+        TestDataGenerator.CreateTestDataCsv(csvFolder);
+        using var handler = await CreateSqLiteHandler(_folder);
+
+        int imported = await new DataFileWorker(csvFolder).HandleCsvFileStorage(handler, writeFileNo: 2);
+
+        Assert.True(imported > 1000);
+        Assert.Equal(others.Order(), Directory.GetFiles(csvFolder).Select(Path.GetFileName).Order());
+    }
 }

@@ -80,6 +80,30 @@ public sealed class DataRecordRuleTests : IDisposable
     }
 
     [Fact]
+    public void Analyzer_StartsFromTheLastStepAndModeBeforeTheRange()
+    {
+        var config = CreateConfig(new HistoryConfigSequence { Id = SequenceId, Name = "Filling" });
+        List<SequenceEventEntity> events =
+        [
+            Event(9, 0, SequenceEventType.ModeChange, 1),
+            Event(9, 20, SequenceEventType.StepChange, 2, 1),
+            Event(9, 30, SequenceEventType.ModeChange, 8),
+            Event(9, 30, SequenceEventType.ModeChange, 2),
+            Event(10, 10, SequenceEventType.StepChange, 3, 2),
+            Event(10, 40, SequenceEventType.ModeChange, 1),
+        ];
+        // Automatic is selected five seconds before it is released.
+        events[2].CreatedAt = events[2].CreatedAt.AddSeconds(-5);
+
+        var report = SequenceDataAnalyzer.GetReport(new(Day.AddHours(10), Day.AddHours(11)), events, new PlantLookupValues(config));
+
+        Assert.Equal(1800, report.SecondsAutoReleased, 3);
+        Assert.Equal(0, report.SecondsManual, 3);
+        var change = Assert.Single(Assert.Single(report.StepInfo).StepChanges);
+        Assert.Equal((2, 3, 50 * 60 * 1000), (change.NumberFromStep, change.NumberToStep, change.StepTimeMilliseconds));
+    }
+
+    [Fact]
     public async Task Report_ListsSequencesWithTooFewOrNoEventsAsFailed()
     {
         var silent = new HistoryConfigSequence { Id = Guid.NewGuid(), Name = "Capping" };
@@ -111,6 +135,16 @@ public sealed class DataRecordRuleTests : IDisposable
         Assert.Equal(new DateTimeOffsetRange(Day.AddHours(6), Day.AddHours(7)), next.Value);
         Assert.True(waitingForStorage.HasNoValue);
         Assert.True(dayOff.HasNoValue);
+    }
+
+    [Fact]
+    public void NextReportRange_AfterADayOff_IsTheNextDaysFirstSlice()
+    {
+        var settings = new HistoryConfigReportSettings { Interval = ReportInterval.Hour, FromHourEveryDay = 6, ToHourEveryDay = 14, WaitingTimeDataStorageInMinutes = 60, ReportRingPufferSize = 24, EveryMonday = false };
+
+        var next = ReportHelper.CalculateNextReportTime(settings, Day.AddDays(1).AddHours(10), Day.AddDays(-7));
+
+        Assert.Equal(new DateTimeOffsetRange(Day.AddDays(1).AddHours(6), Day.AddDays(1).AddHours(7)), next.Value);
     }
 
     [Fact]
