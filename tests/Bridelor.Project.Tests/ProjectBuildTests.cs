@@ -80,4 +80,30 @@ public class ProjectBuildTests
         Assert.Equal(2, jumps.Count);
         Assert.All(jumps, jump => Assert.Equal(repeaterId, jump.SpecificInfo.JumpDestination));
     }
+
+    [Fact]
+    public void Decisions_WithANestedDecisionAndALaterOne_AreEachFoundOnceAndValid()
+    {
+        // Start - D1 - (D2 - (a | b) - M2 | y) - M1 - D3 - (c | d) - M3 - End
+        var steps = new[] { "Start", "D1", "D2", "a", "b", "M2", "y", "M1", "D3", "c", "d", "M3", "End" }
+            .Select(name => new LogicDiagramStepDto(name) { StepType = name[0] == 'D' ? StepType.Decision : StepType.Step })
+            .ToDictionary(step => step.Name);
+        LogicDiagramConnectionDto Connect(string from, string to, DiagramConnectionType type = DiagramConnectionType.Standard)
+            => new("Connection") { Source = steps[from].Id, Target = steps[to].Id, Type = type };
+        var diagram = new LogicDiagramDto("Diagram")
+        {
+            Steps = steps.Values.ToList(),
+            Connections = [Connect("Start", "D1"), Connect("D1", "D2", DiagramConnectionType.DecisionPath1), Connect("D1", "y", DiagramConnectionType.DecisionPath2),
+                           Connect("D2", "a", DiagramConnectionType.DecisionPath1), Connect("D2", "b", DiagramConnectionType.DecisionPath2), Connect("a", "M2"), Connect("b", "M2"),
+                           Connect("M2", "M1"), Connect("y", "M1"), Connect("M1", "D3"), Connect("D3", "c", DiagramConnectionType.DecisionPath1),
+                           Connect("D3", "d", DiagramConnectionType.DecisionPath2), Connect("c", "M3"), Connect("d", "M3"), Connect("M3", "End")]
+        };
+        var relations = steps.Values.Select(step => new StepDiagramRelationDto(step.Name) { StepId = step.StepId, DiagramStepId = step.Id });
+
+        var decisions = Bridelor.Project.Build.Parser.LogicDiagramDecisionParser.ParseDecisions(diagram, relations);
+
+        Assert.Equal(new[] { "D1", "D2", "D3" }.Select(name => steps[name].StepId).OrderBy(id => id.Guid), decisions.Select(d => d.StepIdDecision).OrderBy(id => id.Guid));
+        Assert.All(decisions, decision => Assert.True(decision.IsValid));
+        Assert.Equal(steps["M1"].StepId, decisions.Single(d => d.StepIdDecision.Equals(steps["D1"].StepId)).StepIdMergeStep);
+    }
 }

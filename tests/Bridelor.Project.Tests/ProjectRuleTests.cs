@@ -53,6 +53,20 @@ public class ProjectRuleTests
     }
 
     [Fact]
+    public async Task LogicDiagram_WithAStandardConnectionBackToAnEarlierStep_IsReportedWithoutHanging()
+    {
+        var diagram = ProjectItemFactory.CreateDefaultProject("Demo", []).Plants[0].HardwareZones[0].Sequences[0].LogicDiagram!;
+        var a = new LogicDiagramStepDto("A") { StepType = StepType.Step };
+        var b = new LogicDiagramStepDto("B") { StepType = StepType.Step };
+        LogicDiagramConnectionDto Connect(LogicDiagramStepDto from, LogicDiagramStepDto to) => new("Connection") { Source = from.Id, Target = to.Id, Type = DiagramConnectionType.Standard };
+        diagram = diagram with { Steps = [.. diagram.Steps, a, b], Connections = [Connect(diagram.Steps[0], a), Connect(a, b), Connect(b, a)] };
+
+        var result = await Task.Run(() => LogicDiagramValidator.Validate(diagram)).WaitAsync(TimeSpan.FromSeconds(5));
+
+        Assert.Contains(result.ValidationIssues, issue => issue.Issue.Id.Equals(WellKnownProjectIssueIds.IssueEndlessLoopDetected));
+    }
+
+    [Fact]
     public void Repeater_WithoutACancelOperand_IsReportedAndDissolvesWithoutAbortSteps()
     {
         var project = ProjectBuildTests.CreateProjectWithRepeater(3, withCancel: false);
@@ -83,6 +97,20 @@ public class ProjectRuleTests
     }
 
     [Fact]
+    public async Task Service_AfterACallRefusedBeforeAProjectIsLoaded_AnswersOtherThreadsToo()
+    {
+        var parameters = new Bridelor.Project.Model.Service.ParameterService(new ProjectRepositoryService());
+        await Assert.ThrowsAsync<InvalidOperationException>(() => parameters.GetAll());
+
+        // A caller on another thread gets the same refusal instead of waiting on a lock left held.
+        Task? second = null;
+        var thread = new Thread(() => second = parameters.GetAll());
+        thread.Start();
+        thread.Join();
+        await Assert.ThrowsAsync<InvalidOperationException>(() => second!.WaitAsync(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
     public void StepSpecificInfo_AcceptsOnlyTheKeysListedForItsStepType()
     {
         var timer = new Bridelor.Project.Model.Storage.File.StepSpecificInfoEntity(new(Guid.NewGuid()), StepType.Timer);
@@ -93,5 +121,22 @@ public class ProjectRuleTests
 
         Assert.Equal("T1", timer.TimerName);
         Assert.Throws<ArgumentException>(() => jump.Set("T1", Bridelor.Project.Model.StepSpecificProperties.TimerName));
+    }
+
+    [Fact]
+    public void Sequence_CopiedWithGroups_RefersOnlyToTheGroupsOfTheCopy()
+    {
+        var original = ProjectItemFactory.CreateDefaultSequenceItem("S1");
+        var group = new GroupInfoDto("G");
+        original.GroupCollection = original.GroupCollection! with { GroupInfos = [group] };
+        original.StepCollection = original.StepCollection with { Steps = [original.StepCollection.Steps[0] with { Group = group.Id }] };
+        original.ParameterCollection = original.ParameterCollection with { Parameters = [new ParameterDto("P1") { Group = group.Id }] };
+
+        var copy = Bridelor.Project.Model.ProjectItems.Modification.ItemModification.Copy(original, new(Guid.NewGuid()), new());
+
+        Assert.Equal(copy.GroupCollection!.Id, copy.SequenceInfo.GroupCollectionId);
+        var groups = copy.GroupCollection.GroupInfos.Select(g => g.Id).ToList();
+        Assert.Contains(copy.StepCollection.Steps[0].Group, groups);
+        Assert.Contains(copy.ParameterCollection.Parameters[0].Group, groups);
     }
 }
