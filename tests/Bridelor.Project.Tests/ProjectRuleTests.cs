@@ -89,6 +89,28 @@ public class ProjectRuleTests
     }
 
     [Fact]
+    public async Task Repeater_LoopingIntoADecisionPathThatRunsInACircle_IsReportedWithoutHanging()
+    {
+        var diagram = ProjectItemFactory.CreateDefaultProject("Demo", []).Plants[0].HardwareZones[0].Sequences[0].LogicDiagram!;
+        var steps = new[] { ("Start", StepType.Step), ("D", StepType.Decision), ("Q", StepType.Step), ("P", StepType.Step), ("P2", StepType.Step), ("R", StepType.Repeater), ("End", StepType.Step) }
+            .ToDictionary(step => step.Item1, step => new LogicDiagramStepDto(step.Item1) { StepId = new(Guid.NewGuid()), StepType = step.Item2 });
+        LogicDiagramConnectionDto Connect(string from, string to, DiagramConnectionType type = DiagramConnectionType.Standard)
+            => new("Connection") { Source = steps[from].Id, Target = steps[to].Id, Type = type };
+        // The decision D lists its second path first; its first path P - P2 - P never comes back.
+        diagram = diagram with
+        {
+            Steps = steps.Values.ToList(),
+            Connections = [Connect("Start", "D"), Connect("D", "Q", DiagramConnectionType.DecisionPath2), Connect("D", "P", DiagramConnectionType.DecisionPath1), Connect("Q", "R"),
+                           Connect("R", "End"), Connect("R", "D", DiagramConnectionType.Loop), Connect("P", "P2"), Connect("P2", "P")]
+        };
+
+        var validation = Task.Run(() => LogicDiagramValidator.Validate(diagram));
+
+        Assert.Same(validation, await Task.WhenAny(validation, Task.Delay(TimeSpan.FromSeconds(10))));
+        Assert.Contains(validation.Result.ValidationIssues, issue => issue.Issue.Id.Equals(WellKnownProjectIssueIds.IssueEndlessLoopDetected));
+    }
+
+    [Fact]
     public void Repositories_BeforeAProjectIsLoaded_RefuseAccess()
     {
         var repositories = new ProjectRepositoryService();
@@ -108,6 +130,17 @@ public class ProjectRuleTests
         thread.Start();
         thread.Join();
         await Assert.ThrowsAsync<InvalidOperationException>(() => second!.WaitAsync(TimeSpan.FromSeconds(5)));
+    }
+
+    [Fact]
+    public async Task Repositories_RefusedBeforeLoading_CanStillBeLoadedFromAnotherThread()
+    {
+        var repositories = new ProjectRepositoryService();
+        Assert.Throws<InvalidOperationException>(() => repositories.StepRepository);
+
+        var load = Task.Run(repositories.InitializeRepositories);
+
+        Assert.Same(load, await Task.WhenAny(load, Task.Delay(TimeSpan.FromSeconds(10))));
     }
 
     [Fact]

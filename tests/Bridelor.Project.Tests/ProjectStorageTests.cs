@@ -1,7 +1,10 @@
 using Bridelor.Project.Model.ProjectItems;
+using Bridelor.Project.Model.StorageMapper;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Storage;
+using Bridelor.Project.Storage.FileHmi;
+using Bridelor.Project.Storage.Repository.FileRepositories;
 using Calsavex.AppFactory;
 using Calsavex.Shared.Dto;
 using Calsavex.Shared.Storage;
@@ -71,5 +74,34 @@ public class ProjectStorageTests
         Assert.Equal("secret-pw", loadedTarget.OpcUaPassword);
         var targetFile = files.Single(file => file.Destination.EndsWith(ProjectFileHelper.FileExtensionBridelorTargetInfo)).Destination;
         Assert.DoesNotContain("secret-pw", File.ReadAllText(targetFile));
+    }
+
+    [Fact]
+    public void HmiElement_StoredWithoutItsLayoutValues_LoadsWithDefaults()
+    {
+        // An element whose file holds none of its keyed values falls back to the keys' defaults.
+        var stored = new HmiInfoEntity { PageCollections = [new() { Pages = [new() { Content = new() { Elements = [new HmiElementEntity { Name = "Lamp" }] } }] }] };
+
+        var loaded = HmiInfoMapper.Map(stored).PageCollections[0].Pages[0].Content.Elements[0];
+
+        Assert.Equal((0.0, 0.0, 0.0, 0.0), (loaded.PositionX, loaded.PositionY, loaded.Width, loaded.Height));
+        Assert.Equal(string.Empty, loaded.BackgroundColor);
+        Assert.Equal(default, loaded.ProcessValue);
+    }
+
+    [Fact]
+    public async Task Repository_AfterAnEmptyFileFailedToLoad_StillSavesFromAnotherThread()
+    {
+        var folder = Directory.CreateTempSubdirectory("bridelor").FullName;
+        var groups = ProjectItemFactory.CreateDefaultProject("Demo", []).Plants[0].GroupInfos[0];
+        var emptyFile = Path.Combine(folder, "broken." + ProjectFileHelper.FileExtensionBridelorGroupInfo);
+        File.WriteAllText(emptyFile, "");
+        var repository = new GroupInfoRepository();
+
+        Assert.ThrowsAny<Exception>(() => repository.ReInit([ItemStorageInformation.CreateNewFromTypeFile(default, emptyFile)]));
+        repository.ReInit([]);
+        var save = Task.Run(() => repository.Add(groups, ProjectFileHelper.ToProjectItemFilePath(folder, groups.Id, WellKnownProjectItemTypes.GroupCollection)));
+
+        Assert.Same(save, await Task.WhenAny(save, Task.Delay(TimeSpan.FromSeconds(10))));
     }
 }

@@ -3,6 +3,7 @@ using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.ProjectItems;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Validation;
+using Calsavex.PlcOpen.Types;
 
 namespace Bridelor.Project.Tests;
 
@@ -27,5 +28,22 @@ public class ProjectValidationTests
 
         Assert.True(result.HasErrors);
         Assert.Contains(result.ValidationIssues, issue => issue.Issue.Id.Equals(WellKnownProjectIssueIds.IssueLogicDiagramOnlyOneStartStepIsAllowed));
+    }
+
+    [Fact]
+    public void Cmz_ComparedWithAParameterOutsideItsScope_IsReported()
+    {
+        var cmz = new CmzDto("Pressure")
+        {
+            Id = new CmzId(Guid.NewGuid()), Name = "Pressure", Description = "", CmzType = CmzType.Standard, SpecialCmzType = default,
+            VariableName = "", PlcOpenType = PlcOpenSimpleDataTypes.INT, Title = "", DisplayText = "", Inverted = false, DeclareAsInput = false,
+            AutoReset = false, ErrorDelay = 0, ParameterMode = ParameterMode.GreaterThan, ConnectedParameter = new ParameterId(Guid.NewGuid()),
+            ParameterWindowLower = default, ParameterWindowUpper = default, Group = default
+        };
+
+        var issue = CmzValidator.Validate(cmz, []);
+
+        Assert.True(issue.HasValue);
+        Assert.Equal(WellKnownProjectIssueIds.IssueParameterNotExist, issue.Value.Id);
     }
 }
