@@ -97,6 +97,31 @@ public class FunctionLibraryTests
         }
     }
 
+    /// <summary>
+    /// A driver file read for the update or an import: without an encoding in its declaration it is
+    /// UTF-8, else its text is in the declared encoding.
+    /// </summary>
+    [Theory]
+    [InlineData("<?xml version=\"1.0\"?>", "utf-8")]
+    [InlineData("<?xml version=\"1.0\" encoding=\"ISO-8859-1\"?>", "ISO-8859-1")]
+    public void DriverFile_ImportsWithItsText_InTheEncodingOfItsDeclaration(string declaration, string encoding)
+    {
+        var file = Path.Combine(Path.GetTempPath(), $"{Guid.NewGuid()}.xml");
+        try
+        {
+            FunctionUpdater.SerializeToPlcOpenXmlFile(file, [PumpTemplate() with { SourceCode = "sText := 'Öl für Förderband';" }], new Version(1, 2, 3));
+            var text = System.Text.RegularExpressions.Regex.Replace(File.ReadAllText(file), @"^<\?xml[^>]*\?>", declaration);
+            File.WriteAllText(file, text, System.Text.Encoding.GetEncoding(encoding));
+
+            Assert.True(FunctionUpdater.TryDeserializeFromFilePath(file, out var project));
+            Assert.Contains("sText := 'Öl für Förderband';", PlcOpenToBridelorDriverTemplateMapper.Map(Assert.Single(project.types.pous)).SourceCode);
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
+
     [Fact]
     public void TemplateCode_IsCheckedAgainstTheInterfaceOfItsConnectionPoints()
     {
