@@ -1150,9 +1150,8 @@ public partial class SolutionExplorerView : EditorElementUserControl
         hmiPageInstances.Remove(hmiPage);
         HmiPageCollectionDto newPageCol = pageCol with { Pages = hmiPageInstances };
 
-        // The update writes back a list holding only the edited first collection, so afterwards
-        // PageCollections has exactly one entry.
-        await this._hmiInfoService.Update(treeItemIns with { PageCollections = [newPageCol] });
+        // The edited first collection is written back in place; the other collections stay.
+        await this._hmiInfoService.Update(treeItemIns with { PageCollections = [newPageCol, .. treeItemIns.PageCollections.Skip(1)] });
         await InitAsync();
     }
 
