@@ -17,15 +17,6 @@ namespace Calsavex.Connectivity.Plc.Ads
         public AdsValueObserver(AdsClient session, AdsSettings settings):base(session, settings ) { }
 
 
-        internal Dictionary<ProcessValueId, ReadOnlyMemory<byte>> GetValues()
-        {
-            // This returns a snapshot of the dictionary, taken while notifications are held off.
-            lock (_lastValuesLock)
-            {
-                return new Dictionary<ProcessValueId, ReadOnlyMemory<byte>>(_lastValues);
-            }
-        }
-
         /// <summary>
         /// Looks up the latest bytes of one value while notifications are held off, without copying
         /// the whole dictionary.
