@@ -297,19 +297,7 @@ namespace Calsavex.Connectivity.Service
             }
             catch
             {
-                foreach (var val in registration.ValueInfos)
-                {
-                    if (_processValuesToRead.TryGetValue(val.Id, out var rg) && --rg.CountRegistrations <= 0)
-                    {
-                        if (_collector.IsRegistered(val))
-                        {
-                            _collector.UnRegister(val);
-                        }
-
-                        _processValuesToRead.Remove(val.Id);
-                    }
-                }
-
+                ReleaseValues(registration.ValueInfos);
                 _intervalPolling.Start();
                 throw;
             }
@@ -340,27 +328,7 @@ namespace Calsavex.Connectivity.Service
 
                 // An unknown id throws, the catch records it in LastError, and polling is still
                 // restarted below.
-                foreach (var val in _registrations[id].ValueInfos)
-                {
-                    // A registration kept after a refused re-registration has no values to read.
-                    if (!_processValuesToRead.TryGetValue(val.Id, out var reg))
-                    {
-                        continue;
-                    }
-
-                    reg.CountRegistrations--;
-                    // A value leaves the collector and the read set only when no registration
-                    // still uses it.
-                    if (reg.CountRegistrations <= 0)
-                    {
-                        if (_collector.IsRegistered(val))
-                        {
-                            _collector.UnRegister(val);
-                        }
-
-                        _processValuesToRead.Remove(val.Id);
-                    }
-                }
+                ReleaseValues(_registrations[id].ValueInfos);
                 _registrations.Remove(id);
             }
             catch (Exception ex)
@@ -371,6 +339,33 @@ namespace Calsavex.Connectivity.Service
 
             // This is called outside the lock for the same recursion reason as in RegisterValues.
             RefreshIntervalPolling();
+        }
+
+        /// <summary>
+        /// Counts one registration fewer for each value. A value leaves the collector and the read
+        /// set only when no registration still uses it.
+        /// </summary>
+        private void ReleaseValues(IEnumerable<IProcessValueInfo> valueInfos)
+        {
+            foreach (var val in valueInfos)
+            {
+                // A registration kept after a refused re-registration has no values to read.
+                if (!_processValuesToRead.TryGetValue(val.Id, out var reg))
+                {
+                    continue;
+                }
+
+                reg.CountRegistrations--;
+                if (reg.CountRegistrations <= 0)
+                {
+                    if (_collector.IsRegistered(val))
+                    {
+                        _collector.UnRegister(val);
+                    }
+
+                    _processValuesToRead.Remove(val.Id);
+                }
+            }
         }
 
         private async Task<bool> OnUpdate(Shared.Types.Interval.PollingInfo info)
