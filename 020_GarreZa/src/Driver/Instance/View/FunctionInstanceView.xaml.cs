@@ -303,17 +303,8 @@ public partial class FunctionInstanceView : EditorElementUserControl
         
         try
         {
-            var mapping = await _connectionMapper.FindMapping(info);
-            if (mapping != null)
+            if (await RemoveConnectionMapping(info))
             {
-                await _connectionMapper.RemoveMapping(info, mapping);
-
-                // Removing a parameter mapping also drops its link.
-                if (info.MappingType == FunctionConnectionPointMappingItemType.Parameter)
-                {
-                    await _connectionMapper.RemoveLink(info);
-                }
-
                 UpdateInfo(info, false, default, false);
                 SetUndoRedoCheckpoint();
                 return;
@@ -422,6 +413,25 @@ public partial class FunctionInstanceView : EditorElementUserControl
         UpdateInfo(info, true, info.LinkedItem, info.IsLinked);
     }
     
+    /// <summary>
+    /// Removes the point's mapping, if it has one; removing a parameter mapping also drops its
+    /// link. Returns whether a mapping was removed.
+    /// </summary>
+    private async Task<bool> RemoveConnectionMapping(FunctionConnectionControlInfo info)
+    {
+        var mapping = await _connectionMapper.FindMapping(info);
+        if (mapping == null)
+            return false;
+
+        await _connectionMapper.RemoveMapping(info, mapping);
+        if (info.MappingType == FunctionConnectionPointMappingItemType.Parameter)
+        {
+            await _connectionMapper.RemoveLink(info);
+        }
+
+        return true;
+    }
+
     private async Task SetRelatedConnectionMappings(FunctionConnectionControlInfo info)
     {
         // Relations lead from the clicked point to their To points. Only targets that have a
@@ -560,16 +570,7 @@ public partial class FunctionInstanceView : EditorElementUserControl
                 {
                     if (currentItem.IsConnected)
                     {
-                        var existingMapping = await _connectionMapper.FindMapping(itemCache);
-                        if (existingMapping != null)
-                        {
-                            await _connectionMapper.RemoveMapping(itemCache, existingMapping);
-                            if (itemCache.MappingType == FunctionConnectionPointMappingItemType.Parameter)
-                            {
-                                await _connectionMapper.RemoveLink(itemCache);
-                            }
-                        }
-
+                        await RemoveConnectionMapping(itemCache);
                         UpdateInfo(itemCache, false, default, false);
                     }
                     else
