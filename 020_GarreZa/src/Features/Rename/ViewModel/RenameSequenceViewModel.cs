@@ -67,7 +67,7 @@ internal class RenameSequenceViewModel : ViewModelBase
     public virtual bool ValidationSucceeds()
     {
         // All checks use the trimmed text, so " _Feed" is rejected for its underscore.
-        var cleanNewName = Name.Trim();
+        var cleanNewName = Regex.Replace(Name.Trim(), "[ ]{2,}", " ");
 
         // reserved names
         if ((cleanNewName.ToLower() == "global") ||
