@@ -514,6 +514,8 @@ namespace GarreZa.Features.SystemLayer.View
             
             OperandTableDataSet dataSet = TableDataHelper.Create(allStorageEntries);
             RedrawTableEntries(dataSet);
+            _undoRedoCache.Clear();
+            SetUndoRedoCheckpoint(GetCurrentDataFromTable());
         }
         
         /// <summary>
