@@ -43,14 +43,19 @@ internal class HmiProcessValueProvider
             await _controller.EnterLockAsync();
         }
 
-        var res = await GetVariables_Source(
-            collectionId,
-            result,
-            targetSystemInfo);
+        try
+        {
+            var res = await GetVariables_Source(
+                collectionId,
+                result,
+                targetSystemInfo);
 
-        _controller?.ExitLock();
-
-        return res;
+            return res;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
     }
 
     private async Task<Dictionary<ProcessValueConnectionId, Maybe<CodeGenerationVariable>>> GetVariables_Source(
