@@ -84,6 +84,8 @@ namespace GarreZa.Pages.HmiPages.View
             }
             else
             {
+                try
+                {
                 if (this._addImageON)
                 {
                     // Image.FromFile keeps the file locked while the bitmap lives; the cast fails
@@ -99,6 +101,12 @@ namespace GarreZa.Pages.HmiPages.View
                     this.HmiBindItem.ImageOff = (System.Drawing.Bitmap)System.Drawing.Image.FromFile((sender as System.Windows.Forms.OpenFileDialog).FileName);
                     this.ImageBrushBorderOff.ImageSource = this.HmiBindItem.BrushOff.ImageSource;
                     this.ImageBrushBorderOff.Stretch = Stretch.Uniform;
+                }
+                }
+                catch (Exception ex) when (ex is OutOfMemoryException || ex is InvalidCastException || ex is ArgumentException)
+                {
+                    BridelorMessageBox.ShowAlertMessage("The selected file could not be loaded as an image.");
+                    e.Cancel = true;
                 }
             }
         }
