@@ -158,9 +158,10 @@ namespace GarreZa.Pages.Main.View
             bool? result = window.ShowDialog();
             if (result.HasValue && result.Value)
             {
-                // Only the model name changes here; the tree header is not updated in this path.
+                // The model name changes and the tree header Label is updated to match.
                 item.Name = view.TextToRename;
-                
+                var Header = ((((sender as MenuItem).Parent as ContextMenu).Tag as RadTreeViewItem).Header as StackPanel);
+                (Header.Children[1] as Label).Content = view.TextToRename.Replace("_","__");
             }
         }
 
@@ -612,9 +613,8 @@ namespace GarreZa.Pages.Main.View
                 Cursor = Cursors.Wait;
                 try
                 {
-                    // Copy does not overwrite, so choosing an existing file fails here and is
-                    // reported in the error message.
-                    File.Copy(plcLibSourceFileName, dlg.FileName);
+                    // Copy overwrites an existing file the user chose in the dialog.
+                    File.Copy(plcLibSourceFileName, dlg.FileName, true);
                     Telemetry.TrackEvent($"BRIDELOR PLC lib {Path.GetFileName(plcLibSourceFileName)} exported");
                 }
                 catch (Exception ex)
