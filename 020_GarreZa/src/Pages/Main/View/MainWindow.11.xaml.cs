@@ -207,9 +207,15 @@ namespace GarreZa.Pages.Main.View
                     break;
                 default:
                     // Product levels below Standard export only the first sequence of the first
-                    // zone of the first plant. This throws if the project has no plant, zone or
-                    // sequence, and it throws on a null project.
-                    GenerateSequencePlcCodeXml(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[0].Sequences[0], false, "");
+                    // zone of the first plant. Nothing is exported if the project has no plant,
+                    // zone or sequence, or if no project is loaded.
+                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
+                    if (firstSequence == null)
+                    {
+                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
+                        break;
+                    }
+                    GenerateSequencePlcCodeXml(firstSequence, false, "");
                     break;
             }
         }
@@ -224,7 +230,13 @@ namespace GarreZa.Pages.Main.View
                     PlcCodeGeneratorHelper.GeneratePlantPlcCodeXml(_projectService, _settingsService, false, OutputView, _log);
                     break;
                 default:
-                    GenerateSequencePlcCodeXml(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[0].Sequences[0], false, "");
+                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
+                    if (firstSequence == null)
+                    {
+                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
+                        break;
+                    }
+                    GenerateSequencePlcCodeXml(firstSequence, false, "");
                     break;
             }
         }
@@ -239,7 +251,13 @@ namespace GarreZa.Pages.Main.View
                     PlcCodeGeneratorHelper.GeneratePlantPlcCodeXml(_projectService, _settingsService, true, OutputView, _log);
                     break;
                 default:
-                    GenerateSequencePlcCodeXml(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[0].Sequences[0], true, "");
+                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
+                    if (firstSequence == null)
+                    {
+                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
+                        break;
+                    }
+                    GenerateSequencePlcCodeXml(firstSequence, true, "");
                     break;
             }
         }
@@ -256,7 +274,13 @@ namespace GarreZa.Pages.Main.View
                     PlcCodeGeneratorHelper.GeneratePlantPlcCodeXml(_projectService, _settingsService, true, OutputView, _log);
                     break;
                 default:
-                    GenerateSequencePlcCodeXml(_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones[0].Sequences[0], true, "");
+                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
+                    if (firstSequence == null)
+                    {
+                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
+                        break;
+                    }
+                    GenerateSequencePlcCodeXml(firstSequence, true, "");
                     break;
             }
         }
@@ -423,7 +447,7 @@ namespace GarreZa.Pages.Main.View
                         var newFile = project.ProjectFilePath.Substring(0,
                             project.ProjectFilePath.LastIndexOf('\\') + 1) + renameView.TextToRename + ".seo";
                         
-                        if (!File.Exists(newFile))
+                        if (!File.Exists(newFile) || string.Equals(newFile, project.ProjectFilePath, StringComparison.OrdinalIgnoreCase))
                         {
                             File.Move(project.ProjectFilePath, newFile);
                         }
