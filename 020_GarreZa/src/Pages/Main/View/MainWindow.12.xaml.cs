@@ -431,6 +431,7 @@ namespace GarreZa.Pages.Main.View
             }
 
             var tempPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            bool? originalExportWithoutIoMapping = null;
             try
             {
                 if (this._projectService.IsProjectLoaded)
@@ -479,6 +480,7 @@ namespace GarreZa.Pages.Main.View
                     var pathFilePlcWithoutIoMapping = Path.Combine(plcPath, name + "_wo_IO_mapping.xml");
 
                     //Generate PLC with IO mapping:
+                    originalExportWithoutIoMapping = _projectService.CurrentProjectSettings.GenerationSettings.ExportWithoutIoMapping;
                     _projectService.CurrentProjectSettings.GenerationSettings.ExportWithoutIoMapping = false;
                     var result = false;
                     await Task.Run(() =>
@@ -557,6 +559,11 @@ namespace GarreZa.Pages.Main.View
             finally
             {
                 Cursor = null;
+
+                if (originalExportWithoutIoMapping.HasValue && _projectService.CurrentProjectSettings != null)
+                {
+                    _projectService.CurrentProjectSettings.GenerationSettings.ExportWithoutIoMapping = originalExportWithoutIoMapping.Value;
+                }
 
                 if (Directory.Exists(tempPath))
                 {
