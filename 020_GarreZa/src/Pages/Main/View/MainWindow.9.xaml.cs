@@ -244,11 +244,10 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
                     RadDocumentPane pane = item as RadDocumentPane;
                     if (pane != null)
                     {
-                        // Language panes are matched by a header that starts with the sequence
-                        // name plus ".". A sequence named "Seq1" therefore also closes the panes
-                        // of "Seq1.x...". Panes whose title was set only by binding are matched
-                        // through whatever Header holds.
-                        if (pane.Header.ToString().StartsWith(bridelorModule.Name + "."))
+                        // Language panes are matched by a Header (or, if none, Title) that starts
+                        // with the sequence name plus ".". A sequence named "Seq1" therefore also
+                        // closes the panes of "Seq1.x...". Language panes set only their Title.
+                        if ((pane.Header ?? pane.Title)?.ToString()?.StartsWith(bridelorModule.Name + ".") == true)
                         {
                             pains.Add(pane);
                         }
@@ -650,14 +649,18 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
 
                 BridelorCreatorHwZone newHwZone = new BridelorCreatorHwZone();
 
-                // The name comes from the hardware-zone count of the first plant, not of the
-                // parent plant found above. It is not checked for duplicates, so deleting a zone
-                // and then adding one can repeat an existing name.
-                var nextHwZoneName = "HwZone" + (_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Count + 1);
+                // The name comes from the hardware-zone count of the parent plant found above.
+                // The number is raised until the name is not used by another zone of that plant.
+                int nextHwZoneNumber = bridelorHwZone.ParentPlant.HwZones.Count + 1;
+                while (bridelorHwZone.ParentPlant.HwZones.Any(z => z.Name == "HwZone" + nextHwZoneNumber))
+                {
+                    nextHwZoneNumber++;
+                }
+                var nextHwZoneName = "HwZone" + nextHwZoneNumber;
 
-                newHwZone.ParentPlant = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0];
+                newHwZone.ParentPlant = bridelorHwZone.ParentPlant;
                 newHwZone.Name = nextHwZoneName;
-                _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Insert(indexOfNewHwZone, newHwZone);
+                bridelorHwZone.ParentPlant.HwZones.Insert(indexOfNewHwZone, newHwZone);
 
                 // As with sequences, the tree index is shifted by 2 relative to the model index,
                 // so the tree layout must keep those two leading nodes.
