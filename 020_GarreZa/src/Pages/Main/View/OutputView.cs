@@ -57,9 +57,6 @@ namespace GarreZa.Pages.Main.View
         {
             InitializeComponent();
             Initialize<OutputViewModel>();
-            // All document changes go through this lock and then the dispatcher, so entries from
-            // worker threads are added one at a time and in order.
-            _rtbWriteLock = new object();
 
             // This is a first shot, of disabling the margins. As we actually do not need to write a single document,
             // we could directly work a the Block. Then there would be... no need for a margin at all. Only issue here...
@@ -105,18 +102,13 @@ namespace GarreZa.Pages.Main.View
 
         private void TimerOutputScrollToEnd_Tick(object? sender, EventArgs e)
         {
-            lock (_rtbWriteLock)
+            // Stopping inside the tick makes the timer one-shot; each new entry arms it again.
+            Dispatcher.Invoke(() =>
             {
-                // Stopping inside the tick makes the timer one-shot; each new entry arms it again.
-                Dispatcher.Invoke(() =>
-                {
-                    RichTextBoxOutput.ScrollToEnd();
-                    _timerOutputScrollToEnd.Stop();
-                });
-            }
+                RichTextBoxOutput.ScrollToEnd();
+                _timerOutputScrollToEnd.Stop();
+            });
         }
-
-        private object _rtbWriteLock;
 
         /// <summary>
         /// Adds the entry.
@@ -124,15 +116,13 @@ namespace GarreZa.Pages.Main.View
         /// <param name="entry">The entry.</param>
         public void AddEntry(OutputViewEntry entry)
         {
-            lock (_rtbWriteLock)
+            // All document changes go through the dispatcher, which runs them one at a time on the
+            // UI thread, so entries from worker threads are added one at a time and in order.
+            Dispatcher.Invoke(() =>
             {
-                Dispatcher.Invoke(() =>
-                {
-                    var message = CreateMessage(entry);
-                    RichTextBoxOutput.Document.Blocks.Add(message);
-                });
-            }
-            // Runs outside the lock because CleanupEntries takes the same lock itself.
+                var message = CreateMessage(entry);
+                RichTextBoxOutput.Document.Blocks.Add(message);
+            });
             PostProcessAfterInsertEntry();
         }
 
@@ -141,13 +131,10 @@ namespace GarreZa.Pages.Main.View
         /// </summary>
         public void Clear()
         {
-            lock (_rtbWriteLock)
+            Dispatcher.Invoke(() =>
             {
-                Dispatcher.Invoke(() =>
-                {
-                    RichTextBoxOutput.Document.Blocks.Clear();
-                });
-            }
+                RichTextBoxOutput.Document.Blocks.Clear();
+            });
         }
 
         private Paragraph CreateMessage(OutputViewEntry entry)
@@ -237,21 +224,18 @@ namespace GarreZa.Pages.Main.View
 
         private void CleanupEntries()
         {
-            lock (_rtbWriteLock)
+            // The count is read and the blocks are removed in one dispatcher call, so no other
+            // entry comes in between.
+            Dispatcher.Invoke(() =>
             {
                 if (RichTextBoxOutput.Document.Blocks.Count > LimitOutPutEntries)
                 {
-                    // Each removal is its own dispatcher call, e.g. 1001 blocks gives 51 calls
-                    // down to 950.
                     while (RichTextBoxOutput.Document.Blocks.Count > CleanupOffsetOutPutEntries)
                     {
-                        Dispatcher.Invoke(() =>
-                        {
-                            RichTextBoxOutput.Document.Blocks.Remove(RichTextBoxOutput.Document.Blocks.FirstBlock);
-                        });
+                        RichTextBoxOutput.Document.Blocks.Remove(RichTextBoxOutput.Document.Blocks.FirstBlock);
                     }
                 }
-            }
+            });
         }
 
         private SolidColorBrush GetColor(OutputViewEntryType outputViewEntryType)
