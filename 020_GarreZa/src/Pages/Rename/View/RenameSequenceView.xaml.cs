@@ -90,7 +90,7 @@ namespace GarreZa.Pages.Rename.View
         /// </summary>
         private void ButtonOk_Clicked()
         {
-            var newName = TextBoxNewName.Text.Trim();
+            var newName = Regex.Replace(TextBoxNewName.Text.Trim(), "[ ]{2,}", " ");
             // Reserved names are compared case-insensitively, so "Main" and "MAIN" are rejected as
             // well.
             if (newName.ToLower() == "global" || newName.ToLower() == "driver" || newName.ToLower() == "tcmz" || newName.ToLower() == "main" || newName.ToLower() == "plc_prg" || newName.ToLower() == "plant")
@@ -98,14 +98,14 @@ namespace GarreZa.Pages.Rename.View
                 BridelorMessageBox.ShowAlertMessage($"The Name '{newName}' is a reserved system name! Please choose another one.");
                 return;
             }
-            // Duplicate checks are case-sensitive and use the trimmed text before space
-            // collapsing, so "a  b" does not match an existing "a b".
-            if (plant != null && plant.AllSequences.Any(s => s.Name == TextBoxNewName.Text.Trim()))
+            // Duplicate checks are case-sensitive and use the trimmed text after space
+            // collapsing, so "a  b" matches an existing "a b".
+            if (plant != null && plant.AllSequences.Any(s => s.Name == newName))
             {
                 BridelorMessageBox.ShowAlertMessage($"Sequence name {TextBoxNewName.Text.Trim()} already exists! Please choose another one.");
                 return;
             }
-            if (plant != null && plant.AllHwZones.Any(s => s.Name == TextBoxNewName.Text.Trim()))
+            if (plant != null && plant.AllHwZones.Any(s => s.Name == newName))
             {
                 BridelorMessageBox.ShowAlertMessage($"The name {TextBoxNewName.Text.Trim()} is already in use in a hardware zone! Please choose another one.");
                 return;
