@@ -30,6 +30,8 @@ internal class DeleteItemsCommand : ICommand
 
     private List<IDiagramItem> Items2delete { get; set; }
 
+    private List<System.Action> CommentRestores { get; } = new List<System.Action>();
+
     private BridelorCreatorSequence Seq { get; }
 
     public string Name { get; set; }
@@ -54,12 +56,19 @@ internal class DeleteItemsCommand : ICommand
             if (item is RadDiagramShape shape)
                 if (shape.Tag is BridelorCreatorStepBase step)
                     SequenceLogicLayerView.RemoveStep(Seq, step, Diagram);
+            if (item is RadDiagramTextShape)
+            {
+                var text = Seq.LogicLayerComments.SingleOrDefault(s => s.ShapeID == item.Id);
+                if (text != null) Seq.LogicLayerComments.Remove(text);
+            }
             Diagram.RemoveShape(item);
         }
     }
 
     public void Execute(object state)
     {
+        CommentRestores.Clear();
+
         // Get selected Steps / Shapes && Links
         Items2delete = Diagram.SelectedItems.OfType<IDiagramItem>().Where(s => s.IsInEditMode == false).ToList();
 
@@ -87,16 +96,21 @@ internal class DeleteItemsCommand : ICommand
                         Items2delete.Add(con);
                     }
 
+        Items2delete = Items2delete.Distinct().ToList();
+
         // Get Links to KEEP
         Cons2update = Diagram.SelectedItems.OfType<IConnection>()
+            .Concat(Items2delete.OfType<RadDiagramShape>().SelectMany(s => s.IncomingLinks)
+                .Where(c => !Items2delete.Contains(c)))
             .Where(x => x.Source is RadDiagramShape &&
-                        !Items2delete.Contains(x.Source as RadDiagramShape)).ToList();
+                        !Items2delete.Contains(x.Source as RadDiagramShape)).Distinct().ToList();
 
         // update connected jumps
         foreach (var connection in Cons2update)
         {
-            // Selected links whose source step survives are kept, but their link data is dropped
-            // and the matching jump target cleared.
+            // Selected links and labelled links into deleted steps whose source step survives are
+            // kept, but their link data is dropped and the matching jump target cleared; a
+            // decision path or looping step is cleared when its target step is deleted.
             SequenceLogicLayerView.RemoveConnectionLinks(Diagram, connection);
 
             // single connection
@@ -129,6 +143,18 @@ internal class DeleteItemsCommand : ICommand
                                     jump.JumpStep6 = null;
                                     break;
                             }
+                        else if (fromShape.Tag is BridelorCreatorStepDecision decision && Items2delete.Contains(connection.Target))
+                            switch (button.Content)
+                            {
+                                case "Path1":
+                                    decision.Path1 = null;
+                                    break;
+                                case "Path2":
+                                    decision.Path2 = null;
+                                    break;
+                            }
+                        else if (fromShape.Tag is BridelorCreatorStepLoop loop && "Loop".Equals(button.Content) && Items2delete.Contains(connection.Target))
+                            loop.LoopingStep = null;
         }
 
         // remove connections
@@ -158,7 +184,11 @@ internal class DeleteItemsCommand : ICommand
                     // The comment is looked up by shape id; if there is none, only the shape is
                     // removed.
                     var text = Seq.LogicLayerComments.SingleOrDefault(s => s.ShapeID == item.Id);
-                    if (text != null) Seq.LogicLayerComments.Remove(text);
+                    if (text != null)
+                    {
+                        Seq.LogicLayerComments.Remove(text);
+                        CommentRestores.Add(() => Seq.LogicLayerComments.Add(text));
+                    }
                 }
             }
 
@@ -183,6 +213,8 @@ internal class DeleteItemsCommand : ICommand
 
             Diagram.AddShape(shape);
         }
+
+        foreach (var restore in CommentRestores) restore();
 
         // restore connections
         foreach (var connection in Items2delete.OfType<IConnection>()) Diagram.AddConnection(connection);
