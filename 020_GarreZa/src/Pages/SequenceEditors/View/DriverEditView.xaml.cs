@@ -1744,7 +1744,7 @@ public partial class DriverEditView
 
             zone.OutputDescription = RenamePrefix(oldName, newName, zone.OutputDescription);
             zone.VirtualOutput = RenamePrefix(oldName, newName, zone.VirtualOutput);
-            if(zone.OutputAnalogSetpointParameter != null)
+            if(zone.OutputAnalogSetpointParameter != null && !driver.Parameters.Any(p => p.Parameter == zone.OutputAnalogSetpointParameter))
             {
                 zone.OutputAnalogSetpointParameter.Name = RenamePrefix(oldName, newName, zone.OutputAnalogSetpointParameter.Name);
             }
@@ -1917,7 +1917,7 @@ public partial class DriverEditView
                 // ToString() text, and then the zone itself.
                 if ((bool)selectBox.Tag)
                 {
-                    var relatedDriverOutput = driverInput.ParentDriver.Outputs.FirstOrDefault(o => o.ZoneIn != null && o.ZoneIn.ToString() == driverInput.ZoneOut!.ToString());
+                    var relatedDriverOutput = driverInput.ParentDriver.Outputs.FirstOrDefault(o => o.ZoneIn != null && o.ZoneIn.ToString() == driverInput.ZoneOut?.ToString());
                     if (relatedDriverOutput != null)
                     {
                         DeleteAllRelatedParametersForADriverInOutput(relatedDriverOutput);
@@ -2014,10 +2014,11 @@ public partial class DriverEditView
             {
                 if ((bool)selectBox.Tag)
                 {
-                    var relatedDriverInput = driverOutput.ParentDriver.Inputs.FirstOrDefault(o => o.ZoneOut != null && o.ZoneOut.ToString() == driverOutput.ZoneIn!.ToString());
+                    var relatedDriverInput = driverOutput.ParentDriver.Inputs.FirstOrDefault(o => o.ZoneOut != null && o.ZoneOut.ToString() == driverOutput.ZoneIn?.ToString());
                     if (relatedDriverInput != null)
                     {
                         DeleteAllRelatedParametersForADriverInOutput(relatedDriverInput);
+                        relatedDriverInput.ZoneOut = null;
                     }
                     Sequence.Zones.Remove((BridelorCreatorZoneBase)driverOutput.ZoneIn!);
                     DeleteAllRelatedParametersForADriverInOutput(driverOutput);
