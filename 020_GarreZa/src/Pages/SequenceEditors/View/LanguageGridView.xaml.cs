@@ -146,6 +146,7 @@ public partial class LanguageGridView : UserControlBase
                         // the grid's collection.
                         _projectService.CurrentProjectSettings.SystemLanguageItems.InitDefaultLanguage();
                         UnwrappedLanguageItems = _projectService.CurrentProjectSettings.SystemLanguageItems.ListOfSystemItems;
+                        RadGridViewLanguages.ItemsSource = UnwrappedLanguageItems;
                     }
                     else
                     {
@@ -214,17 +215,22 @@ public partial class LanguageGridView : UserControlBase
             // always need an english language defined, so check if there is an english language in the list and add a new one if it is missing
             if (!_projectService.CurrentProjectSettings.Languages.Contains(LanguageId.English))
             {
-                // An empty system list means English must exist first. This call initialises the
-                // English defaults, so the next call finds a template.
+                // An empty system list means English must exist first. This call registers English
+                // and gives every system key an English entry.
                 AddLanguage(LanguageId.English);
             }
             // now add the requested language, which copies from English
             if (!_projectService.CurrentProjectSettings.Languages.Contains(id))
             {
                 // The recursive call now takes the first branch and performs the project-wide walk
-                // itself. Returning here stops the walk from running twice.
-                AddLanguage(id);
-                return;
+                // itself. Returning here stops the walk from running twice. With no system entries
+                // to copy from, the language is only registered and the walk below runs.
+                if (_projectService.CurrentProjectSettings.SystemLanguageItems.ListOfSystemItems.Any())
+                {
+                    AddLanguage(id);
+                    return;
+                }
+                _projectService.CurrentProjectSettings.Languages.Add(id);
             }
         }
         // no language present, and english selected
@@ -308,6 +314,7 @@ public partial class LanguageGridView : UserControlBase
         {
             // With no OriginTag, the grid's collection is the system list itself, not a copy.
             UnwrappedLanguageItems = _projectService.CurrentProjectSettings.SystemLanguageItems.ListOfSystemItems;
+            RadGridViewLanguages.ItemsSource = UnwrappedLanguageItems;
         }
     }
 
