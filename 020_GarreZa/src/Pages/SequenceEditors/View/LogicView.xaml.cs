@@ -357,6 +357,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                 var s = new MemoryStream();
                 // The export is rendered at 600 dpi, which is why the wait cursor is shown.
                 RadDiagramMain.ExportToImage(s, encoder, dpi: 600);
+                s.Position = 0;
                 System.Drawing.Image im = System.Drawing.Image.FromStream(s);
                 // The same bitmap is passed for both the transparent and the non-transparent
                 // image.
@@ -740,6 +741,8 @@ namespace GarreZa.Pages.SequenceEditors.View
             var openFileDialog = new Telerik.Windows.Controls.RadOpenFileDialog();
             openFileDialog.Filter = "Image Files(*.png;*.bmp;*.jpg;*.gif)|*.png;*.bmp;*.jpg;*.gif|All files (*.*)|*.* ";
             var r = openFileDialog.ShowDialog();
+            if (!r.GetValueOrDefault())
+                return;
             if (r.GetValueOrDefault())
             {
                 Stream imageStreamSource = File.Open(openFileDialog.FileName, FileMode.Open);
