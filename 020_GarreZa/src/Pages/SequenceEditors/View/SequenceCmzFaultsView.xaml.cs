@@ -134,7 +134,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             }
             else if (e.Cell.Column.UniqueName.ToLower() == "variablename")
             {
-                if (e.NewValue.ToString().Contains('.'))
+                if (e.NewValue?.ToString()?.Contains('.') == true)
                 {
                     e.IsValid = false;
                     e.ErrorMessage = "Please don't use dots \".\" in the name!";
