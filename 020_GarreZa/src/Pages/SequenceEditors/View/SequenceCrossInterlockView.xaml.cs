@@ -92,7 +92,7 @@ namespace GarreZa.Pages.SequenceEditors.View
 						}
 						else
 						{
-							SetZoneHeaderStyle(selectedZoneRow);
+							SetZoneHeaderStyle(_bridelorCreatorSequence.Zones[i]);
 						}
 					}
 				}
@@ -235,7 +235,7 @@ namespace GarreZa.Pages.SequenceEditors.View
 						// Only columns past the HMI Button and HMI Button Text columns hold zone
 						// checkboxes, and the edited column itself is left out of the scan.
 						const int CELL_IGNORE_COUNT = 2;  // Cells no. 1-2 are not bool type.
-						if(cell.Column.DisplayIndex > CELL_IGNORE_COUNT && cell.Column.DisplayIndex != cellToValidate.Column.DisplayIndex)
+						if(cell.Column.DisplayIndex >= CELL_IGNORE_COUNT && cell.Column.DisplayIndex != cellToValidate.Column.DisplayIndex)
 						{
 							if(cell.Column.Tag is IBridelorCreatorZoneIn zoneEntry)
 							{
