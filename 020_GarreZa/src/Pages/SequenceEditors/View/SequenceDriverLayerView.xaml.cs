@@ -300,7 +300,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                                         { }
                                     }
 
-                                    var paramters = seq.Parameters.Where(P => P.DriverInput != null || P.DriverOutput != null).ToList();
+                                    var paramters = seq.Parameters.Where(P => (P.DriverInput != null && offendingDriver.Inputs.Any(i => ReferenceEquals(i, P.DriverInput))) || (P.DriverOutput != null && offendingDriver.Outputs.Any(o => ReferenceEquals(o, P.DriverOutput)))).ToList();
 
                                     if (paramters != null)
                                     {
@@ -393,12 +393,16 @@ namespace GarreZa.Pages.SequenceEditors.View
                             // The output sharing this input's InOut zone is found by comparing
                             // zone texts. This must happen before ZoneOut is cleared below, since
                             // the lookup dereferences it.
-                            var offendingDriverOutput = offendingDriverInput.ParentDriver.Outputs.FirstOrDefault(o => o.ZoneIn != null && o.ZoneIn.ToString() == offendingDriverInput.ZoneOut.ToString());
+                            var offendingDriverOutput = offendingDriverInput.ParentDriver.Outputs.FirstOrDefault(o => o.ZoneIn != null && o.ZoneIn.ToString() == offendingDriverInput.ZoneOut?.ToString());
                             // The related parameters of the paired output go first, then the zone,
                             // then this input's own related parameters.
                             DeleteAllRelatedParametersForADriverInOutput(offendingDriverOutput);
 
                             seq.Zones.Remove((BridelorCreatorZoneBase)offendingDriverInput.ZoneOut);
+                            if (offendingDriverOutput != null)
+                            {
+                                offendingDriverOutput.ZoneIn = null;
+                            }
 
                             DeleteAllRelatedParametersForADriverInOutput(offendingDriverInput);
                         }
@@ -498,9 +502,18 @@ namespace GarreZa.Pages.SequenceEditors.View
 
                             // Mirror of the input case: the input sharing this output's zone is
                             // found before ZoneIn is cleared.
-                            var offendingDriverInput = offendingDriverOutput.ParentDriver.Inputs.FirstOrDefault(o => o.ZoneOut != null && o.ZoneOut.ToString() == offendingDriverOutput.ZoneIn.ToString());
+                            var offendingDriverInput = offendingDriverOutput.ParentDriver.Inputs.FirstOrDefault(o => o.ZoneOut != null && o.ZoneOut.ToString() == offendingDriverOutput.ZoneIn?.ToString());
                             DeleteAllRelatedParametersForADriverInOutput(offendingDriverInput);
                             seq.Zones.Remove((BridelorCreatorZoneBase)offendingDriverOutput.ZoneIn);
+                            if (offendingDriverInput != null)
+                            {
+                                offendingDriverInput.ZoneOut = null;
+                            }
+                            if (offendingDriverOutput.ZoneInInv != null)
+                            {
+                                seq.Zones.Remove(offendingDriverOutput.ZoneInInv as BridelorCreatorZoneBase);
+                                offendingDriverOutput.ZoneInInv = null;
+                            }
                             DeleteAllRelatedParametersForADriverInOutput(offendingDriverOutput);
                         }
 
@@ -2061,8 +2074,9 @@ namespace GarreZa.Pages.SequenceEditors.View
             {
 
                 BridelorCreatorParameter parameter = CreateNewParameter(associatedParameter, seq);
+                var baseName = associatedParameter.ParentDriver.FriendlyName + " " + associatedParameter.Variable.name;
 
-                if (!seq.Parameters.Any(p => p.Name == parameter.Name))
+                if (!seq.Parameters.Any(p => p.Name == baseName))
                 {
                     seq.Parameters.Add(parameter);
                     associatedParameter.Parameter = parameter;
@@ -2084,8 +2098,15 @@ namespace GarreZa.Pages.SequenceEditors.View
                 }
                 else
                 {
-                    associatedParameter.Parameter = seq.Parameters.FirstOrDefault(p => p.Name == parameter.Name);
-                    ((IBridelorCreatorZoneOut)zone).OutputAnalogSetpointParameter = associatedParameter.Parameter;
+                    associatedParameter.Parameter = seq.Parameters.FirstOrDefault(p => p.Name == baseName);
+                    if (zone is IBridelorCreatorZoneOut existingOut)
+                    {
+                        existingOut.OutputAnalogSetpointParameter = associatedParameter.Parameter;
+                    }
+                    else if (zone is IBridelorCreatorZoneIn existingIn)
+                    {
+                        existingIn.InputAnalogSetpointParameter = associatedParameter.Parameter;
+                    }
                     message += "Successfully attached associated Parameter: " + associatedParameter.Parameter.Name + Environment.NewLine;
                 }
             }
@@ -2481,10 +2502,10 @@ namespace GarreZa.Pages.SequenceEditors.View
                     zone.OutputDescription = RenamePrefix(oldName, newName, zone.OutputDescription);
                     zone.VirtualOutput = RenamePrefix(oldName, newName, zone.VirtualOutput);
 
-                    if (zone.OutputAnalogSetpointParameter != null)
+                    if (zone.OutputAnalogSetpointParameter != null && !_activeDriver.Parameters.Any(p => p.Parameter == zone.OutputAnalogSetpointParameter))
                     {
-                        // The setpoint parameter's name is renamed through the zone. It can also
-                        // be renamed again by the parameter passes if it is linked there as well.
+                        // The setpoint parameter's name is renamed through the zone unless it is
+                        // also linked as a driver parameter; the parameter pass renames it then.
                         zone.OutputAnalogSetpointParameter.Name = RenamePrefix(oldName, newName, zone.OutputAnalogSetpointParameter.Name);
                     }
                 }
