@@ -65,12 +65,9 @@ namespace GarreZa.Pages.SequenceEditors.View
     {
       if (seq != null)
       {
-        if (seq.Drivers.Count > 0)
-        {
-          // ItemsSource is only assigned when the sequence already has drivers. With an empty or
-          // null sequence, the grid keeps whatever source it had before.
-          RadGridViewFunctions.ItemsSource = seq.Drivers;
-        }
+        // ItemsSource is assigned for any sequence, with or without drivers. With a null
+        // sequence, the grid keeps whatever source it had before.
+        RadGridViewFunctions.ItemsSource = seq.Drivers;
       }
     }
 
@@ -228,7 +225,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                     catch { }
                   }
                   //Parameters
-                  System.Collections.Generic.List<Bridelor.Core.BridelorCreatorParameter> ParList = seq.Parameters.Where(P => P.DriverInput != null || P.DriverOutput != null).ToList();
+                  System.Collections.Generic.List<Bridelor.Core.BridelorCreatorParameter> ParList = seq.Parameters.Where(P => (P.DriverInput != null && driver.Inputs.Any(i => ReferenceEquals(i, P.DriverInput))) || (P.DriverOutput != null && driver.Outputs.Any(o => ReferenceEquals(o, P.DriverOutput)))).ToList();
                   if (ParList != null)
                   {
                     foreach (var p in ParList)
