@@ -399,6 +399,7 @@ namespace GarreZa.Pages.SequenceEditors.View {
 																if (decisionPath2.Count > 0) {
 																	decisionPath2.Pop();
 																}
+																goto path2Done;
 															}
 														}
 													}
@@ -410,6 +411,7 @@ namespace GarreZa.Pages.SequenceEditors.View {
 							}
 
 							// rekurzia
+							path2Done:
 							if (radDiagramShape.Id != targetRadDiagramShape.Id) {
 								// StackOverflowException cannot be caught in .NET. The process
 								// ends instead, so the 1024-call limit is what actually bounds the
