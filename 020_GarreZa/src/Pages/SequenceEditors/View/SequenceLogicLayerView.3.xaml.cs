@@ -243,16 +243,16 @@ namespace GarreZa.Pages.SequenceEditors.View
         }
 
         /// <summary>
-        /// Points the jump slot named by the button text at the new target and records the
-        /// connection Id, which ties that slot to this link.
+        /// Points the jump slot or path named by the button text at the new target; for a jump slot
+        /// it also records the connection Id, which ties that slot to this link.
         /// </summary>
         private static void UpdateJumpTarget(RadButton btn,  IConnection connection)
         {
             if (connection.Target is RadDiagramShape targetShape && connection.Source is RadDiagramShape sourceShape && targetShape.Tag is BridelorCreatorStepBase targetStep && sourceShape.Tag is BridelorCreatorStepBase sourceStep)
             {
-                // This does nothing when another link from the same source already reaches this
-                // target, so two slots cannot silently be aimed at one step through a re-attach.
-                if(sourceShape.OutgoingLinks.Any(x=> x != connection && x.Target == targetShape))
+                // Except for a conditional jump, whose slots may share a target, this does nothing
+                // when another link from the same source already reaches this target.
+                if(!(sourceStep is BridelorCreatorStepJump) && sourceShape.OutgoingLinks.Any(x=> x != connection && x.Target == targetShape))
                 {
                     return;
                 }
@@ -291,6 +291,21 @@ namespace GarreZa.Pages.SequenceEditors.View
                                 return;
                         }
                     }
+                }
+                else if (sourceStep is BridelorCreatorStepDecision decisionStep && btn.Content is string pathName)
+                {
+                    if (pathName == "Path1")
+                    {
+                        decisionStep.Path1 = targetStep;
+                    }
+                    else if (pathName == "Path2")
+                    {
+                        decisionStep.Path2 = targetStep;
+                    }
+                }
+                else if (sourceStep is BridelorCreatorStepLoop loopStep)
+                {
+                    loopStep.LoopingStep = targetStep;
                 }
             }
         }
