@@ -153,13 +153,12 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
         {
             for (var j = 0; j < splitsToDrawHorizontaly; j++)
             {
-                // The first tile reuses the page created above; every later tile appends the
-                // previous page to the list and then creates a new one. The last page created is
-                // therefore never added to the returned list, while the first one is added twice.
+                // The first tile reuses the page created above; every later tile creates a new
+                // page and appends it to the list.
                 if (i > 0 || j > 0)
                 {
-                    pages.Add(page);
                     page = document.AddPage();
+                    pages.Add(page);
                     page.Size = pageSize;
                     page.Orientation = docInfo.PageOrientation;
                 }
@@ -421,9 +420,10 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
         var encoder = new PngBitmapEncoder();
         encoder.Frames.Add(BitmapFrame.Create(wpfBitmap));
         encoder.Save(stream);
-        // The factory delegate returns the same stream, and that stream is closed right after this
-        // call.
-        var result = XImage.FromStream(() => stream);
+        // The factory delegate returns a new stream over the encoded bytes, so closing the stream
+        // below does not affect the image.
+        var bytes = stream.ToArray();
+        var result = XImage.FromStream(() => new MemoryStream(bytes));
         stream.Close();
         stream.Dispose();
         return result;
