@@ -201,9 +201,10 @@ namespace GarreZa.Pages.SequenceEditors.View
 
         private void OnPreviewKeyDown(object sender, KeyEventArgs e)
         {
-            // Delete, copy and cut act only when something is selected. Each runs through the
-            // undo/redo service so it can be undone as one command.
-            if (RadDiagramMain.SelectedItems.Any())
+            // Delete, copy and cut act only when something is selected and no shape or connection
+            // is in text edit mode. Each runs through the undo/redo service so it can be undone as
+            // one command.
+            if (RadDiagramMain.SelectedItems.Any() && !RadDiagramMain.Shapes.Any(s => s.IsInEditMode) && !RadDiagramMain.Connections.Any(s => s.IsInEditMode))
             {
                 if (e.Key == Key.Delete)
                 {
