@@ -24,7 +24,7 @@ public partial class SequenceParameterListsView : UserControlBase
     }
     
     /// <summary>
-    /// Only edits to the column headed "Name" are checked. Any existing list with the same name
+    /// Only edits to the column headed "Name" are checked. Any other existing list with the same name
     /// rejects the new value. The check reads parameterLists, so ParameterLists must be set before
     /// editing starts.
     /// </summary>
@@ -34,7 +34,7 @@ public partial class SequenceParameterListsView : UserControlBase
         {
             foreach (var parameterList in parameterLists)
             {
-                if (parameterList.Name == e.NewValue.ToString())
+                if (!ReferenceEquals(parameterList, e.Cell.DataContext) && parameterList.Name == e.NewValue.ToString())
                 {
                     e.IsValid = false;
                     e.ErrorMessage = "There is another parameter list with the same name.";
