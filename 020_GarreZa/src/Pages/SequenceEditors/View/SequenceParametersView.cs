@@ -820,6 +820,8 @@ namespace GarreZa.Pages.SequenceEditors.View
                 var dataColumn = new Telerik.Windows.Controls.GridViewComboBoxColumn()
                 {
                     DataMemberBinding = new System.Windows.Data.Binding("ButtonMode"),
+                    IsReadOnlyBinding = new System.Windows.Data.Binding("IsTypeNotBool"),
+                    CellStyleSelector = new ParameterButtonModeStyleSelector(),
                     ItemsSource = Telerik.Windows.Data.EnumDataSource.FromType<Bridelor.Core.VarButtonMode>(),
                     DisplayMemberPath = "Value",
                     SelectedValueMemberPath = "Value",
