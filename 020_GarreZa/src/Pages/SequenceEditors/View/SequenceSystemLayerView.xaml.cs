@@ -77,7 +77,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             _projectService = AppServices.GetService<ICurrentProjectService>();
             selectedColumns = new List<GridViewDataColumn>();
             selectedZones = new List<BridelorCreatorZoneBase>();
-            selectedZonesForCopying = new List<BridelorCreatorZoneBase>();
+            selectedZonesForCopying ??= new List<BridelorCreatorZoneBase>();
             
             RadGridViewOperands.KeyboardCommandProvider = new OperandsKeyboardCommandProvider(RadGridViewOperands);
             InitTimer();
@@ -184,7 +184,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                                         {
                                             "1" or "I" or "i" => 1,
                                             "2" or "S" or "s" => 2,
-                                            "M" or "m" => 3,
+                                            "3" or "M" or "m" => 3,
                                             "d1" or "D1" => 11,
                                             "d2" or "D2" => 12,
                                             "J" or "j" => 13,
@@ -225,14 +225,14 @@ namespace GarreZa.Pages.SequenceEditors.View
         /// <param name="e">The <see cref="GridViewCellValidatingEventArgs" /> instance containing the event data.</param>
         private void RadGridViewOperands_CellValidating(object sender, GridViewCellValidatingEventArgs e)
         {
-            // Step names must be unique in the sequence. Two or more steps with this name mark the
+            // Step names must be unique in the sequence. Another step with the new name marks the
             // cell invalid.
             if (e.Cell.Column.Name == "Step")
             {
                 object item = e.Cell.ParentRow.Item;
                 if(item is BridelorCreatorStepBase stepBase)
                 {
-                    if (seq.Steps.Count(s=>s.Name == stepBase.Name) >= 2)
+                    if (seq.Steps.Count(s=>s != stepBase && s.Name == e.NewValue?.ToString()) >= 1)
                     {
                         e.IsValid = false;
                         e.ErrorMessage = "There is another step with the same name.";
@@ -848,14 +848,14 @@ namespace GarreZa.Pages.SequenceEditors.View
                 {
                     foreach (IBridelorCreatorZoneIn inZone in seq.AllInputZones)
                     {
-                        if (inZone.ShowInputParameterList && zoneIn != zoneBase)
+                        if (inZone.ShowInputParameterList && inZone != zoneBase)
                         {
                             inZone.ShowInputParameterList = false;
                         }
                     }
                     foreach (IBridelorCreatorZoneOut outZone in seq.AllOutputZones)
                     {
-                        if (outZone.ShowOutputParameterList && zoneIn != zoneBase)
+                        if (outZone.ShowOutputParameterList && outZone != zoneBase)
                         {
                             outZone.ShowOutputParameterList = false;
                         }
@@ -888,14 +888,14 @@ namespace GarreZa.Pages.SequenceEditors.View
                 {
                     foreach (IBridelorCreatorZoneIn inZone in seq.AllInputZones)
                     {
-                        if (inZone.ShowInputParameterList && zoneOut != zoneBase)
+                        if (inZone.ShowInputParameterList && inZone != zoneBase)
                         {
                             inZone.ShowInputParameterList = false;
                         }
                     }
                     foreach (IBridelorCreatorZoneOut outZone in seq.AllOutputZones)
                     {
-                        if (outZone.ShowOutputParameterList && zoneOut != zoneBase)
+                        if (outZone.ShowOutputParameterList && outZone != zoneBase)
                         {
                             outZone.ShowOutputParameterList = false;
                         }
@@ -2119,7 +2119,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                         copiedZone = AddZoneOut(seqId, item.Name, item.GroupName);
                         break;
                     default:
-                        break;
+                        continue;
                 }
 
                 // Operands are copied only within the same sequence, because step lists and
