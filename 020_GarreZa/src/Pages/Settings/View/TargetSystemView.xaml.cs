@@ -238,7 +238,7 @@ namespace GarreZa.Pages.Settings.View
         /// <summary>
         /// The controller is built with variable browsing off and the session timeout disabled, and
         /// the base fields are copied from the target system. The result is read from IsConnected
-        /// without calling Connect.
+        /// after calling Connect.
         /// </summary>
         private void RadButtonTestOPC_Click(object sender, RoutedEventArgs e)
         {
@@ -254,6 +254,8 @@ namespace GarreZa.Pages.Settings.View
                 opc.BaseNamespaceIndex = _projectService.CurrentProjectSettings.GenerationSettings.TargetSystem.OpcUaBaseNamespaceIndex;
                 opc.BasePath = _projectService.CurrentProjectSettings.GenerationSettings.TargetSystem.OpcUaBasePath;
                 opc.BaseDivider = _projectService.CurrentProjectSettings.GenerationSettings.TargetSystem.BaseDivider;
+
+                opc.Connect();
 
                 if (opc.IsConnected)
                 {
