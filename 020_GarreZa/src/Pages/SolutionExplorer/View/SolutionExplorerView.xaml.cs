@@ -1465,7 +1465,7 @@ public partial class SolutionExplorerView : EditorElementUserControl
                             //Change Name
                             while(File.Exists(newFileName))
                             {
-                                filename += "_1";
+                                filename = Path.GetFileNameWithoutExtension(filename) + "_1" + Path.GetExtension(filename);
                                 newFileName = Path.Combine(dir.Value, filename);
                             }
                         }
