@@ -413,7 +413,7 @@ public partial class ZoneEditView : WindowBase
     {
         try
         {
-            Clipboard.SetText(TextBoxInputFullyQualified.Text);
+            Clipboard.SetText(TextBoxOutputFullyQualified.Text);
         }
         catch
         {
