@@ -113,10 +113,9 @@ public partial class ZoneMultipleEditView : WindowBase
 				zn.HmiDisplayText = this.TextBoxHmiDisplayText.Text;
 			}
 
-			// Only a checked box is written, so OK can set HmiButton to true on all zones but
-			// never to false; null and unchecked both leave it as it is.
-			if (this.CheckBoxManualButton.IsChecked != null
-                && this.CheckBoxManualButton.IsChecked.Value)
+			// A checked or unchecked box is written to HmiButton on all zones; null leaves it
+			// as it is.
+			if (this.CheckBoxManualButton.IsChecked != null)
 			{
 				zn.HmiButton = this.CheckBoxManualButton.IsChecked.Value;
 			}
