@@ -9,7 +9,7 @@ internal static class ProjectItemNodeHelper
     /// <summary>
     /// Swaps two items anywhere in the tree, even under different parents. Each item keeps its own
     /// children, and each takes the other's slot in its sibling order. Throws
-    /// InvalidOperationException if either id is missing.
+    /// InvalidOperationException if either id is missing or one item holds the other.
     /// </summary>
     public static ProjectConfigurationDto SwitchNodes(
         ProjectConfigurationDto projectConfig,
@@ -24,6 +24,11 @@ internal static class ProjectItemNodeHelper
         if (foundLeft.HasNoValue || foundRight.HasNoValue)
         {
             throw new InvalidOperationException("Cannot SwitchNodes(). Node not found.");
+        }
+
+        if (FindNode(foundLeft.Value, right).HasValue || FindNode(foundRight.Value, left).HasValue)
+        {
+            throw new InvalidOperationException("Cannot SwitchNodes(). One node contains the other.");
         }
 
         // Since we're copying it, and replacing left... the instanceID doesn't match
