@@ -349,7 +349,7 @@ internal static class SystemLocalizations
             LcidLocalizationPair = new Dictionary<LanguageCodeIdentifier, string>(),
             Key = "m_vbStepSingle",
             Id = SysvbStepSingle,
-            DefaultLocalization = "Step\nReset",
+            DefaultLocalization = "Step\nSingle",
             Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
@@ -357,7 +357,7 @@ internal static class SystemLocalizations
             LcidLocalizationPair = new Dictionary<LanguageCodeIdentifier, string>(),
             Key = "m_vbStepReset",
             Id = SysvbStepReset,
-            DefaultLocalization = "Step\nIncrement",
+            DefaultLocalization = "Step\nReset",
             Type = LocalizationType.Internal,
         },
         new LocalizationDto("")
