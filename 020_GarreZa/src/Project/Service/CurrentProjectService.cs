@@ -37,6 +37,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     private EventSource<BridelorCreatorProjectSettings> _projectCreatedSource = new();
     private EventSource<Nothing> _projectClosedSource = new();
     private List<BridelorCreatorDriver> _currentlyLoadedDriversFromRepository = new();
+    private HashSet<string> _mappedConnectionPointNames = new();
 
     private bool _projectCurrentlySaving;
     private bool _projectCurrentlyLoading;
@@ -168,8 +169,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetPlants().FirstOrDefault(plant => plant.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Plant", id);
-        _controller?.ExitLock();
+        BridelorCreatorPlant v;
+        try
+        {
+            v = GetPlants().FirstOrDefault(plant => plant.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Plant", id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -178,8 +186,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetHwZones().FirstOrDefault((hwZone) => hwZone.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Hardware Zone", id);
-        _controller?.ExitLock();
+        BridelorCreatorHwZone v;
+        try
+        {
+            v = GetHwZones().FirstOrDefault((hwZone) => hwZone.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Hardware Zone", id);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -188,8 +203,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid) ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
-        _controller?.ExitLock();
+        BridelorCreatorSequence v;
+        try
+        {
+            v = GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid) ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -198,8 +220,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid)?.Drivers.ToList() ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
-        _controller?.ExitLock();
+        List<BridelorCreatorDriver> v;
+        try
+        {
+            v = GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid)?.Drivers.ToList() ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -228,6 +257,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         var allDrivers = GetDrivers();
 
         var definitions = CreateConnectionPointDefinitions(template);
+        _mappedConnectionPointNames = new HashSet<string>(functionInstance.Mappings.Where(m => definitions.ContainsKey(m.ConnectionPointId)).Select(m => definitions[m.ConnectionPointId].Name));
 
         foreach (var driver in allDrivers)
         {
@@ -281,7 +311,8 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 continue;
             }
 
-            paramToDelete.Add(driverParameter);
+            if (!_mappedConnectionPointNames.Contains(driverParameter.Name))
+                paramToDelete.Add(driverParameter);
         }
 
         RemoveFromList(parameters, paramToDelete);
@@ -296,7 +327,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         var cmzToDelete = new ObservableCollection<BridelorCreatorDriverCMZ>();
         foreach (var driverParameter in cmzs)
         {
-            if (!driverParameter.Name.Equals(name))
+            if (!driverParameter.Name.Equals(name) && !_mappedConnectionPointNames.Contains(driverParameter.Name))
             {
                 cmzToDelete.Add(driverParameter);
             }
@@ -320,7 +351,8 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 item.ZoneIn = (IBridelorCreatorZoneIn?)this.GetZone(seqId, zoneId);
                 continue;
             }
-            toDelete.Add(item);
+            if (!_mappedConnectionPointNames.Contains(item.Name))
+                toDelete.Add(item);
         }
         RemoveFromList(outputs, toDelete);
         _controller?.ExitLock();
@@ -340,7 +372,8 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 item.ZoneOut = (IBridelorCreatorZoneOut)GetZone(seqId, zoneId);
                 continue;
             }
-            toDelete.Add(item);
+            if (!_mappedConnectionPointNames.Contains(item.Name))
+                toDelete.Add(item);
         }
         RemoveFromList(inputs, toDelete);
         _controller?.ExitLock();
@@ -421,10 +454,10 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 }
                 catch { }
             }
-            var nonDriverParameters = sequence.Parameters.Where(P => P.DriverInput != null || P.DriverOutput != null).ToList();
-            if (nonDriverParameters != null)
+            var driverLinkedParameters = sequence.Parameters.Where(P => (P.DriverInput != null && driver.Inputs.Any(i => ReferenceEquals(i, P.DriverInput))) || (P.DriverOutput != null && driver.Outputs.Any(o => ReferenceEquals(o, P.DriverOutput)))).ToList();
+            if (driverLinkedParameters != null)
             {
-                foreach (var item in nonDriverParameters)
+                foreach (var item in driverLinkedParameters)
                 {
                     sequence.Parameters.Remove(item);
                 }
@@ -522,9 +555,16 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetSequence(sequenceId).Zones?.FirstOrDefault((zone) => zone.ID == zoneId.Guid)
-            ?? throw DataWithGivenIdDoesNotExistWithin("Sequence", sequenceId, "Zone", zoneId);
-        _controller?.ExitLock();
+        BridelorCreatorZoneBase v;
+        try
+        {
+            v = GetSequence(sequenceId).Zones?.FirstOrDefault((zone) => zone.ID == zoneId.Guid)
+                ?? throw DataWithGivenIdDoesNotExistWithin("Sequence", sequenceId, "Zone", zoneId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
 
     }
@@ -534,9 +574,16 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetAllParameters().FirstOrDefault((param) => param.ID == parameterId.Guid)
-            ?? throw DataWithGivenIdDoesNotExist("Parameter", parameterId);
-        _controller?.ExitLock();
+        BridelorCreatorParameter v;
+        try
+        {
+            v = GetAllParameters().FirstOrDefault((param) => param.ID == parameterId.Guid)
+                ?? throw DataWithGivenIdDoesNotExist("Parameter", parameterId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -557,8 +604,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetSequence(sequenceId).Parameters;
-        _controller?.ExitLock();
+        IEnumerable<BridelorCreatorParameter> v;
+        try
+        {
+            v = GetSequence(sequenceId).Parameters;
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -567,9 +621,16 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var (plant, hw, seq) = SequenceNameSpace(sequenceId);
-        var v = plant.Parameters.Concat(hw.Parameters).Concat(seq.Parameters).ToArray();
-        _controller?.ExitLock();
+        IEnumerable<BridelorCreatorParameter> v;
+        try
+        {
+            var (plant, hw, seq) = SequenceNameSpace(sequenceId);
+            v = plant.Parameters.Concat(hw.Parameters).Concat(seq.Parameters).ToArray();
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -578,8 +639,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Input).ToArray();
-        _controller?.ExitLock();
+        IEnumerable<BridelorParameterList> v;
+        try
+        {
+            v = GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Input).ToArray();
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -588,8 +656,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Output).ToArray();
-        _controller?.ExitLock();
+        IEnumerable<BridelorParameterList> v;
+        try
+        {
+            v = GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Output).ToArray();
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -613,6 +688,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 }
             }
         }
+        _controller?.ExitLock();
         throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
     }
 
@@ -621,9 +697,16 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetSequence(sequenceId).ParameterLists?.ToArray()
-            ?? throw CollectionMustNotBeNull("Sequence", sequenceId, nameof(BridelorCreatorSequence.ParameterLists));
-        _controller?.ExitLock();
+        IEnumerable<BridelorParameterList> v;
+        try
+        {
+            v = GetSequence(sequenceId).ParameterLists?.ToArray()
+                ?? throw CollectionMustNotBeNull("Sequence", sequenceId, nameof(BridelorCreatorSequence.ParameterLists));
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
     }
 
@@ -632,9 +715,16 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        var v = GetAllParameterLists(sequenceId).FirstOrDefault((list) => list.Id == parameterListId.Guid)
-            ?? throw DataWithGivenIdDoesNotExistWithin("Sequence", sequenceId, "Parameter List", parameterListId);
-        _controller?.ExitLock();
+        BridelorParameterList v;
+        try
+        {
+            v = GetAllParameterLists(sequenceId).FirstOrDefault((list) => list.Id == parameterListId.Guid)
+                ?? throw DataWithGivenIdDoesNotExistWithin("Sequence", sequenceId, "Parameter List", parameterListId);
+        }
+        finally
+        {
+            _controller?.ExitLock();
+        }
         return v;
 
     }
