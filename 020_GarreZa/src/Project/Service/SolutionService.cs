@@ -172,8 +172,9 @@ namespace GarreZa.Project.Service
             Maybe<ProjectConfigurationNodeDto> foundItem = ProjectItemNodeHelper.FindNode(project.ProjectConfiguration, sourceItemInfoDto);
             if (foundItem.HasValue)
             {
-                // Both the node name and its destination path change. Folders and files move on
-                // disk through GetDestinationPath, while other types keep their path.
+                // Both the node name and its destination path change. Folders and files get their
+                // new path through GetDestinationPath and are moved on disk by the caller, while
+                // other types keep their path.
                 var changedNode = foundItem.Value with { ItemInfo = foundItem.Value.ItemInfo with { Name = newName } , DestinationPath = GetDestinationPath(contextMenuInfo, foundItem.Value, newName)};
                 // The node is replaced by its instance id and its children are kept. Renaming a
                 // folder therefore does not rebuild the subtree.
@@ -1087,7 +1088,7 @@ namespace GarreZa.Project.Service
 
             // The in-memory paths and the solution entry are updated first, then the directory is
             // moved. The solution is then reopened from disk.
-            UpdateFilePathsAndSolution(currentProject, updatedConfig, oldName, newProjectName);
+            await UpdateFilePathsAndSolution(currentProject, updatedConfig, oldName, newProjectName);
 
             await OpenSolution(LoadedSolutionInfo.Value.FullFilePath);
             RaiseEventProjectSaved();
@@ -1198,25 +1199,31 @@ namespace GarreZa.Project.Service
             return Maybe<ProjectConfigurationDto>.Nothing;
         }
 
-        private void UpdateFilePathsAndSolution(LoadedProjectInfo project, ProjectConfigurationDto modifiedConfig, string oldName, string newName)
+        private async Task UpdateFilePathsAndSolution(LoadedProjectInfo project, ProjectConfigurationDto modifiedConfig, string oldName, string newName)
         {
-            var filePath = project.FullFilePath.ReplaceLast(oldName, newName);
+            var filePath = ReplaceInDirectory(project.FullFilePath, oldName, newName);
             UpdateCurrentSolutionInfo(modifiedConfig, filePath);
             // The solution's relative path for the project is rewritten with the same name
             // replacement as the file path.
-            UpdateSolutionProjectPath(project.ProjectConfiguration.Id, oldName, newName);
+            await UpdateSolutionProjectPath(project.ProjectConfiguration.Id, oldName, newName);
             MoveProjectDirectory(project.FullFilePath, oldName, newName);
             UpdateLoadedProject(project, oldName, newName);
         }
 
-        private async void UpdateSolutionProjectPath(ProjectConfigurationId configId, string oldName, string newName)
+        private static string ReplaceInDirectory(string path, string oldName, string newName)
+        {
+            string directory = Path.GetDirectoryName(path) ?? string.Empty;
+            return Path.Combine(directory.ReplaceLast(oldName, newName), Path.GetFileName(path));
+        }
+
+        private async Task UpdateSolutionProjectPath(ProjectConfigurationId configId, string oldName, string newName)
         {
             var solutionConfiguration = LoadedSolutionInfo.Value.SolutionConfiguration;
             if (solutionConfiguration.Projects.TryGetValue(configId, out var projectInfo))
             {
                 solutionConfiguration.Projects[configId] = projectInfo with
                 {
-                    RelativePath = projectInfo.RelativePath.ReplaceLast(oldName, newName)
+                    RelativePath = ReplaceInDirectory(projectInfo.RelativePath, oldName, newName)
                 };
             }
             // The event is raised with the current info after its Projects dictionary has been
