@@ -584,7 +584,7 @@ internal class ProjectUpgradeHelper
             for (int i = 0; i < crossInterlockValues.Length; i++)
             {
                 bool value = crossInterlockValues[i];
-                if (value)
+                if (value && zoneIdByIndex.ContainsKey(i))
                 {
                     var newInterlockValue = new ZoneInterlockValueEntity();
                     newInterlockValue.TargetZone = zoneIdByIndex[i];
