@@ -39,9 +39,8 @@ namespace GarreZa.Property.Model
                 _selectedItem = value;
                 OnPropertyChanged(nameof(SelectedItem));
 
-                // This throws when the value is null, after SelectedItem has already changed and
-                // been announced.
-                SelectedItemDisplayText = _selectedItem.DisplayText;
+                // A null value shows the same text as before any item was selected.
+                SelectedItemDisplayText = _selectedItem?.DisplayText ?? "None";
             }
         }
 
