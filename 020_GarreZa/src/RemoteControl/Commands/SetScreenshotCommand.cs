@@ -107,7 +107,10 @@ internal class SetScreenshotCommand : IRemoteControlCommand
                 using (MemoryStream mystream = new MemoryStream())
                 {
                     pngEncoder.Save(mystream);
-                    rendertarget = System.Drawing.Image.FromStream(mystream);
+                    using (var streamImage = System.Drawing.Image.FromStream(mystream))
+                    {
+                        rendertarget = new Bitmap(streamImage);
+                    }
                 }
 
                 Bitmap itempbitmap = new Bitmap(rendertarget);
@@ -122,6 +125,7 @@ internal class SetScreenshotCommand : IRemoteControlCommand
         catch (Exception ex)
         {
             MessageBox.Show(ex.ToString());
+            throw;
         }
     }
 }
