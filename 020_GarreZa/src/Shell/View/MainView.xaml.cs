@@ -568,10 +568,9 @@ public partial class MainView : UserControl, IEditorElementContainer
                         {
                             if (elementId.Equals(editorElement.ElementId))
                             {
-                                // For an unpinned pane, the returned container is the parent of
-                                // the pane group, not the group itself, so removal through
-                                // Item1.Items may not find the pane.
-                                return (itemCollection, radPane);
+                                // For an unpinned pane, the returned container is the pane
+                                // group that owns it.
+                                return (paneGroup, radPane);
                             }
                         }
                     }
