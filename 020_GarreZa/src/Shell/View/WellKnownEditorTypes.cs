@@ -42,7 +42,7 @@ internal static class WellKnownEditorTypes
     public static EditorElementTypeId LogicLayer { get; } = new EditorElementTypeId(Guid.Parse("2132f113-42c7-4bf4-a2dc-5191061e32e0"));
 
     /// <summary>Release-Notes-Seite.</summary>
-    public static EditorElementTypeId ReleaseNotes { get; } = new EditorElementTypeId(Guid.Parse("2132f113-42c7-4bf4-a2dc-5191061e32e0"));
+    public static EditorElementTypeId ReleaseNotes { get; } = new EditorElementTypeId(Guid.Parse("6d3b8e41-2f7a-4c59-9a1e-b84c07d3f2a6"));
 
     /// <summary>Lizensz-Infos-Seite.</summary>
     public static EditorElementTypeId LicenseInformation { get; } = new EditorElementTypeId(Guid.Parse("4ebe9d51-7ccf-4867-b797-bc9c5b42e785"));
