@@ -36,7 +36,7 @@ public class StepGroupStyleSelector : StyleSelector
                 // "BridelorBrushBackgroundStep" resource key.
                 defaultStyle = new Style(typeof(GridViewCell)) { BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle") };
 
-                defaultStyle.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundStep" }));
+                defaultStyle.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundStep")));
             }
 
             return defaultStyle;
