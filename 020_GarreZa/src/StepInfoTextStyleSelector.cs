@@ -31,7 +31,7 @@ public class StepInfoTextStyleSelector : StyleSelector
             {
                 defaultStyle = new Style(typeof(GridViewCell)) { BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle") };
 
-                defaultStyle.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundStep" }));
+                defaultStyle.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundStep")));
 
                 // The value must be a double, because FontSize is a double property. The size is
                 // in device-independent units.
