@@ -271,7 +271,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStep.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundStep"}));
+                styleBridelorCreatorStep.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundStep")));
             }
             return styleBridelorCreatorStep;
         }
@@ -283,7 +283,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepTimer.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundTimer" }));
+                styleBridelorCreatorStepTimer.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundTimer")));
             }
 
             return styleBridelorCreatorStepTimer;
@@ -296,7 +296,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepJump.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundJump" }));
+                styleBridelorCreatorStepJump.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundJump")));
             }
 
             return styleBridelorCreatorStepJump;
@@ -309,7 +309,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepJumpAbsolute.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundJumpAbsolute" }));
+                styleBridelorCreatorStepJumpAbsolute.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundJumpAbsolute")));
             }
 
             return styleBridelorCreatorStepJumpAbsolute;
@@ -322,7 +322,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepCrossSequenceSlaveSetter.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundReceiverSetter" }));
+                styleBridelorCreatorStepCrossSequenceSlaveSetter.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundReceiverSetter")));
             }
 
             return styleBridelorCreatorStepCrossSequenceSlaveSetter;
@@ -335,7 +335,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepCrossSequenceSlaveGetter.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundReceiverGetter" }));
+                styleBridelorCreatorStepCrossSequenceSlaveGetter.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundReceiverGetter")));
             }
 
             return styleBridelorCreatorStepCrossSequenceSlaveGetter;
@@ -348,7 +348,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepCrossSequenceMasterSetter.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundSenderSetter" }));
+                styleBridelorCreatorStepCrossSequenceMasterSetter.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundSenderSetter")));
             }
 
             return styleBridelorCreatorStepCrossSequenceMasterSetter;
@@ -361,7 +361,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepCrossSequenceMasterGetter.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundSenderGetter" }));
+                styleBridelorCreatorStepCrossSequenceMasterGetter.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundSenderGetter")));
             }
 
             return styleBridelorCreatorStepCrossSequenceMasterGetter;
@@ -374,7 +374,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepLoop.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundLoop" }));
+                styleBridelorCreatorStepLoop.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundLoop")));
             }
 
             return styleBridelorCreatorStepLoop;
@@ -387,7 +387,7 @@ public class StepNameStyleSelector : StyleSelector
                 {
                     BasedOn = (Style)Application.Current.FindResource("GridViewCellStyle")
                 };
-                styleBridelorCreatorStepDecision.Setters.Add(new Setter(Control.BackgroundProperty, new StaticResourceExtension() { ResourceKey = "BridelorBrushBackgroundDecision" }));
+                styleBridelorCreatorStepDecision.Setters.Add(new Setter(Control.BackgroundProperty, Application.Current.TryFindResource("BridelorBrushBackgroundDecision")));
             }
 
             return styleBridelorCreatorStepDecision;
