@@ -133,7 +133,7 @@ namespace GarreZa
             static Style CreateCellStyle(object background)
             {
                 var style = new Style(typeof(GridViewCell)) { BasedOn = (Style)(Application.Current.FindResource("GridViewCellStyle")) };
-                style.Setters.Add(new Setter(Control.BackgroundProperty, background));
+                style.Setters.Add(new Setter(Control.BackgroundProperty, background is StaticResourceExtension resource ? Application.Current.TryFindResource(resource.ResourceKey) : background));
                 return style;
             }
         }
