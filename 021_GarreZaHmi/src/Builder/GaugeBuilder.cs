@@ -153,10 +153,20 @@ namespace GarreZa.Hmi.Builder
 
         private string GetRangesString()
         {
-            // Ranges are written only when the list is non-empty; the list is interpolated
-            // directly into the attribute.
-            var hmmm = _ranges != null && _ranges.Count > 0 ? $"\r\nRanges =\"{_ranges}\" " : "";
+            // Ranges are written only when the list is non-empty; the list is written
+            // into the attribute as an array of GaugeRange, the type the gauge component takes.
+            var hmmm = _ranges != null && _ranges.Count > 0 ? $"\r\nRanges =\"{GetRangesExpression()}\" " : "";
             return hmmm ?? "";
+        }
+
+        private string GetRangesExpression()
+        {
+            var items = new List<string>();
+            foreach (var (from, to, color) in _ranges)
+            {
+                items.Add($"new GaugeRange({from}, {to}, \"{color}\")");
+            }
+            return "@(new GaugeRange[] { " + string.Join(", ", items) + " })";
         }
 
         internal void SetActiveProcessValueBool(bool activeProcessValue)
