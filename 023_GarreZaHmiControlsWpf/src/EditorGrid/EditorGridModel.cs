@@ -467,6 +467,11 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
             CurrentElement = Grid.GetElement(position[1] + yChange, position[0] + xChange);
             if (CurrentElement == null)
                 return;
+            if (!CurrentElement.EmptySpace)
+            {
+                CurrentElement = previousElement;
+                return;
+            }
             // The element is rebuilt at the target cell first, then the old cell is replaced by a
             // reset copy, so both cells stay filled.
             CurrentElement = UIEditorElementHelper.GetCorrectUIElement(previousElement, CurrentElement.CellId, false);
