@@ -1,3 +1,4 @@
+using System.Text.Json.Serialization;
 using GarreZa.Hmi.Plugin.Model;
 
 namespace GarreZa.Hmi.Plugin.Model.RestApi;
@@ -6,9 +7,10 @@ public class ProcessValuesSetRequest
     public ProcessValuesSetRequest() { }
 
     /// <summary>
-    /// Being private, this property is skipped by System.Text.Json, and a request built with the
+    /// Though private, this property is included by System.Text.Json, and a request built with the
     /// parameterless constructor leaves it null.
     /// </summary>
+    [JsonInclude]
     private IEnumerable<ApiProcessValue> ApiProcessValues { get; set; }
 
     /// <summary>
