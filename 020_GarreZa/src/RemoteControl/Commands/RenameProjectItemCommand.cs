@@ -56,9 +56,25 @@ internal class RenameProjectItemCommand : IRemoteControlCommand
             {
                 var node = nodeResult.Value;
                 var itemInfo = node.ItemInfo with { Name = itemArguments.newName };
+                var projectId = projectInfo.Value.ProjectConfiguration.Id;
+                var oldPath = _solutionService.GetFullPath(projectId, node);
                 // Renamed in the project as the solution explorer's own rename does, then shown.
                 await _solutionService.RenameItem(ContextMenuInfo.Create(WellKnownContextMenuTypes.Rename,
-                    ProjectItemConverter.Convert(projectInfo.Value.ProjectConfiguration.Id, node)), itemArguments.newName);
+                    ProjectItemConverter.Convert(projectId, node)), itemArguments.newName);
+                // Like the solution explorer, a renamed file or folder is moved on disk to its new path.
+                var renamedNode = ProjectItemNodeHelper.FindNode(_solutionService.GetProject(projectId).ProjectConfiguration, itemArguments.ProjectItemInstanceId).Value;
+                var newPath = _solutionService.GetFullPath(projectId, renamedNode);
+                if (!oldPath.Equals(newPath))
+                {
+                    if (File.Exists(oldPath))
+                    {
+                        File.Move(oldPath, newPath);
+                    }
+                    else if (Directory.Exists(oldPath))
+                    {
+                        Directory.Move(oldPath, newPath);
+                    }
+                }
 
                 await ShowInSolutionExplorer(itemInfo);
 
