@@ -1,9 +1,13 @@
 using System.Net;
 using System.Text;
+using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
 using Bridelor.Project.Model.WellKnownIds;
 using Calsavex.Remote;
+using GarreZa.Pages.SolutionExplorer.Model;
+using GarreZa.Pages.SolutionExplorer.View;
+using GarreZa.Project.Model.Converter;
 using GarreZa.Project.Model.ProjectItems;
 using GarreZa.Project.Service;
 using GarreZa.RemoteControl;
@@ -65,6 +69,23 @@ public class RemoteControlTests
         Assert.Equal("Filling", (await services.GetRequiredService<ISequenceInfoService>().Get(new SequenceId(sequenceId))).Name);
         Assert.Equal("Filling", ProjectItemNodeHelper.FindNodes(solutions.LoadedProjects.Values.Single().ProjectConfiguration,
             WellKnownProjectItemTypes.SequenceInfo).Single().ItemInfo.Name);
+        solutions.UnregisterSolution();
+    }
+
+    [Fact]
+    public async Task RenameProjectItem_MovesARenamedFolderOnDisk()
+    {
+        var (_, solutions) = await StartTests.NewSolution();
+        RemoteService.Register(new RenameProjectItemCommand(solutions, null!));
+        var project = solutions.LoadedProjects.Values.Single();
+        await solutions.AddItem(ContextMenuInfo.Create(WellKnownContextMenuTypes.AddFolder, ProjectItemConverter.Convert(project.ProjectConfiguration.Id,
+            new ProjectItemInfoDto(project.ProjectConfiguration.Name) { TypeId = WellKnownProjectItemTypes.ProjectConfiguration })), WellKnownProjectItemTypes.Folder);
+        var folder = ProjectItemNodeHelper.FindNodes(solutions.LoadedProjects.Values.Single().ProjectConfiguration, WellKnownProjectItemTypes.Folder).Single();
+
+        await ExecuteCommand($"renameprojectitem {folder.ItemInfo.InstanceId.Guid} Manuals");
+
+        Assert.True(Directory.Exists(Path.Combine(project.TargetInfo.RootFolder, "Manuals")));
+        Assert.False(Directory.Exists(Path.Combine(project.TargetInfo.RootFolder, folder.DestinationPath)));
         solutions.UnregisterSolution();
     }
 
