@@ -21,10 +21,10 @@ public partial class HmiPageDiagramView : UserControlBase
 
     private void RadDiagram_PreviewKeyDown(object sender, KeyEventArgs e)
     {
-        if (e.Key == Key.Delete)
+        if (e.Key == Key.Delete && !this.RadDiagram.Shapes.Any(s => s.IsInEditMode))
         {
-            // Delete is sent to the mediator, and the event is not marked handled, so the
-            // diagram's own key handling still runs.
+            // Delete is sent to the mediator unless a shape's text is being edited, and the event
+            // is not marked handled, so the diagram's own key handling still runs.
             this.Mediator.DeleteShapes();
         }
     }
