@@ -1333,10 +1333,11 @@ public partial class DriverEditView
         foreach (var parameter in foundParameters)
         {
             var newParameter = CreateNewParameter(parameter, Sequence);
+            var baseName = parameter.ParentDriver.FriendlyName + " " + parameter.Variable.name;
 
-            // CreateNewParameter already makes the name unique, so this check normally succeeds
-            // and a fresh parameter is created each time.
-            if (!Sequence.Parameters.Any(p => p.Name == newParameter.Name))
+            // CreateNewParameter makes the name unique, so an existing parameter is looked up by
+            // the name before the suffix and reused.
+            if (!Sequence.Parameters.Any(p => p.Name == baseName))
             {
                 Sequence.Parameters.Add(newParameter);
                 parameter.Parameter = newParameter;
@@ -1354,8 +1355,15 @@ public partial class DriverEditView
             }
             else
             {
-                parameter.Parameter = Sequence.Parameters.FirstOrDefault(p => p.Name == newParameter.Name);
-                ((IBridelorCreatorZoneOut)zone).OutputAnalogSetpointParameter = parameter.Parameter;
+                parameter.Parameter = Sequence.Parameters.FirstOrDefault(p => p.Name == baseName);
+                if (zone is IBridelorCreatorZoneOut existingOut)
+                {
+                    existingOut.OutputAnalogSetpointParameter = parameter.Parameter;
+                }
+                else if (zone is IBridelorCreatorZoneIn existingIn)
+                {
+                    existingIn.InputAnalogSetpointParameter = parameter.Parameter;
+                }
 
                 message += "Successfully attached associated Parameter: " + parameter.Parameter.Name + Environment.NewLine;
             }
@@ -1921,6 +1929,7 @@ public partial class DriverEditView
                     if (relatedDriverOutput != null)
                     {
                         DeleteAllRelatedParametersForADriverInOutput(relatedDriverOutput);
+                        relatedDriverOutput.ZoneIn = null;
                     }
                     Sequence.Zones.Remove((BridelorCreatorZoneBase)driverInput.ZoneOut!);
                     DeleteAllRelatedParametersForADriverInOutput(driverInput);
@@ -2021,6 +2030,11 @@ public partial class DriverEditView
                         relatedDriverInput.ZoneOut = null;
                     }
                     Sequence.Zones.Remove((BridelorCreatorZoneBase)driverOutput.ZoneIn!);
+                    if (driverOutput.ZoneInInv != null)
+                    {
+                        Sequence.Zones.Remove((BridelorCreatorZoneBase)driverOutput.ZoneInInv);
+                        driverOutput.ZoneInInv = null;
+                    }
                     DeleteAllRelatedParametersForADriverInOutput(driverOutput);
                 }
 
