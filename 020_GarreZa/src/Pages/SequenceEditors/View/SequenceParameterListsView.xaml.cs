@@ -34,7 +34,7 @@ public partial class SequenceParameterListsView : UserControlBase
         {
             foreach (var parameterList in parameterLists)
             {
-                if (!ReferenceEquals(parameterList, e.Cell.DataContext) && parameterList.Name == e.NewValue.ToString())
+                if (!ReferenceEquals(parameterList, e.Cell.DataContext) && parameterList.Name == Convert.ToString(e.NewValue))
                 {
                     e.IsValid = false;
                     e.ErrorMessage = "There is another parameter list with the same name.";
