@@ -1490,8 +1490,8 @@ namespace GarreZa.Pages.SequenceEditors.View
                 if(paramter.TwinCatDataType == Bridelor.Core.ParameterTwinCatType.TIME)
                 {
                     // The unit check applies only to TIME and ignores case. Allowed units are ms,
-                    // s, m, h and d. A null unit would throw here.
-                    string newValue = e.NewValue.ToString().ToLower();
+                    // s, m, h and d. A cleared unit is rejected too.
+                    string newValue = Convert.ToString(e.NewValue).ToLower();
                     if(newValue != "ms" && newValue != "s" && newValue !="m" && newValue != "h" && newValue != "d")
                     {
                         e.IsValid = false;
@@ -1508,7 +1508,7 @@ namespace GarreZa.Pages.SequenceEditors.View
         private static void ValidateColumnInitialValue(Telerik.Windows.Controls.GridViewCellValidatingEventArgs e)
         {
             // An empty initial value is always accepted, whatever its type or limits.
-            if (!string.IsNullOrWhiteSpace(e.NewValue.ToString()))
+            if (!string.IsNullOrWhiteSpace(Convert.ToString(e.NewValue)))
             {
                 ValidationResult validResult = ValidationResult.Valid();
                 Bridelor.Core.BridelorCreatorParameter parameter = e.Cell.DataContext as Bridelor.Core.BridelorCreatorParameter;
@@ -1605,7 +1605,7 @@ namespace GarreZa.Pages.SequenceEditors.View
         /// <param name="e">The <see cref="Telerik.Windows.Controls.GridViewCellValidatingEventArgs"/> instance containing the event data.</param>
         private void ValidateParameterName(Telerik.Windows.Controls.GridViewCellValidatingEventArgs e)
         {
-            ValidationResult validResult = ValidateParameterName(e.NewValue.ToString());
+            ValidationResult validResult = ValidateParameterName(Convert.ToString(e.NewValue));
             if (!validResult.IsValid)
             {
                 e.IsValid = validResult.IsValid;
@@ -1803,7 +1803,7 @@ namespace GarreZa.Pages.SequenceEditors.View
         {
             ValidationResult validResult = ValidationResult.Valid();
             // A cell cleared to an empty limit is always accepted.
-            if (!string.IsNullOrWhiteSpace(e.NewValue.ToString()))
+            if (!string.IsNullOrWhiteSpace(Convert.ToString(e.NewValue)))
             {
                 Bridelor.Core.BridelorCreatorParameter parameter = e.Cell.DataContext as Bridelor.Core.BridelorCreatorParameter;
                 if (parameter != null)
