@@ -25,7 +25,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             // passes this check.
             if (e.Cell.Column.UniqueName == "InitialValue")
             {
-                if (e.NewValue.ToString().Contains(","))
+                if (Convert.ToString(e.NewValue).Contains(","))
                 {
                     e.IsValid = false;
                     e.ErrorMessage = "Only . (dot) character is allowed for the decimal point";
@@ -40,7 +40,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                 {
                     if (zone != e.Row.Item)
                     {
-                        if (zone.Name == e.NewValue.ToString())
+                        if (zone.Name == Convert.ToString(e.NewValue))
                         {
                             e.IsValid = false;
                             e.ErrorMessage = "There is another zone with the same name.";
