@@ -100,7 +100,7 @@ namespace GarreZa.Pages.SequenceEditors.View
 		{
 			// A comma is rejected so that decimal values are always entered with a dot, for
 			// example 1.5 and not 1,5.
-			if (e.Cell.Column.UniqueName == "InitialValue" && e.NewValue.ToString().Contains(","))
+			if (e.Cell.Column.UniqueName == "InitialValue" && Convert.ToString(e.NewValue).Contains(","))
 			{
 				e.IsValid = false;
 				e.ErrorMessage = "Only . (dot) character is allowed for the decimal point";
@@ -113,7 +113,7 @@ namespace GarreZa.Pages.SequenceEditors.View
 				{
 					// The edited row is skipped so keeping its own name is allowed; the comparison
 					// is case sensitive, so Step1 and step1 count as different names.
-					if (step != e.Row.Item && step.Name == e.NewValue.ToString())
+					if (step != e.Row.Item && step.Name == Convert.ToString(e.NewValue))
 					{
 						e.IsValid = false;
 						e.ErrorMessage = "There is another zone with the same name.";
