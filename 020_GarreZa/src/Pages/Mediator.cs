@@ -294,7 +294,17 @@ public class Mediator
         // in ShapeBinds, which is how AddBind later tells a static picture apart from bound
         // shapes.
         var stream = new FileStream((sender as System.Windows.Forms.OpenFileDialog).FileName, FileMode.Open, FileAccess.Read);
-        _diagram.RadDiagram.AddImageShape(stream, new System.Windows.Point(10, 10));
+        try
+        {
+            _diagram.RadDiagram.AddImageShape(stream, new System.Windows.Point(10, 10));
+        }
+        catch (Exception ex) when (ex is NotSupportedException || ex is FileFormatException)
+        {
+            stream.Dispose();
+            BridelorMessageBox.ShowAlertMessage("The selected file could not be loaded as an image.");
+            e.Cancel = true;
+            return;
+        }
 
         SaveDiagramXML();
     }
