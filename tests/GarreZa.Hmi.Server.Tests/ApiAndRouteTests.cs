@@ -67,6 +67,20 @@ public class ApiAndRouteTests(HmiServerFactory factory) : IClassFixture<HmiServe
         Assert.Equal("Received hello", await (await TestPost()).Content.ReadAsStringAsync());
     }
 
+    private sealed record ValueToSet(Calsavex.Connectivity.Common.ProcessValueId Id, float Value, string PlcEndPoint, string PlcAdress,
+        GarreZa.Hmi.Plugin.Model.PlcConnectionType ConnectionType) : GarreZa.Hmi.Plugin.Model.IProcessValue;
+
+    [Fact]
+    public void ProcessValuesSetRequestCarriesItsValuesInTheBody()
+    {
+        var id = Guid.NewGuid();
+        var request = new ProcessValuesSetRequest([new ValueToSet(new(id), 1.5f, "opc.tcp://plc:4840", "Plant.Speed", GarreZa.Hmi.Plugin.Model.PlcConnectionType.OpcUa)]);
+
+        var value = JsonDocument.Parse(JsonSerializer.Serialize(request)).RootElement.GetProperty("ApiProcessValues").EnumerateArray().Single();
+
+        Assert.Equal((id, 1.5f, "Plant.Speed"), (value.GetProperty("Id").GetGuid(), value.GetProperty("Value").GetSingle(), value.GetProperty("PlcAdress").GetString()));
+    }
+
     [Theory]
     [InlineData("/", "id=\"7bde1ddb-7bd3-4da9-8f39-eef5eff51eb3\"")]
     [InlineData("/NotAuthorisedView", "Not authorized")]

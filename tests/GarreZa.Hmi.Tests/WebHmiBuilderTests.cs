@@ -137,6 +137,18 @@ public class WebHmiBuilderTests : IDisposable
     private static string Name(UIDescriptionElement element) => "Component" + element.ElementId.Guid.ToString("N");
 
     [Fact]
+    public void BuildHmi_GaugeWithRanges_PassesTheRangesToTheGauge()
+    {
+        var gauge = Element(UIDescriptionElementTypes.Gauge, VariableDefinition.Create(typeof(double), "MAIN.Level"), 10);
+        gauge.SpecificInfo.Set(new List<(int start, int end, string color)> { (0, 60, "green"), (60, 100, "red") }, ElementSpecificProperties.GaugeRanges);
+
+        Build(Configuration(new HmiPage { Name = "Tank", Elements = [gauge] }));
+
+        Assert.Contains("Ranges =\"@(new GaugeRange[] { new GaugeRange(0, 60, \"green\"), new GaugeRange(60, 100, \"red\") })\"", Read("UserDefined/Pages/Tank.razor"));
+        AssertProjectBuilds();
+    }
+
+    [Fact]
     public void BuildHmi_Twice_ListsCustomThenPluginPagesOnceAndReferencesPluginDlls()
     {
         var dll = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".dll");
