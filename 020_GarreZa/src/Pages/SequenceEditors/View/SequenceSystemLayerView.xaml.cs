@@ -246,7 +246,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             {
                 // The digits 0..3 pass this first check. 1 (interlock) and 2 (sequence) are
                 // additionally rejected when a paired zone already holds 1 or 2 on the same step.
-                if(int.TryParse(e.NewValue.ToString(), out int newVal) && (newVal >= 0 && newVal <= 3))
+                if(int.TryParse(Convert.ToString(e.NewValue), out int newVal) && (newVal >= 0 && newVal <= 3))
                 {
                     if (newVal is 1 or 2)
                     {
@@ -282,7 +282,7 @@ namespace GarreZa.Pages.SequenceEditors.View
 
                     e.IsValid = true;
                 }
-                else if (e.NewValue.ToString().ToLower() is "s" or "i" or "m")
+                else if (Convert.ToString(e.NewValue).ToLower() is "s" or "i" or "m")
                 {
                     foreach (var cell in RadGridViewOperands.SelectedCells)
                     {
@@ -343,7 +343,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                 // branches return with their own verdict, so it decides the result. For example,
                 // "J" fails the first test and gets the generic error, but this pass then sets it
                 // valid on a conditional jump step.
-                string? value = e.NewValue.ToString();
+                string? value = Convert.ToString(e.NewValue);
                 if (!String.IsNullOrEmpty(value))
                 {
                     if(value == "0")
