@@ -219,9 +219,9 @@ namespace GarreZa.Features.Localization.View
 
             if (item is LocalizationTableEntry entry)
             {
-                var key = e.NewValue.ToString()!;
+                var key = Convert.ToString(e.NewValue)!;
 
-                if (_vm.Localizations.Any(l => l.Id != entry.Id && l.Key.Equals(e.NewValue.ToString(), StringComparison.Ordinal)))
+                if (_vm.Localizations.Any(l => l.Id != entry.Id && l.Key.Equals(key, StringComparison.Ordinal)))
                     result = ValidationResult.From(false, "Key must be unique!");
                 else if (Regex.IsMatch(key, @"^\d")) // starts with a digit
                     result = ValidationResult.From(false, "Key cannot start with a number!");
