@@ -746,9 +746,18 @@ namespace GarreZa.Pages.SequenceEditors.View
             if (r.GetValueOrDefault())
             {
                 Stream imageStreamSource = File.Open(openFileDialog.FileName, FileMode.Open);
-                bitmap.BeginInit();
-                bitmap.StreamSource = imageStreamSource;
-                bitmap.EndInit();
+                try
+                {
+                    bitmap.BeginInit();
+                    bitmap.StreamSource = imageStreamSource;
+                    bitmap.EndInit();
+                }
+                catch (Exception ex) when (ex is NotSupportedException || ex is FileFormatException)
+                {
+                    imageStreamSource.Dispose();
+                    BridelorMessageBox.ShowAlertMessage("The selected file could not be loaded as an image.");
+                    return;
+                }
                 image.Source = bitmap;
             }
             var shape = new RadDiagramTextShape
