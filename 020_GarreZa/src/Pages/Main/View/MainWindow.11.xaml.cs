@@ -813,7 +813,7 @@ namespace GarreZa.Pages.Main.View
                                 // Document panes whose header starts with the old name plus a dot
                                 // belong to this page. Replace swaps every occurrence of the old
                                 // name in the header, not just the prefix.
-                                if(pane.Header.ToString().StartsWith(oldItemName + "."))
+                                if(pane.Header?.ToString().StartsWith(oldItemName + ".") == true)
                                 {
                                     pane.Header = pane.Header.ToString().Replace(oldItemName, item.Name);
                                 }
