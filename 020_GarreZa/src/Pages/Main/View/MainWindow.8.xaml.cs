@@ -380,7 +380,7 @@ namespace GarreZa.Pages.Main.View
                 {
                     // The wait cursor is set only when reopening an already docked PlcCode pane.
                     // It is not reset here.
-                    if (RadPaneGroupDocs.Items.Contains(doc) && doc.Header.ToString().EndsWith("PlcCode"))
+                    if (RadPaneGroupDocs.Items.Contains(doc) && doc.Header?.ToString().EndsWith("PlcCode") == true)
                         this.Cursor = Cursors.Wait;
                     OpenDocumentInCenter(doc);
                 }
