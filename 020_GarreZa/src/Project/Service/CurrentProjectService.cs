@@ -37,7 +37,6 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     private EventSource<BridelorCreatorProjectSettings> _projectCreatedSource = new();
     private EventSource<Nothing> _projectClosedSource = new();
     private List<BridelorCreatorDriver> _currentlyLoadedDriversFromRepository = new();
-    private HashSet<string> _mappedConnectionPointNames = new();
 
     private bool _projectCurrentlySaving;
     private bool _projectCurrentlyLoading;
@@ -169,16 +168,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        BridelorCreatorPlant v;
         try
         {
-            v = GetPlants().FirstOrDefault(plant => plant.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Plant", id);
+            return GetPlants().FirstOrDefault(plant => plant.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Plant", id);
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -186,16 +183,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        BridelorCreatorHwZone v;
         try
         {
-            v = GetHwZones().FirstOrDefault((hwZone) => hwZone.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Hardware Zone", id);
+            return GetHwZones().FirstOrDefault((hwZone) => hwZone.ID == id.Guid) ?? throw DataWithGivenIdDoesNotExist("Hardware Zone", id);
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -203,16 +198,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        BridelorCreatorSequence v;
         try
         {
-            v = GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid) ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
+            return GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid) ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -220,16 +213,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        List<BridelorCreatorDriver> v;
         try
         {
-            v = GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid)?.Drivers.ToList() ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
+            return GetSequences().FirstOrDefault((seq) => seq.ID == sequenceId.Guid)?.Drivers.ToList() ?? throw DataWithGivenIdDoesNotExist("Sequence", sequenceId);
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -257,7 +248,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         var allDrivers = GetDrivers();
 
         var definitions = CreateConnectionPointDefinitions(template);
-        _mappedConnectionPointNames = new HashSet<string>(functionInstance.Mappings.Where(m => definitions.ContainsKey(m.ConnectionPointId)).Select(m => definitions[m.ConnectionPointId].Name));
+        var mappedNames = new HashSet<string>(functionInstance.Mappings.Where(m => definitions.ContainsKey(m.ConnectionPointId)).Select(m => definitions[m.ConnectionPointId].Name));
 
         foreach (var driver in allDrivers)
         {
@@ -274,19 +265,19 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                         var definition = definitions[mapping.ConnectionPointId];
                         if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.SignalIn)
                         {
-                            RefreshInInput(driver.Inputs, mapping, definition.Name);
+                            RefreshInInput(driver.Inputs, mapping, definition.Name, mappedNames);
                         }
                         if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.SignalOut)
                         {
-                            RefreshInOutput(driver.Outputs, mapping, definition.Name);
+                            RefreshInOutput(driver.Outputs, mapping, definition.Name, mappedNames);
                         }
                         if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.Parameter)
                         {
-                            RefreshInParameter(driver.Parameters, mapping, definition.Name);
+                            RefreshInParameter(driver.Parameters, mapping, definition.Name, mappedNames);
                         }
                         if (mapping.MappingItemType == FunctionConnectionPointMappingItemType.Cmz)
                         {
-                            RefreshInCmz(driver.CMZs, mapping, definition.Name);
+                            RefreshInCmz(driver.CMZs, mapping, definition.Name, mappedNames);
                         }
                     }
                 }
@@ -298,7 +289,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         return v;
     }
 
-    private void RefreshInParameter(ObservableCollection<BridelorCreatorDriverParameter> parameters, FunctionConnectionPointMappingDto mapping, string name)
+    private void RefreshInParameter(ObservableCollection<BridelorCreatorDriverParameter> parameters, FunctionConnectionPointMappingDto mapping, string name, HashSet<string> mappedNames)
     {
         InitializeFirst();
         _controller?.EnterLock();
@@ -311,7 +302,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 continue;
             }
 
-            if (!_mappedConnectionPointNames.Contains(driverParameter.Name))
+            if (!mappedNames.Contains(driverParameter.Name))
                 paramToDelete.Add(driverParameter);
         }
 
@@ -320,14 +311,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     }
 
 #pragma warning disable IDE0060 // Nicht verwendete Parameter entfernen
-    private void RefreshInCmz(ObservableCollection<BridelorCreatorDriverCMZ> cmzs, FunctionConnectionPointMappingDto mapping, string name)
+    private void RefreshInCmz(ObservableCollection<BridelorCreatorDriverCMZ> cmzs, FunctionConnectionPointMappingDto mapping, string name, HashSet<string> mappedNames)
     {
         InitializeFirst();
         _controller?.EnterLock();
         var cmzToDelete = new ObservableCollection<BridelorCreatorDriverCMZ>();
         foreach (var driverParameter in cmzs)
         {
-            if (!driverParameter.Name.Equals(name) && !_mappedConnectionPointNames.Contains(driverParameter.Name))
+            if (!driverParameter.Name.Equals(name) && !mappedNames.Contains(driverParameter.Name))
             {
                 cmzToDelete.Add(driverParameter);
             }
@@ -337,7 +328,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     }
 #pragma warning restore IDE0060 // Nicht verwendete Parameter entfernen
 
-    private void RefreshInOutput(ObservableCollection<BridelorCreatorDriverOutput> outputs, FunctionConnectionPointMappingDto mapping, string name)
+    private void RefreshInOutput(ObservableCollection<BridelorCreatorDriverOutput> outputs, FunctionConnectionPointMappingDto mapping, string name, HashSet<string> mappedNames)
     {
         InitializeFirst();
         _controller?.EnterLock();
@@ -351,14 +342,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 item.ZoneIn = (IBridelorCreatorZoneIn?)this.GetZone(seqId, zoneId);
                 continue;
             }
-            if (!_mappedConnectionPointNames.Contains(item.Name))
+            if (!mappedNames.Contains(item.Name))
                 toDelete.Add(item);
         }
         RemoveFromList(outputs, toDelete);
         _controller?.ExitLock();
     }
 
-    private void RefreshInInput(ObservableCollection<BridelorCreatorDriverInput> inputs, FunctionConnectionPointMappingDto mapping, string name)
+    private void RefreshInInput(ObservableCollection<BridelorCreatorDriverInput> inputs, FunctionConnectionPointMappingDto mapping, string name, HashSet<string> mappedNames)
     {
         InitializeFirst();
         _controller?.EnterLock();
@@ -372,7 +363,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 item.ZoneOut = (IBridelorCreatorZoneOut)GetZone(seqId, zoneId);
                 continue;
             }
-            if (!_mappedConnectionPointNames.Contains(item.Name))
+            if (!mappedNames.Contains(item.Name))
                 toDelete.Add(item);
         }
         RemoveFromList(inputs, toDelete);
@@ -555,17 +546,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        BridelorCreatorZoneBase v;
         try
         {
-            v = GetSequence(sequenceId).Zones?.FirstOrDefault((zone) => zone.ID == zoneId.Guid)
+            return GetSequence(sequenceId).Zones?.FirstOrDefault((zone) => zone.ID == zoneId.Guid)
                 ?? throw DataWithGivenIdDoesNotExistWithin("Sequence", sequenceId, "Zone", zoneId);
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
 
     }
 
@@ -574,17 +563,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        BridelorCreatorParameter v;
         try
         {
-            v = GetAllParameters().FirstOrDefault((param) => param.ID == parameterId.Guid)
+            return GetAllParameters().FirstOrDefault((param) => param.ID == parameterId.Guid)
                 ?? throw DataWithGivenIdDoesNotExist("Parameter", parameterId);
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -604,16 +591,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        IEnumerable<BridelorCreatorParameter> v;
         try
         {
-            v = GetSequence(sequenceId).Parameters;
+            return GetSequence(sequenceId).Parameters;
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -621,17 +606,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        IEnumerable<BridelorCreatorParameter> v;
         try
         {
             var (plant, hw, seq) = SequenceNameSpace(sequenceId);
-            v = plant.Parameters.Concat(hw.Parameters).Concat(seq.Parameters).ToArray();
+            return plant.Parameters.Concat(hw.Parameters).Concat(seq.Parameters).ToArray();
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -639,16 +622,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        IEnumerable<BridelorParameterList> v;
         try
         {
-            v = GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Input).ToArray();
+            return GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Input).ToArray();
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -656,16 +637,14 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        IEnumerable<BridelorParameterList> v;
         try
         {
-            v = GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Output).ToArray();
+            return GetSequence(sequenceId).ParameterLists.Where(l => l.Type == BridelorParameterListType.Output).ToArray();
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     private (BridelorCreatorPlant plant, BridelorCreatorHwZone hwZone, BridelorCreatorSequence seq) SequenceNameSpace(SequenceId sequenceId)
@@ -697,17 +676,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        IEnumerable<BridelorParameterList> v;
         try
         {
-            v = GetSequence(sequenceId).ParameterLists?.ToArray()
+            return GetSequence(sequenceId).ParameterLists?.ToArray()
                 ?? throw CollectionMustNotBeNull("Sequence", sequenceId, nameof(BridelorCreatorSequence.ParameterLists));
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
     }
 
     /// <inheritdoc/>
@@ -715,17 +692,15 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
-        BridelorParameterList v;
         try
         {
-            v = GetAllParameterLists(sequenceId).FirstOrDefault((list) => list.Id == parameterListId.Guid)
+            return GetAllParameterLists(sequenceId).FirstOrDefault((list) => list.Id == parameterListId.Guid)
                 ?? throw DataWithGivenIdDoesNotExistWithin("Sequence", sequenceId, "Parameter List", parameterListId);
         }
         finally
         {
             _controller?.ExitLock();
         }
-        return v;
 
     }
 
