@@ -58,6 +58,10 @@ namespace Bridelor.Core
 
         public override string ToString() => Name;
 
+        /// <summary>The parameter is linked to one of this driver's own inputs or outputs (the same objects).</summary>
+        public bool IsLinkedTo(BridelorCreatorParameter parameter) =>
+            Inputs.Any(i => ReferenceEquals(i, parameter.DriverInput)) || Outputs.Any(o => ReferenceEquals(o, parameter.DriverOutput));
+
         private static int InterfaceHash(IEnumerable<BridelorCreatorDriverBase> items)
         {
             var hash = new HashCode();

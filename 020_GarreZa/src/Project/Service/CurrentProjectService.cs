@@ -445,7 +445,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
                 }
                 catch { }
             }
-            var driverLinkedParameters = sequence.Parameters.Where(P => (P.DriverInput != null && driver.Inputs.Any(i => ReferenceEquals(i, P.DriverInput))) || (P.DriverOutput != null && driver.Outputs.Any(o => ReferenceEquals(o, P.DriverOutput)))).ToList();
+            var driverLinkedParameters = sequence.Parameters.Where(driver.IsLinkedTo).ToList();
             if (driverLinkedParameters != null)
             {
                 foreach (var item in driverLinkedParameters)

@@ -300,7 +300,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                                         { }
                                     }
 
-                                    var paramters = seq.Parameters.Where(P => (P.DriverInput != null && offendingDriver.Inputs.Any(i => ReferenceEquals(i, P.DriverInput))) || (P.DriverOutput != null && offendingDriver.Outputs.Any(o => ReferenceEquals(o, P.DriverOutput)))).ToList();
+                                    var paramters = seq.Parameters.Where(offendingDriver.IsLinkedTo).ToList();
 
                                     if (paramters != null)
                                     {

@@ -225,7 +225,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                     catch { }
                   }
                   //Parameters
-                  System.Collections.Generic.List<Bridelor.Core.BridelorCreatorParameter> ParList = seq.Parameters.Where(P => (P.DriverInput != null && driver.Inputs.Any(i => ReferenceEquals(i, P.DriverInput))) || (P.DriverOutput != null && driver.Outputs.Any(o => ReferenceEquals(o, P.DriverOutput)))).ToList();
+                  System.Collections.Generic.List<Bridelor.Core.BridelorCreatorParameter> ParList = seq.Parameters.Where(driver.IsLinkedTo).ToList();
                   if (ParList != null)
                   {
                     foreach (var p in ParList)
