@@ -63,14 +63,9 @@ namespace GarreZa.Pages.Main.View
             // New hardware zones always go into the first plant of the project, whichever menu
             // item raised the event.
             BridelorCreatorHwZone hwZone = new BridelorCreatorHwZone();
-            // Zone names are numbered from the count of zones in the first plant; the number is
-            // raised until the name is not used by another zone of that plant.
-            int number = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Count + 1;
-            while (_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Any(z => z.Name == "HwZone" + number))
-            {
-                number++;
-            }
-            string name = "HwZone" + number;
+            // Zone names are numbered from the count of zones in the first plant; a name already
+            // used in that plant gets a "_2", "_3"... suffix.
+            string name = GetNewHwZoneName("HwZone" + (_projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Count + 1), _projectService.CurrentProjectSettings.BridelorCreatorPlants[0]);
             hwZone.ParentPlant = _projectService.CurrentProjectSettings.BridelorCreatorPlants[0];
             hwZone.Name = name;
             _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].HwZones.Add(hwZone);

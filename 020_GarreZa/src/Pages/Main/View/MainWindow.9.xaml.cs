@@ -649,14 +649,9 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
 
                 BridelorCreatorHwZone newHwZone = new BridelorCreatorHwZone();
 
-                // The name comes from the hardware-zone count of the parent plant found above.
-                // The number is raised until the name is not used by another zone of that plant.
-                int nextHwZoneNumber = bridelorHwZone.ParentPlant.HwZones.Count + 1;
-                while (bridelorHwZone.ParentPlant.HwZones.Any(z => z.Name == "HwZone" + nextHwZoneNumber))
-                {
-                    nextHwZoneNumber++;
-                }
-                var nextHwZoneName = "HwZone" + nextHwZoneNumber;
+                // The name comes from the hardware-zone count of the parent plant found above; a
+                // name already used in that plant gets a "_2", "_3"... suffix.
+                var nextHwZoneName = GetNewHwZoneName("HwZone" + (bridelorHwZone.ParentPlant.HwZones.Count + 1), bridelorHwZone.ParentPlant);
 
                 newHwZone.ParentPlant = bridelorHwZone.ParentPlant;
                 newHwZone.Name = nextHwZoneName;
