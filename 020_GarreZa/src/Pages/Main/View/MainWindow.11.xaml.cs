@@ -207,15 +207,8 @@ namespace GarreZa.Pages.Main.View
                     break;
                 default:
                     // Product levels below Standard export only the first sequence of the first
-                    // zone of the first plant. Nothing is exported if the project has no plant,
-                    // zone or sequence, or if no project is loaded.
-                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
-                    if (firstSequence == null)
-                    {
-                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
-                        break;
-                    }
-                    GenerateSequencePlcCodeXml(firstSequence, false, "");
+                    // zone of the first plant.
+                    GenerateFirstSequencePlcCodeXml(false);
                     break;
             }
         }
@@ -230,13 +223,7 @@ namespace GarreZa.Pages.Main.View
                     PlcCodeGeneratorHelper.GeneratePlantPlcCodeXml(_projectService, _settingsService, false, OutputView, _log);
                     break;
                 default:
-                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
-                    if (firstSequence == null)
-                    {
-                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
-                        break;
-                    }
-                    GenerateSequencePlcCodeXml(firstSequence, false, "");
+                    GenerateFirstSequencePlcCodeXml(false);
                     break;
             }
         }
@@ -251,13 +238,7 @@ namespace GarreZa.Pages.Main.View
                     PlcCodeGeneratorHelper.GeneratePlantPlcCodeXml(_projectService, _settingsService, true, OutputView, _log);
                     break;
                 default:
-                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
-                    if (firstSequence == null)
-                    {
-                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
-                        break;
-                    }
-                    GenerateSequencePlcCodeXml(firstSequence, true, "");
+                    GenerateFirstSequencePlcCodeXml(true);
                     break;
             }
         }
@@ -274,15 +255,24 @@ namespace GarreZa.Pages.Main.View
                     PlcCodeGeneratorHelper.GeneratePlantPlcCodeXml(_projectService, _settingsService, true, OutputView, _log);
                     break;
                 default:
-                    var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
-                    if (firstSequence == null)
-                    {
-                        OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
-                        break;
-                    }
-                    GenerateSequencePlcCodeXml(firstSequence, true, "");
+                    GenerateFirstSequencePlcCodeXml(true);
                     break;
             }
+        }
+
+        /// <summary>
+        /// Exports the first sequence of the first zone of the first plant. Nothing is exported if
+        /// the project has no plant, zone or sequence, or if no project is loaded.
+        /// </summary>
+        private void GenerateFirstSequencePlcCodeXml(bool withoutIos)
+        {
+            var firstSequence = _projectService.CurrentProjectSettings?.BridelorCreatorPlants?.FirstOrDefault()?.HwZones?.FirstOrDefault()?.Sequences?.FirstOrDefault();
+            if (firstSequence == null)
+            {
+                OutputView.AddEntry(OutputViewEntry.Info("Nothing to export..."));
+                return;
+            }
+            GenerateSequencePlcCodeXml(firstSequence, withoutIos, "");
         }
 
         private void OnProjectOptimizationConfirmed(object sender, WindowClosedEventArgs e)
