@@ -30,7 +30,7 @@ internal class DeleteItemsCommand : ICommand
 
     private List<IDiagramItem> Items2delete { get; set; }
 
-    private List<System.Action> CommentRestores { get; } = new List<System.Action>();
+    private List<TextShapeContent> RemovedComments { get; } = new List<TextShapeContent>();
 
     private BridelorCreatorSequence Seq { get; }
 
@@ -67,7 +67,7 @@ internal class DeleteItemsCommand : ICommand
 
     public void Execute(object state)
     {
-        CommentRestores.Clear();
+        RemovedComments.Clear();
 
         // Get selected Steps / Shapes && Links
         Items2delete = Diagram.SelectedItems.OfType<IDiagramItem>().Where(s => s.IsInEditMode == false).ToList();
@@ -187,7 +187,7 @@ internal class DeleteItemsCommand : ICommand
                     if (text != null)
                     {
                         Seq.LogicLayerComments.Remove(text);
-                        CommentRestores.Add(() => Seq.LogicLayerComments.Add(text));
+                        RemovedComments.Add(text);
                     }
                 }
             }
@@ -214,7 +214,7 @@ internal class DeleteItemsCommand : ICommand
             Diagram.AddShape(shape);
         }
 
-        foreach (var restore in CommentRestores) restore();
+        foreach (var text in RemovedComments) Seq.LogicLayerComments.Add(text);
 
         // restore connections
         foreach (var connection in Items2delete.OfType<IConnection>()) Diagram.AddConnection(connection);

@@ -743,23 +743,20 @@ namespace GarreZa.Pages.SequenceEditors.View
             var r = openFileDialog.ShowDialog();
             if (!r.GetValueOrDefault())
                 return;
-            if (r.GetValueOrDefault())
+            Stream imageStreamSource = File.Open(openFileDialog.FileName, FileMode.Open);
+            try
             {
-                Stream imageStreamSource = File.Open(openFileDialog.FileName, FileMode.Open);
-                try
-                {
-                    bitmap.BeginInit();
-                    bitmap.StreamSource = imageStreamSource;
-                    bitmap.EndInit();
-                }
-                catch (Exception ex) when (ex is NotSupportedException || ex is FileFormatException)
-                {
-                    imageStreamSource.Dispose();
-                    BridelorMessageBox.ShowAlertMessage("The selected file could not be loaded as an image.");
-                    return;
-                }
-                image.Source = bitmap;
+                bitmap.BeginInit();
+                bitmap.StreamSource = imageStreamSource;
+                bitmap.EndInit();
             }
+            catch (Exception ex) when (ex is NotSupportedException || ex is FileFormatException)
+            {
+                imageStreamSource.Dispose();
+                BridelorMessageBox.ShowAlertMessage("The selected file could not be loaded as an image.");
+                return;
+            }
+            image.Source = bitmap;
             var shape = new RadDiagramTextShape
             {
                 Content = image,

@@ -232,7 +232,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                 object item = e.Cell.ParentRow.Item;
                 if(item is BridelorCreatorStepBase stepBase)
                 {
-                    if (seq.Steps.Count(s=>s != stepBase && s.Name == e.NewValue?.ToString()) >= 1)
+                    if (seq.Steps.Any(s=>s != stepBase && s.Name == e.NewValue?.ToString()))
                     {
                         e.IsValid = false;
                         e.ErrorMessage = "There is another step with the same name.";
