@@ -288,8 +288,8 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
                                 scaledItemArea.Width, scaledItemArea.Height);
                             image.Dispose();
                             // ReSharper disable once MergeCastWithTypeCheck
-                            var tmp1 = radDiagramShape.Content as string;
-                            if (tmp1 != null)
+                            var shapeText = radDiagramShape.Content as string;
+                            if (shapeText != null)
                             {
                                 var font = new XFont(
             BridelorPdf.DefaultFontFamily,
@@ -302,9 +302,9 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
                                 var maxLengthOfText = scaledItemArea.Width - (maxWidthOfTitle * factor);
 
                                 // ReSharper restore PossibleNullReferenceException
-                                if (gfx.MeasureString(tmp1, font).Width < maxLengthOfText)
+                                if (gfx.MeasureString(shapeText, font).Width < maxLengthOfText)
                                 {
-                                    gfx.DrawString(tmp1, font, XBrushes.White,
+                                    gfx.DrawString(shapeText, font, XBrushes.White,
                                                    new XRect(-scaledItemArea.Width / 2, -scaledItemArea.Height / 2, scaledItemArea.Width, scaledItemArea.Height),
                                                    stringFormat);
                                 }
@@ -315,7 +315,7 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
                                     // is added as line spacing.
                                     var lineHeight = gfx.MeasureString("Öq", font).Height + (1 * factor);
 
-                                    var lines = BridelorPdf.SplitString(tmp1, maxLengthOfText, gfx, font);
+                                    var lines = BridelorPdf.SplitString(shapeText, maxLengthOfText, gfx, font);
                                     // Starts the first line above centre by half of the total
                                     // block height, so the wrapped lines are vertically centred on
                                     // the shape's origin. For example, 3 lines give y = -1
