@@ -266,7 +266,7 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
             // apart partway through.
             foreach (var item in logicalItems)
             {
-                ((item.ParentOfType<RadTreeViewItem>() as RadTreeViewItem)!.Items).Remove(item);
+                item.ParentOfType<RadTreeViewItem>()!.Items.Remove(item);
             }
 
         }
@@ -292,7 +292,7 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
 
             foreach (var item in logicalItems)
             {
-                ((item.ParentOfType<RadTreeViewItem>() as RadTreeViewItem)!.Items).Remove(item);
+                item.ParentOfType<RadTreeViewItem>()!.Items.Remove(item);
             }
         }
         catch (Exception ex)
@@ -316,7 +316,7 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
         }
         // A pane closed by the user leaves the group but the cached instance is kept. It is
         // re-added here instead of being rebuilt.
-        if (!((bool)RadPaneGroupDocs.Items.Contains(this.docPageTargetMachine)))
+        if (!RadPaneGroupDocs.Items.Contains(this.docPageTargetMachine))
         {
             RadPaneGroupDocs.Items.Add(this.docPageTargetMachine);
         }
@@ -336,7 +336,7 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
             this.docPageLicense.Header = "License";
             this.docPageLicense.Content = new LicenseView();
         }
-        if (!((bool)RadPaneGroupDocs.Items.Contains(this.docPageLicense)))
+        if (!RadPaneGroupDocs.Items.Contains(this.docPageLicense))
         {
             RadPaneGroupDocs.Items.Add(this.docPageLicense);
         }
@@ -355,7 +355,7 @@ public partial class MainWindow : Calsavex.Wpf.View.WindowBase
             this.docStartPage.Header = "Start page";
             this.docStartPage.Content = new StartView();
         }
-        if (!((bool)RadPaneGroupDocs.Items.Contains(this.docStartPage)))
+        if (!RadPaneGroupDocs.Items.Contains(this.docStartPage))
         {
             RadPaneGroupDocs.Items.Add(this.docStartPage);
         }

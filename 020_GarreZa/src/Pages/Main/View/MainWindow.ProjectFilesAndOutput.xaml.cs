@@ -47,7 +47,7 @@ public partial class MainWindow
         var ctrl = sender as Button;
         if (ctrl != null)
         {
-            var data = (ctrl as FrameworkElement).DataContext as IBridelorCreatorZoneIn;
+            var data = ctrl.DataContext as IBridelorCreatorZoneIn;
             if (data != null)
             {
                 var windowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
@@ -61,7 +61,7 @@ public partial class MainWindow
                 selectParameterView.Parameters = ((BridelorCreatorZoneBase)data).ParentSequence.AllParameters;
 
                 var containerWindow = new ContainerWindow(windowConfig, selectParameterView);
-                containerWindow.Owner = (Global.MainWindow as Window);
+                containerWindow.Owner = Global.MainWindow;
                 containerWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 // OK starts disabled so it cannot be confirmed before a parameter is selected.
                 containerWindow.SetEnabled(WellKnownUiActionEvents.ButtonOkClicked, false);
@@ -87,7 +87,7 @@ public partial class MainWindow
         var ctrl = sender as Button;
         if (ctrl != null)
         {
-            var data = (ctrl as FrameworkElement).DataContext as IBridelorCreatorZoneIn;
+            var data = ctrl.DataContext as IBridelorCreatorZoneIn;
             if (data != null)
             {
                 var windowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
@@ -99,7 +99,7 @@ public partial class MainWindow
                 selectParameterView.Parameters = ((BridelorCreatorZoneBase)data).ParentSequence.AllParameters;
 
                 var containerWindow = new ContainerWindow(windowConfig, selectParameterView);
-                containerWindow.Owner = (Global.MainWindow as Window);
+                containerWindow.Owner = Global.MainWindow;
                 containerWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 containerWindow.SetEnabled(WellKnownUiActionEvents.ButtonOkClicked, false);
 
@@ -123,7 +123,7 @@ public partial class MainWindow
         var ctrl = sender as Button;
         if (ctrl != null)
         {
-            var data = (ctrl as FrameworkElement).DataContext as IBridelorCreatorZoneOut;
+            var data = ctrl.DataContext as IBridelorCreatorZoneOut;
             if (data != null)
             {
                 var windowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
@@ -135,7 +135,7 @@ public partial class MainWindow
                 selectParameterView.Parameters = ((BridelorCreatorZoneBase)data).ParentSequence.AllParameters;
 
                 var containerWindow = new ContainerWindow(windowConfig, selectParameterView);
-                containerWindow.Owner = (Global.MainWindow as Window);
+                containerWindow.Owner = Global.MainWindow;
                 containerWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 containerWindow.SetEnabled(WellKnownUiActionEvents.ButtonOkClicked, false);
 
@@ -160,7 +160,7 @@ public partial class MainWindow
         if (ctrl != null)
         {
             // Timer steps use TIME parameters and offer only the sequence's timer parameters.
-            var data = (ctrl as FrameworkElement).DataContext as BridelorCreatorStepTimer;
+            var data = ctrl.DataContext as BridelorCreatorStepTimer;
             if (data != null)
             {
                 var windowConfig = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(
@@ -170,7 +170,7 @@ public partial class MainWindow
                 selectParameterView.Parameters = data.ParentSequence.AllTimerParameters;
 
                 var containerWindow = new ContainerWindow(windowConfig, selectParameterView);
-                containerWindow.Owner = (Global.MainWindow as Window);
+                containerWindow.Owner = Global.MainWindow;
                 containerWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 containerWindow.SetEnabled(WellKnownUiActionEvents.ButtonOkClicked, false);
 

@@ -626,8 +626,8 @@ namespace GarreZa.Pages.Main.View
                         var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(StepResource.MasterBitParameter_Name);
 
                         // The master bit is a flag, so only BOOL parameters are offered.
-                        var tmpSelection = new SelectParameterView((saveCrossSequence as BridelorCreatorStepCrossSequenceMasterSetter).ParentSequence, ParameterTwinCatType.BOOL);
-                        tmpSelection.Parameters = (saveCrossSequence as BridelorCreatorStepCrossSequenceMasterSetter).ParentSequence.AllParameters;
+                        var tmpSelection = new SelectParameterView(saveCrossSequence.ParentSequence, ParameterTwinCatType.BOOL);
+                        tmpSelection.Parameters = saveCrossSequence.ParentSequence.AllParameters;
                         var cWindow = new ContainerWindow(config, tmpSelection);
 
                         cWindow.Owner = Global.MainWindow;
@@ -659,10 +659,8 @@ namespace GarreZa.Pages.Main.View
                 {
                     var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(StepResource.StepCurrentTimeParameter_Name);
 
-                    // The as-casts here are redundant because save is already a
-                    // BridelorCreatorStepBase. They only read ParentSequence.
-                    var tmpSelection = new SelectParameterView((save as BridelorCreatorStepBase).ParentSequence, ParameterTwinCatType.TIME);
-                    tmpSelection.Parameters = (save as BridelorCreatorStepBase).ParentSequence.AllParameters;
+                    var tmpSelection = new SelectParameterView(save.ParentSequence, ParameterTwinCatType.TIME);
+                    tmpSelection.Parameters = save.ParentSequence.AllParameters;
                     var cWindow = new ContainerWindow(config, tmpSelection);
 
                     cWindow.Owner = Global.MainWindow;
@@ -693,8 +691,8 @@ namespace GarreZa.Pages.Main.View
                 {
                     var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(StepResource.StepTimeoutParameter_Name);
 
-                    var tmpSelection = new SelectParameterView((save as BridelorCreatorStepBase).ParentSequence, ParameterTwinCatType.BOOL);
-                    tmpSelection.Parameters = (save as BridelorCreatorStepBase).ParentSequence.AllParameters;
+                    var tmpSelection = new SelectParameterView(save.ParentSequence, ParameterTwinCatType.BOOL);
+                    tmpSelection.Parameters = save.ParentSequence.AllParameters;
                     var cWindow = new ContainerWindow(config, tmpSelection);
 
                     cWindow.Owner = Global.MainWindow;

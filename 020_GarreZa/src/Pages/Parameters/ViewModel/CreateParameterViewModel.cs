@@ -46,12 +46,11 @@ namespace GarreZa.Pages.Parameters.ViewModel
         /// <summary>
         /// Fills defaults for a new parameter from the sequence's next parameter number. For
         /// example, number 7 gives Name "Parameter7", HmiText "Parameter 7", type BYTE, section
-        /// "Common" and a new random Id. The cast throws if the sequence is not a
-        /// BridelorCreatorParameterEditor.
+        /// "Common" and a new random Id.
         /// </summary>
         public void Initialize(SequenceId sequenceId)
         {
-            int number = ((BridelorCreatorParameterEditor)_projectService.GetSequence(sequenceId)).GetNextParameterNumber();
+            int number = _projectService.GetSequence(sequenceId).GetNextParameterNumber();
             Parameter.Id = new ParameterId(System.Guid.NewGuid());
             Parameter.Number = number;
             Parameter.Name = "Parameter" + number;

@@ -120,7 +120,7 @@ public partial class HwZoneRecipesView : UserControlBase
             e.Column = st;
         }
 
-        if ((e as GridViewAutoGeneratingColumnEventArgs).ItemPropertyInfo.Name == "Expression")
+        if (e.ItemPropertyInfo.Name == "Expression")
         {
             var disabledBinding = new Binding(nameof(BridelorCreatorCMZ.IsDigitalModeActive));
             if (e.Column is GridViewDataColumn column)
@@ -130,9 +130,9 @@ public partial class HwZoneRecipesView : UserControlBase
         }
 
         // Cancelling keeps AutoReset and ErrorDelay out of the grid entirely.
-        if ((e as GridViewAutoGeneratingColumnEventArgs)?.ItemPropertyInfo.Name == "AutoReset" || (e as GridViewAutoGeneratingColumnEventArgs)?.ItemPropertyInfo.Name == "ErrorDelay")
+        if (e?.ItemPropertyInfo.Name == "AutoReset" || e?.ItemPropertyInfo.Name == "ErrorDelay")
         {
-            (e as GridViewAutoGeneratingColumnEventArgs).Cancel = true;
+            e.Cancel = true;
         }
     }
 

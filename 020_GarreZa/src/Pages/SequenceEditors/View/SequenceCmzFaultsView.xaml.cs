@@ -779,7 +779,7 @@ namespace GarreZa.Pages.SequenceEditors.View
         {
             // The cell's DataContext is cast to BridelorCreatorCMZ; any other item throws. Language
             // items are added after each finished cell edit.
-            var cmz = (BridelorCreatorCMZ)((FrameworkElement)e.Cell).DataContext;
+            var cmz = (BridelorCreatorCMZ)e.Cell.DataContext;
             AddCMZLanguageItems(cmz);
         }
         /// <summary>

@@ -219,7 +219,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                     {
                       if (par.Parameter != null)
                       {
-                        seq.Parameters.Remove(par.Parameter as Bridelor.Core.BridelorCreatorParameter);
+                        seq.Parameters.Remove(par.Parameter);
                       }
                     }
                     catch { }
@@ -242,7 +242,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                     {
                       if (c.CMZ != null)
                       {
-                        seq.CMZ.Remove(c.CMZ as Bridelor.Core.BridelorCreatorCMZ);
+                        seq.CMZ.Remove(c.CMZ);
                       }
                     }
                     catch { }

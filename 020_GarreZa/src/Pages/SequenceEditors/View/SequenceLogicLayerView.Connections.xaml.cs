@@ -465,7 +465,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                             var window = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent("Select input zone for conditional jump", "");
                             var selectionView = new SelectZoneInView();
                             selectionView.Zones = srcShape.ParentSequence.AllInputZones;
-                            var wnd = new ContainerWindow(window, selectionView) { Owner = (Window)Global.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+                            var wnd = new ContainerWindow(window, selectionView) { Owner = Global.MainWindow, WindowStartupLocation = WindowStartupLocation.CenterOwner };
                             // OK starts disabled; enabling it is left to the selection view, so a
                             // confirmed dialog is expected to carry a SelectedZoneIn.
                             wnd.SetEnabled(WellKnownUiActionEvents.ButtonOkClicked, false);

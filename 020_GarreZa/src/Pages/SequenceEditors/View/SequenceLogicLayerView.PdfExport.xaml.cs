@@ -402,7 +402,7 @@ public partial class SequenceLogicLayerView : UserControlBase, IBridelorSequence
         var geoDrawing = new GeometryDrawing
         {
             Geometry = shape.Geometry,
-            Brush = ((Brush)shape.Background!).CloneCurrentValue(),
+            Brush = shape.Background!.CloneCurrentValue(),
             Pen = new Pen(shape.BorderBrush, shape.StrokeThickness),
         };
         var drawingVisual = new DrawingVisual();

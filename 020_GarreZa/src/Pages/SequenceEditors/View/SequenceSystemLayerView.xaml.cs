@@ -2230,7 +2230,7 @@ namespace GarreZa.Pages.SequenceEditors.View
 
             // The copied zone list is static and shared across views, so Paste is enabled in every
             // open system layer document.
-            foreach (var docItem in ((System.Windows.Controls.ItemsControl)Global.MainWindow.RadPaneGroupDocs).Items)
+            foreach (var docItem in Global.MainWindow.RadPaneGroupDocs.Items)
             {
                 RadDocumentPane radDocumentPane = docItem as RadDocumentPane;
 
