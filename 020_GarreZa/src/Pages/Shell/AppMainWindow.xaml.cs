@@ -120,8 +120,7 @@ namespace GarreZa.Pages.Shell
         }
         private string GetAdditionalTitleInformation(Version version)
         {
-            string additionalTitle = string.Empty;
-            return additionalTitle;
+            return string.Empty;
         }
         #region Template button handling
         private void ButtonMaximize_Click(object sender, RoutedEventArgs e)

@@ -518,8 +518,7 @@ namespace GarreZa.Pages.Main.View
 
         private SolidColorBrush SetTitleBackground()
         {
-            SolidColorBrush shampoo16 = new SolidColorBrush(Color.FromArgb(30, 0, 255, 0));
-            return shampoo16;
+            return new SolidColorBrush(Color.FromArgb(30, 0, 255, 0));
         }
 
         #region ProjectService

@@ -411,8 +411,7 @@ public partial class MainWindow
     private static RadTreeViewItem GetTreeView(string text, Canvas image)
     {
         var lblTitle = CreateTreeViewTitleLabel(text);
-        var xl = GetTreeView(image, lblTitle);
-        return xl;
+        return GetTreeView(image, lblTitle);
     }
 
     /// <summary>

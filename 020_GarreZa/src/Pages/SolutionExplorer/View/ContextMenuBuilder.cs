@@ -276,71 +276,61 @@ internal class ContextMenuBuilder
     private object CreateMoveDownContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var add = ContextMenuInfo.Create(WellKnownContextMenuTypes.MoveDown, info);
-        var item = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_MoveDown, TreeViewIcons.MoveDown, clickAction, add);
-        return item;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_MoveDown, TreeViewIcons.MoveDown, clickAction, add);
     }
 
     private object CreateMoveUpContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var add = ContextMenuInfo.Create(WellKnownContextMenuTypes.MoveUp, info);
-        var item = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_MoveUp, TreeViewIcons.MoveUp, clickAction, add);
-        return item;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_MoveUp, TreeViewIcons.MoveUp, clickAction, add);
     }
 
     MenuItem CreateRenameContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var rename = ContextMenuInfo.Create(WellKnownContextMenuTypes.Rename, info);
-        var renameItem = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Rename, TreeViewIcons.Rename, clickAction, rename);
-        return renameItem;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Rename, TreeViewIcons.Rename, clickAction, rename);
     }
 
     static MenuItem CreateAddFunctionLibraryContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var add = ContextMenuInfo.Create(WellKnownContextMenuTypes.AddBridelorFunctionLibrary, info);
-        var item = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddFunctionLibrary, TreeViewIcons.FunctionLibrary, clickAction, add);
-        return item;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddFunctionLibrary, TreeViewIcons.FunctionLibrary, clickAction, add);
     }
 
     static MenuItem CreateAddNugetContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var add = ContextMenuInfo.Create(WellKnownContextMenuTypes.AddNuget, info);
-        var item = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddNuget, TreeViewIcons.Nuget, clickAction, add);
-        return item;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddNuget, TreeViewIcons.Nuget, clickAction, add);
     }
 
     static MenuItem CreateAddDllContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var add = ContextMenuInfo.Create(WellKnownContextMenuTypes.AddDll, info);
-        var item = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddDll, TreeViewIcons.Dll, clickAction, add);
-        return item;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddDll, TreeViewIcons.Dll, clickAction, add);
     }
 
     static MenuItem CreateAddHmiPageContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var add = ContextMenuInfo.Create(WellKnownContextMenuTypes.AddHmiPage, info);
-        var item = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddCustomPage, TreeViewIcons.HmiPage, clickAction, add);
-        return item;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddCustomPage, TreeViewIcons.HmiPage, clickAction, add);
     }
 
     private object CreateAddHmiPluginPageContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var add = ContextMenuInfo.Create(WellKnownContextMenuTypes.AddHmiPluginPage, info);
-        var item = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddPluginPage, TreeViewIcons.HmiPluginPage, clickAction, add);
-        return item;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_AddPluginPage, TreeViewIcons.HmiPluginPage, clickAction, add);
     }
 
     private object CreateImportContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var importInfo = ContextMenuInfo.Create(WellKnownContextMenuTypes.Import, info);
-        var parent = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Import, TreeViewIcons.Import, clickAction, importInfo);
-        return parent;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Import, TreeViewIcons.Import, clickAction, importInfo);
     }
 
     private object CreateExportContextItem(TreeViewItemInfo info, Action<ContextMenuInfo> clickAction)
     {
         var exportInfo = ContextMenuInfo.Create(WellKnownContextMenuTypes.Export, info);
-        var parent = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Export, TreeViewIcons.Export, clickAction, exportInfo);
-        return parent;
+        return CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Export, TreeViewIcons.Export, clickAction, exportInfo);
     }
 
     /// <summary>

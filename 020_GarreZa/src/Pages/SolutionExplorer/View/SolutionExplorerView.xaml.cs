@@ -576,8 +576,7 @@ public partial class SolutionExplorerView : EditorElementUserControl
                                                         ProjectConfigurationNodeDto value,
                                                         string parentName)
     {
-        TreeViewItemInfo nodeInfo = ProjectItemConverter.Convert(project.Id, value, parentName);
-        return nodeInfo;
+        return ProjectItemConverter.Convert(project.Id, value, parentName);
     }
 
     /// <summary>
