@@ -138,8 +138,8 @@ namespace GarreZa.Pages.Main.View
                         clonedProject.StudioBuild = Global.CurrentAppVersion.Revision;
                         // The settings match the clone's, so the saved .seo file can be loaded
                         // back with the same reference and type handling.
-                        string plcCodeJson2 = JsonConvert.SerializeObject(clonedProject, Formatting.Indented, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects, ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
-                        streamWrite.Write(plcCodeJson2);
+                        string projectJson = JsonConvert.SerializeObject(clonedProject, Formatting.Indented, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects, ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
+                        streamWrite.Write(projectJson);
                         streamWrite.Flush();
                     }
 
@@ -186,8 +186,8 @@ namespace GarreZa.Pages.Main.View
                     {
                         clonedProject.LastSaved = DateTime.Now;
                         clonedProject.StudioBuild = Global.CurrentAppVersion.Revision;
-                        string plcCodeJson2 = JsonConvert.SerializeObject(clonedProject, Formatting.Indented, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects, ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
-                        streamWrite.Write(plcCodeJson2);
+                        string projectJson = JsonConvert.SerializeObject(clonedProject, Formatting.Indented, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects, ReferenceLoopHandling = ReferenceLoopHandling.Ignore });
+                        streamWrite.Write(projectJson);
                         streamWrite.Flush();
                     }
 

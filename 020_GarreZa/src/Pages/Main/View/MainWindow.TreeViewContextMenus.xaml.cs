@@ -40,7 +40,7 @@ public partial class MainWindow
     private System.Windows.Controls.ContextMenu CreateContextMenueForSequence(BridelorCreatorSequence seq)
     {
         var miInsrt = CreateContextMenueItem("Add sequence", "m_btAddSequence", GarreZa.Icons.TreeViewIcons.AddModule, MenuItemInsertSequence_Click, seq);
-        var mi2 = CreateContextMenueItem("Remove sequence(s)", "m_btDeleteSequence", GarreZa.Icons.TreeViewIcons.Remove, MenuItemSeqDelete_Click, seq);
+        var miDelete = CreateContextMenueItem("Remove sequence(s)", "m_btDeleteSequence", GarreZa.Icons.TreeViewIcons.Remove, MenuItemSeqDelete_Click, seq);
         var miRn = CreateContextMenueItem("Rename sequence...", "m_btRenameSequence", GarreZa.Icons.TreeViewIcons.Rename, MenuItemRename_Click, seq);
         var miCp = CreateContextMenueItem("Copy sequence", "m_btCopySequence", GarreZa.Icons.TreeViewIcons.Copy, MenuItemCopySeq_Click, seq);
         
@@ -58,20 +58,20 @@ public partial class MainWindow
         miShowPlcCode.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
         miShowPlcCode.IsCheckable = false;
 
-        var miShowPlcCode2 = CreateContextMenueItem("Sequence PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequence_Click, seq);
-        var miShowPlcCode3 = CreateContextMenueItem("Sequence input mapping PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequenceInput_Click, seq);
-        var miShowPlcCode4 = CreateContextMenueItem("Sequence output mapping PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequenceOutput_Click, seq);
-        var miShowPlcCode5 = CreateContextMenueItem("Sequence CMZ mapping and parameter PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequenceCMZ_Click, seq);
-        miShowPlcCode2.Margin = new Thickness(0);
-        miShowPlcCode3.Margin = new Thickness(0);
-        miShowPlcCode4.Margin = new Thickness(0);
-        miShowPlcCode5.Margin = new Thickness(0);
+        var miShowPlcCodeSequence = CreateContextMenueItem("Sequence PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequence_Click, seq);
+        var miShowPlcCodeInput = CreateContextMenueItem("Sequence input mapping PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequenceInput_Click, seq);
+        var miShowPlcCodeOutput = CreateContextMenueItem("Sequence output mapping PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequenceOutput_Click, seq);
+        var miShowPlcCodeCmz = CreateContextMenueItem("Sequence CMZ mapping and parameter PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeSequenceCMZ_Click, seq);
+        miShowPlcCodeSequence.Margin = new Thickness(0);
+        miShowPlcCodeInput.Margin = new Thickness(0);
+        miShowPlcCodeOutput.Margin = new Thickness(0);
+        miShowPlcCodeCmz.Margin = new Thickness(0);
         // The sub-items keep their own Tag of seq, so each click handler gets the sequence from
         // its own item and not from this parent.
-        miShowPlcCode.Items.Add(miShowPlcCode2);
-        miShowPlcCode.Items.Add(miShowPlcCode3);
-        miShowPlcCode.Items.Add(miShowPlcCode4);
-        miShowPlcCode.Items.Add(miShowPlcCode5);
+        miShowPlcCode.Items.Add(miShowPlcCodeSequence);
+        miShowPlcCode.Items.Add(miShowPlcCodeInput);
+        miShowPlcCode.Items.Add(miShowPlcCodeOutput);
+        miShowPlcCode.Items.Add(miShowPlcCodeCmz);
         miShowPlcCode.Tag = seq;
 
         var miProjectFolder = CreateContextMenueItem("Open project path in file explorer...", GarreZa.Icons.TreeViewIcons.Explorer, MenuItemOpenProjectFolder_Click, seq);
@@ -140,7 +140,7 @@ public partial class MainWindow
         // second separator before the project-folder entry.
         if (Global.ProductLevel != BridelorCreatorProductKeyLevel.Express)
         {
-            cmSeq.Items.Add(mi2);
+            cmSeq.Items.Add(miDelete);
             cmSeq.Items.Add(new Separator());
         }
 
@@ -272,9 +272,9 @@ public partial class MainWindow
         miShowPlcCode.HorizontalContentAlignment = System.Windows.HorizontalAlignment.Stretch;
         miShowPlcCode.HorizontalAlignment = System.Windows.HorizontalAlignment.Stretch;
         miShowPlcCode.IsCheckable = false;
-        var miShowPlcCode2 = CreateContextMenueItem("Hardware zone TCMZ mapping and parameter PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeHwZoneTCMZ_Click, hwZone);
-        miShowPlcCode2.Margin = new Thickness(0);
-        miShowPlcCode.Items.Add(miShowPlcCode2);
+        var miShowPlcCodeTcmz = CreateContextMenueItem("Hardware zone TCMZ mapping and parameter PLC-Code", GarreZa.Icons.TreeViewIcons.Export, MenuItemPlcCodeHwZoneTCMZ_Click, hwZone);
+        miShowPlcCodeTcmz.Margin = new Thickness(0);
+        miShowPlcCode.Items.Add(miShowPlcCodeTcmz);
         miShowPlcCode.Tag = hwZone;
 
         var cmHwZone = new System.Windows.Controls.ContextMenu();

@@ -265,8 +265,8 @@ internal class ContextMenuBuilder
         if (_includeDelete)
         {
             // Delete is added last so it sits at the bottom of the menu.
-            var info2 = ContextMenuInfo.Create(WellKnownContextMenuTypes.Delete, info);
-            var removeItem = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Delete, TreeViewIcons.Remove, clickAction, info2);
+            var deleteInfo = ContextMenuInfo.Create(WellKnownContextMenuTypes.Delete, info);
+            var removeItem = CreateContextMenuItem(SolutionExplorerResources.ContextMenuBuilder_Delete, TreeViewIcons.Remove, clickAction, deleteInfo);
             result.Items.Add(removeItem);
         }
         
