@@ -62,7 +62,7 @@ namespace GarreZa.Pages.Shell
             _projectCloseDispose = _projectService.ProjectClosed.Subscribe(settings => ProjectHandler_ProjectClosed());
             _projectSettingsChangedDispose = _projectService.ProjectSettingsChanged.Subscribe(settings => { });
         }
-        private void UnsubscripeFromProjectService()
+        private void UnsubscribeFromProjectService()
         {
             _projectCreatedDispose.Dispose();
             _projectLoadedDispose.Dispose();
@@ -141,7 +141,7 @@ namespace GarreZa.Pages.Shell
         }
         private void ButtonClose_Click(object sender, RoutedEventArgs e)
         {
-            UnsubscripeFromProjectService();
+            UnsubscribeFromProjectService();
             SystemCommands.CloseWindow(this);
         }
         private void GridTitleBar_MouseDown(object sender, MouseButtonEventArgs e)

@@ -524,7 +524,7 @@ namespace GarreZa.Pages.Main.View
         #region ProjectService
 
         /// <summary>
-        /// The returned handles are kept so UnsubscripeFromProjectService can dispose them.
+        /// The returned handles are kept so UnsubscribeFromProjectService can dispose them.
         /// Creating a project is handled the same way as loading one.
         /// </summary>
         private void SubscribeToProjectServiceEvents()
@@ -550,7 +550,7 @@ namespace GarreZa.Pages.Main.View
                 (BridelorCreatorProjectSettings settings) => { ProjectSettingsChanged(); });
         }
 
-        private void UnsubscripeFromProjectService()
+        private void UnsubscribeFromProjectService()
         {
             // Every handle is disposed unconditionally, so this must only run after
             // SubscribeToProjectServiceEvents.

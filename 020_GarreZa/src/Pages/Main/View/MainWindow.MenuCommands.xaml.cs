@@ -151,7 +151,7 @@ namespace GarreZa.Pages.Main.View
         /// Sets the ref flag to true when the user cancels the save prompt; the caller must check
         /// it, because the project then stays open.
         /// </summary>
-        private void CloseProjectStrg(ref bool abortConfigurationDueToLlocked)
+        private void CloseProjectStrg(ref bool abortConfigurationDueToLocked)
         {
             try
             {
@@ -166,13 +166,13 @@ namespace GarreZa.Pages.Main.View
                     }
                     else if (answer == BridelorMessageBoxResult.Cancel)
                     {
-                        abortConfigurationDueToLlocked = true;
+                        abortConfigurationDueToLocked = true;
                     }
                 }
 
                 // The flag may already be true on entry, in which case the project is never
                 // closed, even without a prompt.
-                if (!abortConfigurationDueToLlocked)
+                if (!abortConfigurationDueToLocked)
                 {
                     _projectService?.CloseProject();
                 }

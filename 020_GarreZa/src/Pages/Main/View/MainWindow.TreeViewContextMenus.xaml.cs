@@ -418,12 +418,12 @@ public partial class MainWindow
     /// Get Tree View-Element
     /// </summary>
     /// <param name="titleBinding">Element title binding (which is represented in view)</param>
-    /// <param name="dataCotnext">Dta context</param>
+    /// <param name="dataContext">Dta context</param>
     /// <param name="image">Element icon</param>
     /// <returns>Tree view element</returns>
-    private static RadTreeViewItem GetTreeView(Binding titleBinding, object dataCotnext, Canvas image)
+    private static RadTreeViewItem GetTreeView(Binding titleBinding, object dataContext, Canvas image)
     {
-        var lblTitle = CreateTreeViewTitleLabelBinded(titleBinding, dataCotnext);
+        var lblTitle = CreateTreeViewTitleLabelBinded(titleBinding, dataContext);
         return GetTreeView(image, lblTitle);
     }
 
@@ -451,16 +451,16 @@ public partial class MainWindow
     /// Create label for treeview element title (with binding)
     /// </summary>
     /// <param name="titleBinding">Element title binding (which is represented in view)</param>
-    /// <param name="dataCotnext">Data context</param>
+    /// <param name="dataContext">Data context</param>
     /// <returns>Element title label</returns>
-    private static System.Windows.Controls.Label CreateTreeViewTitleLabelBinded(Binding titleBinding, object dataCotnext)
+    private static System.Windows.Controls.Label CreateTreeViewTitleLabelBinded(Binding titleBinding, object dataContext)
     {
         System.Windows.Controls.Label lblTitle = new System.Windows.Controls.Label();
         lblTitle.Name = "lblTitle";
         lblTitle.SetBinding(System.Windows.Controls.ContentControl.ContentProperty, titleBinding);
         // The label gets its own DataContext, so the binding resolves against this object and not
         // the tree item's inherited context.
-        lblTitle.DataContext = dataCotnext;
+        lblTitle.DataContext = dataContext;
         lblTitle.Margin = new Thickness(10, 0, 0, 0);
         lblTitle.Foreground = new SolidColorBrush(Color.FromArgb(255, 228, 228, 228));
         lblTitle.Padding = new Thickness(0);

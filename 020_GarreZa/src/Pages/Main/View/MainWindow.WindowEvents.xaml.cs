@@ -216,7 +216,7 @@ namespace GarreZa.Pages.Main.View
 		{
 			// Unsubscribes from the project service before closing, so its events no longer reach
 			// a closed window.
-			UnsubscripeFromProjectService();
+			UnsubscribeFromProjectService();
 			SystemCommands.CloseWindow(this);
 		}
 		#endregion

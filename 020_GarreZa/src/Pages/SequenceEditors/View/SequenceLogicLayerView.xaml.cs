@@ -272,7 +272,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             CheckAllStepsForShapes();
             CheckAllShapesForSteps();
             CheckAllShapesForEditableTemplates();
-            DrawLablesAfterDiagramLoaded();
+            DrawLabelsAfterDiagramLoaded();
             doNotValidate = false;
             ValidateDiagramAndSortSteps();
             suspendPropertyChangedEvent = false;
@@ -302,7 +302,7 @@ namespace GarreZa.Pages.SequenceEditors.View
             }
         }
 
-        private void DrawLablesAfterDiagramLoaded()
+        private void DrawLabelsAfterDiagramLoaded()
         {
             // Label buttons are rebuilt from the step model because the loaded XML brings
             // connections back without their button content.
