@@ -555,9 +555,9 @@ namespace GarreZa.Pages.Main.View
                     // Distribution parameters are filtered to REAL. The cast assumes every
                     // IBridelorCreatorZoneOut here is a BridelorCreatorZoneBase, since ParentSequence is
                     // read from it.
-                    var tmpSelection = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
-                    tmpSelection.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
-                    var cWindow = new ContainerWindow(config, tmpSelection);
+                    var selectParameterView = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
+                    selectParameterView.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
+                    var cWindow = new ContainerWindow(config, selectParameterView);
 
                     // Owning the dialog with the main window and centring it keeps it modal over
                     // the editor.
@@ -577,7 +577,7 @@ namespace GarreZa.Pages.Main.View
                         // The grid is reloaded after assignment because the change does not update
                         // the grid by itself. Skipping the reload leaves stale values and stale
                         // visibility.
-                        save.OutputDistribution = tmpSelection.SelectedParameter;
+                        save.OutputDistribution = selectParameterView.SelectedParameter;
                         //hack ObservableArray doesn't work, so refresh grid by brute
                         RadPropertyGridMain.ReloadData();
                     }
@@ -598,9 +598,9 @@ namespace GarreZa.Pages.Main.View
                 {
                     var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(ZoneResource.InputAnalogSetpointParameter_Name);
 
-                    var tmpSelection = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
-                    tmpSelection.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
-                    var cWindow = new ContainerWindow(config, tmpSelection);
+                    var selectParameterView = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
+                    selectParameterView.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
+                    var cWindow = new ContainerWindow(config, selectParameterView);
 
                     cWindow.Owner = Global.MainWindow;
                     cWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -611,7 +611,7 @@ namespace GarreZa.Pages.Main.View
 
                     if (result.HasValue && result.Value)
                     {
-                        save.InputAnalogSetpointParameter = tmpSelection.SelectedParameter;
+                        save.InputAnalogSetpointParameter = selectParameterView.SelectedParameter;
                         //hack ObservableArray doesn't work, so refresh grid by brute
                         RadPropertyGridMain.ReloadData();
                     }
@@ -626,9 +626,9 @@ namespace GarreZa.Pages.Main.View
                         var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(StepResource.MasterBitParameter_Name);
 
                         // The master bit is a flag, so only BOOL parameters are offered.
-                        var tmpSelection = new SelectParameterView(saveCrossSequence.ParentSequence, ParameterTwinCatType.BOOL);
-                        tmpSelection.Parameters = saveCrossSequence.ParentSequence.AllParameters;
-                        var cWindow = new ContainerWindow(config, tmpSelection);
+                        var selectParameterView = new SelectParameterView(saveCrossSequence.ParentSequence, ParameterTwinCatType.BOOL);
+                        selectParameterView.Parameters = saveCrossSequence.ParentSequence.AllParameters;
+                        var cWindow = new ContainerWindow(config, selectParameterView);
 
                         cWindow.Owner = Global.MainWindow;
                         cWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -638,7 +638,7 @@ namespace GarreZa.Pages.Main.View
 
                         if (result.HasValue && result.Value)
                         {
-                            saveCrossSequence.MasterBitParameter = tmpSelection.SelectedParameter;
+                            saveCrossSequence.MasterBitParameter = selectParameterView.SelectedParameter;
                             //hack ObservableArray doesn't work, so refresh grid by brute
                             RadPropertyGridMain.ReloadData();
                         }
@@ -659,9 +659,9 @@ namespace GarreZa.Pages.Main.View
                 {
                     var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(StepResource.StepCurrentTimeParameter_Name);
 
-                    var tmpSelection = new SelectParameterView(save.ParentSequence, ParameterTwinCatType.TIME);
-                    tmpSelection.Parameters = save.ParentSequence.AllParameters;
-                    var cWindow = new ContainerWindow(config, tmpSelection);
+                    var selectParameterView = new SelectParameterView(save.ParentSequence, ParameterTwinCatType.TIME);
+                    selectParameterView.Parameters = save.ParentSequence.AllParameters;
+                    var cWindow = new ContainerWindow(config, selectParameterView);
 
                     cWindow.Owner = Global.MainWindow;
                     cWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -671,7 +671,7 @@ namespace GarreZa.Pages.Main.View
 
                     if (result.HasValue && result.Value)
                     {
-                        save.StepCurrentTimeParameter = tmpSelection.SelectedParameter;
+                        save.StepCurrentTimeParameter = selectParameterView.SelectedParameter;
                         //hack ObservableArray doesn't work, so refresh grid by brute
                         RadPropertyGridMain.ReloadData();
                     }
@@ -691,9 +691,9 @@ namespace GarreZa.Pages.Main.View
                 {
                     var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(StepResource.StepTimeoutParameter_Name);
 
-                    var tmpSelection = new SelectParameterView(save.ParentSequence, ParameterTwinCatType.BOOL);
-                    tmpSelection.Parameters = save.ParentSequence.AllParameters;
-                    var cWindow = new ContainerWindow(config, tmpSelection);
+                    var selectParameterView = new SelectParameterView(save.ParentSequence, ParameterTwinCatType.BOOL);
+                    selectParameterView.Parameters = save.ParentSequence.AllParameters;
+                    var cWindow = new ContainerWindow(config, selectParameterView);
 
                     cWindow.Owner = Global.MainWindow;
                     cWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -703,7 +703,7 @@ namespace GarreZa.Pages.Main.View
 
                     if (result.HasValue && result.Value)
                     {
-                        save.StepTimeoutParameter = tmpSelection.SelectedParameter;
+                        save.StepTimeoutParameter = selectParameterView.SelectedParameter;
                         //hack ObservableArray doesn't work, so refresh grid by brute
                         RadPropertyGridMain.ReloadData();
                     }
@@ -723,9 +723,9 @@ namespace GarreZa.Pages.Main.View
                 {
                     var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(ZoneResource.InputParameter_Name);
 
-                    var tmpSelection = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
-                    tmpSelection.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
-                    var cWindow = new ContainerWindow(config, tmpSelection);
+                    var selectParameterView = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
+                    selectParameterView.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
+                    var cWindow = new ContainerWindow(config, selectParameterView);
 
                     cWindow.Owner = Global.MainWindow;
                     cWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -736,7 +736,7 @@ namespace GarreZa.Pages.Main.View
 
                     if (result.HasValue && result.Value)
                     {
-                        save.InputParameter = tmpSelection.SelectedParameter;
+                        save.InputParameter = selectParameterView.SelectedParameter;
                         //hack ObservableArray doesn't work, so refresh grid by brute
                         RadPropertyGridMain.ReloadData();
                     }
@@ -759,9 +759,9 @@ namespace GarreZa.Pages.Main.View
                     // alike to the user.
                     var config = ContainerWindowConfig.DefaultWithOkCancelButtonResizeByContent(ZoneResource.InputParameter_Name);
 
-                    var tmpSelection = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
-                    tmpSelection.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
-                    var cWindow = new ContainerWindow(config, tmpSelection);
+                    var selectParameterView = new SelectParameterView((save as BridelorCreatorZoneBase).ParentSequence, ParameterTwinCatType.REAL);
+                    selectParameterView.Parameters = (save as BridelorCreatorZoneBase).ParentSequence.AllParameters;
+                    var cWindow = new ContainerWindow(config, selectParameterView);
 
                     cWindow.Owner = Global.MainWindow;
                     cWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
@@ -772,7 +772,7 @@ namespace GarreZa.Pages.Main.View
 
                     if (result.HasValue && result.Value)
                     {
-                        save.InputDelayParameter = tmpSelection.SelectedParameter;
+                        save.InputDelayParameter = selectParameterView.SelectedParameter;
                         //hack ObservableArray doesn't work, so refresh grid by brute
                         RadPropertyGridMain.ReloadData();
                     }
