@@ -421,7 +421,6 @@ internal class CmzViewModel :  ViewModelInitDataBase<(CmzCollectionId, GroupInfo
 
     internal List<CmzDto> GetCmz()
     {
-        var dtos = CmzTableEntryMapper.Map(Cmzs);
-        return dtos;
+        return CmzTableEntryMapper.Map(Cmzs);
     }
 }

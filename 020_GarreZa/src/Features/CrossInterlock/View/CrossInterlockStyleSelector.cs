@@ -80,8 +80,7 @@ namespace GarreZa.Features.CrossInterlock.View
         /// </summary>
         public static Style FindStyle(UserControl uc, string nameOfTheStyleResource)
         {
-            var style1 = new Style(typeof(GridViewCell), (Style)uc.FindResource(nameOfTheStyleResource));
-            return style1;
+            return new Style(typeof(GridViewCell), (Style)uc.FindResource(nameOfTheStyleResource));
         }
     }
 }

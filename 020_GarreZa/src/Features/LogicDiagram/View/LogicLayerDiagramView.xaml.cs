@@ -491,8 +491,7 @@ public partial class LogicLayerDiagramView : UserControlBase
     /// <returns>List of all shapes that are selected in diagram</returns>
     private IEnumerable<IShape> GetSelectedShapes()
     {
-        var selectedShape = RadDiagramContent.Shapes.Where(s => s.IsSelected);
-        return selectedShape;
+        return RadDiagramContent.Shapes.Where(s => s.IsSelected);
     }
 
     /// <summary>
@@ -506,8 +505,7 @@ public partial class LogicLayerDiagramView : UserControlBase
         {
             return null;
         }
-        IShape selectedShape = selectedShapes.ElementAt(0);
-        return selectedShape;
+        return selectedShapes.ElementAt(0);
     }
 
 
@@ -983,8 +981,7 @@ public partial class LogicLayerDiagramView : UserControlBase
     
     private static ConnectionContent CreateDefaultContent(LogicDiagramConnectionId connId, ShapeInfo shapeInfo)
     {
-        var content =  DiagramHelper.CreateConnectionContentView(connId, GetType(shapeInfo.StepType));
-        return content;
+        return DiagramHelper.CreateConnectionContentView(connId, GetType(shapeInfo.StepType));
     }
 
     private static DiagramConnectionType GetType(StepType stepType)
@@ -1159,8 +1156,7 @@ public partial class LogicLayerDiagramView : UserControlBase
     private LogicDiagramStepId ToDiagramStepId(String guid)
     {
         var id = Guid.Parse(guid);
-        var diagramId = new LogicDiagramStepId(id);
-        return diagramId;
+        return new LogicDiagramStepId(id);
     }
     
     private bool IsStartShape(IShape shape)

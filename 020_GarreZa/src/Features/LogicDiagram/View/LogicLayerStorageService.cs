@@ -36,8 +36,7 @@ internal class LogicLayerStorageService : ILogicLayerStorageService, IUIControll
     /// <inheritdoc/>
     public async Task<LogicDiagramDto> Get(LogicDiagramId id)
     {
-        var dto = await _logicDiagramService.Get(id);
-        return dto;
+        return await _logicDiagramService.Get(id);
     }
 
     /// <inheritdoc/>

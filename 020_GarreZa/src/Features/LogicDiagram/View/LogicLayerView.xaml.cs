@@ -251,8 +251,7 @@ public partial class LogicLayerView : EditorElementUserControl
         if (diagram.Steps.Count == 0)
             return new List<ProjectValidationIssue>();
 
-        var issues = LogicDiagramValidator.Validate(diagram).ValidationIssues;
-        return issues;
+        return LogicDiagramValidator.Validate(diagram).ValidationIssues;
     }
 
     private void RadRibbonButtonAddStep_Click(object sender, RoutedEventArgs e)

@@ -60,7 +60,6 @@ public partial class NotesRichTextFormatView : UserControlBase, INoteView
         }
 
         var provider = new RtfFormatProvider();
-        var exportedContent = provider.Export(RadRichTextBoxMain.Document);
-        return exportedContent;
+        return provider.Export(RadRichTextBoxMain.Document);
     }
 }

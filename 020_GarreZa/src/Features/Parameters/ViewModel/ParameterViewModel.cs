@@ -365,8 +365,7 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
 
     internal IEnumerable<ParameterDto> GetParamtere()
     {
-        var allPars = ParameterTableEntryMapper.Map(Parameters);
-        return allPars;
+        return ParameterTableEntryMapper.Map(Parameters);
     }
 
     internal async Task SetData(IEnumerable<ParameterDto> data)

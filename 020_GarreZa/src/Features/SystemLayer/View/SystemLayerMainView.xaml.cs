@@ -831,8 +831,7 @@ namespace GarreZa.Features.SystemLayer.View
 
         private OperandTableDataSet GetCurrentDataFromTable()
         {
-            var data = OperandsTable.GetCurrentData();
-            return data;
+            return OperandsTable.GetCurrentData();
         }
 
         /// <summary>

@@ -31,8 +31,7 @@ namespace GarreZa.Features.SystemLayer.View
             var stepCollection = await _stepService.Get(stepCollectionId);
             var logicDiagram = await _logicDiagramService.Get(diagramId);
 
-            var result = new SequenceProcessItems() { Steps = stepCollection, Zones = zoneCollection, Operands = opCollection, LogicDiagram = logicDiagram };
-            return result;
+            return new SequenceProcessItems() { Steps = stepCollection, Zones = zoneCollection, Operands = opCollection, LogicDiagram = logicDiagram };
         }
 
         public async Task Store(ZoneCollectionId collectionId, OperandTableDataSet operandTable, ZoneOperandCollectionId zoneOperandCollectionId, StepCollectionId stepCollectionId, SystemLayerPropertyViewHelper propertyViewHelper )

@@ -79,8 +79,7 @@ namespace GarreZa.Features.Hmi.Custom.Items
         {
             get
             {
-                EllipseGeometry geometry = GetGeometry();
-                return geometry;
+                return GetGeometry();
             }
         }
 
@@ -93,8 +92,7 @@ namespace GarreZa.Features.Hmi.Custom.Items
         {
             get
             {
-                EllipseGeometry geometry = GetGeometry();
-                return geometry;
+                return GetGeometry();
             }
         }
 

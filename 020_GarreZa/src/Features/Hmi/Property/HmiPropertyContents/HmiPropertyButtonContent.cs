@@ -46,8 +46,7 @@ internal class HmiPropertyButtonContent : HmiPropertyBaseContent
         var data = DtoData!;
         var specificDtoData =  DtoData!.SpecificItems;
         var specificData = new HmiElementSpecificDto(data.Id, specificDtoData) {Content = this.Content};
-        var result = data with {Name = Name, ZIndex = ZIndex, BackgroundColor =  BackgroundColor, ProcessValue = ProcessValue, SpecificItems = specificData};
-        return result;
+        return data with {Name = Name, ZIndex = ZIndex, BackgroundColor =  BackgroundColor, ProcessValue = ProcessValue, SpecificItems = specificData};
     }
 
     internal override void Initialize(HmiElementDto dto)

@@ -107,8 +107,7 @@ internal class HmiPropertyCheckboxContent : HmiPropertyBaseContent
         var data = DtoData!;
         var specificDtoData =  DtoData!.SpecificItems;
         var specificData = new HmiElementSpecificDto(data.Id, specificDtoData) {CheckedText = CheckedText, UnCheckedText = UnCheckedText, FontSize = FontSize, TextColor = TextColor};
-        var result = data with {Name = Name, ZIndex = ZIndex, BackgroundColor =  BackgroundColor, ProcessValue = ProcessValue, SpecificItems = specificData };
-        return result;
+        return data with {Name = Name, ZIndex = ZIndex, BackgroundColor =  BackgroundColor, ProcessValue = ProcessValue, SpecificItems = specificData };
     }
 
     /// <summary>

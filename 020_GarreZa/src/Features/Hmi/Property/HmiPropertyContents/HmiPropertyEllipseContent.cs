@@ -23,8 +23,7 @@ internal class HmiPropertyEllipseContent : HmiPropertyBaseContent
     internal override HmiElementDto GetData()
     {
         var data = DtoData!;
-        var result = data with {Name = Name, ZIndex = ZIndex, BackgroundColor =  BackgroundColor, ProcessValue = ProcessValue};
-        return result;
+        return data with {Name = Name, ZIndex = ZIndex, BackgroundColor =  BackgroundColor, ProcessValue = ProcessValue};
     }
 
     internal override void Initialize(HmiElementDto dto)

@@ -116,8 +116,7 @@ internal class LogicDiagramPropertyViewHelper
     /// </summary>
     private StepDto UpdateName(StepDto step, string newStepName)
     {
-        StepDto updated = step with { Name = newStepName };
-        return updated;
+        return step with { Name = newStepName };
     }
 
     /// <summary>
@@ -242,8 +241,7 @@ internal class LogicDiagramPropertyViewHelper
         // content would make this cast throw InvalidCastException.
         StepPropertyBaseView view = (StepPropertyBaseView)value;
 
-        var data = view.GetData();
-        return data;
+        return view.GetData();
     }
 
     private static async Task<IPropertyGridContent> CreateSimpleStepView(StepPropertyRelevantData data, IGroupInfoService groupInfoService, IParameterService parameterService, ICrossSequenceController crossSequenceController)

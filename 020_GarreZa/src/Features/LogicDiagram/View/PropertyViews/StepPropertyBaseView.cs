@@ -586,8 +586,7 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
     /// </summary>
     protected static SelectionValue<StepId> CreateNoneValue()
     {
-        var none = new SelectionValue<StepId>(new StepId(Guid.Empty), "None");
-        return none;
+        return new SelectionValue<StepId>(new StepId(Guid.Empty), "None");
     }
 
     #endregion

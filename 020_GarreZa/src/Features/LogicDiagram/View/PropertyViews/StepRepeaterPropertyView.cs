@@ -64,8 +64,7 @@ internal class StepRepeaterPropertyView(PropertyIdSet propertyIdSet, StepType st
       LoopingIterations = RepeaterIterations
     };
 
-    var updated = original with { SpecificInfo = specificInfo };
-    return updated;
+    return original with { SpecificInfo = specificInfo };
   }
 
   private void RefreshRepeaterTargetStep(IReadOnlyList<Node<ShapeInfo>> currentZoneInfos, StepId id)

@@ -28,8 +28,7 @@ internal class ParameterService : IParameterServiceOld, ISharedService
 
     public IEnumerable<Relation<ParameterId>> GetAvailableParameters(SequenceId sequenceId)
     {
-        var mapped = MapToIdRepresentation(_projectService.GetAvailableParameters(sequenceId));
-        return mapped;
+        return MapToIdRepresentation(_projectService.GetAvailableParameters(sequenceId));
     }
 
 
@@ -38,20 +37,17 @@ internal class ParameterService : IParameterServiceOld, ISharedService
     /// </summary>
     public IEnumerable<Relation<ParameterId>> GetAvailableParameters(SequenceId sequenceId, ParameterTwinCatType type)
     {
-        var mapped = MapToIdRepresentation(_projectService.GetAvailableParameters(sequenceId).Where(p => p.TwinCatDataType == type));
-        return mapped;
+        return MapToIdRepresentation(_projectService.GetAvailableParameters(sequenceId).Where(p => p.TwinCatDataType == type));
     }
 
     public ParameterDto Get(ParameterId parameterId)
     {
-        var mapped = ParameterMappings.MapToDto(_projectService.GetParameter(parameterId));
-        return mapped;
+        return ParameterMappings.MapToDto(_projectService.GetParameter(parameterId));
     }
 
     public IEnumerable<ParameterDto> GetAll()
     {
-        var result = _projectService.GetAllParameters().Select(parameter => { return ParameterMappings.MapToDto(parameter); }).ToArray();
-        return result;
+        return _projectService.GetAllParameters().Select(parameter => { return ParameterMappings.MapToDto(parameter); }).ToArray();
     }
 
     /// <summary>
@@ -60,8 +56,7 @@ internal class ParameterService : IParameterServiceOld, ISharedService
     /// </summary>
     public IEnumerable<ParameterDto> GetAll(SequenceId sequenceId, bool includingParent = true)
     {
-        var result = this.Map(_projectService.GetAvailableParameters(sequenceId));
-        return result;
+        return this.Map(_projectService.GetAvailableParameters(sequenceId));
     }
 
     /// <summary>
