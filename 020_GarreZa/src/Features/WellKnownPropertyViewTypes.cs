@@ -16,7 +16,7 @@ namespace GarreZa.Features
         /// </summary>
         public static readonly PropertyContentTypeId StepStandard = new PropertyContentTypeId(Guid.Parse("aa329759-162c-4525-ba3d-05c571ca03ba"));
         public static readonly PropertyContentTypeId StepLoop = new PropertyContentTypeId(Guid.Parse("318ab38f-04fa-47d6-a9b0-e03e2bc4e548"));
-        public static readonly PropertyContentTypeId StepRepater = new PropertyContentTypeId(Guid.Parse("59c2ce1a-a8da-4634-8501-237a5c7ce2b1"));
+        public static readonly PropertyContentTypeId StepRepeater = new PropertyContentTypeId(Guid.Parse("59c2ce1a-a8da-4634-8501-237a5c7ce2b1"));
         public static readonly PropertyContentTypeId StepDecisionPath1 = new PropertyContentTypeId(Guid.Parse("2884d4c8-7cf8-4f33-bbaa-7af0b28b906e"));
         public static readonly PropertyContentTypeId StepDecisionPath2 = new PropertyContentTypeId(Guid.Parse("e14bd6b9-a431-4264-9bf5-0e359614b0d8"));
         public static readonly PropertyContentTypeId StepTimer = new PropertyContentTypeId(Guid.Parse("64252490-8d5b-40e2-a3f7-cac7477e02af"));

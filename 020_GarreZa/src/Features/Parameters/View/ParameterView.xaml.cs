@@ -96,7 +96,7 @@ namespace GarreZa.Features.Parameters.View
 
         private IEnumerable<Bridelor.Project.Model.Dto.ParameterDto> GetData()
         {
-            return _vm.GetParamtere();
+            return _vm.GetParameters();
         }
 
         /// <summary>

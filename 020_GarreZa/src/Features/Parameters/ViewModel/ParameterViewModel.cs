@@ -363,7 +363,7 @@ internal class ParameterViewModel : ViewModelInitDataBase<(ParameterCollectionId
         _itemUpdatedSubscription = _parameterService.ItemUpdated.Subscribe(OnParameterUpdated);
     }
 
-    internal IEnumerable<ParameterDto> GetParamtere()
+    internal IEnumerable<ParameterDto> GetParameters()
     {
         return ParameterTableEntryMapper.Map(Parameters);
     }

@@ -721,15 +721,15 @@ internal class TargetSystemSettingsViewModel : ViewModelInitDataBase<(ProjectCon
         {
             // A namespace index must fit a ushort (0 to 65535). "70000", "-1" or "" are stored as
             // 0.
-            if (!ushort.TryParse(OpcUaBaseNamespaceIndex, out var baseNamesplaceIndex))
+            if (!ushort.TryParse(OpcUaBaseNamespaceIndex, out var baseNamespaceIndex))
             {
-                baseNamesplaceIndex = 0;
+                baseNamespaceIndex = 0;
             }
             tsDto = targetSystem with
             {
                 Id = _targetSystemInfoId,
                 OpcUaBasePath = OpcUaBasePath,
-                OpcUaBaseNamespaceIndex = baseNamesplaceIndex,
+                OpcUaBaseNamespaceIndex = baseNamespaceIndex,
                 BaseDivider = BaseDivider,
                 TargetLicenseKey = _currentLicenseKey,
                 TwinCatAmsNetId = TwinCatAmsNetId,

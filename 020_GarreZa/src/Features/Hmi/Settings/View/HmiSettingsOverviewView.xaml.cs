@@ -16,7 +16,7 @@ public partial class HmiSettingsOverviewView : EditorElementUserControl
     private ThemeManagerView _themeManagerView;
     private LanguageSettingsView _languageSettingsView;
     private UserManagementView _userEditorView;
-    private HmiSettingsView _settigsView;
+    private HmiSettingsView _settingsView;
     private readonly HmiSettingsOverviewViewModel _vm;
 
     /// <summary>
@@ -37,7 +37,7 @@ public partial class HmiSettingsOverviewView : EditorElementUserControl
         _themeManagerView = new ThemeManagerView();
         _languageSettingsView = new LanguageSettingsView();
         _userEditorView = new UserManagementView(_id);
-        _settigsView = new HmiSettingsView(_id);
+        _settingsView = new HmiSettingsView(_id);
 
         // Sets the selection to general settings and shows its editor directly, since the list may
         // not raise SelectionChanged before it is loaded.
@@ -73,7 +73,7 @@ public partial class HmiSettingsOverviewView : EditorElementUserControl
         }
         else
         {
-            UserControlDetails.Content = _settigsView;
+            UserControlDetails.Content = _settingsView;
         }
     }
 
@@ -96,7 +96,7 @@ public partial class HmiSettingsOverviewView : EditorElementUserControl
         await _themeManagerView.OnSaveAsync();
         await _languageSettingsView.OnSaveAsync();
         await _userEditorView.OnSaveAsync();
-        await _settigsView.OnSaveAsync();
+        await _settingsView.OnSaveAsync();
     }
 
     /// <summary>
