@@ -120,12 +120,12 @@ public partial class LogicLayerDiagramView : UserControlBase
                 RadDiagramContent.AddConnection(radDiagramConnection1);
                 continue;
             }
-            LogicDiagramStepId aId = connection.Source.Value;
-            LogicDiagramStepId bId = connection.Target.Value;
+            LogicDiagramStepId sourceId = connection.Source.Value;
+            LogicDiagramStepId targetId = connection.Target.Value;
             
-            if (steps.ContainsKey(aId) && steps.ContainsKey(bId))
+            if (steps.ContainsKey(sourceId) && steps.ContainsKey(targetId))
             {
-                var radDiagramConnection = CreateConnection(steps[aId], steps[bId], connection.SourceConnectorPosition, connection.TargetConnectorPosition);
+                var radDiagramConnection = CreateConnection(steps[sourceId], steps[targetId], connection.SourceConnectorPosition, connection.TargetConnectorPosition);
                 radDiagramConnection = AddConnectionContent(radDiagramConnection, connection.Type);
 
                 RadDiagramContent.AddConnection(radDiagramConnection);
@@ -181,29 +181,29 @@ public partial class LogicLayerDiagramView : UserControlBase
     /// is spliced in before them. The false branch leaves from the bottom and sits one decision
     /// height lower.
     /// </summary>
-    public void IntegrateNewDecision(RadDiagramShape desicionStep)
+    public void IntegrateNewDecision(RadDiagramShape decisionStep)
     {
-        var currentPos = IntegrateNewStep(desicionStep);
+        var currentPos = IntegrateNewStep(decisionStep);
 
         var shapeDecisionTrue = ShapeCreator.CreateStep(StepType.Step);
         var shapeDecisionFalse = ShapeCreator.CreateStep(StepType.Step);
         var shapeDecisionEnd = ShapeCreator.CreateStep(StepType.Step);
 
-        var newPosTrue = DiagramHelper.CalculateNextStepPosition(currentPos, desicionStep.Width + 40);
+        var newPosTrue = DiagramHelper.CalculateNextStepPosition(currentPos, decisionStep.Width + 40);
         SetNewStep(shapeDecisionTrue, newPosTrue);
-        var newPosFalse = DiagramHelper.CalculateNextStepPosition(new Point(currentPos.X,currentPos.Y + desicionStep.Height), desicionStep.Width + 40);
+        var newPosFalse = DiagramHelper.CalculateNextStepPosition(new Point(currentPos.X,currentPos.Y + decisionStep.Height), decisionStep.Width + 40);
         SetNewStep(shapeDecisionFalse, newPosFalse);
         UnselectSteps();
-        var newPosEnde = DiagramHelper.CalculateNextStepPosition(newPosTrue, desicionStep.Width + 30);
+        var newPosEnde = DiagramHelper.CalculateNextStepPosition(newPosTrue, decisionStep.Width + 30);
         SetNewStep(shapeDecisionEnd, newPosEnde);
         
-        if (HasSuccessor(desicionStep))
+        if (HasSuccessor(decisionStep))
         {
-            ReconnectStandardConnectionIfFound(desicionStep, shapeDecisionEnd);
+            ReconnectStandardConnectionIfFound(decisionStep, shapeDecisionEnd);
         }
        
-        SetNewConnection(desicionStep, shapeDecisionTrue, DiagramConnectionType.DecisionPath1);
-        SetNewConnectionOnBottom(desicionStep, shapeDecisionFalse, DiagramConnectionType.DecisionPath2);
+        SetNewConnection(decisionStep, shapeDecisionTrue, DiagramConnectionType.DecisionPath1);
+        SetNewConnectionOnBottom(decisionStep, shapeDecisionFalse, DiagramConnectionType.DecisionPath2);
         SetNewConnection(shapeDecisionTrue, shapeDecisionEnd);
         SetNewConnection(shapeDecisionFalse, shapeDecisionEnd);
 

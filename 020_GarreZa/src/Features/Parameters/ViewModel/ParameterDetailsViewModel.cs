@@ -115,9 +115,9 @@ namespace GarreZa.Features.Parameters.ViewModel
             // If the parameter's group is not in the list, selection falls back to the first item.
             // RefreshGroupItems adds "None" before its first await, so that item is always
             // present.
-            var tmp = Group.Items.FirstOrDefault(x => x.Value.Equals(Parameter.Group));
+            var matchingItem = Group.Items.FirstOrDefault(x => x.Value.Equals(Parameter.Group));
             Group.SelectedItemChanged -= Group_SelectedItemChanged;
-            Group.SelectedItem = tmp ?? Group.Items.FirstOrDefault();
+            Group.SelectedItem = matchingItem ?? Group.Items.FirstOrDefault();
             Group.SelectedItemChanged += Group_SelectedItemChanged;
             this.Group.ButtonClickExecution += OpenAddGroupView;
           
