@@ -299,68 +299,68 @@ namespace GarreZa.Features.Hmi.Custom.View
         {
             // Default sizes differ per item type. Loaded items use their saved width and height
             // instead.
-            var triangle = Triangle.Create(new DragNDropEditorItemId(Guid.NewGuid()), 60, 60);
+            var triangle = Triangle.Create(new DragNDropEditorItemId(Guid.NewGuid()), Triangle.DefaultWidth, Triangle.DefaultHeight);
             DragAndDropArea.AddElement(triangle, DefaultAddPosition);
         }
 
         private void ButtonAddHexagon_Click(object sender, RoutedEventArgs e)
         {
-            var hexagon = Hexagon.Create(new DragNDropEditorItemId(Guid.NewGuid()), 60, 60);
+            var hexagon = Hexagon.Create(new DragNDropEditorItemId(Guid.NewGuid()), Hexagon.DefaultWidth, Hexagon.DefaultHeight);
             DragAndDropArea.AddElement(hexagon, DefaultAddPosition);
         }
 
         private void ButtonAddRectangle_Click(object sender, RoutedEventArgs e)
         {
-            var rectangle = RectangleDraw.Create(new DragNDropEditorItemId(Guid.NewGuid()), 60, 50);
+            var rectangle = RectangleDraw.Create(new DragNDropEditorItemId(Guid.NewGuid()), RectangleDraw.DefaultWidth, RectangleDraw.DefaultHeight);
             DragAndDropArea.AddElement(rectangle, DefaultAddPosition);
         }
 
         private void ButtonAddEllipse_Click(object sender, RoutedEventArgs e)
         {
-            var ellipse = EllipseDraw.Create(new DragNDropEditorItemId(Guid.NewGuid()), 60, 60);
+            var ellipse = EllipseDraw.Create(new DragNDropEditorItemId(Guid.NewGuid()), EllipseDraw.DefaultWidth, EllipseDraw.DefaultHeight);
             DragAndDropArea.AddElement(ellipse, DefaultAddPosition);
         }
 
         private void ButtonAddCheckbox_Click(object sender, RoutedEventArgs e)
         {
-            CheckBoxEditorItem checkBoxItem = CheckBoxEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), 30d, 30d);
+            CheckBoxEditorItem checkBoxItem = CheckBoxEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), CheckBoxEditorItem.DefaultWidth, CheckBoxEditorItem.DefaultHeight);
             DragAndDropArea.AddElement(checkBoxItem, DefaultAddPosition);
         }
 
         private void ButtonAddLabel_Click(object sender, RoutedEventArgs e)
         {
-            LabelEditorItem labelItem = LabelEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), 100, 40);
+            LabelEditorItem labelItem = LabelEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), LabelEditorItem.DefaultWidth, LabelEditorItem.DefaultHeight);
             DragAndDropArea.AddElement(labelItem, DefaultAddPosition);
         }
 
         private void ButtonAddSwitch_Click(object sender, RoutedEventArgs e)
         {
-            Switch switchItem = Switch.Create(new DragNDropEditorItemId(Guid.NewGuid()), 60, 30);
+            Switch switchItem = Switch.Create(new DragNDropEditorItemId(Guid.NewGuid()), Switch.DefaultWidth, Switch.DefaultHeight);
             DragAndDropArea.AddElement(switchItem, DefaultAddPosition);
         }
 
         private void ButtonAddButton_Click(object sender, RoutedEventArgs e)
         {
-            ButtonEditorItem buttonItem = ButtonEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), 100, 35);
+            ButtonEditorItem buttonItem = ButtonEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), ButtonEditorItem.DefaultWidth, ButtonEditorItem.DefaultHeight);
             DragAndDropArea.AddElement(buttonItem, DefaultAddPosition);
         }
 
         private void ButtonAddGauge_Click(object sender, RoutedEventArgs e)
         {
-            GaugeEditorItem gaugeItem = GaugeEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), 200, 200);
+            GaugeEditorItem gaugeItem = GaugeEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), GaugeEditorItem.DefaultWidth, GaugeEditorItem.DefaultHeight);
             DragAndDropArea.AddElement(gaugeItem, DefaultAddPosition);
         }
 
         private void ButtonAddInput_Click(object sender, RoutedEventArgs e)
         {
-            InputEditorItem inputItem = InputEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), 100, 30);
+            InputEditorItem inputItem = InputEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), InputEditorItem.DefaultWidth, InputEditorItem.DefaultHeight);
             DragAndDropArea.AddElement(inputItem, DefaultAddPosition);
         }
 
         private void ButtonAddImageView_Click(object sender, RoutedEventArgs e)
         {
             // An image view starts with no file. The image is set later through the properties.
-            ImageViewEditorItem imageViewEditorItem = ImageViewEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), 60, 60, string.Empty);
+            ImageViewEditorItem imageViewEditorItem = ImageViewEditorItem.Create(new DragNDropEditorItemId(Guid.NewGuid()), ImageViewEditorItem.DefaultWidth, ImageViewEditorItem.DefaultHeight, string.Empty);
             DragAndDropArea.AddElement(imageViewEditorItem, DefaultAddPosition);
         }
 
