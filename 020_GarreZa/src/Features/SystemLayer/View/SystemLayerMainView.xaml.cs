@@ -755,8 +755,8 @@ namespace GarreZa.Features.SystemLayer.View
         }
         
         // Needed to start the table refresh only after some delay when button is held down, but only the last one is valid
-        private System.Timers.Timer _countDownMl = new System.Timers.Timer(350);
-        private System.Timers.Timer _countDownMr = new System.Timers.Timer(350);
+        private System.Timers.Timer _countDownMl = new System.Timers.Timer(RefreshIntervalRedrawMs);
+        private System.Timers.Timer _countDownMr = new System.Timers.Timer(RefreshIntervalRedrawMs);
         private const int RefreshIntervalRedrawMs = 350;
         private OperandTableDataSet _refreshData;
 
