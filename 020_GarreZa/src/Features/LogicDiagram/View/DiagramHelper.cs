@@ -222,9 +222,7 @@ internal static class DiagramHelper
             Type = type
         };
 
-        ConnectionContent connectionContent = new(connectionInfo, connectionNames[type]);
-
-        return connectionContent;
+        return new(connectionInfo, connectionNames[type]);
     }
 
     /// <param name="shapes"> distinct shapes (given from the language manager) </param>

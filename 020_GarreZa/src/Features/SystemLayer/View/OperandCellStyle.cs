@@ -56,9 +56,7 @@ internal class OperandCellStyle : StyleSelector
 
                 // The zone value must be a key here. Positive and negative values map to the same
                 // style, so the sign never changes the colour.
-                var returnStyle = _styles[oe.ZoneValues[matrixIndex].Value];
-
-                return returnStyle;
+                return _styles[oe.ZoneValues[matrixIndex].Value];
             }
         }
 

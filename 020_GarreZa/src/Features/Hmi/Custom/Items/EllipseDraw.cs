@@ -136,9 +136,7 @@ namespace GarreZa.Features.Hmi.Custom.Items
 
         private EllipseGeometry GetGeometry()
         {
-            EllipseGeometry geometry = new(_rect);
-
-            return geometry;
+            return new(_rect);
         }
 
         #endregion Off

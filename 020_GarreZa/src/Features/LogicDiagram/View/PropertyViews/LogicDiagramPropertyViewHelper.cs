@@ -166,9 +166,7 @@ internal class LogicDiagramPropertyViewHelper
             existing.Remove(id.Id);
         }
 
-        IPropertyGridContent content = await CreateNewPropertyView(currentSteps, info, id);
-
-        return content;
+        return await CreateNewPropertyView(currentSteps, info, id);
     }
 
     private async Task<IPropertyGridContent> CreateNewPropertyView(List<Node<ShapeInfo>> currentSteps, ShapeInfo info, PropertyIdSet idSet, bool isStartShape = false)

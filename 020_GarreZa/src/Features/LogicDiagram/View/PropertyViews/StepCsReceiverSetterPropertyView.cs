@@ -33,8 +33,6 @@ internal class StepCsReceiverSetterPropertyView : StepPropertyBaseView
         StepSpecificInfoDto current = step.SpecificInfo;
 
         StepSpecificInfoDto infoDto = new StepSpecificInfoDto(current.StepId, current.StepType, current);
-        StepDto modified = step with { SpecificInfo = infoDto };
-
-        return modified;
+        return step with { SpecificInfo = infoDto };
     }
 }

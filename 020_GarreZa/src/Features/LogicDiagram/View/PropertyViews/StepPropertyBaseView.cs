@@ -498,9 +498,7 @@ internal abstract class StepPropertyBaseView : PropertyContentBase
             idToReturn = selected;
         }
 
-        var selectedValue = GetSelectedParameter(idToReturn);
-
-        return selectedValue;
+        return GetSelectedParameter(idToReturn);
     }
 
     /// <summary>

@@ -111,9 +111,7 @@ internal class StepPropertyView(PropertyIdSet propertyIdSet, StepType stepType)
     // The with expression leaves the current data unchanged.
     var specificInfo = new StepSpecificInfoDto(info.StepId, info.StepType, info);
 
-    var updated = original with { SpecificInfo = specificInfo };
-
-    return updated;
+    return original with { SpecificInfo = specificInfo };
   }
 
   private void RefreshAbsoluteJumpStep(IReadOnlyList<Node<ShapeInfo>> currentZoneInfos, StepId id)

@@ -44,9 +44,7 @@ internal class StepTimerPropertyView(PropertyIdSet propertyIdSet, StepType stepT
       TimerParameter = TimerParameter.SelectedItem.Value.Id
     };
 
-    var updated = original with { SpecificInfo = specificInfo };
-
-    return updated;
+    return original with { SpecificInfo = specificInfo };
   }
 
   /// <summary>

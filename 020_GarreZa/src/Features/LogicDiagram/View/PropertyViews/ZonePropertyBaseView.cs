@@ -517,9 +517,7 @@ internal abstract class ZonePropertyBaseView : PropertyContentBase, IPropertyGri
 
         var selected = dialogResult is true ? view.SelectedParameter.Id : lastSelected;
 
-        var selectedParameter = GetSelectedParameter(selected);
-
-        return selectedParameter;
+        return GetSelectedParameter(selected);
     }
 
     /// <summary>
