@@ -116,8 +116,7 @@ public partial class LogicLayerDiagramView : UserControlBase
             if (!connection.Source.HasValue ||
                 !connection.Target.HasValue)
             {
-                var radDiagramConnection1 = CreateConnection(null, null, connection.SourceConnectorPosition, connection.TargetConnectorPosition);
-                RadDiagramContent.AddConnection(radDiagramConnection1);
+                RadDiagramContent.AddConnection(CreateConnection(null, null, connection.SourceConnectorPosition, connection.TargetConnectorPosition));
                 continue;
             }
             LogicDiagramStepId sourceId = connection.Source.Value;

@@ -974,8 +974,7 @@ namespace GarreZa.Features.SystemLayer.View
             
             foreach (ZoneInfo zoneInfo in data.ZoneInfos)
             {
-                var d = ZoneInfo.Decouple(zoneInfo);
-                decoupledZoneInfos.Add(d);
+                decoupledZoneInfos.Add(ZoneInfo.Decouple(zoneInfo));
             }
             
             
