@@ -156,9 +156,9 @@ internal static class StepToGraphMapper
     private static Node<T> CreateNode<T>(List<LogicDiagramConnectionDto> nxtConnections, int order,
         LogicDiagramStepDto diaStep, NodeType nodeType)
     {
-        // nt only feeds the size lookup below; n.Type keeps the type passed in.
+        // nt only feeds the size lookup below; node.Type keeps the type passed in.
         var nt = nodeType;
-        var n = new Node<T>
+        var node = new Node<T>
         {
             Id = diaStep.Id.Guid,
             Text = diaStep.Name,
@@ -174,29 +174,29 @@ internal static class StepToGraphMapper
         {
             if (dto.Type == DiagramConnectionType.JumpAbsolute)
             {
-                n.LinkId = dto.Target.Value.Guid;
+                node.LinkId = dto.Target.Value.Guid;
             }
             else if (dto.Type == DiagramConnectionType.Jump)
             {
-                n.LinkId = dto.Target.Value.Guid;
+                node.LinkId = dto.Target.Value.Guid;
                 nt = NodeType.Preparation;
             }
             else if (dto.Type == DiagramConnectionType.Loop)
             {
-                n.LinkId = dto.Target.Value.Guid;
+                node.LinkId = dto.Target.Value.Guid;
                 nt = NodeType.LoopLimit;
             }
             else
             {
-                n.NextIds.Add(dto.Target.Value.Guid);
+                node.NextIds.Add(dto.Target.Value.Guid);
             }
         }
 
         var size = NodeFactory.GetNodeSize(nt);
-        n.Width = size.Item1;
-        n.HeightFactor = size.Item2;
+        node.Width = size.Item1;
+        node.HeightFactor = size.Item2;
 
-        return n;
+        return node;
     }
 
     /// <summary>
