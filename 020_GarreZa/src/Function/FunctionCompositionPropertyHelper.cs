@@ -75,20 +75,20 @@ internal class FunctionCompositionPropertyHelper
             _owner,
             item);
 
-        var tmp = _propertyGridUiController.Find(
+        var maybePropertyGridContent = _propertyGridUiController.Find(
             _owner,
             idSet.Id);
 
         // An existing view is reused and only its name is refreshed; other fields of item are not
         // pushed into it.
-        if (tmp.HasValue)
+        if (maybePropertyGridContent.HasValue)
         {
-            if (tmp.Value is FunctionConnectionPropertyViewBase specificView)
+            if (maybePropertyGridContent.Value is FunctionConnectionPropertyViewBase specificView)
             {
                 specificView.Update(item.Name);
             }
 
-            return tmp.Value;
+            return maybePropertyGridContent.Value;
         }
 
         return await CreateNewPropertyView(

@@ -131,7 +131,7 @@ internal class HmiThemeService
                 LocalizationResource.ResetThemeTitle,
                 LocalizationResource.ResetTheme);
 
-        var asdf = userConfirmation.Result.Value;
+        var confirmed = userConfirmation.Result.Value;
     }
     /// <summary>
     /// Blocks on the confirmation dialog's result. The file and the event are removed only when the
@@ -143,8 +143,8 @@ internal class HmiThemeService
                 LocalizationResource.DeleteThemeTitle,
                 LocalizationResource.DeleteTheme);
 
-        var asdf = userConfirmation.Result.Value;
-        if (asdf)
+        var confirmed = userConfirmation.Result.Value;
+        if (confirmed)
         {
             File.Delete(GetThemeFullPathWithExtension(id.ToString()));
             RaiseEventItemDeleted(id);
