@@ -9,7 +9,7 @@ namespace Calsavex.Wpf
       /// Fire-and-forget: callers cannot await this, and a fault of the task goes to the callback
       /// instead.
       /// </summary>
-      public static async void Await<T>(this Task<T> task, Action<Exception> exeptionCallback)
+      public static async void Await<T>(this Task<T> task, Action<Exception> exceptionCallback)
       {
          try
          {
@@ -17,7 +17,7 @@ namespace Calsavex.Wpf
          }
          catch (Exception ex)
          {
-            exeptionCallback(ex);
+            exceptionCallback(ex);
          }
       }
 
@@ -25,7 +25,7 @@ namespace Calsavex.Wpf
       /// Same as the generic overload. Because this is async void, an exception thrown by the
       /// callback is raised on the current synchronization context.
       /// </summary>
-      public static async void Await(this Task task, Action<Exception> exeptionCallback)
+      public static async void Await(this Task task, Action<Exception> exceptionCallback)
       {
          try
          {
@@ -33,7 +33,7 @@ namespace Calsavex.Wpf
          }
          catch (Exception ex)
          {
-            exeptionCallback(ex);
+            exceptionCallback(ex);
          }
       }
    }

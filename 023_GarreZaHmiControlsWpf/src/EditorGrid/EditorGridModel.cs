@@ -13,9 +13,9 @@ namespace GarreZa.Hmi.Controls.Wpf.EditorGrid;
 public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
 {
     private int _columnChangeNegativ;
-    private int _columnChangePositiv;
+    private int _columnChangePositive;
     private int _rowChangeNegativ;
-    private int _rowChangePositiv;
+    private int _rowChangePositive;
     private Point _initMouseClick;
     private UIEditorElement? _currentElement = new UIEditorElement(-1);
     private int _rowCount;
@@ -171,8 +171,8 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
 
         // Cells are taken as 95 by 40 pixels and partial cells count as whole, so a 200 by 90
         // element needs 3 columns and 3 rows.
-        int columnSpan = GetDivisonResultRoundedToUp(width, 95);
-        int rowSpan = GetDivisonResultRoundedToUp(height, 40);
+        int columnSpan = GetDivisionResultRoundedToUp(width, 95);
+        int rowSpan = GetDivisionResultRoundedToUp(height, 40);
 
         // Spans only ever grow here, capped at 12 columns and 20 rows, so shrinking an element
         // never reduces its span.
@@ -189,9 +189,9 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         _ = position[1] + element.RowSpan > 20;
     }
     
-    private static int GetDivisonResultRoundedToUp(double divident, double divisor)
+    private static int GetDivisionResultRoundedToUp(double dividend, double divisor)
     {
-        return Convert.ToInt32((Math.Ceiling(divident / divisor)));
+        return Convert.ToInt32((Math.Ceiling(dividend / divisor)));
     }
     
     private void HandleXChange(UIEditorElement element, double xDifference, double width, int?[] position)
@@ -237,7 +237,7 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         // and no new change is computed.
         if (initClickColumn == columnNewLocation && initClickColumn < position + element.ColumnSpan)
         {
-            _columnChangePositiv = 0;
+            _columnChangePositive = 0;
             _columnChangeNegativ = 0;
             return false;
         }
@@ -255,7 +255,7 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         if ((xDifference > 0 && newXPosition > columnUpperBound)
             || (xDifference < 0 && newXPosition > columnLowerBound))
         {
-            _columnChangePositiv = columnNewLocation - position + 1;
+            _columnChangePositive = columnNewLocation - position + 1;
             _columnChangeNegativ = 0;
         }
         else if (xDifference < 0 && newXPosition < columnLowerBound)
@@ -263,16 +263,16 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
             // Growing toward the start is stored as a negative cell count, e.g. position 4 and
             // pointer column 1 give -3.
             _columnChangeNegativ = (position - columnNewLocation) * -1;
-            _columnChangePositiv = 0;
+            _columnChangePositive = 0;
         }
         else if (xDifference > 0 && newXPosition < columnUpperBound)
         {
             _columnChangeNegativ = (columnNewLocation - position);
-            _columnChangePositiv = 0;
+            _columnChangePositive = 0;
         }
         else
         {
-            _columnChangePositiv = 0;
+            _columnChangePositive = 0;
             _columnChangeNegativ = 0;
         }
     }
@@ -314,7 +314,7 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
     {
         if (initClickRow == rowNewLocation && initClickRow < position + element.RowSpan)
         {
-            _rowChangePositiv = 0;
+            _rowChangePositive = 0;
             _rowChangeNegativ = 0;
             return false;
         }
@@ -326,22 +326,22 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         if ((yDifference > 0 && newYPosition > cellRowUpperBound)
             || (yDifference < 0 && newYPosition > cellRowLowerBound))
         {
-            _rowChangePositiv = newRowLocation - position + 1;
+            _rowChangePositive = newRowLocation - position + 1;
             _rowChangeNegativ = 0;
         }
         else if (yDifference < 0 && newYPosition < cellRowLowerBound)
         {
             _rowChangeNegativ = (position - newRowLocation) * -1;
-            _rowChangePositiv = 0;
+            _rowChangePositive = 0;
         }
         else if (yDifference > 0 && newYPosition < cellRowUpperBound)
         {
             _rowChangeNegativ = (newRowLocation - position);
-            _rowChangePositiv = 0;
+            _rowChangePositive = 0;
         }
         else
         {
-            _rowChangePositiv = 0;
+            _rowChangePositive = 0;
             _rowChangeNegativ = 0;
         }
     }
@@ -350,9 +350,9 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
     {
         // Applies the pending counters to CurrentElement once and clears them, so repeated calls
         // do nothing until the next drag move.
-        if (_columnChangeNegativ != 0 || _columnChangePositiv != 0)
+        if (_columnChangeNegativ != 0 || _columnChangePositive != 0)
             HandleColumnChange();
-        if (_rowChangeNegativ != 0 || _rowChangePositiv != 0)
+        if (_rowChangeNegativ != 0 || _rowChangePositive != 0)
             HandleRowChange();
     }
 
@@ -363,9 +363,9 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         if (_columnChangeNegativ != 0)
             CurrentElement = Grid.HandleNegativColumnChange(CurrentElement, _columnChangeNegativ);
         else if (CurrentElement != null)
-            CurrentElement.ColumnSpan = _columnChangePositiv;
+            CurrentElement.ColumnSpan = _columnChangePositive;
         _columnChangeNegativ = 0;
-        _columnChangePositiv = 0;
+        _columnChangePositive = 0;
     }
 
     private void HandleRowChange()
@@ -373,15 +373,15 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         if (_rowChangeNegativ != 0)
             CurrentElement = Grid.HandleNegativRowChange(CurrentElement, _rowChangeNegativ);
         else if (CurrentElement != null)
-            CurrentElement.RowSpan = _rowChangePositiv;
+            CurrentElement.RowSpan = _rowChangePositive;
         _rowChangeNegativ = 0;
-        _rowChangePositiv = 0;
+        _rowChangePositive = 0;
     }
 
     private List<UIEditorElement> DrawPredictions()
     {
         // Passes the negative counter when it is set and the positive one otherwise.
-        return Grid.DrawPredictions(_currentElement, (_columnChangeNegativ != 0) ? _columnChangeNegativ : _columnChangePositiv, (_rowChangeNegativ != 0) ? _rowChangeNegativ : _rowChangePositiv);
+        return Grid.DrawPredictions(_currentElement, (_columnChangeNegativ != 0) ? _columnChangeNegativ : _columnChangePositive, (_rowChangeNegativ != 0) ? _rowChangeNegativ : _rowChangePositive);
     }
     
     internal void SetInitDragDropClick(Point initClick)

@@ -224,7 +224,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
             if (result.Reports.Length > 0)
             {
                 OutputConsole?.AddMessage(CreateHeader(), Brushes.LightGreen);
-                OutputConsole?.AddMessage(CreateHeaderSeperator(), Brushes.LightGreen);
+                OutputConsole?.AddMessage(CreateHeaderSeparator(), Brushes.LightGreen);
             }
 
             foreach (BenchmarkReport report in result.Reports)
@@ -267,7 +267,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
         return lineBuilder.ToString();
     }
 
-    private static string CreateHeaderSeperator()
+    private static string CreateHeaderSeparator()
     {
         StringBuilder lineBuilder = new StringBuilder();
         lineBuilder.Append("|");
@@ -326,7 +326,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
     private static string CreateHeaderConsoleFormat(string headerText)
     {
         StringBuilder returnValue = new StringBuilder();
-        int           headerLenght = 0;
+        int           headerLength = 0;
         char          dash         = '-';
 
         headerText = ">> " + headerText.Trim() + " <<";
@@ -338,18 +338,18 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
         int middle = (100 - headerText.Length) / 2;
         for (int i = 0; i < middle; i++)
         {
-            headerLenght++;
+            headerLength++;
             returnValue.Append(dash);
         }
 
         //append text 
         returnValue.Append(headerText);
-        headerLenght = headerLenght + headerText.Length;
+        headerLength = headerLength + headerText.Length;
 
         // append remaining dash 
-        for (int i = headerLenght; i < 100; i++)
+        for (int i = headerLength; i < 100; i++)
         {
-            headerLenght++;
+            headerLength++;
             returnValue.Append(dash);
         }
 

@@ -95,7 +95,7 @@ internal class DriverConnectionPointMappingService : IDriverConnectionPointMappi
             // The mapping item id reuses the CMZ's Guid, so a stored mapping can be resolved back
             // to the same CMZ.
             var itemId = new FunctionConnectionPointMappingItemId(cmz.Id.Guid);
-            if (IsDataTypeCompatibel(connectionPointDefinition.DataType, cmz.PlcOpenType))
+            if (IsDataTypeCompatible(connectionPointDefinition.DataType, cmz.PlcOpenType))
             {
                 string cmzDisplayText = CmzDisplayHelper.GetDisplayTextShort(cmz);
                 AvailableDriverConnectionPoint newCmzConnection = Create(cmzDisplayText,
@@ -128,7 +128,7 @@ internal class DriverConnectionPointMappingService : IDriverConnectionPointMappi
         foreach (ParameterDto parameter in parameters)
         {
             var itemId = new FunctionConnectionPointMappingItemId(parameter.Id.Guid);
-            if (IsDataTypeCompatibel(connectionPointDefinition.DataType, parameter.PlcOpenType))
+            if (IsDataTypeCompatible(connectionPointDefinition.DataType, parameter.PlcOpenType))
             {
                 string parameterDisplayText = ParameterDisplayHelper.GetDisplayTextShort(parameter);
 
@@ -173,7 +173,7 @@ internal class DriverConnectionPointMappingService : IDriverConnectionPointMappi
     /// <summary>
     /// Connection <paramref name="connectedItemDataType"/> connected to function connection point specified with <paramref name="connectionDefinitionDataType"/>
     /// </summary>
-    private bool IsDataTypeCompatibel
+    private bool IsDataTypeCompatible
     (FunctionConnectionDataTypes connectionDefinitionDataType,
         Calsavex.PlcOpen.Types.PlcOpenSimpleDataTypes connectedItemDataType)
     {

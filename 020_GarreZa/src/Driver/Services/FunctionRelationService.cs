@@ -282,13 +282,13 @@ namespace GarreZa.Driver.Services
         {
             ParameterCollectionId parameterCollectionId = sequenceInfo.ParameterCollectionId;
             ParameterCollectionDto parameterCollection = await _parameterService.Get(parameterCollectionId);
-            List<ParameterDto> remainigItems = new List<ParameterDto>();
+            List<ParameterDto> remainingItems = new List<ParameterDto>();
             foreach (ParameterDto parameter in parameterCollection.Parameters)
             {
                 // Ordinary parameters are never touched by this cleanup.
                 if (parameter.SpecialType != SpecialParameterType.Function)
                 {
-                    remainigItems.Add(parameter);
+                    remainingItems.Add(parameter);
                 }
                 else
                 {
@@ -302,7 +302,7 @@ namespace GarreZa.Driver.Services
                         // Items of other instances are kept under their old names.
                         if (!mapping.InstanceId.Equals(instanceId))
                         {
-                            remainigItems.Add(parameter);
+                            remainingItems.Add(parameter);
                             // continue skips the composition lookup for this item.
                             continue;
                         }
@@ -315,11 +315,11 @@ namespace GarreZa.Driver.Services
                             // The record copy changes only Name, so the id still resolves to the
                             // same mapping.
                             ParameterDto newParameter = parameter with { Name = connectionName };
-                            remainigItems.Add(newParameter);
+                            remainingItems.Add(newParameter);
                         }
                         else
                         {
-                            remainigItems.Add(parameter);
+                            remainingItems.Add(parameter);
                         }
                     }
 
@@ -328,7 +328,7 @@ namespace GarreZa.Driver.Services
                         FunctionCompositionConnectionPointMappingDto mapping = mappingsComposition[mappingId];
                         if (!mapping.InstanceId.Equals(instanceId))
                         {
-                            remainigItems.Add(parameter);
+                            remainingItems.Add(parameter);
                         }
                         else
                         {
@@ -336,19 +336,19 @@ namespace GarreZa.Driver.Services
                             {
                                 string connectionName = connectionNames[mapping.ConnectionPointId];
                                 ParameterDto newParameter = parameter with { Name = connectionName };
-                                remainigItems.Add(newParameter);
+                                remainingItems.Add(newParameter);
                             }
                             else
                             {
-                                remainigItems.Add(parameter);
+                                remainingItems.Add(parameter);
                             }
                         }
                     }
                 }
             }
             // A special-decoration parameter found in neither dictionary is absent from
-            // remainigItems, so this update deletes it.
-            ParameterCollectionDto updateCollection = parameterCollection with { Parameters = remainigItems };
+            // remainingItems, so this update deletes it.
+            ParameterCollectionDto updateCollection = parameterCollection with { Parameters = remainingItems };
             await _parameterService.Update(updateCollection);
         }
 
@@ -360,12 +360,12 @@ namespace GarreZa.Driver.Services
         {
             ParameterCollectionId parameterCollectionId = sequenceInfo.ParameterCollectionId;
             ParameterCollectionDto parameterCollection = await _parameterService.Get(parameterCollectionId);
-            List<ParameterDto> remainigItems = new List<ParameterDto>();
+            List<ParameterDto> remainingItems = new List<ParameterDto>();
             foreach (ParameterDto parameter in parameterCollection.Parameters)
             {
                 if (parameter.SpecialType != SpecialParameterType.Function)
                 {
-                    remainigItems.Add(parameter);
+                    remainingItems.Add(parameter);
                 }
                 else
                 {
@@ -376,7 +376,7 @@ namespace GarreZa.Driver.Services
                         FunctionConnectionPointMappingDto mapping = mappings[mappingId];
                         if (!mapping.InstanceId.Equals(instanceId))
                         {
-                            remainigItems.Add(parameter);
+                            remainingItems.Add(parameter);
                             continue;
                         }
 
@@ -384,11 +384,11 @@ namespace GarreZa.Driver.Services
                         {
                             string connectionName = connectionNames[mapping.ConnectionPointId];
                             ParameterDto newParameter = parameter with { Name = connectionName };
-                            remainigItems.Add(newParameter);
+                            remainingItems.Add(newParameter);
                         }
                         else
                         {
-                            remainigItems.Add(parameter);
+                            remainingItems.Add(parameter);
                         }
                     }
 
@@ -397,7 +397,7 @@ namespace GarreZa.Driver.Services
                         FunctionCompositionConnectionPointMappingDto mapping = mappingsComposition[mappingId];
                         if (!mapping.InstanceId.Equals(instanceId))
                         {
-                            remainigItems.Add(parameter);
+                            remainingItems.Add(parameter);
                         }
                         else
                         {
@@ -405,17 +405,17 @@ namespace GarreZa.Driver.Services
                             {
                                 string connectionName = connectionNames[mapping.ConnectionPointId];
                                 ParameterDto newParameter = parameter with { Name = connectionName };
-                                remainigItems.Add(newParameter);
+                                remainingItems.Add(newParameter);
                             }
                             else
                             {
-                                remainigItems.Add(parameter);
+                                remainingItems.Add(parameter);
                             }
                         }
                     }
                 }
             }
-            ParameterCollectionDto updateCollection = parameterCollection with { Parameters = remainigItems };
+            ParameterCollectionDto updateCollection = parameterCollection with { Parameters = remainingItems };
             await _parameterService.Update(updateCollection);
         }
 
@@ -427,12 +427,12 @@ namespace GarreZa.Driver.Services
         {
             CmzCollectionId operandsCollectionId = sequenceInfo.CmzCollectionId;
             CmzCollectionDto operands = await _cmzService.Get(operandsCollectionId);
-            List<CmzDto> remainigItems = new List<CmzDto>();
+            List<CmzDto> remainingItems = new List<CmzDto>();
             foreach (CmzDto operand in operands.Cmzs)
             {
                 if (operand.SpecialCmzType != SpecialCmzType.Function)
                 {
-                    remainigItems.Add(operand);
+                    remainingItems.Add(operand);
                 }
                 else
                 {
@@ -442,7 +442,7 @@ namespace GarreZa.Driver.Services
                         FunctionConnectionPointMappingDto mapping = mappings[mappingId];
                         if (!mapping.InstanceId.Equals(instanceId))
                         {
-                            remainigItems.Add(operand);
+                            remainingItems.Add(operand);
                         }
                         else
                         {
@@ -450,18 +450,18 @@ namespace GarreZa.Driver.Services
                             {
                                 string connectionName = connectionNames[mapping.ConnectionPointId];
                                 CmzDto newParameter = operand with { Name = connectionName };
-                                remainigItems.Add(newParameter);
+                                remainingItems.Add(newParameter);
                             }
                             else
                             {
-                                remainigItems.Add(operand);
+                                remainingItems.Add(operand);
                             }
                         }
                     }
                 }
             }
             // Operands not found in mappings are dropped by this write.
-            CmzCollectionDto updateCollection = operands with { Cmzs = remainigItems };
+            CmzCollectionDto updateCollection = operands with { Cmzs = remainingItems };
             await _cmzService.Update(updateCollection);
         }
 
@@ -475,12 +475,12 @@ namespace GarreZa.Driver.Services
         {
             ZoneCollectionId zoneCollectionId = sequenceInfo.ZoneCollectionId;
             ZoneCollectionDto zoneCollection = await _zoneService.Get(zoneCollectionId);
-            List<ZoneDto> remainigItems = new List<ZoneDto>();
+            List<ZoneDto> remainingItems = new List<ZoneDto>();
             foreach (ZoneDto zone in zoneCollection.Zones)
             {
                 if (zone.SystemZoneType != SystemZoneType.Function)
                 {
-                    remainigItems.Add(zone);
+                    remainingItems.Add(zone);
                 }
                 else
                 {
@@ -490,7 +490,7 @@ namespace GarreZa.Driver.Services
                         FunctionConnectionPointMappingDto mapping = mappings[mappingId];
                         if(!mapping.InstanceId.Equals(instanceId))
                         {
-                            remainigItems.Add(zone);
+                            remainingItems.Add(zone);
                         }
                         else
                         {
@@ -498,11 +498,11 @@ namespace GarreZa.Driver.Services
                             { 
                                 string connectionName = connectionNames[mapping.ConnectionPointId];
                                 ZoneDto newParameter = zone with { Name = connectionName };
-                                remainigItems.Add(newParameter);
+                                remainingItems.Add(newParameter);
                             }
                             else
                             {
-                                remainigItems.Add(zone);
+                                remainingItems.Add(zone);
                             }
                         }
                     }
@@ -510,13 +510,13 @@ namespace GarreZa.Driver.Services
             }
             // Zones are renumbered through ReOrderZones before saving, so gaps left by dropped
             // zones are not stored as-is.
-            ZoneCollectionDto updateCollection = zoneCollection with { Zones = ZoneHelper.ReOrderZones(remainigItems) };
+            ZoneCollectionDto updateCollection = zoneCollection with { Zones = ZoneHelper.ReOrderZones(remainingItems) };
             await _zoneService.Update(updateCollection);
 
             // The ids come from the retained list, which holds ordinary zones and the
             // special-decoration zones that were kept. Operands pointing at any other zone id are
             // handled by HandleDeleteOperandsFromRemaining after the zone update is saved.
-            List<ZoneId> remainingIds = remainigItems.Select(item => item.Id).ToList();
+            List<ZoneId> remainingIds = remainingItems.Select(item => item.Id).ToList();
             ZoneOperandCollectionId zoneOperandCollectionId = sequenceInfo.ZoneOperandCollectionId;
             await _relatedSequenceItemsService.HandleDeleteOperandsFromRemaining(zoneOperandCollectionId, remainingIds);
         }

@@ -125,12 +125,12 @@ internal class FunctionUpdateController : IFunctionUpdateController, IUIControll
         foreach (var sequenceInfoNode in sequenceInfos)
         {
             var sequenceInfoId = new SequenceId(sequenceInfoNode.ItemInfo.InstanceId.Guid);
-            var maybeSquence = await _sequenceInfoService.Find(sequenceInfoId);
-            if (maybeSquence.HasNoValue)
+            var maybeSequence = await _sequenceInfoService.Find(sequenceInfoId);
+            if (maybeSequence.HasNoValue)
             {
                 return;
             }
-            var sequence = maybeSquence.Value;
+            var sequence = maybeSequence.Value;
 
             // DeleteConnections reads the collection again, after DeleteInstances has run.
             await DeleteInstances(sequence.FunctionInstanceCollectionId, compareResult.DeletedTemplates );

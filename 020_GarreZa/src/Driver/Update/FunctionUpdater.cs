@@ -70,12 +70,12 @@ internal static class FunctionUpdater
         // templates differ.
         CreateSystemTemplatesLibIfNotExists(allTemplates.Where(t => certifiedNames.Contains(t.Name.ToUpper())).ToList());
         
-        var convertableTemplates = SortOutKnownBridelorDrivers(allTemplates);
+        var convertibleTemplates = SortOutKnownBridelorDrivers(allTemplates);
 
         // No custom library file is written when every template is a standard one.
-        if (convertableTemplates.Count > 0)
+        if (convertibleTemplates.Count > 0)
         {
-            FunctionLibraryDto  myLib = PackToLibrary(convertableTemplates, "Updated Driver Library");
+            FunctionLibraryDto  myLib = PackToLibrary(convertibleTemplates, "Updated Driver Library");
         
             SaveLibrary(myLib);
         }
@@ -193,7 +193,7 @@ internal static class FunctionUpdater
     /// <returns></returns>
     public static List<FunctionTemplateDto> SortOutKnownBridelorDrivers(List<FunctionTemplateDto> allDrivers)
     {
-        List<FunctionTemplateDto> convertableDrivers = new List<FunctionTemplateDto>();
+        List<FunctionTemplateDto> convertibleDrivers = new List<FunctionTemplateDto>();
         
         var bridelorDrivers = GetNamesCertifiedDriversToUpper();
 
@@ -203,11 +203,11 @@ internal static class FunctionUpdater
             // and ignores case. A null Name throws.
             if (!bridelorDrivers.Contains(driver.Name.ToUpper()))
             {
-                convertableDrivers.Add(driver);
+                convertibleDrivers.Add(driver);
             }
         }
 
-        return convertableDrivers;
+        return convertibleDrivers;
     }
 
     /// <summary>

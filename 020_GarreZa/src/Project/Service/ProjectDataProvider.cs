@@ -165,9 +165,9 @@ namespace GarreZa.Project.Service
             {
                  var plantInfo = await _plantInfoService.Get(new PlantId(plantNode.ItemInfo.InstanceId.Guid));
                  var plantHwZones = await GetHwZones(plantInfo.HwZoneIds);
-                 var crossSeuencePlantCodeInfo = CrossSequencePlantCodeInfoHelper.GetPlantCodeInfo(plantHwZones);
+                 var crossSequencePlantCodeInfo = CrossSequencePlantCodeInfoHelper.GetPlantCodeInfo(plantHwZones);
 
-                 var receiverVariables = crossSeuencePlantCodeInfo.ReceiverSequenceVariables.Values.ToList();
+                 var receiverVariables = crossSequencePlantCodeInfo.ReceiverSequenceVariables.Values.ToList();
                  variables.AddRange(receiverVariables);
             }
 
@@ -189,7 +189,7 @@ namespace GarreZa.Project.Service
             // pass must fill them before the second pass reads them.
             var allStepDtos = new Dictionary<Bridelor.Project.Model.Ids.StepId, StepDto>();
             var allHwzNames = new Dictionary<Bridelor.Project.Model.Ids.StepId, string>();
-            var allSeuquenceNames = new Dictionary<Bridelor.Project.Model.Ids.StepId, string>();
+            var allSequenceNames = new Dictionary<Bridelor.Project.Model.Ids.StepId, string>();
             var allGetter = new Dictionary<Bridelor.Project.Model.Ids.StepId, StepDto>();
             var allZoneDtos = new Dictionary<Bridelor.Project.Model.Ids.ZoneId, ZoneDto>();
             var alreadyUsedGetterIds = new HashSet<Bridelor.Project.Model.Ids.StepId>(); //helper since multiple receivers point to the same getter not allowed
@@ -205,9 +205,9 @@ namespace GarreZa.Project.Service
                         // On a duplicate step id the first sequence, hardware zone and step seen
                         // wins; later ones are ignored, so lookups stay tied to the first
                         // occurrence.
-                        if (!allSeuquenceNames.ContainsKey(step.Id))
+                        if (!allSequenceNames.ContainsKey(step.Id))
                         {
-                            allSeuquenceNames[step.Id] = sequence.SequenceInfo.Name;
+                            allSequenceNames[step.Id] = sequence.SequenceInfo.Name;
                         }
 
                         if (!allHwzNames.ContainsKey(step.Id))
@@ -286,7 +286,7 @@ namespace GarreZa.Project.Service
                             SenderGetterSystemZoneId = senderGetter.SpecificInfo.ZoneCrossSequenceSenderGetter,
 
                             ReceiverHardwareZoneName = allHwzNames[receiver.Id],
-                            ReceiverSequenceName = allSeuquenceNames[receiver.Id],
+                            ReceiverSequenceName = allSequenceNames[receiver.Id],
                             ReceiverStepName = receiver.Name,
 
                             ReceiverSetterStepId = receiverGetter.Id,
@@ -335,7 +335,7 @@ namespace GarreZa.Project.Service
             var result = new ProjectItemCrossSequenceInfosPlant
             {
                 AllHwzNames = allHwzNames,
-                AllSequenceNames = allSeuquenceNames,
+                AllSequenceNames = allSequenceNames,
                 NotUsedReceiver = allNotUsedGetter,
                 MultipleUsedReceiver = allAlreadyUsedReceivers,
                 PlantCrossSequences = allPlantCrossSequenceInfos,

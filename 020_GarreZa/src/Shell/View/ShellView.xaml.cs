@@ -157,7 +157,7 @@ namespace GarreZa.Shell.View {
         private async void RegisterRemoteCommands(Window owner) {
             await _vm.RemoteService.Initialize();
             var addProjectCmd = new AddProjectCommand(owner, _solutionService, _shellUiService);
-            var setScrenshotCmd = new SetScreenshotCommand(owner);
+            var setScreenshotCmd = new SetScreenshotCommand(owner);
             var setWindowSize = new SetWindowSizeCommand(owner);
             var renameProjectItemCommand = new RenameProjectItemCommand(_solutionService, _shellUiService);
             var getSequencesCommand = new GetSequencesCommand(_solutionService);
@@ -167,7 +167,7 @@ namespace GarreZa.Shell.View {
             var generateTestCsvRecordCommand = new GenerateTestCsvRecordsCommand(_settingService);
 
             _vm.RemoteService.Register(addProjectCmd);
-            _vm.RemoteService.Register(setScrenshotCmd);
+            _vm.RemoteService.Register(setScreenshotCmd);
             _vm.RemoteService.Register(setWindowSize);
             _vm.RemoteService.Register(renameProjectItemCommand);
             _vm.RemoteService.Register(getSequencesCommand);

@@ -170,8 +170,8 @@ namespace GarreZa.Hmi.Controls.Wpf.Theme.ViewModels
         {
             if (isReset)
             {
-                var oldObsevableTheme = SelectedTheme;
-                var theme = HmiThemeAdapter.ToHmi(oldObsevableTheme);
+                var oldObservableTheme = SelectedTheme;
+                var theme = HmiThemeAdapter.ToHmi(oldObservableTheme);
                 HmiThemeHelper.ResetToDefaultValues(theme);
 
                 var observableTheme = HmiThemeAdapter.ToObservableHmi(theme);
@@ -182,7 +182,7 @@ namespace GarreZa.Hmi.Controls.Wpf.Theme.ViewModels
 
                 // Remove finds nothing once the entry has been replaced, so it leaves the list as
                 // it is.
-                RemoveObservableTheme(oldObsevableTheme);
+                RemoveObservableTheme(oldObservableTheme);
                 SelectedTheme = observableTheme;
             }
         }

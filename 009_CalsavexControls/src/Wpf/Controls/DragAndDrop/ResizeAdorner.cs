@@ -15,7 +15,7 @@ namespace Calsavex.Controls.Wpf.Controls.DragAndDrop;
 /// </summary>
 internal class ResizeAdorner : Adorner
 {
-    private VisualCollection visualChildrens;
+    private VisualCollection visualChildren;
 
     private Thumb _topLeft;
     private Thumb _topRight;
@@ -32,7 +32,7 @@ internal class ResizeAdorner : Adorner
     {
         // Must exist before the corners are built, since BuildAdornerCorner adds each thumb here.
         // VisualChildrenCount and GetVisualChild expose these thumbs to layout and rendering.
-        visualChildrens = new VisualCollection(this);
+        visualChildren = new VisualCollection(this);
         BuildAdornerCorner(ref _topLeft, Cursors.SizeNWSE);
         BuildAdornerCorner(ref _topRight, Cursors.SizeNESW);
         BuildAdornerCorner(ref _bottomLeft, Cursors.SizeNESW);
@@ -150,7 +150,7 @@ internal class ResizeAdorner : Adorner
             Background = new SolidColorBrush(Colors.DarkBlue),
         };
 
-        this.visualChildrens.Add(cornerThumb);
+        this.visualChildren.Add(cornerThumb);
     }
 
     public void EnforceSize(FrameworkElement element)
@@ -196,10 +196,10 @@ internal class ResizeAdorner : Adorner
         return finalSize;
     }
 
-    protected override int VisualChildrenCount => visualChildrens.Count;
+    protected override int VisualChildrenCount => visualChildren.Count;
 
     protected override Visual GetVisualChild(int index)
     {
-        return visualChildrens[index];
+        return visualChildren[index];
     }
 }

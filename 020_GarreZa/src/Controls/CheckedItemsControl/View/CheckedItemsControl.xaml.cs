@@ -149,12 +149,12 @@ public partial class CheckedItemsControl : UserControlBase, INotifyPropertyChang
         var itemInfo = treeNode.Tag as CheckedTreeViewItemInfo;
 
         var nodeFound = itemInfo.Name.ToString().ToLower().Contains(searchTextToCheck);
-        var childeFound = treeNode.Items.OfType<TreeViewItem>().Count(item => Search(item, searchText)) > 0;
+        var childFound = treeNode.Items.OfType<TreeViewItem>().Count(item => Search(item, searchText)) > 0;
 
-        treeNode.Visibility = nodeFound || childeFound ? Visibility.Visible : Visibility.Collapsed;
-        treeNode.IsExpanded = nodeFound || childeFound;
+        treeNode.Visibility = nodeFound || childFound ? Visibility.Visible : Visibility.Collapsed;
+        treeNode.IsExpanded = nodeFound || childFound;
 
-        return nodeFound || childeFound;
+        return nodeFound || childFound;
     }
 
     #endregion Methods 

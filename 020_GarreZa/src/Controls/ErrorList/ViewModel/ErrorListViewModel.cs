@@ -17,7 +17,7 @@ internal partial class ErrorListViewModel : ViewModelBase
     /// Ids already in the cache; used only to drop repeats when a caller asks for that, so it can
     /// hold fewer ids than there are entries.
     /// </summary>
-    private HashSet<ErrorEntryId> _existingUniqeErrorIds = [];
+    private HashSet<ErrorEntryId> _existingUniqueErrorIds = [];
     private ErrorListEntry selectedItem;
     private ObservableCollection<ErrorListEntry> items = [];
     private bool _filterErrors = true;
@@ -196,25 +196,25 @@ internal partial class ErrorListViewModel : ViewModelBase
     private void UpdateCache(List<ErrorListEntry> allItems)
     {
         _allItems.Clear();
-        _existingUniqeErrorIds.Clear();
+        _existingUniqueErrorIds.Clear();
         foreach (var item in allItems)
         {
-            AddItemInCache(item, ignoreDublicated: true);
+            AddItemInCache(item, ignoreDuplicated: true);
         }
     }
 
-    private void AddItemInCache(ErrorListEntry item, bool ignoreDublicated)
+    private void AddItemInCache(ErrorListEntry item, bool ignoreDuplicated)
     {
-        var exists = _existingUniqeErrorIds.Contains(item.Id);
+        var exists = _existingUniqueErrorIds.Contains(item.Id);
         // Non-short-circuit & is fine here, as both sides are plain bools with no side effects.
-        if (ignoreDublicated & exists)
+        if (ignoreDuplicated & exists)
         {
             return;
         }
 
         if (!exists)
         {
-            _existingUniqeErrorIds.Add(item.Id);
+            _existingUniqueErrorIds.Add(item.Id);
         }
 
         _allItems.Add(item);
@@ -256,10 +256,10 @@ internal partial class ErrorListViewModel : ViewModelBase
         var filteredEntries = entries;
         // Throws if searchText is null; the field starts as "" so this only happens when a caller
         // passes null.
-        var trimmdSearchText = searchText.Trim();
-        if (!string.IsNullOrEmpty(trimmdSearchText))
+        var trimmedSearchText = searchText.Trim();
+        if (!string.IsNullOrEmpty(trimmedSearchText))
         {
-            filteredEntries = FilterEntriesByText(filteredEntries, trimmdSearchText);
+            filteredEntries = FilterEntriesByText(filteredEntries, trimmedSearchText);
         }
         // Counts are taken after the text filter but before the severity filter, so each button
         // shows how many entries match the search, even if that severity is hidden.
@@ -338,24 +338,24 @@ internal partial class ErrorListViewModel : ViewModelBase
     internal void ClearEntries()
     {
         _allItems.Clear();
-        _existingUniqeErrorIds.Clear();
+        _existingUniqueErrorIds.Clear();
         RefreshEntries(_allItems);
     }
 
-    internal void AddEntry(ErrorListEntry entry, bool ignoreDublicated)
+    internal void AddEntry(ErrorListEntry entry, bool ignoreDuplicated)
     {
-        AddItemInCache(entry, ignoreDublicated);
+        AddItemInCache(entry, ignoreDuplicated);
         RefreshEntries(_allItems);
     }
 
     /// <summary>
     /// Refreshes once after the whole batch, not once per entry.
     /// </summary>
-    internal void AddEntries(List<ErrorListEntry> entries, bool ignoreDublicated)
+    internal void AddEntries(List<ErrorListEntry> entries, bool ignoreDuplicated)
     {
         foreach (var entry in entries)
         {
-            AddItemInCache(entry, ignoreDublicated);
+            AddItemInCache(entry, ignoreDuplicated);
         }
 
         RefreshEntries(_allItems);

@@ -371,11 +371,11 @@ namespace GarreZa.Controls.GroupedItemsControl.View
 
                         if (info.Id.Equals(WellKnownKeyCombinationIds.Paste) && _config.PasteEnabled)
                         {
-                                var fountItem = GroupedItemsHelper.Find(_selectedItemInstanceId, _vm.Items);
+                                var foundItem = GroupedItemsHelper.Find(_selectedItemInstanceId, _vm.Items);
                                 GroupedTreeViewItemInfo target;
-                                if (fountItem.HasValue)
+                                if (foundItem.HasValue)
                                 {
-                                        var tag = fountItem.Value!.Tag as GroupedTreeViewItemInfo;
+                                        var tag = foundItem.Value!.Tag as GroupedTreeViewItemInfo;
                                         // A paste goes into the selected group. When a leaf or
                                         // nothing is selected, it gets a default-constructed info,
                                         // the same target the background Paste menu passes.

@@ -83,14 +83,14 @@ internal static class DriverParseHelper
 		return $"{definition.Name} : {dataType};";
 	}
 
-	private static string CreateVariableAssignmentBlock(List<string> assignments, string varDeclaraion)
+	private static string CreateVariableAssignmentBlock(List<string> assignments, string varDeclaration)
 	{
 		StringBuilder sb = new StringBuilder();
 
 		// No header or END_VAR when the list is empty.
 		if(assignments.Count > 0)
 		{
-			sb.AppendLine( varDeclaraion );
+			sb.AppendLine( varDeclaration );
 			foreach(string varAssignment in assignments)
 			{
 				sb.AppendLine( varAssignment );

@@ -38,10 +38,10 @@ internal static class DriverMappingHelper
 	/// </summary>
 	private static FunctionTemplateDto? Find(List<FunctionLibraryInstanceDto> installedLibs, BridelorCreatorDriver driver)
 	{
-		FunctionLibraryInstanceDto? library = installedLibs.FirstOrDefault((FunctionLibraryInstanceDto installedLib) => installedLib.Templates.Any((FunctionTemplateDto tempalte) => tempalte.Name.Equals(driver.Name, StringComparison.Ordinal)));
+		FunctionLibraryInstanceDto? library = installedLibs.FirstOrDefault((FunctionLibraryInstanceDto installedLib) => installedLib.Templates.Any((FunctionTemplateDto template) => template.Name.Equals(driver.Name, StringComparison.Ordinal)));
 		if (library != null)
 		{
-			return library.Templates.First((FunctionTemplateDto tempalte) => tempalte.Name.Equals(driver.Name, StringComparison.Ordinal));
+			return library.Templates.First((FunctionTemplateDto template) => template.Name.Equals(driver.Name, StringComparison.Ordinal));
 		}
 		return null;
 	}

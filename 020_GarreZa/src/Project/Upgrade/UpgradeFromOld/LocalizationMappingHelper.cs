@@ -25,21 +25,21 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             {
                 // ToList snapshots each collection before mapping, and the result is a plain list
                 // handed to the mapper.
-                localizationEntities.AddRange(MapParmeterLocalizations(plant.Parameters.ToList()));
+                localizationEntities.AddRange(MapParameterLocalizations(plant.Parameters.ToList()));
                 localizationEntities.AddRange(MapCmzLocalizations(plant.TcmzFatalFaults.ToList()));
                 localizationEntities.AddRange(MapCmzLocalizations(plant.TcmzGateFortressFaults.ToList()));
                 localizationEntities.AddRange(MapCmzLocalizations(plant.TcmzWarningFaults.ToList()));
 
                 foreach (var hwZone in plant.HwZones)
                 {
-                    localizationEntities.AddRange(MapParmeterLocalizations(hwZone.Parameters.ToList()));
+                    localizationEntities.AddRange(MapParameterLocalizations(hwZone.Parameters.ToList()));
                     localizationEntities.AddRange(MapCmzLocalizations(hwZone.TcmzFatalFaults.ToList()));
                     localizationEntities.AddRange(MapCmzLocalizations(hwZone.TcmzGateFortressFaults.ToList()));
                     localizationEntities.AddRange(MapCmzLocalizations(hwZone.TcmzWarningFaults.ToList()));
 
                     foreach (var sequence in hwZone.Sequences)
                     {
-                        localizationEntities.AddRange(MapParmeterLocalizations(sequence.Parameters.ToList()));
+                        localizationEntities.AddRange(MapParameterLocalizations(sequence.Parameters.ToList()));
                         // Sequence CMZ entries go through the same mapper as plant and zone fault
                         // lists, so all of them are typed as Cmz.
                         localizationEntities.AddRange(MapCmzLocalizations(sequence.CMZ.ToList()));
@@ -99,7 +99,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
         /// The parameter's ID becomes the owner of all its texts, and those texts are typed as
         /// Parameter.
         /// </summary>
-        private static IEnumerable<LocalizationEntity> MapParmeterLocalizations(List<BridelorCreatorParameter> parameters)
+        private static IEnumerable<LocalizationEntity> MapParameterLocalizations(List<BridelorCreatorParameter> parameters)
         {
             var localizationEntities = new List<LocalizationEntity>();
             foreach (var parameter in parameters)

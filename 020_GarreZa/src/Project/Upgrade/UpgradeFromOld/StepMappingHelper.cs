@@ -16,7 +16,7 @@ internal static class StepMappingHelper
         BridelorCreatorStepBase step)
     {
         var entity = MapEntity(step);
-        var specInfo = MapSpezificInfo(step);
+        var specInfo = MapSpecificInfo(step);
         var diagramRelation = MapDiagramRelations(step);
 
         return (entity, specInfo, diagramRelation);
@@ -53,7 +53,7 @@ internal static class StepMappingHelper
         return entity;
     }
 
-    public static StepSpecificInfoEntity MapSpezificInfo(BridelorCreatorStepBase step)
+    public static StepSpecificInfoEntity MapSpecificInfo(BridelorCreatorStepBase step)
     {
         if (step is BridelorCreatorStep s) return MapDefaultStep(s);
         if (step is BridelorCreatorStepDecision dec) return MapDecision(dec);

@@ -13,7 +13,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
         {
             // The specific info is built before the entity so that MapEntity receives it complete;
             // an unsupported legacy zone type throws here before any ZoneEntity is created.
-            var mapped = MapEntity(zone, MapSpezificInfo(zone));
+            var mapped = MapEntity(zone, MapSpecificInfo(zone));
 
             return mapped;
         }
@@ -52,7 +52,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
         /// another, the derived class must be tested before its base. Any other type throws
         /// ArgumentException naming the zone.
         /// </summary>
-        public static ZoneSpecificInfoEntity MapSpezificInfo(BridelorCreatorZoneBase from)
+        public static ZoneSpecificInfoEntity MapSpecificInfo(BridelorCreatorZoneBase from)
         {
             if (from is BridelorCreatorZoneIn zoneIn)
             {
