@@ -28,8 +28,8 @@ internal static class FunctionUpdater
     /// Files in the 2.00 namespace are rewritten to the 2.01 text before reading, so one serializer
     /// type handles both.
     /// </summary>
-    public const string XmlShema200 = "http://www.plcopen.org/xml/tc6_0200";
-    public const string XmlShema201 = "http://www.plcopen.org/xml/tc6_0201";
+    public const string XmlSchema200 = "http://www.plcopen.org/xml/tc6_0200";
+    public const string XmlSchema201 = "http://www.plcopen.org/xml/tc6_0201";
 
     /// <summary>
     /// Checks driver folder for any drivers that match the PLCOpen format (*.xml).
@@ -305,9 +305,9 @@ internal static class FunctionUpdater
             // Read from the declaration before the text is rewritten. A file without an encoding
             // attribute is read as UTF-8.
             var encoding      = GetXmlEncoding(fileContent);
-            var newerContent = UpdateXmlShemaToNewestVersion(fileContent);
+            var newerContent = UpdateXmlSchemaToNewestVersion(fileContent);
 
-            using (Stream stream = CreateWriteableStream(newerContent, encoding)) // (need encoding, since the shema could have been upgraded)
+            using (Stream stream = CreateWriteableStream(newerContent, encoding)) // (need encoding, since the schema could have been upgraded)
             {
                 using (XmlTextReader xmlTextReader = new XmlTextReader(stream))
                 {
@@ -351,10 +351,10 @@ internal static class FunctionUpdater
         }
     }
 
-    public static string UpdateXmlShemaToNewestVersion(string fileContent)
+    public static string UpdateXmlSchemaToNewestVersion(string fileContent)
     {
         // Plain text replacement: every occurrence is changed, not only the namespace attribute.
-        fileContent = fileContent.Replace(XmlShema200, XmlShema201);
+        fileContent = fileContent.Replace(XmlSchema200, XmlSchema201);
         return fileContent;
     }
 
