@@ -113,8 +113,8 @@ internal class SetScreenshotCommand : IRemoteControlCommand
                     }
                 }
 
-                Bitmap itempbitmap = new Bitmap(rendertarget);
-                Bitmap result = itempbitmap.Clone(new System.Drawing.Rectangle(x, y, width, height), itempbitmap.PixelFormat);
+                Bitmap uncroppedBitmap = new Bitmap(rendertarget);
+                Bitmap result = uncroppedBitmap.Clone(new System.Drawing.Rectangle(x, y, width, height), uncroppedBitmap.PixelFormat);
 
                 using (var stream = new FileStream(filepath, FileMode.Create, FileAccess.Write))
                 {

@@ -609,7 +609,7 @@ internal class GraphOverlayHandler<T>
     {
         //Time for some crazy math so each connections vertical bar is on a different position.
         //Makes it more readable.
-        var desplacer = 1 + offset;
+        var verticalBarX = 1 + offset;
 
         var lines = new List<Line>();
 
@@ -617,7 +617,7 @@ internal class GraphOverlayHandler<T>
         {
             X1 = x,
             Y1 = y,
-            X2 = desplacer,
+            X2 = verticalBarX,
             Y2 = y,
             Stroke = color,
             StrokeThickness = 1
@@ -627,9 +627,9 @@ internal class GraphOverlayHandler<T>
 
         var secondLine = new Line
         {
-            X1 = desplacer,
+            X1 = verticalBarX,
             Y1 = y,
-            X2 = desplacer,
+            X2 = verticalBarX,
             Y2 = y2,
             Stroke = color,
             StrokeThickness = 1
@@ -639,7 +639,7 @@ internal class GraphOverlayHandler<T>
 
         var thirdLine = new Line
         {
-            X1 = desplacer,
+            X1 = verticalBarX,
             Y1 = y2,
             X2 = x2,
             Y2 = y2,

@@ -62,10 +62,10 @@ internal static class StepMappingHelper
         if (step is BridelorCreatorStepTimer tim) return MapTimer(tim);
         // Old "master" steps become sender step types and "slave" steps become receiver step
         // types.
-        if (step is BridelorCreatorStepCrossSequenceMasterGetter mstatrt) return MapSenderGetter(mstatrt);
-        if (step is BridelorCreatorStepCrossSequenceMasterSetter msetp) return MapSenderSetter(msetp);
-        if (step is BridelorCreatorStepCrossSequenceSlaveGetter sstart) return MapReceiverGetter(sstart);
-        if (step is BridelorCreatorStepCrossSequenceSlaveSetter sstep) return MapReceiverSetter(sstep);
+        if (step is BridelorCreatorStepCrossSequenceMasterGetter masterGetter) return MapSenderGetter(masterGetter);
+        if (step is BridelorCreatorStepCrossSequenceMasterSetter masterSetter) return MapSenderSetter(masterSetter);
+        if (step is BridelorCreatorStepCrossSequenceSlaveGetter slaveGetter) return MapReceiverGetter(slaveGetter);
+        if (step is BridelorCreatorStepCrossSequenceSlaveSetter slaveSetter) return MapReceiverSetter(slaveSetter);
 
         // Each old step type has to be matched explicitly here. A new subclass of
         // BridelorCreatorStepBase with no branch fails the whole upgrade at this line instead of

@@ -210,11 +210,11 @@ internal class EditorBuildService : IEditorBuildService, IUIController
             TreeViewItemInfo tvi, ISolutionService solutionService, IFunctionInterfaceService functionInterfaceService)
     {
         var functionCollectionId = new FunctionStructCollectionId(tvi.Id.Guid);
-        var functionInterfaceId = new FunctionStructId(tvi.InstanceId.Guid);
-        var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, functionInterfaceId, WellKnownEditorTypes.FunctionStruct);
+        var functionStructId = new FunctionStructId(tvi.InstanceId.Guid);
+        var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, functionStructId, WellKnownEditorTypes.FunctionStruct);
 
 
-        var element = new GarreZa.Features.FunctionStruct.View.FunctionStructEditView(functionCollectionId, functionInterfaceId);
+        var element = new GarreZa.Features.FunctionStruct.View.FunctionStructEditView(functionCollectionId, functionStructId);
         var doc = new EditorDocument(info, element);
         return doc;
     }
@@ -228,12 +228,12 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var functionCollectionId = new FunctionCompositionCollectionId(tvi.Id.Guid);
         var functionCompositionId = new FunctionCompositionId(tvi.InstanceId.Guid);
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, functionCompositionId, WellKnownEditorTypes.FunctionStruct);
-        var groupNode = GetNodeFromSameLevel(tvi, WellKnownProjectItemTypes.FunctionInterfaceCollection, solutionService);
-        var functionInterfacesId = new FunctionInterfaceCollectionId(groupNode.ItemInfo.InstanceId.Guid);
-        var groupNode2 = GetNodeFromSameLevel(tvi, WellKnownProjectItemTypes.GroupCollection, solutionService);
-        var groups2 = new GroupInfoCollectionId(groupNode2.ItemInfo.InstanceId.Guid);
+        var interfaceCollectionNode = GetNodeFromSameLevel(tvi, WellKnownProjectItemTypes.FunctionInterfaceCollection, solutionService);
+        var functionInterfacesId = new FunctionInterfaceCollectionId(interfaceCollectionNode.ItemInfo.InstanceId.Guid);
+        var groupNode = GetNodeFromSameLevel(tvi, WellKnownProjectItemTypes.GroupCollection, solutionService);
+        var groups = new GroupInfoCollectionId(groupNode.ItemInfo.InstanceId.Guid);
      
-        var element = new GarreZa.Features.FunctionComposition.View.FunctionCompositionEditView(functionCollectionId, functionCompositionId, functionInterfacesId, groups2);
+        var element = new GarreZa.Features.FunctionComposition.View.FunctionCompositionEditView(functionCollectionId, functionCompositionId, functionInterfacesId, groups);
         var doc = new EditorDocument(info, element);
         return doc;
     }
