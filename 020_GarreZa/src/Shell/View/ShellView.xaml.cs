@@ -435,8 +435,7 @@ namespace GarreZa.Shell.View {
         /// calling this.
         /// </summary>
         private IEditorElement GetExistingSolutionExplorerEditor() {
-            var element = _elementContainer.GetElementsByType(WellKnownEditorTypes.SolutionExplorer).First();
-            return element;
+            return _elementContainer.GetElementsByType(WellKnownEditorTypes.SolutionExplorer).First();
         }
 
         internal void CleanupAllContent() {

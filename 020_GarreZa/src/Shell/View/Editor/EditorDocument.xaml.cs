@@ -136,9 +136,7 @@ namespace GarreZa.Shell.View.Editor
 
     public bool HasUnsavedChanges()
     {
-      var has = _content!.HasUnsavedChanges;
-
-      return has;
+      return _content!.HasUnsavedChanges;
     }
   }
 }

@@ -180,8 +180,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
             plantView = new PlantOverviewView(crossSequences.Item1, crossSequences.Item2);
         }
 
-        var doc = new EditorDocument(info, plantView);
-        return doc;
+        return new EditorDocument(info, plantView);
     }
 
     private static async Task<IEditorElement> CreateLibraryReferenceInfoDoc(TreeViewItemInfo tvi)
@@ -190,8 +189,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var referenceId = new ReferenceDescriptionId(tvi.InstanceId.Guid);
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, referenceId, WellKnownEditorTypes.ReferenceInfo);
         var functionOverview = new GarreZa.Driver.DriverEditor.View.FunctionReferencesView(tvi.ProjectConfigurationId, functionLibraryId, new ReferenceDescriptionId(tvi.InstanceId.Guid));
-        var doc = new EditorDocument(info, functionOverview);
-        return doc;
+        return new EditorDocument(info, functionOverview);
     }
 
     private static async Task<IEditorElement> CreateFunctionInterfaceInstanceDoc(TreeViewItemInfo tvi, ISolutionService solutionService, IFunctionInterfaceService functionInterfaceService)
@@ -202,8 +200,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
       
         var element = new GarreZa.Features.FunctionInterface.View.FunctionInterfaceEditView(functionCollectionId, functionInterfaceId);
-        var doc = new EditorDocument(info, element);
-        return doc;
+        return new EditorDocument(info, element);
     }
 
     private static async Task<IEditorElement> CreateFunctionStructDoc(
@@ -215,8 +212,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
 
         var element = new GarreZa.Features.FunctionStruct.View.FunctionStructEditView(functionCollectionId, functionStructId);
-        var doc = new EditorDocument(info, element);
-        return doc;
+        return new EditorDocument(info, element);
     }
 
     /// <summary>
@@ -234,8 +230,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var groups = new GroupInfoCollectionId(groupNode.ItemInfo.InstanceId.Guid);
      
         var element = new GarreZa.Features.FunctionComposition.View.FunctionCompositionEditView(functionCollectionId, functionCompositionId, functionInterfacesId, groups);
-        var doc = new EditorDocument(info, element);
-        return doc;
+        return new EditorDocument(info, element);
     }
 
     /// <summary>
@@ -251,8 +246,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         
         var projectInfo = FunctionCollectionProjectInfo.Create(tvi.ProjectConfigurationId, functionCollectionId, default(FunctionCompositionInstanceCollectionId));
         var editor = new GarreZa.Driver.Instance.View.FunctionInstanceView(functionInstanceId, projectInfo);
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     /// <summary>
@@ -271,8 +265,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var projectInfo = FunctionCollectionProjectInfo.Create(tvi.ProjectConfigurationId, functionCollectionId, compositionCollectionId);
 
         var editor = new GarreZa.Features.FunctionComposition.View.FunctionCompositionInstanceView(compositionInstanceId, projectInfo);
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     /// <summary>
@@ -288,8 +281,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var functionCollectionProject = FunctionCollectionProjectInfo.Create(tvi.ProjectConfigurationId, functionCollectionId, compId);
 
         var editor = new GarreZa.Driver.Instance.View.FunctionInstanceOverviewView(functionCollectionProject);
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     private static async Task<IEditorElement> CreateFunctionCompositionCollectionDoc(TreeViewItemInfo tvi)
@@ -298,8 +290,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo("Function Composition", functionCompCollectionId, WellKnownEditorTypes.FunctionStruct);
 
         var overview = new GarreZa.Function.Library.View.FunctionCompositionOverview(functionCompCollectionId);
-        var doc = new EditorDocument(info, overview);
-        return doc;
+        return new EditorDocument(info, overview);
     }
 
     private static async Task<IEditorElement> CreateFunctionStructCollectionDoc(TreeViewItemInfo tvi)
@@ -308,8 +299,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo("Function Structs", functionStructCollectionId, WellKnownEditorTypes.FunctionStruct);
 
         var overview = new GarreZa.Function.Library.View.FunctionStructOverview(functionStructCollectionId);
-        var doc = new EditorDocument(info, overview);
-        return doc;
+        return new EditorDocument(info, overview);
     }
 
     private static async Task<IEditorElement> CreateFunctionInterfaceDoc(TreeViewItemInfo tvi)
@@ -318,8 +308,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo("Function Interface", functionTemplateCollectionId, WellKnownEditorTypes.FunctionInterface);
       
         var overview = new GarreZa.Function.Library.View.FunctionInterfaceOverview(functionTemplateCollectionId);
-        var doc = new EditorDocument(info, overview);
-        return doc;
+        return new EditorDocument(info, overview);
     }
 
     private static async Task<IEditorElement> CreateFunctionTemplateDoc(TreeViewItemInfo tvi)
@@ -328,8 +317,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo("Functions", functionTemplateCollectionId, WellKnownEditorTypes.FunctionTemplateInstance);
         
         var overview = new GarreZa.Function.Library.View.FunctionTemplateOverview(functionTemplateCollectionId);
-        var doc = new EditorDocument(info, overview);
-        return doc;
+        return new EditorDocument(info, overview);
     }
 
     /// <summary>
@@ -353,13 +341,11 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 		if (functionTemplate.Type == FunctionType.FunctionLite)
 		{
 			var editorFunctionLite = new GarreZa.Features.FunctionLite.View.FunctionLiteEditorView(functionTemplateCollectionId, functionTemplateId);
-			var docFunctionLite = new EditorDocument(info, editorFunctionLite);
-			return docFunctionLite;
+			return new EditorDocument(info, editorFunctionLite);
 		}
 
 		var editor = new GarreZa.Function.Library.View.FunctionEditTemplateView(functionTemplateCollectionId, functionTemplateId, groups, functionInterfaces);
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     private static async Task<IEditorElement> CreateGenerationSettingsDoc(TreeViewItemInfo tvi)
@@ -367,8 +353,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var generationSettingsId = new GenerationSettingsId(tvi.InstanceId.Guid);
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(ShellResource.EditorBuildService_DocumentTitle_GenerationSettings, generationSettingsId, WellKnownEditorTypes.GenerationSettingsEdit);
         var settings = new GarreZa.Features.GenerationSettings.View.GenerationSettingsView(generationSettingsId);
-        var doc = new EditorDocument(info, settings);
-        return doc;
+        return new EditorDocument(info, settings);
     }
 
 	private static async Task<IEditorElement> CreateGroupsDoc(TreeViewItemInfo tvi)
@@ -376,16 +361,14 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 		var groupInfoId = new GroupInfoCollectionId(tvi.InstanceId.Guid);
 		var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, groupInfoId, WellKnownEditorTypes.GroupsEdit);
 		var groupsEditor = new GarreZa.Features.Group.View.GroupManageView(groupInfoId);
-		var doc = new EditorDocument(info, groupsEditor);
-		return doc;
+		return new EditorDocument(info, groupsEditor);
 	}
 
 	private static async Task<IEditorElement> CreateLocalizationDoc(TreeViewItemInfo tvi)
     {
         var info = StudioDocumentCreationHelper.CreateLocalizationEditorInfo(ShellResource.EditorBuildService_DocumentTitle_Localization, new LocalizationCollectionId(tvi.InstanceId.Guid));
         var localizationView = new GarreZa.Features.Localization.View.LocalizationView(new LocalizationCollectionId(tvi.InstanceId.Guid));       
-        var doc = new EditorDocument(info, localizationView);
-        return doc;
+        return new EditorDocument(info, localizationView);
     }
 
     /// <summary>
@@ -397,8 +380,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var id = new ImageDescriptionCollectionId(tvi.Id.Guid);
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(ShellResource.EditorBuildService_DocumentTitle_Images, id, WellKnownEditorTypes.ImageManagement);
         var view = new GarreZa.Features.ImageManagement.View.ImageManagementView(tvi.ProjectConfigurationId, new ImageDescriptionCollectionId(tvi.InstanceId.Guid));
-        var doc = new EditorDocument(info, view);
-        return doc;
+        return new EditorDocument(info, view);
     }
 
     /// <summary>
@@ -411,8 +393,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var node = GetNodeFromSameLevel(tvi, WellKnownProjectItemTypes.ZoneCollection, projectService);
         var zoneId = new ZoneCollectionId(node.ItemInfo.InstanceId.Guid);
         var draw = new GarreZa.Features.CrossInterlock.View.CrossInterlockView(new ZoneInterlockCollectionId(tvi.InstanceId.Guid), zoneId);
-        var doc = new EditorDocument(info, draw);
-        return doc;
+        return new EditorDocument(info, draw);
     }
 
     /// <summary>
@@ -442,8 +423,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var zoneInfo = StudioDocumentCreationHelper.CreateDefaultSystemLayerEditorInfo("System Layer",  zoneOperandCollectionId);
         var drawView = new GarreZa.Features.SystemLayer.View.SystemLayerMainView(zoneCollectionId, zoneOperandCollectionId, stepCollectionId
             , diagramId, parameterCollectionId, groupInfos, tvi.ProjectConfigurationId);
-        var doc = new EditorDocument(zoneInfo, drawView);
-        return doc;
+        return new EditorDocument(zoneInfo, drawView);
     }
 
     /// <summary>
@@ -473,8 +453,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
         var drawView = new GarreZa.Features.SystemLayer.View.SystemLayerMainView(zoneCollectionId, zoneOperandCollectionId, stepCollectionId
             , diagramId, parameterCollectionId, groupInfos, tvi.ProjectConfigurationId);
-        var doc = new EditorDocument(zoneInfo, drawView);
-        return doc;
+        return new EditorDocument(zoneInfo, drawView);
     }
 
     /// <summary>
@@ -499,8 +478,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var groupInfos = new GroupInfoCollectionId(groupNode.ItemInfo.InstanceId.Guid);
 
         var editor = new GarreZa.Features.ProcessLayer.View.EditLogicView(new LogicDiagramId(tvi.InstanceId.Guid), stepCollectionId, parameterCollectionId, groupInfos, tvi.ProjectConfigurationId);
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     /// <summary>
@@ -526,38 +504,33 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var groupInfos = new GroupInfoCollectionId(groupNode.ItemInfo.InstanceId.Guid);
 
         var editor = new GarreZa.Features.ProcessLayer.View.EditLogicView(new LogicDiagramId(logicNode.ItemInfo.InstanceId.Guid), stepCollectionId, parameterCollectionId, groupInfos, tvi.ProjectConfigurationId);
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     private static async Task<IEditorElement> CreateLicenseInformationDoc(TreeViewItemInfo tvi)
     {
         var info = StudioDocumentCreationHelper.CreateLicenseInformationEditorInfo("Currently not implemented", new ParameterId(tvi.InstanceId.Guid));
         var construction = new UnderConstructionView();
-        var doc = new EditorDocument(info, construction);
-        return doc;
+        return new EditorDocument(info, construction);
     }
 
     private static async Task<IEditorElement> CreateHmiSettingsDoc(TreeViewItemInfo tvi)
     {
         var info = StudioDocumentCreationHelper.CreateHmiSettingsEditorInfo(ShellResource.EditorBuildService_DocumentTitle_Hmi, new ParameterId(tvi.InstanceId.Guid));
         var editor = new GarreZa.Features.Hmi.Settings.View.HmiSettingsOverviewView(new HmiInfoId(tvi.InstanceId.Guid));
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
     private static async Task<IEditorElement> CreateHmiPluginPageDoc(TreeViewItemInfo tvi)
     {
         var info = StudioDocumentCreationHelper.CreateHmiPluginPageEditorInfo(tvi.Name, new HmiPageId(tvi.InstanceId.Guid));
         var editor = new GarreZa.Features.Hmi.Plugin.View.HmiPluginPageView(new HmiPluginPageId(tvi.InstanceId.Guid), new HmiInfoId(tvi.Id.Guid));
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
     private static async Task<IEditorElement> CreateHmiPageDoc(TreeViewItemInfo tvi)
     {
         var info = StudioDocumentCreationHelper.CreateHmiPageEditorInfo(tvi.Name, new HmiPageId(tvi.InstanceId.Guid));
         var editor = new GarreZa.Features.Hmi.Custom.View.HmiCustomPageView(tvi.ProjectConfigurationId, new HmiPageId(tvi.InstanceId.Guid), new HmiInfoId(tvi.Id.Guid));
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     /// <summary>
@@ -576,15 +549,13 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var headerInfoElements = ParameterDisplayHelper.GetHeaderInfo(parentNode.ItemInfo.TypeId, parentName);
         
         var editor = new GarreZa.Features.Parameters.View.ParameterView(groups, new ParameterCollectionId(tvi.InstanceId.Guid), headerInfoElements.Item1, headerInfoElements.Item2);
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
     private static async Task<IEditorElement> CreateParameterListDoc(TreeViewItemInfo tvi, ISolutionService projectService)
     {
         var info = StudioDocumentCreationHelper.CreateParameterListEditorInfo(ShellResource.EditorBuildService_DocumentTitle_ParameterList, new ParameterId(tvi.InstanceId.Guid));
         var editor = new GarreZa.Features.ParameterLists.View.ParameterListOverviewView(new ParameterListCollectionId(tvi.InstanceId.Guid));
-        var doc = new EditorDocument(info, editor);
-        return doc;
+        return new EditorDocument(info, editor);
     }
 
     /// <summary>
@@ -612,8 +583,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
 
         var cmzView = new GarreZa.Features.CMZ.View.CmzView(groupCollectionId, new CmzCollectionId(tvi.InstanceId.Guid), headerInfoElement1, headerInfoElement2);
-        var doc = new EditorDocument(cmzInfo, cmzView);
-        return doc;
+        return new EditorDocument(cmzInfo, cmzView);
     }
 
     /// <summary>
@@ -710,8 +680,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, instanceId, WellKnownEditorTypes.FunctionLibraryPublish);
         var functionLibraryId = new FunctionLibraryId(tvi.InstanceId.Guid);
         var library = new GarreZa.Function.Library.View.FunctionLibraryPublishView(tvi.ProjectConfigurationId, functionLibraryId);
-        var doc = new EditorDocument(info, library);
-        return doc;
+        return new EditorDocument(info, library);
     }
 
     /// <summary>
@@ -722,8 +691,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 		var instanceId = new ProcessValueConnectionCollectionId(tvi.Id.Guid);
 		var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(ShellResource.EditorBuildService_DocumentTitle_ProcessValueConnections, instanceId, WellKnownEditorTypes.ProcessValueConnectionManagement);
 		var view = new GarreZa.Features.ProcessValues.View.ProcessValueConnectionView(new ProcessValueConnectionCollectionId(tvi.InstanceId.Guid));
-		var doc = new EditorDocument(info, view);
-		return doc;
+		return new EditorDocument(info, view);
 	}
 
 	private static async Task<IEditorElement> CreateTargetSystemDoc(TreeViewItemInfo tvi)
@@ -731,8 +699,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var id = new TargetSystemInfoId(tvi.InstanceId.Guid);
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(ShellResource.EditorBuildService_DocumentTitle_TargetSystem, id, WellKnownEditorTypes.TargetSystemSettings);
         var view = new GarreZa.Features.TargetSystem.View.TargetSystemSettings(tvi.ProjectConfigurationId, id);
-        var doc = new EditorDocument(info, view);
-        return doc;
+        return new EditorDocument(info, view);
     }
 
     private static async Task<IEditorElement> CreateNotesDoc(TreeViewItemInfo tvi)
@@ -740,8 +707,7 @@ internal class EditorBuildService : IEditorBuildService, IUIController
         var id = new NotesId(tvi.InstanceId.Guid);
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, id, WellKnownEditorTypes.NotesEdit);
         var notesView = new GarreZa.Features.Notes.View.NotesView(id);
-        var doc = new EditorDocument(info, notesView);
-        return doc;
+        return new EditorDocument(info, notesView);
     }
 
     /// <summary>
@@ -759,16 +725,14 @@ internal class EditorBuildService : IEditorBuildService, IUIController
             var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, tvi.InstanceId, WellKnownEditorTypes.PdfDocument);
             var fileView = new GarreZa.Features.Pdf.View.PdfDocumentView(filePath);
 
-            var pdfDocument = new EditorDocument(info, fileView);
-            return pdfDocument;
+            return new EditorDocument(info, fileView);
         }
         else
         {
             var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, tvi.InstanceId, WellKnownEditorTypes.TextFileEdit);
             var fileView = new GarreZa.Features.FileView.View.TextFileView(filePath);
 
-            var editor = new EditorDocument(info, fileView);
-            return editor;
+            return new EditorDocument(info, fileView);
         }
     }
 }

@@ -550,9 +550,7 @@ namespace GarreZa.Shell.View.Service
     /// </summary>
     public Answer AskUserConfirmCloseUnsavedChanges()
     {
-      var answer = _shell!.AskUserConfirmCloseUnsavedChanges();
-
-      return answer;
+      return _shell!.AskUserConfirmCloseUnsavedChanges();
     }
   }
 }

@@ -22,8 +22,7 @@ public partial class InformationView : ContainerWindowUserControl
 
     public override IEnumerable<WindowButtonConfig> GetButtons()
     {
-        var list = new List<WindowButtonConfig>();
-        return list;
+        return new List<WindowButtonConfig>();
     }
 
     /// <summary>

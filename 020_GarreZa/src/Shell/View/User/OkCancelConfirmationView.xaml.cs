@@ -22,8 +22,7 @@ public partial class OkCancelConfirmationView : ContainerWindowUserControl
 
     public override IEnumerable<WindowButtonConfig> GetButtons()
     {
-        var list = new List<WindowButtonConfig>();
-        return list;
+        return new List<WindowButtonConfig>();
     }
 
     /// <summary>

@@ -27,8 +27,7 @@ public partial class WarningView : ContainerWindowUserControl
     public override IEnumerable<WindowButtonConfig> GetButtons()
     {
         // No buttons needed
-        var buttons = new List<WindowButtonConfig>();
-        return buttons;
+        return new List<WindowButtonConfig>();
     }
 
     public override void OnButtonClicked(UiActionEventArgs args)

@@ -23,8 +23,7 @@ public partial class YesNoConfirmationView : ContainerWindowUserControl
     public override IEnumerable<WindowButtonConfig> GetButtons()
     {
         // Returns an empty list, so this view adds no buttons of its own through this method.
-        var buttons = new List<WindowButtonConfig>();
-        return buttons;
+        return new List<WindowButtonConfig>();
     }
 
     public override void OnButtonClicked(UiActionEventArgs args)

@@ -23,8 +23,7 @@ public partial class YesNoWarningView : ContainerWindowUserControl
     public override IEnumerable<WindowButtonConfig> GetButtons()
     {
         // No buttons are configured here, so the list is always empty.
-        var buttons = new List<WindowButtonConfig>();
-        return buttons;
+        return new List<WindowButtonConfig>();
     }
 
     public override void OnButtonClicked(UiActionEventArgs args)
