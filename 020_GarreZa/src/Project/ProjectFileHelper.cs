@@ -20,8 +20,7 @@ namespace GarreZa.Project
 
         internal static bool IsValidProjectFileArchive(string filePath)
         {
-            var result = filePath.EndsWith(FileExtensionBridelorProjectArchive);
-            return result;
+            return filePath.EndsWith(FileExtensionBridelorProjectArchive);
         }
 
         /// <summary>
@@ -29,8 +28,7 @@ namespace GarreZa.Project
         /// </summary>
         internal static bool IsValidProjectFile(string filePath)
         {
-            var result = filePath.EndsWith(FileExtensionBridelorProject);
-            return result;
+            return filePath.EndsWith(FileExtensionBridelorProject);
         }
 
         internal static string ConvertToArchivePath(string projectFilePath)
@@ -42,8 +40,7 @@ namespace GarreZa.Project
             }
 
             // Every ".seo" in the path is replaced, e.g. "C:\p\a.seo" becomes "C:\p\a.seoarchive".
-            var result = projectFilePath.Replace(".seo", ".seoarchive");
-            return result;
+            return projectFilePath.Replace(".seo", ".seoarchive");
         }
 
         internal static string ConvertToProjectPath(string projectFilePath)
@@ -55,8 +52,7 @@ namespace GarreZa.Project
             }
 
             // Reverse of ConvertToArchivePath: "a.seoarchive" becomes "a.seo".
-            var result = projectFilePath.Replace(".seoarchive", ".seo");
-            return result;
+            return projectFilePath.Replace(".seoarchive", ".seo");
         }
     }
 }

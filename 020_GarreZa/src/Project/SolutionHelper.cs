@@ -33,9 +33,7 @@ namespace GarreZa.Project
         {
             var docName = Path.GetFileNameWithoutExtension(fileName);
             var nameTrimmed = docName.Trim();
-            var project = ProjectItemFactory.CreateDefaultProject(nameTrimmed, SystemLocalizationNew.GetDefaults());
-
-            return project;
+            return ProjectItemFactory.CreateDefaultProject(nameTrimmed, SystemLocalizationNew.GetDefaults());
         }
 
 
@@ -44,9 +42,7 @@ namespace GarreZa.Project
             // Uses the same naming rule as CreateDefaultBridelorProject.
             var docName = Path.GetFileNameWithoutExtension(fileName);
             var nameTrimmed = docName.Trim();
-            var project = ProjectItemFactory.CreateLibraryProject(nameTrimmed);
-
-            return project;
+            return ProjectItemFactory.CreateLibraryProject(nameTrimmed);
         }
 
 

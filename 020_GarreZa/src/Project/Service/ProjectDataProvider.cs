@@ -147,8 +147,7 @@ namespace GarreZa.Project.Service
                 issues.Add(issue);
             }
 
-            var result = OperationResult<BridelorProject>.Create(bridelorProject,issues);
-            return result;
+            return OperationResult<BridelorProject>.Create(bridelorProject,issues);
         }
 
         /// <summary>
@@ -342,9 +341,7 @@ namespace GarreZa.Project.Service
                 SenderWithWrongConnections = allSenderWithWrongConnections
             };
 
-            var taskResult = Task.FromResult(result);
-
-            return taskResult;
+            return Task.FromResult(result);
         }
 
         /// <summary>
@@ -427,32 +424,27 @@ namespace GarreZa.Project.Service
         }
         private async Task<List<FunctionTemplateDto>> GetFunctionReferences(ProjectConfigurationId id)
         {
-            var functionReferences = await _functionReferenceProjectService.GetAllTemplates(id);
-            return functionReferences;
+            return await _functionReferenceProjectService.GetAllTemplates(id);
         }
 
         private async Task<List<FunctionTemplateDto>> GetFunctionLiteReferences(ProjectConfigurationId id)
         {
-            var functionReferences = await _functionReferenceProjectService.GetAllFunctionLiteTemplates(id);
-            return functionReferences;
+            return await _functionReferenceProjectService.GetAllFunctionLiteTemplates(id);
         }
 
         private async Task<List<FunctionStructDto>> GetPlantFunctionStructs(ProjectConfigurationId id)
         {
-            var functionInterfces = await _functionReferenceProjectService.GetAllFunctionStructs(id);
-            return functionInterfces;
+            return await _functionReferenceProjectService.GetAllFunctionStructs(id);
         }
 
         private async Task<List<FunctionInterfaceDto>> GetPlantFunctionInterfaces(ProjectConfigurationId id)
         {
-            var functionInterfces = await _functionReferenceProjectService.GetAllFunctionInterfaces(id);
-            return functionInterfces;
+            return await _functionReferenceProjectService.GetAllFunctionInterfaces(id);
         }
 
         private async Task<List<FunctionCompositionDto>> GetPlantFunctionCompositions(ProjectConfigurationId id)
         {
-            var compositions = await _functionReferenceProjectService.GetAllCompositions(id);
-            return compositions;
+            return await _functionReferenceProjectService.GetAllCompositions(id);
         }
 
         /// <summary>

@@ -26,7 +26,6 @@ internal class ProjectVariableService : IProjectVariableService, ISharedService
         // The project is resolved by id first because the provider works on the loaded project
         // info, not the id.
         var loadedProjectInfo = _solutionService.GetProject(projectId);
-        var result = await _projectDataProvider.GetProjectVariables(loadedProjectInfo);
-        return result;
+        return await _projectDataProvider.GetProjectVariables(loadedProjectInfo);
     }
 }

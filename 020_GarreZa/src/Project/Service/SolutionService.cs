@@ -128,8 +128,7 @@ namespace GarreZa.Project.Service
         {
             // First throws InvalidOperationException when no loaded project matches the id in the
             // menu item.
-            var loadedProject = LoadedProjects.First(pro => pro.Value.ProjectConfiguration.Id.Equals(contextMenu.SourceItemInfo.ProjectConfigurationId)).Value;
-            return loadedProject;
+            return LoadedProjects.First(pro => pro.Value.ProjectConfiguration.Id.Equals(contextMenu.SourceItemInfo.ProjectConfigurationId)).Value;
         }
         public Maybe<LoadedProjectInfo> GetFirstProject(ProjectType projectType)
         {
@@ -137,16 +136,14 @@ namespace GarreZa.Project.Service
             // match in dictionary order wins; without a loaded solution there is no project.
             if (LoadedSolutionInfo.HasValue && LoadedProjects.Any(pro => pro.Value.ProjectConfiguration.ProjectType.Equals(projectType)))
             {
-                var loadedProject = LoadedProjects.First(pro => pro.Value.ProjectConfiguration.ProjectType.Equals(projectType)).Value;
-                return loadedProject;
+                return LoadedProjects.First(pro => pro.Value.ProjectConfiguration.ProjectType.Equals(projectType)).Value;
             }
             return Maybe.Nothing<LoadedProjectInfo>();
         }
 
         public LoadedProjectInfo GetProject(ProjectConfigurationId projectId)
         {
-            var loadedProject = LoadedProjects.First(pro => pro.Value.ProjectConfiguration.Id.Equals(projectId)).Value;
-            return loadedProject;
+            return LoadedProjects.First(pro => pro.Value.ProjectConfiguration.Id.Equals(projectId)).Value;
         }
 
         public Maybe<LoadedProjectInfo> FindLoadedProject(ProjectConfigurationId projectConfigurationId)
@@ -500,8 +497,7 @@ namespace GarreZa.Project.Service
             hwzIds.Add(new HardwareZoneId(nodeHwz.ItemInfo.InstanceId.Guid));
             var updatedPlantInfo = plantInfo with {HwZoneIds = hwzIds};
             await _plantInfoService.Update(updatedPlantInfo);
-            var modifiedConfig = ProjectItemNodeHelper.AddNodeAsChildren(currentProjectInfo, nodeHwz, plantNode.ItemInfo.InstanceId);
-            return modifiedConfig;
+            return ProjectItemNodeHelper.AddNodeAsChildren(currentProjectInfo, nodeHwz, plantNode.ItemInfo.InstanceId);
         }
 
         private async Task<ProjectConfigurationDto> CreateSequenceInStorage(ProjectConfigurationNodeDto parent, ProjectConfigurationDto currentProjectInfo, ProjectItemCollectionSequence sequence)
@@ -527,8 +523,7 @@ namespace GarreZa.Project.Service
             listOfSequences.Add(new SequenceId(nodeSequence.ItemInfo.InstanceId.Guid));
             var updated = hwz with {SequenceIds = listOfSequences};
             await _hardwareZoneInfoService.Update(updated);
-            var updatedProjectConfig = ProjectItemNodeHelper.AddNodeAsChildren(currentProjectInfo, nodeSequence, parent.ItemInfo.InstanceId);
-            return updatedProjectConfig;
+            return ProjectItemNodeHelper.AddNodeAsChildren(currentProjectInfo, nodeSequence, parent.ItemInfo.InstanceId);
         }
 
         private async Task<ProjectConfigurationDto> AddSequenceToConfig(ProjectConfigurationNodeDto parent, ProjectConfigurationDto currentProjectInfo, ProjectConfigurationNodeDto nodeSequence)

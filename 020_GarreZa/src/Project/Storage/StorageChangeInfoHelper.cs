@@ -103,9 +103,7 @@ namespace GarreZa.Project.Storage
 
             // Every change reported from here is marked as Extern, because internal writes were
             // already filtered out by HasNewRelevantChangesFromExtern.
-            var changedInformation = StorageChangedInformation.Create(this._eventTypes[fileChangedInformation.ChangedType], item.Value, ItemStorageChangedSource.Extern);
-
-            return changedInformation;
+            return StorageChangedInformation.Create(this._eventTypes[fileChangedInformation.ChangedType], item.Value, ItemStorageChangedSource.Extern);
         }
     }
 }

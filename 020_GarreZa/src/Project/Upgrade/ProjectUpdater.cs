@@ -181,8 +181,7 @@ namespace GarreZa.Project.Upgrade
         /// </summary>
         private static LoadedProjectInfo ToProject(LoadedProjectInfo project, ProjectConfigurationDto projectConfig)
         {
-            var result = project with { ProjectConfiguration = projectConfig };
-            return result;
+            return project with { ProjectConfiguration = projectConfig };
         }
     }
 }

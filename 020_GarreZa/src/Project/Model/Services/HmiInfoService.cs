@@ -63,9 +63,7 @@ internal sealed class HmiInfoService : IHmiInfoService, ISharedService
 
     public async Task<IReadOnlyCollection<HmiInfoDto>> GetAll()
     {
-        var itemDto = await _projectRepositoryService.HmiInfoRepository.GetAll();
-
-        return itemDto;
+        return await _projectRepositoryService.HmiInfoRepository.GetAll();
     }
 
     /// <summary>

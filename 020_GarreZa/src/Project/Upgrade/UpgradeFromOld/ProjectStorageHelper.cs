@@ -113,43 +113,37 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
       // The parameter is named projectDirectory here, but it is used exactly like
       // relativeDirectory in the sibling methods.
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(projectDirectory, newTargetSystem.Id, WellKnownProjectItemTypes.TargetSystemInfo);
-      var node = CreateProjectNodeInStorage(newTargetSystem, WellKnownProjectItemTypes.TargetSystemInfo, newTargetSystem.Id, newTargetSystem.Name, newTargetSystem.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(newTargetSystem, WellKnownProjectItemTypes.TargetSystemInfo, newTargetSystem.Id, newTargetSystem.Name, newTargetSystem.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreatePlantsNodeInStorage(string relativeDirectory, PlantInfoEntity plantInfo)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, plantInfo.Id, WellKnownProjectItemTypes.PlantInfo);
-      var node = CreateProjectNodeInStorage(plantInfo, WellKnownProjectItemTypes.PlantInfo, plantInfo.Id, plantInfo.Name, plantInfo.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(plantInfo, WellKnownProjectItemTypes.PlantInfo, plantInfo.Id, plantInfo.Name, plantInfo.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateHardwareZoneNodeInStorage(string relativeDirectory, HardwareZoneInfoEntity hwZoneInfo)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, hwZoneInfo.Id, WellKnownProjectItemTypes.HwZoneInfo);
-      var node = CreateProjectNodeInStorage(hwZoneInfo, WellKnownProjectItemTypes.HwZoneInfo, hwZoneInfo.Id, hwZoneInfo.Name, hwZoneInfo.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(hwZoneInfo, WellKnownProjectItemTypes.HwZoneInfo, hwZoneInfo.Id, hwZoneInfo.Name, hwZoneInfo.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateSequenceInfoNodeInStorage(string relativeDirectory, SequenceInfoEntity info)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, info.Id, WellKnownProjectItemTypes.SequenceInfo);
-      var node = CreateProjectNodeInStorage(info, WellKnownProjectItemTypes.SequenceInfo, info.Id, info.Name, info.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(info, WellKnownProjectItemTypes.SequenceInfo, info.Id, info.Name, info.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateLogicDiagramNodeInStorage(string relativeDirectory, LogicDiagramEntity entity)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, entity.Id, WellKnownProjectItemTypes.LogicDiagram);
-      var node = CreateProjectNodeInStorage(entity, WellKnownProjectItemTypes.LogicDiagram, entity.Id, entity.Name, entity.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(entity, WellKnownProjectItemTypes.LogicDiagram, entity.Id, entity.Name, entity.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateZoneOperandsNodeInStorage(string relativeDirectory, ZoneOperandCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.ZoneOperandCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ZoneOperandCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ZoneOperandCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, List<StepEntity> steps, List<StepDiagramRelationEntity> diagramRelations)
@@ -174,8 +168,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, StepCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.StepCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.StepCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.StepCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, List<ZoneEntity> zones)
@@ -195,8 +188,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, ZoneCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.ZoneCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ZoneCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ZoneCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, List<ZoneInterlockEntity> interlocks)
@@ -216,8 +208,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, ZoneInterlockCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.Interlocks);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.Interlocks, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.Interlocks, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, List<FunctionInstanceEntity> instances)
@@ -235,15 +226,13 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, FunctionInstanceCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.FunctionInstanceCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.FunctionInstanceCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.FunctionInstanceCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, FunctionCompositionInstanceCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.FunctionCompositionInstanceCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.FunctionCompositionInstanceCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.FunctionCompositionInstanceCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, List<LocalizationEntity> localizationEntries)
@@ -280,15 +269,13 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, ImageDescriptionCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.ImageDescriptions);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ImageDescriptions, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ImageDescriptions, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateNodeInStorage(string relativeDirectory, CmzCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.CmzCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.CmzCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.CmzCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     private string GetTypeName(CmzType cmzType)
@@ -329,15 +316,13 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
     private ProjectItemTreeNodeEntity CreateProjectNodeInStorage(string relativeDirectory, ParameterListCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.ParameterListCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ParameterListCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ParameterListCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     public ProjectItemTreeNodeEntity CreateProjectNodeInStorage(string relativeDirectory, ParameterCollectionEntity collection)
     {
       var relativeFilePath = ProjectFileHelper.ToProjectItemFilePath(relativeDirectory, collection.Id, WellKnownProjectItemTypes.ParameterCollection);
-      var node = CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ParameterCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
-      return node;
+      return CreateProjectNodeInStorage(collection, WellKnownProjectItemTypes.ParameterCollection, collection.Id, collection.Name, collection.Description, relativeFilePath);
     }
 
     /// <summary>
@@ -384,8 +369,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
     {
       // If relativeFilePath is already rooted, Path.Combine returns it unchanged and RootFolder is
       // ignored.
-      var fullFilePath = Path.Combine(projectInfo.TargetInfo.RootFolder, relativeFilePath);
-      return fullFilePath;
+      return Path.Combine(projectInfo.TargetInfo.RootFolder, relativeFilePath);
     }
 
     public void WriteToFileSystem<T>(T newItem, string targetFilePath)

@@ -256,9 +256,7 @@ internal class ProjectUpgradeHelper
             ImageDescriptions = new List<ImageDescriptionEntity>(),
         };
 
-        var node = _storageHelper.CreateNodeInStorage(imageDescriptionDirectory, entity);
-
-        return node;
+        return _storageHelper.CreateNodeInStorage(imageDescriptionDirectory, entity);
     }
 
     private ProjectItemTreeNodeEntity CreateHardwareZoneNodeInStorage(string directoryBase, BridelorCreatorHwZone hwZone, List<BridelorCreatorParameter> parentParameters)

@@ -13,9 +13,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
         {
             // The specific info is built before the entity so that MapEntity receives it complete;
             // an unsupported legacy zone type throws here before any ZoneEntity is created.
-            var mapped = MapEntity(zone, MapSpecificInfo(zone));
-
-            return mapped;
+            return MapEntity(zone, MapSpecificInfo(zone));
         }
 
         public static ZoneEntity MapEntity(BridelorCreatorZoneBase from, ZoneSpecificInfoEntity specific)
