@@ -214,8 +214,7 @@ internal class FunctionUpdateController : IFunctionUpdateController, IUIControll
     {
         // The stored target info is relative to the project, so it is resolved before reading.
         var referenceFilePath = ProjectStorageHelper.CreateFullFilePath(project, reference.ReferenceTargetInfo);
-        var library = FunctionFileHelper.ReadItemFromPath(referenceFilePath);
-        return library;
+        return FunctionFileHelper.ReadItemFromPath(referenceFilePath);
     }
 
     private async Task IncludeLibrary(LoadedProjectInfo project, ReferenceDescriptionCollectionId collectionId, string libraryFilePath)
@@ -320,7 +319,6 @@ internal class FunctionUpdateController : IFunctionUpdateController, IUIControll
         var basePath = _projectReferenceService.GetProjectReferenceFolder(project);
         // The file name comes from the library Id, so versions sharing an Id write to the same
         // file.
-        var targetFilePath = ProjectFileHelper.ToProjectItemFilePath(basePath, lib.Id, WellKnownProjectItemTypes.FunctionLibrary);
-        return targetFilePath;
+        return ProjectFileHelper.ToProjectItemFilePath(basePath, lib.Id, WellKnownProjectItemTypes.FunctionLibrary);
     }
 }

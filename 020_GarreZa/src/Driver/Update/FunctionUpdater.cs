@@ -345,9 +345,7 @@ internal static class FunctionUpdater
             xmlReader.Read();
             var xmlEncoding = xmlReader.GetAttribute("encoding");
 
-            var encoding = xmlEncoding is null ? PlcopenStandardEncoding : Encoding.GetEncoding(xmlEncoding);
-
-            return encoding;
+            return xmlEncoding is null ? PlcopenStandardEncoding : Encoding.GetEncoding(xmlEncoding);
         }
     }
 

@@ -120,8 +120,7 @@ namespace GarreZa.Driver.DriverEditor.View
         
         internal string GetCodeAsText()
         {
-            var text = RadSyntaxEditorPlcCode.Document.CurrentSnapshot.GetText();
-            return text;
+            return RadSyntaxEditorPlcCode.Document.CurrentSnapshot.GetText();
         }
 
         #endregion

@@ -232,8 +232,7 @@ internal class FunctionEditorViewModel : ViewModelInitDataBase<DriverTemplateTab
   {
     // Template must be set before this runs; InitializeAsync assigns it from InitData first.
     var onlyCurrentTypeConnections = Template.ConnectionPoints.Where(cp => cp.Type.Equals(typeId));
-    var observableCurrentTypeConnections = new ObservableCollection<FunctionConnectionPointDefinitionDto>(onlyCurrentTypeConnections);
-    return observableCurrentTypeConnections;
+    return new ObservableCollection<FunctionConnectionPointDefinitionDto>(onlyCurrentTypeConnections);
   }
 
   /// <summary>

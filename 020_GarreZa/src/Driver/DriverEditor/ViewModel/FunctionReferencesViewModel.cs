@@ -192,8 +192,6 @@ internal class FunctionReferencesViewModel : ViewModelInitDataBase<(ProjectConfi
     {
         var filepath = ProjectStorageHelper.CreateFullFilePath(project, reference.ReferenceTargetInfo);
 
-        var lib = FunctionFileHelper.ReadItemFromPath(filepath);
-
-        return lib;
+        return FunctionFileHelper.ReadItemFromPath(filepath);
     }
 }

@@ -288,8 +288,7 @@ internal class FunctionEditTemplateViewModel(
     {
         var templateDto = await GetViewData();
         // The declaration is generated from the in-memory view data, not from the saved template.
-        var variableDeclaration = Bridelor.CodeGeneration.Plc.Function.FunctionTemplateToFbPou.GetVariableDeclarationsFunctionBlock(templateDto);
-        return variableDeclaration;
+        return Bridelor.CodeGeneration.Plc.Function.FunctionTemplateToFbPou.GetVariableDeclarationsFunctionBlock(templateDto);
     }
 
     private async void OnContextMenuAddRelationClicked(object? sender,
@@ -567,8 +566,7 @@ internal class FunctionEditTemplateViewModel(
     {
         if (SyntaxEditor is FunctionSyntaxEditorView syntaxEditor)
         {
-            var content = syntaxEditor.GetCodeAsText();
-            return content;
+            return syntaxEditor.GetCodeAsText();
         }
         throw new InvalidOperationException("SyntaxEditor must be from type FunctionSyntaxEditorView");
     }

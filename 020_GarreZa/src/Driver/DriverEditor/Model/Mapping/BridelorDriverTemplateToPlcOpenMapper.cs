@@ -29,7 +29,6 @@ internal static class BridelorDriverTemplateToPlcOpenMapper
     {
         // The caller's studio version goes straight to the generator. The one-argument overload
         // uses a fixed 1.0.0 instead.
-        var result = FunctionTemplateToFbPou.GenerateTemplatePou(bridelorDriverTemplate, studioVersion);
-        return result;
+        return FunctionTemplateToFbPou.GenerateTemplatePou(bridelorDriverTemplate, studioVersion);
     }
 }

@@ -77,8 +77,7 @@ internal class FunctionTemplatePropertyHelper : FunctionPropertyHelper
             return maybePropertyGridContent.Value;
         }
 
-        var result = await CreateNewPropertyView(item, idSet);
-        return result;
+        return await CreateNewPropertyView(item, idSet);
     }
 
     private PropertyIdSet CreateIdentifier(PropertyOwnerId owner, FunctionConnectionPointDefinitionDto item)
@@ -98,8 +97,7 @@ internal class FunctionTemplatePropertyHelper : FunctionPropertyHelper
             item = tryGetItem.Value;
         }
 
-        var result = await CreateSpecificPropertyContentView(FunctionPointPropertyViewRelevantData.Create(item, _groupInfoCollectionId), idSet, _groupInfoService);
-        return result;
+        return await CreateSpecificPropertyContentView(FunctionPointPropertyViewRelevantData.Create(item, _groupInfoCollectionId), idSet, _groupInfoService);
     }
 
     internal async Task<Maybe<FunctionConnectionPointDefinitionDto>> GetCurrentlyStoredItem(FunctionTemplateId templateId, FunctionConnectionPointId connId)
