@@ -12,8 +12,7 @@ internal static class CopyHelper
     public static T DeepCopy<T>(T objectToCopy)
     {
         var serializedObject = JsonConvert.SerializeObject(objectToCopy);
-        var newObject = JsonConvert.DeserializeObject<T>(serializedObject);
-        return newObject;
+        return JsonConvert.DeserializeObject<T>(serializedObject);
     }
 
     public static void CopyDirectory(string sourceDir, string destinationDir, bool recursive)

@@ -39,8 +39,7 @@ namespace GarreZa.Helper
         /// </summary>
         public static Process ExecuteExe(string msiFilename)
         {
-            var process = Execute(msiFilename);
-            return process;
+            return Execute(msiFilename);
         }
 
         public static bool OpenFolderInExplorer(string folderPath)
@@ -80,8 +79,7 @@ namespace GarreZa.Helper
         /// </summary>
         private static Process ShellExecute(string filename)
         {
-            var process = Execute(filename);
-            return process;
+            return Execute(filename);
         }
 
         private static Process Execute(string filename, bool shellExecute = true, bool hideWindow = true)

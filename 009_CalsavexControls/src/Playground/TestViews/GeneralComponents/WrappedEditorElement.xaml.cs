@@ -73,9 +73,7 @@ namespace Calsavex.Controls.Playground.TestViews.GeneralComponents
         {
             var originalContent = GridRoot.Children[0] as FrameworkElement;
             var contentCopy = (FrameworkElement)XamlReader.Parse(XamlWriter.Save(originalContent!));
-            var copy = Create(new DragNDropEditorItemId(Guid.NewGuid()), contentCopy, Width, Height);
-
-            return copy;
+            return Create(new DragNDropEditorItemId(Guid.NewGuid()), contentCopy, Width, Height);
         }
 
         /// <summary>

@@ -46,9 +46,7 @@ public class GraphDataSet<T>
         // OrderBy is a stable sort, so nodes with equal Order keep the enumeration order of the
         // dictionary.
         var orderedList = _nodesMap.Values.ToList().OrderBy(item => item.Order);
-        var orderedListArray = orderedList.ToArray();
-
-        return orderedListArray;
+        return orderedList.ToArray();
     }
 
     /// <summary>

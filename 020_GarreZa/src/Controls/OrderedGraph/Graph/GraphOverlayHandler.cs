@@ -419,9 +419,7 @@ internal class GraphOverlayHandler<T>
     private GraphConnection<string> CreateConnection(Node<T> node, Node<T> targetNode)
     {
         var linesToAdd = CreateConnectionLines(node, targetNode);
-        var connection = new GraphConnection<string>(node.Id, targetNode.Id, linesToAdd, "");
-
-        return connection;
+        return new GraphConnection<string>(node.Id, targetNode.Id, linesToAdd, "");
     }
 
     private List<Line> CreateConnectionLines(Node<T> node, Node<T> targetNode)
@@ -436,9 +434,7 @@ internal class GraphOverlayHandler<T>
 
         var color = ShapeHelper.GetColor(node.Type);
 
-        var lines = this.GetConnectionLines(color, startX, startY, endX, endY, offset);
-
-        return lines;
+        return this.GetConnectionLines(color, startX, startY, endX, endY, offset);
     }
 
     /// <summary>
