@@ -186,7 +186,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
                 // id sets DefaultLocalization. If no en-US text arrives for a key,
                 // DefaultLocalization is never assigned here. If several en-US items share a key,
                 // the last one processed wins.
-                if ((int)localizationInfo.languageItem.ID == 1033)
+                if (localizationInfo.languageItem.ID == LanguageId.English)
                 {
                     localizationEntity.DefaultLocalization = localizationInfo.languageItem.Text;
                 }
