@@ -190,23 +190,23 @@ namespace GarreZa.Shell.View {
             var windowConfig = ContainerWindowConfig.DefaultNoButtonResizeByContent(ProjectResource.SelectTemplateView_Title, ProjectResource.SelectTemplateView_Title);
             var selectTemplateView = new AddNewItemView(WellKnownSolutionTypes.SolutionsList, ProjectResource.AddNewItemView_Select);
             var selectTemplateViewWindow = new ContainerWindow(windowConfig, selectTemplateView);
-            var isCancel = selectTemplateViewWindow.ShowDialog();
-            if (isCancel == null || isCancel.Value == false) {
+            var selectTemplateDialogResult = selectTemplateViewWindow.ShowDialog();
+            if (selectTemplateDialogResult == null || selectTemplateDialogResult.Value == false) {
                 return;
             }
 
-            var windowConfig1 = ContainerWindowConfig.DefaultNoButtonResizeByContent(ProjectResource.CreateProjectView_Title, ProjectResource.CreateProjectView_Title);
+            var createProjectWindowConfig = ContainerWindowConfig.DefaultNoButtonResizeByContent(ProjectResource.CreateProjectView_Title, ProjectResource.CreateProjectView_Title);
             var createProjectView = new CreateProjectView(selectTemplateView.SelectedItem);
-            var createProjectViewWindow = new ContainerWindow(windowConfig1, createProjectView);
-            var isCancel1 = createProjectViewWindow.ShowDialog();
-            if (isCancel1 == null || isCancel1.Value == false) {
+            var createProjectViewWindow = new ContainerWindow(createProjectWindowConfig, createProjectView);
+            var createProjectDialogResult = createProjectViewWindow.ShowDialog();
+            if (createProjectDialogResult == null || createProjectDialogResult.Value == false) {
                 return;
             }
 
             // CloseSolution returns true when there was nothing to close or the user confirmed
             // closing. False means the user cancelled, and the current solution stays open.
-            bool isCanceled = await CloseSolution();
-            if (isCanceled == false) {
+            bool isClosed = await CloseSolution();
+            if (isClosed == false) {
                 return;
             }
 
@@ -348,8 +348,8 @@ namespace GarreZa.Shell.View {
         /// </summary>
         public async Task OpenSolution(string solutionFilePath) {
 
-            var isAborted = await CloseSolution();
-            if (isAborted == false) {
+            var isClosed = await CloseSolution();
+            if (isClosed == false) {
                 return;
             }
 
