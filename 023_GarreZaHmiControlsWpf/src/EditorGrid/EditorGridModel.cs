@@ -171,22 +171,22 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
 
         // Cells are taken as 95 by 40 pixels and partial cells count as whole, so a 200 by 90
         // element needs 3 columns and 3 rows.
-        int columnSpan = GetDivisionResultRoundedToUp(width, 95);
-        int rowSpan = GetDivisionResultRoundedToUp(height, 40);
+        int columnSpan = GetDivisionResultRoundedToUp(width, WellKnownGridProperties.GridCellWidth);
+        int rowSpan = GetDivisionResultRoundedToUp(height, WellKnownGridProperties.GridCellHeight);
 
         // Spans only ever grow here, capped at 12 columns and 20 rows, so shrinking an element
         // never reduces its span.
         if (uiEditorElement.ColumnSpan < columnSpan)
-            uiEditorElement.ColumnSpan = columnSpan > 12 ? 12 : columnSpan;
+            uiEditorElement.ColumnSpan = columnSpan > WellKnownGridProperties.NumberOfGridColumns ? WellKnownGridProperties.NumberOfGridColumns : columnSpan;
         if (uiEditorElement.RowSpan < rowSpan)
-            uiEditorElement.RowSpan = rowSpan > 20 ? 20 : rowSpan;
+            uiEditorElement.RowSpan = rowSpan > WellKnownGridProperties.NumberOfGridRows ? WellKnownGridProperties.NumberOfGridRows : rowSpan;
     }
 
     internal void AdjustElementPosition(UIEditorElement element)
     {
         var position = element.GetPosition(Grid);
-        _ = position[0] + element.ColumnSpan > 12;
-        _ = position[1] + element.RowSpan > 20;
+        _ = position[0] + element.ColumnSpan > WellKnownGridProperties.NumberOfGridColumns;
+        _ = position[1] + element.RowSpan > WellKnownGridProperties.NumberOfGridRows;
     }
     
     private static int GetDivisionResultRoundedToUp(double dividend, double divisor)
