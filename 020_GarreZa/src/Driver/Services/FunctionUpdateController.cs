@@ -243,8 +243,8 @@ internal class FunctionUpdateController : IFunctionUpdateController, IUIControll
         }
         // No reference with this product exists, so one with the same Id is updated, or else a new
         // one is added.
-        var e = await _referenceService.Exists(collectionId, dto);
-        if (e)
+        var exists = await _referenceService.Exists(collectionId, dto);
+        if (exists)
         {
             await _referenceService.Update(collectionId, dto);
         }
