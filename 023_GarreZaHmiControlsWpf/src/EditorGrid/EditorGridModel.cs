@@ -211,7 +211,7 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         // Measured from the click stored by SetInitDragDropClick, so that must be called before
         // the first drag move.
         int newXPosition = (int)(_initMouseClick.X + xDifference);
-        int columnNewLocation = (int)(newXPosition / horizontalLocation);
+        int columnNewLocation = newXPosition / horizontalLocation;
         int initClickColumn = (int)(_initMouseClick.X / horizontalLocation);
 
         columnNewLocation = HandleNewColumnSpanOutOfGrid(columnNewLocation);
@@ -291,7 +291,7 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
 
         int newYPosition = (int) (_initMouseClick.Y + yDifference);
         int initClickRow = (int) (_initMouseClick.Y / verticalLocation);
-        int newRowLocation = (int) (newYPosition / verticalLocation);
+        int newRowLocation = newYPosition / verticalLocation;
 
         newRowLocation = HandleNewRowSpanOutOfGrid(newRowLocation);
 

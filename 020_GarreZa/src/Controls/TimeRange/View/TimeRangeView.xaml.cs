@@ -71,7 +71,7 @@ public partial class TimeRangeView : UserControl
 
         // Text that does not parse as a short falls back to min, so a cleared box reads as 0. A
         // minute of "75" becomes 59.
-        return (short)Math.Clamp(parsed, min, max);
+        return Math.Clamp(parsed, min, max);
     }
 
     /// <summary>

@@ -82,7 +82,7 @@ namespace GarreZa.Driver.DriverEditor.View
         /// </summary>
         public override Task<IEditorCommandResponse> OnSendCommand(IEditorCommand command)
         {
-            return Task.FromResult((IEditorCommandResponse)EditorCommandResponse.Empty());
+            return Task.FromResult(EditorCommandResponse.Empty());
         }
     }
 }

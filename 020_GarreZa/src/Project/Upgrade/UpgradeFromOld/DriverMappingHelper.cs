@@ -168,7 +168,7 @@ internal static class DriverMappingHelper
 			// variable output.
 			if (output.ZoneIn is BridelorCreatorZoneBase bridelorCreatorZoneBase)
 			{
-				FunctionConnectionPointMappingEntity item = CreateMapping(((BridelorCreatorDriverBase)output).Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.SignalOut, driverTemplate);
+				FunctionConnectionPointMappingEntity item = CreateMapping(output.Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.SignalOut, driverTemplate);
 				list.Add(item);
 			}
 		}
@@ -184,7 +184,7 @@ internal static class DriverMappingHelper
 			// ID as a variable input.
 			if (input.ZoneOut is BridelorCreatorZoneBase bridelorCreatorZoneBase)
 			{
-				FunctionConnectionPointMappingEntity item = CreateMapping(((BridelorCreatorDriverBase)input).Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.SignalIn, functionTemplate);
+				FunctionConnectionPointMappingEntity item = CreateMapping(input.Name, bridelorCreatorZoneBase.ID, FunctionConnectionPointMappingItemType.SignalIn, functionTemplate);
 				list.Add(item);
 			}
 		}
