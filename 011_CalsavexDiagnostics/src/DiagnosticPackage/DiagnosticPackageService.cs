@@ -68,8 +68,8 @@ internal class DiagnosticPackageService : IDiagnosticPackageService, ISharedServ
 
     private static string CreateTimeStampFilePath(string folderPath, string filePrefix, string fileExtension) {
         var time = DateTime.Now;
-        var timeStamp = $"{filePrefix}{time.ToString("yyyyMMddHHmmss")}.{fileExtension}";
-        return Path.Combine(folderPath, timeStamp);
+        var fileName = $"{filePrefix}{time.ToString("yyyyMMddHHmmss")}.{fileExtension}";
+        return Path.Combine(folderPath, fileName);
     }
 
     private void SaveData(string targetFolderPath) {

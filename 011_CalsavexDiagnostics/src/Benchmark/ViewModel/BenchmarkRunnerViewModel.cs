@@ -65,7 +65,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
     /// <summary>
     /// Set for the duration of RunBenchmark, also when it throws; it raises no change notification.
     /// </summary>
-    public bool             BenchmarTestRunning = false;
+    public bool             BenchmarkTestRunning = false;
 
     private const string ColumnSpaceXLarge = "                                   ";
     private const string ColumnSpaceMedium = "                  ";
@@ -138,7 +138,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
         try
         {
             // Reset in the finally block so a failing run never leaves the flag set.
-            BenchmarTestRunning = true;
+            BenchmarkTestRunning = true;
             
             OutputConsole?.AddMessage("");
             OutputConsole?.AddMessage("Start Benchmark testing", Brushes.LightGreen);
@@ -168,7 +168,7 @@ internal class BenchmarkRunnerViewModel : ViewModelBase
         }
         finally
         {
-            BenchmarTestRunning = false;
+            BenchmarkTestRunning = false;
         }
     }
 
