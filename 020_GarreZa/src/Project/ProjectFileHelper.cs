@@ -13,9 +13,8 @@ namespace GarreZa.Project
         /// </summary>
         internal static bool IsLoadableProjectFile(string filePath)
         {
-            var result = filePath.EndsWith(FileExtensionBridelorProject) ||
+            return filePath.EndsWith(FileExtensionBridelorProject) ||
                          filePath.EndsWith(FileExtensionBridelorProjectArchive);
-            return result;
         }
 
         internal static bool IsValidProjectFileArchive(string filePath)

@@ -19,13 +19,11 @@ namespace GarreZa.Project
         /// </summary>
         internal static ProjectDestinationDto ToDestination(ProjectConfigurationId id, string relativeProjectPath)
         {
-            var result = new ProjectDestinationDto("ProjectDestination")
+            return new ProjectDestinationDto("ProjectDestination")
             {
                 ProjectId = id,
                 RelativePath = relativeProjectPath.TrimStart('\\')
             };
-
-           return result;
         }
 
  

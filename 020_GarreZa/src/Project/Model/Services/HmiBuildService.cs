@@ -88,12 +88,10 @@ internal sealed class HmiBuildService : IHmiBuildService, ISharedService
         // Item1 carries the output folder path and Item3 the issues. If the result tuple's layout
         // changes, these two reads must change with it.
         var generatedHmi = await webGenerator.GenerateHmiTarget(projectInfo, theme, projectInfo.FilePathBinFolder);
-        var projectBuildInfo = new ProjectBuildInfo()
+        return new ProjectBuildInfo()
         {
             Issues = generatedHmi.Item3,
             FolderPathHmi = generatedHmi.Item1?.Path
         };
-
-        return projectBuildInfo;
     }
 }

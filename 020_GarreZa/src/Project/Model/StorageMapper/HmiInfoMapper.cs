@@ -18,13 +18,11 @@ namespace GarreZa.Project.Model.StorageMapper
         /// </summary>
         internal static HmiInfoEntity Map(HmiInfoDto from)
         {
-            var entityTo = new HmiInfoEntity()
+            return new HmiInfoEntity()
             {
                 Id = from.Id,
                 PageCollections = Map(from.PageCollections),
             };
-
-            return entityTo;
         }
 
         /// <summary>
@@ -45,13 +43,11 @@ namespace GarreZa.Project.Model.StorageMapper
 
         private static HmiPageCollectionEntity Map(HmiPageCollectionDto from)
         {
-            var entityTo = new HmiPageCollectionEntity()
+            return new HmiPageCollectionEntity()
             {
                 Id = from.Id,
                 Pages = Map(from.Pages),
             };
-
-            return entityTo;
         }
 
         private static List<HmiPageEntity> Map(IEnumerable<HmiPageDto> listFrom)
@@ -72,12 +68,10 @@ namespace GarreZa.Project.Model.StorageMapper
         /// </summary>
         private static HmiPageEntity Map(HmiPageDto from)
         {
-            var entityTo = new HmiPageEntity()
+            return new HmiPageEntity()
             {
                 Id = from.Id,
             };
-
-            return entityTo;
         }
 
         /// <summary>
@@ -86,13 +80,11 @@ namespace GarreZa.Project.Model.StorageMapper
         /// </summary>
         internal static HmiInfoDto Map(HmiInfoEntity from)
         {
-            var dtoTo = new HmiInfoDto()
+            return new HmiInfoDto()
             {
                 Id = from.Id,
                 PageCollections = Map(from.PageCollections),
             };
-
-            return dtoTo;
         }
 
         private static List<HmiPageCollectionDto> Map(List<HmiPageCollectionEntity> listFrom)
@@ -109,13 +101,11 @@ namespace GarreZa.Project.Model.StorageMapper
 
         private static HmiPageCollectionDto Map(HmiPageCollectionEntity from)
         {
-            var dtoTo = new HmiPageCollectionDto()
+            return new HmiPageCollectionDto()
             {
                 Id = from.Id,
                 Pages = Map(from.Pages),
             };
-
-            return dtoTo;
         }
 
         private static List<HmiPageDto> Map(List<HmiPageEntity> listFrom)
@@ -132,12 +122,10 @@ namespace GarreZa.Project.Model.StorageMapper
 
         private static HmiPageDto Map(HmiPageEntity from)
         {
-            var dtoTo = new HmiPageDto()
+            return new HmiPageDto()
             {
                 Id = from.Id,
             };
-
-            return dtoTo;
         }
     }
 }

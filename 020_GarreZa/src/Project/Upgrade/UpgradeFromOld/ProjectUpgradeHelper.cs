@@ -139,7 +139,7 @@ internal class ProjectUpgradeHelper
             oldTargetSystem.Name = "Target System";
         }
 
-        var newItem = new TargetSystemInfoEntity()
+        return new TargetSystemInfoEntity()
         {
             Id = new TargetSystemInfoId(Guid.NewGuid()),
             Name = oldTargetSystem.Name,
@@ -161,8 +161,6 @@ internal class ProjectUpgradeHelper
             OpcUaPassword = oldSystemSettings.OpcUaPassword,
             OpcUaMonitoredItemsPerSubscription = oldSystemSettings.OpcUaMonitoredItemsPerSubscription
         };
-
-        return newItem;
     }
 
     private ProjectItemTreeNodeEntity CreateTargetSystemNodeInStorage(string projectDirectory, BridelorCreatorProjectSettings oldSeoFile)
@@ -301,7 +299,7 @@ internal class ProjectUpgradeHelper
 
     private HardwareZoneInfoEntity CreateHwZoneInfo(BridelorCreatorHwZone hwZone, List<SequenceId> sequences, List<CmzCollectionId> cmzIds, ParameterCollectionId parameterCollectionId)
     {
-        var infoEntity = new HardwareZoneInfoEntity
+        return new HardwareZoneInfoEntity
         {
             Id = new HardwareZoneId(hwZone.ID),
             LastUpdateTimeStampAsString = DateTimeOffset.Now.ToString("O"),
@@ -314,8 +312,6 @@ internal class ProjectUpgradeHelper
                 parameterCollectionId,
             },
         };
-
-        return infoEntity;
     }
 
     private ProjectItemTreeNodeEntity CreateSequenceNodeInStorage(string directoryBase, BridelorCreatorSequence sequence, List<BridelorCreatorParameter> parentParameters)
@@ -387,7 +383,7 @@ internal class ProjectUpgradeHelper
 
     private ParameterListValueEntity Map(BridelorParameterListValue from)
     {
-        var entity = new ParameterListValueEntity
+        return new ParameterListValueEntity
         {
             Id = new ParameterListValueId(Guid.NewGuid()),
             Name = from.ValueName,
@@ -397,8 +393,6 @@ internal class ProjectUpgradeHelper
             ParameterId = new ParameterId(from.Parameter.ID),
             StepId = new StepId(from.Step.UniqueID),
         };
-
-        return entity;
     }
 
     private AnalogFunction Map(BridelorCreatorZoneAnalogFunction function)
@@ -651,7 +645,7 @@ internal class ProjectUpgradeHelper
             plant.Name = "Plant";
         }
 
-        var entity = new PlantInfoEntity
+        return new PlantInfoEntity
         {
             Id = new PlantId(plant.ID),
             LastUpdateDateAsString = DateTimeOffset.Now.ToString("O"),
@@ -664,8 +658,6 @@ internal class ProjectUpgradeHelper
                 parameterCollectionId,
             },
         };
-
-        return entity;
     }
 
     private SequenceInfoEntity MapSequenceInfo(
@@ -680,7 +672,7 @@ internal class ProjectUpgradeHelper
         Guid interlockCollectionId,
         Guid zoneCollectionId)
     {
-        var entity = new SequenceInfoEntity
+        return new SequenceInfoEntity
         {
             Id = new SequenceId(sequence.ID),
             LastUpdateDateAsString = DateTimeOffset.Now.ToString("O"),
@@ -696,13 +688,11 @@ internal class ProjectUpgradeHelper
             InterlockCollectionId = new ZoneInterlockCollectionId(interlockCollectionId),
             ZoneCollectionId = new ZoneCollectionId(zoneCollectionId),
         };
-
-        return entity;
     }
 
     private ParameterEntity Map(BridelorCreatorParameter parameter)
     {
-        var new_param = new ParameterEntity
+        return new ParameterEntity
         {
             Id = new ParameterId(parameter.ID),
             Name = parameter.Name,
@@ -728,8 +718,6 @@ internal class ProjectUpgradeHelper
             HideInHmi = parameter.HideInHmi,
             ParameterType = (ParameterType)parameter.Type,
         };
-
-        return new_param;
     }
 
     private List<CmzEntity> Map(List<BridelorCreatorCMZ> cmzs, CmzType cmzType)

@@ -21,7 +21,7 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
             // Description is always empty because the legacy zone supplies none. The timestamp
             // uses the "O" round-trip format, which keeps the local offset so it can be parsed
             // back exactly.
-            var zone = new ZoneEntity
+            return new ZoneEntity
             {
                 Id = new ZoneId(from.ID),
                 LastUpdateTimeStampAsString = DateTimeOffset.Now.ToString("O"),
@@ -40,8 +40,6 @@ namespace GarreZa.Project.Upgrade.UpgradeFromOld
                 Visible = from.Visible,
                 SpecificInfo = specific
             };
-
-            return zone;
         }
 
         /// <summary>
