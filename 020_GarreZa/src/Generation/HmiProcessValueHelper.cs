@@ -34,7 +34,7 @@ namespace GarreZa.Generation
                     GenerateProcessValueDefinitions(hwz.Value, targetSystemInfoDto));
             }
 
-            var res = new ProcessValuesPlantDefinition()
+            return new ProcessValuesPlantDefinition()
             {
                 Parameters = new DictionarySerializer<Ids.VelreNiaParameterId, VariableDefinition>(
                     Map(plant.GetParameterProcessValues(targetSystemInfoDto))),
@@ -50,8 +50,6 @@ namespace GarreZa.Generation
                 LampTest = Map(plant.GetProcessValueHmiLampTest(targetSystemInfoDto)),
                 LicenseValid = Map(plant.GetProcessValueHmiLicenseValid(targetSystemInfoDto))
             };
-
-            return res;
         }
         
         /// <summary>
@@ -111,7 +109,7 @@ namespace GarreZa.Generation
                     GenerateProcessValueDefinitions(seq.Value, targetSystemInfoDto));
             }
 
-            var res = new ProcessValuesHardwareZoneDefinition()
+            return new ProcessValuesHardwareZoneDefinition()
             {
                 Parameters = new DictionarySerializer<Ids.VelreNiaParameterId, VariableDefinition>(
                     Map(hwz.GetParameterProcessValues(targetSystemInfoDto))),
@@ -141,7 +139,6 @@ namespace GarreZa.Generation
                 AnySeqInterlockFault = Map(hwz.GetProcessValueAnySeqInterlockFault(targetSystemInfoDto)),
                 AnySeqCmzFault = Map(hwz.GetProcessValueAnySeqCmzFault(targetSystemInfoDto)),
             };
-            return res;
         }
 
 
@@ -153,7 +150,7 @@ namespace GarreZa.Generation
         private static ProcessValuesSequenceDefinition GenerateProcessValueDefinitions(
             CodeGenerationObjectsSequence seq, TargetSystemInfoDto targetSystemInfoDto)
         {
-            var res = new ProcessValuesSequenceDefinition()
+            return new ProcessValuesSequenceDefinition()
             {
                 Parameters = new DictionarySerializer<Ids.VelreNiaParameterId, VariableDefinition>(
                     Map(seq.GetParameterProcessValues(targetSystemInfoDto))),
@@ -187,7 +184,6 @@ namespace GarreZa.Generation
                 OutputZones = new DictionarySerializer<Ids.VelreNiaZoneId, VariableDefinition>(
                     Map(seq.GetOutputZoneProcessValues(targetSystemInfoDto))),
             };
-            return res;
         }
 
         /// <summary>

@@ -45,12 +45,10 @@ internal class HmiProcessValueProvider
 
         try
         {
-            var res = await GetVariables_Source(
+            return await GetVariables_Source(
                 collectionId,
                 result,
                 targetSystemInfo);
-
-            return res;
         }
         finally
         {

@@ -302,7 +302,7 @@ internal class FunctionUpdateController : IFunctionUpdateController, IUIControll
     {
         var relative = ProjectStorageHelper.CreateRelativeFromProjectPath(targetFilePath, project);
 
-        var dto = new ReferenceDescriptionDto( libraryDto.Name )
+        return new ReferenceDescriptionDto( libraryDto.Name )
         {
              Id= new ReferenceDescriptionId( libraryDto.Id.Guid )
             , Description = libraryDto.Description
@@ -311,7 +311,6 @@ internal class FunctionUpdateController : IFunctionUpdateController, IUIControll
             , ProductVersion = libraryDto.LibraryVersion
             , ProductId = libraryDto.TemplateId.Guid
         };
-        return dto;
     }
 
     private string CreateProjectLibraryTargetFilePath(LoadedProjectInfo project, FunctionLibraryInstanceDto lib)

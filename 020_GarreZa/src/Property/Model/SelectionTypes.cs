@@ -47,13 +47,12 @@ internal static class SelectionTypes
     /// </summary>
     internal static ObservableCollection<SelectionValue<DecisionCriteria>> GetDecisionCriteriaItems()
     {
-        var list = new ObservableCollection<SelectionValue<DecisionCriteria>>
+        return new ObservableCollection<SelectionValue<DecisionCriteria>>
         {
             new() { Value = DecisionCriteria.None, DisplayText = "None" },
             new() { Value = DecisionCriteria.Zone, DisplayText = "Zone" },
             new() { Value = DecisionCriteria.Parameter, DisplayText = "Parameter" }
         };
-        return list;
     }
 
     public static SelectionValue<ZoneSignalMode> ChooseSelected(this ObservableCollection<SelectionValue<ZoneSignalMode>> list, ZoneSignalMode value, ZoneSignalMode defaultValue = ZoneSignalMode.Digital) => Find(list.ToList(), value, defaultValue);

@@ -270,12 +270,11 @@ public class WindowHandler
         ContainerWindowConfig containerWindowConfig,
         ContainerWindowUserControl view)
     {
-        var containerWindow = new ContainerWindow(containerWindowConfig, view)
+        return new ContainerWindow(containerWindowConfig, view)
         {
             Owner = owner,
             WindowStartupLocation = WindowStartupLocation.CenterOwner
         };
-        return containerWindow;
     }
 
     /// <summary>

@@ -642,14 +642,13 @@ public partial class DefaultDragAndDropArea
 
         elementToSelect.Element.ContextMenu = contextMenu;
 
-        var selection = new EditorSelection
+        return new EditorSelection
         {
             Content = elementToSelect,
             StartPoint = new Point(position.Left, position.Top),
             OriginalLeft = Canvas.GetLeft(elementToSelect.Element),
             OriginalTop = Canvas.GetTop(elementToSelect.Element)
         };
-        return selection;
     }
 
     /// <summary>

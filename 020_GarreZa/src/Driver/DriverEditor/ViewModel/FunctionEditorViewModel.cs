@@ -301,14 +301,13 @@ internal class FunctionEditorViewModel : ViewModelInitDataBase<DriverTemplateTab
   private static FunctionConnectionPointDefinitionDto CreateConnectionPointDefinition(FunctionConnectionPointId id, FunctionConnectionPointTypeId connType, string name)
   {
     // New points default to Dint with a generated description; the user edits them afterwards.
-    var created = new FunctionConnectionPointDefinitionDto(name)
+    return new FunctionConnectionPointDefinitionDto(name)
     {
       Description = $"Description for {name}",
       Id = id,
       Type = connType,
       DataType = FunctionConnectionDataTypes.DINT
     };
-    return created;
   }
   #endregion
 

@@ -343,7 +343,7 @@ internal class FunctionInstanceMappingHandler
 
         var zoneSpecificInfo = MapZoneSpecificInfo(info.ConnectionPointDefinition, zoneId, zoneType);
 
-        var zoneDto = new ZoneDto(connectionPointName)
+        return new ZoneDto(connectionPointName)
         {
             Id = zoneId,
             Description = "Zone from driver connection " + connectionPointName,
@@ -356,8 +356,6 @@ internal class FunctionInstanceMappingHandler
             PairCheck = pairCheck,
             PairCheckGroup = pairCheckGroup,
         };
-
-        return zoneDto;
     }
 
     private static ZoneSpecificInfoDto MapZoneSpecificInfo(FunctionConnectionPointDefinitionDto connectionPointDefinition,
@@ -382,7 +380,7 @@ internal class FunctionInstanceMappingHandler
         var ghostMode = connectionPointDefinition.Get<bool>(WellKnownFunctionConnectionPointPropertyKeys.GhostMode);
         var ghostModeDelay = connectionPointDefinition.Get<int>(WellKnownFunctionConnectionPointPropertyKeys.GhostModeDelay);
 
-        var zoneSpecificInfoDto = new ZoneSpecificInfoDto(id, zoneType)
+        return new ZoneSpecificInfoDto(id, zoneType)
         {
             InputMode = inputMode,
             OutputMode = inputMode,
@@ -394,7 +392,6 @@ internal class FunctionInstanceMappingHandler
             GhostMode = ghostMode,
             GhostModeDelay = ghostModeDelay
         };
-        return zoneSpecificInfoDto;
     }
 
     private static CmzDto MapCmz(string? connectionPointName, FunctionConnectionControlInfo info)
@@ -407,7 +404,7 @@ internal class FunctionInstanceMappingHandler
         var name = connectionPointName ?? "";
 
         // A null name becomes an empty string for the alarm counter name.
-        var cmdDto = new CmzDto(name)
+        return new CmzDto(name)
         {
             Id = new CmzId(Guid.NewGuid()),
             Name = name,
@@ -428,8 +425,6 @@ internal class FunctionInstanceMappingHandler
             ParameterWindowUpper = new ParameterId(Guid.Empty),
             Group = connectionDef.Get<GroupInfoId>(WellKnownFunctionConnectionPointPropertyKeys.Group)
         };
-
-        return cmdDto;
     }
 
     private static ParameterDto MapParameter(string? connectionPointName, FunctionConnectionControlInfo info)
@@ -452,7 +447,7 @@ internal class FunctionInstanceMappingHandler
         var buttonMode = connectionDef.Get<ButtonMode>(WellKnownFunctionConnectionPointPropertyKeys.ButtonMode);
 
         // A null name becomes an empty string for the parameter name.
-        var paraDto = new ParameterDto(connectionPointName ?? "")
+        return new ParameterDto(connectionPointName ?? "")
         {
             Type = paraType,
             SpecialType = SpecialParameterType.Function,
@@ -468,8 +463,6 @@ internal class FunctionInstanceMappingHandler
             HideInHmi = hideInHmi,
             ButtonMode = buttonMode
         };
-
-        return paraDto;
     }
 
     internal async Task ConnectLink(FunctionConnectionControlInfo info, FunctionConnectionLinkTargetId linkTarget)

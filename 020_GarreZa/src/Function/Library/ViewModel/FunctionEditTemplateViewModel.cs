@@ -266,7 +266,7 @@ internal class FunctionEditTemplateViewModel(
             ? new Bridelor.Project.Model.Ids.FunctionInterfaceId(Guid.Empty)
             : new Bridelor.Project.Model.Ids.FunctionInterfaceId(SelectedInterface.Id);
         
-        var functionDto = functionTemplateDto with
+        return functionTemplateDto with
         {
             Name = Name,
             Description = Description,
@@ -281,7 +281,6 @@ internal class FunctionEditTemplateViewModel(
                 interfaceId
             ]
         };
-        return functionDto;
     }
     
     public async Task<string> GetVariableDeclaration()
