@@ -185,10 +185,10 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
     private static async Task<IEditorElement> CreateLibraryReferenceInfoDoc(TreeViewItemInfo tvi)
     {
-        var functionLibraryId = new ReferenceDescriptionCollectionId(tvi.Id.Guid);
+        var referenceCollectionId = new ReferenceDescriptionCollectionId(tvi.Id.Guid);
         var referenceId = new ReferenceDescriptionId(tvi.InstanceId.Guid);
         var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo(tvi.Name, referenceId, WellKnownEditorTypes.ReferenceInfo);
-        var functionOverview = new GarreZa.Driver.DriverEditor.View.FunctionReferencesView(tvi.ProjectConfigurationId, functionLibraryId, new ReferenceDescriptionId(tvi.InstanceId.Guid));
+        var functionOverview = new GarreZa.Driver.DriverEditor.View.FunctionReferencesView(tvi.ProjectConfigurationId, referenceCollectionId, new ReferenceDescriptionId(tvi.InstanceId.Guid));
         return new EditorDocument(info, functionOverview);
     }
 
@@ -304,10 +304,10 @@ internal class EditorBuildService : IEditorBuildService, IUIController
 
     private static async Task<IEditorElement> CreateFunctionInterfaceDoc(TreeViewItemInfo tvi)
     {
-        var functionTemplateCollectionId = new FunctionInterfaceCollectionId(tvi.InstanceId.Guid);
-        var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo("Function Interface", functionTemplateCollectionId, WellKnownEditorTypes.FunctionInterface);
+        var functionInterfaceCollectionId = new FunctionInterfaceCollectionId(tvi.InstanceId.Guid);
+        var info = StudioDocumentCreationHelper.CreateDefaultEditorDocumentInfo("Function Interface", functionInterfaceCollectionId, WellKnownEditorTypes.FunctionInterface);
       
-        var overview = new GarreZa.Function.Library.View.FunctionInterfaceOverview(functionTemplateCollectionId);
+        var overview = new GarreZa.Function.Library.View.FunctionInterfaceOverview(functionInterfaceCollectionId);
         return new EditorDocument(info, overview);
     }
 
