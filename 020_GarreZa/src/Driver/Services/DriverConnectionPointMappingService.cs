@@ -162,12 +162,12 @@ internal class DriverConnectionPointMappingService : IDriverConnectionPointMappi
     public AvailableDriverConnectionPoint Create(string name, FunctionConnectionPointMappingItemType type,
         FunctionConnectionPointMappingItemId id)
     {
-        var cmz = new AvailableDriverConnectionPoint();
-        cmz.DisplayName = name;
-        cmz.MappingItemType = type;
-        cmz.MappingItemId = id;
+        var connectionPoint = new AvailableDriverConnectionPoint();
+        connectionPoint.DisplayName = name;
+        connectionPoint.MappingItemType = type;
+        connectionPoint.MappingItemId = id;
 
-        return cmz;
+        return connectionPoint;
     }
 
     /// <summary>
