@@ -18,10 +18,10 @@ internal static class ProjectOptimizationHelper
     internal static void ProjectOptimization(ICurrentProjectService _projectService, List<OutputViewEntry> entriesOutput)
     {
         // HwZone based memory layout here
-        foreach (var hwZone in _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].AllSequences)
+        foreach (var sequence in _projectService.CurrentProjectSettings.BridelorCreatorPlants[0].AllSequences)
         {
             // A sequence with no steps is left as it is and gets no output line.
-            if (hwZone.Steps.Count == 0)
+            if (sequence.Steps.Count == 0)
             {
                 continue;
             }
@@ -33,17 +33,17 @@ internal static class ProjectOptimizationHelper
             // First recalculate the new memory layout for 
             // 1. Steps
             // 2. Valves (ZoneValueIndex)
-            foreach (var step in hwZone.Steps)
+            foreach (var step in sequence.Steps)
             {
                 var stepZoneValue = new ObservableCollection<int>();
                 // Every step must hold an entry at each zone's old index, or the lookup below
                 // throws.
-                var valveCount = hwZone.Zones.Count;
+                var valveCount = sequence.Zones.Count;
                 for (int idx = 0; idx < valveCount; idx++)
                 {
 
                     // Where does the data in the list sit before reassigning
-                    var oldZoneValueIndex = hwZone.Zones[idx].ZoneValueIndex;
+                    var oldZoneValueIndex = sequence.Zones[idx].ZoneValueIndex;
 
                     // Get the data in memory
                     var valueInMemory = step.ZoneValues[oldZoneValueIndex];
@@ -52,9 +52,9 @@ internal static class ProjectOptimizationHelper
                     stepZoneValue.Add(valueInMemory);
 
                     // Dictionary for developing the mxic cache list, only fill it once
-                    if (!dicOldNewZones.ContainsKey(hwZone.Zones[idx]))
+                    if (!dicOldNewZones.ContainsKey(sequence.Zones[idx]))
                     {
-                        dicOldNewZones.Add(hwZone.Zones[idx], idx);
+                        dicOldNewZones.Add(sequence.Zones[idx], idx);
                     }
                 }
                 // Kept from the last step only; it stands for the old layout size in the
@@ -67,7 +67,7 @@ internal static class ProjectOptimizationHelper
             // gets 13/14.
             int lamp = 11;
             // Reassign memory layout to each elements in zone array
-            foreach (var zone in hwZone.Zones)
+            foreach (var zone in sequence.Zones)
             {
                 // Get related new zone address from cache dictionary
                 var newZoneValueIndex = dicOldNewZones[zone];
@@ -90,7 +90,7 @@ internal static class ProjectOptimizationHelper
             }
 
             // Reassign mxic memory layout
-            foreach (var zone in hwZone.Zones)
+            foreach (var zone in sequence.Zones)
             {
                 zone.ZoneCrossInterlockValues.Clear();
                 // New indices are unique positions, so exactly one entry matches each zone.
@@ -107,7 +107,7 @@ internal static class ProjectOptimizationHelper
             }
 
             // Reassign step memory layout
-            foreach (var step in hwZone.Steps)
+            foreach (var step in sequence.Steps)
             {
                 var newZoneValue = dicStepValue[step];
                 if (newZoneValue == null)
@@ -125,9 +125,9 @@ internal static class ProjectOptimizationHelper
             {
                 // Rounded share of slots saved. Example: 20 old values and 5 zones gives 100 - 25
                 // = 75%.
-                savePercentage = Convert.ToInt32(100 - (Convert.ToDouble(hwZone.Zones.Count) / Convert.ToDouble(stepZoneValueCount) * 100));
+                savePercentage = Convert.ToInt32(100 - (Convert.ToDouble(sequence.Zones.Count) / Convert.ToDouble(stepZoneValueCount) * 100));
             }
-            OutputViewEntry info = OutputViewEntry.Info($"Memory layout of sequence '{hwZone.ParentHwZone.Name}\\{hwZone.Name}' optimized by {savePercentage}%  ({stepZoneValueCount}|{hwZone.Zones.Count})");
+            OutputViewEntry info = OutputViewEntry.Info($"Memory layout of sequence '{sequence.ParentHwZone.Name}\\{sequence.Name}' optimized by {savePercentage}%  ({stepZoneValueCount}|{sequence.Zones.Count})");
             entriesOutput.Add(info);
         }
     }

@@ -316,11 +316,11 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         InitializeFirst();
         _controller?.EnterLock();
         var cmzToDelete = new ObservableCollection<BridelorCreatorDriverCMZ>();
-        foreach (var driverParameter in cmzs)
+        foreach (var cmz in cmzs)
         {
-            if (!driverParameter.Name.Equals(name) && !mappedNames.Contains(driverParameter.Name))
+            if (!cmz.Name.Equals(name) && !mappedNames.Contains(cmz.Name))
             {
-                cmzToDelete.Add(driverParameter);
+                cmzToDelete.Add(cmz);
             }
         }
         RemoveFromList(cmzs, cmzToDelete);
