@@ -449,8 +449,8 @@ namespace GarreZa.Driver.Services
                             if (connectionNames.ContainsKey(mapping.ConnectionPointId))
                             {
                                 string connectionName = connectionNames[mapping.ConnectionPointId];
-                                CmzDto newParameter = operand with { Name = connectionName };
-                                remainingItems.Add(newParameter);
+                                CmzDto newOperand = operand with { Name = connectionName };
+                                remainingItems.Add(newOperand);
                             }
                             else
                             {
@@ -497,8 +497,8 @@ namespace GarreZa.Driver.Services
                             if (connectionNames.ContainsKey(mapping.ConnectionPointId))
                             { 
                                 string connectionName = connectionNames[mapping.ConnectionPointId];
-                                ZoneDto newParameter = zone with { Name = connectionName };
-                                remainingItems.Add(newParameter);
+                                ZoneDto newZone = zone with { Name = connectionName };
+                                remainingItems.Add(newZone);
                             }
                             else
                             {
