@@ -744,7 +744,7 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         try
         {
             _projectCurrentlyLoading = false;
-            string filepath = UpgradeProjectIfNeccesary(filePath).Result;
+            string filepath = UpgradeProjectIfNecessary(filePath).Result;
             // The folder holds the file (an upgraded .seo is copied into its new project folder).
             var loadedProject = LoadProjectInternal(Path.Combine(filepath, Path.GetFileName(filePath)));
             if (loadedProject == null)
@@ -774,18 +774,18 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
         return v;
     }
 
-    private async Task<string> UpgradeProjectIfNeccesary(string filePath)
+    private async Task<string> UpgradeProjectIfNecessary(string filePath)
     {
         InitializeFirst();
         await _controller!.EnterLockAsync();
         string v;
-        var ret = await UpgradeProjectIfNeccesary_Source(filePath);
+        var ret = await UpgradeProjectIfNecessary_Source(filePath);
         v = ret;
         _controller?.ExitLock();
         return v;
     }
 
-    private async Task<string> UpgradeProjectIfNeccesary_Source(string filePath)
+    private async Task<string> UpgradeProjectIfNecessary_Source(string filePath)
     {
         string fileDirectoryPath = Path.GetDirectoryName(filePath)!;
         if (filePath.EndsWith(".seo"))
