@@ -24,7 +24,7 @@ internal static class LogicDiagramParser
         var stepNames = new HashSet<String>();
         foreach (var entry in stepsLookup)
         {
-            var skeID = entry.Key;
+            var stepId = entry.Key;
             var name = entry.Value.Name;
 
             var nameMaybe = ValidationHelper.ValidateVariableName(name, "");
@@ -50,9 +50,9 @@ internal static class LogicDiagramParser
 
             // Step ids are unique here, because ToLookupTable would already have thrown on a
             // duplicate id, so this guard always adds the step.
-            if (!valInfo.ContainsKey(skeID))
+            if (!valInfo.ContainsKey(stepId))
             {
-                valInfo.Add(skeID, CreateStepParseInfo(skeID, entry.Value));
+                valInfo.Add(stepId, CreateStepParseInfo(stepId, entry.Value));
             }
         }
 
@@ -491,13 +491,13 @@ internal static class LogicDiagramParser
                         return pairs;
                     }
 
-                    var skeNumber = branch.StepOrderNumbers[destinationStepId]; // start
+                    var destinationOrderNumber = branch.StepOrderNumbers[destinationStepId]; // start
 
                     // The loop target must come earlier in the branch than the repeater. For
                     // example, a target numbered 2 and a repeater numbered 5 give loop steps 2, 3
                     // and 4. The repeater itself is excluded.
-                    var isValid = skeNumber < item.Value;
-                    var stepsWithOrderNosInbetweenFromSameLevel = GetRepeaterLoopStepsFromSameLevel(skeNumber, item.Value, branch);
+                    var isValid = destinationOrderNumber < item.Value;
+                    var stepsWithOrderNosInbetweenFromSameLevel = GetRepeaterLoopStepsFromSameLevel(destinationOrderNumber, item.Value, branch);
                     // Sub-branches are checked even when the range is invalid, so a bypass issue
                     // is reported before the isValid check is applied.
                     var stepsWithOrderNosInbetweenFromDeepLevel = ParseRepeaterLoopStepsFromDeeperLevels(stepsWithOrderNosInbetweenFromSameLevel.ToHashSet(), branch);
