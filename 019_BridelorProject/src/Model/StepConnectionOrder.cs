@@ -11,7 +11,7 @@ namespace Bridelor.Project.Model;
 public class StepConnectionOrder
 {
     /// <summary>
-    /// Set by Calculate from the validity FindOutherPointsOfDiagram reports, and cleared when the
+    /// Set by Calculate from the validity FindOuterPointsOfDiagram reports, and cleared when the
     /// main-flow connections form a cycle.
     /// </summary>
     public bool IsValidConnected { get; set; }
@@ -22,7 +22,7 @@ public class StepConnectionOrder
     /// Z.B "Block X/Step 1" mit "Y/Step 4" haben hier die List mit {DiagramX/4, DiagramY/1} weil
     /// steps von diagram X kommen, wollen aber wissen, wenn auch aus Diagramm Y eine Steps hier rein zeigt
     /// </summary>
-    public Dictionary<StepId, List<StepId>> IncommingSteps { get; set; }
+    public Dictionary<StepId, List<StepId>> IncomingSteps { get; set; }
 
     /// <summary>
     /// Keyed by source step; a step with no outgoing main-flow connection has no entry here, and
@@ -92,8 +92,8 @@ public class StepConnectionOrder
 
     private void Calculate(Dictionary<LogicDiagramStepId, LogicDiagramStepDto> stepLookup, IEnumerable<LogicDiagramConnectionDto> connections)
     {
-        (IncommingSteps, OutgoingSteps) = OrderStepSpecificConnections(stepLookup, connections);
-        (StartPoint, EndPoint, var isDiagramValid) = FindOutherPointsOfDiagram(stepLookup, IncommingSteps, OutgoingSteps);
+        (IncomingSteps, OutgoingSteps) = OrderStepSpecificConnections(stepLookup, connections);
+        (StartPoint, EndPoint, var isDiagramValid) = FindOuterPointsOfDiagram(stepLookup, IncomingSteps, OutgoingSteps);
         IsValidConnected = isDiagramValid;
 
         if (!isDiagramValid)
@@ -143,14 +143,14 @@ public class StepConnectionOrder
                 // later through the incoming lists of join steps.
                 var newNext = OutgoingSteps[next][0];
 
-                var incommingNewStep = IncommingSteps[newNext];
+                var incomingNewStep = IncomingSteps[newNext];
 
                 // A join step (two or more incoming) is only numbered after all its predecessors,
                 // so the walk turns back to an unnumbered predecessor first. The start step is
                 // exempt.
-                if (next != StartPoint && incommingNewStep.Count >= 2)
+                if (next != StartPoint && incomingNewStep.Count >= 2)
                 {
-                    if (AreStepsAlreadyHandled(StepNumbers, incommingNewStep.ToArray()))
+                    if (AreStepsAlreadyHandled(StepNumbers, incomingNewStep.ToArray()))
                     {
                         // All predecessors of the join are numbered, so move on to the first
                         // outgoing target not yet numbered, or the first target if all are.
@@ -158,11 +158,11 @@ public class StepConnectionOrder
                     }
                     else
                     {
-                        var incommingConnectionsNextStep = IncommingSteps[newNext];
+                        var incomingConnectionsNextStep = IncomingSteps[newNext];
 
-                        if (!AreStepsAlreadyHandled(StepNumbers, incommingConnectionsNextStep.ToArray()))
+                        if (!AreStepsAlreadyHandled(StepNumbers, incomingConnectionsNextStep.ToArray()))
                         {
-                            next = FindNotHandledStep(incommingConnectionsNextStep, StepNumbers);
+                            next = FindNotHandledStep(incomingConnectionsNextStep, StepNumbers);
 
                             // Switch to walking backwards up the unnumbered branch until a step
                             // whose predecessors are all numbered is found.
@@ -179,15 +179,15 @@ public class StepConnectionOrder
             {
                 // Walking backwards: once all predecessors of this step are numbered, it is
                 // numbered on the next forward pass.
-                var incommingConnectionsNextStep = IncommingSteps[next];
+                var incomingConnectionsNextStep = IncomingSteps[next];
 
-                if (AreStepsAlreadyHandled(StepNumbers, incommingConnectionsNextStep.ToArray()))
+                if (AreStepsAlreadyHandled(StepNumbers, incomingConnectionsNextStep.ToArray()))
                 {
                     goingForward = true;
                 }
                 else
                 {
-                    next = FindNotHandledStep(IncommingSteps[next], StepNumbers);
+                    next = FindNotHandledStep(IncomingSteps[next], StepNumbers);
                 }
             }
         }
@@ -196,11 +196,11 @@ public class StepConnectionOrder
     /// <summary>
     /// Returns true for an empty list.
     /// </summary>
-    private static bool AreStepsAlreadyHandled(Dictionary<StepId, int> stepNumbers, params StepId[] incommingConnectionsNextStep)
+    private static bool AreStepsAlreadyHandled(Dictionary<StepId, int> stepNumbers, params StepId[] incomingConnectionsNextStep)
     {
-        foreach (var incomming in incommingConnectionsNextStep)
+        foreach (var incoming in incomingConnectionsNextStep)
         {
-            if (!stepNumbers.ContainsKey(incomming))
+            if (!stepNumbers.ContainsKey(incoming))
             {
                 return false;
             }
@@ -232,7 +232,7 @@ public class StepConnectionOrder
     /// </summary>
     private (Dictionary<StepId, List<StepId>>, Dictionary<StepId, List<StepId>>) OrderStepSpecificConnections(Dictionary<LogicDiagramStepId, LogicDiagramStepDto> stepLookup, IEnumerable<LogicDiagramConnectionDto> connections)
     {
-        var incomming = new Dictionary<StepId, List<StepId>>();
+        var incoming = new Dictionary<StepId, List<StepId>>();
         var outgoing = new Dictionary<StepId, List<StepId>>();
 
         foreach (var connection in connections)
@@ -249,14 +249,14 @@ public class StepConnectionOrder
                 var source = stepLookup[connection.Source.Value].StepId;
                 var target = stepLookup[connection.Target.Value].StepId;
 
-                if (!incomming.ContainsKey(target))
+                if (!incoming.ContainsKey(target))
                 {
-                    incomming.Add(target, new());
+                    incoming.Add(target, new());
                 }
 
                 // A repeated connection adds the source twice, so a single predecessor can count
                 // as a join.
-                incomming[target].Add(source);
+                incoming[target].Add(source);
 
                 if (!outgoing.ContainsKey(source))
                 {
@@ -267,7 +267,7 @@ public class StepConnectionOrder
             }
         }
 
-        return (incomming, outgoing);
+        return (incoming, outgoing);
     }
 
     /// <summary>
@@ -275,9 +275,9 @@ public class StepConnectionOrder
     /// With several, the last one in lookup order wins and the diagram is marked invalid. With no
     /// steps both stay default.
     /// </summary>
-    private static (StepId StartPoint, StepId EndPoint, bool IsDiagramValid) FindOutherPointsOfDiagram(
+    private static (StepId StartPoint, StepId EndPoint, bool IsDiagramValid) FindOuterPointsOfDiagram(
         Dictionary<LogicDiagramStepId, LogicDiagramStepDto> stepLookup,
-        Dictionary<StepId, List<StepId>> incomming,
+        Dictionary<StepId, List<StepId>> incoming,
         Dictionary<StepId, List<StepId>> outgoing)
     {
         var startPoint = default(StepId);
@@ -292,7 +292,7 @@ public class StepConnectionOrder
         {
             var stepId = step.Value.StepId;
 
-            if (!incomming.ContainsKey(stepId))
+            if (!incoming.ContainsKey(stepId))
             {
                 startPoint = stepId;
                 startPointCount++;

@@ -129,13 +129,13 @@ internal static class LogicDiagramValidator
             var targetStep = steps[jumpCon.Target.Value];
 
             int targetStepNumber = stepOrder.StepNumbers[targetStep.StepId];
-            int sourceStepNUmber = stepOrder.StepNumbers[sourceStep.StepId];
+            int sourceStepNumber = stepOrder.StepNumbers[sourceStep.StepId];
 
             foreach (var tuple in targetList)
             {
                 // Example: loop 3..7, jump from step 9 to step 5 is reported; from step 4 to step
                 // 5, or from 9 to 2, is not.
-                if (sourceStepNUmber < tuple.Item1 || sourceStepNUmber > tuple.Item2)
+                if (sourceStepNumber < tuple.Item1 || sourceStepNumber > tuple.Item2)
                 {
                     if (targetStepNumber >= tuple.Item1 && targetStepNumber <= tuple.Item2)
                     {

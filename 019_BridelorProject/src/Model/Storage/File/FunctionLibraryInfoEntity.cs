@@ -93,8 +93,8 @@ public class FunctionLibraryInfoEntity : PropertyBasedEntity
     [JsonIgnore]
     public List<FunctionStructCollectionId> FunctionStructs
     {
-        get => Get<List<FunctionStructCollectionId>>(FunctionStuctsKey);
-        set => Set(FunctionStuctsKey, value);
+        get => Get<List<FunctionStructCollectionId>>(FunctionStructsKey);
+        set => Set(FunctionStructsKey, value);
     }
 
     [JsonIgnore]
@@ -135,7 +135,7 @@ public class FunctionLibraryInfoEntity : PropertyBasedEntity
     private static PropertyKey FunctionCompositionsKey = PropertyKey.Create<List<FunctionCompositionCollectionId>>(
         new PropertyId(Guid.Parse("4a940842-ee05-4602-bd15-5b2d27c1fa9f")),new List<FunctionCompositionCollectionId>());
   
-    private static PropertyKey FunctionStuctsKey = PropertyKey.Create<List<FunctionStructCollectionId>>(
+    private static PropertyKey FunctionStructsKey = PropertyKey.Create<List<FunctionStructCollectionId>>(
         new PropertyId(Guid.Parse("6f027f67-388a-4bd4-b057-8a3e3de2c83b")),new List<FunctionStructCollectionId>());
   
     private static PropertyKey FunctionsKey = PropertyKey.Create<List<FunctionTemplateCollectionId>>(
