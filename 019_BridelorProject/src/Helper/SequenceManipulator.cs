@@ -283,10 +283,10 @@ namespace Bridelor.Project.Helper
             LogicDiagramStepId newDiagramStepId = new LogicDiagramStepId(Guid.NewGuid());
             int iterationIdx = 0;
             int iterationNo = iterationIdx + 1;
-            DissolveItems firstIterationdissolveItems = new DissolveItems();
+            DissolveItems firstIterationDissolveItems = new DissolveItems();
             foreach (var diagramStepId in repeaterInfo.DiagramLoopSteps)
             {
-                firstIterationdissolveItems.Add(iterationIdx, diagramStepId, diagramStepId);
+                firstIterationDissolveItems.Add(iterationIdx, diagramStepId, diagramStepId);
             }
 
             // Handle Cancel
@@ -298,7 +298,7 @@ namespace Bridelor.Project.Helper
                 var lastDiagramStepOfLoop = repeaterInfo.RepeaterConnection.Source.Value;
                 var diagramStepId = new LogicDiagramStepId(Guid.NewGuid());
                 DissolveItems additionalItems = CreateItemsForAbortJumpStep(iterationIdx, repeaterInfo, lastDiagramStepOfLoop, newDiagramStepId, diagramStepId,"Connection_to_");                
-                firstIterationdissolveItems.Add(additionalItems);
+                firstIterationDissolveItems.Add(additionalItems);
                 //Insert jump and recycle zone
                 newDiagramStepId = diagramStepId;
             }
@@ -306,13 +306,13 @@ namespace Bridelor.Project.Helper
             {
                 //Copy connection to loop
                 var connectionInCopy = CopyHelper.Copy(repeaterInfo.RepeaterConnection, repeaterInfo.RepeaterConnection.Source.Value, newDiagramStepId, CreateIterationPostfix(iterationNo));
-                firstIterationdissolveItems.Add(connectionInCopy);
+                firstIterationDissolveItems.Add(connectionInCopy);
             }
             // Loop steps are the new abort step, if any, plus the original loop steps.
-            List<StepId> loopSteps = firstIterationdissolveItems.Steps.Select(item => item.Id).ToList();
+            List<StepId> loopSteps = firstIterationDissolveItems.Steps.Select(item => item.Id).ToList();
             loopSteps.AddRange(repeaterInfo.LoopStepIds);
-            var item1 = CreateRepeaterIterationInfo(iterationIdx, firstIterationdissolveItems, repeaterInfo, repeaterInfo.RepeaterTargetStep.Id, loopSteps);
-            return (item1, newDiagramStepId);
+            var iterationInfo = CreateRepeaterIterationInfo(iterationIdx, firstIterationDissolveItems, repeaterInfo, repeaterInfo.RepeaterTargetStep.Id, loopSteps);
+            return (iterationInfo, newDiagramStepId);
         }
 
         /// <summary>

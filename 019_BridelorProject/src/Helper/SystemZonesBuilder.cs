@@ -73,11 +73,11 @@ namespace Bridelor.Project.Helper
 
             // Reordering renumbers every zone to 0..n-1 in index order, so gaps left by deleted
             // zones or by the start at 1 disappear.
-            var b1 = ZoneHelper.ReOrderZones(newZones);
+            var reorderedZones = ZoneHelper.ReOrderZones(newZones);
 
             return new SystemZoneResult
             {
-                ModifiedZones = oldZones with { Zones = b1 },
+                ModifiedZones = oldZones with { Zones = reorderedZones },
                 ModifiedZoneOperands = oldOperands with { Operands = zoneOperands}
             };
         }

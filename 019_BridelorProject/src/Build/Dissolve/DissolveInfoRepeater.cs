@@ -108,9 +108,9 @@ internal class DissolveInfoRepeater {
         }
 
         foreach (KeyValuePair<int, RepeaterIterationInfo> kvp in syszonesIterationInfo) {
-            int id2 = kvp.Key;
+            int otherIteration = kvp.Key;
 
-            if (id2 == iteration.Iteration) {
+            if (otherIteration == iteration.Iteration) {
                 continue;
             }
 
@@ -121,7 +121,7 @@ internal class DissolveInfoRepeater {
 
                 // Higher pass numbers use the set zone and lower ones the reset zone. The equal
                 // number was skipped above.
-                if (id2 > iteration.Iteration) {
+                if (otherIteration > iteration.Iteration) {
                     ZoneOperandDto interlock2 = Operand.Interlock(
                             loopStepId,
                             zoneId,
@@ -129,7 +129,7 @@ internal class DissolveInfoRepeater {
                     interlockOperands.Add(interlock2);
                 }
 
-                if (id2 < iteration.Iteration) {
+                if (otherIteration < iteration.Iteration) {
                     ZoneOperandDto interlockInverted = Operand.Interlock(
                             loopStepId,
                             zoneInvertedId,

@@ -467,7 +467,7 @@ public sealed class ParameterService : IParameterService
         {
             // This overload finds the owner by its CMZ set, but the result holds only parameter
             // set ids. The CMZ id itself is never part of it.
-            if (plantinfo.CmzCollectionIds.Any(parcoll => parcoll.Equals(collectionId)))
+            if (plantinfo.CmzCollectionIds.Any(cmzColl => cmzColl.Equals(collectionId)))
             {
                 parameterCollectionIds.AddRange(plantinfo.ParameterCollectionIds);
                 return parameterCollectionIds;
@@ -476,7 +476,7 @@ public sealed class ParameterService : IParameterService
             foreach (var hwZoneId in plantinfo.HwZoneIds)
             {
                 var hwZone = await _projectRepositoryService.HardwareZoneInfoRepository.Get(hwZoneId);
-                if (hwZone.CmzCollectionIds.Any(parcoll => parcoll.Equals(collectionId)))
+                if (hwZone.CmzCollectionIds.Any(cmzColl => cmzColl.Equals(collectionId)))
                 {
                     parameterCollectionIds.AddRange(plantinfo.ParameterCollectionIds);
                     parameterCollectionIds.AddRange(hwZone.ParameterCollectionIds);
