@@ -19,9 +19,7 @@ namespace Bridelor.Project.Build
         /// </summary>
         public static BridelorProjectDissolveResult<BridelorProject> Build(BridelorProject originalProject)
         {
-            var result = ProjectDissolveHelper.Dissolve(originalProject);
-
-            return result;
+            return ProjectDissolveHelper.Dissolve(originalProject);
             
         }
 

@@ -316,11 +316,10 @@ namespace Bridelor.Project.Helper
         public static List<ZoneId> GetExpectedStepSystemZones(StepId item, Dictionary<StepId, StepDto> allStepCombis)
         {
             var systemZoneIds = new List<ZoneId>();
-            var s = allStepCombis;
             
-            if(s.ContainsKey(item))
+            if(allStepCombis.ContainsKey(item))
             {
-                return GetZones(s[item].SpecificInfo);
+                return GetZones(allStepCombis[item].SpecificInfo);
             }
             return systemZoneIds;
         }

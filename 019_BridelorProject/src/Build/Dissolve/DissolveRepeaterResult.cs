@@ -29,7 +29,6 @@ internal class DissolveRepeaterResult {
     /// The only way to create an instance, because the constructor is private.
     /// </summary>
     public static DissolveRepeaterResult Create(RepeaterInfo repeaterInfo, DissolveItems dissolveItems) {
-        var x = new DissolveRepeaterResult(repeaterInfo, dissolveItems);
-        return x;
+        return new DissolveRepeaterResult(repeaterInfo, dissolveItems);
     }
 }

@@ -88,8 +88,6 @@ internal class RepeaterIterationInfo {
             postfix = "_Inv";
         }
 
-        var name = SystemZoneInfo.GetZonePrefix(sysZoneType) + repeaterName + "_" + iteration + $"{postfix}";
-
-        return name;
+        return SystemZoneInfo.GetZonePrefix(sysZoneType) + repeaterName + "_" + iteration + $"{postfix}";
     }
 }

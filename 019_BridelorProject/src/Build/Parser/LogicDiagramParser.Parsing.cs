@@ -247,8 +247,7 @@ internal static class LogicDiagramParser
         var firstStep = generalParseInfo.StepParseInfos[generalParseInfo.StartSteps[0]];
 
         var alreadyUsedInABranch = new Dictionary<LogicDiagramStepId, Guid>();
-        var rootBracnh = CreateBranch(firstStep, generalParseInfo.StepParseInfos, alreadyUsedInABranch, LogicDiagramParser.RootBranchId, 0);
-        return rootBracnh;
+        return CreateBranch(firstStep, generalParseInfo.StepParseInfos, alreadyUsedInABranch, LogicDiagramParser.RootBranchId, 0);
     }
 
     private static LogicDiagramBranchParseInfo CreateBranch(LogicDiagramStepParseInfo startStep, Dictionary<LogicDiagramStepId, LogicDiagramStepParseInfo> valInfo, Dictionary<LogicDiagramStepId, Guid> alreadyUsedInABranch, Guid parent, int deepParent)
@@ -334,8 +333,7 @@ internal static class LogicDiagramParser
         // Sub-branches are built only after this branch's main line has been walked. That way the
         // main line claims its steps in alreadyUsedInABranch first, and a sub-branch that reaches
         // one of them stops there as a merge.
-        var sb = CreateSubBranches(valInfo, alreadyUsedInABranch, subBranches, branch.BranchId, deepParent);
-        branch.SubBranches = sb;
+        branch.SubBranches = CreateSubBranches(valInfo, alreadyUsedInABranch, subBranches, branch.BranchId, deepParent);
         return branch;
     }
 

@@ -540,9 +540,7 @@ namespace Bridelor.Project.Model.ProjectItems
         internal static CmzCollectionDto CreateEmptyCmzCollection(CmzType cmzType)
         {
             var name = ProjectItemNames.GetName(cmzType);
-            var result = CreateEmptyCmzCollection(cmzType, name);
-
-            return result;
+            return CreateEmptyCmzCollection(cmzType, name);
         }
 
         internal static CmzCollectionDto CreateEmptyCmzCollection(CmzType cmzType, string name)

@@ -89,7 +89,7 @@ internal static class ProjectConfigurationMapper
 
     private static ProjectConfigurationNodeDto Map(this ProjectItemTreeNodeEntity from)
     {
-        var ret = new ProjectConfigurationNodeDto(new ProjectItemInfoDto(from.Name)
+        return new ProjectConfigurationNodeDto(new ProjectItemInfoDto(from.Name)
         {
             Id = from.Id,
             TypeId = from.TypeId,
@@ -102,6 +102,5 @@ internal static class ProjectConfigurationMapper
             DestinationPath = from.DestinationPath,
             Children = Map(from.Children)
         };
-        return ret;
     }
 }

@@ -41,7 +41,7 @@ internal static class ItemModification
             ParameterCollectionIds = parameterCollection.Select(item => item.Id).ToList()
         };
 
-        var result = original with
+        return original with
         {
             HardwareZoneInfo = hwInfo,
             Notes = notes,
@@ -49,7 +49,6 @@ internal static class ItemModification
             ParameterCollection = parameterCollection,
             Sequences = sequences
         };
-        return result;
     }
 
     /// <summary>
@@ -180,7 +179,7 @@ internal static class ItemModification
             GroupCollectionId = groupCollection?.Id ?? original.SequenceInfo.GroupCollectionId
         };
 
-        var result = original with
+        return original with
         {
             SequenceInfo = seqInfo,
             Notes = notes,
@@ -203,8 +202,6 @@ internal static class ItemModification
             SaveInterlockMessages = original.SaveInterlockMessages,
             StepTimeMonitoringDigits = original.StepTimeMonitoringDigits
         };
-
-        return result;
     }
 
     /// <summary>
@@ -315,13 +312,11 @@ internal static class ItemModification
             newgroups.Add(temp);
         }
 
-        var result = original with
+        return original with
         {
             Id = new GroupInfoCollectionId(Guid.NewGuid()),
             GroupInfos = newgroups
         };
-
-        return result;
     }
 
     /// <summary>
@@ -344,13 +339,11 @@ internal static class ItemModification
             newInterlocks.Add(temp);
         }
 
-        var result = original with
+        return original with
         {
             Id = new ZoneInterlockCollectionId(Guid.NewGuid()),
             Interlocks = newInterlocks,
         };
-
-        return result;
     }
 
     /// <summary>
@@ -399,13 +392,11 @@ internal static class ItemModification
             newInstances.Add(temp);
         }
 
-        var result = original with
+        return original with
         {
             Id = new FunctionInstanceCollectionId(Guid.NewGuid()),
             Instances = newInstances,
         };
-
-        return result;
     }
 
     /// <summary>
@@ -520,13 +511,11 @@ internal static class ItemModification
         // The composition instance list of the copy always starts empty. Only the collection id
         // and the other record fields come from the original.
         var newFuncCompInst = new List<FunctionCompositionInstanceDto>();
-        var result = original with
+        return original with
         {
             Id = new FunctionCompositionInstanceCollectionId(Guid.NewGuid()),
             Instances = newFuncCompInst
         };
-
-        return result;
     }
 
     /// <summary>
@@ -641,13 +630,11 @@ internal static class ItemModification
             newCmzs.Add(item);
         }
 
-        var result = original with
+        return original with
         {
             Id = new CmzCollectionId(Guid.NewGuid()),
             Cmzs = newCmzs
         };
-
-        return result;
     }
 
     /// <summary>
@@ -778,13 +765,11 @@ internal static class ItemModification
             newZones.Add(item);
         }
 
-        var result = original with
+        return original with
         {
             Id = new ZoneCollectionId(Guid.NewGuid()),
             Zones = newZones
         };
-
-        return result;
     }
 
     /// <summary>
@@ -933,13 +918,11 @@ internal static class ItemModification
             newParameter.Add(item);
         }
 
-        var result = original with
+        return original with
         {
             Id = new ParameterCollectionId(Guid.NewGuid()),
             Parameters = newParameter
         };
-
-        return result;
     }
 
     /// <summary>
@@ -962,13 +945,11 @@ internal static class ItemModification
             newParameter.Add(item);
         }
 
-        var result = original with
+        return original with
         {
             Id = new ParameterCollectionId(Guid.NewGuid()),
             Parameters = newParameter
         };
-
-        return result;
     }
 
     /// <summary>
@@ -990,13 +971,11 @@ internal static class ItemModification
             newParameterLists.Add(item);
         }
 
-        var result = original with
+        return original with
         {
             Id = new ParameterListCollectionId(Guid.NewGuid()),
             ParameterLists = newParameterLists
         };
-
-        return result;
     }
 
     /// <summary>
