@@ -304,12 +304,12 @@ internal static class ItemModification
         {
             // Groups get the new ids of the group mapping built in Create, which the copied steps
             // and zones refer to.
-            var temp = group with
+            var copy = group with
             {
                 Id = mapping.GetId(group.Id),
                 Name = CopyName(group.Name),
             };
-            newgroups.Add(temp);
+            newgroups.Add(copy);
         }
 
         return original with
@@ -330,13 +330,13 @@ internal static class ItemModification
         var newInterlocks = new List<ZoneInterlockDto>();
         foreach (var interlock in original.Interlocks)
         {
-            var temp = interlock with
+            var copy = interlock with
             {
                 SourceZoneId = mapping.GetId(interlock.SourceZoneId),
                 Name = CopyName(interlock.Name),
                 Values = CopyValues(interlock.Values, mapping)
             };
-            newInterlocks.Add(temp);
+            newInterlocks.Add(copy);
         }
 
         return original with
@@ -357,12 +357,12 @@ internal static class ItemModification
         var newValues = new List<ZoneInterlockValueDto>();
         foreach (var value in values)
         {
-            var temp = value with
+            var copy = value with
             {
                 Name = CopyName(value.Name),
                 TargetZone = mapping.GetId(value.TargetZone)
             };
-            newValues.Add(temp);
+            newValues.Add(copy);
         }
 
         return newValues;
@@ -382,14 +382,14 @@ internal static class ItemModification
             // The new id is created before the record is built because CopyMappings needs it to
             // re-point every mapping at this instance.
             var newId = new FunctionInstanceId(Guid.NewGuid());
-            var temp = instance with
+            var copy = instance with
             {
                 Id = newId,
                 Name = CopyName(instance.Name),
                 Mappings = CopyMappings(newId, instance.Mappings, mapping),
                 ConnectionPointLinks = CopyLinks(instance.ConnectionPointLinks, mapping)
             };
-            newInstances.Add(temp);
+            newInstances.Add(copy);
         }
 
         return original with
@@ -426,13 +426,13 @@ internal static class ItemModification
                     // link stores targets untyped.
                     linkTargetParam = new FunctionConnectionLinkTargetId(idMappings.OldNewParameter[paramId].Guid);
                 }
-                var temp = link with
+                var copy = link with
                 {
                     Id = new FunctionConnectionLinkId(Guid.NewGuid()),
                     LinkTarget = linkTargetParam
                 };
 
-                newLinks.Add(temp);
+                newLinks.Add(copy);
             }
         }
 
@@ -489,12 +489,12 @@ internal static class ItemModification
                 }
             }
 
-            var temp = mapping with
+            var copy = mapping with
             {
                 InstanceId = newFuncInstId,
                 MappingItemId = newMappingId
             };
-            newMappings.Add(temp);
+            newMappings.Add(copy);
         }
 
         return newMappings;
@@ -550,13 +550,13 @@ internal static class ItemModification
         var newComments = new List<LogicDiagramCommentDto>();
         foreach (var comment in original.Comments)
         {
-            var temp = comment with
+            var copy = comment with
             {
                 Id = new LogicDiagramCommentId(Guid.NewGuid()),
                 Name = comment.Name
             };
 
-            newComments.Add(temp);
+            newComments.Add(copy);
         }
 
         return newComments;
@@ -573,14 +573,14 @@ internal static class ItemModification
         var newConnections = new List<LogicDiagramConnectionDto>();
         foreach (var connection in original.Connections)
         {
-            var temp = connection with
+            var copy = connection with
             {
                 Id = new LogicDiagramConnectionId(Guid.NewGuid()),
                 Name = connection.Name,
                 Source = idMappings.GetId(connection.Source),
                 Target = idMappings.GetId(connection.Target)
             };
-            newConnections.Add(temp);
+            newConnections.Add(copy);
         }
 
         return newConnections;
@@ -597,7 +597,7 @@ internal static class ItemModification
         var newSteps = new List<LogicDiagramStepDto>();
         foreach (var step in original.Steps)
         {
-            var temp = step with
+            var copy = step with
             {
                 Id = idMappings.GetId(step.Id).Value,
                 Name = step.Name,
@@ -605,7 +605,7 @@ internal static class ItemModification
                 MappedStepId = idMappings.GetId(step.MappedStepId)
             };
 
-            newSteps.Add(temp);
+            newSteps.Add(copy);
         }
 
         return newSteps;
