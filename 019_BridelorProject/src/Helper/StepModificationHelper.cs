@@ -268,19 +268,19 @@ namespace Bridelor.Project.Helper
         }
 
         /// <summary>
-        /// Looks only at system-zone-relevant step types. A saved step also found in currentsteps
+        /// Looks only at system-zone-relevant step types. A saved step also found in currentSteps
         /// counts as changed, a saved step not found counts as new, and any relevant current step
         /// is changed as well, so a step is never both new and changed by this method.
         /// </summary>
-        public static (HashSet<StepId> newStepIds, HashSet<StepId> changedStepIds) GetSystemZoneRelevantSteps(StepCollectionDto currenSavedStepCollection,
-            Dictionary<StepId, StepDto> currentsteps)
+        public static (HashSet<StepId> newStepIds, HashSet<StepId> changedStepIds) GetSystemZoneRelevantSteps(StepCollectionDto currentSavedStepCollection,
+            Dictionary<StepId, StepDto> currentSteps)
         {
             var newStepIds = new HashSet<StepId>();
             var changedStepIds = new HashSet<StepId>();
             
-            var lookup = currentsteps;
+            var lookup = currentSteps;
             
-            foreach (var step in currenSavedStepCollection.Steps)
+            foreach (var step in currentSavedStepCollection.Steps)
             {
                 var spec = step.SpecificInfo;
                 

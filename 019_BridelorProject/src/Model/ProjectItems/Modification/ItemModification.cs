@@ -107,11 +107,11 @@ internal static class ItemModification
     {
         var result = new List<ProjectItemCollectionSequence>();
 
-        foreach (var original1 in original)
+        foreach (var sequence in original)
         {
             // Every sequence gets a fresh id. The zone's sequence id list is read back from these
             // copies.
-            var copy = Copy(original1, new SequenceId(Guid.NewGuid()), oldNewParameterParent);
+            var copy = Copy(sequence, new SequenceId(Guid.NewGuid()), oldNewParameterParent);
             result.Add(copy);
         }
 
