@@ -19,7 +19,7 @@ namespace Bridelor.Project.Helper
         {
             var indexLookup = GetZonesByIndex(zones);
             int totalCount = indexLookup.Count;
-            List<ZoneDto> zonesRefactored = new List<ZoneDto>();
+            List<ZoneDto> reorderedZones = new List<ZoneDto>();
             int sourceIndex = 0;
             int destIndex = 0;
             // Terminates because indexLookup holds exactly totalCount distinct keys, all at or
@@ -31,12 +31,12 @@ namespace Bridelor.Project.Helper
                     sourceIndex++;
                 }
                 var zone = indexLookup[sourceIndex] with { ZoneMatrixIndex = destIndex };
-                zonesRefactored.Add(zone);
+                reorderedZones.Add(zone);
                 sourceIndex++;
                 destIndex++;
             }
 
-            return zonesRefactored;
+            return reorderedZones;
         }
 
         /// <summary>

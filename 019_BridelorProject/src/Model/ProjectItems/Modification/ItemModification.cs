@@ -299,7 +299,7 @@ internal static class ItemModification
     /// <returns>neue Kopie.</returns>
     private static GroupInfoCollectionDto CopyGroups(GroupInfoCollectionDto original, SequenceIdMappingOldNew mapping)
     {
-        var newgroups = new List<GroupInfoDto>();
+        var newGroups = new List<GroupInfoDto>();
         foreach (var group in original.GroupInfos)
         {
             // Groups get the new ids of the group mapping built in Create, which the copied steps
@@ -309,13 +309,13 @@ internal static class ItemModification
                 Id = mapping.GetId(group.Id),
                 Name = CopyName(group.Name),
             };
-            newgroups.Add(copy);
+            newGroups.Add(copy);
         }
 
         return original with
         {
             Id = new GroupInfoCollectionId(Guid.NewGuid()),
-            GroupInfos = newgroups
+            GroupInfos = newGroups
         };
     }
 
