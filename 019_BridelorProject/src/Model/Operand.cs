@@ -20,7 +20,7 @@ public static class Operand
             Id = new ZoneOperandId(Guid.NewGuid()),
             ZoneId = zoneId,
             StepId = stepId,
-            OperandValue = 2 // 0010
+            OperandValue = OperandValues.SeCheck // 0010
         };
     }
     public static ZoneOperandDto Interlock(StepId stepId, ZoneId zoneId, string name = "SystemInterlock")
@@ -30,7 +30,7 @@ public static class Operand
             Id = new ZoneOperandId(Guid.NewGuid()),
             ZoneId = zoneId,
             StepId = stepId,
-            OperandValue = 1 // 0001
+            OperandValue = OperandValues.Interlock // 0001
         };
     }
     public static ZoneOperandDto Jump(StepId stepId, ZoneId zoneId, string name = "SystemJump")
@@ -40,7 +40,7 @@ public static class Operand
             Id = new ZoneOperandId(Guid.NewGuid()),
             ZoneId = zoneId,
             StepId = stepId,
-            OperandValue = 13 // 1101
+            OperandValue = OperandValues.Jump // 1101
         };
     }
     /// <summary>

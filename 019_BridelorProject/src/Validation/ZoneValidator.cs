@@ -93,17 +93,17 @@ public static class ZoneValidator
             // in the collection.
             var zone = zoneLookup[zoneOperand.ZoneId];
             // Output zones reject operand values 1, 13 and 14; any other value passes this loop.
-            if (zone.ZoneType == ZoneType.Out && zoneOperand.OperandValue == 1) // Interlock (I)
+            if (zone.ZoneType == ZoneType.Out && zoneOperand.OperandValue == OperandValues.Interlock) // Interlock (I)
             {
                 return Issue.Error(WellKnownProjectIssueIds.IssueOperandInterlockNotAllowedForOutputZone, "Operand Interlock (I) is not allowed for output zone. (" + zone.Name + ")");
             }
             
-            if (zone.ZoneType == ZoneType.Out && zoneOperand.OperandValue == 13) // Jump (J)
+            if (zone.ZoneType == ZoneType.Out && zoneOperand.OperandValue == OperandValues.Jump) // Jump (J)
             {
                 return Issue.Error(WellKnownProjectIssueIds.IssueOperandJumpNotAllowedForOutputZone, "Operand Jump (J) is not allowed for output zone. (" + zone.Name + ")");
             }
             
-            if (zone.ZoneType == ZoneType.Out && zoneOperand.OperandValue == 14) // Cancel (C) 
+            if (zone.ZoneType == ZoneType.Out && zoneOperand.OperandValue == OperandValues.Cancel) // Cancel (C) 
             {
                 return Issue.Error(WellKnownProjectIssueIds.IssueOperandCancelNotAllowedForOutputZone, "Operand Cancel (C) is not allowed for output zone. (" + zone.Name + ")");
             }
@@ -173,7 +173,7 @@ public static class ZoneValidator
                 // earlier step holding a second value-2 operand is not examined.
                 foreach (var zoneOperand in zoneOperandCollectionDto.Operands)
                 {
-                    if (zoneOperand.ZoneId.Equals(zoneDto.Id) && zoneOperand.OperandValue == 2)
+                    if (zoneOperand.ZoneId.Equals(zoneDto.Id) && zoneOperand.OperandValue == OperandValues.SeCheck)
                     {
                         stepId = zoneOperand.StepId;
                     }
@@ -182,7 +182,7 @@ public static class ZoneValidator
                 // The count covers value-2 operands from every zone in that step, not just this
                 // one. An empty step id means the zone has no value-2 operand and the check is
                 // skipped.
-                if (!stepId.Guid.IsEmpty() && zoneOperandCollectionDto.Operands.Where(op => op.OperandValue == 2 && op.StepId.Equals(stepId)).Count() > 1)
+                if (!stepId.Guid.IsEmpty() && zoneOperandCollectionDto.Operands.Where(op => op.OperandValue == OperandValues.SeCheck && op.StepId.Equals(stepId)).Count() > 1)
                 {
                     return Issue.Error(WellKnownProjectIssueIds.IssueOperandSeqCheckMustStandAloneInStepInCaseOfFunctionLiteZone,"Only One Operand (S) is allowed in Step when Function lite is used in zone. (" + zoneDto.Name + ")");
                 }
@@ -226,7 +226,7 @@ public static class ZoneValidator
             {
                 // Values 2, -2, 1 and -1 are all treated alike here: any one of them counts as the
                 // single operand a group may use in a step.
-                if (zoneOperand.OperandValue == 2 || zoneOperand.OperandValue == -2 || zoneOperand.OperandValue == 1 || zoneOperand.OperandValue == -1)
+                if (zoneOperand.OperandValue == OperandValues.SeCheck || zoneOperand.OperandValue == OperandValues.SeCheckInv || zoneOperand.OperandValue == OperandValues.Interlock || zoneOperand.OperandValue == OperandValues.InterlockInv)
                 {
                     var stepId = zoneOperand.StepId;
                     if (!pairZonesWithSAndIOperand.ContainsKey(stepId))

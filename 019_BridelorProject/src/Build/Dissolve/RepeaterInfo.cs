@@ -54,7 +54,7 @@ internal class RepeaterInfo {
     private Maybe<ZoneOperandDto> GetCancelOperand(StepDto repeaterStep, SequenceLookup originalSequenceLookup) {
         Maybe<ZoneOperandDto> cancelOperand = Maybe.Nothing<ZoneOperandDto>();
         foreach (ZoneOperandDto operand in originalSequenceLookup.GetOperands(repeaterStep.Id)) {
-            if (operand.OperandValue == 14) {
+            if (operand.OperandValue == Model.OperandValues.Cancel) {
                 return Maybe.From<ZoneOperandDto>(operand);
             }
         }
