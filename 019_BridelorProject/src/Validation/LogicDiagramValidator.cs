@@ -139,11 +139,11 @@ internal static class LogicDiagramValidator
                 {
                     if (targetStepNumber >= tuple.Item1 && targetStepNumber <= tuple.Item2)
                     {
-                        var warningIssue = Issue.Error(WellKnownProjectIssueIds.IssueJumpStepCannotJumpIntoRepeater,
+                        var issue = Issue.Error(WellKnownProjectIssueIds.IssueJumpStepCannotJumpIntoRepeater,
                             $"Jump Step cannot jump into a repeater (step = {sourceStep.Name})");
                         // One issue is added per loop range the target falls into, so nested loops
                         // can report the same jump more than once.
-                        issues.Add(IssueConverter.Convert(diagram, warningIssue, sourceStep.Id));
+                        issues.Add(IssueConverter.Convert(diagram, issue, sourceStep.Id));
                     }
                 }
             }
@@ -278,9 +278,9 @@ internal static class LogicDiagramValidator
             // Shape error is reported but checking continues if a loop edge exists.
             if (loopCount != 1 || nextStepStandard.Count() != 1)
             {
-                var warningIssue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
+                var issue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
                     $"Repeater Step must have exactly 1 next step and 1 loop target");
-                issues.Add(IssueConverter.Convert(diagram, warningIssue, curStepParseInfo.DiagramStepId));
+                issues.Add(IssueConverter.Convert(diagram, issue, curStepParseInfo.DiagramStepId));
             }
 
             if (loopCount <= 0)
@@ -292,9 +292,9 @@ internal static class LogicDiagramValidator
             var nextLoopStep = nextStepLoop.ElementAt(0);
             if (!branchParseInfo.StepOrderNumbers.ContainsKey(nextLoopStep.ConnectedDiagramStepId.Value))
             {
-                var warningIssue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
+                var issue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
                     $"Repeater Step loop target connected on different path.");
-                issues.Add(IssueConverter.Convert(diagram, warningIssue, curStepParseInfo.DiagramStepId));
+                issues.Add(IssueConverter.Convert(diagram, issue, curStepParseInfo.DiagramStepId));
                 // A loop target outside this branch ends checking of the whole branch's repeaters,
                 // not just this one.
                 break;
@@ -309,9 +309,9 @@ internal static class LogicDiagramValidator
             {
                 if (!next.ConnectedDiagramStepId.HasValue)
                 {
-                    var warningIssue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
+                    var issue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
                         $"Repeater Step loop target not correct connected.");
-                    issues.Add(IssueConverter.Convert(diagram, warningIssue, curStepParseInfo.DiagramStepId));
+                    issues.Add(IssueConverter.Convert(diagram, issue, curStepParseInfo.DiagramStepId));
                     break;
                 }
 
@@ -349,9 +349,9 @@ internal static class LogicDiagramValidator
                     // decision.
                     if (positionCounter != 0)
                     {
-                        var warningIssue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
+                        var issue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
                             $"Repeater Step loop target cannot jump inside a decision.");
-                        issues.Add(IssueConverter.Convert(diagram, warningIssue, curStepParseInfo.DiagramStepId));
+                        issues.Add(IssueConverter.Convert(diagram, issue, curStepParseInfo.DiagramStepId));
                         break;
                     }
                     else
@@ -362,9 +362,9 @@ internal static class LogicDiagramValidator
                 }
                 else if (nextParseInfo.DiagramStepId == branchParseInfo.LastStep.DiagramStepId)
                 {
-                    var warningIssue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
+                    var issue = Issue.Error(WellKnownProjectIssueIds.IssueLogicDiagramErrorInLoopDefinition,
                         $"Repeater Step loop target not correct connected.");
-                    issues.Add(IssueConverter.Convert(diagram, warningIssue, curStepParseInfo.DiagramStepId));
+                    issues.Add(IssueConverter.Convert(diagram, issue, curStepParseInfo.DiagramStepId));
                     break;
                 }
 
