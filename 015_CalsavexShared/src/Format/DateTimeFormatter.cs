@@ -24,8 +24,7 @@ public static class DateTimeFormatter
     public static string FileFormatToMinute(DateTimeOffset dateTimeOffset)
     {
         // For example 2024-03-05 14:07 gives "2403051407".
-        var s = dateTimeOffset.ToString("yyMMddHHmm");
-        return s;
+        return dateTimeOffset.ToString("yyMMddHHmm");
     }
 
 
@@ -46,8 +45,7 @@ public static class DateTimeFormatter
     public static string FileFormatToSecond(DateTimeOffset dateTimeOffset)
     {
         // For example 2024-03-05 14:07:09 gives "240305140709".
-        var s = dateTimeOffset.ToString("yyMMddHHmmss");
-        return s;
+        return dateTimeOffset.ToString("yyMMddHHmmss");
     }
 
     /// <summary>
@@ -67,7 +65,6 @@ public static class DateTimeFormatter
     public static string FileFormatToMilliSecond(DateTimeOffset dateTimeOffset)
     {
         // This appends three millisecond digits, for example "240305140709042".
-        var s = dateTimeOffset.ToString("yyMMddHHmmssfff");
-        return s;
+        return dateTimeOffset.ToString("yyMMddHHmmssfff");
     }
 }

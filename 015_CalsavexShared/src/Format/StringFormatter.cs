@@ -25,7 +25,6 @@ public static class StringFormatter
         // target of 20, an offset of 2 and a text of 6 give a start of (20-2-6)/2+2 = 8. An odd
         // gap puts the extra character on the right.
         var start = (insertTarget.Length - offset - textToInsertLength) / 2 + offset;
-        var result = insertTarget.ReplaceAt(start, textToInsertLength, textToInsert);
-        return result;
+        return insertTarget.ReplaceAt(start, textToInsertLength, textToInsert);
     }
 }

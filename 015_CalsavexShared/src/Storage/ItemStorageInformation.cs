@@ -25,8 +25,7 @@ public class ItemStorageInformation : IItemStorageInformation
     {
         // Every call gets a fresh Guid, so identical arguments still yield distinct ids.
         var itemStorageId = new ItemStorageId(Guid.NewGuid());
-        var itemStorageInformation = new ItemStorageInformation(itemStorageId, itemStorageTypeId, itemStorageSubTypeId, destination);
-        return itemStorageInformation;
+        return new ItemStorageInformation(itemStorageId, itemStorageTypeId, itemStorageSubTypeId, destination);
     }
 
     public static ItemStorageInformation CreateNewFromTypeFile(ItemStorageSubTypeId itemStorageSubTypeId, string destination)

@@ -314,8 +314,7 @@ namespace Calsavex.Shared.Storage.FileStorage
             // Both lookups throw KeyNotFoundException when the dto is unknown or the watcher no
             // longer lists its storage id.
             var itemStorageId = StorageItems[ dto.Id ].Id;
-            var info = StorageWatcher.StorageItems[itemStorageId];
-            return info;
+            return StorageWatcher.StorageItems[itemStorageId];
         }
 
         /// <summary>
@@ -327,8 +326,7 @@ namespace Calsavex.Shared.Storage.FileStorage
         protected StorageChangedInformation CreateInternalChangedInformation(StorageChangedEventType changedEventType,
             IItemStorageInformation itemStorageInformation)
         {
-            var changed = StorageChangedInformation.ApplicationInternal( changedEventType, itemStorageInformation);
-            return changed;
+            return StorageChangedInformation.ApplicationInternal( changedEventType, itemStorageInformation);
         }
 
         #endregion
@@ -350,9 +348,7 @@ namespace Calsavex.Shared.Storage.FileStorage
         protected TDto LoadItem(string filePath)
         {
             var entity = ReadItemFromStorage(filePath);
-            var dto = Map(entity);
-
-            return dto;
+            return Map(entity);
         }
 
         #endregion
@@ -446,8 +442,7 @@ namespace Calsavex.Shared.Storage.FileStorage
         /// <returns>Storage entity</returns>
         private TStorageEntity ReadItemFromStorage(string filePath)
         {
-            var item = _storageHandler.Load<TStorageEntity>(filePath);
-            return item;
+            return _storageHandler.Load<TStorageEntity>(filePath);
         }
 
         /// <summary>

@@ -65,8 +65,7 @@ public abstract class FileRepositorySimpleBase<TStorageEntity, TDto> : IDisposab
     protected TDto LoadItem(string filePath)
     {
         var entity = LoadItemFromStorage(filePath);
-        var dto = Map(entity);
-        return dto;
+        return Map(entity);
     }
 
     /// <summary>
@@ -135,8 +134,7 @@ public abstract class FileRepositorySimpleBase<TStorageEntity, TDto> : IDisposab
 
     private TStorageEntity LoadItemFromStorage(string filePath)
     {
-        var t = _storageHandler!.Load<TStorageEntity>(filePath);
-        return t;
+        return _storageHandler!.Load<TStorageEntity>(filePath);
     }
 
     protected DateTimeOffset LastStorageManipulation =>_lastStorageManipulation;

@@ -101,8 +101,7 @@ public abstract class FileRepositoryStorageWatcherBase<TStorageEntity, TDto> : I
     {
         if (StorageItems.Any(item => item.Value.Id.Equals(itemStorageId)))
         {
-            var dto = StorageItems.FirstOrDefault(item => item.Value.Id.Equals(itemStorageId)).Key;
-            return dto;
+            return StorageItems.FirstOrDefault(item => item.Value.Id.Equals(itemStorageId)).Key;
         }
         throw new ArgumentException("Item to delete does not exists.");
     }
@@ -179,22 +178,19 @@ public abstract class FileRepositoryStorageWatcherBase<TStorageEntity, TDto> : I
     protected IItemStorageInformation? GetCurrentStorageInformation(IGuidBasedId id)
     {
         var itemStorageId = StorageItems[id].Id;
-        var currentInformation = StorageWatcher?.StorageItems[itemStorageId];
-        return currentInformation;
+        return StorageWatcher?.StorageItems[itemStorageId];
     }
 
     protected StorageChangedInformation CreateInternalChangedInformation(StorageChangedEventType changedEventType,
         IItemStorageInformation itemStorageInformation)
     {
-        var storageChangedInformation = StorageChangedInformation.ApplicationInternal(changedEventType, itemStorageInformation);
-        return storageChangedInformation;
+        return StorageChangedInformation.ApplicationInternal(changedEventType, itemStorageInformation);
     }
 
     protected TDto LoadItem(string filePath)
     {
         var entity = ReadItemFromStorage(filePath);
-        var dto = Map(entity);
-        return dto;
+        return Map(entity);
     }
 
     protected Task AddItem(TDto dto, string filePath)
@@ -265,8 +261,7 @@ public abstract class FileRepositoryStorageWatcherBase<TStorageEntity, TDto> : I
 
     private TStorageEntity ReadItemFromStorage(string filePath)
     {
-        var t = _storageHandler!.Load<TStorageEntity>(filePath);
-        return t;
+        return _storageHandler!.Load<TStorageEntity>(filePath);
     }
 
     protected DateTimeOffset LastStorageManipulation =>_lastStorageManipulation;
@@ -308,8 +303,7 @@ public abstract class FileRepositoryStorageWatcherBase<TStorageEntity, TDto> : I
 
     private static ItemStorageInfo<TDto> CreateStorageItem(ItemStorageId id, TDto dto, string filePath)
     {
-        var item = ItemStorageInfo<TDto>.Create(id, dto, filePath);
-        return item;
+        return ItemStorageInfo<TDto>.Create(id, dto, filePath);
     }
 }
 

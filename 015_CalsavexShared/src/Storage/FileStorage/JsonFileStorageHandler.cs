@@ -29,8 +29,7 @@ public partial class JsonFileStorageHandler
     {
         lock (LockObject)
         {
-            var t = LoadInternalAsync<T>(filepath);
-            return t;
+            return LoadInternalAsync<T>(filepath);
         }
     }
 
@@ -47,8 +46,7 @@ public partial class JsonFileStorageHandler
     {
         lock (LockObject)
         {
-            var t = LoadInternal<T>(filepath);
-            return t;
+            return LoadInternal<T>(filepath);
         }
     }
 
@@ -77,8 +75,7 @@ public partial class JsonFileStorageHandler
             var settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.None };
             var fileContent = File.ReadAllText(filepath);
             // A file containing "null" yields null despite the "!" operator.
-            var data = JsonConvert.DeserializeObject<T>(fileContent, settings)!;
-            return data;
+            return JsonConvert.DeserializeObject<T>(fileContent, settings)!;
         }
         catch (Exception e)
         {
@@ -114,8 +111,7 @@ public partial class JsonFileStorageHandler
             {
                 // Read the entire file content asynchronously
                 var fileContent = await reader.ReadToEndAsync();
-                var data = JsonConvert.DeserializeObject<T>(fileContent, settings)!;
-                return data;
+                return JsonConvert.DeserializeObject<T>(fileContent, settings)!;
             }
         }
         catch (Exception e)

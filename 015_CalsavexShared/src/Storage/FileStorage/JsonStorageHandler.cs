@@ -56,9 +56,7 @@ namespace Calsavex.Shared.Storage.FileStorage
         {
             lock (LockObject)
             {
-                var value = LoadInternal<T>(filepath);
-
-                return value;
+                return LoadInternal<T>(filepath);
             }
         }
 
@@ -97,8 +95,7 @@ namespace Calsavex.Shared.Storage.FileStorage
                     new JsonSerializerSettings() { TypeNameHandling = TypeNameHandling.None };
                 // An empty or whitespace-only file makes DeserializeObject return the default of T
                 // instead of throwing.
-                var result = JsonConvert.DeserializeObject<T>(File.ReadAllText(filepath), jsonSaveSettings);
-                return result;
+                return JsonConvert.DeserializeObject<T>(File.ReadAllText(filepath), jsonSaveSettings);
             }
             catch ( Exception ex)
             {
