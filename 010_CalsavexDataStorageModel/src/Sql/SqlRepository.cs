@@ -168,8 +168,7 @@ internal class SqlRepository<T> : IDataHandler<T> where T : EntityBase, new()
 
         await InitializeStoreAsync(currentTable);
         var op = new TableStructure { Name = currentTable, Columns = _columns, Parameters = _parameters };
-        var result = await InsertItem(op, entity);
-        return result;
+        return await InsertItem(op, entity);
     }
 
     public async Task InsertAsync(IEnumerable<T> entities)
