@@ -46,8 +46,7 @@ public class RemoteControlClient : IRemoteControlClient
         catch (Exception e)
         {
             _log.Error("Error during sending " + message, e);
-            var result = RemoteControlExecutionResult.Error(string.Empty, RemoteControlExitCodes.ConnectionError);
-            return result;
+            return RemoteControlExecutionResult.Error(string.Empty, RemoteControlExitCodes.ConnectionError);
         }
         finally
         {
@@ -63,7 +62,6 @@ public class RemoteControlClient : IRemoteControlClient
             {
                 WriteIndented = true,
             };
-        var result = JsonSerializer.Deserialize<RemoteControlExecutionResult>(returnMessage, options);
-        return result;
+        return JsonSerializer.Deserialize<RemoteControlExecutionResult>(returnMessage, options);
     }
 }

@@ -115,8 +115,7 @@ public class RemoteControlServer : IRemoteControlServer
 
     private string CreateKey(string commandString)
     {
-        var key = commandString.ToUpper();
-        return key;
+        return commandString.ToUpper();
     }
 
     private bool IsCommandRegistered(string commandString)

@@ -19,8 +19,7 @@ public class ArgumentParser
 
     public static ArgumentParser New()
     {
-        var argumentParser = new ArgumentParser();
-        return argumentParser;
+        return new ArgumentParser();
     }
     
     public static ArgumentParser New(string argumentName)
