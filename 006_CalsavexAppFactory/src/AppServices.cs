@@ -141,7 +141,7 @@ namespace Calsavex.AppFactory
     {
       var instance = Activator.CreateInstance(type, SupportedBindingFlags, binder: null, args, culture: null);
       VerifyNotNull(instance);
-      return (object)instance!;
+      return instance!;
     }
     
     /// <summary>
