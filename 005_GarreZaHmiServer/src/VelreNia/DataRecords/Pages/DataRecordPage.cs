@@ -197,7 +197,7 @@ public class DataRecordPage : Microsoft.AspNetCore.Components.ComponentBase
         builder.AddAttribute(37, "BorderStyle", "solid");
         builder.AddAttribute(38, "BackgroundColor", "#FFF");
         builder.AddAttribute(39, "ClassString", "sub-title no-word-break line-break");
-        builder.AddAttribute(40, "SelectedValue", (object)ProcessInfoCollections.First());
+        builder.AddAttribute(40, "SelectedValue", ProcessInfoCollections.First());
         builder.AddAttribute(41, "Values", (IEnumerable<object>)ProcessInfoCollections);
         // Property path read on each item to produce its display text. It must match the member
         // names of ProcessInfoDataCollection.

@@ -207,7 +207,7 @@ public class Diagnose : Microsoft.AspNetCore.Components.ComponentBase
         // The zip is built on every render of this page, so the export carries the log files as
         // they were at the last render. The file name is also regenerated with the current time on
         // each render.
-        builder.AddAttribute(41, "Payload", (object)GetDiagnosePackageZipFile());
+        builder.AddAttribute(41, "Payload", GetDiagnosePackageZipFile());
         builder.AddAttribute(42, "Filename", GetFilename());
         builder.AddAttribute(43, "FileFormat", WellKnownFileFormat.Zip);
         builder.CloseComponent();
