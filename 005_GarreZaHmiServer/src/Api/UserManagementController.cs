@@ -44,8 +44,7 @@ public class UserManagementController : ControllerBase
     [ProducesResponseType(StatusCodes.Status400BadRequest)]
     public async Task<bool> Exists(string username)
     {
-        var result = await _bridelorAuthenticationService.Exists(username);
-        return result;
+        return await _bridelorAuthenticationService.Exists(username);
     }
 
     [AllowAnonymous]

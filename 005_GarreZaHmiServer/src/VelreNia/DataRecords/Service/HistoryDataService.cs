@@ -46,7 +46,6 @@ public class HistoryDataService : IHistoryDataService
                 new GraphData() { Timestamp = startDate.AddSeconds(m), Value = random.NextDouble() * 10 }
             );
         }
-        var graphDataSet = new GraphDataSet() { Name = nameValue, Data = dataPoints };
-        return graphDataSet;
+        return new GraphDataSet() { Name = nameValue, Data = dataPoints };
     }
 }
