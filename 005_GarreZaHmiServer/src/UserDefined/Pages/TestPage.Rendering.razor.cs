@@ -33,7 +33,7 @@ public partial class TestPage : Microsoft.AspNetCore.Components.ComponentBase, I
     /// <summary>
     /// Custom formatter for chart axis items
     /// </summary>
-    private string ComplexBasedChartAxisFormattter(object value)
+    private string ComplexBasedChartAxisFormatter(object value)
     {
         // Wraps the axis value in parentheses after a dollar sign; for example 10 becomes "($10)".
         return $"(${value})";
@@ -63,7 +63,7 @@ public partial class TestPage : Microsoft.AspNetCore.Components.ComponentBase, I
 
     bool _isButtonExceptionTaskInProgress = false;
 
-    private string weatherForecastMailAdress = string.Empty;
+    private string weatherForecastMailAddress = string.Empty;
 
 
 
@@ -462,11 +462,11 @@ public partial class TestPage : Microsoft.AspNetCore.Components.ComponentBase, I
     readonly int diagramWidth = 200;
     readonly int diagramHeight = 400;
     LogicDiagramStep? diagramActiveStep = null;
-    bool leftContentVisilble = true;
+    bool leftContentVisible = true;
 
     public void ToggleLeft()
     {
-        leftContentVisilble = !leftContentVisilble;
+        leftContentVisible = !leftContentVisible;
     }
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -525,7 +525,7 @@ public partial class TestPage : Microsoft.AspNetCore.Components.ComponentBase, I
             content.AddAttribute(3, "LineType", _complexBasedChartLineType);
             content.AddAttribute(4, "AxisTitle", _complexBasedChartAxisTitle);
             content.AddAttribute(5, "AxisGridLinesVisible", _complexBasedChartAxisGridLinesVisible);
-            content.AddAttribute(6, "AxisFormatter", new Func<object, string>(ComplexBasedChartAxisFormattter));
+            content.AddAttribute(6, "AxisFormatter", new Func<object, string>(ComplexBasedChartAxisFormatter));
             content.CloseComponent();
         });
 
@@ -546,7 +546,7 @@ public partial class TestPage : Microsoft.AspNetCore.Components.ComponentBase, I
             content.AddAttribute(4, "FillRange", _columnChartFillRange);
             content.AddAttribute(5, "AxisTitle", _complexBasedChartAxisTitle);
             content.AddAttribute(6, "AxisGridLinesVisible", _complexBasedChartAxisGridLinesVisible);
-            content.AddAttribute(7, "AxisFormatter", new Func<object, string>(ComplexBasedChartAxisFormattter));
+            content.AddAttribute(7, "AxisFormatter", new Func<object, string>(ComplexBasedChartAxisFormatter));
             content.CloseComponent();
         });
 
@@ -637,7 +637,7 @@ public partial class TestPage : Microsoft.AspNetCore.Components.ComponentBase, I
         // ToggleLeft flips this flag, and the page switches between the two grids below. They use
         // different sequence numbers, 45 and 46, so the renderer replaces one grid with the other
         // rather than diffing them.
-        if (leftContentVisilble)
+        if (leftContentVisible)
         {
             AddGrid(builder, 45,
                 RenderRowDefinitions(3),
