@@ -58,8 +58,8 @@ internal static class FileValidation
         if (string.IsNullOrEmpty(fullPath))
             throw new ArgumentException("No valid file path. File path cannot be null or empty.");
 
-        var seperator = Path.DirectorySeparatorChar.ToString();
-        var isFolder = Path.GetDirectoryName(fullPath) == fullPath.TrimEnd(seperator.ToCharArray());
+        var separator = Path.DirectorySeparatorChar.ToString();
+        var isFolder = Path.GetDirectoryName(fullPath) == fullPath.TrimEnd(separator.ToCharArray());
         return isFolder;
     }
 }
