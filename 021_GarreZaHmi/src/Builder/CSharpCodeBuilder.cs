@@ -8,31 +8,31 @@ namespace GarreZa.Hmi.Builder
     /// </summary>
     internal class CSharpCodeBuilder
     {
-        private string _offsetIntend;
-        private string _intendStep;
+        private string _offsetIndent;
+        private string _indentStep;
         private List<string> _codeLines;
         private StringBuilder _currentLine = new StringBuilder();
 
-        public CSharpCodeBuilder(string intend)
+        public CSharpCodeBuilder(string indent)
         {
-            _offsetIntend = intend;
+            _offsetIndent = indent;
             // With a single argument the offset and the per-step indent are the same string.
-            _intendStep = intend;
+            _indentStep = indent;
             _codeLines = new List<string>();
         }
 
-        public CSharpCodeBuilder(string offsetIntend, string intendStep)
+        public CSharpCodeBuilder(string offsetIndent, string indentStep)
         {
-            _offsetIntend = offsetIntend;
-            _intendStep = intendStep;
+            _offsetIndent = offsetIndent;
+            _indentStep = indentStep;
             _codeLines = new List<string>();
         }
 
-        public CSharpCodeBuilder Intend(int steps = 1)
+        public CSharpCodeBuilder Indent(int steps = 1)
         {
             for (int i = 0; i < steps; i++)
             {
-                _currentLine.Append(_intendStep);
+                _currentLine.Append(_indentStep);
             }
             return this;
         }
@@ -54,13 +54,13 @@ namespace GarreZa.Hmi.Builder
         /// Indent steps come before the offset, so with step "\t", offset "  " and 2 steps a line
         /// starts "\t\t  ".
         /// </summary>
-        public CSharpCodeBuilder AppendLine(int intendSteps, string value)
+        public CSharpCodeBuilder AppendLine(int indentSteps, string value)
         {
-            if (intendSteps > 0)
+            if (indentSteps > 0)
             {
-                Intend(intendSteps);
+                Indent(indentSteps);
             }
-            _currentLine.Append(_offsetIntend).Append(value);
+            _currentLine.Append(_offsetIndent).Append(value);
             _codeLines.Add(_currentLine.ToString());
             // The current line is cleared so indentation never carries into the next line.
             _currentLine.Clear();

@@ -35,23 +35,23 @@ internal static class CustomPageCSharpCodeParts
     /// Writes the shared fields and injected services every generated page relies on; the names
     /// must equal the VarName constants used by the other fragments.
     /// </summary>
-    internal static string GetCommonClassMembers(string intend)
+    internal static string GetCommonClassMembers(string indent)
     {
-        CSharpCodeBuilder b = new(intend);
+        CSharpCodeBuilder b = new(indent);
         
-        b.Intend(1).AppendLine("private VelreNiaValueHandler _velreNiaValueHandler;");
-        b.Intend(1).AppendLine("");
-        b.Intend(1).AppendLine("private HmiSettings _hmiSettings = new();");
-        b.Intend(1).AppendLine("");
-        b.Intend(1).AppendLine("[Inject]");
-        b.Intend(1).AppendLine("private IProjectService _projectService { get; set; }");
-        b.Intend(1).AppendLine("");
-        b.Intend(1).AppendLine("[Inject]");
-        b.Intend(1).AppendLine("private IProcessValuePollingService _valuePollingService { get; set; }");
-        b.Intend(1).AppendLine("");
-        b.Intend(1).AppendLine("[Inject]");
-        b.Intend(1).AppendLine("private IRegistrationService _registrationService { get; set; }");
-        b.Intend(1).AppendLine("");
+        b.Indent(1).AppendLine("private VelreNiaValueHandler _velreNiaValueHandler;");
+        b.Indent(1).AppendLine("");
+        b.Indent(1).AppendLine("private HmiSettings _hmiSettings = new();");
+        b.Indent(1).AppendLine("");
+        b.Indent(1).AppendLine("[Inject]");
+        b.Indent(1).AppendLine("private IProjectService _projectService { get; set; }");
+        b.Indent(1).AppendLine("");
+        b.Indent(1).AppendLine("[Inject]");
+        b.Indent(1).AppendLine("private IProcessValuePollingService _valuePollingService { get; set; }");
+        b.Indent(1).AppendLine("");
+        b.Indent(1).AppendLine("[Inject]");
+        b.Indent(1).AppendLine("private IRegistrationService _registrationService { get; set; }");
+        b.Indent(1).AppendLine("");
         return b.ToCode();
     }
 
@@ -59,9 +59,9 @@ internal static class CustomPageCSharpCodeParts
     /// Sets up settings, then the value handler and polling subscription once, on the first render
     /// only.
     /// </summary>
-    internal static string GetInitRegion(string intend)
+    internal static string GetInitRegion(string indent)
     {
-        CSharpCodeBuilder b = new(intend);
+        CSharpCodeBuilder b = new(indent);
         
         b.AppendLine("");
         b.AppendLine("#region Init_Lifecycle");
@@ -70,30 +70,30 @@ internal static class CustomPageCSharpCodeParts
         b.AppendLine("{");
         // Settings are loaded synchronously here so they exist before any value info is built from
         // them.
-        b.Intend(1).AppendLine("_hmiSettings = _projectService.GetHmiSettings();");
+        b.Indent(1).AppendLine("_hmiSettings = _projectService.GetHmiSettings();");
         b.AppendLine("}");
         b.AppendLine("");
         b.AppendLine("");
         
         b.AppendLine("protected override async Task OnInitializedAsync()");
         b.AppendLine("{");
-        b.Intend(1).AppendLine("await base.OnInitializedAsync();");
+        b.Indent(1).AppendLine("await base.OnInitializedAsync();");
         b.AppendLine("}");
         b.AppendLine("");
         
         b.AppendLine("protected override async Task OnAfterRenderAsync(bool firstRender)");
         b.AppendLine("{");
-        b.Intend(1).AppendLine("if (firstRender)");
-        b.Intend(1).AppendLine("{");
+        b.Indent(1).AppendLine("if (firstRender)");
+        b.Indent(1).AppendLine("{");
         // The handler is created before the interval subscription so the first tick finds it set.
-        b.Intend(1).Intend(1).AppendLine($"{VarNameVelreNiaValueHandler} = new({VarNameValuePollingService});");
+        b.Indent(1).Indent(1).AppendLine($"{VarNameVelreNiaValueHandler} = new({VarNameValuePollingService});");
         // Subscribing only when firstRender is true keeps later renders from adding duplicate
         // handlers; the Dispose fragment removes this same subscription.
-        b.Intend(1).Intend(1).AppendLine($"{VarNameValuePollingService}.OnIntervalElapsed += {MethodNameIntervalElapsed};");
-        b.Intend(1).AppendLine("}");
+        b.Indent(1).Indent(1).AppendLine($"{VarNameValuePollingService}.OnIntervalElapsed += {MethodNameIntervalElapsed};");
+        b.Indent(1).AppendLine("}");
         b.AppendLine();
         
-        b.Intend(1).AppendLine("await base.OnAfterRenderAsync(firstRender);");   
+        b.Indent(1).AppendLine("await base.OnAfterRenderAsync(firstRender);");   
         b.AppendLine("}");
         b.AppendLine();
         
@@ -106,9 +106,9 @@ internal static class CustomPageCSharpCodeParts
     /// Registers the page's process values with the polling service, and registers again only when
     /// a value unknown to the last registration appears.
     /// </summary>
-    internal static string GetProcessValueRegistrationRegion(string intend)
+    internal static string GetProcessValueRegistrationRegion(string indent)
     {
-        CSharpCodeBuilder b = new(intend);
+        CSharpCodeBuilder b = new(indent);
         
         b.AppendLine("#region Process Value Registration ");
         b.AppendLine("");
@@ -118,22 +118,22 @@ internal static class CustomPageCSharpCodeParts
         b.AppendLine("");
         b.AppendLine("private ValuesConnectionRegistrationId HandleRegistration(List<IProcessValueInfo> valuesToRegister)");
         b.AppendLine("{");
-        b.Intend(1).AppendLine("if (AnyValueToRegister(valuesToRegister))");
-        b.Intend(1).AppendLine("{");
+        b.Indent(1).AppendLine("if (AnyValueToRegister(valuesToRegister))");
+        b.Indent(1).AppendLine("{");
         // The dictionary replaces the previous set, so the check on the next tick compares against
         // this registration; duplicate Ids in the list make ToDictionary throw.
-        b.Intend(1).Intend(1).AppendLine("_registeredProcessValues = valuesToRegister.ToDictionary(item => item.Id);");
-        b.Intend(1).Intend(1).AppendLine("ValuesConnectionRegistration reg = ValuesConnectionRegistration.Create(valuesToRegister.ToArray());");
+        b.Indent(1).Indent(1).AppendLine("_registeredProcessValues = valuesToRegister.ToDictionary(item => item.Id);");
+        b.Indent(1).Indent(1).AppendLine("ValuesConnectionRegistration reg = ValuesConnectionRegistration.Create(valuesToRegister.ToArray());");
         
         b.AppendLine("");
         
-        b.Intend(1).Intend(1).AppendLine($"{VarNameValuePollingService}.RegisterValues(reg);");
-        b.Intend(1).Intend(1).AppendLine("_currentRegistration = reg.Id;");
-        b.Intend(1).AppendLine("}");
+        b.Indent(1).Indent(1).AppendLine($"{VarNameValuePollingService}.RegisterValues(reg);");
+        b.Indent(1).Indent(1).AppendLine("_currentRegistration = reg.Id;");
+        b.Indent(1).AppendLine("}");
         
         // With nothing new it returns the previous Id, which is default until the first
         // registration, so callers must handle an empty Guid.
-        b.Intend(1).AppendLine("return _currentRegistration;");
+        b.Indent(1).AppendLine("return _currentRegistration;");
         b.AppendLine("}");
         b.AppendLine();
         
@@ -141,15 +141,15 @@ internal static class CustomPageCSharpCodeParts
         // so nothing is registered.
         b.AppendLine("private bool AnyValueToRegister(List<IProcessValueInfo> valuesToRegister)");
         b.AppendLine("{");
-        b.Intend(1).AppendLine("foreach (var info in valuesToRegister)");
-        b.Intend(1).AppendLine("{");
-        b.Intend(1).Intend(1).AppendLine("if (!_registeredProcessValues.ContainsKey(info.Id))");
-        b.Intend(1).Intend(1).Intend(1).AppendLine("return true;");
-        b.Intend(1).AppendLine("}");
+        b.Indent(1).AppendLine("foreach (var info in valuesToRegister)");
+        b.Indent(1).AppendLine("{");
+        b.Indent(1).Indent(1).AppendLine("if (!_registeredProcessValues.ContainsKey(info.Id))");
+        b.Indent(1).Indent(1).Indent(1).AppendLine("return true;");
+        b.Indent(1).AppendLine("}");
         
         b.AppendLine("");
         
-        b.Intend(1).AppendLine("return false;");
+        b.Indent(1).AppendLine("return false;");
         b.AppendLine("}");
         b.AppendLine();
         
@@ -159,9 +159,9 @@ internal static class CustomPageCSharpCodeParts
         return b.ToCode();
     }
 
-    internal static string GetPageProcessValueInfoRegion(string intend)
+    internal static string GetPageProcessValueInfoRegion(string indent)
     {
-        CSharpCodeBuilder b = new(intend);
+        CSharpCodeBuilder b = new(indent);
 
         b.AppendLine("#region Value Info");
         b.AppendLine("");
@@ -172,13 +172,13 @@ internal static class CustomPageCSharpCodeParts
         
         // The list is built lazily and again whenever it is empty, so a page with no elements
         // rebuilds it on every call.
-        b.Intend(1).AppendLine("if (_values == null || _values.Count == 0)");
-        b.Intend(1).AppendLine("{");
-        b.Intend(1).Intend(1).AppendLine($"_values = GetPageProcessValues({VarNameDefaultElementValues}, {VarNameHmiSettings}).Values.ToList();");
-        b.Intend(1).AppendLine("}");
+        b.Indent(1).AppendLine("if (_values == null || _values.Count == 0)");
+        b.Indent(1).AppendLine("{");
+        b.Indent(1).Indent(1).AppendLine($"_values = GetPageProcessValues({VarNameDefaultElementValues}, {VarNameHmiSettings}).Values.ToList();");
+        b.Indent(1).AppendLine("}");
         
         b.AppendLine("");
-        b.Intend(1).AppendLine("return _values;");
+        b.Indent(1).AppendLine("return _values;");
         
         b.AppendLine("}");
         b.AppendLine("");
@@ -186,18 +186,18 @@ internal static class CustomPageCSharpCodeParts
         // Maps each component to a value info built from its default variable definition; a
         // repeated ComponentId key would make Add throw.
         b.AppendLine("public static Dictionary<ComponentId, IProcessValueInfo> GetPageProcessValues(");
-        b.Intend(1).AppendLine("Dictionary<ComponentId, VariableDefinition> defaultElementValues, HmiSettings hmiSettings)");
+        b.Indent(1).AppendLine("Dictionary<ComponentId, VariableDefinition> defaultElementValues, HmiSettings hmiSettings)");
         b.AppendLine("{");
-        b.Intend(1).AppendLine("Dictionary<ComponentId, IProcessValueInfo> values = new();");
-        b.Intend(1).AppendLine("foreach (var elementValue in defaultElementValues)");
-        b.Intend(1).AppendLine("{");
-        b.Intend(1).Intend(1).AppendLine("var pv = InternalProcessValueInfoHelper.CreateValueInfo(elementValue.Value, hmiSettings);");
-        b.Intend(1).Intend(1).AppendLine("values.Add(elementValue.Key,pv);");
+        b.Indent(1).AppendLine("Dictionary<ComponentId, IProcessValueInfo> values = new();");
+        b.Indent(1).AppendLine("foreach (var elementValue in defaultElementValues)");
+        b.Indent(1).AppendLine("{");
+        b.Indent(1).Indent(1).AppendLine("var pv = InternalProcessValueInfoHelper.CreateValueInfo(elementValue.Value, hmiSettings);");
+        b.Indent(1).Indent(1).AppendLine("values.Add(elementValue.Key,pv);");
         
         b.AppendLine("");
         
-        b.Intend(1).AppendLine("}");
-        b.Intend(1).AppendLine("return values;");
+        b.Indent(1).AppendLine("}");
+        b.Indent(1).AppendLine("return values;");
         b.AppendLine("}");
         
         b.AppendLine("");
@@ -210,9 +210,9 @@ internal static class CustomPageCSharpCodeParts
     /// Runs on each polling interval: register if needed, then fetch and apply values on a
     /// background task.
     /// </summary>
-    internal static string GetIntervalElapsedMethod(string intend)
+    internal static string GetIntervalElapsedMethod(string indent)
     {
-        CSharpCodeBuilder b = new(intend);
+        CSharpCodeBuilder b = new(indent);
         
         b.AppendLine("private void IntervalElapsed(object sender, EventArgs e)");
         b.AppendLine(1, "{");
@@ -258,9 +258,9 @@ internal static class CustomPageCSharpCodeParts
         return b.ToCode();
     }
     
-    internal static string GetValueUpdateRegion(string intend)
+    internal static string GetValueUpdateRegion(string indent)
     {
-        CSharpCodeBuilder b = new(intend);
+        CSharpCodeBuilder b = new(indent);
         
         b.AppendLine("");
         b.AppendLine("#region Value Update");
@@ -283,13 +283,13 @@ internal static class CustomPageCSharpCodeParts
     /// <summary>
     /// Detaches the interval handler so the polling service no longer calls into a disposed page.
     /// </summary>
-    internal static string GetDisposeMethod(string intend)
+    internal static string GetDisposeMethod(string indent)
     {
-        CSharpCodeBuilder b = new(intend);
+        CSharpCodeBuilder b = new(indent);
         
         b.AppendLine("void IDisposable.Dispose()");
         b.AppendLine("{");
-        b.Intend(1).AppendLine($"{VarNameValuePollingService}.OnIntervalElapsed -= {MethodNameIntervalElapsed};");
+        b.Indent(1).AppendLine($"{VarNameValuePollingService}.OnIntervalElapsed -= {MethodNameIntervalElapsed};");
         b.AppendLine("}");
         
         return b.ToCode();
