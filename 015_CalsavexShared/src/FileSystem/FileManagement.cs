@@ -18,7 +18,7 @@ internal class FileManagement : IFileManagement
 {
     public string Unzip(string filePath)
     {
-        var sb = string.Empty;
+        var content = string.Empty;
 
         // The nesting order matters: the reader must be disposed before the gzip stream, and the
         // gzip stream before the file.
@@ -28,12 +28,12 @@ internal class FileManagement : IFileManagement
             {
                 using (var reader = new StreamReader(decompressionStream))
                 {
-                    sb = reader.ReadToEnd();
+                    content = reader.ReadToEnd();
                 }
             }
         }
 
-        return sb;
+        return content;
     }
 
     public void Zip(string fileContent, string filePath)
