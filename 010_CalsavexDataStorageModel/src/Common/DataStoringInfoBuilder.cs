@@ -35,10 +35,9 @@ namespace Calsavex.DataStorage.Model.Common
 
         private bool _ringPufferSizeSet;
         /// <summary>
-        /// This repeats Constants.DefaultRingPufferSize as a literal, so changing one does not
-        /// change the other.
+        /// Starts at Constants.DefaultRingPufferSize.
         /// </summary>
-        private int _ringPufferSize = 10;
+        private int _ringPufferSize = Constants.DefaultRingPufferSize;
 
         private DataStoringInfoBuilder(string storageItemName)
         {
