@@ -209,7 +209,7 @@ namespace GarreZa.Hmi.Server.VelreNia.Sequence.Components
         async Task ChangeCurrentGroup(string group)
         {
             _currentGroup = group;
-            GetCurrentParams();
+            LoadCurrentParams();
             if (ParameterSource == WellKnownParameterSource.Sequence)
             {
                 _currentZones = _projectService.GetZonesForGroup(SequenceId.Guid, _currentGroup);
@@ -220,7 +220,7 @@ namespace GarreZa.Hmi.Server.VelreNia.Sequence.Components
             UpdateParameterChange();
         }
 
-        void GetCurrentParams()
+        void LoadCurrentParams()
         {
             if (ParameterSource == WellKnownParameterSource.Sequence)
             {
