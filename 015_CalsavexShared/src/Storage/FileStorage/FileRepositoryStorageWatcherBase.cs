@@ -265,7 +265,7 @@ public abstract class FileRepositoryStorageWatcherBase<TStorageEntity, TDto> : I
     }
 
     protected DateTimeOffset LastStorageManipulation =>_lastStorageManipulation;
-    protected IGuidBasedId LastStoragedItemId { get; private set; }
+    protected IGuidBasedId LastStoredItemId { get; private set; }
 
     /// <summary>
     /// Unlike the simple base, the timestamp is set before Store, so it advances even if the write
@@ -279,7 +279,7 @@ public abstract class FileRepositoryStorageWatcherBase<TStorageEntity, TDto> : I
         _lastStorageManipulation = now;
         _storageHandler!.Store(entity, filePath);
 
-        LastStoragedItemId = entity.InternalStorageId;
+        LastStoredItemId = entity.InternalStorageId;
     }
 
     private void RemoveItemFromStorage(string filePath)
