@@ -18,8 +18,8 @@ public class TestUserManagementController : Controller
     [ProducesResponseType(StatusCodes.Status400BadRequest)]
     public async Task<IActionResult> TestPost1([FromBody] string request)
     {
-        var claimsPrincipial = User;
-        var claims = claimsPrincipial.Claims;
+        var claimsPrincipal = User;
+        var claims = claimsPrincipal.Claims;
             
         return Ok("Received " + request);
     }
