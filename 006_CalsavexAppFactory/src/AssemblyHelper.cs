@@ -95,10 +95,10 @@ namespace Calsavex.AppFactory
         // any type with name "_{Seletected name}" will be used as service register type
         if (type.Name.StartsWith("_") == true)
         {
-          var instance = type.AsType();
-          if (typeof(IRegistation).IsAssignableFrom(instance))
+          var registrationType = type.AsType();
+          if (typeof(IRegistation).IsAssignableFrom(registrationType))
           {
-            var reg = Activator.CreateInstance(instance, nonPublic: true) as IRegistation;
+            var reg = Activator.CreateInstance(registrationType, nonPublic: true) as IRegistation;
             result.AddRange(reg.GetServiceRegistrations(args));
           }
         }
