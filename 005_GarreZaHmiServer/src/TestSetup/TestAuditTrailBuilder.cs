@@ -44,14 +44,13 @@ public class TestAuditTrailBuilder
     private AuditTrailEntry GetAuditTrailEntry(int changedValue)
     {
         var id = Guid.NewGuid();
-        var entry = new AuditTrailEntry
+        return new AuditTrailEntry
                     {
                         Id = id, 
                         Description = $"Value with id {id} was changed to {100 + changedValue}",
                         User = GetRandomUser(),
                         TimeStamp = DateTime.Now
                     };
-        return entry;
     }
 
     private string GetRandomUser()

@@ -67,12 +67,10 @@ public class AlarmService : IAlarmService, IDisposable
 
     private Alarm GetTypeNoneAlarm()
     {
-        var alarm = new Alarm
+        return new Alarm
         {
             AlarmType = AlarmType.None
         };
-
-        return alarm;
     }
 
     /// <inheritdoc />
@@ -95,7 +93,7 @@ public class AlarmService : IAlarmService, IDisposable
 
     private AlarmDto Map(Alarm from)
     {
-        var to = new AlarmDto()
+        return new AlarmDto()
         {
             Id = new AlarmId(from.Id),
             Title = from.Title,
@@ -104,8 +102,6 @@ public class AlarmService : IAlarmService, IDisposable
             Created = from.Created,
             AlarmType = from.AlarmType
         };
-
-        return to;
     }
 
     private void GenerateTestAlarms()

@@ -56,12 +56,10 @@ public class VelreNiaValueHandler
 	/// </summary>
 	private IProcessValue CreateProcessValue(ProcessValueHandleInfo pvhandleInfo)
 	{
-        var pv = new TestProcessValue
+        return new TestProcessValue
         {
 			Value = pvhandleInfo.Value,
 			ValueInfo = pvhandleInfo.ProcessValueInfo
         };
-
-		return pv;
     }
 }

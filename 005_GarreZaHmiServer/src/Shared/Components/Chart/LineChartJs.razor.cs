@@ -84,7 +84,7 @@ public partial class LineChartJs : ComponentBase
     /// </summary>
     private Options CreateOptions(DiagramConfiguration configuration)
     {
-        var options = new Options
+        return new Options
         {
             Animation = false,
             MaintainAspectRatio = true,
@@ -117,8 +117,6 @@ public partial class LineChartJs : ComponentBase
             }
 
         };
-
-        return options;
     }
 
     /// <summary>
