@@ -51,11 +51,11 @@ namespace Calsavex.Connectivity.Plc.Opc
             if (references != null)
             {
                 allNodes.AddRange(references);
-                foreach (ReferenceDescription bla in references)
+                foreach (ReferenceDescription reference in references)
                 {
-                    if(!BrowserNamesToIgnore.Contains(bla.BrowseName.Name))
+                    if(!BrowserNamesToIgnore.Contains(reference.BrowseName.Name))
                     {
-                        allNodes.AddRange(BrowseAllNodes(bla, session));
+                        allNodes.AddRange(BrowseAllNodes(reference, session));
                     }
                 }
             }
