@@ -98,7 +98,7 @@ public class FunctionBlockBuilder
     /// </summary>
     public FunctionBlockBuilder AddMethod(IMethodType method)
     {
-        if (((IType)method).ContainsAnyOf(_result.Name))
+        if (method.ContainsAnyOf(_result.Name))
         {
             method = ReplaceMethodType(method);
         }
@@ -122,7 +122,7 @@ public class FunctionBlockBuilder
     /// </summary>
     public FunctionBlockBuilder AddProperty(IPropertyType property)
     {
-        if (((IType)property).ContainsAnyOf(_result.Name))
+        if (property.ContainsAnyOf(_result.Name))
         {
             property = ReplacePropertyType(property);
         }

@@ -108,7 +108,7 @@ internal static class TypeAlignments
         }
 
         // Reached only when no member name matched, including when there are no members.
-        throw new MemberNotFoundException(memberName, (IType)accessable);
+        throw new MemberNotFoundException(memberName, accessable);
     }
 
     /// <summary>
