@@ -28,7 +28,7 @@ namespace Calsavex.Connectivity.Plc.Ads
                     resultValue = (sbyte)memory.ToArray()[0];
                     break;
                 case TypeCode.Byte:
-                    resultValue = (byte)memory.ToArray()[0];
+                    resultValue = memory.ToArray()[0];
                     break;
                 case TypeCode.Int16:
                     resultValue = BitConverter.ToInt16(memory.Span);
