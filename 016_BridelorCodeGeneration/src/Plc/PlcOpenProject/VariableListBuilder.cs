@@ -134,7 +134,7 @@ namespace Bridelor.CodeGeneration.Plc.PlcOpenProject
             {
                 varElement = new projectTypesPouInterfaceInOutVars();
             }
-            (varElement as varListPlain).variable = ToPlainVariables();
+            varElement.variable = ToPlainVariables();
 
             return varElement;
         }
