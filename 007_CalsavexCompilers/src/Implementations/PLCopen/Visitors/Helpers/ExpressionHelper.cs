@@ -53,8 +53,7 @@ internal static class ExpressionHelper
     {
         // Array.Find returns null when no symbol matches, so an unknown token yields null despite
         // the non-nullable return type.
-        IBinaryOperator selectedOp = Array.Find(s_operators, op => op.Symbol.Equals(token.Text, StringComparison.OrdinalIgnoreCase));
-        return selectedOp;
+        return Array.Find(s_operators, op => op.Symbol.Equals(token.Text, StringComparison.OrdinalIgnoreCase));
     }
 
     /// <summary>
