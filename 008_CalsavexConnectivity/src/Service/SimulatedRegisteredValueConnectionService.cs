@@ -380,8 +380,7 @@ internal class SimulatedRegisteredValueConnectionService
                     TypeNameHandling = TypeNameHandling.None
                 };
                 var data = File.ReadAllText(filepath);
-                var val = JsonConvert.DeserializeObject<T>(data, serializationSettings);
-                return val;
+                return JsonConvert.DeserializeObject<T>(data, serializationSettings);
             }
             catch (Exception e)
             {

@@ -95,8 +95,7 @@ internal class AdsProcessDataCollector : IProcessDataCollector
     public object ReadValue(IProcessValueInfo processValueInfo)
     {
         // Reads by full symbol path; the data type decides how the client converts the raw data.
-        object value = _adsSessionHandler.AdsClient.ReadValue(processValueInfo.Address.FullPath, processValueInfo.DataType);
-        return value;
+        return _adsSessionHandler.AdsClient.ReadValue(processValueInfo.Address.FullPath, processValueInfo.DataType);
     }
 
     /// <summary>

@@ -43,8 +43,7 @@ public class OpcUaReaderWriter
     {
         string basePath = _opcUaSettings.BasePath ?? "";
         IProcessValueInfo info = CreateValueInfo(basePath, variableRelativePath ?? "", dataType);
-        object result = _controller.ReadValue(info);
-        return result;
+        return _controller.ReadValue(info);
     }
 
     public object? ReadValue(string variableRelativePath)
@@ -52,8 +51,7 @@ public class OpcUaReaderWriter
         string basePath = _opcUaSettings.BasePath ?? "";
         // No data type is passed, so the collector receives a null DataType for this read.
         IProcessValueInfo info = CreateValueInfo(basePath, variableRelativePath ?? "", null);
-        object result = _controller.ReadValue(info);
-        return result;
+        return _controller.ReadValue(info);
     }
 
     public void WriteValue<T>(string variableAddress, T value)
