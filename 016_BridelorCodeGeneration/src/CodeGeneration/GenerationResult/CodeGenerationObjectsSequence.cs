@@ -455,8 +455,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name, "stSeqIf", "xSeqAutomaticModeSelected"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
 
@@ -663,8 +662,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo, 
             new []{ Name ?? "", "aCmz" });
         
-        var retItm = CodeGenerationVariable.Create( typeof(bool), varName);
-        return retItm;
+        return CodeGenerationVariable.Create( typeof(bool), varName);
     }
     
     /// <summary>

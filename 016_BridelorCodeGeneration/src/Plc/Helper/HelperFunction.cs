@@ -618,8 +618,7 @@ public static class HelperFunction
 		// The functions GVL takes its name from the sequence GVL name, e.g. "GVL_Seq1" gives
 		// "GVL_Seq1_Functions". The POU code and the GVL declaration both call this method, so the
 		// names stay in step.
-		var result = sequenceInfo.GvlPlcName + "_Functions";
-		return result;
+		return sequenceInfo.GvlPlcName + "_Functions";
 	}
 
 	private static List<IPlcVariableCollection> GenerateSeqFunctionGvls(CodeGenInfoSequence sequenceInfo)

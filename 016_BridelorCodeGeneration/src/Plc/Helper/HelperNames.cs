@@ -39,8 +39,7 @@ namespace Bridelor.CodeGeneration.Plc.Helper {
 		internal static string ToGvlParameterVariableName(ParameterDto parameter, CodeGenHierarchyInfo hierarchy) {
 			var name = ToGvlName(hierarchy);
 			var prefix = PlcCodeHelper.GetDeclarationPrefix(parameter.PlcOpenType);
-			var parameterVariable = $"{name}{PrefixParameters}.{prefix}{parameter.Name}";
-			return parameterVariable;
+			return $"{name}{PrefixParameters}.{prefix}{parameter.Name}";
 		}
 
 		#endregion Parameters

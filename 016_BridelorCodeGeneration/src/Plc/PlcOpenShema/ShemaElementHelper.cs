@@ -477,8 +477,7 @@ internal static class ShemaElementHelper
         XmlElement content,
         addDataDataHandleUnknown handleUnknown)
     {
-        var add = new addDataData { name = name, Any = content, handleUnknown = handleUnknown };
-        return add;
+        return new addDataData { name = name, Any = content, handleUnknown = handleUnknown };
     }
 
     /// <summary>
