@@ -116,14 +116,12 @@ namespace Bridelor.DataRecord.Data.Common
 
         private List<StepInfo> GetStepInfos(List<HistoryConfigStep> steps)
         {
-            var list = new List<StepInfo>();
-            return list;
+            return new List<StepInfo>();
         }
 
         private List<ZoneInfo> GetZoneInfos(List<HistoryConfigZone> zones)
         {
-            var list = new List<ZoneInfo>();
-            return list;
+            return new List<ZoneInfo>();
         }
 
         /// <summary>
