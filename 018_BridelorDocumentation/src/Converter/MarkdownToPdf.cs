@@ -63,8 +63,7 @@ internal static class MarkdownToPdf
             .UseAdvancedExtensions()
             .Build();
 
-        var html = Markdig.Markdown.ToHtml(markdown, pipeline);
-        return html;
+        return Markdig.Markdown.ToHtml(markdown, pipeline);
     }
 
     private static string CreateTempHtmlFile(string fullHtml)
