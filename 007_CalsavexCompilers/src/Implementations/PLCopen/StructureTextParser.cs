@@ -347,7 +347,7 @@ internal class StructureTextParser
 
         if (_config.AutoMapTypeDependencies)
         {
-            FlattenHirarchy();
+            FlattenHierarchy();
 
             InitializeTypes();
 
@@ -357,7 +357,7 @@ internal class StructureTextParser
         InitializeVariables();
     }
 
-    private void FlattenHirarchy()
+    private void FlattenHierarchy()
     {
         // Skipped when nothing was added since the last flatten, so repeated parses do not rebuild
         // the type dictionary.
@@ -368,7 +368,7 @@ internal class StructureTextParser
 
             // Replaces the dictionary object; the visitor manager is built after this call, so it
             // sees the new one.
-            _types = TypeOperations.FlattenTypeHirarchy(_types)
+            _types = TypeOperations.FlattenTypeHierarchy(_types)
                 .ToDictionary(kp => kp.Key.ToLower(), kp => kp.Value);
         }
     }

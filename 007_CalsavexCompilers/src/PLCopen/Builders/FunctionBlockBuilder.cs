@@ -16,7 +16,7 @@ public class FunctionBlockBuilder
     /// <summary>
     /// Set before validation runs, so a Build that throws still makes a second Build call fail.
     /// </summary>
-    private bool _builded;
+    private bool _built;
     private readonly PouBuilder _pouBuilder;
 
     private readonly FunctionBlockType _result;
@@ -310,10 +310,10 @@ public class FunctionBlockBuilder
 
     public IFunctionBlockType Build()
     {
-        if (_builded)
+        if (_built)
             throw BuildException.CanNotBuildTwice();
         
-        _builded = true;
+        _built = true;
         
         Validate();
         

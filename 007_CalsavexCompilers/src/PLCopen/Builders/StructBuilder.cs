@@ -18,7 +18,7 @@ public class StructBuilder
     /// <summary>
     /// Set before Validate runs, so a failed Build still blocks any further Build on this instance.
     /// </summary>
-    private bool _builded;
+    private bool _built;
     private readonly StructType _result;
     private readonly List<StructMember> _members = new();
 
@@ -84,13 +84,13 @@ public class StructBuilder
     /// <returns>new struct type instance</returns>
     public IStructType Build()
     {
-        if (_builded)
+        if (_built)
         {
             throw BuildException.CanNotBuildTwice();
         }
 
         // Set before validation, so a builder whose validation threw can never build.
-        _builded = true;
+        _built = true;
 
         Validate();
 

@@ -131,7 +131,7 @@ internal class ExpressionVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<I
         return VisitUnaryExpression(context, null);
     }
 
-    public VisitResult<IExpression> VisitUnaryExpression(PlcOpenStructureTextParser.UnaryExpressionContext context, IType? expectedTpye) {
+    public VisitResult<IExpression> VisitUnaryExpression(PlcOpenStructureTextParser.UnaryExpressionContext context, IType? expectedType) {
         if (context.primaryExpression() is null) return default!;
 
         // Only the operator written right next to the literal is examined, because unary operators
@@ -147,7 +147,7 @@ internal class ExpressionVisitor : PlcOpenStructureTextBaseVisitor<VisitResult<I
                 return ApplyFirstMinusToUntypedInteger(firstSignToken, intToken, context);
         }
 
-        VisitResult<IExpression> result = VisitPrimaryExpression(context.primaryExpression(), expectedTpye);
+        VisitResult<IExpression> result = VisitPrimaryExpression(context.primaryExpression(), expectedType);
         if (result.Value is null) return result;
 
         VisitResult<IExpression> unaryResult = HandleUnaryOperator(context, result.Value);

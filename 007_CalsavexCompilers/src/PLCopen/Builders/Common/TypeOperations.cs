@@ -57,7 +57,7 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common
         .ContainsType(type, typeNames.ToArray(), new HashSet<IType>());
     public static bool ContainsAnyOf(this IType type, string typeName, params string[] otherTypeNames)
       => type.ContainsAnyOf(otherTypeNames.Prepend(typeName));
-    public static Dictionary<string, IType> FlattenTypeHirarchy(IReadOnlyDictionary<string, IType> types)
+    public static Dictionary<string, IType> FlattenTypeHierarchy(IReadOnlyDictionary<string, IType> types)
     {
       // Keys are upper-cased here so lookups in the replacement context match regardless of how a
       // name was written; two names differing only in case make ToDictionary throw.
@@ -74,8 +74,8 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common
         // own replacement, everything else through the generic one.
         if (kp.Value is IMethodType method)
           replacedTypes2[kp.Key] = TypeReplacement.MethodReplacement(method, context2);
-        else if (kp.Value is IPropertyType proptery)
-          replacedTypes2[kp.Key] = TypeReplacement.PropertyReplacement(proptery, context2);
+        else if (kp.Value is IPropertyType property)
+          replacedTypes2[kp.Key] = TypeReplacement.PropertyReplacement(property, context2);
         else
           replacedTypes2[kp.Key] = TypeReplacement.Replacement(kp.Value, context2);
       }

@@ -18,7 +18,7 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Conversions
         /// The order gives precedence when two date types meet: the first entry that matches either
         /// operand becomes the target of the merge.
         /// </summary>
-        private static readonly IType[] s_datePrioritys =
+        private static readonly IType[] s_datePriorities =
         {
             PLCopenTypeSystem.LdateAndTime,
             PLCopenTypeSystem.Ldate,
@@ -439,8 +439,8 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Conversions
         private static IType MergeAnyDates(IType a, IType b)
         {
             // Never empty here, since at least one operand is a date type found in
-            // s_datePrioritys.
-            var projection = s_datePrioritys.First(t => AnyEquals(a, b, t));
+            // s_datePriorities.
+            var projection = s_datePriorities.First(t => AnyEquals(a, b, t));
 
             return ExpectPrior(a, b, projection);
         }

@@ -7,7 +7,7 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Pous.OOP;
 internal class Inheritance
 {
     public Inheritance(bool isFinal = false, bool isAbstract = false, IFunctionBlockType? extends = null,
-        IEnumerable<IInterfaceType>? implementes = null)
+        IEnumerable<IInterfaceType>? implements = null)
     {
         // A function block may not be both final and abstract; this combination throws.
         if (isFinal & isAbstract)
@@ -18,7 +18,7 @@ internal class Inheritance
         Super = extends;
         // Null gives no interfaces. The input is copied so later changes to the caller's sequence
         // don't show here.
-        ImplementedInterfaces = (implementes ?? Enumerable.Empty<IInterfaceType>()).ToArray();
+        ImplementedInterfaces = (implements ?? Enumerable.Empty<IInterfaceType>()).ToArray();
     }
 
     public bool IsFinal { get; }

@@ -111,7 +111,7 @@ internal static class ExpressionHelper
             (IToken start, IToken stop) = GetPositionsFromBinary(opResult.MessagePosition, opToken, lhsContext, rhsContext);
             // The result's expression is kept even on failure, so visiting can go on with it next
             // to the diagnostic.
-            return VisitResultFromUnsuccessfullOperationResult(opResult, start, stop);
+            return VisitResultFromUnsuccessfulOperationResult(opResult, start, stop);
         }
         return new VisitResult<IExpression>()
         {
@@ -119,7 +119,7 @@ internal static class ExpressionHelper
         };
     }
 
-    private static VisitResult<IExpression> VisitResultFromUnsuccessfullOperationResult(IOperationResult opResult, IToken start, IToken end)
+    private static VisitResult<IExpression> VisitResultFromUnsuccessfulOperationResult(IOperationResult opResult, IToken start, IToken end)
     {
         // The expression is carried over for warnings and faults alike; only the diagnostic kind
         // differs.
@@ -141,7 +141,7 @@ internal static class ExpressionHelper
         if (opResult.ReturnCode != OperationReturnCode.Success)
         {
             (IToken start, IToken stop) = GetPositionsFromUnary(opResult.MessagePosition, opToken, exprContext);
-            return VisitResultFromUnsuccessfullOperationResult(opResult, start, stop);
+            return VisitResultFromUnsuccessfulOperationResult(opResult, start, stop);
         }
         return new VisitResult<IExpression>(opResult.Expression);
     }

@@ -108,7 +108,7 @@ internal static class IntConverter
             var unsigned = (ulong)expr.Value!;
             // Unsigned values are cast to the unsigned numeric type here, which keeps the
             // distinction between unsigned integers and bit strings.
-            type = SmallestPossibleUnsingedIntFromValue(unsigned, (INumericType<ulong>)expr.Type);
+            type = SmallestPossibleUnsignedIntFromValue(unsigned, (INumericType<ulong>)expr.Type);
             value = unsigned;
         }
 
@@ -192,24 +192,24 @@ internal static class IntConverter
     /// Shared by the same-signedness paths: narrowing is refused for explicit types, unknown
     /// values and constants, since a constant's minimized size already shows it does not fit.
     /// </summary>
-    private static IOperationResult ConvertEqualSignedInts(IExpression expr, IType expected, IType orignigalType)
+    private static IOperationResult ConvertEqualSignedInts(IExpression expr, IType expected, IType originalType)
     {
         var currentType = expr.Type;
         if (expected.ByteSize() < currentType.ByteSize())
         {
             if (expr.IsExplicitlyTyped)
             {
-                return Conversion.CannotConvertTypedValue(orignigalType, expected);
+                return Conversion.CannotConvertTypedValue(originalType, expected);
             }
 
             if (expr.Value is null)
             {
-                return Conversion.CannotConvert(orignigalType, expected);
+                return Conversion.CannotConvert(originalType, expected);
             }
 
             // The constant is already at its smallest fitting type, so a narrower target cannot
             // hold its value.
-            return Conversion.CannotConvert(orignigalType, expected);
+            return Conversion.CannotConvert(originalType, expected);
         }
         // Explicit typing survives only when the width is unchanged; widening to a larger type
         // clears it.
@@ -411,18 +411,18 @@ internal static class IntConverter
     /// Only the four unsigned integer types stay integers; every other unsigned type minimizes to a
     /// bit string.
     /// </summary>
-    public static INumericType<ulong> SmallestPossibleUnsingedIntFromValue(ulong value, INumericType<ulong> currentType)
+    public static INumericType<ulong> SmallestPossibleUnsignedIntFromValue(ulong value, INumericType<ulong> currentType)
     {
         if (currentType.Equals(PLCopenTypeSystem.Usint) || currentType.Equals(PLCopenTypeSystem.Uint) ||
             currentType.Equals(PLCopenTypeSystem.Udint) || currentType.Equals(PLCopenTypeSystem.Ulint))
         {
-            return SmallestPossibleUnsingedIntFromValue(value);
+            return SmallestPossibleUnsignedIntFromValue(value);
         }
 
         return SmallestPossibleBitstringFromValue(value);
     }
 
-    public static INumericType<ulong> SmallestPossibleUnsingedIntFromValue(ulong value)
+    public static INumericType<ulong> SmallestPossibleUnsignedIntFromValue(ulong value)
         => value switch
         {
             <= byte.MaxValue => PLCopenTypeSystem.Usint,
@@ -440,7 +440,7 @@ internal static class IntConverter
             _ => PLCopenTypeSystem.Lword,
         };
 
-    public static INumericType<long> SmallestPossibleSingedIntFromValue(long value)
+    public static INumericType<long> SmallestPossibleSignedIntFromValue(long value)
         => value switch
         {
             <= sbyte.MaxValue and >= sbyte.MinValue => PLCopenTypeSystem.Sint,
@@ -457,12 +457,12 @@ internal static class IntConverter
     {
         if (value < 0L)
         {
-            return SmallestPossibleSingedIntFromValue(value);
+            return SmallestPossibleSignedIntFromValue(value);
         }
 
-        var unsigned = SmallestPossibleUnsingedIntFromValue((ulong)value);
+        var unsigned = SmallestPossibleUnsignedIntFromValue((ulong)value);
 
-        var signed = SmallestPossibleSingedIntFromValue(value);
+        var signed = SmallestPossibleSignedIntFromValue(value);
 
         // On equal size the signed type wins, so 100 stays SINT rather than USINT.
         return unsigned.ByteSize() >= signed.ByteSize() ? signed : unsigned;

@@ -41,7 +41,7 @@ internal class MultiplyOperator : PointOperatorBase
 
     protected override (IType, ApplyFunction) OverloadInfoOf(IType lhs, IType rhs)
     {
-        // Both orders are accepted; OrganizeOperantSides later puts the duration on the left,
+        // Both orders are accepted; OrganizeOperandSides later puts the duration on the left,
         // which the apply functions rely on.
         if (IsTimeAndAnyInt(lhs, rhs) || IsTimeAndAnyInt(rhs, lhs))
             return (PLCopenTypeSystem.Time, ApplyOnTimeAndInt);
@@ -83,7 +83,7 @@ internal class MultiplyOperator : PointOperatorBase
     /// Swaps the operands when the right one is a time type so the apply functions can always cast
     /// lhs to the duration.
     /// </summary>
-    protected override (IExpression, IExpression) OrganizeOperantSides(IExpression lhs, IExpression rhs)
+    protected override (IExpression, IExpression) OrganizeOperandSides(IExpression lhs, IExpression rhs)
     {
         return TypeInfo.IsTime(rhs.Type) ? (rhs, lhs) : (lhs, rhs);
     }

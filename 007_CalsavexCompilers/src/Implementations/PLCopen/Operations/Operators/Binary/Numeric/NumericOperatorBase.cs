@@ -93,11 +93,11 @@ internal abstract class NumericOperatorBase : BinaryOperatorBase
                 isExplicitlyTyped: false));
         }
 
-        (lhs, rhs) = this.OrganizeOperantSides(lhs, rhs);
+        (lhs, rhs) = this.OrganizeOperandSides(lhs, rhs);
         return applyFunc(lhs, rhs);
     }
 
-    protected virtual (IExpression, IExpression) OrganizeOperantSides(
+    protected virtual (IExpression, IExpression) OrganizeOperandSides(
         IExpression lhs,
         IExpression rhs)
     {

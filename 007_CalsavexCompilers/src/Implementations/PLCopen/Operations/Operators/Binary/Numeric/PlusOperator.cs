@@ -38,7 +38,7 @@ internal class PlusOperator : NumericOperatorBase
         => Operations.Results.BinaryOperationResult.Success(
             new Expression(true, resultType, lhs + rhs));
 
-    protected override (IExpression, IExpression) OrganizeOperantSides(
+    protected override (IExpression, IExpression) OrganizeOperandSides(
         IExpression lhs,
         IExpression rhs)
     {
