@@ -61,54 +61,54 @@ namespace Calsavex.Compilers.PLCopen.Builders.Common
     {
       // Keys are upper-cased here so lookups in the replacement context match regardless of how a
       // name was written; two names differing only in case make ToDictionary throw.
-      var replacedTypes2 = types
+      var replacedTypes = types
         .ToDictionary(kp => kp.Key.ToUpper(), kp => kp.Value);
 
-      var context2 = new ReplaceContext(replacedTypes2);
+      var context = new ReplaceContext(replacedTypes);
 
       //REPLACE WALKING
       //1.) replace all types with their their method/property replacement
-      foreach (var kp in replacedTypes2.ToArray())
+      foreach (var kp in replacedTypes.ToArray())
       {
         // First pass swaps each top-level entry itself; methods and properties go through their
         // own replacement, everything else through the generic one.
         if (kp.Value is IMethodType method)
-          replacedTypes2[kp.Key] = TypeReplacement.MethodReplacement(method, context2);
+          replacedTypes[kp.Key] = TypeReplacement.MethodReplacement(method, context);
         else if (kp.Value is IPropertyType property)
-          replacedTypes2[kp.Key] = TypeReplacement.PropertyReplacement(property, context2);
+          replacedTypes[kp.Key] = TypeReplacement.PropertyReplacement(property, context);
         else
-          replacedTypes2[kp.Key] = TypeReplacement.Replacement(kp.Value, context2);
+          replacedTypes[kp.Key] = TypeReplacement.Replacement(kp.Value, context);
       }
       //2.) replace all types within the replaced types with their their method/property replacement
-      context2 = new ReplaceContext(replacedTypes2);
+      context = new ReplaceContext(replacedTypes);
       // Second pass walks inside the already swapped types with a fresh context built on the first
       // pass's results, so nested references point at the replaced entries.
-      foreach (var kp in replacedTypes2.ToArray())
+      foreach (var kp in replacedTypes.ToArray())
       {
         if (kp.Value is UnionType union)
-          TypeReplacement.ReplaceWithinUnion(union, context2);
+          TypeReplacement.ReplaceWithinUnion(union, context);
         else if (kp.Value is StructType structType)
-          TypeReplacement.ReplaceWithinStruct(structType, context2);
+          TypeReplacement.ReplaceWithinStruct(structType, context);
         else if (kp.Value is FunctionBlockType fbt)
-          TypeReplacement.ReplaceWithinFunctionBlock(fbt, context2);
+          TypeReplacement.ReplaceWithinFunctionBlock(fbt, context);
         else if (kp.Value is InterfaceType interfaceType)
-          TypeReplacement.ReplaceWithinInterface(interfaceType, context2);
+          TypeReplacement.ReplaceWithinInterface(interfaceType, context);
         else if (kp.Value is AliasType aliasType)
-          aliasType.TargetType = TypeReplacement.Replacement(aliasType.TargetType, context2);
+          aliasType.TargetType = TypeReplacement.Replacement(aliasType.TargetType, context);
         else if (kp.Value is MethodType method)
-          TypeReplacement.ReplaceWithinMethod(method, context2);
+          TypeReplacement.ReplaceWithinMethod(method, context);
         else if (kp.Value is PropertyType property)
-          property.ReturnType = TypeReplacement.Replacement(property.ReturnType, context2);
+          property.ReturnType = TypeReplacement.Replacement(property.ReturnType, context);
         else if (kp.Value is FunctionType function)
-          TypeReplacement.ReplaceWithinFunction(function, context2);
+          TypeReplacement.ReplaceWithinFunction(function, context);
         else if (kp.Value is ProgramType program)
-          TypeReplacement.ReplaceWithinProgram(program, context2);
+          TypeReplacement.ReplaceWithinProgram(program, context);
         else
-          replacedTypes2[kp.Key] = TypeReplacement.Replacement(kp.Value, context2);
+          replacedTypes[kp.Key] = TypeReplacement.Replacement(kp.Value, context);
       }
 
       //return
-      return replacedTypes2;
+      return replacedTypes;
     }
     
     /// <summary>
