@@ -58,11 +58,11 @@ internal static class AdsByteCalculator
         throw new ArgumentException("Type " + type.Name + " not supported");
     }
 
-    private static bool IsFromType(Type typteToDetermine, params Type[] typesToCompare)
+    private static bool IsFromType(Type typeToDetermine, params Type[] typesToCompare)
     {
         foreach (var t in typesToCompare)
         {
-            if (typteToDetermine == t) return true;
+            if (typeToDetermine == t) return true;
         }
 
         return false;
