@@ -689,18 +689,18 @@ internal static class ProjectDataMapper
 			// entries in FunctionsLite are not mapped here.
 			if (specific.FunctionsLite.Count > 0)
 			{
-				FunctionInstanceDto firtsOf = specific.FunctionsLite[0];
-				FunctionTemplateDto template = plantOverviewInfo.FunctionLiteTemplates[firtsOf.TemplateId];
+				FunctionInstanceDto firstOf = specific.FunctionsLite[0];
+				FunctionTemplateDto template = plantOverviewInfo.FunctionLiteTemplates[firstOf.TemplateId];
 
 				var functionInstanceInfo = new CodeGenInfoFunctionInstance
 				{
 					TemplateTypeName = template.Name,
 					ParentInfo = parent,
-					PlcName = firtsOf.Name,
+					PlcName = firstOf.Name,
 					SequenceGvlName = globalSequenceName,
 					HardwareZoneGvlName = globalHwName,
 					Connections = template.ConnectionPoints,
-					MappingInfo = Map(seq, firtsOf.Mappings, firtsOf.ConnectionPointLinks, plantOverviewInfo, zoneCombis, cmz)
+					MappingInfo = Map(seq, firstOf.Mappings, firstOf.ConnectionPointLinks, plantOverviewInfo, zoneCombis, cmz)
 				};
 
 				functionInstanceInfos.Add(functionInstanceInfo);

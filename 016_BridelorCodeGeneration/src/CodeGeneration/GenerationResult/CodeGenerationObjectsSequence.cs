@@ -374,7 +374,7 @@ public class CodeGenerationObjectsSequence
             
             CodeGenerationVariable hmiManualButton = CodeGenerationVariable.Create(typeof(bool), varNameManButton);
             
-            var eventZonne = new CodeGenInfoZoneVariables()
+            var eventZone = new CodeGenInfoZoneVariables()
             {
                 zoneInfo = zone.ZoneInfo,
                 lampIdx = hmiIndexLamp,
@@ -386,7 +386,7 @@ public class CodeGenerationObjectsSequence
                 manualButton = hmiManualButton
             };
             
-            ret.Add(key, eventZonne);
+            ret.Add(key, eventZone);
         }
 
         return ret;

@@ -145,19 +145,19 @@ internal static class HelperHwZone
 
     public static CodeBuilder ConnectGlobalHwCalls(List<string> hwZonePlcNames, CodeBuilder parent)
     {
-        CodeBuilder innerBuider = CodeBuilder.New();
+        CodeBuilder innerBuilder = CodeBuilder.New();
         if (parent != null)
         {
-            parent.AddSubCodePart(innerBuider);
+            parent.AddSubCodePart(innerBuilder);
         }
 
-        innerBuider.AppendLine( "// HWZ calls");
+        innerBuilder.AppendLine( "// HWZ calls");
         foreach (var item in hwZonePlcNames)
         {
-            innerBuider.Indent().Append(item).AppendLine("();");
+            innerBuilder.Indent().Append(item).AppendLine("();");
         }
 
-        return innerBuider;
+        return innerBuilder;
     }
 
     /// <summary>

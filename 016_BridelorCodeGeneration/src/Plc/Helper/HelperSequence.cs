@@ -374,16 +374,16 @@ internal static partial class HelperSequence
 
         // Index 1 of the hierarchy parts is used, skipping index 0, which the inline note calls
         // the session part; at least two parts are required.
-        var hierachieNamePart = "GVL_" + info.HierachyInfo.HierachyVariableParts[1];//remove session
+        var hierarchyNamePart = "GVL_" + info.HierachyInfo.HierachyVariableParts[1];//remove session
         var seqNamePart = info.GvlPlcName;
 
         code.AppendLine("fbStandardBegin(");
         code.AppendLines(1,
-            $"refHwzHmi := {hierachieNamePart}_HMI.stHmiIf,",
-            $"refHwzIf := {hierachieNamePart}.stHwzIf,",
+            $"refHwzHmi := {hierarchyNamePart}_HMI.stHmiIf,",
+            $"refHwzIf := {hierarchyNamePart}.stHwzIf,",
             $"refSeqHmi := {seqNamePart}_HMI.stHmiIf,",
             $"refSeqIf := {seqNamePart}.stSeqIf,",
-            $"xSeqSafetyModeOn := {hierachieNamePart}_IOs.xSafetyFunctionKeySwitch,",
+            $"xSeqSafetyModeOn := {hierarchyNamePart}_IOs.xSafetyFunctionKeySwitch,",
 
             $"iSeqStepcounter := {seqNamePart}.iStepcounter,",
             "aSeqPb := aPb,",
