@@ -148,9 +148,9 @@ public static class PlcCodeGenerator
 
             foreach (var seq in hw.Sequences)
             { 
-                var result2 = HelperSequence.GenerateSequenceProjectItems(plant.Overview, info, hw, seq);
+                var sequenceTuple = HelperSequence.GenerateSequenceProjectItems(plant.Overview, info, hw, seq);
 
-                result.Add(info.Plant.Id, hw.Id, seq, result2);
+                result.Add(info.Plant.Id, hw.Id, seq, sequenceTuple);
             }
         }
     

@@ -81,15 +81,15 @@ internal class FolderObjectBuilder
 
         // Sized from the current count, so entries added after this call are not in the returned
         // object.
-        var fol2 = new FolderObjectObject[_objects.Count];
+        var folderObjects = new FolderObjectObject[_objects.Count];
         var index = 0;
         foreach (var item in _objects)
         {
-            fol2[index] = item.ToPlcOpenXml();
+            folderObjects[index] = item.ToPlcOpenXml();
             index += 1;
         }
 
-        fo.Object = fol2;
+        fo.Object = folderObjects;
         return fo;
     }
 }
