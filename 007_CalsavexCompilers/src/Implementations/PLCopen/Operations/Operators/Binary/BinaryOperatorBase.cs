@@ -29,10 +29,10 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Binary
         /// True only when both operand types satisfy the predicate; the right side is not tested if
         /// the left one fails.
         /// </summary>
-        protected static bool BothFullfill(IExpression lhs, IExpression rhs, TypePredicate predicate)
+        protected static bool BothFulfill(IExpression lhs, IExpression rhs, TypePredicate predicate)
             => predicate(lhs.Type) && predicate(rhs.Type);
 
-        protected static bool BothFullfill(IType lhsType, IType rhsType, TypePredicate predicate)
+        protected static bool BothFulfill(IType lhsType, IType rhsType, TypePredicate predicate)
             => predicate(lhsType) && predicate(rhsType);
 
         protected delegate bool TypePredicate(IType expression);

@@ -17,12 +17,12 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Binary
         {
             // Booleans are checked before integers, so an operand pair that passes both tests is
             // treated as Bool.
-            if (BothFullfill(lhs, rhs, TypeInfo.IsBoolish))
+            if (BothFulfill(lhs, rhs, TypeInfo.IsBoolish))
             {
                 return ApplyOnBooleans(lhs, rhs);
             }
 
-            if (BothFullfill(lhs, rhs, TypeInfo.IsInteger))
+            if (BothFulfill(lhs, rhs, TypeInfo.IsInteger))
             {
                 return ApplyOnIntegers(lhs, rhs);
             }
@@ -64,7 +64,7 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Binary
 
             // Only two unsigned operands give an unsigned result; one signed side makes the whole
             // result signed.
-            var t = BothFullfill(lhs, rhs, TypeInfo.IsUnsignedInteger)
+            var t = BothFulfill(lhs, rhs, TypeInfo.IsUnsignedInteger)
                 ? (IType)Conversions.TypeConverters.IntConverter.UnsignedIntFromByteSize(resultingSize)
                 : Conversions.TypeConverters.IntConverter.SignedIntFromByteSize(resultingSize);
 

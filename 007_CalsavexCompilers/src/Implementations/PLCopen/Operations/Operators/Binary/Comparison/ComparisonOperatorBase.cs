@@ -25,7 +25,7 @@ internal abstract class ComparisonOperatorBase : BinaryOperatorBase
                 this.ApplyOnEqualTypedValues(
                     (lhs.Value as IComparable)!,
                     (rhs.Value as IComparable)!)),
-            _ when BothFullfill(lhs, rhs, TypeInfo.IsNumeric)
+            _ when BothFulfill(lhs, rhs, TypeInfo.IsNumeric)
                 => this.ApplyOnNumericTypes(lhs, rhs),
             _ => Operations.Results.BinaryOperationResult.NotApplicable(
                 this,
@@ -86,24 +86,24 @@ internal abstract class ComparisonOperatorBase : BinaryOperatorBase
     /// </summary>
     private static bool CanCompareWithEquals(IExpression lhs, IExpression rhs)
     {
-        return BothFullfill(lhs, rhs, TypeInfo.IsBoolish) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsSignedInteger) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsUnsignedInteger) ||
-            BothFullfill(lhs, rhs, t => t.Resolved() is INumericType<float>) ||
-            BothFullfill(lhs, rhs, t => t.Resolved() is INumericType<double>) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsString) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsWString) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsPrimitive) &&
+        return BothFulfill(lhs, rhs, TypeInfo.IsBoolish) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsSignedInteger) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsUnsignedInteger) ||
+            BothFulfill(lhs, rhs, t => t.Resolved() is INumericType<float>) ||
+            BothFulfill(lhs, rhs, t => t.Resolved() is INumericType<double>) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsString) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsWString) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsPrimitive) &&
             lhs.Type.Resolved().Equals(rhs.Type.Resolved());
     }
 
     public override bool CanBeAppliedOn(IType lhs, IType rhs)
     {
-        return BothFullfill(lhs, rhs, TypeInfo.IsBoolish) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsNumeric) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsString) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsWString) ||
-            BothFullfill(lhs, rhs, TypeInfo.IsPrimitive) &&
+        return BothFulfill(lhs, rhs, TypeInfo.IsBoolish) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsNumeric) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsString) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsWString) ||
+            BothFulfill(lhs, rhs, TypeInfo.IsPrimitive) &&
             lhs.Resolved().Equals(rhs.Resolved());
     }
 }

@@ -29,7 +29,7 @@ internal class ModuloOperator : BinaryOperatorBase
     
     public override bool CanBeAppliedOn(IType lhs, IType rhs)
     {
-        return BothFullfill(lhs, rhs, TypeInfo.IsInteger);
+        return BothFulfill(lhs, rhs, TypeInfo.IsInteger);
     }
     
     private IBinaryOperationResult ApplyOnIntegers(IExpression lhs, IExpression rhs)
@@ -44,7 +44,7 @@ internal class ModuloOperator : BinaryOperatorBase
         int byteSize = System.Math.Max(lhsType.ByteSize(), rhsType.ByteSize());
         // An unsigned result is chosen only when both operands are unsigned; one signed side makes
         // the result signed, e.g. USINT MOD INT gives a 2-byte signed type.
-        IType resultType = !BothFullfill(lhs, rhs, TypeInfo.IsUnsignedInteger) 
+        IType resultType = !BothFulfill(lhs, rhs, TypeInfo.IsUnsignedInteger) 
             ? IntConverter.SignedIntFromByteSize(byteSize) 
             : IntConverter.UnsignedIntFromByteSize(byteSize);
         
@@ -93,7 +93,7 @@ internal class ModuloOperator : BinaryOperatorBase
 
         // With matching signedness no sign can change, so an unknown value is returned without a
         // warning.
-        if (BothFullfill(lhs, rhs, TypeInfo.IsUnsignedInteger) || BothFullfill(lhs, rhs, TypeInfo.IsSignedInteger))
+        if (BothFulfill(lhs, rhs, TypeInfo.IsUnsignedInteger) || BothFulfill(lhs, rhs, TypeInfo.IsSignedInteger))
             return Success(new Expression(isConstant, type, null, false));
 
         // Signed left with unsigned right marks both sides; unsigned left with signed right marks

@@ -65,7 +65,7 @@ internal abstract class NumericOperatorBase : BinaryOperatorBase
             : this.ApplyOnNumerics(lhs, rhs);
     }
 
-    public override bool CanBeAppliedOn(IType lhs, IType rhs) => BothFullfill(
+    public override bool CanBeAppliedOn(IType lhs, IType rhs) => BothFulfill(
         lhs,
         rhs,
         Types.Common.TypeInfo.IsNumeric)
