@@ -101,8 +101,8 @@ internal class CodeGenSettingsBuilder
             TargetLicenseKey = _targetLicenseKey,
             GenerateSimulationMapping = _generateMappingSimulation,
             AddAutomaticReleaseJumps = _generationOptions?.AddAutomaticReleaseJumps ?? false,
-            OperandsInitalizationOnce = _generationOptions?.OperandsInitializationOnce ?? false,
-            RemoveHardwareAdressDeclarations = _generationOptions?.RemoveHardwareAddressDeclarations ?? false,
+            OperandsInitializationOnce = _generationOptions?.OperandsInitializationOnce ?? false,
+            RemoveHardwareAddressDeclarations = _generationOptions?.RemoveHardwareAddressDeclarations ?? false,
             GenerateCodeForThirdPartyHmi = _generationOptions?.GenerateCodeForThirdPartyHMI ?? false,
         };
     }

@@ -39,9 +39,9 @@ internal class CodeGenSettings
 
     internal bool AddAutomaticReleaseJumps { get; init; }
 
-    internal bool OperandsInitalizationOnce { get; init; }
+    internal bool OperandsInitializationOnce { get; init; }
 
-    internal bool RemoveHardwareAdressDeclarations { get; init; }
+    internal bool RemoveHardwareAddressDeclarations { get; init; }
 
     internal bool GenerateCodeForThirdPartyHmi { get; init; }
 }

@@ -987,50 +987,50 @@ internal static class HelperHwZone
         VariableListBuilder lb = VariableListBuilder.New(info.GvlPlcName + "_IOs");
         // For the manual key switch, a hardware address is assigned only for TwinCAT. The other
         // inputs depend only on the zone flag and the removal setting.
-        var assignHardwareAdress = info.ManualModeHardwareAddress && !settings.RemoveHardwareAdressDeclarations && settings.IsTwincat;
+        var assignHardwareAddress = info.ManualModeHardwareAddress && !settings.RemoveHardwareAddressDeclarations && settings.IsTwincat;
 
         lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute)
-            .SetInputAddress(assignHardwareAdress)
+            .SetInputAddress(assignHardwareAddress)
             .SetName(P_XMANUALMODEKEYSWITCH).SetInitValue("TRUE").SetComment("Zone manual mode Key switch"));
 
-        assignHardwareAdress = info.AutomaticModeHardwareAddress  && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.AutomaticModeHardwareAddress  && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XAUTOMATICMODEKEYSWITCH).SetComment("Zone automatic mode Key switch"));
 
-        assignHardwareAdress = info.SafetyFunctionHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.SafetyFunctionHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XSAFETYFUNCTIONKEYSWITCH).SetComment("Zone Safety Function Key switch"));
 
-        assignHardwareAdress = info.EmergencyStopRelayHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.EmergencyStopRelayHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XEMERGENCYSTOPRELAY).SetComment("Zone emergency stop relay"));
 
-        assignHardwareAdress = info.FaultResetHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.FaultResetHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XFAULTRESET).SetComment("Zone fault reset"));
 
-        assignHardwareAdress = info.FaultResetHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.FaultResetHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XRELEASE).SetComment("Zone auto release"));
 
-        assignHardwareAdress = info.LampTestHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.LampTestHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XLAMPTEST).SetComment("Zone lamp test"));
 
-        assignHardwareAdress = info.AutoLampHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.AutoLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XAUTOLAMP).SetComment("Zone automatic lamp indication"));
 
-        assignHardwareAdress = info.SafetyGateLampHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.SafetyGateLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XSAFETYGATELAMP).SetComment("Zone safety gate lamp indication"));
 
-        assignHardwareAdress = info.EmergencyStopLampHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.EmergencyStopLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XEMERGENCYSTOPLAMP).SetComment("Zone emergency stop lamp indication"));
 
-        assignHardwareAdress = info.EocLampHardwareAddress && !settings.RemoveHardwareAdressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAdress)
+        assignHardwareAddress = info.EocLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XEOCLAMP).SetComment("Zone stop at end of cycle lamp indication"));
 
         lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute)

@@ -36,7 +36,7 @@ internal static partial class HelperSequence
         variables.AddVariable(VarInfo.Derived("FB_SeqStandardEnd").SetName("fbStandardEnd"));
         variables.AddVariable(VarInfo.ArrayDerived("stStepMonitoringFB", 1, countSteps).SetName("aStepMonitoringFb"));
 
-        if (settings.OperandsInitalizationOnce)
+        if (settings.OperandsInitializationOnce)
         {
             variables.AddVariable(VarInfo.Bool().SetName("xOperandsInitializationDone"));
         }

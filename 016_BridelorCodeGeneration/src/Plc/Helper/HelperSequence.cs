@@ -764,7 +764,7 @@ internal static partial class HelperSequence
 
         // Opens an IF block that CreateOperandAssignment closes. With no operands that method
         // still emits the END_IF.
-        if (settings.OperandsInitalizationOnce)
+        if (settings.OperandsInitializationOnce)
         {
             code.Indent().AppendLine($"IF NOT {"xOperandsInitializationDone"} THEN")
                 .Indent().Indent().AppendLine($"{"xOperandsInitializationDone"} := TRUE;");
@@ -787,7 +787,7 @@ internal static partial class HelperSequence
         if (info.ZoneOperands.Count() <= 0)
         {
             var emptyCode = CodeListBuilder.New();
-            if (settings.OperandsInitalizationOnce)
+            if (settings.OperandsInitializationOnce)
             {
                 emptyCode.Indent().AppendLine("END_IF");
             }
@@ -822,7 +822,7 @@ internal static partial class HelperSequence
 
         // Closes the IF opened in GenerateSequenceLogicControlCode; both places must test the same
         // setting.
-        if (settings.OperandsInitalizationOnce)
+        if (settings.OperandsInitializationOnce)
         {
             code.Indent().AppendLine("END_IF");
         }
