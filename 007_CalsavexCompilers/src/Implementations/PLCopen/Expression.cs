@@ -41,7 +41,7 @@ namespace Calsavex.Compilers.Implementations.PLCopen
 
     internal class Expression<T> : Expression, IExpression<T>
     {
-        public Expression(bool isConstant, IType type, T value, bool isExplicitelyTyped = false) : base(isConstant, type, value, isExplicitelyTyped)
+        public Expression(bool isConstant, IType type, T value, bool isExplicitlyTyped = false) : base(isConstant, type, value, isExplicitlyTyped)
         {
             Value = value;
         }

@@ -68,7 +68,7 @@ namespace Calsavex.Compilers.PLCopen.Builders
         public IEnumType Build()
         {
             Validate();
-            // With no base type given, INT is used, and IsExplicitelyTyped on the result stays
+            // With no base type given, INT is used, and IsExplicitlyTyped on the result stays
             // false.
             var baseType = _baseType ?? PLCopenTypeSystem.Int;
 
@@ -91,7 +91,7 @@ namespace Calsavex.Compilers.PLCopen.Builders
             
             return new EnumType<T>(_name, type, members, initial!)
             {
-                IsExplicitelyTyped = _baseType is not null
+                IsExplicitlyTyped = _baseType is not null
             };
         }
         

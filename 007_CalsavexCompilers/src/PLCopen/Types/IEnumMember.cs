@@ -7,7 +7,7 @@ public interface IEnumMember
     string Name { get; }
 
     /// <summary>
-    /// The value is only occupying this space, if value is not explicitelyTyped<br/>
+    /// The value is only occupying this space, if value is not explicitlyTyped<br/>
     /// If this is the default value(the One with value 0), then the variable is initialized with this value
     /// </summary>
     object Value { get; }

@@ -10,7 +10,7 @@ namespace Calsavex.Compilers.PLCopen.Types
         IType BaseType { get; }
         IEnumerable<IEnumMember> Members { get; }
         bool IsInitialized { get; }
-        bool IsExplicitelyTyped { get; }
+        bool IsExplicitlyTyped { get; }
         /// <summary>
         /// set if is initialized
         /// </summary>

@@ -18,7 +18,7 @@ internal sealed class EnumType<T> : NumericType<T>, IEnumType<T> where T : IComp
 	/// are no members.
 	/// </summary>
 	public IEnumMember<T>? InitialMember => _initialMember ?? Members.FirstOrDefault();
-	public bool IsExplicitelyTyped { get; init; }
+	public bool IsExplicitlyTyped { get; init; }
 	/// <summary>
 	/// True only for an explicit initial member, not for the first-member fallback.
 	/// </summary>

@@ -449,7 +449,7 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Conversions
         /// The other type replaces knownType only when it passes otherPred and is wider; with
         /// preferOther set, an equal size is enough.
         /// </summary>
-        private static IType PreferedMerge(IType knownType, IType other, Predicate<IType> otherPred, bool preferOther = false)
+        private static IType PreferredMerge(IType knownType, IType other, Predicate<IType> otherPred, bool preferOther = false)
         {
             if (!otherPred(other))
             {
@@ -477,10 +477,10 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Conversions
         {
             if (a.Equals(expected))
             {
-                return PreferedMerge(a, b, t => t.Equals(expected), false);
+                return PreferredMerge(a, b, t => t.Equals(expected), false);
             }
 
-            return PreferedMerge(b, a, t => t.Equals(expected), true);
+            return PreferredMerge(b, a, t => t.Equals(expected), true);
         }
     }
 }

@@ -90,7 +90,7 @@ internal static class RealConverter
         if (expr.Value is null)
         {
             var minimizedConverted = new Expression(expr.IsConstant, expected);
-            if (IsConvertableToRealWithoutLoss(minimized, expected))
+            if (IsConvertibleToRealWithoutLoss(minimized, expected))
             {
                 return Conversion.Success(minimizedConverted);
             }
@@ -99,7 +99,7 @@ internal static class RealConverter
         }
 
         var newExpr = new Expression(expr.IsConstant, expected, conversion(expr));
-        if (IsConvertableToRealWithoutLoss(expr, expected))
+        if (IsConvertibleToRealWithoutLoss(expr, expected))
         {
             return Conversion.Success(newExpr);
         }
@@ -107,18 +107,18 @@ internal static class RealConverter
         return WarningLossOfInformation(newExpr, expr.Type, expected);
     }
 
-    private static bool IsConvertableToRealWithoutLoss(IExpression expr, IType expected)
+    private static bool IsConvertibleToRealWithoutLoss(IExpression expr, IType expected)
     {
         if (!expr.IsExplicitlyTyped)
         {
             if (expr.Value is long signed)
             {
-                return IsConvertableToRealWithoutLoss(signed, expected);
+                return IsConvertibleToRealWithoutLoss(signed, expected);
             }
 
             if (expr.Value is ulong unsigned)
             {
-                return IsConvertableToRealWithoutLoss(unsigned, expected);
+                return IsConvertibleToRealWithoutLoss(unsigned, expected);
             }
         }
 
@@ -132,11 +132,11 @@ internal static class RealConverter
     /// A value with magnitude below 2^23 for REAL, or 2^52 for LREAL, fits in the mantissa, for
     /// example 8388607 is exact in REAL.
     /// </summary>
-    private static bool IsConvertableToRealWithoutLoss(long value, IType expected)
+    private static bool IsConvertibleToRealWithoutLoss(long value, IType expected)
         => (expected.Equals(PLCopenTypeSystem.Real) && Math.Abs((double)value) < Math.Pow(2.0, floatMantissaBits))
         || (expected.Equals(PLCopenTypeSystem.Lreal) && Math.Abs((double)value) < Math.Pow(2.0, doubleMantissaBits));
 
-    private static bool IsConvertableToRealWithoutLoss(ulong value, IType expected)
+    private static bool IsConvertibleToRealWithoutLoss(ulong value, IType expected)
         => (expected.Equals(PLCopenTypeSystem.Real) && value < Math.Pow(2.0, floatMantissaBits))
         || (expected.Equals(PLCopenTypeSystem.Lreal) && value < Math.Pow(2.0, doubleMantissaBits));
 }
