@@ -444,9 +444,9 @@ internal static class ProjectDataMapper
 		string hwName = PlcCodeHelper.ToPlcOpenCompliantString(hwz.HardwareZoneInfo.Name);
 		// The plant name passed in is already made PLC-open compliant, so the hierarchy uses
 		// compliant names here, while GetAllParameters uses raw names.
-		string[] hierarchyVariableParameParts = ConcatVarNames([variableParent], hwName);
+		string[] hierarchyVariableParts = ConcatVarNames([variableParent], hwName);
 		var hwzHierarchy =
-			CodeGenHierarchyInfo.From(HierachyType.HwZone, hierarchyVariableParameParts);
+			CodeGenHierarchyInfo.From(HierachyType.HwZone, hierarchyVariableParts);
 
 		var sequences = new List<CodeGenInfoSequence>();
 		foreach (ProjectItemCollectionSequence seq in hwz.Sequences)
@@ -1320,7 +1320,7 @@ internal static class ProjectDataMapper
 		{
 			foreach (CodeGenCrossSequence info in crossSequenceConnectionInfos)
 			{
-				if (info.IsSpartOfCsSystemZones(id))
+				if (info.IsPartOfCsSystemZones(id))
 				{
 					// The Contains check is redundant for a HashSet, but it keeps the set free of
 					// duplicates either way.

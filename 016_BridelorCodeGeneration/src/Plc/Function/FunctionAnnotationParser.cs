@@ -118,12 +118,12 @@ namespace Bridelor.CodeGeneration.Plc.Function
                 {
                     // Splitting "[Min](5)" on brackets and parentheses gives "", "Min", "", "5",
                     // ""; index 1 is the key and index 2 is the text between "]" and "(".
-                    var splittedStrings = row.Trim().Split(new string[] { "[", "]", "(", ")" }, StringSplitOptions.None);
-                    if (splittedStrings != null && splittedStrings.Length >= 3)
+                    var splitStrings = row.Trim().Split(new string[] { "[", "]", "(", ")" }, StringSplitOptions.None);
+                    if (splitStrings != null && splitStrings.Length >= 3)
                     {
                         // Dictionary.Add throws on a duplicate key, so two annotation lines with
                         // the same key differing only in case raise an exception here.
-                        result.Add(splittedStrings[1].ToUpperInvariant(), splittedStrings[2]);
+                        result.Add(splitStrings[1].ToUpperInvariant(), splitStrings[2]);
                     }
                 }
             }

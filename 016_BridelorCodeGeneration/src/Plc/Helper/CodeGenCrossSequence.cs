@@ -22,7 +22,7 @@ internal class CodeGenCrossSequence
     /// <summary>
     /// True when the zone matches any of the four sender or receiver zones.
     /// </summary>
-    internal bool IsSpartOfCsSystemZones(ZoneId id)
+    internal bool IsPartOfCsSystemZones(ZoneId id)
     {
         if (IdCompare.IsOneOf(id,SenderSetterSystemZoneId,SenderGetterSystemZoneId, ReceiverSetterSystemZoneId, ReceiverGetterSystemZoneId)) {
             return true; 
