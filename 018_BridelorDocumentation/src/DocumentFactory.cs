@@ -92,10 +92,10 @@ public class DocumentFactory
         {
             Directory.CreateDirectory(documentationResourceImagePath);
         }
-        var currentWorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+        var applicationBaseDirectory = AppDomain.CurrentDomain.BaseDirectory;
         // The source is the application base directory, not the process working directory, so the
         // copy works wherever the process was started from.
-        var bridelorResourceImageFiles = Directory.GetFiles(Path.Combine(currentWorkingDirectory, "Resource", "Image"));
+        var bridelorResourceImageFiles = Directory.GetFiles(Path.Combine(applicationBaseDirectory, "Resource", "Image"));
         foreach (var bridelorResourceImageFilePath in bridelorResourceImageFiles)
         {
             var fileName = Path.GetFileName(bridelorResourceImageFilePath);
