@@ -19,11 +19,11 @@ internal static class PlcCodeDynamicDocumentation
     /// followed by its sequences' items. Within each level, order is the enumeration order of the
     /// result collections.
     /// </summary>
-    internal static PageBuilder CreateDynamicCodeDocumentation(CodeGenerationResult<CodeGenerationObjectsGlobal> _resultCode)
+    internal static PageBuilder CreateDynamicCodeDocumentation(CodeGenerationResult<CodeGenerationObjectsGlobal> resultCode)
     {
         PageBuilder pageBuilder = new PageBuilder();
         pageBuilder.AddDocumentElement(Header.Create(1, "PLC Code"));
-        foreach (var plantItem in _resultCode.Result.Plants)
+        foreach (var plantItem in resultCode.Result.Plants)
         {
             foreach (IDocumentElement plantElement in ToCodeElements(plantItem.Value.Items)) 
                 pageBuilder.AddDocumentElement(plantElement);
