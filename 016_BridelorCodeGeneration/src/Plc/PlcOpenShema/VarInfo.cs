@@ -200,42 +200,42 @@ public class VarInfo
     /// <summary>
     /// Creates the specified data type.
     /// </summary>
-    /// <param name="_dataType">Type of the data.</param>
+    /// <param name="dataType">Type of the data.</param>
     /// <returns>
     /// The Descriptor.
     /// </returns>
-    public static VarInfo New(ItemChoiceType1 _dataType)
+    public static VarInfo New(ItemChoiceType1 dataType)
     {
         // STRING is routed through String() so it gets the default length of 80.
-        if (_dataType == ItemChoiceType1.STRING)
+        if (dataType == ItemChoiceType1.STRING)
         {
             return String();
         }
 
-        return new VarInfo(_dataType, PlcAccessAttribute.None, string.Empty);
+        return new VarInfo(dataType, PlcAccessAttribute.None, string.Empty);
     }
 
 
     /// <summary>
     /// Creates the specified data type.
     /// </summary>
-    /// <param name="_dataType">Type of the data.</param>
+    /// <param name="dataType">Type of the data.</param>
     /// <param name="variableAttribute">The variable attribute.</param>
     /// <param name="comment">Additional comment</param>
     /// <returns>
     /// The Descriptor.
     /// </returns>
     public static VarInfo New(
-        ItemChoiceType1 _dataType,
+        ItemChoiceType1 dataType,
         PlcAccessAttribute variableAttribute = PlcAccessAttribute.None,
         string comment = "")
     {
-        if (_dataType == ItemChoiceType1.STRING)
+        if (dataType == ItemChoiceType1.STRING)
         {
             return String(variableAttribute, comment);
         }
 
-        return new VarInfo(_dataType, variableAttribute, comment);
+        return new VarInfo(dataType, variableAttribute, comment);
     }
 
     public static VarInfo String(PlcAccessAttribute variableAttribute = PlcAccessAttribute.None, string comment = "")
