@@ -13,7 +13,7 @@ internal sealed class StringType : ArrayType, IStringType
 	/// Storage is the bounds 0 to size, which gives one element more than the character count when
 	/// ArrayDimension includes both ends, leaving room for a terminator.
 	/// </summary>
-	public StringType(StringElementType stringKind, int size = 80) :
+	public StringType(StringElementType stringKind, int size = DefaultStringSize) :
 		base(new ArrayDimension(0, size), TypeFromKind(stringKind))
 	{
 		Size = size;

@@ -19,7 +19,7 @@ internal static class TypeHelper
     public static VisitResult<int> EvaluateStringSize(PlcOpenStructureTextParser.AnyStringTypeContext context, ExpressionVisitor exprVisitor)
     {
         // With no explicit size the string gets 80 characters.
-        int stringSize = 80;
+        int stringSize = StringType.DefaultStringSize;
         if (context.expression() is null)
             return new VisitResult<int>(stringSize);
 

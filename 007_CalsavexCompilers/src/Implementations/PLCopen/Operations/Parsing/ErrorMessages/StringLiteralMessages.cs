@@ -1,4 +1,5 @@
 using Calsavex.Compilers.Implementations.PLCopen.Operations.Results;
+using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.PLCopen;
 
 namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing.ErrorMessages;
@@ -9,7 +10,7 @@ internal static class StringLiteralMessages
     /// The message names the default STRING(80) type, whatever the literal's real length.
     /// </summary>
     public static IOperationResult NoString(string literal)
-        => Commons.NotOfType(literal, PLCopenTypeSystem.String(80));
+        => Commons.NotOfType(literal, PLCopenTypeSystem.String(StringType.DefaultStringSize));
 
     public static IOperationResult TooLong()
         => OperationResult.Faulted($"can only store up to {255} characters in strings");

@@ -1,4 +1,5 @@
 using Calsavex.Compilers.Implementations.PLCopen.Operations.Results;
+using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.PLCopen;
 using Calsavex.Compilers.PLCopen.Types;
 
@@ -11,7 +12,7 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing.ErrorMes
         /// length argument does not limit the literal.
         /// </summary>
         public static IOperationResult NoWstringLiteral(string literal)
-            => Commons.NotOfType(literal, PLCopenTypeSystem.Wstring(80));
+            => Commons.NotOfType(literal, PLCopenTypeSystem.Wstring(StringType.DefaultStringSize));
 
         /// <summary>
         /// The 255-character limit is fixed in the message text and is not tied to any type length.

@@ -1,4 +1,5 @@
 using Calsavex.Compilers.Implementations.PLCopen.Operations.Results;
+using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.PLCopen;
 using static Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing.ErrorMessages.StringLiteralMessages;
 using static Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing.Literals.StringCommons;
@@ -24,7 +25,7 @@ internal static class StringLiteral
         literal = ReplaceHexCodes(literal, 2);
         literal = ReplaceSpecialCharacters(literal);
         // The limit applies to the resolved text, so escapes count as one character each.
-        return literal.Length > 255
+        return literal.Length > StringType.MaxSize
             ? TooLong()
             : OperationResult.Success(new Expression(
                 true, PLCopenTypeSystem.String(literal.Length), literal));

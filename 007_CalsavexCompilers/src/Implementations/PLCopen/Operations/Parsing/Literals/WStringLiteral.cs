@@ -1,4 +1,5 @@
 using Calsavex.Compilers.Implementations.PLCopen.Operations.Results;
+using Calsavex.Compilers.Implementations.PLCopen.Types;
 using Calsavex.Compilers.PLCopen;
 using static Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing.ErrorMessages.WStringLiteralMessages;
 using static Calsavex.Compilers.Implementations.PLCopen.Operations.Parsing.Literals.StringCommons;
@@ -23,7 +24,7 @@ internal static class WStringLiteral
         literal = ReplaceHexCodes(literal, 4);
         literal = ReplaceSpecialCharacters(literal);
         // The limit applies to the text after escapes are resolved.
-        return literal.Length > 255
+        return literal.Length > StringType.MaxSize
             ? TooLong()
             : OperationResult.Success(new Expression(
                 true, PLCopenTypeSystem.Wstring(literal.Length), literal));
