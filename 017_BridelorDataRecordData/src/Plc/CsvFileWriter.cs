@@ -28,7 +28,7 @@ namespace Bridelor.DataRecord.Data.Plc
 			VariableListInputVar.AddVariable(VarInfo.Bool(PlcAccessAttribute.NoAttribute).SetName("xEnable"));
 
 			// aId is 16 bytes. It is used in both the file name and each CSV line.
-			VariableListInputVar.AddVariable(VarInfo.ArrayOfByte(16, PlcAccessAttribute.NoAttribute).SetName("aId"));
+			VariableListInputVar.AddVariable(VarInfo.ArrayOfByte(CodeGenerationConstants.GuidByteSize, PlcAccessAttribute.NoAttribute).SetName("aId"));
 
 			VariableListInputVar.AddVariable(VarInfo.String(255, PlcAccessAttribute.NoAttribute, "").SetName("sTargetFolderPath"));
 

@@ -77,7 +77,7 @@ namespace Bridelor.DataRecord.Data.Plc
             structVars.AddVariable(VarInfo.Dint(attr).SetName("diWriteIndex"));
             // The 16-byte ID matches the aId fields in ST_SeqEvent and the input of GuidToString,
             // which expects exactly indices 0..15.
-            structVars.AddVariable(VarInfo.ArrayOfByte(16, attr).SetName("aId"));
+            structVars.AddVariable(VarInfo.ArrayOfByte(CodeGenerationConstants.GuidByteSize, attr).SetName("aId"));
 
             dataType.SetVersionInfo(version);
             dataType.AddVariableDeclaration(structVars);
@@ -92,7 +92,7 @@ namespace Bridelor.DataRecord.Data.Plc
 
             var structVars = VariableListBuilder.New("DataRecordSequences");
             structVars.AddVariable(VarInfo.Derived("stMonitoringTimeStamp", attr).SetName("TimeStamp"));
-            structVars.AddVariable(VarInfo.ArrayOfByte(16, attr).SetName("aId"));
+            structVars.AddVariable(VarInfo.ArrayOfByte(CodeGenerationConstants.GuidByteSize, attr).SetName("aId"));
             // This member uses the enumeration built in CreateSequenceLogEventTypeEnum. Renaming
             // either one breaks the reference.
             structVars.AddVariable(VarInfo.Derived("E_LogEventType_SEQ", attr).SetName("iLogEventType"));
@@ -134,7 +134,7 @@ namespace Bridelor.DataRecord.Data.Plc
 
             //input parameters
             var inputs = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Input);
-            inputs.AddVariable(VarInfo.ArrayOfByte(16, attribute).SetName("aValue"));
+            inputs.AddVariable(VarInfo.ArrayOfByte(CodeGenerationConstants.GuidByteSize, attribute).SetName("aValue"));
 
             //local variables
             var localVariables = VariableListBuilder.New().SetInterfaceType(PouInterfaceType.Local);
@@ -252,7 +252,7 @@ namespace Bridelor.DataRecord.Data.Plc
             // A STRING(3) input means any longer prefix passed by the caller is cut to three
             // characters before it reaches the file name.
             inputs.AddVariable(VarInfo.String(3, attribute).SetName("sFilePrefix"));
-            inputs.AddVariable(VarInfo.ArrayOfByte(16, attribute).SetName("aId"));
+            inputs.AddVariable(VarInfo.ArrayOfByte(CodeGenerationConstants.GuidByteSize, attribute).SetName("aId"));
             inputs.AddVariable(VarInfo.Dint(attribute).SetName("iFileNo"));
 
             //local variables

@@ -98,7 +98,7 @@ internal static class DataRecordSequences
         {
           varListBuilder.AddVariable(VarInfo.ArrayOfBool(seq.SizeAHmiArray, PlcAccessAttribute.None).SetName("aTempHmi" + seq.PlcName));
           // The sequence GUID is stored as a 16-byte array in the order PlcHelper produces.
-          varListBuilder.AddVariable(VarInfo.ArrayOfByte(16, PlcAccessAttribute.None).SetName("aId" + seq.PlcName).SetInitValue(PlcHelper.GuidToPlcInitStringOrder(seq.Id)));
+          varListBuilder.AddVariable(VarInfo.ArrayOfByte(CodeGenerationConstants.GuidByteSize, PlcAccessAttribute.None).SetName("aId" + seq.PlcName).SetInitValue(PlcHelper.GuidToPlcInitStringOrder(seq.Id)));
         }
 
        return varListBuilder;

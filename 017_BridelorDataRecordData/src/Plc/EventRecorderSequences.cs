@@ -97,7 +97,7 @@ internal static class EventRecorderSequences
         );
         varListInOut.AddVariable(
             VarInfo
-                .ArrayOfByte(16, PlcAccessAttribute.NoAttribute)
+                .ArrayOfByte(CodeGenerationConstants.GuidByteSize, PlcAccessAttribute.NoAttribute)
                 .SetName("aId")
         );
         varListInOut.AddVariable(
