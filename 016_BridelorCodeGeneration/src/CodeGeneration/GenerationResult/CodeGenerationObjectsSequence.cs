@@ -400,9 +400,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name, "stSeqIf", "xSeqInterlockFault"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -413,9 +411,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name, "stSeqIf", "xNoCMZFault"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -426,9 +422,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name, "stSeqIf", "xSeqManualReleased"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
 
     
@@ -440,9 +434,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name, "stSeqIf", "xSeqAutomaticReleased"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
 
     
@@ -467,9 +459,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbAutomaticRelease"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
 
     
@@ -481,9 +471,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbStepIncrement"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -494,9 +482,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbStepDecrement"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -507,9 +493,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbStepSearch"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -520,9 +504,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbSingleStepOn"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -533,9 +515,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbSingleStep"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -546,9 +526,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbReset"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -559,9 +537,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbGhostModeRelease"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -573,9 +549,7 @@ public class CodeGenerationObjectsSequence
             ["GVL_" + Name + "_HMI", "stHmiIf", "iHmiMsgStepCounter"]);
 
         // The step counter is modelled as short.
-        var retItm = CodeGenerationVariable.Create(typeof(short), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(short), varName);
     }
 
     /// <summary>
@@ -586,9 +560,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name, "stSeqIf", "xSeqGhostModeReleased"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
 
     /// <summary>
@@ -599,9 +571,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             [Name ?? "", "fbStandardBegin", "diTimeToDemoAutomaticReleaseReset"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(int), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(int), varName);
     }
     
     /// <summary>
@@ -612,9 +582,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name, "stSeqIf", "xSeqEndOfCycleReached"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     /// <summary>
@@ -625,9 +593,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiMsgStepTimeoutStored"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
         
@@ -639,9 +605,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiPbStepTimeTeachMode"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
 
@@ -673,9 +637,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiMsgStepTimeout"]);
         
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     public CodeGenerationVariable  GetProcessValueCmzFault(TargetSystemInfoDto targetSystemInfo)
@@ -683,9 +645,7 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
                 ["GVL_" + Name, "stSeqIf", "xSeqCmzFault"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
     
     
@@ -695,8 +655,6 @@ public class CodeGenerationObjectsSequence
         var varName = InternalProcessValueInfoHelper.CreateVariableName(targetSystemInfo,
             ["GVL_" + Name + "_HMI", "stHmiIf", "xHmiMsgInterlockFault"]);
 
-        var retItm = CodeGenerationVariable.Create(typeof(bool), varName);
-
-        return retItm;
+        return CodeGenerationVariable.Create(typeof(bool), varName);
     }
 }
