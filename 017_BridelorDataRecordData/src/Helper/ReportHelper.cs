@@ -70,9 +70,7 @@ internal static class ReportHelper
     {
         var intervalTime = GetIntervalTime(interval);
         var timeSpanRingPufferTime = intervalTime * sizeRingPuffer;
-        var minTimeToKeep = dateTime - timeSpanRingPufferTime;
-
-        return minTimeToKeep;
+        return dateTime - timeSpanRingPufferTime;
     }
 
     /// <summary>
