@@ -139,22 +139,20 @@ internal class AdsProcessDataCollector : IProcessDataCollector
                 response = ConnectionResponse.Error;
                 msg = $"Connection error. ({_settings.AmsNetId}|{_settings.Port})";
             }
-            var result = new ConnectionResult()
+            return new ConnectionResult()
             {
                 Response = response,
                 Message = msg
             };
-            return result;
         }
         catch (Exception ex)
         {
             _log.Error("Error during Init", ex);
-            var result = new ConnectionResult()
+            return new ConnectionResult()
             {
                 Response = ConnectionResponse.Error,
                 Message = ex.Message
             };
-            return result;
         }
     }
 
@@ -208,12 +206,11 @@ internal class AdsProcessDataCollector : IProcessDataCollector
             data = value;
         }
 
-        var processValue = new AdsProcessValue()
+        return new AdsProcessValue()
         {
             Value = AdsValueConverter.ConvertValue(info.DataType, data),
             ValueInfo = info
         };
-        return processValue;
     }
 
     public bool IsReady()
