@@ -24,7 +24,7 @@ namespace Bridelor.CodeGeneration.Plc.Function
         internal static FunctionConnectionPointDefinitionDto AddPrefixToConnectionPoint(string varPrefix, FunctionConnectionPointDefinitionDto cp)
         {
             // Id, type, description and data types are copied so that only the name changes.
-            var newCp = new FunctionConnectionPointDefinitionDto(varPrefix + cp.Name, cp)
+            return new FunctionConnectionPointDefinitionDto(varPrefix + cp.Name, cp)
             {
                 Id = cp.Id,
                 Type = cp.Type,
@@ -32,7 +32,6 @@ namespace Bridelor.CodeGeneration.Plc.Function
                 DataType = cp.DataType,
                 DataTypeNameDerived = cp.DataTypeNameDerived
             };
-            return newCp;
         }
 
         internal static string GetGvlVariableName(ItemChoiceType1 type, CodeGenInfoFunctionInstance instance, FunctionConnectionPointDefinitionDto connection)

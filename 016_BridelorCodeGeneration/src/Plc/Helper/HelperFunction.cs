@@ -606,11 +606,10 @@ public static class HelperFunction
 
 	private static string[] CreateRegionCommentFunctionCalls()
 	{
-		var result = new string[]
+		return new string[]
 		{
 			$"Sequence Function Calls."
 		};
-		return result;
 	}
 	
 	private static string GetFunctionsGvlName(CodeGenInfoSequence sequenceInfo)

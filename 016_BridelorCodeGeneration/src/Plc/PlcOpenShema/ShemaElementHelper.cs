@@ -485,24 +485,22 @@ internal static class ShemaElementHelper
     /// </summary>
     internal static addDataData CreateAddData(object anyContent, addDataDataHandleUnknown dataHandle, string itemDescription)
     {
-        var add = new addDataData
+        return new addDataData
         {
             name = "http://www.3s-software.com/plcopenxml/" + itemDescription,
             handleUnknown = dataHandle,
             Any = SerializeToXmlElement(anyContent)
         };
-        return add;
     }
 
     internal static addDataData CreateAddData(XmlElement xml, addDataDataHandleUnknown dataHandle, string itemDescription)
     {
-        var add = new addDataData
+        return new addDataData
         {
             name = "http://www.3s-software.com/plcopenxml/" + itemDescription,
             handleUnknown = dataHandle,
             Any = xml
         };
-        return add;
     }
 
     #endregion

@@ -321,13 +321,12 @@ public class VarInfo
             upperLimit = count - 1;
         }
 
-        var level = new ArrayLevel
+        return new ArrayLevel
         {
             Level = 1,
             LowerLimit = "0",
             UpperLimit = upperLimit.ToString()
         };
-        return level;
     }
 
     /// <summary>

@@ -85,13 +85,12 @@ internal static class VarInfoFactory
     internal static VarInfo CreateVariable(string instanceName, FunctionConnectionPointDefinitionDto connection, PlcAccessAttribute access)
     {
         var annotations = FunctionAnnotationHelper.ToAnnotationsForVarExternalIo(connection)!;
-        var varInfo = Create(
+        return Create(
             FunctionVariableHelper.GetGvlVariableName(
                 Map(connection.DataType),
                 instanceName,
                 connection)!,
                 annotations, connection, false, access);
-        return varInfo;
     }
 
     internal static VarInfo Create(List<string> annotations, FunctionConnectionPointDefinitionDto cp, bool inputConstant = false)
