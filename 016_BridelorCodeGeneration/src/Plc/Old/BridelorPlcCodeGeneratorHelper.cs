@@ -379,7 +379,7 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.name = Name;
             Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
-            dataTypeArray dataType1 = new dataTypeArray();
+            dataTypeArray arrayType = new dataTypeArray();
             // Only this array builder consults BasicItemTypes. The other ItemChoiceType1 array
             // overloads always emit the enum value directly as the base type element.
             if (!BasicItemTypes.Contains(dataType))
@@ -387,17 +387,17 @@ namespace Bridelor.CodeGeneration.Plc.Old
                 // A type outside BasicItemTypes (such as @string, derived or array) becomes a
                 // derived base type named after the enum member's text, so the serialized array
                 // refers to a user type with that name rather than a built-in element.
-                dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = dataType.ToString() } };
+                arrayType.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = dataType.ToString() } };
             }
             else
             {
-                dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
+                arrayType.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
             }
 
             // Arrays are always one-dimensional. The bounds are written as given, with no check
             // that lower is at most upper. For example, 0 and 9 give ten elements.
-            dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
-            itemType.Item = dataType1;
+            arrayType.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
+            itemType.Item = arrayType;
             varListPlainVariable.type = itemType;
             return varListPlainVariable;
         }
@@ -408,10 +408,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.name = Name;
             dataType itemType = new dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
-            dataTypeArray dataType1 = new dataTypeArray();
-            dataType1.baseType = new dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = deriveType } };
-            dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
-            itemType.Item = dataType1;
+            dataTypeArray arrayType = new dataTypeArray();
+            arrayType.baseType = new dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = deriveType } };
+            arrayType.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
+            itemType.Item = arrayType;
             varListPlainVariable.type = itemType;
             return varListPlainVariable;
         }
@@ -422,10 +422,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.name = Name;
             Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
-            dataTypeArray dataType1 = new dataTypeArray();
-            dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
-            dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
-            itemType.Item = dataType1;
+            dataTypeArray arrayType = new dataTypeArray();
+            arrayType.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
+            arrayType.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
+            itemType.Item = arrayType;
             varListPlainVariable.type = itemType;
             valueSimpleValue simpleValue = new valueSimpleValue();
             // A single simple value is used as the initial value for the whole array, not a
@@ -442,10 +442,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.name = Name;
             dataType itemType = new dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
-            dataTypeArray dataType1 = new dataTypeArray();
-            dataType1.baseType = new dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = deriveType } };
-            dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
-            itemType.Item = dataType1;
+            dataTypeArray arrayType = new dataTypeArray();
+            arrayType.baseType = new dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = deriveType } };
+            arrayType.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
+            itemType.Item = arrayType;
             varListPlainVariable.type = itemType;
             valueSimpleValue simpleValue = new valueSimpleValue();
             simpleValue.value = InitialValue is IFormattable formattable ? formattable.ToString(null, CultureInfo.InvariantCulture) : InitialValue.ToString();
@@ -460,10 +460,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.name = Name;
             Calsavex.PlcOpen.Definition.dataType itemType = new Calsavex.PlcOpen.Definition.dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
-            dataTypeArray dataType1 = new dataTypeArray();
-            dataType1.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
-            dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
-            itemType.Item = dataType1;
+            dataTypeArray arrayType = new dataTypeArray();
+            arrayType.baseType = new Calsavex.PlcOpen.Definition.dataType() { ItemElementName = dataType, Item = new object() };
+            arrayType.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
+            itemType.Item = arrayType;
             varListPlainVariable.type = itemType;
             CreateCommentElement(Comment, varListPlainVariable);
             return varListPlainVariable;
@@ -475,10 +475,10 @@ namespace Bridelor.CodeGeneration.Plc.Old
             varListPlainVariable.name = Name;
             dataType itemType = new dataType();
             itemType.ItemElementName = ItemChoiceType1.array;
-            dataTypeArray dataType1 = new dataTypeArray();
-            dataType1.baseType = new dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = derivedType } };
-            dataType1.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
-            itemType.Item = dataType1;
+            dataTypeArray arrayType = new dataTypeArray();
+            arrayType.baseType = new dataType() { ItemElementName = ItemChoiceType1.derived, Item = new dataTypeDerived() { name = derivedType } };
+            arrayType.dimension = new rangeSigned[] { new rangeSigned { lower = lowerLimit.ToString(), upper = upperLimit.ToString() } };
+            itemType.Item = arrayType;
             varListPlainVariable.type = itemType;
             CreateCommentElement(Comment, varListPlainVariable);
             return varListPlainVariable;
