@@ -32,10 +32,10 @@ internal static class ShemaElementHelper
     {
         var xmlDoc = new XmlDocument();
 
-        XmlElement s1ContentText = xmlDoc.CreateElement("xhtml", "http://www.w3.org/1999/xhtml");
-        s1ContentText.InnerText = content;
+        XmlElement xhtmlElement = xmlDoc.CreateElement("xhtml", "http://www.w3.org/1999/xhtml");
+        xhtmlElement.InnerText = content;
 
-        return s1ContentText;
+        return xhtmlElement;
     }
 
     public static varListPlainVariable ToPlcOpenCodeXml(this VarInfo varInfo)
@@ -47,13 +47,13 @@ internal static class ShemaElementHelper
     internal static XmlElement CreateCommentElement(string comment)
     {
         // Trimmed text is padded with a newline and a space on each side. A null comment throws.
-        string s1Content = $"{Environment.NewLine} {comment.Trim()} {Environment.NewLine}";
+        string paddedComment = $"{Environment.NewLine} {comment.Trim()} {Environment.NewLine}";
 
         var xmlDoc = new XmlDocument();
-        XmlElement s1ContentText = xmlDoc.CreateElement("xhtml", "http://www.w3.org/1999/xhtml");
-        s1ContentText.InnerText = s1Content;
+        XmlElement xhtmlElement = xmlDoc.CreateElement("xhtml", "http://www.w3.org/1999/xhtml");
+        xhtmlElement.InnerText = paddedComment;
 
-        return s1ContentText;
+        return xhtmlElement;
     }
 
     internal static value CreateInitialValue(VarInfo varInfo) 
@@ -385,9 +385,9 @@ internal static class ShemaElementHelper
     {
         var xmlDoc = new XmlDocument();
 
-        XmlElement s1ContentText = xmlDoc.CreateElement("xhtml", "http://www.w3.org/1999/xhtml");
-        s1ContentText.InnerText = comment;
-        var.documentation = s1ContentText;
+        XmlElement xhtmlElement = xmlDoc.CreateElement("xhtml", "http://www.w3.org/1999/xhtml");
+        xhtmlElement.InnerText = comment;
+        var.documentation = xhtmlElement;
     }
 
     /// <summary>
