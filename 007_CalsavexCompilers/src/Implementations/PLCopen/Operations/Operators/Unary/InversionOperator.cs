@@ -56,8 +56,8 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Unary
             var byteSize = expr.Type.ByteSize();
             // The signed type has the same byte size as the unsigned one, for example 2 bytes for
             // both.
-            var tmpConvert = SignedIntFromByteSize(byteSize);
-            var opRes = ConvertUnsignedToSigned(expr, tmpConvert, expr.Type);
+            var signedType = SignedIntFromByteSize(byteSize);
+            var opRes = ConvertUnsignedToSigned(expr, signedType, expr.Type);
 
             // A faulted conversion falls through and its own message is passed on.
             if (opRes.ReturnCode != OperationReturnCode.Faulted)
