@@ -43,17 +43,17 @@ namespace Bridelor.CodeGeneration.Plc
                     type_ = varInfo.NameDerivedType + "(DERIVED)";
                 }
 
-                StringBuilder tempV = new();
+                StringBuilder arrayTypeName = new();
                 // Outer levels have higher Level numbers, so descending order writes the outermost
                 // bounds first.
                 foreach (var item in varInfo.ArrayLevel.OrderByDescending(item => item.Level))
                 {
                     // Each level appends its own prefix; two levels with bounds 0..1 and 0..2 give
                     // "ARRAY [0 .. 1] OF ARRAY [0 .. 2] OF INT".
-                    tempV.Append($"ARRAY [{item.LowerLimit} .. {item.UpperLimit}] OF ");
+                    arrayTypeName.Append($"ARRAY [{item.LowerLimit} .. {item.UpperLimit}] OF ");
                 }
-                tempV.Append(type_);
-                dataTypeName = tempV.ToString();
+                arrayTypeName.Append(type_);
+                dataTypeName = arrayTypeName.ToString();
             }
             return dataTypeName;
         }
