@@ -36,11 +36,11 @@ namespace Bridelor.CodeGeneration.Plc
 
             if (varInfo.IsArray)
             {
-                string type_ = varInfo.DataType.ToString();
+                string elementTypeName = varInfo.DataType.ToString();
                 if (varInfo.DataType == ItemChoiceType1.derived)
                 {
 
-                    type_ = varInfo.NameDerivedType + "(DERIVED)";
+                    elementTypeName = varInfo.NameDerivedType + "(DERIVED)";
                 }
 
                 StringBuilder arrayTypeName = new();
@@ -52,7 +52,7 @@ namespace Bridelor.CodeGeneration.Plc
                     // "ARRAY [0 .. 1] OF ARRAY [0 .. 2] OF INT".
                     arrayTypeName.Append($"ARRAY [{item.LowerLimit} .. {item.UpperLimit}] OF ");
                 }
-                arrayTypeName.Append(type_);
+                arrayTypeName.Append(elementTypeName);
                 dataTypeName = arrayTypeName.ToString();
             }
             return dataTypeName;
