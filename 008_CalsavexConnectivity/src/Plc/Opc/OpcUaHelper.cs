@@ -132,7 +132,7 @@ internal static class OpcUaHelper
 		);
 
 		sw.Stop();
-		var r = sw.ElapsedMilliseconds;
+		var elapsedMilliseconds = sw.ElapsedMilliseconds;
 
 		return result;
 	}
