@@ -151,8 +151,8 @@ namespace Calsavex.Connectivity.Common
             Opc.Ua.ReadValueIdCollection nodesToRead = new Opc.Ua.ReadValueIdCollection() { new Opc.Ua.ReadValueId() { NodeId = nodeId, AttributeId = Opc.Ua.Attributes.DataType } };
             opcsession.Read(null, 0, Opc.Ua.TimestampsToReturn.Neither, nodesToRead, out Opc.Ua.DataValueCollection results, out Opc.Ua.DiagnosticInfoCollection diagnosticsinfos);
 
-            Opc.Ua.DataValue res0 = results[0];
-            if (Opc.Ua.StatusCode.IsBad(res0.StatusCode))
+            Opc.Ua.DataValue dataTypeResult = results[0];
+            if (Opc.Ua.StatusCode.IsBad(dataTypeResult.StatusCode))
             {
                 // On a bad status an empty string is returned and the session is left open.
                 return "";
@@ -160,7 +160,7 @@ namespace Calsavex.Connectivity.Common
 
             opcsession.Close();
 
-            return res0.Value.ToString();
+            return dataTypeResult.Value.ToString();
         }
     }
 
