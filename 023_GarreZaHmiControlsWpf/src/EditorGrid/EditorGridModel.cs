@@ -12,9 +12,9 @@ namespace GarreZa.Hmi.Controls.Wpf.EditorGrid;
 
 public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
 {
-    private int _columnChangeNegativ;
+    private int _columnChangeNegative;
     private int _columnChangePositive;
-    private int _rowChangeNegativ;
+    private int _rowChangeNegative;
     private int _rowChangePositive;
     private Point _initMouseClick;
     private UIEditorElement? _currentElement = new UIEditorElement(-1);
@@ -238,7 +238,7 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         if (initClickColumn == columnNewLocation && initClickColumn < position + element.ColumnSpan)
         {
             _columnChangePositive = 0;
-            _columnChangeNegativ = 0;
+            _columnChangeNegative = 0;
             return false;
         }
         return true;
@@ -256,24 +256,24 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
             || (xDifference < 0 && newXPosition > columnLowerBound))
         {
             _columnChangePositive = columnNewLocation - position + 1;
-            _columnChangeNegativ = 0;
+            _columnChangeNegative = 0;
         }
         else if (xDifference < 0 && newXPosition < columnLowerBound)
         {
             // Growing toward the start is stored as a negative cell count, e.g. position 4 and
             // pointer column 1 give -3.
-            _columnChangeNegativ = (position - columnNewLocation) * -1;
+            _columnChangeNegative = (position - columnNewLocation) * -1;
             _columnChangePositive = 0;
         }
         else if (xDifference > 0 && newXPosition < columnUpperBound)
         {
-            _columnChangeNegativ = (columnNewLocation - position);
+            _columnChangeNegative = (columnNewLocation - position);
             _columnChangePositive = 0;
         }
         else
         {
             _columnChangePositive = 0;
-            _columnChangeNegativ = 0;
+            _columnChangeNegative = 0;
         }
     }
 
@@ -315,7 +315,7 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
         if (initClickRow == rowNewLocation && initClickRow < position + element.RowSpan)
         {
             _rowChangePositive = 0;
-            _rowChangeNegativ = 0;
+            _rowChangeNegative = 0;
             return false;
         }
         return true;
@@ -327,22 +327,22 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
             || (yDifference < 0 && newYPosition > cellRowLowerBound))
         {
             _rowChangePositive = newRowLocation - position + 1;
-            _rowChangeNegativ = 0;
+            _rowChangeNegative = 0;
         }
         else if (yDifference < 0 && newYPosition < cellRowLowerBound)
         {
-            _rowChangeNegativ = (position - newRowLocation) * -1;
+            _rowChangeNegative = (position - newRowLocation) * -1;
             _rowChangePositive = 0;
         }
         else if (yDifference > 0 && newYPosition < cellRowUpperBound)
         {
-            _rowChangeNegativ = (newRowLocation - position);
+            _rowChangeNegative = (newRowLocation - position);
             _rowChangePositive = 0;
         }
         else
         {
             _rowChangePositive = 0;
-            _rowChangeNegativ = 0;
+            _rowChangeNegative = 0;
         }
     }
 
@@ -350,9 +350,9 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
     {
         // Applies the pending counters to CurrentElement once and clears them, so repeated calls
         // do nothing until the next drag move.
-        if (_columnChangeNegativ != 0 || _columnChangePositive != 0)
+        if (_columnChangeNegative != 0 || _columnChangePositive != 0)
             HandleColumnChange();
-        if (_rowChangeNegativ != 0 || _rowChangePositive != 0)
+        if (_rowChangeNegative != 0 || _rowChangePositive != 0)
             HandleRowChange();
     }
 
@@ -360,28 +360,28 @@ public class EditorGridModel : ViewModelBase, INotifyPropertyChanged
     {
         // A negative change lets the grid return the element that replaces the current one. A
         // positive change only sets the span.
-        if (_columnChangeNegativ != 0)
-            CurrentElement = Grid.HandleNegativColumnChange(CurrentElement, _columnChangeNegativ);
+        if (_columnChangeNegative != 0)
+            CurrentElement = Grid.HandleNegativColumnChange(CurrentElement, _columnChangeNegative);
         else if (CurrentElement != null)
             CurrentElement.ColumnSpan = _columnChangePositive;
-        _columnChangeNegativ = 0;
+        _columnChangeNegative = 0;
         _columnChangePositive = 0;
     }
 
     private void HandleRowChange()
     {
-        if (_rowChangeNegativ != 0)
-            CurrentElement = Grid.HandleNegativRowChange(CurrentElement, _rowChangeNegativ);
+        if (_rowChangeNegative != 0)
+            CurrentElement = Grid.HandleNegativRowChange(CurrentElement, _rowChangeNegative);
         else if (CurrentElement != null)
             CurrentElement.RowSpan = _rowChangePositive;
-        _rowChangeNegativ = 0;
+        _rowChangeNegative = 0;
         _rowChangePositive = 0;
     }
 
     private List<UIEditorElement> DrawPredictions()
     {
         // Passes the negative counter when it is set and the positive one otherwise.
-        return Grid.DrawPredictions(_currentElement, (_columnChangeNegativ != 0) ? _columnChangeNegativ : _columnChangePositive, (_rowChangeNegativ != 0) ? _rowChangeNegativ : _rowChangePositive);
+        return Grid.DrawPredictions(_currentElement, (_columnChangeNegative != 0) ? _columnChangeNegative : _columnChangePositive, (_rowChangeNegative != 0) ? _rowChangeNegative : _rowChangePositive);
     }
     
     internal void SetInitDragDropClick(Point initClick)
