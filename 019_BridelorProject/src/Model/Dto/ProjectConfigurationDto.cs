@@ -106,7 +106,7 @@ public sealed record ProjectConfigurationDto : IStorageDto
         {
             // For example, depth 2 gives eight spaces, then " |- ", then the node name directly
             // followed by its key.
-            builder.AppendLine($"{Intend(deep)} |- {value.Name}{key.ToString()}");
+            builder.AppendLine($"{Indent(deep)} |- {value.Name}{key.ToString()}");
             // Recursion goes one level deeper per nesting. The tree must not contain a node inside
             // its own subtree, or this never ends.
             builder.Append(DrawChildren(deep + 1, value.Children));
@@ -120,7 +120,7 @@ public sealed record ProjectConfigurationDto : IStorageDto
     /// </summary>
     /// <param name="deep">The depth level determining the number of spaces to include.</param>
     /// <returns>A string consisting of spaces, with four spaces per depth level.</returns>
-    private string Intend(int deep)
+    private string Indent(int deep)
     {
         var builder = new StringBuilder();
 
