@@ -44,7 +44,7 @@ public class RemoteControlServer : IRemoteControlServer
         {
             using (var server = _server = new ResponseSocket())
             {
-                _server.Bind($"tcp://*:{Constants.InPortNumber}");
+                _server.Bind($"tcp://127.0.0.1:{Constants.InPortNumber}");
                 var message = _server.ReceiveFrameString();
                 _isWorking = true;
 
@@ -64,7 +64,7 @@ public class RemoteControlServer : IRemoteControlServer
 
                 var returnMessage = JsonSerializer.Serialize(result);
                 _server.SendFrame(returnMessage);
-                _server.Unbind($"tcp://*:{Constants.InPortNumber}");
+                _server.Unbind($"tcp://127.0.0.1:{Constants.InPortNumber}");
             }
 
             ResetTimer();

@@ -1,4 +1,6 @@
 using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using System.Text;
 using Calsavex.AppFactory;
 using Calsavex.Remote;
@@ -8,7 +10,7 @@ namespace Foundation.Tests;
 
 /// <summary>
 /// The program joins its services through AppServices; the remote control server it resolves
-/// answers a client on this machine.
+/// answers a client on this machine, on its loopback address only.
 /// </summary>
 public class AppServicesAndRemoteTests
 {
@@ -35,6 +37,21 @@ public class AppServicesAndRemoteTests
         var unknown = await client.ExecuteCommand(IPAddress.Loopback, "nosuchcommand");
         Assert.Equal(RemoteControlExecutionStatus.Error, unknown.Status);
         Assert.Equal(RemoteControlExitCodes.CommandNotRegistered, unknown.ExitCode);
+    }
+
+    [Fact]
+    public async Task RemoteServerAnswersNoClientOnAnotherAddressOfThisMachine()
+    {
+        _ = Registered.Value;
+        Assert.NotNull(AppServices.GetService<IRemoteControlServer>());
+        var address = NetworkInterface.GetAllNetworkInterfaces()
+            .SelectMany(n => n.GetIPProperties().UnicastAddresses)
+            .Select(a => a.Address)
+            .First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+
+        var help = await new RemoteControlClient().ExecuteCommand(address, "help");
+
+        Assert.Equal(RemoteControlExitCodes.Timeout, help.ExitCode);
     }
 
     [Fact]
