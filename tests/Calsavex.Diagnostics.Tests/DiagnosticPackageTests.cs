@@ -4,6 +4,7 @@ namespace Calsavex.Diagnostics.Tests;
 
 public class DiagnosticPackageTests : IDisposable
 {
+    private const string KeyVariable = "CALSAVEX_DIAGNOSTIC_PACKAGE_KEY";
     private readonly string _root = Directory.CreateTempSubdirectory("diagnostics").FullName;
 
     public void Dispose() => Directory.Delete(_root, true);
@@ -18,6 +19,7 @@ public class DiagnosticPackageTests : IDisposable
     [Fact]
     public async Task PackageHoldsLogsSystemInfoAndAdditionalFilesAndUnpacksEncrypted()
     {
+        Environment.SetEnvironmentVariable(KeyVariable, "0123456789abcdef");
         var logFile = Path.Combine(_root, "2024-01-02.log");
         File.WriteAllText(logFile, "log line");
         var packageFolder = Directory.CreateDirectory(Path.Combine(_root, "package")).FullName;
@@ -41,6 +43,19 @@ public class DiagnosticPackageTests : IDisposable
         Assert.Equal("hello", File.ReadAllText(Path.Combine(unpacked.DestinationFolderPath, "General", "notes.txt")));
         Assert.Contains("Current available processors:", File.ReadAllText(Path.Combine(unpacked.DestinationFolderPath, "System", "SystemInfo.txt")));
         Assert.False(Directory.Exists(Path.Combine(unpacked.DestinationFolderPath, "Data")));
+    }
+
+    [Fact]
+    public async Task PackageIsNotCreatedWithoutTheKeySetting()
+    {
+        Environment.SetEnvironmentVariable(KeyVariable, null);
+        var packageFolder = Directory.CreateDirectory(Path.Combine(_root, "package")).FullName;
+        var service = new DiagnosticPackageService(new DataExtension([], []));
+        var config = new DiagnosticPackageConfigBuilder().IncludeSystemInformation().SetFolderPathDiagnosticPackage(packageFolder).Build();
+
+        await Assert.ThrowsAsync<InvalidOperationException>(() => service.CreateDiagnosticPackage(config));
+
+        Assert.Empty(Directory.GetFileSystemEntries(packageFolder));
     }
 
     [Fact]

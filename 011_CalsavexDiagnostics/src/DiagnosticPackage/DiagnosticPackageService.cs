@@ -14,7 +14,9 @@ internal class DiagnosticPackageService : IDiagnosticPackageService, ISharedServ
     private readonly IDiagnosticPackageDataExtension _diagnosticPackageDataExtension;
     private const string TempZipFolder = "TempZip";
     private List<OperationResult<string>> _testData;
-    private const string Password = "CHANGE_ME_KEY_16";
+    private const string PasswordVariable = "CALSAVEX_DIAGNOSTIC_PACKAGE_KEY";
+    private static string Password => Environment.GetEnvironmentVariable(PasswordVariable)
+        ?? throw new InvalidOperationException($"No diagnostic package key: set the environment variable {PasswordVariable}.");
     private const string Iv = "CHANGEIV";
 
     //Services to Inject:
@@ -24,6 +26,7 @@ internal class DiagnosticPackageService : IDiagnosticPackageService, ISharedServ
 
     public async Task CreateDiagnosticPackage(DiagnosticPackageConfig config, params AdditionalFile[] additionalFiles) {
         ArgumentNullException.ThrowIfNull(config);
+        var password = Password;
         var zipFolderPath = Path.Combine(config.FolderPathDiagnosticPackage, TempZipFolder);
 
         FillDiagnosticPackage(config, zipFolderPath, additionalFiles);
@@ -31,7 +34,7 @@ internal class DiagnosticPackageService : IDiagnosticPackageService, ISharedServ
         var tempZipTargetFilePath = CreateTimeStampFilePath(config.FolderPathDiagnosticPackage, PrefixTempZipFile, FileExtensionZip);
         var diagnosticPackageTargetFilePath = CreateTimeStampFilePath(config.FolderPathDiagnosticPackage, PrefixDiagnoseFile, FileExtensionDiagnosticFile);
         CreatePackage(zipFolderPath, tempZipTargetFilePath);
-        await EncryptFile(tempZipTargetFilePath, diagnosticPackageTargetFilePath, Password);
+        await EncryptFile(tempZipTargetFilePath, diagnosticPackageTargetFilePath, password);
 
         //Cleanup
         Directory.Delete(zipFolderPath, true);
