@@ -1,5 +1,6 @@
 using Amarok.Events;
 using Calsavex.Shared.Dto;
+using Calsavex.Shared.FileSystem;
 using Calsavex.Shared.Id;
 using Calsavex.Shared.Storage;
 using Calsavex.Shared.Storage.FileStorage;
@@ -55,6 +56,22 @@ public class FileRepositoryTests
         Assert.Throws<StorageException>(() => handler.Load<NoteEntity>(Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".none")));
     }
 
+    [Fact]
+    public void FolderWatcherReportsANewFileButNotTheFolderCreatedBeforeIt()
+    {
+        var root = Directory.CreateTempSubdirectory("garreza-tests");
+        var watcher = new TreeWatcher(root);
+        var paths = new List<string>();
+        using var subscription = watcher.FileChangedEvent.Subscribe(information => { lock (paths) paths.Add(information.FullPath); });
+
+        var folder = Directory.CreateDirectory(Path.Combine(root.FullName, "Sub")).FullName;
+        var file = Path.Combine(root.FullName, "first.note");
+        File.WriteAllText(file, "first");
+
+        Assert.True(SpinWait.SpinUntil(() => { lock (paths) return paths.Contains(file); }, TimeSpan.FromSeconds(10)));
+        lock (paths) Assert.DoesNotContain(folder, paths);
+    }
+
     private readonly record struct NoteId(Guid Guid) : IGuidBasedId;
 
     private sealed record NoteDto(NoteId Id, string Name) : IStorageDto
@@ -69,6 +86,13 @@ public class FileRepositoryTests
         [JsonIgnore] public IGuidBasedId InternalStorageId => new NoteId(Id);
         public string Version { get; set; } = "1";
         public string LastUpdateTimeStampAsString { get; set; } = string.Empty;
+    }
+
+    private sealed class TreeWatcher(DirectoryInfo root) : FolderStructureWatcher(root)
+    {
+        private readonly EventSource<FileChangedInformation> _changed = new();
+        public override Event<FileChangedInformation> FileChangedEvent => _changed.Event;
+        protected override void RaiseFileChangedEvent(FileChangedInformation information) => _changed.Invoke(information);
     }
 
     private sealed class NoteWatcher : IReposityStorageWatcher

@@ -49,9 +49,9 @@ internal static class FileValidation
     }
 
     /// <summary>
-    /// A path counts as a folder only when stripping its trailing separators leaves its own parent
-    /// path. An ordinary "dir/file" path yields false, so IsFile treats it as a file without
-    /// touching the disk.
+    /// A path counts as a folder when a folder exists there or when stripping its trailing
+    /// separators leaves its own parent path. A path that no longer exists, such as a deleted
+    /// folder, yields false unless it ends in a separator.
     /// </summary>
     internal static bool IsFolder(string fullPath)
     {
@@ -59,7 +59,7 @@ internal static class FileValidation
             throw new ArgumentException("No valid file path. File path cannot be null or empty.");
 
         var separator = Path.DirectorySeparatorChar.ToString();
-        var isFolder = Path.GetDirectoryName(fullPath) == fullPath.TrimEnd(separator.ToCharArray());
+        var isFolder = Directory.Exists(fullPath) || Path.GetDirectoryName(fullPath) == fullPath.TrimEnd(separator.ToCharArray());
         return isFolder;
     }
 }

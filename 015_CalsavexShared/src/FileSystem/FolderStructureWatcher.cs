@@ -99,7 +99,8 @@ public abstract class FolderStructureWatcher : IStorageWatcher
 
     private void HandleRaiseEvent(FileChangeType fileChangeType, string fullPath)
     {
-        // Folder events are dropped here, so subscribers only ever see file paths.
+        // Folder events are dropped here, so subscribers see file paths; a deleted folder is gone
+        // and cannot be told from a file, so its deletion passes.
         if (FileValidation.IsFile(fullPath))
         {
             // For deletions the file is already gone. The returned time then depends on how the
