@@ -80,6 +80,15 @@ public class RuleTests
         Assert.Equal(4L, parser.ParseExpression("SIZEOF(U_A)").Value.Value);
     }
 
+    [Fact]
+    public void NotOfAnUnsignedConstantKeepsToTheWidthOfItsType()
+    {
+        var result = CompilerFactory.GetStructureTextParser().ParseExpression("NOT BYTE#1");
+
+        Assert.Empty(result.Errors);
+        Assert.Equal(254UL, result.Value.Value);
+    }
+
     [Theory]
     [InlineData("TOD#23:00:00 + T#2h", "1:00:00")]
     [InlineData("TOD#01:00:00 - T#2h", "23:00:00")]

@@ -22,11 +22,11 @@ namespace Calsavex.Compilers.Implementations.PLCopen.Operations.Operators.Unary
                 return UnaryOperationResult.Success(expr);
 
             // Values that are neither bool, ulong nor long become null, so the result has no
-            // folded value.
+            // folded value. An unsigned complement keeps to the width of its type.
             object? value = expr.Value switch
             {
                 bool b => !b,
-                ulong b => ~b,
+                ulong b => ~b & (ulong.MaxValue >> (64 - 8 * expr.Type.ByteSize())),
                 long b => ~b,
                 _ => null
             };
