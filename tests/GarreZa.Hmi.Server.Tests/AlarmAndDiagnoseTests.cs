@@ -3,8 +3,13 @@ using Bunit;
 using GarreZa.Hmi.Server.Alarms.Pages;
 using GarreZa.Hmi.Server.Shared.Pages;
 using GarreZa.Hmi.Server.UserDefined.Pages;
+using Calsavex.Shared.Types.IssueHandling;
+using GarreZa.Hmi.Server.Shared.Resources;
 using GarreZa.Hmi.Server.VelreNia.Diagnose.Pages;
+using GarreZa.Hmi.Server.VelreNia.Notification.Factory;
+using GarreZa.Hmi.Server.VelreNia.Notification.Service;
 using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace GarreZa.Hmi.Server.Tests;
 
@@ -61,6 +66,17 @@ public class AlarmAndDiagnoseTests : HmiTestContext
         var newest = new DirectoryInfo(logFolder).GetFiles().OrderByDescending(f => f.LastWriteTime).Take(3).Select(f => f.Name);
         Assert.Equal(newest.Order(), zip.Entries.Select(e => e.Name).Order());
         Assert.DoesNotContain(zip.Entries, e => e.Name == "2026-01-01.log");
+    }
+
+    [Fact]
+    public void FatalNotificationReadsThatTheOperationFailed()
+    {
+        Services.GetRequiredService<INotificationService>().Notify(NotificationConfigurationFactory.CreateError() with { Severity = Severity.Fatal });
+        var message = Services.GetRequiredService<INotificationImplementation>().Messages.Single();
+
+        var content = Render(message.DetailContent(null!));
+
+        Assert.Contains(HmiResource.ErrorDuringOperation, content.Markup);
     }
 
     [Fact]

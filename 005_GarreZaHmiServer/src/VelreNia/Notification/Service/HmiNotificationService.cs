@@ -60,14 +60,14 @@ public class HmiNotificationService : INotificationService
     }
 
     /// <summary>
-    /// Only Error maps to the error text; Fatal, Warning and Info all show the in-progress
-    /// text.
+    /// Error and Fatal map to the error text; Warning and Info show the in-progress text.
     /// </summary>
     private string GetMessage(Severity severity)
     {
         switch (severity)
         {
             case Severity.Error:
+            case Severity.Fatal:
                 return HmiResource.ErrorDuringOperation;
             default:
                 return HmiResource.OperationInProgress;
