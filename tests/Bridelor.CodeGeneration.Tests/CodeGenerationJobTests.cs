@@ -1,8 +1,11 @@
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using Bridelor.CodeGeneration.CodeGeneration;
+using Bridelor.CodeGeneration.Plc.Function;
+using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.ProjectItems;
+using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Validation;
 using Calsavex.PlcOpen.Definition;
 
@@ -10,7 +13,8 @@ namespace Bridelor.CodeGeneration.Tests;
 
 /// <summary>
 /// The studio's build runs: the PLCopen project, the grouped code with its diagnostic info and
-/// variable list, and the validation issues of a project that cannot be generated.
+/// variable list, the validation issues of a project that cannot be generated, and a function
+/// template's block.
 /// </summary>
 public class CodeGenerationJobTests
 {
@@ -83,5 +87,21 @@ public class CodeGenerationJobTests
         Assert.True(result.HasErrors);
         Assert.Contains(result.ValidationIssues, issue => issue.Issue.Id.Equals(WellKnownProjectIssueIds.IssueTargetSystemCannotBeEmptyForCodeGeneration));
         Assert.Null(result.Result.types);
+    }
+
+    [Fact]
+    public void TemplatePou_WritesADerivedPointWithItsTypeName_InItsPlainTextInterface()
+    {
+        var template = new FunctionTemplateDto("FB_Pump") { ConnectionPoints = [
+            new("bStart") { Type = WellKnownFunctionConnectionPointTypeId.In, DataType = FunctionConnectionDataTypes.BOOL },
+            new("stData") { Type = WellKnownFunctionConnectionPointTypeId.InOut, DataType = FunctionConnectionDataTypes.derived, DataTypeNameDerived = "ST_Data" }] };
+
+        var pou = FunctionTemplateToFbPou.GenerateTemplatePou(template, new Version(1, 2, 3));
+
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(project)).Serialize(xml, new project { types = new projectTypes { pous = [pou] } });
+        string text = XDocument.Parse(xml.ToString()).Descendants(Tc6 + "data").Single(data => (string?)data.Attribute("name") == "InterfaceAsPlainText").Value;
+        Assert.Contains("bStart : BOOL;", text);
+        Assert.Contains("stData : ST_Data;", text);
     }
 }

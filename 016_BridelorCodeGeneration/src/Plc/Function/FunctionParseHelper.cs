@@ -1,4 +1,5 @@
 using Bridelor.Project.Model.Dto;
+using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 using System.Text;
 
@@ -55,8 +56,12 @@ namespace Bridelor.CodeGeneration.Plc.Function
 
         private static string CreateAssignmentString(FunctionConnectionPointDefinitionDto definition, bool includingAnnotations = false)
         {
-            // Emits the DTO DataType as its string form, for example "bStart : BOOL;".
-            return $"{definition.Name} : {definition.DataType};";
+            // Emits the DTO DataType as its string form, for example "bStart : BOOL;". A derived,
+            // struct or enum point names its type, for example "stData : ST_Data;".
+            var dataType = definition.DataType is FunctionConnectionDataTypes.derived or FunctionConnectionDataTypes.@struct or FunctionConnectionDataTypes.@enum
+                ? definition.DataTypeNameDerived
+                : definition.DataType.ToString();
+            return $"{definition.Name} : {dataType};";
         }
 
         /// <summary>
