@@ -1,4 +1,5 @@
 using Bridelor.CodeGeneration.CodeGeneration;
+using Bridelor.CodeGeneration.Plc.Code;
 using Bridelor.CodeGeneration.Plc.Helper;
 using Bridelor.Project.Model.ProjectItems;
 using Calsavex.PlcOpen.Definition;
@@ -9,7 +10,7 @@ namespace Bridelor.CodeGeneration.Tests;
 /// <summary>
 /// The rules the generated code rests on: the plant checksum the PLC licence block checks, the
 /// PLCopen names made from project names, and the mapping of a parameter's PLC type to its PLCopen
-/// element, name prefix and .NET type.
+/// element, name prefix and .NET type, and the IF part that code is built from.
 /// </summary>
 public class CodeGenerationRuleTests
 {
@@ -45,5 +46,14 @@ public class CodeGenerationRuleTests
         Assert.Equal(element, PlcCodeHelper.Convert(plcType));
         Assert.Equal(prefix, PlcCodeHelper.GetDeclarationPrefix(plcType));
         Assert.Equal(dotNetType, PlcOpenType.ToCSharpType(plcType));
+    }
+
+    [Fact]
+    public void IfPart_WritesLinesAddedThroughTheCodePartInterface_InItsIfBranch()
+    {
+        var ifPart = CodePartIf.If("xStart").ContentIfPart("iCount := 0;");
+        ((ICodePart)ifPart).AddContent("xDone := TRUE;");
+
+        Assert.Equal(["IF xStart THEN", "    iCount := 0;", "    xDone := TRUE;", "END_IF"], ifPart.Build());
     }
 }

@@ -81,8 +81,8 @@ namespace Bridelor.CodeGeneration.Plc.Code
         }
 
         /// <summary>
-        /// Lines added here go into ContentLines, which Build does not use; only ContentIfPart,
-        /// AddElsif and Else content is emitted.
+        /// Lines added here go into ContentLines, indented now, and Build writes them in the IF
+        /// branch after the ContentIfPart lines.
         /// </summary>
         public CodePartIf AddContent(params string[] contentLines)
         {
@@ -114,6 +114,7 @@ namespace Bridelor.CodeGeneration.Plc.Code
                 // indents when adding.
                 result.Add(_indent + ifContent);
             }
+            result.AddRange(ContentLines);
 
             if (_hasElseIf)
             {
