@@ -172,4 +172,16 @@ public class ProjectRuleTests
         Assert.Contains(copy.StepCollection.Steps[0].Group, groups);
         Assert.Contains(copy.ParameterCollection.Parameters[0].Group, groups);
     }
+
+    [Fact]
+    public void Sequence_CopiedWithAParameterList_GivesTheListANewId()
+    {
+        var original = ProjectItemFactory.CreateDefaultSequenceItem("S1");
+        var list = new ParameterListDto("L1");
+        original.ParameterListCollection = original.ParameterListCollection! with { ParameterLists = [list] };
+
+        var copy = Bridelor.Project.Model.ProjectItems.Modification.ItemModification.Copy(original, new(Guid.NewGuid()), new());
+
+        Assert.NotEqual(list.Id, Assert.Single(copy.ParameterListCollection!.ParameterLists).Id);
+    }
 }

@@ -283,6 +283,7 @@ internal static class ItemModification
         return new SequenceIdMappingOldNew()
         {
             OldNewParameter = parameterMapping,
+            OldNewParameterLists = parameterListMapping,
             OldNewDiagramSteps = diagramStepMapping,
             OldNewSteps = stepMapping,
             OldNewZones = zoneMapping,
