@@ -174,14 +174,18 @@ public class ProjectRuleTests
     }
 
     [Fact]
-    public void Sequence_CopiedWithAParameterList_GivesTheListANewId()
+    public void Sequence_CopiedWithAParameterList_GivesTheListANewIdThatItsZonesReferTo()
     {
         var original = ProjectItemFactory.CreateDefaultSequenceItem("S1");
         var list = new ParameterListDto("L1");
         original.ParameterListCollection = original.ParameterListCollection! with { ParameterLists = [list] };
+        var zone = new ZoneDto("Z1");
+        original.ZoneCollection = original.ZoneCollection! with { Zones = [zone with { SpecificInfo = zone.SpecificInfo with { InputParameterList = list.Id } }] };
 
         var copy = Bridelor.Project.Model.ProjectItems.Modification.ItemModification.Copy(original, new(Guid.NewGuid()), new());
 
-        Assert.NotEqual(list.Id, Assert.Single(copy.ParameterListCollection!.ParameterLists).Id);
+        var copiedList = Assert.Single(copy.ParameterListCollection!.ParameterLists);
+        Assert.NotEqual(list.Id, copiedList.Id);
+        Assert.Equal(copiedList.Id, Assert.Single(copy.ZoneCollection.Zones).SpecificInfo.InputParameterList);
     }
 }

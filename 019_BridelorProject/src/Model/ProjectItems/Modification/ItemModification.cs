@@ -781,18 +781,20 @@ internal static class ItemModification
     /// <returns>kopiertes Objekt.</returns>
     private static ZoneSpecificInfoDto CopySpecific(ZoneSpecificInfoDto original, SequenceIdMappingOldNew mapping)
     {
-        // Same approach as for steps: every parameter and zone reference the zone holds is
-        // remapped. A reference not listed here keeps its original id.
+        // Same approach as for steps: every parameter, parameter list and zone reference the zone
+        // holds is remapped. A reference not listed here keeps its original id.
         var zoneSpecificInfo = new ZoneSpecificInfoDto(
             mapping.GetId(original.ZoneId), original.ZoneType, original)
         {
             InputAnalogSetpointParameter = mapping.GetId(original.InputAnalogSetpointParameter),
             InputParameter = mapping.GetId(original.InputParameter),
+            InputParameterList = mapping.GetId(original.InputParameterList),
             WindowParameterUpperLimit = mapping.GetId(original.WindowParameterUpperLimit),
             WindowParameterLowerLimit = mapping.GetId(original.WindowParameterLowerLimit),
             OutputDistribution = mapping.GetId(original.OutputDistribution),
             OutputAnalogSetpointParameter = mapping.GetId(original.OutputAnalogSetpointParameter),
             OutputParameter = mapping.GetId(original.OutputParameter),
+            OutputParameterList = mapping.GetId(original.OutputParameterList),
             ZoneMapped = mapping.GetId(original.ZoneMapped),
         };
 
