@@ -90,6 +90,15 @@ public class ProjectStorageTests
     }
 
     [Fact]
+    public void FunctionConnectionPoint_KeepsItsDescriptionAndVariableNameApart()
+    {
+        var point = new Bridelor.Project.Model.Dto.FunctionConnectionPointDefinitionDto("Valve") { Description = "Main valve" };
+        point.Set(WellKnownFunctionConnectionPointPropertyKeys.VariableName, "bValve");
+
+        Assert.Equal("Main valve", point.Description);
+    }
+
+    [Fact]
     public async Task Repository_AfterAnEmptyFileFailedToLoad_StillSavesFromAnotherThread()
     {
         var folder = Directory.CreateTempSubdirectory("bridelor").FullName;

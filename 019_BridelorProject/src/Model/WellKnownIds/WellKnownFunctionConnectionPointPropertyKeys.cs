@@ -16,7 +16,7 @@ public static class WellKnownFunctionConnectionPointPropertyKeys
     /// An empty string default means no variable name has been entered yet.
     /// </summary>
     public static readonly PropertyKey VariableName =
-        PropertyKey.Create<string>(new PropertyId(Guid.Parse("6745b9e8-97c3-459e-a7a7-a90d6cd04e5d")), string.Empty);
+        PropertyKey.Create<string>(new PropertyId(Guid.Parse("1d308ea7-2783-484f-845b-12c0df2caaa6")), string.Empty);
     
     public static readonly PropertyKey Description =
         PropertyKey.Create<string>(new PropertyId(Guid.Parse("6745b9e8-97c3-459e-a7a7-a90d6cd04e5d")), string.Empty);
