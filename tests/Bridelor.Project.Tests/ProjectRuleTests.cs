@@ -32,6 +32,12 @@ public class ProjectRuleTests
         Assert.Contains(expected, issue.Issue.Message);
     }
 
+    [Fact]
+    public void Text_HoldingTheGivenPattern_IsReported()
+    {
+        Assert.True(ValueValidator.DoesNotContain("Motor-1", "-").HasValue);
+    }
+
     public static TheoryData<string, Func<LogicDiagramDto, LogicDiagramDto>> BrokenDiagrams => new()
     {
         { "IssueLogicDiagramStepNameAlreadyExists", diagram => diagram with { Steps = [.. diagram.Steps, new LogicDiagramStepDto("start") { StepType = StepType.Step }] } },

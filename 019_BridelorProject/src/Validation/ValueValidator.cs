@@ -220,12 +220,8 @@ namespace Bridelor.Project.Validation
 
         public static Maybe<Issue> DoesNotContain(string text, string pattern)
         {
-            // for declarations only this works good because a declaration as
-            // string is never stretched
-            pattern = @"\.";
-
-            // The pattern matches a literal dot, so any '.' rejects the text. A null text makes
-            // Regex.IsMatch throw ArgumentNullException.
+            // The pattern is a regular expression; the callers pass "\." so any '.' rejects the
+            // text. A null text makes Regex.IsMatch throw ArgumentNullException.
             if (Regex.IsMatch(text, pattern))
             {
                 return Issue.Error(WellKnownProjectIssueIds.IssueValueOutOfRangePlcType, $"'{pattern}' is not allowed in '{text}'");
