@@ -43,6 +43,8 @@ internal class LogicDiagramPropertyViewHelper
         { StepType.Jump, WellKnownPropertyViewTypes.StepStandard },
         { StepType.Repeater, WellKnownPropertyViewTypes.StepStandard },
         { StepType.Decision, WellKnownPropertyViewTypes.StepStandard },
+        { StepType.CrossSequenceSender, WellKnownPropertyViewTypes.StepStandard },
+        { StepType.CrossSequenceReceiver, WellKnownPropertyViewTypes.StepStandard },
         { StepType.CrossSequenceSenderGetter, WellKnownPropertyViewTypes.StepStandard },
         { StepType.CrossSequenceSenderSetter, WellKnownPropertyViewTypes.StepStandard },
         { StepType.CrossSequenceReceiverGetter, WellKnownPropertyViewTypes.StepStandard },
