@@ -43,7 +43,7 @@ namespace GarreZa.Features
         /// <summary>
         /// Identifies a sequence inside a sequence group.
         /// </summary>
-        public static readonly PropertyContentTypeId Sequence = new PropertyContentTypeId(Guid.Parse("27d753f9-5459-4fe5-a1e8-d247080db9cf"));                  //Sequence for the Sequenz Group
+        public static readonly PropertyContentTypeId Sequence = new PropertyContentTypeId(Guid.Parse("7a315b54-100f-48a5-8191-876d325f257e"));                  //Sequence for the Sequenz Group
 
         // Polygons
         public static readonly PropertyContentTypeId Default = new PropertyContentTypeId(Guid.Parse("caef1a1f-2d28-4e8c-893a-1fcfa2e0e996"));                 // Default Polygon 

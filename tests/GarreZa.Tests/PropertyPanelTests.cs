@@ -1,5 +1,7 @@
+using System.Reflection;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
+using GarreZa.Features;
 using GarreZa.Features.LogicDiagram.View.PropertyViews;
 using GarreZa.Property.Model;
 using GarreZa.Property.View.Service;
@@ -7,10 +9,19 @@ using GarreZa.Property.View.Service;
 namespace GarreZa.Tests;
 
 /// <summary>
-/// The logic diagram's step property panels, looked up for the steps placed on the diagram.
+/// The property panels, told apart by their content type and looked up for the items shown.
 /// </summary>
-public class LogicDiagramTests
+public class PropertyPanelTests
 {
+    [Fact]
+    public void PropertyViewTypes_EachHaveTheirOwnId()
+    {
+        var ids = typeof(WellKnownPropertyViewTypes).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Select(field => (PropertyContentTypeId)field.GetValue(null)!).ToList();
+
+        Assert.Equal(ids.Count, ids.Distinct().Count());
+    }
+
     [Theory]
     [InlineData(StepType.CrossSequenceSender)]
     [InlineData(StepType.CrossSequenceReceiver)]
