@@ -1,4 +1,5 @@
 using Bridelor.Core;
+using Bridelor.Core.BridelorCreatorTypes.HMIPage;
 using Newtonsoft.Json;
 
 namespace Bridelor.Core.Tests;
@@ -14,6 +15,15 @@ public class SeoProjectFileTests
         TypeNameHandling = TypeNameHandling.Auto,
         PreserveReferencesHandling = PreserveReferencesHandling.Objects,
         ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+    };
+
+    /// <summary>How the studio opens a project or imports a hardware zone: the same settings, with the model's binder.</summary>
+    private static readonly JsonSerializerSettings OpenSettings = new()
+    {
+        TypeNameHandling = TypeNameHandling.Auto,
+        PreserveReferencesHandling = PreserveReferencesHandling.Objects,
+        ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+        SerializationBinder = new ModelTypesBinder(),
     };
 
     [Fact]
@@ -58,5 +68,49 @@ public class SeoProjectFileTests
         Assert.Same(openedSequence.Drivers[0], openedSequence.Drivers[0].Outputs[0].ParentDriver);
         Assert.Equal("Sequence1.rSpeed", openedSequence.Parameters[0].VariableNameFullyQualified);
         Assert.Equal(json, JsonConvert.SerializeObject(opened, Formatting.Indented, SeoSettings));
+    }
+
+    [Fact]
+    public void SavedProjectAndExportedHardwareZone_OpenThroughTheModelTypesBinder()
+    {
+        var project = new BridelorCreatorProjectSettings { ProjectName = "Line1", ProjectFilePath = "Line1.seo" };
+        var plant = new BridelorCreatorPlant { Name = "Plant" };
+        var hwZone = new BridelorCreatorHwZone { Name = "HwZone1", ParentPlant = plant };
+        var sequence = new BridelorCreatorSequence { Name = "Sequence1", ParentHwZone = hwZone };
+        project.BridelorCreatorPlants.Add(plant);
+        plant.HwZones.Add(hwZone);
+        hwZone.Sequences.Add(sequence);
+        var input = new BridelorCreatorZoneIn { ID = Guid.NewGuid(), Name = "Sensor", ZoneValueIndex = sequence.GetNextZoneId() };
+        sequence.Zones.Add(input);
+        sequence.AddStep();
+        sequence.AddTimerSystemZones(sequence.AddStepTimer());
+        sequence.AddRepeaterSystemZones(sequence.AddStepRepeater());
+        var driver = new BridelorCreatorDriver { Name = "FB_Valve", FriendlyName = "Valve1" };
+        driver.Outputs.Add(new BridelorCreatorDriverOutput { Name = "xOpen", ZoneIn = input, ParentDriver = driver });
+        sequence.Drivers.Add(driver);
+        var page = new HMIPageItem { Name = "Page1" };
+        page.ShapeBinds.Add(new HMIBindItem { ShapeId = "Lamp1", Tag = input });
+        project.HMIPages.Add(page);
+        var exportSettings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects };
+
+        var projectJson = JsonConvert.SerializeObject(project, Formatting.Indented, SeoSettings);
+        var hwZoneJson = JsonConvert.SerializeObject(hwZone, Formatting.Indented, exportSettings);
+
+        Assert.Contains("\"$type\"", hwZoneJson);
+        Assert.Equal(projectJson, JsonConvert.SerializeObject(JsonConvert.DeserializeObject<BridelorCreatorProjectSettings>(projectJson, OpenSettings), Formatting.Indented, SeoSettings));
+        Assert.Equal(hwZoneJson, JsonConvert.SerializeObject(JsonConvert.DeserializeObject<BridelorCreatorHwZone>(hwZoneJson, OpenSettings), Formatting.Indented, exportSettings));
+    }
+
+    [Fact]
+    public void ProjectFile_NamingATypeOutsideTheModel_IsRefused()
+    {
+        var project = new BridelorCreatorProjectSettings { ProjectName = "Line1" };
+        var page = new HMIPageItem { Name = "Page1" };
+        page.ShapeBinds.Add(new HMIBindItem { ShapeId = "Label1", Tag = new List<string> { "Text" } });
+        project.HMIPages.Add(page);
+
+        var json = JsonConvert.SerializeObject(project, SeoSettings);
+
+        Assert.Throws<JsonSerializationException>(() => JsonConvert.DeserializeObject<BridelorCreatorProjectSettings>(json, OpenSettings));
     }
 }

@@ -601,7 +601,7 @@ namespace GarreZa.Pages.Main.View
                         using (var reader = new StreamReader(dlg.FileName))
                         {
                             var json = reader.ReadToEnd();
-                            importedHwZone = JsonConvert.DeserializeObject<BridelorCreatorHwZone>(json, new JsonSerializerSettings() { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects });
+                            importedHwZone = JsonConvert.DeserializeObject<BridelorCreatorHwZone>(json, new JsonSerializerSettings() { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects, SerializationBinder = new ModelTypesBinder() });
 
                             Telemetry.TrackEvent($"Hardware zone import | Sequences: {importedHwZone.Sequences.Count}");
                         }
