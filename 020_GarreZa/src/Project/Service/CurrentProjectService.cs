@@ -841,7 +841,8 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
             {
                 TypeNameHandling = Newtonsoft.Json.TypeNameHandling.Auto,
                 PreserveReferencesHandling = Newtonsoft.Json.PreserveReferencesHandling.Objects,
-                ReferenceLoopHandling = Newtonsoft.Json.ReferenceLoopHandling.Ignore
+                ReferenceLoopHandling = Newtonsoft.Json.ReferenceLoopHandling.Ignore,
+                SerializationBinder = new ModelTypesBinder()
             });
 
             if (loadedProject.ContactDetails == null)
