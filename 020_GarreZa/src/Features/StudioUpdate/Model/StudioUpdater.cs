@@ -8,8 +8,13 @@ namespace GarreZa.Features.StudioUpdate.Model;
 
 internal static class StudioUpdater
 {
-    private const string ConnectionString =
-        "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net";
+    /// <summary>
+    /// The update server's connection string, with its account key, is not shipped in the program: it
+    /// is read from the environment variable GARREZA_UPDATE_STORAGE_CONNECTION_STRING.
+    /// </summary>
+    private static string ConnectionString =>
+        Environment.GetEnvironmentVariable("GARREZA_UPDATE_STORAGE_CONNECTION_STRING")
+        ?? throw new InvalidOperationException("The update server is not set: GARREZA_UPDATE_STORAGE_CONNECTION_STRING is missing.");
 
     private const string ContainerName = "setups2025";
 
