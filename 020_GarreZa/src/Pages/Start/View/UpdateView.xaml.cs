@@ -34,7 +34,8 @@ namespace GarreZa.Pages.Start.View
 
         public string InfoText { get; set; } = "Starting download Garreza...";
 
-        private string connString = "DefaultEndpointsProtocol=https;AccountName=<storage-account-name>;AccountKey=<storage-account-key>;EndpointSuffix=core.windows.net";
+        private string connString => Environment.GetEnvironmentVariable("GARREZA_UPDATE_STORAGE_CONNECTION_STRING")
+            ?? throw new InvalidOperationException("The update server is not set: GARREZA_UPDATE_STORAGE_CONNECTION_STRING is missing.");
         private string containerName = "setups";
 
         public string BlobPath { get; set; }
