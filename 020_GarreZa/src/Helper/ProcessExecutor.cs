@@ -68,9 +68,8 @@ namespace GarreZa.Helper
             // Without shell execute the file is started directly rather than through a file
             // association.
             var process = Execute(filename, false);
-            // Waits at most 5000 ms. If the process is still running, reading ExitCode throws
-            // InvalidOperationException.
-            process.WaitForExit(5000);
+            // Waits until the process has ended, so that its ExitCode can be read.
+            process.WaitForExit();
             return process.ExitCode;
         }
 
