@@ -2,9 +2,13 @@ using Bridelor.Project.Model.Dto;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Types;
 using Calsavex.PlcOpen.Types;
+using System.Reflection;
 using GarreZa.Common;
+using GarreZa.Features.LogicDiagram.View.PropertyViews;
 using GarreZa.Features.SystemLayer.View;
+using GarreZa.Features.SystemLayer.View.Property;
 using GarreZa.Pages.Helper;
+using GarreZa.Property.Model;
 
 namespace GarreZa.Tests;
 
@@ -95,5 +99,19 @@ public class SystemLayerTableTests
     public void ParameterValue_IsCheckedAgainstTheRangeOfItsPlcType(PlcOpenSimpleDataTypes type, double? value, bool isValid)
     {
         Assert.Equal(isValid, PlcOpenValueValidator.ValidatePlcDataType(type, value, "column limit min").IsValid);
+    }
+
+    [Fact]
+    public void MemoryResetZone_IsSavedFromItsPanelWithItsStoredInputInversion()
+    {
+        var stored = new ZoneDto("Reset") { SpecificInfo = new ZoneSpecificInfoDto(default, ZoneType.MemoryReset) };
+        var panel = new ZoneMemResetPropertyView(PropertyIdSet.Create(default, default, default), ZoneType.MemoryReset)
+        {
+            ZoneInfo = new ZoneInfoData { ZoneName = "Reset" },
+            Group = new ButtonSelectionSet<GroupInfoId>()
+        };
+        typeof(ZonePropertyBaseView).GetProperty("DtoData", BindingFlags.NonPublic | BindingFlags.Instance)!.SetValue(panel, stored);
+
+        Assert.False(panel.GetData().SpecificInfo.VirtualInputInverted);
     }
 }

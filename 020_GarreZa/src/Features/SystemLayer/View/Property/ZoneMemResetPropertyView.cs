@@ -5,7 +5,7 @@ using Bridelor.Project.Model.Dto;
 namespace GarreZa.Features.SystemLayer.View.Property;
 
 /// <summary>
-/// Panel for a memory reset zone. Beyond the common fields, it only writes VirtualInputInverted.
+/// Panel for a memory reset zone: the common fields only; the stored VirtualInputInverted is kept.
 /// </summary>
 internal class ZoneMemResetPropertyView(PropertyIdSet propertyIdSet, Bridelor.Project.Model.Types.ZoneType zoneType)
     : ZonePropertyBaseView(propertyIdSet, zoneType)
@@ -15,10 +15,10 @@ internal class ZoneMemResetPropertyView(PropertyIdSet propertyIdSet, Bridelor.Pr
         ZoneDto dto = DtoData;
         ZoneSpecificInfoDto baseInfo = DtoData.SpecificInfo;
 
-        // VirtualInputInverted is always written as true, whatever the stored value was.
+        // The panel has no field for VirtualInputInverted, so the stored value is written back.
         ZoneSpecificInfoDto specificInfo = new(baseInfo.ZoneId, baseInfo.ZoneType, baseInfo)
         {
-            VirtualInputInverted = true,
+            VirtualInputInverted = baseInfo.VirtualInputInverted,
         };
 
         ZoneDto data = dto with
