@@ -6,6 +6,7 @@ using Bridelor.Project.Storage;
 using GarreZa.Driver.Services;
 using GarreZa.FileHandle;
 using GarreZa.Features.RecentProjectItems.Model;
+using GarreZa.Project.Model.ProjectItems;
 using GarreZa.Project.Model.Services;
 using GarreZa.Project.Service;
 using GarreZa.Project.Storage.Repository.FileRepositories;
@@ -59,5 +60,13 @@ public class SolutionTests
 
         solutions.UnregisterSolution();
         Assert.True(solutions.LoadedSolutionInfo.HasNoValue);
+    }
+
+    [Fact]
+    public void NewProjectTexts_HoldTheGroupsText()
+    {
+        var groups = Assert.Single(SystemLocalizationNew.GetDefaults(), text => text.Id.Equals(SystemLocalizationNew.Groups));
+
+        Assert.Equal(("Groups", "Groups"), (groups.Key, groups.DefaultLocalization));
     }
 }

@@ -714,6 +714,14 @@ internal static class SystemLocalizationNew
         new("")
         {
             LcidLocalizationPair = new Dictionary<LanguageCodeIdentifier, string>(),
+            Key = "Groups",
+            Id = Groups,
+            DefaultLocalization = "Groups",
+            Type = LocalizationType.Internal
+        },
+        new("")
+        {
+            LcidLocalizationPair = new Dictionary<LanguageCodeIdentifier, string>(),
             Key = "HardwareZoneAutomaticRelease",
             Id = HardwareZoneAutomaticRelease,
             DefaultLocalization = "Hardware Zone Automatic Release",
