@@ -1,6 +1,4 @@
 using System.Net;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
 using System.Text;
 using Calsavex.AppFactory;
 using Calsavex.Remote;
@@ -44,12 +42,7 @@ public class AppServicesAndRemoteTests
     {
         _ = Registered.Value;
         Assert.NotNull(AppServices.GetService<IRemoteControlServer>());
-        var address = NetworkInterface.GetAllNetworkInterfaces()
-            .SelectMany(n => n.GetIPProperties().UnicastAddresses)
-            .Select(a => a.Address)
-            .First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
-
-        var help = await new RemoteControlClient().ExecuteCommand(address, "help");
+        var help = await new RemoteControlClient().ExecuteCommand(IPAddress.Parse("127.0.0.2"), "help");
 
         Assert.Equal(RemoteControlExitCodes.Timeout, help.ExitCode);
     }
