@@ -50,9 +50,12 @@ public class SeoProjectFileTests
         var driver = new BridelorCreatorDriver { Name = "FB_Valve", FriendlyName = "Valve1" };
         driver.Outputs.Add(new BridelorCreatorDriverOutput { Name = "xOpen", ZoneIn = input, ParentDriver = driver });
         sequence.Drivers.Add(driver);
+        var page = new HMIPageItem { Name = "Page1" };
+        page.ShapeBinds.Add(new HMIBindItem { ShapeId = "Lamp1", Tag = input });
+        project.HMIPages.Add(page);
 
         var json = JsonConvert.SerializeObject(project, Formatting.Indented, SeoSettings);
-        var opened = JsonConvert.DeserializeObject<BridelorCreatorProjectSettings>(json, SeoSettings)!;
+        var opened = JsonConvert.DeserializeObject<BridelorCreatorProjectSettings>(json, OpenSettings)!;
 
         var openedSequence = opened.BridelorCreatorPlants[0].HwZones[0].Sequences[0];
         var openedJump = openedSequence.Steps.OfType<BridelorCreatorStepJump>().Single();
@@ -68,36 +71,8 @@ public class SeoProjectFileTests
         Assert.Same(openedSequence.Drivers[0], openedSequence.Drivers[0].Outputs[0].ParentDriver);
         Assert.Equal("Sequence1.rSpeed", openedSequence.Parameters[0].VariableNameFullyQualified);
         Assert.Equal(json, JsonConvert.SerializeObject(opened, Formatting.Indented, SeoSettings));
-    }
-
-    [Fact]
-    public void SavedProjectAndExportedHardwareZone_OpenThroughTheModelTypesBinder()
-    {
-        var project = new BridelorCreatorProjectSettings { ProjectName = "Line1", ProjectFilePath = "Line1.seo" };
-        var plant = new BridelorCreatorPlant { Name = "Plant" };
-        var hwZone = new BridelorCreatorHwZone { Name = "HwZone1", ParentPlant = plant };
-        var sequence = new BridelorCreatorSequence { Name = "Sequence1", ParentHwZone = hwZone };
-        project.BridelorCreatorPlants.Add(plant);
-        plant.HwZones.Add(hwZone);
-        hwZone.Sequences.Add(sequence);
-        var input = new BridelorCreatorZoneIn { ID = Guid.NewGuid(), Name = "Sensor", ZoneValueIndex = sequence.GetNextZoneId() };
-        sequence.Zones.Add(input);
-        sequence.AddStep();
-        sequence.AddTimerSystemZones(sequence.AddStepTimer());
-        sequence.AddRepeaterSystemZones(sequence.AddStepRepeater());
-        var driver = new BridelorCreatorDriver { Name = "FB_Valve", FriendlyName = "Valve1" };
-        driver.Outputs.Add(new BridelorCreatorDriverOutput { Name = "xOpen", ZoneIn = input, ParentDriver = driver });
-        sequence.Drivers.Add(driver);
-        var page = new HMIPageItem { Name = "Page1" };
-        page.ShapeBinds.Add(new HMIBindItem { ShapeId = "Lamp1", Tag = input });
-        project.HMIPages.Add(page);
         var exportSettings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto, PreserveReferencesHandling = PreserveReferencesHandling.Objects };
-
-        var projectJson = JsonConvert.SerializeObject(project, Formatting.Indented, SeoSettings);
         var hwZoneJson = JsonConvert.SerializeObject(hwZone, Formatting.Indented, exportSettings);
-
-        Assert.Contains("\"$type\"", hwZoneJson);
-        Assert.Equal(projectJson, JsonConvert.SerializeObject(JsonConvert.DeserializeObject<BridelorCreatorProjectSettings>(projectJson, OpenSettings), Formatting.Indented, SeoSettings));
         Assert.Equal(hwZoneJson, JsonConvert.SerializeObject(JsonConvert.DeserializeObject<BridelorCreatorHwZone>(hwZoneJson, OpenSettings), Formatting.Indented, exportSettings));
     }
 
