@@ -20,7 +20,7 @@ public class ValuePagesTests : HmiTestContext
     public void TestPageShowsTheSimulatedValuesAndTogglesOne()
     {
         var page = Render<TestPage>();
-        Assert.Contains("Plant.DoorOpen = False", page.Markup);
+        page.WaitForAssertion(() => Assert.Contains("Plant.DoorOpen = False", page.Markup), Wait);
 
         page.FindAll("button").First(b => b.TextContent.Contains("Toggle Value")).Click();
 
