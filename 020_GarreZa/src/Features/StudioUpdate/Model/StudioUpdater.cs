@@ -12,7 +12,7 @@ internal static class StudioUpdater
     /// The update server's connection string, with its account key, is not shipped in the program: it
     /// is read from the environment variable GARREZA_UPDATE_STORAGE_CONNECTION_STRING.
     /// </summary>
-    private static string ConnectionString =>
+    internal static string ConnectionString =>
         Environment.GetEnvironmentVariable("GARREZA_UPDATE_STORAGE_CONNECTION_STRING")
         ?? throw new InvalidOperationException("The update server is not set: GARREZA_UPDATE_STORAGE_CONNECTION_STRING is missing.");
 

@@ -34,8 +34,7 @@ namespace GarreZa.Pages.Start.View
 
         public string InfoText { get; set; } = "Starting download Garreza...";
 
-        private string connString => Environment.GetEnvironmentVariable("GARREZA_UPDATE_STORAGE_CONNECTION_STRING")
-            ?? throw new InvalidOperationException("The update server is not set: GARREZA_UPDATE_STORAGE_CONNECTION_STRING is missing.");
+        private string connString => GarreZa.Features.StudioUpdate.Model.StudioUpdater.ConnectionString;
         private string containerName = "setups";
 
         public string BlobPath { get; set; }
