@@ -15,11 +15,9 @@ internal class ZoneMemResetPropertyView(PropertyIdSet propertyIdSet, Bridelor.Pr
         ZoneDto dto = DtoData;
         ZoneSpecificInfoDto baseInfo = DtoData.SpecificInfo;
 
-        // The panel has no field for VirtualInputInverted, so the stored value is written back.
-        ZoneSpecificInfoDto specificInfo = new(baseInfo.ZoneId, baseInfo.ZoneType, baseInfo)
-        {
-            VirtualInputInverted = baseInfo.VirtualInputInverted,
-        };
+        // The panel has no field of the specific info, so it is written back as stored,
+        // VirtualInputInverted included.
+        ZoneSpecificInfoDto specificInfo = new(baseInfo.ZoneId, baseInfo.ZoneType, baseInfo);
 
         ZoneDto data = dto with
         {
