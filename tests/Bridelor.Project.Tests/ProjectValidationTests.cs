@@ -46,4 +46,18 @@ public class ProjectValidationTests
         Assert.True(issue.HasValue);
         Assert.Equal(WellKnownProjectIssueIds.IssueParameterNotExist, issue.Value.Id);
     }
+
+    [Fact]
+    public void Cmz_InWindowModeValidatedWithoutAParameterScope_ReturnsAResult()
+    {
+        var cmz = new CmzDto("Level")
+        {
+            Id = new CmzId(Guid.NewGuid()), Name = "Level", Description = "", CmzType = CmzType.Standard, SpecialCmzType = default,
+            VariableName = "", PlcOpenType = PlcOpenSimpleDataTypes.INT, Title = "", DisplayText = "", Inverted = false, DeclareAsInput = false,
+            AutoReset = false, ErrorDelay = 0, ParameterMode = ParameterMode.Window, ConnectedParameter = new ParameterId(Guid.NewGuid()),
+            ParameterWindowLower = new ParameterId(Guid.NewGuid()), ParameterWindowUpper = new ParameterId(Guid.NewGuid()), Group = default
+        };
+
+        Assert.False(CmzValidator.Validate(cmz).HasValue);
+    }
 }

@@ -106,8 +106,14 @@ public static class CmzValidator
             return Issue.Error(WellKnownProjectIssueIds.IssueAllParametersNeededForWindow, "All parameters must be selected for Window");
         }
 
+        // Without a scope no existence or compatibility check is made, as for the other modes.
+        if (scopedParameter == null)
+        {
+            return Maybe.Nothing<Issue>();
+        }
+
         // Existence is checked before compatibility, so the compatibility check only sees ids that
-        // are present. A null scopedParameter throws here.
+        // are present.
         var result = ValidateParameterExists(scopedParameter, cmz.ConnectedParameter, cmz.ParameterWindowLower, cmz.ParameterWindowUpper);
         if (result.HasValue)
         {
