@@ -60,4 +60,10 @@ public class ProjectValidationTests
 
         Assert.False(CmzValidator.Validate(cmz).HasValue);
     }
+
+    [Fact]
+    public void Value_ThatIsNoNumber_IsNotInRange()
+    {
+        Assert.False(ValueValidator.IsInRange("abc", "-1", "1"));
+    }
 }

@@ -75,14 +75,13 @@ namespace Bridelor.Project.Validation
                 | NumberStyles.AllowThousands 
                 | NumberStyles.AllowExponent;
 
-            // The TryParse results are ignored, so text that does not parse counts as 0 and "abc"
-            // lies within "-1".."1". Parsing uses the current culture: where ',' is the decimal
-            // separator and '.' a group separator, "1.5" reads as 15.
-            double.TryParse(value, styles, NumberFormatInfo.CurrentInfo, out var valueAsDouble);
-            double.TryParse(min, styles, NumberFormatInfo.CurrentInfo, out var minAsDouble);
-            double.TryParse(max, styles, NumberFormatInfo.CurrentInfo, out var maxAsDouble);
-
-            return valueAsDouble >= minAsDouble && valueAsDouble <= maxAsDouble;
+            // Text that does not parse makes the result false, as a null does in the overload above.
+            // Parsing uses the current culture: where ',' is the decimal separator and '.' a group
+            // separator, "1.5" reads as 15.
+            return double.TryParse(value, styles, NumberFormatInfo.CurrentInfo, out var valueAsDouble)
+                && double.TryParse(min, styles, NumberFormatInfo.CurrentInfo, out var minAsDouble)
+                && double.TryParse(max, styles, NumberFormatInfo.CurrentInfo, out var maxAsDouble)
+                && valueAsDouble >= minAsDouble && valueAsDouble <= maxAsDouble;
         }
 
         public static string ReplaceDecimalPlacesIfNecessary(string value)
