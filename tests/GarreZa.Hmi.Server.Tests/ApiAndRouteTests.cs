@@ -50,6 +50,10 @@ public class ApiAndRouteTests(HmiServerFactory factory) : IClassFixture<HmiServe
     }
 
     [Fact]
+    public async Task FindingAnUnknownUserAnswersNotFound() =>
+        Assert.Equal(HttpStatusCode.NotFound, (await Client().GetAsync(Api + "find/nobody")).StatusCode);
+
+    [Fact]
     public async Task WrongPasswordIsRefusedAndTheTestPostNeedsItsPermission()
     {
         var client = Client();

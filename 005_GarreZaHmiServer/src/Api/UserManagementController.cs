@@ -28,9 +28,14 @@ public class UserManagementController : ControllerBase
     [ProducesResponseType(StatusCodes.Status200OK, Type = typeof(string))]
     [ProducesResponseType(StatusCodes.Status500InternalServerError)]
     [ProducesResponseType(StatusCodes.Status400BadRequest)]
-    public async Task<string> Find(string username)
+    [ProducesResponseType(StatusCodes.Status404NotFound)]
+    public async Task<ActionResult<string>> Find(string username)
     {
         var appUser = await _bridelorAuthenticationService.Find(username);
+        if (appUser.HasNoValue)
+        {
+            return NotFound();
+        }
         var userSetting = await Map(appUser.Value);
 
         var jsonResult = JsonSerializer.Serialize(userSetting);
