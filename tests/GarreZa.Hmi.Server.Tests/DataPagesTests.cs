@@ -25,6 +25,19 @@ public class DataPagesTests : HmiTestContext
     }
 
     [Fact]
+    public void DataRecordsLabelTheTimeAxisWithHourAndMinute()
+    {
+        var start = DateTimeOffset.Now;
+        Thread.Sleep(2500);
+
+        var page = Render<DataRecordPage>();
+
+        page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("text.chart-label")), Wait);
+        var times = new[] { start, DateTimeOffset.Now }.Select(time => $"{time.Hour}:{time.Minute}").ToList();
+        Assert.All(page.FindAll("text.chart-label"), label => Assert.Contains(label.TextContent, times));
+    }
+
+    [Fact]
     public void DashboardShowsItsFiveWidgets()
     {
         Thread.Sleep(1500);

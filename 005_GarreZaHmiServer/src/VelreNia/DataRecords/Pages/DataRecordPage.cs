@@ -57,7 +57,7 @@ public class DataRecordPage : Microsoft.AspNetCore.Components.ComponentBase
             .processInfoValues
             .Select(
                 s =>
-                    s.Values.Item1.Minute.ToString() + ":" + s.Values.Item1.Second.ToString()
+                    s.Values.Item1.Hour.ToString() + ":" + s.Values.Item1.Minute.ToString()
             )
             .ToList();
 
