@@ -43,6 +43,21 @@ public class CodeGenerationJobTests
     }
 
     [Fact]
+    public void GenerateXml_GivesTheZoneReleaseInputTheAddressOfItsOwnFlag()
+    {
+        var project = TestProject.Create();
+        var hardwareZone = project.Plants[0].HardwareZones[0];
+        hardwareZone.HardwareZoneInfo = hardwareZone.HardwareZoneInfo with { ReleaseHardwareAddress = true };
+
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(project)).Serialize(xml, PlcCodeGenerator.GenerateXml(project, new Version(1, 2, 3)).Result);
+
+        var ios = XDocument.Parse(xml.ToString()).Descendants(Tc6 + "globalVars").Single(gvl => (string?)gvl.Attribute("name") == $"GVL_{hardwareZone.HardwareZoneInfo.Name}_IOs");
+        Assert.Equal("%I*", (string?)ios.Elements(Tc6 + "variable").Single(v => (string?)v.Attribute("name") == "xRelease").Attribute("address"));
+        Assert.Null(ios.Elements(Tc6 + "variable").Single(v => (string?)v.Attribute("name") == "xFaultReset").Attribute("address"));
+    }
+
+    [Fact]
     public void Generate_GivesTheCodeAsTextTheDiagnosticInfoAndTheVariableList()
     {
         var project = TestProject.Create();

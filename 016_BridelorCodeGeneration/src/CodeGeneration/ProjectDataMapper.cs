@@ -473,6 +473,7 @@ internal static class ProjectDataMapper
 			SafetyFunctionHardwareAddress = hwz.HardwareZoneInfo.SafetyFunctionHardwareAddress,
 			EmergencyStopRelayHardwareAddress = hwz.HardwareZoneInfo.EmergencyStopRelayHardwareAddress,
 			FaultResetHardwareAddress = hwz.HardwareZoneInfo.FaultResetHardwareAddress,
+			ReleaseHardwareAddress = hwz.HardwareZoneInfo.ReleaseHardwareAddress,
 			LampTestHardwareAddress = hwz.HardwareZoneInfo.LampTestHardwareAddress,
 			AutoLampHardwareAddress = hwz.HardwareZoneInfo.AutoLampHardwareAddress,
 			SafetyGateLampHardwareAddress = hwz.HardwareZoneInfo.SafetyGateLampHardwareAddress,

@@ -66,6 +66,8 @@ internal class CodeGenInfoHwZone
 
     public bool FaultResetHardwareAddress { get; set; }
 
+    public bool ReleaseHardwareAddress { get; set; }
+
     public bool LampTestHardwareAddress { get; set; }
 
     public bool AutoLampHardwareAddress { get; set; }

@@ -1009,7 +1009,7 @@ internal static class HelperHwZone
         lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XFAULTRESET).SetComment("Zone fault reset"));
 
-        assignHardwareAddress = info.FaultResetHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
+        assignHardwareAddress = info.ReleaseHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
         lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
             .SetName(P_XRELEASE).SetComment("Zone auto release"));
 
