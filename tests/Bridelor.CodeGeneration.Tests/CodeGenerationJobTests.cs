@@ -58,6 +58,21 @@ public class CodeGenerationJobTests
     }
 
     [Fact]
+    public void GenerateXml_GivesTheZoneLampsOutputAddresses()
+    {
+        var project = TestProject.Create();
+        var hardwareZone = project.Plants[0].HardwareZones[0];
+        hardwareZone.HardwareZoneInfo = hardwareZone.HardwareZoneInfo with { AutoLampHardwareAddress = true, SafetyGateLampHardwareAddress = true,
+            EmergencyStopLampHardwareAddress = true, EocLampHardwareAddress = true };
+
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(project)).Serialize(xml, PlcCodeGenerator.GenerateXml(project, new Version(1, 2, 3)).Result);
+
+        var ios = XDocument.Parse(xml.ToString()).Descendants(Tc6 + "globalVars").Single(gvl => (string?)gvl.Attribute("name") == $"GVL_{hardwareZone.HardwareZoneInfo.Name}_IOs");
+        Assert.Equal(["%Q*", "%Q*", "%Q*", "%Q*"], ios.Elements(Tc6 + "variable").Where(v => ((string)v.Attribute("name")!).EndsWith("Lamp")).Select(v => (string?)v.Attribute("address")));
+    }
+
+    [Fact]
     public void Generate_GivesTheCodeAsTextTheDiagnosticInfoAndTheVariableList()
     {
         var project = TestProject.Create();

@@ -1018,19 +1018,19 @@ internal static class HelperHwZone
             .SetName(P_XLAMPTEST).SetComment("Zone lamp test"));
 
         assignHardwareAddress = info.AutoLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetOutputAddress(assignHardwareAddress)
             .SetName(P_XAUTOLAMP).SetComment("Zone automatic lamp indication"));
 
         assignHardwareAddress = info.SafetyGateLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetOutputAddress(assignHardwareAddress)
             .SetName(P_XSAFETYGATELAMP).SetComment("Zone safety gate lamp indication"));
 
         assignHardwareAddress = info.EmergencyStopLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetOutputAddress(assignHardwareAddress)
             .SetName(P_XEMERGENCYSTOPLAMP).SetComment("Zone emergency stop lamp indication"));
 
         assignHardwareAddress = info.EocLampHardwareAddress && !settings.RemoveHardwareAddressDeclarations;
-        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetInputAddress(assignHardwareAddress)
+        lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute).SetOutputAddress(assignHardwareAddress)
             .SetName(P_XEOCLAMP).SetComment("Zone stop at end of cycle lamp indication"));
 
         lb.AddVariable(VarInfo.Bool(settings.PlcAccessAttribute)
