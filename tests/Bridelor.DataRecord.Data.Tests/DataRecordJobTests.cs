@@ -60,6 +60,22 @@ public sealed class DataRecordJobTests : IDisposable
     }
 
     [Fact]
+    public void Generate_GivesTheEventRecorderAResetThatClearsItsOverflow()
+    {
+        var overview = new ProjectSequenceOverview { ExportFolderPath = @"D:\Records", Version = new Version(1, 2, 3) };
+        overview.SequenceInfos.Add(new SequenceInfo { Id = Guid.NewGuid(), PlcName = "Filling", SizeAHmiArray = 13 });
+        overview.CountSequences = overview.SequenceInfos.Count;
+
+        var result = DataRecordCodeGenerator.Generate(new PlcSettings { SequenceData = overview, TargetSystemModel = TargetSystemModel.BeckhoffTwinCAT3 });
+
+        var xml = new StringWriter();
+        new XmlSerializer(typeof(project)).Serialize(xml, result.Result);
+        var recorder = XDocument.Parse(xml.ToString()).Descendants(Tc6 + "pou").Single(pou => (string?)pou.Attribute("name") == "FB_SequenceEventRecorder");
+        var reset = recorder.Descendants().Single(method => method.Name.LocalName == "Method" && (string?)method.Attribute("name") == "M_Reset");
+        Assert.Contains("xOverflow := FALSE;", reset.Value);
+    }
+
+    [Fact]
     public async Task TestCsv_IsImportedIntoSqLite_AndReported()
     {
         var csvFolder = Directory.CreateDirectory(Path.Combine(_folder, "csv")).FullName;

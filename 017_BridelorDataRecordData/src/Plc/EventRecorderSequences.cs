@@ -402,8 +402,8 @@ internal static class EventRecorderSequences
     }
 
     /// <summary>
-    /// Builds M_Reset. It empties the buffer logically by resetting the write index, without
-    /// clearing the stored entries. It then records the current mode as the first new events, using
+    /// Builds M_Reset. It empties the buffer logically by resetting the write index and the overflow
+    /// flag, without clearing the stored entries. It then records the current mode as the first new events, using
     /// info2 = 0 instead of -1 to mark them as state after a reset.
     /// </summary>
     private static FBMethodBuilder CreateResetMethodRecord()
@@ -414,6 +414,7 @@ internal static class EventRecorderSequences
 
         code.AppendLine("diWriteIndex := 0;");
         code.AppendLine("nTimeSinceLastResetMs := 0;");
+        code.AppendLine("xOverflow := FALSE;");
 
         code.AppendLine("");
         // Manual release returns early, so the automatic entries below are written only when
@@ -495,8 +496,7 @@ internal static class EventRecorderSequences
         code.AppendLine("");
         code.AppendLine("");
         // The last valid index is never written, so a buffer with upper bound N holds N entries (0
-        // to N-1). Once full, every later call fails until M_Reset, and xOverflow stays TRUE
-        // because nothing here clears it.
+        // to N-1). Once full, every later call fails and xOverflow stays TRUE until M_Reset.
         code.AppendLine("IF diWriteIndex >= diBufferMaxIndex THEN");
         code.Indent().AppendLine("xOverflow := TRUE;");
         code.Indent().AppendLine("M_AppendEvent := FALSE;");
