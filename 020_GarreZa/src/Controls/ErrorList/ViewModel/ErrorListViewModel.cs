@@ -307,14 +307,14 @@ internal partial class ErrorListViewModel : ViewModelBase
     }
 
     /// <summary>
-    /// Only resets the toggles; the visible items and counts stay as they are until the next
-    /// refresh.
+    /// Turns every toggle on and refreshes the visible items and counts.
     /// </summary>
     internal void ResetSeverityFilters()
     {
         FilterErrors = true;
         FilterWarnings = true;
         FilterInfos = true;
+        RefreshEntries(_allItems);
     }
 
     /// <summary>
