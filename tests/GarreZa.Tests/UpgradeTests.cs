@@ -1,6 +1,8 @@
+using System.Reflection;
 using Bridelor.Core;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
+using Bridelor.Project.Model.Storage.File;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Storage;
@@ -78,5 +80,20 @@ public class UpgradeTests
         Assert.Equal((diagram.Steps[0].Id, diagram.Steps[1].Id), (link.Source, link.Target));
         var target = Assert.Single(await new TargetSystemInfoService(repositories).GetAll());
         Assert.Equal(TargetSystemModel.BoschctrlXCORE, target.TargetSystemModel);
+    }
+
+    [Fact]
+    public void CrossInterlockFlags_BecomeInterlocksOfTheirSourceZone()
+    {
+        var sensor = new BridelorCreatorZoneIn { ID = Guid.NewGuid(), ZoneValueIndex = 0 };
+        var door = new BridelorCreatorZoneIn { ID = Guid.NewGuid(), ZoneValueIndex = 1 };
+        sensor.ZoneCrossInterlockValues.Add(false);
+        sensor.ZoneCrossInterlockValues.Add(true);
+
+        var interlocks = (List<ZoneInterlockEntity>)typeof(ProjectUpgradeHelper).GetMethod("GetInterlocksFromZones", BindingFlags.NonPublic | BindingFlags.Static)!
+            .Invoke(null, [new List<BridelorCreatorZoneBase> { sensor, door }])!;
+
+        var value = Assert.Single(interlocks.Single(interlock => interlock.SourceZoneId.Equals(new ZoneId(sensor.ID))).Values);
+        Assert.Equal(new ZoneId(door.ID), value.TargetZone);
     }
 }

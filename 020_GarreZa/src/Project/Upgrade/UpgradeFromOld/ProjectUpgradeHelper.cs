@@ -580,8 +580,10 @@ internal class ProjectUpgradeHelper
                 {
                     var newInterlockValue = new ZoneInterlockValueEntity();
                     newInterlockValue.TargetZone = zoneIdByIndex[i];
+                    newInterlockZone.Values.Add(newInterlockValue);
                 }
             }
+            interlockValues.Add(newInterlockZone);
         }
 
         return interlockValues;
