@@ -104,8 +104,10 @@ namespace GarreZa.Pages.Main.View
                     OutputView.AddEntry(OutputViewEntry.Info("Clone project for subset of sequences..."));
                     // The subset edits below must act on a copy, so the loaded project and its
                     // open editors are never touched. CloneLoadedProject returns null after
-                    // showing its own alert, and the loop below would then throw.
+                    // showing its own alert, and then nothing is generated.
                     var clonedProject = CloneLoadedProject(_projectService.CurrentProjectSettings);
+                    if (clonedProject == null)
+                        return string.Empty;
 
                     foreach (var plant in clonedProject.BridelorCreatorPlants)
                     {
