@@ -173,6 +173,8 @@ namespace GarreZa.Pages.Main.View
                     
                     OutputView.AddEntry(OutputViewEntry.Info("Clone project for subset of hardware zones..."));
                     var clonedProject = CloneLoadedProject(_projectService.CurrentProjectSettings);
+                    if (clonedProject == null)
+                        return string.Empty;
                     
                     foreach (var plant in clonedProject.BridelorCreatorPlants)
                         foreach (var hwZoneToRemove in seqToHideInHMI)
