@@ -872,13 +872,13 @@ namespace GarreZa.Pages.Main.View
         {
             if ((_projectService?.IsProjectLoaded ?? false) && RadTreeViewMain.SelectedItem != null)
             {
-                Func<RadTreeViewItem, BridelorCreatorSequence> sequenceSelector = p => (BridelorCreatorSequence)p.Tag;
-                Func<RadTreeViewItem, BridelorCreatorHwZone> newZoneSelector = p => (BridelorCreatorHwZone)p.Tag;
-                Func<RadTreeViewItem, BridelorCreatorSequence> oldSequenceSelector = p => (BridelorCreatorSequence)p.Tag;
-                Func<RadTreeViewItem, BridelorCreatorHwZone> oldZoneSelector = p => (BridelorCreatorHwZone)p.Tag;
+                Func<RadTreeViewItem, BridelorCreatorSequence> sequenceSelector = p => p.Tag as BridelorCreatorSequence;
+                Func<RadTreeViewItem, BridelorCreatorHwZone> newZoneSelector = p => p.Tag as BridelorCreatorHwZone;
+                Func<RadTreeViewItem, BridelorCreatorSequence> oldSequenceSelector = p => p.Tag as BridelorCreatorSequence;
+                Func<RadTreeViewItem, BridelorCreatorHwZone> oldZoneSelector = p => p.Tag as BridelorCreatorHwZone;
 
-                // Every descendant item is cast to a sequence, and each child item is cast to a
-                // zone below; the results of these selections are not used afterwards.
+                // Every descendant item's tag is taken as a sequence and as a zone (null where it is
+                // neither); the results of these selections are not used afterwards.
                 var oldSequence = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(oldSequenceSelector).ToList();
                 var oldZone = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(oldZoneSelector).ToList();
 
@@ -892,9 +892,9 @@ namespace GarreZa.Pages.Main.View
                 var newSequenceSelection = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(sequenceSelector).ToList();
                 var newZoneSelection = ((RadTreeViewItem)RadTreeViewMain.SelectedItem).ChildrenOfType<RadTreeViewItem>().Select(newZoneSelector).ToList();
 
-                // The zone to remove is taken from the parent of the selected item, so selecting a
-                // sequence removes its zone.
-                var zone = ((RadTreeViewItem)RadTreeViewMain.SelectedItem)?.ParentOfType<RadTreeViewItem>().Tag as BridelorCreatorHwZone;
+                // The zone to remove is the selected item itself; with any other item selected
+                // nothing is removed.
+                var zone = ((RadTreeViewItem)RadTreeViewMain.SelectedItem)?.Tag as BridelorCreatorHwZone;
                 var zoneForCreation = zone?.ParentPlant;
 
                 // The null-conditional comparison is false when the zone or its parent is null, so
