@@ -1195,7 +1195,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                             ads = new Bridelor.Core.AdsController(_projectService.CurrentProjectSettings.GenerationSettings.TwinCatAmsNetId, _projectService.CurrentProjectSettings.GenerationSettings.TwinCatPlcPort, _projectService.CurrentProjectSettings.GenerationSettings.PlcInterval);
                         }
 
-                        // Connect(true) after the loop disconnects. If a call in the outer try
+                        // The connection is closed after the loop. If a call in the outer try
                         // throws, that disconnect never runs.
                         ads.Connect();
 
@@ -1230,7 +1230,7 @@ namespace GarreZa.Pages.SequenceEditors.View
                         }
 
                         // Disconnect from data source
-                        ads.Connect(true);
+                        ads.Disconnect();
 
                     }
                     catch (Exception ex)
@@ -1285,6 +1285,8 @@ namespace GarreZa.Pages.SequenceEditors.View
                             }
                         }
 
+                        // Disconnect from data source
+                        opc.Disconnect();
                     }
                     catch (Exception ex)
                     {
