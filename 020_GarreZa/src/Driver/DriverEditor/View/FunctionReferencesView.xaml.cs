@@ -30,15 +30,15 @@ public partial class FunctionReferencesView : EditorElementUserControl
 
     private void ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        // Clearing the other two lists keeps at most one selection across the three lists, so only
-        // one template or composition is shown at a time.
-        ListBoxFunctionLiteTemplates.SelectedItem = null;
-        ListBoxFunctionCompositionTemplates.SelectedItem = null;
-
         // Clearing a list's selection from another handler raises this event with no added items,
-        // which then skips the view model call.
+        // which then skips the clearing below and the view model call.
         if (e.AddedItems.Count > 0)
         {
+            // Clearing the other two lists keeps at most one selection across the three lists, so
+            // only one template or composition is shown at a time.
+            ListBoxFunctionLiteTemplates.SelectedItem = null;
+            ListBoxFunctionCompositionTemplates.SelectedItem = null;
+
             // Items are id and name pairs, and the lists show only the Value part, the name.
             if (e.AddedItems[0] is KeyValuePair<FunctionTemplateId, string> pair)
             {
@@ -49,11 +49,11 @@ public partial class FunctionReferencesView : EditorElementUserControl
     
     private void ListBoxFunctionLiteTemplates_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        ListBoxTemplates.SelectedItem = null;
-        ListBoxFunctionCompositionTemplates.SelectedItem = null;
-
         if (e.AddedItems.Count > 0)
         {
+            ListBoxTemplates.SelectedItem = null;
+            ListBoxFunctionCompositionTemplates.SelectedItem = null;
+
             if (e.AddedItems[0] is KeyValuePair<FunctionTemplateId, string> pair)
             {
                 _vm.SelectionChangedFunctionLite(pair);
@@ -63,11 +63,11 @@ public partial class FunctionReferencesView : EditorElementUserControl
     
     private void ListBoxFunctionCompositionTemplates_SelectionChanged(object sender, SelectionChangedEventArgs e)
     {
-        ListBoxTemplates.SelectedItem = null;
-        ListBoxFunctionLiteTemplates.SelectedItem = null;
-
         if (e.AddedItems.Count > 0)
         {
+            ListBoxTemplates.SelectedItem = null;
+            ListBoxFunctionLiteTemplates.SelectedItem = null;
+
             // Composition items are keyed by FunctionCompositionId, not FunctionTemplateId, so a
             // template pair never matches here.
             if (e.AddedItems[0] is KeyValuePair<FunctionCompositionId, string> pair)
