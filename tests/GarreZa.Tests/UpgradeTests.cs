@@ -1,8 +1,6 @@
-using System.Reflection;
 using Bridelor.Core;
 using Bridelor.Project.Model.Ids;
 using Bridelor.Project.Model.Service;
-using Bridelor.Project.Model.Storage.File;
 using Bridelor.Project.Model.Types;
 using Bridelor.Project.Model.WellKnownIds;
 using Bridelor.Project.Storage;
@@ -29,6 +27,7 @@ public class UpgradeTests
         var start = new BridelorCreatorStep { Name = "Start", UniqueID = Guid.NewGuid(), DiagramShapeID = Guid.NewGuid().ToString() };
         var wait = new BridelorCreatorStep { Name = "Wait", UniqueID = Guid.NewGuid(), DiagramShapeID = Guid.NewGuid().ToString() };
         var zone = new BridelorCreatorZoneIn { ID = Guid.NewGuid(), Name = "Sensor", InputMode = BridelorCreatorZoneSignalModeIn.PlcInput, InputParameter = parameter };
+        zone.ZoneCrossInterlockValues.Add(true);
         var sequence = new BridelorCreatorSequence { ID = Guid.NewGuid(), Name = "Sequence1",
             DiagramXML = $"<Diagram><Shape Id=\"{start.DiagramShapeID}\" Position=\"10,20\" Size=\"100,20\" /><Shape Id=\"{wait.DiagramShapeID}\" Position=\"10,80\" Size=\"100,20\" />"
                 + $"<Connection Id=\"c1\" Source=\"{start.DiagramShapeID}\" Target=\"{wait.DiagramShapeID}\" /></Diagram>" };
@@ -72,6 +71,8 @@ public class UpgradeTests
         Assert.Equal(ZoneType.In, loadedZone.SpecificInfo.ZoneType);
         Assert.Equal(ZoneSignalMode.Digital, loadedZone.SpecificInfo.InputMode);
         Assert.Equal(new ParameterId(parameter.ID), loadedZone.SpecificInfo.InputParameter);
+        var interlock = Assert.Single((await new ZoneInterlockService(repositories).Get(loadedSequence.InterlockCollectionId)).Interlocks);
+        Assert.Equal(zone.ID, Assert.Single(interlock.Values).TargetZone.Guid);
         var parameters = await new ParameterService(repositories).Get(loadedSequence.ParameterCollectionId);
         Assert.Equal(PlcOpenSimpleDataTypes.INT, Assert.Single(parameters.Parameters).PlcOpenType);
         var diagram = await new LogicDiagramService(repositories).Get(loadedSequence.LogicDiagramId);
@@ -80,20 +81,5 @@ public class UpgradeTests
         Assert.Equal((diagram.Steps[0].Id, diagram.Steps[1].Id), (link.Source, link.Target));
         var target = Assert.Single(await new TargetSystemInfoService(repositories).GetAll());
         Assert.Equal(TargetSystemModel.BoschctrlXCORE, target.TargetSystemModel);
-    }
-
-    [Fact]
-    public void CrossInterlockFlags_BecomeInterlocksOfTheirSourceZone()
-    {
-        var sensor = new BridelorCreatorZoneIn { ID = Guid.NewGuid(), ZoneValueIndex = 0 };
-        var door = new BridelorCreatorZoneIn { ID = Guid.NewGuid(), ZoneValueIndex = 1 };
-        sensor.ZoneCrossInterlockValues.Add(false);
-        sensor.ZoneCrossInterlockValues.Add(true);
-
-        var interlocks = (List<ZoneInterlockEntity>)typeof(ProjectUpgradeHelper).GetMethod("GetInterlocksFromZones", BindingFlags.NonPublic | BindingFlags.Static)!
-            .Invoke(null, [new List<BridelorCreatorZoneBase> { sensor, door }])!;
-
-        var value = Assert.Single(interlocks.Single(interlock => interlock.SourceZoneId.Equals(new ZoneId(sensor.ID))).Values);
-        Assert.Equal(new ZoneId(door.ID), value.TargetZone);
     }
 }
