@@ -45,20 +45,9 @@ public class ProjectValidationTests
 
         Assert.True(issue.HasValue);
         Assert.Equal(WellKnownProjectIssueIds.IssueParameterNotExist, issue.Value.Id);
-    }
-
-    [Fact]
-    public void Cmz_InWindowModeValidatedWithoutAParameterScope_ReturnsAResult()
-    {
-        var cmz = new CmzDto("Level")
-        {
-            Id = new CmzId(Guid.NewGuid()), Name = "Level", Description = "", CmzType = CmzType.Standard, SpecialCmzType = default,
-            VariableName = "", PlcOpenType = PlcOpenSimpleDataTypes.INT, Title = "", DisplayText = "", Inverted = false, DeclareAsInput = false,
-            AutoReset = false, ErrorDelay = 0, ParameterMode = ParameterMode.Window, ConnectedParameter = new ParameterId(Guid.NewGuid()),
-            ParameterWindowLower = new ParameterId(Guid.NewGuid()), ParameterWindowUpper = new ParameterId(Guid.NewGuid()), Group = default
-        };
-
-        Assert.False(CmzValidator.Validate(cmz).HasValue);
+        // Without a scope no parameter is looked up, in Window mode as in the compare modes.
+        var window = cmz with { ParameterMode = ParameterMode.Window, ParameterWindowLower = new ParameterId(Guid.NewGuid()), ParameterWindowUpper = new ParameterId(Guid.NewGuid()) };
+        Assert.False(CmzValidator.Validate(window).HasValue);
     }
 
     [Fact]
