@@ -43,11 +43,12 @@ public class CodeGenerationJobTests
     }
 
     [Fact]
-    public void GenerateXml_GivesTheZoneReleaseInputTheAddressOfItsOwnFlag()
+    public void GenerateXml_GivesTheZoneReleaseInputItsOwnFlagsAddressAndTheLampsOutputAddresses()
     {
         var project = TestProject.Create();
         var hardwareZone = project.Plants[0].HardwareZones[0];
-        hardwareZone.HardwareZoneInfo = hardwareZone.HardwareZoneInfo with { ReleaseHardwareAddress = true };
+        hardwareZone.HardwareZoneInfo = hardwareZone.HardwareZoneInfo with { ReleaseHardwareAddress = true, AutoLampHardwareAddress = true,
+            SafetyGateLampHardwareAddress = true, EmergencyStopLampHardwareAddress = true, EocLampHardwareAddress = true };
 
         var xml = new StringWriter();
         new XmlSerializer(typeof(project)).Serialize(xml, PlcCodeGenerator.GenerateXml(project, new Version(1, 2, 3)).Result);
@@ -55,20 +56,6 @@ public class CodeGenerationJobTests
         var ios = XDocument.Parse(xml.ToString()).Descendants(Tc6 + "globalVars").Single(gvl => (string?)gvl.Attribute("name") == $"GVL_{hardwareZone.HardwareZoneInfo.Name}_IOs");
         Assert.Equal("%I*", (string?)ios.Elements(Tc6 + "variable").Single(v => (string?)v.Attribute("name") == "xRelease").Attribute("address"));
         Assert.Null(ios.Elements(Tc6 + "variable").Single(v => (string?)v.Attribute("name") == "xFaultReset").Attribute("address"));
-    }
-
-    [Fact]
-    public void GenerateXml_GivesTheZoneLampsOutputAddresses()
-    {
-        var project = TestProject.Create();
-        var hardwareZone = project.Plants[0].HardwareZones[0];
-        hardwareZone.HardwareZoneInfo = hardwareZone.HardwareZoneInfo with { AutoLampHardwareAddress = true, SafetyGateLampHardwareAddress = true,
-            EmergencyStopLampHardwareAddress = true, EocLampHardwareAddress = true };
-
-        var xml = new StringWriter();
-        new XmlSerializer(typeof(project)).Serialize(xml, PlcCodeGenerator.GenerateXml(project, new Version(1, 2, 3)).Result);
-
-        var ios = XDocument.Parse(xml.ToString()).Descendants(Tc6 + "globalVars").Single(gvl => (string?)gvl.Attribute("name") == $"GVL_{hardwareZone.HardwareZoneInfo.Name}_IOs");
         Assert.Equal(["%Q*", "%Q*", "%Q*", "%Q*"], ios.Elements(Tc6 + "variable").Where(v => ((string)v.Attribute("name")!).EndsWith("Lamp")).Select(v => (string?)v.Attribute("address")));
     }
 
