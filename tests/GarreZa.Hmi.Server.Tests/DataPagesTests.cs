@@ -11,30 +11,23 @@ public class DataPagesTests : HmiTestContext
     [Fact]
     public void DataRecordsChartTheRecordedHistoryOfTheChosenValue()
     {
+        var start = DateTimeOffset.Now;
         Thread.Sleep(2500);
 
         var page = Render<DataRecordPage>();
 
         page.WaitForAssertion(() => Assert.Contains("Plant.Speed", page.Find("polyline.chart-dataset title").TextContent), Wait);
         Assert.True(page.Find("polyline.chart-dataset").GetAttribute("points")!.Split(' ').Length >= 2);
+        // The time axis is labelled with hour and minute.
+        var times = new[] { start, DateTimeOffset.Now }.Select(time => $"{time.Hour}:{time.Minute}").ToList();
+        var labels = page.FindAll("text.chart-label");
+        Assert.NotEmpty(labels);
+        Assert.All(labels, label => Assert.Contains(label.TextContent, times));
 
         var options = page.FindAll("select option").Select(o => o.TextContent).ToList();
         page.Find("select").Change(options.IndexOf("Plant.LampTest").ToString());
 
         page.WaitForAssertion(() => Assert.Contains("Plant.LampTest", page.Find("polyline.chart-dataset title").TextContent), Wait);
-    }
-
-    [Fact]
-    public void DataRecordsLabelTheTimeAxisWithHourAndMinute()
-    {
-        var start = DateTimeOffset.Now;
-        Thread.Sleep(2500);
-
-        var page = Render<DataRecordPage>();
-
-        page.WaitForAssertion(() => Assert.NotEmpty(page.FindAll("text.chart-label")), Wait);
-        var times = new[] { start, DateTimeOffset.Now }.Select(time => $"{time.Hour}:{time.Minute}").ToList();
-        Assert.All(page.FindAll("text.chart-label"), label => Assert.Contains(label.TextContent, times));
     }
 
     [Fact]
