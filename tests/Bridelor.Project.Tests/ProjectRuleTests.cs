@@ -33,6 +33,12 @@ public class ProjectRuleTests
     }
 
     [Fact]
+    public void WordParameter_WhoseTypeHasNoLimits_IsValidatedWithoutThrowing()
+    {
+        Assert.False(ParameterValidator.Validate(new ParameterDto("Mask") { PlcOpenType = PlcOpenSimpleDataTypes.WORD, InitialValue = "5" }).HasValue);
+    }
+
+    [Fact]
     public void Text_HoldingTheGivenPattern_IsReported()
     {
         Assert.True(ValueValidator.DoesNotContain("Motor-1", "-").HasValue);

@@ -115,16 +115,14 @@ namespace Bridelor.Project.Validation
             var typeAsString = plcType.ToString();
 
             //Check even Value is conform to PLC type
-            if (plcType == PlcOpenSimpleDataTypes.STRING)
+            if (plcType == PlcOpenSimpleDataTypes.STRING || !DatatypeLimits.ContainsKey(plcType))
             {
                 // In this case no check is required here....
                 return Maybe.Nothing<Issue>();
             }
 
-            // Types missing from DatatypeLimits, such as BOOL or WSTRING, throw
-            // KeyNotFoundException here; only STRING is let through above. Limits are
-            // doubles, so LINT and ULINT bounds are rounded: Int64.MaxValue becomes 2^63 =
-            // 9223372036854775808, one above the real maximum.
+            // Limits are doubles, so LINT and ULINT bounds are rounded: Int64.MaxValue becomes
+            // 2^63 = 9223372036854775808, one above the real maximum.
             var min = DatatypeLimits[plcType].Item1;
             var max = DatatypeLimits[plcType].Item2;
 
