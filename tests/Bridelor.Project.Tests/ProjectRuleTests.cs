@@ -33,6 +33,12 @@ public class ProjectRuleTests
     }
 
     [Fact]
+    public void TimeParameter_WithTheLongTimePrefix_IsAccepted()
+    {
+        Assert.False(ParameterValidator.Validate(new ParameterDto("Delay") { PlcOpenType = PlcOpenSimpleDataTypes.TIME, InitialValue = "TIME#1S" }).HasValue);
+    }
+
+    [Fact]
     public void WordParameter_WhoseTypeHasNoLimits_IsValidatedWithoutThrowing()
     {
         Assert.False(ParameterValidator.Validate(new ParameterDto("Mask") { PlcOpenType = PlcOpenSimpleDataTypes.WORD, InitialValue = "5" }).HasValue);

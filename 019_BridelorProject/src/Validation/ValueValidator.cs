@@ -147,8 +147,8 @@ namespace Bridelor.Project.Validation
 
             var timeTrimmed = timeAsString.Trim();
             
-            // timeAsString must not be null, since Trim would throw. Only the short prefix "T#" is
-            // accepted, case-insensitive, so "TIME#1S" fails because its second character is 'I'.
+            // timeAsString must not be null, since Trim would throw. The prefix "T#" or "TIME#" is
+            // accepted, case-insensitive.
             if (string.IsNullOrEmpty(timeTrimmed))
             {
                 return false;
@@ -157,14 +157,15 @@ namespace Bridelor.Project.Validation
             bool hasValue = false;
             bool hasUnit = false;
 
-            if (timeTrimmed.Length <= 3 || char.ToUpper(timeTrimmed[0]) != 'T' || char.ToUpper(timeTrimmed[1]) != '#')
+            var prefixLength = timeTrimmed.StartsWith("TIME#", StringComparison.OrdinalIgnoreCase) ? 5 : 2;
+            if (timeTrimmed.Length <= prefixLength + 1 || char.ToUpper(timeTrimmed[0]) != 'T' || char.ToUpper(timeTrimmed[prefixLength - 1]) != '#')
             {
                 return false;
             }
 
             // Each unit must follow its own digits, and "MS" is one unit. Unit order and
             // repetition are not checked, so "T#1S1D" passes.
-            for (var i = 2; i < timeTrimmed.Length; i++)
+            for (var i = prefixLength; i < timeTrimmed.Length; i++)
             {
                 var c = char.ToUpper(timeTrimmed[i]);
 
