@@ -148,8 +148,8 @@ namespace GarreZa.Pages.Main.View
 
         #region File handling
         /// <summary>
-        /// Sets the ref flag to true when the user cancels the save prompt; the caller must check
-        /// it, because the project then stays open.
+        /// Sets the ref flag to true when the user cancels the save prompt or the save fails; the
+        /// caller must check it, because the project then stays open.
         /// </summary>
         private void CloseProjectStrg(ref bool abortConfigurationDueToLocked)
         {
@@ -179,10 +179,11 @@ namespace GarreZa.Pages.Main.View
             }
             catch (Exception ex)
             {
-                // On any failure the project is still closed, so a broken save or prompt never
-                // leaves a half-closed project; unsaved changes are lost in that case.
-                _projectService?.CloseProject();
+                // On any failure, e.g. a save that throws, the flag is set as on Cancel, so the
+                // project is not closed and its unsaved changes are kept; the user sees why.
+                abortConfigurationDueToLocked = true;
                 _log.Error("CloseProjectStrg failed!", ex);
+                BridelorMessageBox.ShowAlertMessage("Error occurred while closing project!", ex);
             }
         }
 
