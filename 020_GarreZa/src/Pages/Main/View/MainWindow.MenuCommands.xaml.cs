@@ -988,7 +988,7 @@ namespace GarreZa.Pages.Main.View
             int selectedItemIndex = RadTreeViewMain.Items.IndexOf(RadTreeViewMain.SelectedItem);
             // At the last item the next index equals Count, so nothing is swapped.
             int nextItemIndex = selectedItemIndex + 1;
-            if (nextItemIndex < RadTreeViewMain.Items.Count)
+            if (selectedItemIndex > -1 && nextItemIndex < RadTreeViewMain.Items.Count)
             {
                 var selectedHwZone = ((RadTreeViewItem)RadTreeViewMain.Items.GetItemAt(selectedItemIndex)).Tag as BridelorCreatorHwZone;
                 var nextHwZone = ((RadTreeViewItem)RadTreeViewMain.Items.GetItemAt(nextItemIndex)).Tag as BridelorCreatorHwZone;
