@@ -744,7 +744,7 @@ namespace GarreZa.Pages.Main.View
                                 AssignedSequence = newSequence,
                                 Name = "hmiPageDuringStop_" + newSequence.ID,
                                 PageNameDisplayed = "Page During Stop",
-                                StaticHMIPage = "FromCore/Objects/Main/Page_During_Stop  //" + newSequence.Name,
+                                StaticHMIPage = $"FromCore/Objects/Main/Page_During_Stop[{HMIPageGenerator.SequenceHMIPageIndex(_projectService.CurrentProjectSettings.HMIPages, newSequence)}] //{newSequence.Name}",
                                 PageProperties = new BridelorCreatorPageProperties()
                                 {
                                     IsDuringStop = true,
