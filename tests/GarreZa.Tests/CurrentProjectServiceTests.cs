@@ -52,4 +52,14 @@ public class CurrentProjectServiceTests
 
         Assert.True(RunsOnAnotherThread(() => project.GetAllSequences()));
     }
+
+    [Fact]
+    public void SaveAs_IntoAFolderThatIsGone_KeepsTheChangesUnsaved()
+    {
+        var project = LoadedProject();
+
+        project.SaveAsProject(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "Press.seo"));
+
+        Assert.True(project.ProjectHasUnsavedChanges);
+    }
 }

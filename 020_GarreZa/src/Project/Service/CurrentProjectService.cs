@@ -1100,18 +1100,20 @@ internal class CurrentProjectService : ICurrentProjectServiceOld, ISharedService
     {
         InitializeFirst();
         _controller?.EnterLock();
+        var written = false;
         try
         {
             if (IsProjectLoaded)
             {
                 RaiseEventProjectSaving();
-                WriteProjectToFile(bridelorCreatorProjectSettings);
+                written = WriteProjectToFile(bridelorCreatorProjectSettings);
                 RaiseEventProjectSaved();
             }
         }
         finally
         {
-            _hasUnsavedChanges = false;
+            // A project whose file could not be written keeps its unsaved changes.
+            _hasUnsavedChanges = IsProjectLoaded && !written;
         }
         _controller?.ExitLock();
     }
