@@ -163,6 +163,14 @@ namespace GarreZa.Pages.Main.View
                     if (answer == BridelorMessageBoxResult.Yes)
                     {
                         _projectService.SaveProject();
+
+                        // A file that could not be written keeps its changes unsaved, so the
+                        // project stays open, as on Cancel.
+                        if (_projectService.ProjectHasUnsavedChanges)
+                        {
+                            abortConfigurationDueToLocked = true;
+                            BridelorMessageBox.ShowAlertMessage("The project could not be saved!");
+                        }
                     }
                     else if (answer == BridelorMessageBoxResult.Cancel)
                     {

@@ -335,9 +335,9 @@ public partial class MainWindow
             else if (result == MessageBoxResult.Yes)
             {
                 // SaveProject may open a Save As dialog for a sample project; cancelling that
-                // dialog still lets the window close.
+                // dialog, or a save that fails, leaves the changes unsaved and keeps the window open.
                 MenuItemSave_Click(null, null);
-                e.Cancel = false;
+                e.Cancel = _projectService.ProjectHasUnsavedChanges;
             }
             else
             {
@@ -484,8 +484,15 @@ public partial class MainWindow
         _log.Info("Start saving Project");
 
         // The save runs first, so the icon, tree name and recent-files list change only after it
-        // returns without throwing.
+        // has written the file.
         this._projectService.SaveAsProject(fileName);
+
+        // A file that could not be written keeps the project's changes unsaved.
+        if (_projectService.ProjectHasUnsavedChanges)
+        {
+            BridelorMessageBox.ShowAlertMessage("The project could not be saved to " + fileName + "!");
+            return;
+        }
 
         this.ImageProjectNameIcon.Source =
             new System.Windows.Media.Imaging.BitmapImage(new Uri(@"pack://application:,,,/GarreZa;component/Pics/project_16px.png"));
