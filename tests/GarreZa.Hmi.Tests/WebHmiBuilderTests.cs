@@ -38,7 +38,7 @@ public class WebHmiBuilderTests : IDisposable
         }
         if (type == UIDescriptionElementTypes.Label)
         {
-            element.SpecificInfo.Set("Count", ElementSpecificProperties.LabelText);
+            element.SpecificInfo.Set("Count \"A\\B\"", ElementSpecificProperties.LabelText);
         }
         return element;
     }
@@ -128,7 +128,8 @@ public class WebHmiBuilderTests : IDisposable
         var (bound, unbound) = (Name(page.Elements[0]), Name(page.Elements[3]));
         Assert.Contains($"@GetButtonStyle({bound})}}\")\"\n MouseDown=\"(e) => ToggleProcessValue(e)\"", code.ReplaceLineEndings("\n"));
         Assert.DoesNotMatch($"@ref={unbound}[^/]*MouseDown", code);
-        Assert.Contains($"{Name(page.Elements[1])}_value = \"Count\";", code);
+        Assert.Contains($"{Name(page.Elements[1])}_value = \"Count \\\"A\\\\B\\\"\";", code);
+        Assert.Contains($"FontFamily=\"\" Text=\"@{Name(page.Elements[1])}_value\"", code);
         Assert.Contains($"{{{Name(page.Elements[1])}.ComponentId, VariableDefinition.Create(Type.GetType(\"System.Int32,System.Private.CoreLib.dll\"),\"MAIN.Count\")}},", code);
         Assert.DoesNotContain($"{{{unbound}.ComponentId", code);
         Assert.Contains($"?.Value is System.String {Name(page.Elements[2])}_currentValue", code);

@@ -22,8 +22,9 @@ namespace GarreZa.Hmi.Builder
         private string GetTextString()
         {
             // With an active process value the text becomes "@" plus the name, binding to that
-            // member instead of showing static text.
-            return "\r\nText=\"" + (_activeProcessValue? "@"+_name : _text) + "\"";
+            // member instead of showing static text. A quote in the text is written as &quot;,
+            // which Razor decodes back, so it cannot end the attribute value early.
+            return "\r\nText=\"" + (_activeProcessValue? "@"+_name : _text?.Replace("\"", "&quot;")) + "\"";
         }
 
         internal void SetActiveProcessValueBool(bool activeProcessValue)

@@ -488,9 +488,9 @@ namespace GarreZa.Hmi.Builder.Page
             {
                 if (element.Item.SpecificInfo.ElementType is UIDescriptionElementTypes.Label)
                 {
-                    // The label text is inserted between quotes without escaping, so a quote or
-                    // backslash in the text breaks the generated code.
-                    method.AppendLine($"{element.UniqueName}_value = \"{element.Item.SpecificInfo.Get<string>(ElementSpecificProperties.LabelText)}\";");
+                    // Backslashes and quotes in the label text are escaped, so the text stays one
+                    // string literal in the generated code.
+                    method.AppendLine($"{element.UniqueName}_value = \"{element.Item.SpecificInfo.Get<string>(ElementSpecificProperties.LabelText)?.Replace("\\", "\\\\").Replace("\"", "\\\"")}\";");
                 }
                 else if (element.Item.SpecificInfo.ElementType is UIDescriptionElementTypes.TextBox
                          && !element.HasProcessValue)
