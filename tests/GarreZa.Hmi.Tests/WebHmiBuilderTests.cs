@@ -34,7 +34,7 @@ public class WebHmiBuilderTests : IDisposable
         element.SpecificInfo = new UIDescriptionElementSpecificInfo { ElementId = element.ElementId, ElementType = type };
         if (type == UIDescriptionElementTypes.Button)
         {
-            element.SpecificInfo.Set("Start", ElementSpecificProperties.ButtonContent);
+            element.SpecificInfo.Set("Start \"Pump\"", ElementSpecificProperties.ButtonContent);
         }
         if (type == UIDescriptionElementTypes.Label)
         {
@@ -128,6 +128,7 @@ public class WebHmiBuilderTests : IDisposable
         var (bound, unbound) = (Name(page.Elements[0]), Name(page.Elements[3]));
         Assert.Contains($"@GetButtonStyle({bound})}}\")\"\n MouseDown=\"(e) => ToggleProcessValue(e)\"", code.ReplaceLineEndings("\n"));
         Assert.DoesNotMatch($"@ref={unbound}[^/]*MouseDown", code);
+        Assert.Contains("Content=\"Start &quot;Pump&quot;\"", code);
         Assert.Contains($"{Name(page.Elements[1])}_value = \"Count \\\"A\\\\B\\\"\";", code);
         Assert.Contains($"FontFamily=\"\" Text=\"@{Name(page.Elements[1])}_value\"", code);
         Assert.Contains($"{{{Name(page.Elements[1])}.ComponentId, VariableDefinition.Create(Type.GetType(\"System.Int32,System.Private.CoreLib.dll\"),\"MAIN.Count\")}},", code);

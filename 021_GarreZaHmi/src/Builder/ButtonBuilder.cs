@@ -18,7 +18,7 @@ namespace GarreZa.Hmi.Builder
 
         private string GetContentString()
         {
-            return "Content=\"" + _content + "\"";
+            return "Content=\"" + _content?.Replace("\"", "&quot;") + "\"";
         }
 
         internal void SetClickCallback(string callback)

@@ -31,7 +31,7 @@ namespace GarreZa.Hmi.Builder
         private string GetCheckedText()
         {
             // An unset text writes an empty attribute value rather than omitting it.
-            return "\r\nCheckedText=\"" + _checkedText + "\"";
+            return "\r\nCheckedText=\"" + _checkedText?.Replace("\"", "&quot;") + "\"";
         }
 
         internal void SetUnCheckedText(string uncheckedText)
@@ -41,7 +41,7 @@ namespace GarreZa.Hmi.Builder
 
         private string GetUnCheckedText()
         {
-            return "\r\nUncheckedText=\"" + _uncheckedText + "\"";
+            return "\r\nUncheckedText=\"" + _uncheckedText?.Replace("\"", "&quot;") + "\"";
         }
 
         internal void SetActiveProcessValueBool(bool activeProcessValue)

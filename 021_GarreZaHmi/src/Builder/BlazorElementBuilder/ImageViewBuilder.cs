@@ -16,8 +16,9 @@ internal class ImageViewBuilder: BaseBuilder
     
     private string GetPathString()
     {
-        // Values are inserted unescaped, so a quote in the path breaks the emitted markup.
-        return "\r\nPath=\"" + _path + "\"";
+        // A quote in a value is written as &quot;, which Razor decodes back, so it cannot end the
+        // attribute value early.
+        return "\r\nPath=\"" + _path?.Replace("\"", "&quot;") + "\"";
     }
     
     internal void SetAlternateText(string alternateText)
@@ -27,7 +28,7 @@ internal class ImageViewBuilder: BaseBuilder
     
     private string GetAlternateTextString()
     {
-        return "\r\nAlternateText=\"" + _alternateText + "\"";
+        return "\r\nAlternateText=\"" + _alternateText?.Replace("\"", "&quot;") + "\"";
     }
     
     internal string Build()
