@@ -192,6 +192,12 @@ namespace GarreZa.Hmi.Builder
         /// </summary>
         protected string BoolToLowerCase(bool value) => value.ToString().ToLower();
 
+        /// <summary>
+        /// A quote in a text is written as &amp;quot;, which Razor decodes back, so it cannot end the
+        /// attribute value early.
+        /// </summary>
+        protected string TextToHtmlValue(string text) => text?.Replace("\"", "&quot;");
+
         protected string BuildFontValuesString()
         {
             var sb = new StringBuilder();

@@ -18,7 +18,7 @@ namespace GarreZa.Hmi.Builder
 
         private string GetContentString()
         {
-            return "Content=\"" + _content?.Replace("\"", "&quot;") + "\"";
+            return "Content=\"" + TextToHtmlValue(_content) + "\"";
         }
 
         internal void SetClickCallback(string callback)

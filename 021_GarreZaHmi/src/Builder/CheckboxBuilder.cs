@@ -31,7 +31,7 @@ namespace GarreZa.Hmi.Builder
         private string GetCheckedText()
         {
             // An unset text writes an empty attribute value rather than omitting it.
-            return "\r\nCheckedText=\"" + _checkedText?.Replace("\"", "&quot;") + "\"";
+            return "\r\nCheckedText=\"" + TextToHtmlValue(_checkedText) + "\"";
         }
 
         internal void SetUnCheckedText(string uncheckedText)
@@ -41,7 +41,7 @@ namespace GarreZa.Hmi.Builder
 
         private string GetUnCheckedText()
         {
-            return "\r\nUncheckedText=\"" + _uncheckedText?.Replace("\"", "&quot;") + "\"";
+            return "\r\nUncheckedText=\"" + TextToHtmlValue(_uncheckedText) + "\"";
         }
 
         internal void SetActiveProcessValueBool(bool activeProcessValue)

@@ -83,7 +83,7 @@ namespace GarreZa.Hmi.Builder
         private string GetMeasuringUnitString()
         {
             // An unset unit writes an empty attribute value.
-            return "\r\nMeasuringUnit=\"" + _measuringUnit?.Replace("\"", "&quot;") + "\"";
+            return "\r\nMeasuringUnit=\"" + TextToHtmlValue(_measuringUnit) + "\"";
         }
 
         internal void SetTickPosition(int tickPosition) 

@@ -22,9 +22,8 @@ namespace GarreZa.Hmi.Builder
         private string GetTextString()
         {
             // With an active process value the text becomes "@" plus the name, binding to that
-            // member instead of showing static text. A quote in the text is written as &quot;,
-            // which Razor decodes back, so it cannot end the attribute value early.
-            return "\r\nText=\"" + (_activeProcessValue? "@"+_name : _text?.Replace("\"", "&quot;")) + "\"";
+            // member instead of showing static text.
+            return "\r\nText=\"" + (_activeProcessValue? "@"+_name : TextToHtmlValue(_text)) + "\"";
         }
 
         internal void SetActiveProcessValueBool(bool activeProcessValue)

@@ -30,7 +30,7 @@ namespace GarreZa.Hmi.Builder
 
         private string GetOnText()
         {
-            return "\r\nOnText=\"" + _onText?.Replace("\"", "&quot;") + "\"";
+            return "\r\nOnText=\"" + TextToHtmlValue(_onText) + "\"";
         }
 
         internal void SetOffText(string offText)
@@ -40,7 +40,7 @@ namespace GarreZa.Hmi.Builder
 
         private string GetOffText()
         {
-            return "\r\nOffText=\"" + _offText?.Replace("\"", "&quot;") + "\"";
+            return "\r\nOffText=\"" + TextToHtmlValue(_offText) + "\"";
         }
 
         internal void SetActiveProcessValueBool(bool activeProcessValue)

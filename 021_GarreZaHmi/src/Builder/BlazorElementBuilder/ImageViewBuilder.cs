@@ -16,9 +16,7 @@ internal class ImageViewBuilder: BaseBuilder
     
     private string GetPathString()
     {
-        // A quote in a value is written as &quot;, which Razor decodes back, so it cannot end the
-        // attribute value early.
-        return "\r\nPath=\"" + _path?.Replace("\"", "&quot;") + "\"";
+        return "\r\nPath=\"" + TextToHtmlValue(_path) + "\"";
     }
     
     internal void SetAlternateText(string alternateText)
@@ -28,7 +26,7 @@ internal class ImageViewBuilder: BaseBuilder
     
     private string GetAlternateTextString()
     {
-        return "\r\nAlternateText=\"" + _alternateText?.Replace("\"", "&quot;") + "\"";
+        return "\r\nAlternateText=\"" + TextToHtmlValue(_alternateText) + "\"";
     }
     
     internal string Build()

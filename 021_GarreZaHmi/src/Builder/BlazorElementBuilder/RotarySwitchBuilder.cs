@@ -33,7 +33,7 @@ internal class RotarySwitchBuilder: BaseBuilder
     
     private string GetOnText()
     {
-        return "\r\nOnText=\"" + _onText?.Replace("\"", "&quot;") + "\"";
+        return "\r\nOnText=\"" + TextToHtmlValue(_onText) + "\"";
     }
     
     internal void SetOffText(string offText)
@@ -43,7 +43,7 @@ internal class RotarySwitchBuilder: BaseBuilder
     
     private string GetOffText()
     {
-        return "\r\nOffText=\"" + _offText?.Replace("\"", "&quot;") + "\"";
+        return "\r\nOffText=\"" + TextToHtmlValue(_offText) + "\"";
     }
     
     internal void SetActiveProcessValueBool(bool activeProcessValue)
